@@ -1,0 +1,23 @@
+namespace Soccer.Common
+{
+    using System.Collections.Generic;
+
+    using Uniject;
+
+    using UnityCommon;
+
+    using TeamData;
+
+	/// <summary>
+	/// Loaded from one json resource; the id argument is ignored, so every id yields the same path.
+	/// </summary>
+	public class ActionSkillOmenEffectsModel : ActionSkillOmenEffectModelAbstract
+	{
+		public Dictionary<int, ActionSkillOmenEffectModel.Param> ActionSkillOmenEffect;
+
+		public override string GetResourcePath(int id = 0)
+		{
+			return "json/" + "ActionSkillOmenEffect";
+		}
+	}
+}

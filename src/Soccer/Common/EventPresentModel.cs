@@ -1,0 +1,15 @@
+using SmartDeviceSecurtyVitaDB;
+
+namespace Soccer.Common
+{
+	/// <summary>
+	/// Adds nothing to the base; it gives the model a concrete type.
+	/// </summary>
+	public class EventPresentModel : EventPresentModelAbstract
+	{
+		public EventPresentModel()
+		{
+		}
+
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+namespace Soccer.Common
+{
+	/// <summary>
+	/// ハーフタイムマスターモデル
+	/// </summary>
+	public class HalfTimeModel : HalfTimeModelAbstract
+	{
+	}
+}

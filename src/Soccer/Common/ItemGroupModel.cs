@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Soccer.Common
+{
+    /// <summary>
+    /// Concrete type for ItemGroupModelAbstract; it adds nothing of its own.
+    /// </summary>
+    public class ItemGroupModel : ItemGroupModelAbstract
+    {
+    }
+}

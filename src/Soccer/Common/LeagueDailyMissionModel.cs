@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Soccer.Common
+{
+    /// <summary>
+    /// リーグデイリーミッション設定モデル
+    /// </summary>
+    public class LeagueDailyMissionModel : LeagueDailyMissionModelAbstract
+    {
+    }
+}

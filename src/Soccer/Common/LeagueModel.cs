@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+namespace Soccer.Common
+{
+    /// <summary>
+    /// リーグデータ
+    /// </summary>
+    public class LeagueModel : LeagueModelAbstract
+    {
+    }
+}

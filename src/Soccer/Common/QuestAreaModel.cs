@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+namespace Soccer.Common
+{
+    /// <summary>
+    /// クエストエリアデータ
+    /// </summary>
+    public class QuestAreaModel : QuestAreaModelAbstract
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Soccer.Common
+{
+    public class QuestPlayerValueModel : QuestPlayerValueModelAbstract
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using SimpleJSON;
+
+namespace Soccer.Common
+{
+	public class QuestWorldModel : QuestWorldModelAbstract
+	{
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using System.Collections.Generic;
+using MiniJSON;
+
+namespace Soccer.Common
+{
+   /// <summary>
+   /// All supervision orders keyed by id, loaded from one fixed resource.
+   /// </summary>
+   public class SupervisionOrdersModel : SupervisionOrderModelAbstract
+	{
+		public new Dictionary<int,SupervisionOrderModel.Param> supervisionOrders;
+		   
+		public override string GetResourcePath (int id = 0)
+		{
+			return "json/supervisionOrders";
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Soccer.Common
+{
+	/// <summary>
+	/// タウンレベルモデル
+	/// </summary>
+	public class TownLevelModel : TownLevelModelAbstract
+	{
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace Soccer.Common
+{
+	public class TownMissionConditionModel : TownMissionConditionModelAbstract
+	{
+		
+	}
+}

@@ -1,0 +1,10 @@
+namespace Soccer.Common
+{
+	/// <summary>
+	/// 混戦報酬取得モデル
+	/// </summary>
+	public class UserQuestContinueModel : UserQuestContinueModelAbstract
+	{
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace Soccer.Common {
+  /// <summary>
+  /// Adds nothing to its abstract base.
+  /// </summary>
+  public class UserTownMissionModel : UserTownMissionModelAbstract {
+  }
+}

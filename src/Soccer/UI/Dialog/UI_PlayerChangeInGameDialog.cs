@@ -1,0 +1,1777 @@
+namespace Soccer.UI.Dialog
+{
+    using DG.Tweening;
+    using Soccer.Common;
+    using Soccer.Common.Util;
+    using Soccer.UI.Common;
+    using System;
+    using System.Collections.Generic;
+    using UnityEngine;
+    using UnityEngine.UI;
+
+    /// <summary>
+    /// Drag-and-drop dialog over the in-match squad. Field icons and bench icons are kept in
+    /// parallel icon/transform lists indexed the same way, and nothing is committed to the game
+    /// until the submit confirmation runs.
+    /// </summary>
+    public class UI_PlayerChangeInGameDialog : UI_DialogAbstract, UI_PlayerChangeInGameIconInterface
+    {
+        private int mRestChangeNum;
+        private int mRestChangeNumDefault;
+        private int mChangeNum;
+        private UI_PlayerChangeInGameIcon mPickedIcon;
+        private int mPickedIconIndex;
+        private bool mIsPickedField;
+        private UI_PlayerChangeInGameIcon mReceiveIcon;
+        private List<PlayerChangeData> mPlayerList;
+        private UserDeckMatchModel.Param mDeck;
+        private List<RectTransform> mFieldPlayerListTrans;
+        private List<UI_PlayerChangeInGameIcon> mFieldPlayerListIcon;
+        private List<RectTransform> mBenchPlayerListTrans;
+        private List<UI_PlayerChangeInGameIcon> mBenchPlayerListIcon;
+        [SerializeField]
+        private UI_PlayerChangeInGameIcon mCornerKickIcon;
+        [SerializeField]
+        private RectTransform mCornerKickTrans;
+        [SerializeField]
+        private UI_PlayerChangeInGameIcon mFreeKickIcon;
+        [SerializeField]
+        private RectTransform mFreeKickTrans;
+        [SerializeField]
+        private UI_PlayerChangeInGameIcon mPenaltyKickIcon;
+        [SerializeField]
+        private RectTransform mPenaltyKickTrans;
+        private bool mHasHelper;
+        private bool mIsMove;
+        private bool mIsChange;
+        private bool mIsPositionChange;
+        private int mDispStatusId;
+        private int mCornerKickId;
+        private int mFreeKickId;
+        private int mPenaltyKickId;
+        [SerializeField]
+        private GameObject mIconPrefab;
+        [SerializeField]
+        private RectTransform mIconRoot;
+        [SerializeField]
+        private float mFieldWidth;
+        [SerializeField]
+        private float mFieldHeight;
+        [SerializeField]
+        private Text mTextRestChangeNum;
+        [SerializeField]
+        private Text mSubmitButtonText;
+        private Button mSubmitButton;
+        private Button mResetButton;
+        [SerializeField]
+        private UI_PositionGridController mPosGridCtrl;
+        [SerializeField]
+        private GameObject mChangePanelRoot;
+        [SerializeField]
+        private Image mStatIconFace;
+        [SerializeField]
+        private Image mStatIconBody;
+        [SerializeField]
+        private Image mStatIconFrame;
+        [SerializeField]
+        private Image mStatIconPosition;
+        [SerializeField]
+        private Text mStatName;
+        [SerializeField]
+        private Text mStatLv;
+        [SerializeField]
+        private Text mStatParamOff;
+        [SerializeField]
+        private Text mStatParamDef;
+        [SerializeField]
+        private Text mStatParamTec;
+        [SerializeField]
+        private Text mStatParamSpd;
+        [SerializeField]
+        private Text mStatParamPow;
+        [SerializeField]
+        private Text mStatParamSta;
+        [SerializeField]
+        private Text mStatParamTotal;
+        [SerializeField]
+        private List<Image> mStatLimitBreak;
+        [SerializeField]
+        private Sprite mStatSpriteLimitBreakOn;
+        [SerializeField]
+        private Sprite mStatSpriteLimitBreakOff;
+        [SerializeField]
+        private UI_StrongPointController mStatSkillArea;
+        [SerializeField]
+        private Text mTextSkill_ActSkillDesc;
+        [SerializeField]
+        private Text mTextSkill_ActSkillTitle;
+        [SerializeField]
+        private Text mTextSkill_ActSkillLevel;
+        [SerializeField]
+        private List<Text> mTextSkill_AbilityTitles;
+        [SerializeField]
+        private List<GameObject> mTextSkill_AbilityBG;
+        [SerializeField]
+        private List<GameObject> mTextSkill_AbilityStar;
+        [SerializeField]
+        private RectTransform mStatusBG;
+        [SerializeField]
+        private RectTransform mAbilityBG;
+        [SerializeField]
+        private Text mAbilityNoneText;
+        [SerializeField]
+        private Text mAbilityInputDesc;
+        [SerializeField]
+        private List<GameObject> mAbilityDescs;
+        [SerializeField]
+        private Text mAbilityDesc_Title;
+        [SerializeField]
+        private Text mAbilityDesc_Desc;
+        [SerializeField]
+        private GameObject mStatusRoot;
+        [SerializeField]
+        private ScrollRect mActSkillScroll;
+        [SerializeField]
+        private RectTransform mActSkillRootRT;
+        [SerializeField]
+        private GameObject mActSkillPrefab;
+        [SerializeField]
+        private List<RectTransform> mActSkillOffsets;
+        private List<Vector2> mActSkillOriginalPos;
+        private List<Vector2> mActSkillOffsetPos;
+        private float mActSkillOffsetHeight;
+        public System.Action onBack;
+        public Action<ChangePlayerResult> onSubmit;
+        private List<Vector2> mFieldPosition;
+        private List<Vector2> mDefaultPosition;
+        private List<long> mDefaultFieldUserCardId;
+        private List<long> mDefaultBenchUserCardId;
+        private UserCardStatusModel.Param mIconStatus;
+        private static readonly List<Vector2> cBenchPosition;
+        private static readonly Vector3 VECTOR3_ZERO;
+        private static readonly Vector3 VECTOR3_ONE;
+        private static readonly Vector3 VECTOR3_PICKSCALE;
+        private static readonly Vector3 VECTOR3_DRAGSCALE;
+        private static readonly Vector3 VECTOR3_DROPSCALE;
+        private GameMatchModel.Param GameMatch;
+
+        static UI_PlayerChangeInGameDialog()
+        {
+            List<Vector2> list = new List<Vector2>();
+            Vector2 vector = new Vector2();
+            vector.x = -170f;
+            vector.y = -392f;
+            list.Add(vector);
+            vector = new Vector2();
+            vector.x = -75f;
+            vector.y = -392f;
+            list.Add(vector);
+            vector = new Vector2();
+            vector.x = 20f;
+            vector.y = -392f;
+            list.Add(vector);
+            vector = new Vector2();
+            vector.x = 115f;
+            vector.y = -392f;
+            list.Add(vector);
+            vector = new Vector2();
+            vector.x = 210f;
+            vector.y = -392f;
+            list.Add(vector);
+            cBenchPosition = list;
+            VECTOR3_ZERO = new Vector3(0f, 0f, 0f);
+            VECTOR3_ONE = new Vector3(1f, 1f, 1f);
+            VECTOR3_PICKSCALE = new Vector3(1.5f, 1.5f, 1f);
+            VECTOR3_DRAGSCALE = new Vector3(1.2f, 1.2f, 1f);
+            VECTOR3_DROPSCALE = new Vector3(1.2f, 1.2f, 1f);
+        }
+
+        public void Awake()
+        {
+            base.Awake();
+            this.mDispStatusId = 0;
+            this.mPosGridCtrl.AllOff();
+            this.mStatusRoot.SetActive(false);
+            this.GameMatch = Singleton<GameManagerScript>.I.GameMatchModel;
+        }
+
+        public static void CalcRate(ref Vector2 press_pos)
+        {
+            Camera cam = Camera.main;
+            if (cam == null)
+            {
+                cam = Singleton<UI_CameraManager>.I.GetCamera();
+            }
+            // Maps a screen pixel position into a canvas space 1136 units tall, centred on the
+            // screen. For example, on a 640x1136 pixel camera, a touch at (320, 568) becomes (0,
+            // 0).
+            press_pos.y = (press_pos.y / ((float) cam.pixelHeight)) * 1136f;
+            press_pos.y -= 0.5f * 1136f;
+            // The width scales with the aspect ratio so units stay square. A 0.5625 aspect gives a
+            // space 639 units wide, running from about -319.5 to 319.5.
+            float num2 = ((float) cam.pixelWidth) / ((float) cam.pixelHeight);
+            float num3 = num2 * 1136f;
+            press_pos.x = (press_pos.x / ((float) cam.pixelWidth)) * num3;
+            press_pos.x -= 0.5f * num3;
+        }
+
+        public void OnDestroy()
+        {
+        }
+
+        public void Update()
+        {
+            // While the status window is open, or another dialog is on top, any drag in progress
+            // is dropped so an icon is not left stranded at the finger position.
+            if (this.IsBackground())
+            {
+                this.ReleasePickIcon();
+                return;
+            }
+            if (this.mPickedIcon == null)
+            {
+                return;
+            }
+            bool isTouched = false;
+            Vector2 touchPos = new Vector2();
+            if (Input.touchCount > 0)
+            {
+                isTouched = true;
+                Touch touch = Input.GetTouch(0);
+                touchPos = touch.position;
+            }
+            if (isTouched)
+            {
+                CalcRate(ref touchPos);
+                // A drag starts only after the finger moves 10 canvas units from the pick point,
+                // so a tap or long press does not move the icon. Once mIsMoved is set it stays set
+                // for the rest of this pick.
+                if (this.mPickedIcon.mIsMoved || ((touchPos - this.mPickedIcon.GetPickedPosition()).magnitude >= 10f))
+                {
+                    this.mPickedIcon.mIsMoved = true;
+                    RectTransform pickedTrans;
+                    if (this.mIsPickedField)
+                    {
+                        pickedTrans = this.mFieldPlayerListTrans[this.mPickedIconIndex];
+                        this.mReceiveIcon = this.CheckMostNearIconField(this.mPickedIconIndex);
+                    }
+                    else
+                    {
+                        pickedTrans = this.mBenchPlayerListTrans[this.mPickedIconIndex];
+                        this.mReceiveIcon = this.CheckMostNearIconBench(this.mPickedIconIndex);
+                    }
+                    // The icon follows the finger, and the drop target under it stays highlighted
+                    // while all other highlights are cleared.
+                    pickedTrans.anchoredPosition = touchPos;
+                    this.ClearNearIconCheck(this.mReceiveIcon);
+                }
+                return;
+            }
+            // This point is reached on the first frame with no touch, which means the finger was
+            // lifted.
+            if (this.ChangeIconInfo())
+            {
+                this.mReceiveIcon = null;
+                this.ClearNearIconCheck(null);
+            }
+            else if (this.mIsPickedField && (this.mPickedIcon.GetPositionType() != 4))
+            {
+                RectTransform dropTrans = this.mFieldPlayerListTrans[this.mPickedIconIndex];
+                Vector2 dropPos = new Vector2(dropTrans.anchoredPosition.x, dropTrans.anchoredPosition.y);
+                if (dropPos.x < (-this.mFieldWidth / 2f))
+                {
+                    dropPos.x = -this.mFieldWidth / 2f;
+                }
+                if (dropPos.x > (this.mFieldWidth / 2f))
+                {
+                    dropPos.x = this.mFieldWidth / 2f;
+                }
+                if (dropPos.y < (-this.mFieldHeight / 2f))
+                {
+                    dropPos.y = -this.mFieldHeight / 2f;
+                }
+                if (dropPos.y > (this.mFieldHeight / 2f))
+                {
+                    dropPos.y = this.mFieldHeight / 2f;
+                }
+                bool isOverlapped = false;
+                int index = 0;
+                int count = this.mFieldPlayerListTrans.Count;
+                while (index < count)
+                {
+                    if ((index != this.mPickedIconIndex) && ((dropPos - this.mFieldPlayerListTrans[index].anchoredPosition).magnitude < 40f))
+                    {
+                        isOverlapped = true;
+                        break;
+                    }
+                    index++;
+                }
+                if (!isOverlapped)
+                {
+                    this.mFieldPosition[this.mPickedIconIndex] = dropPos;
+                }
+            }
+            // ReleasePickIcon tweens the icon to mFieldPosition, so the position must be stored
+            // before this call.
+            this.ReleasePickIcon();
+            // Counts how many players from the starting field lineup now sit in bench slots. That
+            // count is the number of substitutions used.
+            int changedNum = 0;
+            int benchIndex = 0;
+            int benchCount = this.mBenchPlayerListIcon.Count;
+            while (benchIndex < benchCount)
+            {
+                int defaultIndex = 0;
+                // The inner loop runs over every starting field id. If the same card id appears
+                // more than once in that list, a single bench icon is counted more than once.
+                int defaultCount = this.mDefaultFieldUserCardId.Count;
+                while (defaultIndex < defaultCount)
+                {
+                    if (this.mBenchPlayerListIcon[benchIndex].GetUserCardId() == this.mDefaultFieldUserCardId[defaultIndex])
+                    {
+                        changedNum++;
+                    }
+                    defaultIndex++;
+                }
+                benchIndex++;
+            }
+            if (changedNum != this.mRestChangeNum)
+            {
+                // The remaining count can go negative when more swaps are made than allowed. Zero
+                // or below is shown in red. For example, 3 allowed and 4 used shows "-1/3".
+                int restNum = this.mRestChangeNumDefault - changedNum;
+                if (restNum <= 0)
+                {
+                    this.mTextRestChangeNum.text = "<color=red>" + restNum.ToString() + "</color>/" + this.mRestChangeNumDefault.ToString();
+                }
+                else
+                {
+                    this.mTextRestChangeNum.text = restNum.ToString() + "/" + this.mRestChangeNumDefault.ToString();
+                }
+                RectTransform restTrans = this.mTextRestChangeNum.gameObject.GetComponent<RectTransform>();
+                // The earlier tween is killed first so that repeated changes restart the pop from
+                // 1.5x instead of stacking.
+                restTrans.DOKill(false);
+                restTrans.localScale = VECTOR3_ONE * 1.5f;
+                restTrans.DOScale(VECTOR3_ONE, 0.2f);
+            }
+            if (changedNum == 0)
+            {
+                this.mIsChange = false;
+            }
+            else
+            {
+                this.mIsChange = true;
+            }
+            // mRestChangeNum holds the number of substitutions used, not the number left, despite
+            // its name.
+            this.mRestChangeNum = changedNum;
+            // mIsMove only latches to true here. It is cleared only by reset. Moving every player
+            // back does not re-disable submit.
+            if (!this.mIsMove)
+            {
+                int posIndex = 0;
+                int posCount = this.mFieldPosition.Count;
+                while (posIndex < posCount)
+                {
+                    if (this.mFieldPosition[posIndex] != this.mDefaultPosition[posIndex])
+                    {
+                        this.mIsMove = true;
+                        break;
+                    }
+                    posIndex++;
+                }
+                // Set-piece taker indices are compared against the values currently applied in the
+                // game manager.
+                if (Singleton<GameManagerScript>.I.mtcT0CfgCkKickPlNo != this.mCornerKickId)
+                {
+                    this.mIsMove = true;
+                }
+                if (Singleton<GameManagerScript>.I.mtcT0CfgFkKickPlNo != this.mFreeKickId)
+                {
+                    this.mIsMove = true;
+                }
+                if (Singleton<GameManagerScript>.I.mtcT0CfgPkKickPlNo != this.mPenaltyKickId)
+                {
+                    this.mIsMove = true;
+                }
+            }
+            // The button state changes only on a transition, so the text pop animation does not
+            // replay every frame.
+            if ((this.mIsChange || this.mIsMove) && !this.mSubmitButton.interactable)
+            {
+                this.mSubmitButton.interactable = true;
+                this.mSubmitButtonText.text = "決定";
+                RectTransform submitTrans = this.mSubmitButtonText.gameObject.GetComponent<RectTransform>();
+                submitTrans.DOKill(false);
+                submitTrans.localScale = VECTOR3_ONE * 1.5f;
+                submitTrans.DOScale(VECTOR3_ONE, 0.2f);
+                this.mResetButton.interactable = true;
+            }
+            else if (!this.mIsChange && !this.mIsMove && this.mSubmitButton.interactable)
+            {
+                this.mSubmitButton.interactable = false;
+            }
+        }
+
+        public void PickIcon(UI_PlayerChangeInGameIcon icon)
+        {
+            // Picking a new icon while one is held first returns the old one to its slot.
+            if (this.mPickedIcon != null)
+            {
+                this.ReleasePickIcon();
+            }
+            this.mPickedIcon = icon;
+            this.mPosGridCtrl.SetStrongPoint(icon.GetStrongPointList());
+            // The index stays -1 if the icon is in neither list, for example a set-piece icon. In
+            // that case mIsPickedField keeps its previous value.
+            this.mPickedIconIndex = -1;
+            int index = 0;
+            int count = this.mFieldPlayerListIcon.Count;
+            while (index < count)
+            {
+                if (this.mFieldPlayerListIcon[index] == icon)
+                {
+                    int fieldIndex = index;
+                    this.mIsPickedField = true;
+                    this.mPickedIconIndex = fieldIndex;
+                    this.mFieldPlayerListTrans[fieldIndex].SetAsLastSibling();
+                    this.mFieldPlayerListTrans[fieldIndex].DOKill(false);
+                    // The callback can fire after the dialog is destroyed or the lists are cleared
+                    // in Close, hence the null checks.
+                    this.mFieldPlayerListTrans[fieldIndex].DOScale(VECTOR3_PICKSCALE, 0.2f).OnComplete(delegate {
+                        if ((this == null) || (this.mFieldPlayerListTrans == null) || (this.mFieldPlayerListTrans[fieldIndex] == null))
+                        {
+                            return;
+                        }
+                        this.mFieldPlayerListTrans[fieldIndex].DOScale(VECTOR3_DRAGSCALE, 0.1f).SetEase(Ease.OutCubic);
+                    });
+                    break;
+                }
+                index++;
+            }
+            if (this.mPickedIconIndex == -1)
+            {
+                index = 0;
+                count = this.mBenchPlayerListIcon.Count;
+                while (index < count)
+                {
+                    if (this.mBenchPlayerListIcon[index] == icon)
+                    {
+                        int benchIndex = index;
+                        this.mIsPickedField = false;
+                        this.mPickedIconIndex = benchIndex;
+                        this.mBenchPlayerListTrans[benchIndex].SetAsLastSibling();
+                        this.mBenchPlayerListTrans[benchIndex].DOKill(false);
+                        this.mBenchPlayerListTrans[benchIndex].DOScale(VECTOR3_PICKSCALE, 0.2f).OnComplete(delegate {
+                            if ((this == null) || (this.mBenchPlayerListTrans == null) || (this.mBenchPlayerListTrans[benchIndex] == null))
+                            {
+                                return;
+                            }
+                            this.mBenchPlayerListTrans[benchIndex].DOScale(VECTOR3_DRAGSCALE, 0.1f).SetEase(Ease.OutCubic);
+                        });
+                        break;
+                    }
+                    index++;
+                }
+            }
+        }
+
+        public void ReleasePickIcon()
+        {
+            if (this.mPickedIcon != null)
+            {
+                if (this.mIsPickedField)
+                {
+                    RectTransform fieldTrans = this.mFieldPlayerListTrans[this.mPickedIconIndex];
+                    fieldTrans.DOKill(false);
+                    fieldTrans.DOScale(VECTOR3_ONE, 0.2f);
+                    fieldTrans.DOAnchorPos(this.mFieldPosition[this.mPickedIconIndex], 0.2f, false);
+                }
+                else
+                {
+                    RectTransform benchTrans = this.mBenchPlayerListTrans[this.mPickedIconIndex];
+                    benchTrans.DOKill(false);
+                    benchTrans.DOScale(VECTOR3_ONE, 0.2f);
+                    benchTrans.DOAnchorPos(cBenchPosition[this.mPickedIconIndex], 0.2f, false);
+                }
+                this.mPosGridCtrl.AllOff();
+                this.mPickedIcon = null;
+                // The release sound plays only when an icon was actually held. Highlights are
+                // cleared in every case.
+                Singleton<SoundUtil>.I.CallSE(106);
+            }
+            this.ClearNearIconCheck(null);
+            this.mReceiveIcon = null;
+        }
+
+        private UI_PlayerChangeInGameIcon CheckMostNearIconField(int index)
+        {
+            // The starting minimum is just a large sentinel. Only candidates within 40 units are
+            // accepted at the end.
+            float minDistance = 727040f;
+            float distance;
+            RectTransform nearTrans = null;
+            UI_PlayerChangeInGameIcon nearIcon = null;
+            int positionType = this.mFieldPlayerListIcon[index].GetPositionType();
+            RectTransform pickedTrans = this.mFieldPlayerListTrans[index];
+            RectTransform trans = null;
+            // The loop starts at 1, so the field icon at index 0 is never a drop target when
+            // dragging a field player.
+            int num = 1;
+            int count = this.mFieldPlayerListTrans.Count;
+            while (num < count)
+            {
+                trans = this.mFieldPlayerListTrans[num];
+                UI_PlayerChangeInGameIcon fieldIcon = this.mFieldPlayerListIcon[num];
+                // Position type 4 can only swap with type 4, and any other type only with a non-4.
+                // Icons with a negative index are skipped.
+                if ((trans != pickedTrans)
+                    && !(((fieldIcon.GetPositionType() == 4) && (positionType != 4)) || ((fieldIcon.GetPositionType() != 4) && (positionType == 4)))
+                    && (fieldIcon.GetIndex() >= 0))
+                {
+                    distance = (trans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
+                    if (distance < minDistance)
+                    {
+                        nearTrans = trans;
+                        nearIcon = fieldIcon;
+                        minDistance = distance;
+                    }
+                }
+                num++;
+            }
+            num = 0;
+            count = this.mBenchPlayerListTrans.Count;
+            while (num < count)
+            {
+                UI_PlayerChangeInGameIcon benchIcon = this.mBenchPlayerListIcon[num];
+                if (benchIcon.IsEnabled()
+                    && !(((benchIcon.GetPositionType() == 4) && (positionType != 4)) || ((benchIcon.GetPositionType() != 4) && (positionType == 4)))
+                    && (benchIcon.GetIndex() >= 0))
+                {
+                    trans = this.mBenchPlayerListTrans[num];
+                    distance = (trans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
+                    if (distance < minDistance)
+                    {
+                        nearTrans = trans;
+                        nearIcon = benchIcon;
+                        minDistance = distance;
+                    }
+                }
+                num++;
+            }
+            // Set-piece slots are checked whatever the picked player's type is, including type 4.
+            distance = (this.mCornerKickTrans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
+            if (distance < minDistance)
+            {
+                nearTrans = this.mCornerKickTrans;
+                nearIcon = this.mCornerKickIcon;
+                minDistance = distance;
+            }
+            distance = (this.mFreeKickTrans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
+            if (distance < minDistance)
+            {
+                nearTrans = this.mFreeKickTrans;
+                nearIcon = this.mFreeKickIcon;
+                minDistance = distance;
+            }
+            distance = (this.mPenaltyKickTrans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
+            if (distance < minDistance)
+            {
+                nearTrans = this.mPenaltyKickTrans;
+                nearIcon = this.mPenaltyKickIcon;
+                minDistance = distance;
+            }
+            if (minDistance < 40f)
+            {
+                // The highlight scale is applied once per hover. ClearNearIconCheck resets it when
+                // the target changes.
+                if (!nearIcon.mIsReceived)
+                {
+                    nearTrans.DOScale(VECTOR3_DROPSCALE, 0.2f);
+                    nearIcon.mIsReceived = true;
+                }
+            }
+            else
+            {
+                nearIcon = null;
+            }
+            return nearIcon;
+        }
+
+        private UI_PlayerChangeInGameIcon CheckMostNearIconBench(int index)
+        {
+            float minDistance = 727040f;
+            float distance;
+            RectTransform nearTrans = null;
+            UI_PlayerChangeInGameIcon nearIcon = null;
+            int positionType = this.mBenchPlayerListIcon[index].GetPositionType();
+            RectTransform pickedTrans = this.mBenchPlayerListTrans[index];
+            RectTransform trans = null;
+            int num = 0;
+            // A bench icon can only target field icons, including index 0, and only under the same
+            // type-4 rule.
+            int count = this.mFieldPosition.Count;
+            while (num < count)
+            {
+                trans = this.mFieldPlayerListTrans[num];
+                UI_PlayerChangeInGameIcon fieldIcon = this.mFieldPlayerListIcon[num];
+                if (!(((fieldIcon.GetPositionType() == 4) && (positionType != 4)) || ((fieldIcon.GetPositionType() != 4) && (positionType == 4))))
+                {
+                    distance = (trans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
+                    if (distance < minDistance)
+                    {
+                        nearTrans = trans;
+                        nearIcon = fieldIcon;
+                        minDistance = distance;
+                    }
+                }
+                num++;
+            }
+            if (minDistance < 40f)
+            {
+                if (!nearIcon.mIsReceived)
+                {
+                    nearTrans.DOScale(VECTOR3_DROPSCALE, 0.2f);
+                    nearIcon.mIsReceived = true;
+                }
+            }
+            else
+            {
+                nearIcon = null;
+            }
+            return nearIcon;
+        }
+
+        private void CheckSetPlay()
+        {
+            // A taker id indexes the field icon list. After a swap, the taker slot follows
+            // whichever player now occupies that field index.
+            if (this.mCornerKickId >= 0)
+            {
+                this.mCornerKickIcon.Set(this.mFieldPlayerListIcon[this.mCornerKickId]);
+                this.mCornerKickIcon.SetDisp(this.mDispStatusId);
+            }
+            if (this.mFreeKickId >= 0)
+            {
+                this.mFreeKickIcon.Set(this.mFieldPlayerListIcon[this.mFreeKickId]);
+                this.mFreeKickIcon.SetDisp(this.mDispStatusId);
+            }
+            if (this.mPenaltyKickId >= 0)
+            {
+                this.mPenaltyKickIcon.Set(this.mFieldPlayerListIcon[this.mPenaltyKickId]);
+                this.mPenaltyKickIcon.SetDisp(this.mDispStatusId);
+            }
+        }
+
+        private void CheckSwapBench(UI_PlayerChangeInGameIcon check_icon)
+        {
+            // Index values 11 and up appear to mark bench slots. When the swapped-in icon's bench
+            // index and index differ, it is paired with the bench icon whose bench index matches.
+            if ((check_icon.GetIndex() >= 11) && (check_icon.GetBenchIndex() != check_icon.GetIndex()))
+            {
+                UI_PlayerChangeInGameIcon icon = this.GetBenchIcon(check_icon.GetIndex());
+                if ((icon != null) && (icon.GetIndex() >= 11))
+                {
+                    check_icon.SwapBenchIndex(icon);
+                }
+            }
+        }
+
+        private bool ChangeIconInfo()
+        {
+            if (this.mReceiveIcon == null)
+            {
+                return false;
+            }
+            if (this.mPickedIcon == null)
+            {
+                return false;
+            }
+            long userCardId = this.mReceiveIcon.GetUserCardId();
+            long keyId = this.mPickedIcon.GetUserCardId();
+            // The limit check applies only when the drop target is a field or bench icon and no
+            // substitutions remain. Dropping on a set-piece slot is always allowed.
+            if (((this.mReceiveIcon.name != "CornerKicker") && (this.mReceiveIcon.name != "FreeKicker")) && ((this.mReceiveIcon.name != "PenaltyKicker") && ((this.mRestChangeNumDefault - this.mRestChangeNum) <= 0)))
+            {
+                if (!this.mIsPickedField || (this.mReceiveIcon.name != "Field"))
+                {
+                    int iconIndex = this.GetFieldIconIndex(this.mReceiveIcon);
+                    int index = this.GetFieldIconIndex(this.mPickedIcon);
+                    // The change is blocked when it would put a starting-bench player onto the
+                    // field. Swaps between two starting-bench players are allowed, and so are
+                    // moves that return a starting field player.
+                    if ((!this.IsDefaultBenchUserCardId(keyId) || !this.IsDefaultBenchUserCardId(userCardId)) && ((this.IsDefaultBenchUserCardId(userCardId) && (index >= 0)) || (this.IsDefaultBenchUserCardId(keyId) && (iconIndex >= 0))))
+                    {
+                        UI_ConfirmDialog dialog = Singleton<Soccer.Common.UIManager>.I.CreateDialog<UI_ConfirmDialog>(ResourceInfo.UI.Common.CreateConfirmDialog(), true);
+                        dialog.SetCallback(delegate {
+                            dialog.Close();
+                        }, delegate {
+                            dialog.Close();
+                        });
+                        dialog.message.text = "これ以上交代できません。";
+                        dialog.Open();
+                        return false;
+                    }
+                }
+            }
+            if (this.mIsPickedField)
+            {
+                if (this.mReceiveIcon.name == "Field")
+                {
+                    int index = this.GetFieldIconIndex(this.mPickedIcon);
+                    int num4 = this.GetFieldIconIndex(this.mReceiveIcon);
+                    Vector2 vector = new Vector2(this.mFieldPosition[index].x, this.mFieldPosition[index].y);
+                    this.mFieldPosition[index] = this.mFieldPosition[num4];
+                    this.mFieldPosition[num4] = vector;
+                    this.mFieldPlayerListTrans[index].DOKill(false);
+                    this.mFieldPlayerListTrans[index].DOAnchorPos(this.mFieldPosition[index], 0.2f, false);
+                    this.mFieldPlayerListTrans[num4].DOKill(false);
+                    this.mFieldPlayerListTrans[num4].DOAnchorPos(this.mFieldPosition[num4], 0.2f, false);
+                }
+                else if (this.mReceiveIcon.name == "Bench")
+                {
+                    // Swapping with a low-index bench entry also counts as a formation move.
+                    if (this.mReceiveIcon.GetIndex() <= 11)
+                    {
+                        this.mIsMove = true;
+                    }
+                    Singleton<SoundUtil>.I.CallSysSE_Tap();
+                    this.mReceiveIcon.Swap(this.mPickedIcon);
+                    this.mPickedIcon.SetDisp(this.mDispStatusId);
+                    this.mReceiveIcon.SetDisp(this.mDispStatusId);
+                    this.CheckSetPlay();
+                    if (this.mReceiveIcon.GetIndex() > 11)
+                    {
+                        this.CheckSwapBench(this.mReceiveIcon);
+                    }
+                }
+                else
+                {
+                    // Dropping on a set-piece slot copies the picked player into it and records
+                    // that player's field index as the taker.
+                    Singleton<SoundUtil>.I.CallSysSE_Tap();
+                    this.mReceiveIcon.gameObject.SetActive(true);
+                    this.mReceiveIcon.Set(this.mPickedIcon);
+                    this.mReceiveIcon.SetDisp(this.mDispStatusId);
+                    if (this.mReceiveIcon.name == "CornerKicker")
+                    {
+                        this.mCornerKickId = this.GetFieldIconIndex(this.mPickedIcon);
+                    }
+                    else if (this.mReceiveIcon.name == "FreeKicker")
+                    {
+                        this.mFreeKickId = this.GetFieldIconIndex(this.mPickedIcon);
+                    }
+                    else if (this.mReceiveIcon.name == "PenaltyKicker")
+                    {
+                        this.mPenaltyKickId = this.GetFieldIconIndex(this.mPickedIcon);
+                    }
+                }
+                return true;
+            }
+            // This path handles a bench icon dropped on a field icon.
+            Singleton<SoundUtil>.I.CallSysSE_Tap();
+            if (this.mPickedIcon.GetIndex() <= 11)
+            {
+                this.mIsMove = true;
+            }
+            this.mReceiveIcon.Swap(this.mPickedIcon);
+            this.mPickedIcon.SetDisp(this.mDispStatusId);
+            this.mReceiveIcon.SetDisp(this.mDispStatusId);
+            this.CheckSetPlay();
+            if (this.mPickedIcon.GetIndex() > 11)
+            {
+                this.CheckSwapBench(this.mPickedIcon);
+            }
+            return true;
+        }
+
+        private void ChangeIconText(UI_PlayerChangeInGameIcon icon)
+        {
+            // Cycles the stat shown on every icon through 9 modes, 0 to 8. Setting the value to 8
+            // and calling this once wraps back to 0.
+            this.mDispStatusId++;
+            if (this.mDispStatusId >= 9)
+            {
+                this.mDispStatusId = 0;
+            }
+            int index = 0;
+            int count = this.mFieldPlayerListIcon.Count;
+            while (index < count)
+            {
+                this.mFieldPlayerListIcon[index].SetDisp(this.mDispStatusId);
+                index++;
+            }
+            index = 0;
+            count = this.mBenchPlayerListIcon.Count;
+            while (index < count)
+            {
+                this.mBenchPlayerListIcon[index].SetDisp(this.mDispStatusId);
+                index++;
+            }
+            this.mCornerKickIcon.SetDisp(this.mDispStatusId);
+            this.mFreeKickIcon.SetDisp(this.mDispStatusId);
+            this.mPenaltyKickIcon.SetDisp(this.mDispStatusId);
+        }
+
+        /// <summary>
+        /// Every highlighted target except the given icon is unscaled. Passing null clears all of
+        /// them.
+        /// </summary>
+        private void ClearNearIconCheck(UI_PlayerChangeInGameIcon icon)
+        {
+            int index = 0;
+            int count = this.mFieldPlayerListIcon.Count;
+            while (index < count)
+            {
+                if (this.mFieldPlayerListIcon[index].mIsReceived && (this.mFieldPlayerListIcon[index] != icon))
+                {
+                    this.mFieldPlayerListTrans[index].DOScale(VECTOR3_ONE, 0.2f);
+                    this.mFieldPlayerListIcon[index].mIsReceived = false;
+                }
+                index++;
+            }
+            index = 0;
+            count = this.mBenchPlayerListIcon.Count;
+            while (index < count)
+            {
+                if (this.mBenchPlayerListIcon[index].mIsReceived && (this.mBenchPlayerListIcon[index] != icon))
+                {
+                    this.mBenchPlayerListTrans[index].DOScale(VECTOR3_ONE, 0.2f);
+                    this.mBenchPlayerListIcon[index].mIsReceived = false;
+                }
+                index++;
+            }
+            if (this.mCornerKickIcon.mIsReceived && (this.mCornerKickIcon != icon))
+            {
+                this.mCornerKickTrans.DOScale(VECTOR3_ONE, 0.2f);
+                this.mCornerKickIcon.mIsReceived = false;
+            }
+            if (this.mFreeKickIcon.mIsReceived && (this.mFreeKickIcon != icon))
+            {
+                this.mFreeKickTrans.DOScale(VECTOR3_ONE, 0.2f);
+                this.mFreeKickIcon.mIsReceived = false;
+            }
+            if (this.mPenaltyKickIcon.mIsReceived && (this.mPenaltyKickIcon != icon))
+            {
+                this.mPenaltyKickTrans.DOScale(VECTOR3_ONE, 0.2f);
+                this.mPenaltyKickIcon.mIsReceived = false;
+            }
+        }
+
+        private UI_PlayerChangeInGameIcon GetBenchIcon(int index)
+        {
+            int num = 0;
+            int count = this.mBenchPlayerListIcon.Count;
+            while (num < count)
+            {
+                if (this.mBenchPlayerListIcon[num].GetBenchIndex() == index)
+                {
+                    return this.mBenchPlayerListIcon[num];
+                }
+                num++;
+            }
+            return null;
+        }
+
+        private int GetBenchIconIndex(UI_PlayerChangeInGameIcon icon)
+        {
+            int index = 0;
+            int count = this.mBenchPlayerListIcon.Count;
+            while (index < count)
+            {
+                if (this.mBenchPlayerListIcon[index] == icon)
+                {
+                    return index;
+                }
+                index++;
+            }
+            return -1;
+        }
+
+        private bool IsDefaultBenchUserCardId(long user_card_id)
+        {
+            int index = 0;
+            int count = this.mDefaultBenchUserCardId.Count;
+            while (index < count)
+            {
+                if (user_card_id == this.mDefaultBenchUserCardId[index])
+                {
+                    return true;
+                }
+                index++;
+            }
+            return false;
+        }
+
+        private bool IsDefaultFieldUserCardId(long user_card_id)
+        {
+            int index = 0;
+            int count = this.mDefaultFieldUserCardId.Count;
+            while (index < count)
+            {
+                if (user_card_id == this.mDefaultFieldUserCardId[index])
+                {
+                    return true;
+                }
+                index++;
+            }
+            return false;
+        }
+
+        private int GetFieldIconIndex(UI_PlayerChangeInGameIcon icon)
+        {
+            int index = 0;
+            int count = this.mFieldPlayerListIcon.Count;
+            while (index < count)
+            {
+                if (this.mFieldPlayerListIcon[index] == icon)
+                {
+                    return index;
+                }
+                index++;
+            }
+            return -1;
+        }
+
+        private bool IsBackground()
+        {
+            if (this.mStatusRoot.activeSelf)
+            {
+                return true;
+            }
+            // The dialog is treated as background whenever it is not the top dialog in the UI
+            // manager.
+            return ((this == null) || !base.gameObject.activeSelf) || (Singleton<Soccer.Common.UIManager>.I.GetCurrentDialog() != this);
+        }
+
+        public override void Open()
+        {
+            // The buttons start disabled and are enabled by Update once a change or move is
+            // detected.
+            this.mSubmitButton = base.transform.FindChild("Contents/ButtonSubmit").GetComponentInChildren<Button>();
+            this.mSubmitButton.interactable = false;
+            this.mResetButton = base.transform.FindChild("Contents/ButtonReset").GetComponentInChildren<Button>();
+            this.mResetButton.interactable = false;
+        }
+
+        /// <summary>
+        /// The lists are nulled so that pending tween callbacks bail out through their null checks.
+        /// </summary>
+        public override void Close()
+        {
+            if (this.mFieldPlayerListIcon != null)
+            {
+                this.mFieldPlayerListIcon.Clear();
+            }
+            this.mFieldPlayerListIcon = null;
+            if (this.mFieldPlayerListTrans != null)
+            {
+                this.mFieldPlayerListTrans.Clear();
+            }
+            this.mFieldPlayerListTrans = null;
+            if (this.mBenchPlayerListIcon != null)
+            {
+                this.mBenchPlayerListIcon.Clear();
+            }
+            this.mBenchPlayerListIcon = null;
+            if (this.mBenchPlayerListTrans != null)
+            {
+                this.mBenchPlayerListTrans.Clear();
+            }
+            this.mBenchPlayerListTrans = null;
+            UnityEngine.Object.Destroy(base.gameObject);
+        }
+
+        public void Init(int rest_change_num, List<PlayerChangeData> player_list, int navi_id, UserDeckMatchModel.Param deck, bool hasHelper, bool isPositionChange = false)
+        {
+            this.mHasHelper = hasHelper;
+            this.mPlayerList = player_list;
+            this.mIsPositionChange = isPositionChange;
+            if (isPositionChange)
+            {
+                this.mChangePanelRoot.SetActive(false);
+            }
+            // mRestChangeNum counts substitutions used, starting at 0, and is compared against
+            // rest_change_num.
+            this.mRestChangeNum = 0;
+            this.mRestChangeNumDefault = rest_change_num;
+            if (this.mRestChangeNumDefault <= 0)
+            {
+                this.mTextRestChangeNum.text = "<color=red>" + this.mRestChangeNumDefault.ToString() + "</color>/" + this.mRestChangeNumDefault.ToString();
+            }
+            else
+            {
+                this.mTextRestChangeNum.text = this.mRestChangeNumDefault.ToString() + "/" + this.mRestChangeNumDefault.ToString();
+            }
+            // The icons must exist before InitPlayerIconInfo fills them. Callers must pass a
+            // player list with field entries first and at least enough bench entries for the
+            // cBenchPosition slots.
+            this.MakePlayerIcon(deck, hasHelper);
+            this.InitPlayerIconInfo(deck, hasHelper, true);
+            this.mDeck = deck;
+            this.mPickedIcon = null;
+        }
+
+        private void InitPlayerIconInfo(UserDeckMatchModel.Param deck, bool helper, bool is_first)
+        {
+            List<PlayerChangeData> source = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
+                return !x.isBench;
+            });
+            List<PlayerChangeData> list2 = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
+                bool isBench = true;
+                return x.isBench == isBench;
+            });
+            // Formation slot data comes from index 0 of the changed-deck form. A field player's
+            // idx value is offset by 2 into that list.
+            List<Vector2> list3 = Singleton<FormManager>.I.GetFormFromChangedDeckData(0);
+            int index = 0;
+            int count = source.Count;
+            while (index < count)
+            {
+                UI_PlayerChangeInGameIcon item = this.mFieldPlayerListIcon[index];
+                RectTransform transform2 = this.mFieldPlayerListTrans[index];
+                // On reset, only icons whose card id no longer matches the source list are
+                // rebuilt. All positions, however, are restored.
+                if (is_first || (item.GetUserCardId() != source[index].userCardId))
+                {
+                    item.Init(source[index].userCardId, source[index].modelId, source[index].teamId, source[index].positionType, source[index].rarity, source[index].cardType, source[index].name, source[index].staminaNow, source[index].staminaMax, source[index].idx, source[index].isHelper, this, GameMatch.myTeam.uniformIconPath);
+                    UserCardStatusModel.Param param = GameMatch.myTeam.userCardStatuses[source[index].userCardId];
+                    // Values are clamped to fit the icon label: 999 for stats and level, 9999 for
+                    // the total.
+                    item.AddIconNameDisp("Lv." + Mathf.Clamp(param.Level, 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("総:" + Mathf.Clamp(param.GetTotalPower(), 0, 0x270f).ToString());
+                    List<int> parameterList = param.GetParameterList();
+                    item.AddIconNameDisp("OFS:" + Mathf.Clamp(parameterList[0], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("DFS:" + Mathf.Clamp(parameterList[1], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("TEC:" + Mathf.Clamp(parameterList[2], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("SPD:" + Mathf.Clamp(parameterList[3], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("POW:" + Mathf.Clamp(parameterList[4], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("STM:" + Mathf.Clamp(parameterList[5], 0, 0x3e7).ToString());
+                    item.SetStrongPoint(GameMatch.myTeam.userCardStatuses[source[index].userCardId].GoodArea);
+                    item.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
+                    item.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
+                    transform2.SetParent(this.mIconRoot);
+                }
+                item.SetAllOperation();
+                Vector2 vector = new Vector2();
+                // Field index 0 gets a fixed spot just beyond the top edge (y 1.06) instead of a
+                // formation slot.
+                if (index == 0)
+                {
+                    vector.x = 0.5f;
+                    vector.y = 1.06f;
+                }
+                else
+                {
+                    if (source[index].idx > 0)
+                    {
+                        vector.x = list3[source[index].idx - 2].x + 0.5f;
+                        vector.y = list3[source[index].idx - 2].y + 0.5f;
+                    }
+                    else
+                    {
+                        vector.x = 0f;
+                        vector.y = 0f;
+                    }
+                }
+                // Converts 0 to 1 normalised coordinates, with y pointing down, into a
+                // field-centred canvas position. For example, (0.5, 0.5) becomes (0, 0), and y
+                // 1.06 becomes -0.56 times the field height.
+                vector.x = (vector.x * this.mFieldWidth) - (this.mFieldWidth / 2f);
+                vector.y = ((vector.y * this.mFieldHeight) * -1f) + (this.mFieldHeight / 2f);
+                this.mFieldPosition[index] = vector;
+                transform2.anchoredPosition = vector;
+                transform2.localScale = VECTOR3_ONE;
+                // A field player with idx -1 has no slot and is hidden.
+                if (source[index].idx != -1)
+                {
+                    item.gameObject.SetActive(true);
+                }
+                else
+                {
+                    item.gameObject.SetActive(false);
+                }
+                index++;
+            }
+            int num3 = list2.Count;
+            // Without a helper, the last bench entry gets no icon. The same count has to be used
+            // in MakePlayerIcon.
+            if (!helper)
+            {
+                num3--;
+            }
+            index = 0;
+            while (index < num3)
+            {
+                PlayerChangeData data = list2[index];
+                UI_PlayerChangeInGameIcon item = this.mBenchPlayerListIcon[index];
+                RectTransform transform3 = this.mBenchPlayerListTrans[index];
+                transform3.SetParent(this.mIconRoot);
+                // The comparison is against the starting bench id at the same index, so icons
+                // swapped during the session are restored on reset.
+                if (is_first || (item.GetUserCardId() != this.mDefaultBenchUserCardId[index]))
+                {
+                    item.Init(data.userCardId, data.modelId, data.teamId, data.positionType, data.rarity, data.cardType, data.name, data.staminaNow, data.staminaMax, data.idx, data.isHelper, this, GameMatch.myTeam.uniformIconPath);
+                    UserCardStatusModel.Param param2 = GameMatch.myTeam.userCardStatuses[data.userCardId];
+                    item.AddIconNameDisp("Lv." + Mathf.Clamp(param2.Level, 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("総:" + Mathf.Clamp(param2.GetTotalPower(), 0, 0x270f).ToString());
+                    List<int> list6 = param2.GetParameterList();
+                    item.AddIconNameDisp("OFS:" + Mathf.Clamp(list6[0], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("DFS:" + Mathf.Clamp(list6[1], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("TEC:" + Mathf.Clamp(list6[2], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("SPD:" + Mathf.Clamp(list6[3], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("POW:" + Mathf.Clamp(list6[4], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("STM:" + Mathf.Clamp(list6[5], 0, 0x3e7).ToString());
+                    item.SetStrongPoint(GameMatch.myTeam.userCardStatuses[data.userCardId].GoodArea);
+                    if (this.mIsPositionChange)
+                    {
+                        item.SetDisableMask(true);
+                    }
+                }
+                item.SetAllOperation();
+                transform3.anchoredPosition = cBenchPosition[index];
+                transform3.localScale = VECTOR3_ONE;
+                item.gameObject.SetActive(true);
+                index++;
+            }
+            // The taker ids index the field list read from the game manager. A negative id hides
+            // the slot.
+            this.mCornerKickId = Singleton<GameManagerScript>.I.mtcT0CfgCkKickPlNo;
+            if (this.mCornerKickId >= 0)
+            {
+                PlayerChangeData data2 = source[this.mCornerKickId];
+                this.mCornerKickIcon.Init(data2.userCardId, data2.modelId, data2.teamId, data2.positionType, data2.rarity, data2.cardType, data2.name, data2.staminaNow, data2.staminaMax, data2.idx, data2.isHelper, this, GameMatch.myTeam.uniformIconPath);
+                UserCardStatusModel.Param param3 = GameMatch.myTeam.userCardStatuses[data2.userCardId];
+                this.mCornerKickIcon.AddIconNameDisp("Lv." + Mathf.Clamp(param3.Level, 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("総:" + Mathf.Clamp(param3.GetTotalPower(), 0, 0x270f).ToString());
+                List<int> list7 = param3.GetParameterList();
+                this.mCornerKickIcon.AddIconNameDisp("OFS:" + Mathf.Clamp(list7[0], 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("DFS:" + Mathf.Clamp(list7[1], 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("TEC:" + Mathf.Clamp(list7[2], 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("SPD:" + Mathf.Clamp(list7[3], 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("POW:" + Mathf.Clamp(list7[4], 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("STM:" + Mathf.Clamp(list7[5], 0, 0x3e7).ToString());
+                if (data2.idx < 0)
+                {
+                    this.mCornerKickIcon.gameObject.SetActive(false);
+                }
+            }
+            else
+            {
+                this.mCornerKickIcon.gameObject.SetActive(false);
+            }
+            this.mFreeKickId = Singleton<GameManagerScript>.I.mtcT0CfgFkKickPlNo;
+            if (this.mFreeKickId >= 0)
+            {
+                PlayerChangeData data3 = source[this.mFreeKickId];
+                this.mFreeKickIcon.Init(data3.userCardId, data3.modelId, data3.teamId, data3.positionType, data3.rarity, data3.cardType, data3.name, data3.staminaNow, data3.staminaMax, data3.idx, data3.isHelper, this, GameMatch.myTeam.uniformIconPath);
+                UserCardStatusModel.Param param4 = GameMatch.myTeam.userCardStatuses[data3.userCardId];
+                this.mFreeKickIcon.AddIconNameDisp("Lv." + Mathf.Clamp(param4.Level, 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("総:" + Mathf.Clamp(param4.GetTotalPower(), 0, 0x270f).ToString());
+                List<int> list8 = param4.GetParameterList();
+                this.mFreeKickIcon.AddIconNameDisp("OFS:" + Mathf.Clamp(list8[0], 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("DFS:" + Mathf.Clamp(list8[1], 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("TEC:" + Mathf.Clamp(list8[2], 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("SPD:" + Mathf.Clamp(list8[3], 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("POW:" + Mathf.Clamp(list8[4], 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("STM:" + Mathf.Clamp(list8[5], 0, 0x3e7).ToString());
+                if (data3.idx < 0)
+                {
+                    this.mFreeKickIcon.gameObject.SetActive(false);
+                }
+            }
+            else
+            {
+                this.mFreeKickIcon.gameObject.SetActive(false);
+            }
+            this.mPenaltyKickId = Singleton<GameManagerScript>.I.mtcT0CfgPkKickPlNo;
+            if (this.mPenaltyKickId >= 0)
+            {
+                PlayerChangeData data4 = source[this.mPenaltyKickId];
+                this.mPenaltyKickIcon.Init(data4.userCardId, data4.modelId, data4.teamId, data4.positionType, data4.rarity, data4.cardType, data4.name, data4.staminaNow, data4.staminaMax, data4.idx, data4.isHelper, this, GameMatch.myTeam.uniformIconPath);
+                UserCardStatusModel.Param param5 = GameMatch.myTeam.userCardStatuses[data4.userCardId];
+                this.mPenaltyKickIcon.AddIconNameDisp("Lv." + Mathf.Clamp(param5.Level, 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("総:" + Mathf.Clamp(param5.GetTotalPower(), 0, 0x270f).ToString());
+                List<int> list9 = param5.GetParameterList();
+                this.mPenaltyKickIcon.AddIconNameDisp("OFS:" + Mathf.Clamp(list9[0], 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("DFS:" + Mathf.Clamp(list9[1], 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("TEC:" + Mathf.Clamp(list9[2], 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("SPD:" + Mathf.Clamp(list9[3], 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("POW:" + Mathf.Clamp(list9[4], 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("STM:" + Mathf.Clamp(list9[5], 0, 0x3e7).ToString());
+                if (data4.idx < 0)
+                {
+                    this.mPenaltyKickIcon.gameObject.SetActive(false);
+                }
+            }
+            else
+            {
+                this.mPenaltyKickIcon.gameObject.SetActive(false);
+            }
+        }
+
+        private void MakePlayerIcon(UserDeckMatchModel.Param deck, bool helper)
+        {
+            List<PlayerChangeData> list = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
+                return !x.isBench;
+            });
+            List<PlayerChangeData> list2 = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
+                bool isBench = true;
+                return x.isBench == isBench;
+            });
+            this.mFieldPlayerListIcon = new List<UI_PlayerChangeInGameIcon>(11);
+            this.mFieldPlayerListTrans = new List<RectTransform>(11);
+            this.mBenchPlayerListIcon = new List<UI_PlayerChangeInGameIcon>(5);
+            this.mBenchPlayerListTrans = new List<RectTransform>(5);
+            this.mFieldPosition = new List<Vector2>(11);
+            this.mDefaultPosition = new List<Vector2>(11);
+            this.mDefaultFieldUserCardId = new List<long>(11);
+            this.mDefaultBenchUserCardId = new List<long>(5);
+            List<Vector2> list3 = Singleton<FormManager>.I.GetFormFromChangedDeckData(0);
+            int index = 0;
+            // One more entry than the formation has, because slot 0 is the fixed top position.
+            // mDefaultPosition is what Update compares against to detect moves.
+            int count = list3.Count + 1;
+            while (index < count)
+            {
+                Vector2 item = new Vector2();
+                if (index == 0)
+                {
+                    item.x = 0.5f;
+                    item.y = 1.06f;
+                }
+                else
+                {
+                    item.x = list3[index - 1].x + 0.5f;
+                    item.y = list3[index - 1].y + 0.5f;
+                }
+                item.x = (item.x * this.mFieldWidth) - (this.mFieldWidth / 2f);
+                item.y = ((item.y * this.mFieldHeight) * -1f) + (this.mFieldHeight / 2f);
+                this.mFieldPosition.Add(item);
+                this.mDefaultPosition.Add(item);
+                index++;
+            }
+            index = 0;
+            count = list.Count;
+            while (index < count)
+            {
+                PlayerChangeData item = list[index];
+                GameObject child = UnityEngine.Object.Instantiate(this.mIconPrefab) as GameObject;
+                child.name = "Field";
+                UI_PlayerChangeInGameIcon component = child.GetComponent<UI_PlayerChangeInGameIcon>();
+                RectTransform transform = child.GetComponent<RectTransform>();
+                this.mDefaultFieldUserCardId.Add(item.userCardId);
+                component.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
+                component.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
+                transform.SetParent(this.mIconRoot);
+                this.mFieldPlayerListIcon.Add(component);
+                this.mFieldPlayerListTrans.Add(transform);
+                index++;
+            }
+            int num4 = list2.Count;
+            if (!helper)
+            {
+                num4--;
+            }
+            index = 0;
+            while (index < num4)
+            {
+                PlayerChangeData item = list2[index];
+                GameObject gameObject = UnityEngine.Object.Instantiate(this.mIconPrefab) as GameObject;
+                gameObject.name = "Bench";
+                UI_PlayerChangeInGameIcon component = gameObject.GetComponent<UI_PlayerChangeInGameIcon>();
+                RectTransform transform2 = gameObject.GetComponent<RectTransform>();
+                transform2.SetParent(this.mIconRoot);
+                this.mDefaultBenchUserCardId.Add(item.userCardId);
+                component.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
+                component.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
+                transform2.anchoredPosition = cBenchPosition[index];
+                transform2.localScale = VECTOR3_ONE;
+                component.gameObject.SetActive(true);
+                this.mBenchPlayerListIcon.Add(component);
+                this.mBenchPlayerListTrans.Add(transform2);
+                // This only sets the mask state here. InitPlayerIconInfo sets it to true on the
+                // first init in position-change mode.
+                if (this.mIsPositionChange)
+                {
+                    component.SetDisableMask(false);
+                }
+                index++;
+            }
+        }
+
+        public void OnResetButton()
+        {
+            UI_ConfirmDialog dialog = Singleton<Soccer.Common.UIManager>.I.CreateDialog<UI_ConfirmDialog>(ResourceInfo.UI.Common.CreateConfirmDialog(), true);
+            dialog.SetCallback(delegate {
+                dialog.Close();
+                this.InitPlayerIconInfo(this.mDeck, this.mHasHelper, false);
+                // Set to 8 so that the following ChangeIconText call wraps all icons back to
+                // display mode 0.
+                this.mDispStatusId = 8;
+                this.ChangeIconText(null);
+                this.mSubmitButton.interactable = false;
+                this.mSubmitButtonText.text = "決定";
+                this.mResetButton.interactable = false;
+                this.mRestChangeNum = 0;
+                if (this.mRestChangeNumDefault <= 0)
+                {
+                    this.mTextRestChangeNum.text = "<color=red>" + this.mRestChangeNumDefault.ToString() + "</color>/" + this.mRestChangeNumDefault.ToString();
+                }
+                else
+                {
+                    this.mTextRestChangeNum.text = this.mRestChangeNumDefault.ToString() + "/" + this.mRestChangeNumDefault.ToString();
+                }
+                this.mIsMove = false;
+                this.mIsChange = false;
+            }, delegate {
+                dialog.Close();
+            });
+            dialog.message.text = "これまでの操作をリセットします\nよろしいですか？";
+            dialog.Open();
+        }
+
+        public override void OnBackButton()
+        {
+            if (this.mStatusRoot.activeSelf)
+            {
+                this.OnTapStatusWindow();
+            }
+            else
+            {
+                this.OnTapAbilityOut(false);
+                UI_ConfirmDialog dialog = Singleton<Soccer.Common.UIManager>.I.CreateDialog<UI_ConfirmDialog>(ResourceInfo.UI.Common.CreateConfirmDialog(), true);
+                dialog.SetCallback(delegate {
+                    dialog.Close();
+                    // CallOnce is used so onBack fires at most one time.
+                    Soccer.Common.Util.Action.CallOnce(ref this.onBack);
+                }, delegate {
+                    dialog.Close();
+                });
+                if (this.mIsPositionChange)
+                {
+                    dialog.message.text = "配置変更を中止します\nよろしいですか？";
+                }
+                else
+                {
+                    dialog.message.text = "選手交代を中止します\nよろしいですか？";
+                }
+                dialog.Open();
+            }
+        }
+
+        public void OnSubmitButton()
+        {
+            UI_ConfirmDialog dialog = Singleton<Soccer.Common.UIManager>.I.CreateDialog<UI_ConfirmDialog>(ResourceInfo.UI.Common.CreateConfirmDialog(), true);
+            dialog.SetCallback(delegate {
+                dialog.Close();
+                ChangePlayerResult obj2 = new ChangePlayerResult {
+                    changedList = new List<ChangePlayerResult.ChangePlayer>()
+                };
+                // Bench icons are first reordered among themselves, then any bench icon whose
+                // index is below 12 is reported as a field/bench pair, and the icons are swapped
+                // back onto the field.
+                if (this.mIsChange)
+                {
+                    int index = 0;
+                    int count = this.mBenchPlayerListIcon.Count;
+                    while (index < count)
+                    {
+                        int num3 = 0;
+                        int num4 = this.mBenchPlayerListIcon.Count;
+                        while (num3 < num4)
+                        {
+                            if (index != num3)
+                            {
+                                if (this.mBenchPlayerListIcon[num3].GetIndex() == this.mBenchPlayerListIcon[index].GetBenchIndex())
+                                {
+                                    this.mBenchPlayerListIcon[index].Swap(this.mBenchPlayerListIcon[num3]);
+                                }
+                                num3++;
+                                continue;
+                            }
+                            num3++;
+                        }
+                        index++;
+                    }
+                    index = 0;
+                    count = this.mBenchPlayerListIcon.Count;
+                    while (index < count)
+                    {
+                        if (this.mBenchPlayerListIcon[index].GetIndex() < 12)
+                        {
+                            obj2.changedList.Add(new ChangePlayerResult.ChangePlayer { fieldIdx = this.mBenchPlayerListIcon[index].GetIndex(), benchIdx = this.mBenchPlayerListIcon[index].GetBenchIndex() });
+                        }
+                        int num5 = 0;
+                        int num6 = this.mFieldPlayerListIcon.Count;
+                        while (num5 < num6)
+                        {
+                            if (this.mBenchPlayerListIcon[index].GetBenchIndex() == this.mFieldPlayerListIcon[num5].GetIndex())
+                            {
+                                this.mFieldPlayerListIcon[num5].Swap(this.mBenchPlayerListIcon[index]);
+                                break;
+                            }
+                            num5++;
+                        }
+                        index++;
+                    }
+                }
+                if (this.mIsMove)
+                {
+                    int num7 = 0;
+                    int num8 = this.mFieldPlayerListIcon.Count;
+                    while (num7 < num8)
+                    {
+                        int num9 = 0;
+                        int num10 = this.mFieldPlayerListIcon.Count;
+                        while (num9 < num10)
+                        {
+                            if (num7 != num9)
+                            {
+                                if (this.mFieldPlayerListIcon[num9].GetIndex() == this.mFieldPlayerListIcon[num7].GetBenchIndex())
+                                {
+                                    this.mFieldPlayerListIcon[num7].Swap(this.mFieldPlayerListIcon[num9]);
+                                    Vector2 vector = this.mFieldPosition[num9];
+                                    this.mFieldPosition[num9] = this.mFieldPosition[num7];
+                                    this.mFieldPosition[num7] = vector;
+                                }
+                                num9++;
+                                continue;
+                            }
+                            num9++;
+                        }
+                        num7++;
+                    }
+                    int num11 = 0;
+                    int count = this.mFieldPosition.Count;
+                    while (num11 < count)
+                    {
+                        // Positions are stored back as fractions of the field size before being
+                        // written to the form. x is multiplied by 2, so x runs from -1 to 1 while
+                        // y runs from -0.5 to 0.5.
+                        this.mFieldPosition[num11] = new Vector2((2f * this.mFieldPosition[num11].x) / this.mFieldWidth, this.mFieldPosition[num11].y / this.mFieldHeight);
+                        num11++;
+                    }
+                    Singleton<FormManager>.I.SetFormByChangedDeckData(0, this.mFieldPosition);
+                    Singleton<PlayerManagerScript>.I.GoodAreaCorrectionReset(0, -1);
+                }
+                // Taker indices are applied even when nothing else changed.
+                Singleton<GameManagerScript>.I.mtcT0CfgPkKickPlNo = this.mPenaltyKickId;
+                Singleton<GameManagerScript>.I.mtcT0CfgFkKickPlNo = this.mFreeKickId;
+                Singleton<GameManagerScript>.I.mtcT0CfgCkKickPlNo = this.mCornerKickId;
+                // Position-change mode reports a null result, so no substitutions are sent.
+                if (this.mIsPositionChange)
+                {
+                    Soccer.Common.Util.Action.CallOnce<ChangePlayerResult>(ref this.onSubmit, null);
+                }
+                else
+                {
+                    Soccer.Common.Util.Action.CallOnce<ChangePlayerResult>(ref this.onSubmit, obj2);
+                }
+            }, delegate {
+                dialog.Close();
+            });
+            if (this.mIsMove)
+            {
+                if (this.mIsChange)
+                {
+                    dialog.message.text = "選手交代および配置変更を確定します\nよろしいですか？";
+                }
+                else
+                {
+                    dialog.message.text = "配置変更を確定します\nよろしいですか？";
+                }
+            }
+            else if (this.mIsChange)
+            {
+                dialog.message.text = "選手交代を確定します\nよろしいですか？";
+            }
+            dialog.Open();
+        }
+
+        public void OnTapAbility(int id)
+        {
+            Singleton<SoundUtil>.I.CallSysSE_Tap();
+            int index = 0;
+            int count = this.mAbilityDescs.Count;
+            while (index < count)
+            {
+                this.mAbilityDescs[index].SetActive(true);
+                index++;
+            }
+            // The ability id is resolved against the player whose status was last opened in
+            // SetStatusInfo.
+            int passiveSkillId = this.mIconStatus.GetPasiveSkillId(id);
+            if ((passiveSkillId > 0) && this.GameMatch.passiveSkills.ContainsKey(passiveSkillId))
+            {
+                this.mAbilityDesc_Title.text = this.GameMatch.passiveSkills[passiveSkillId].Name;
+                this.mAbilityDesc_Desc.text = this.GameMatch.passiveSkills[passiveSkillId].Description;
+            }
+            else
+            {
+                this.mAbilityDesc_Title.text = string.Empty;
+                this.mAbilityDesc_Desc.text = string.Empty;
+            }
+        }
+
+        public void OnTapAbilityOut(bool is_se)
+        {
+            if (is_se)
+            {
+                Singleton<SoundUtil>.I.CallSysSE_Close();
+            }
+            int index = 0;
+            int count = this.mAbilityDescs.Count;
+            while (index < count)
+            {
+                this.mAbilityDescs[index].SetActive(false);
+                index++;
+            }
+        }
+
+        public void OnTapStatusWindow()
+        {
+            // Restores the skill layout offsets that SetStatusInfo may have shifted down by 60.
+            this.OnTapAbilityOut(false);
+            int index = 0;
+            int count = this.mActSkillOffsets.Count;
+            while (index < count)
+            {
+                this.mActSkillOffsets[index].anchoredPosition = this.mActSkillOriginalPos[index];
+                index++;
+            }
+            this.mStatusRoot.SetActive(false);
+        }
+
+        private void SetStatusInfo(UI_PlayerChangeInGameIcon icon)
+        {
+            icon.SetIconSprite(this.mStatIconFace, this.mStatIconBody, this.mStatIconFrame, this.mStatIconPosition);
+            UserCardStatusModel.Param param = GameMatch.myTeam.userCardStatuses[icon.GetUserCardId()];
+            this.mIconStatus = param;
+            this.mStatusRoot.SetActive(true);
+            // The original positions are captured again each time the window opens.
+            // OnTapStatusWindow restores them on close, so the offsets never accumulate.
+            this.mActSkillOriginalPos = new List<Vector2>(this.mActSkillOffsets.Count);
+            this.mActSkillOffsetPos = new List<Vector2>(this.mActSkillOffsets.Count);
+            int index = 0;
+            int count = this.mActSkillOffsets.Count;
+            while (index < count)
+            {
+                this.mActSkillOriginalPos.Add(this.mActSkillOffsets[index].anchoredPosition);
+                // A Vector3 is converted to Vector2 here and z is dropped. The 60-unit shift makes
+                // room for the taller, scrolling skill list.
+                Vector2 vector = new Vector3(this.mActSkillOffsets[index].anchoredPosition.x, this.mActSkillOffsets[index].anchoredPosition.y - 60f, 0f);
+                this.mActSkillOffsetPos.Add(vector);
+                index++;
+            }
+            if (!string.IsNullOrEmpty(param.SpecialName))
+            {
+                this.mStatName.text = "[" + param.SpecialName + "] " + param.Name;
+            }
+            else
+            {
+                this.mStatName.text = param.Name;
+            }
+            this.mStatLv.text = "Lv." + param.Level.ToString();
+            List<int> parameterList = param.GetParameterList();
+            this.mStatParamOff.text = Mathf.Clamp(parameterList[0], 0, 0x270f).ToString();
+            this.mStatParamDef.text = Mathf.Clamp(parameterList[1], 0, 0x270f).ToString();
+            this.mStatParamTec.text = Mathf.Clamp(parameterList[2], 0, 0x270f).ToString();
+            this.mStatParamSpd.text = Mathf.Clamp(parameterList[3], 0, 0x270f).ToString();
+            this.mStatParamPow.text = Mathf.Clamp(parameterList[4], 0, 0x270f).ToString();
+            this.mStatParamSta.text = Mathf.Clamp(parameterList[5], 0, 0x270f).ToString();
+            int limitBreakCount = param.LimitBreakCount;
+            index = 0;
+            count = this.mStatLimitBreak.Count;
+            while (index < count)
+            {
+                if (limitBreakCount > index)
+                {
+                    this.mStatLimitBreak[index].sprite = this.mStatSpriteLimitBreakOn;
+                }
+                else
+                {
+                    this.mStatLimitBreak[index].sprite = this.mStatSpriteLimitBreakOff;
+                }
+                index++;
+            }
+            // The total is clamped to 99999 here, wider than the 9999 used on the icons.
+            this.mStatParamTotal.text = Mathf.Clamp(param.GetTotalPower(), 0, 0x1869f).ToString();
+            List<int> item = new List<int>(5);
+            if (param.ActionSkillId != 0)
+            {
+                item.Add(param.ActionSkillId);
+            }
+            if (param.ActionSkillId2 != 0)
+            {
+                item.Add(param.ActionSkillId2);
+            }
+            if (param.ActionSkillId3 != 0)
+            {
+                item.Add(param.ActionSkillId3);
+            }
+            if (param.ActionSkillId4 != 0)
+            {
+                item.Add(param.ActionSkillId4);
+            }
+            if (param.ActionSkillId5 != 0)
+            {
+                item.Add(param.ActionSkillId5);
+            }
+            List<int> list2 = new List<int>(5);
+            // The level list is filled under the same conditions as the id list, so item[i] and
+            // list2[i] stay aligned.
+            if (param.ActionSkillId != 0)
+            {
+                list2.Add(param.ActionSkillLv);
+            }
+            if (param.ActionSkillId2 != 0)
+            {
+                list2.Add(param.ActionSkillLv2);
+            }
+            if (param.ActionSkillId3 != 0)
+            {
+                list2.Add(param.ActionSkillLv3);
+            }
+            if (param.ActionSkillId4 != 0)
+            {
+                list2.Add(param.ActionSkillLv4);
+            }
+            if (param.ActionSkillId5 != 0)
+            {
+                list2.Add(param.ActionSkillLv5);
+            }
+            RectTransform component = this.mActSkillScroll.gameObject.GetComponent<RectTransform>();
+            // Children are destroyed from the end so the child indices stay valid while looping.
+            for (int i = this.mActSkillRootRT.childCount - 1; i >= 0; i--)
+            {
+                UnityEngine.Object.Destroy(this.mActSkillRootRT.GetChild(i).gameObject);
+            }
+            // Two or more action skills use the scroll list with height 216. A single skill or
+            // none uses the fixed block with height 160.
+            if (item.Count > 1)
+            {
+                GameObject child;
+                this.mActSkillPrefab.SetActive(true);
+                index = 0;
+                count = item.Count;
+                while (index < count)
+                {
+                    if (item[index] != 0)
+                    {
+                        child = UnityEngine.Object.Instantiate(this.mActSkillPrefab) as GameObject;
+                        child.transform.FindChild("ActSkillName").GetComponent<Text>().text = GameMatch.actionSkills[item[index]].Name;
+                        // Stored levels are zero-based. For example, a stored 0 is displayed as
+                        // "Lv.1".
+                        child.transform.FindChild("ActSkillLv").GetComponent<Text>().text = "Lv." + (list2[index] + 1).ToString();
+                        child.transform.FindChild("ActSkillDesc").GetComponent<Text>().text = GameMatch.actionSkills[item[index]].Description;
+                        child.GetComponentInChildren<UI_StrongPointController>().SetStrongPointBit(GameMatch.actionSkills[item[index]].PlayerGridArea);
+                        child.GetComponent<RectTransform>().SetParent(this.mActSkillRootRT);
+                        child.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+                        this.mActSkillScroll.enabled = true;
+                    }
+                    index++;
+                }
+                this.mActSkillScroll.verticalNormalizedPosition = 1f;
+                // The prefab is used as a template while active and hidden again once the copies
+                // are made.
+                this.mActSkillPrefab.SetActive(false);
+                component.sizeDelta = new Vector2(component.sizeDelta.x, 216f);
+                index = 0;
+                count = this.mActSkillOffsets.Count;
+                while (index < count)
+                {
+                    this.mActSkillOffsets[index].anchoredPosition = this.mActSkillOffsetPos[index];
+                    index++;
+                }
+                this.mActSkillOffsetHeight = 60f;
+            }
+            else if (item.Count == 1)
+            {
+                this.mActSkillPrefab.SetActive(true);
+                this.mTextSkill_ActSkillTitle.text = GameMatch.actionSkills[param.ActionSkillId].Name;
+                this.mTextSkill_ActSkillDesc.text = GameMatch.actionSkills[param.ActionSkillId].Description;
+                this.mStatSkillArea.SetStrongPointBit(GameMatch.actionSkills[param.ActionSkillId].PlayerGridArea);
+                this.mTextSkill_ActSkillLevel.text = "Lv." + (param.ActionSkillLv + 1).ToString();
+                this.mActSkillScroll.enabled = false;
+                component.sizeDelta = new Vector2(component.sizeDelta.x, 160f);
+                index = 0;
+                count = this.mActSkillOffsets.Count;
+                while (index < count)
+                {
+                    this.mActSkillOffsets[index].anchoredPosition = this.mActSkillOriginalPos[index];
+                    index++;
+                }
+                this.mActSkillOffsetHeight = 0f;
+            }
+            else
+            {
+                this.mActSkillPrefab.SetActive(true);
+                this.mTextSkill_ActSkillTitle.text = "無し";
+                this.mTextSkill_ActSkillDesc.text = string.Empty;
+                this.mTextSkill_ActSkillLevel.text = string.Empty;
+                this.mStatSkillArea.SetStrongPointBit(0);
+                component.sizeDelta = new Vector2(component.sizeDelta.x, 160f);
+                index = 0;
+                count = this.mActSkillOffsets.Count;
+                while (index < count)
+                {
+                    this.mActSkillOffsets[index].anchoredPosition = this.mActSkillOriginalPos[index];
+                    index++;
+                }
+                this.mActSkillOffsetHeight = 0f;
+            }
+            int num5 = 0;
+            bool flag = false;
+            index = 0;
+            count = this.mTextSkill_AbilityTitles.Count;
+            while (index < count)
+            {
+                int num6 = param.GetPasiveSkillId(index + 1);
+                if ((num6 > 0) && this.GameMatch.passiveSkills.ContainsKey(num6))
+                {
+                    this.mTextSkill_AbilityBG[index].SetActive(true);
+                    this.mTextSkill_AbilityStar[index].SetActive(true);
+                    this.mTextSkill_AbilityTitles[index].text = this.GameMatch.passiveSkills[num6].Name;
+                    // num5 records the last slot index that holds an ability, and the background
+                    // height depends on it. Slots 0–1 give 486, 2–3 give 528, and 4 or more give
+                    // 570, each plus the skill offset.
+                    num5 = index;
+                    flag = true;
+                }
+                else
+                {
+                    this.mTextSkill_AbilityTitles[index].text = string.Empty;
+                    this.mTextSkill_AbilityBG[index].SetActive(false);
+                    this.mTextSkill_AbilityStar[index].SetActive(false);
+                }
+                index++;
+            }
+            if (flag)
+            {
+                this.mAbilityNoneText.text = string.Empty;
+            }
+            else
+            {
+                this.mAbilityNoneText.text = "無し";
+                this.mAbilityInputDesc.text = string.Empty;
+            }
+            if (num5 < 2)
+            {
+                this.mStatusBG.sizeDelta = new Vector2(this.mStatusBG.sizeDelta.x, 486f + this.mActSkillOffsetHeight);
+                this.mAbilityBG.sizeDelta = new Vector2(this.mAbilityBG.sizeDelta.x, 91f);
+            }
+            else if (num5 < 4)
+            {
+                this.mStatusBG.sizeDelta = new Vector2(this.mStatusBG.sizeDelta.x, 528f + this.mActSkillOffsetHeight);
+                this.mAbilityBG.sizeDelta = new Vector2(this.mAbilityBG.sizeDelta.x, 133f);
+            }
+            else
+            {
+                this.mStatusBG.sizeDelta = new Vector2(this.mStatusBG.sizeDelta.x, 570f + this.mActSkillOffsetHeight);
+                this.mAbilityBG.sizeDelta = new Vector2(this.mAbilityBG.sizeDelta.x, 175f);
+            }
+        }
+    }
+}

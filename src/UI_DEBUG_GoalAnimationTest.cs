@@ -1,0 +1,9 @@
+using UnityEngine;
+using Soccer.Common;
+
+/// <summary>
+/// Has no members of its own.
+/// </summary>
+public class UI_DEBUG_GoalAnimationTest : UIController {
+
+}

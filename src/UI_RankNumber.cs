@@ -1,0 +1,164 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Draws a rank from sprite images, cloned from ImageBase, as the digits with separators every
+/// three places, followed by a unit mark.
+/// </summary>
+public class UI_RankNumber : MonoBehaviour
+{
+	[SerializeField]
+	private GameObject ImageBase = null;
+
+	[SerializeField]
+	private Sprite[] NumSprite = null;
+
+	[SerializeField]
+	private Sprite CommmaSprite = null;
+
+	[SerializeField]
+	private Sprite UnitSprite = null;
+
+	[SerializeField]
+	private Sprite OutRange = null;
+
+	[SerializeField]
+	private Sprite Hyphen = null;
+
+	public void SetNoRank()
+	{
+		// Clears the previously drawn sprites but keeps the template, since it is a child of this
+		// object.
+		foreach (Transform item in base.transform)
+		{
+			if (item != base.transform && item != ImageBase.transform)
+			{
+				UnityEngine.Object.Destroy(item.gameObject);
+			}
+		}
+		this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = Hyphen;
+		this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = Hyphen;
+		this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = Hyphen;
+		this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = UnitSprite;
+	}
+
+	public void SetRank(int rank)
+	{
+		foreach (Transform item in base.transform)
+		{
+			if (item != base.transform && item != ImageBase.transform)
+			{
+				UnityEngine.Object.Destroy(item.gameObject);
+			}
+		}
+		if (rank > 0)
+		{
+			// The digits are walked from the most significant place down. A separator goes in
+			// front of each group of three, so 1234567 is drawn as 1,234,567.
+			int num = rank.ToString().Length;
+			for (int num2 = num; num2 > 0; num2--)
+			{
+				Image component;
+				if (num2 != num && num2 % 3 == 0)
+				{
+					component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+					component.sprite = CommmaSprite;
+				}
+				int num3 = 1;
+				for (int i = 0; i < num2 - 1; i++)
+				{
+					num3 *= 10;
+				}
+				// Pulls out the digit at the current place, for example 1234567 / 1000 % 10 gives
+				// 4.
+				int num4 = rank / num3 % 10;
+				component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+				component.sprite = NumSprite[num4];
+			}
+			this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = UnitSprite;
+		}
+		else
+		{
+			// A rank of zero or less shows the out-of-range sprite and no unit.
+			this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = OutRange;
+		}
+	}
+
+	/// <summary>
+	/// Draws a range as low–high. The arguments are swapped into order first, and equal values are
+	/// drawn as a single rank.
+	/// </summary>
+	public void SetRank(int rank1, int rank2)
+	{
+		if (rank1 == rank2)
+		{
+			SetRank(rank1);
+			return;
+		}
+		if (rank1 > rank2)
+		{
+			int num = rank1;
+			rank1 = rank2;
+			rank2 = num;
+		}
+		foreach (Transform item in base.transform)
+		{
+			if (item != base.transform && item != ImageBase.transform)
+			{
+				UnityEngine.Object.Destroy(item.gameObject);
+			}
+		}
+		if (rank1 > 0)
+		{
+			int num2 = rank1.ToString().Length;
+			for (int num3 = num2; num3 > 0; num3--)
+			{
+				Image component;
+				if (num3 != num2 && num3 % 3 == 0)
+				{
+					component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+					component.sprite = CommmaSprite;
+				}
+				int num4 = 1;
+				for (int i = 0; i < num3 - 1; i++)
+				{
+					num4 *= 10;
+				}
+				int num5 = rank1 / num4 % 10;
+				component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+				component.sprite = NumSprite[num5];
+			}
+		}
+		this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = Hyphen;
+		// A non-positive upper bound leaves only the lower number and the hyphen, with no unit,
+		// which reads as an open-ended range.
+		if (rank2 > 0)
+		{
+			int num6 = rank2.ToString().Length;
+			for (int num7 = num6; num7 > 0; num7--)
+			{
+				Image component;
+				if (num7 != num6 && num7 % 3 == 0)
+				{
+					component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+					component.sprite = CommmaSprite;
+				}
+				int num8 = 1;
+				for (int j = 0; j < num7 - 1; j++)
+				{
+					num8 *= 10;
+				}
+				int num9 = rank2 / num8 % 10;
+				component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+				component.sprite = NumSprite[num9];
+			}
+			this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = UnitSprite;
+		}
+	}
+
+	[ContextMenu("Test")]
+	public void TestSet()
+	{
+		SetRank(1234567);
+	}
+}
