@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Soccer.Common;
-using Soccer.Common.AjaxTopController.Top.Model;
 
 public class CardCheckScene : MonoBehaviour {
 	public UnityEngine.UI.InputField m_Input;

@@ -37,6 +37,9 @@ public class CharaLoadData {
 		League,		// LM
 		Story,		// Story
 		GachaTop,	// GachaTop
+		Opening = InGameOpening,	// 試合中 オープニング
+		HalfTime = CheerHalfTime,	// ハーフタイム
+		TYPE_PL = InGame,	// 選手
 	};
 	
 	public CharaType chrType;

@@ -499,7 +499,7 @@ public class ChrModelManager : Singleton<ChrModelManager>
     /// If the bundle is absent, the cache entry is still added with a null controller, so later
     /// calls do not retry the bundle.
     /// </summary>
-    private void BindAnimation(GameObject tarGo, CharaLoadData.CharaAnimType animCtrlType, bool removeAnimator = true)
+    public void BindAnimation(GameObject tarGo, CharaLoadData.CharaAnimType animCtrlType, bool removeAnimator = true)
     {
         Animator animator = tarGo.GetComponentInChildren<Animator>();
         if (animator != null)

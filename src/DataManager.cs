@@ -430,6 +430,7 @@ public class DataManager : Singleton<DataManager>, Soccer.Common.IModelEventLisi
         OtherMatch,                 // 通常の試合
         FriendMatchNotTown,         // 学校のない友好度マッチ
         FriendMatchTown,            // 学校のある友好度マッチ
+        None = OtherMatch,          // 友好度マッチでない
     }
 
     //サーバ閉鎖状態

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Soccer.Common.Loading;
 using Soccer.UI.Common;
 
 /// <summary>

@@ -334,6 +334,11 @@ public enum LAYERNO {
 	GoalNet,	//ゴールネットレイヤー
 	NO_30,
 	NO_31,
+
+	// 街（別名）
+	GROUND		= FixMap,	//街の地面
+	TOWNOBJ		= TownObj,	//街の建物（タッチ判定）
+	TownEffect	= Any1,		//街のエフェクト
 }
 
 //6-1-1-1-22	キックID
@@ -419,6 +424,50 @@ public enum KICKID{
 	/// The implicit run ends here: K_NONE is 0 and this member is 58.
 	/// </summary>
 	GK_LONG_FLY,					//ゴールキック	ロング
+
+	// 試合中のキック（59から）
+	SHOOT_KICK,						//シュート
+	SHOOT_GRN,						//グランダーシュート
+	SHOOT_SLIDING,					//スライディングシュート
+	SHOOT_DIVING,					//ダイビングヘッドシュート
+	PASS_KICK,						//パス
+	CENTERING_KICK,					//センタリング
+	FOOT_SHOOT_FLY,					//足ボレーシュート
+	BODY_SHOOT_FLY,					//胴ボレーシュート
+	HEAD_SHOOT_FLY,					//頭ボレーシュート
+	HEAD2_SHOOT_FLY,				//頭ボレーシュート（ゴールエリア内）
+	J_HEAD_SOWN_SHOOT_FLY,			//ジャンプヘッド（叩きつけ）シュート
+	THROWIN_FLY,					//スローイン
+	CK_GRN,							//コーナーキック	グランダー
+	CK_FLY,							//コーナーキック	フライ
+	FREE_CUR_GRN,					//フリーキック	カーブ	グランダー
+	FREE_CUR_FLY,					//フリーキック	カーブ	フライ
+	FREE_GRN0,						//フリーキック	グランダー
+	FREE_FLY0,						//フリーキック	フライ
+	FREE_FLY2,						//フリーキック	フライ（グリッド3・4行）
+	GK_GRN,							//ゴールキック	グランダー
+	GK_FLY,							//ゴールキック	フライ
+	GK_TAP_GRN,						//キーパー	タップキック	グランダー
+	GK_THR_LOB,						//キーパー	スロー	ロブ
+	GK_THR_FLY,						//キーパー	スロー	フライ
+	GK_THR_INN,						//キーパー	スローパス	インサイド
+	GK_THR_LOW,						//キーパー	スローパス	ロー
+	GK_FLK_GRN,						//キーパー	フリックパス	グランダー
+	GK_FLK_FLY,						//キーパー	フリックパス	フライ
+	K_SP_SHOOT_GRN,					//特殊グランダーシュート
+	// コントラスト（アクション）版
+	ACTION_SHOOT_KICK,
+	ACTION_SHOOT_SLIDING,
+	ACTION_SHOOT_DIVING,
+	ACTION_PASS_KICK,
+	ACTION_CENTERING_KICK,
+	ACTION_FOOT_SHOOT_FLY,
+	ACTION_BODY_SHOOT_FLY,
+	ACTION_HEAD_SHOOT_FLY,
+	ACTION_FOOT_PASS_FLY,
+	ACTION_BODY_PASS_FLY,
+	ACTION_THROWIN_FLY,
+	NULL = -1,						//特殊キックなし
 	
 //*------------------------------------------------------------------*
 //* 6-1-1-4-1	アシストシュートチェック アシストチェックGr最大表示テーブル
@@ -1059,6 +1108,14 @@ public enum PlMovePhase {
 	PLM_BB_BATTER		= 45,	// バッター
 
 	PLM_EXTRA_SKILL		= 46,	// 必殺キック
+
+	PLM_INPUT			= 47,	// 入力待ち
+
+	// 別名
+	PLM_NONE			= PLM_WAIT,				// 待機
+	PLM_IDOL			= PLM_WAIT,				// 待機
+	PLM_PASSIVE			= PLM_PASSIVE_SKILL,	// パッシブスキル発動
+	TACKLE				= PLM_TACKLE,			// タックル
 
 }
 

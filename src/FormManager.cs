@@ -1343,6 +1343,11 @@ public partial class FormManager : Singleton<FormManager>
 		return refPos + mMapCenter;
 	}
 
+	public void GetMapPos( ref Vector3 pos, ref Vector3 mapPos )
+	{
+		mapPos = GetMapPos( pos );
+	}
+
 	/// <summary>
 	/// PC上の座標を参照して実データ座標(フィールドサイズ)の座標を取得
 	/// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using InClassUtil;
 
 public class GachaBall : MonoBehaviour
 {

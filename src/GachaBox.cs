@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Soccer;
 using Soccer.Common;
-using Soccer.Common.Util.Extension;
 using UnityEngine;
 using UnityEngine.UI;
 using Soccer.UI.Tutorial;
@@ -163,7 +162,7 @@ public class GachaBox : MonoBehaviour
             GameObject gacha_demo_card_normal_go = UnityEngine.Object.Instantiate(cardMdlGo);
             gacha_demo_card_normal_go.name = "normal";
             GachaKira kira = gacha_demo_card_normal_go.AddComponent<GachaKira>();
-            kira.SetMaterial( mGachaScr.CardKiraMaterial );
+            kira.SetMaterial( mGachaScr.CardKiraMaterial, false );
             kira.StartEffect();
             gacha_demo_card_normal_go.transform.SetParent(demo_card.transform, false);
 
@@ -256,7 +255,7 @@ public class GachaBox : MonoBehaviour
 			var index = i;
 			//チュートリアル中は単発ガチャを表示しない
 			bool gacha_is_active = true;
-			if ( isTutorial && mCabinet.gachas[index].Type != UserGachaModelAbstract.Type.Normal)
+			if ( isTutorial && mCabinet.gachas[index].Type != (int)UserGachaModelAbstract.Type.Normal)
 			{
 			    gacha_is_active = false;
 			}
@@ -280,7 +279,7 @@ public class GachaBox : MonoBehaviour
             // Moves the ticket button to the end of its parent, after the cloned draw buttons.
             ticketGachaButtonGo.transform.SetSiblingIndex(ticketGachaButtonGo.transform.parent.childCount - 1);
             ticketNumText.text = string.Format("{0}", ticket_num);
-            ticketButtonImg.sprite = mGachaScr.GetGachaButton(UserGachaModelAbstract.Type.Normal);
+            ticketButtonImg.sprite = mGachaScr.GetGachaButton((int)UserGachaModelAbstract.Type.Normal);
             ticketImg.SetAssetBundleSprite( AssetBundleManager.Icon.GachaTicket(GACHA_TYPE_ONETIME, cabinet.ButtonId) );
             // An ExpireAt of zero leaves limit_time at -1, which is shown as "-".
             if(limit_time <= 0)
@@ -314,7 +313,7 @@ public class GachaBox : MonoBehaviour
                 mGachaButtonStop = true;
                 mGachaScr.DrawGacha(mCabinet.gachas [gachaIndex], mCabinet.ButtonId, false, 
 				() => {//成功
-					if ( mCabinet.gachas [gachaIndex].Type == UserGachaModelAbstract.Type.Once )
+					if ( mCabinet.gachas [gachaIndex].Type == (int)UserGachaModelAbstract.Type.Once )
 					{
 						// A one-time draw is removed after success, which shifts later indices;
 						// buttons already made still hold their old index.

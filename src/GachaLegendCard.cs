@@ -12,6 +12,8 @@ public class GachaLegendCard : MonoBehaviour {
     Normal      = 1, //!< 通常演出.
     Pickup      = 2, //!< ピックアップ演出.
     Gacha       = 3, //!< ガチャ用演出.
+    New         = 4, //!< ガチャ結果 新規入手.
+    Duplicated  = 5, //!< ガチャ結果 重複.
   }
 
   //! 手札のステップ番号を格納します

@@ -25,6 +25,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             RESTART,        //リトライ
             WAIT,           //何もしない
             TIMEUP,         //タイムアップ
+            GAMESET,        //ゲームセット（結果へ）
         }
 
         //---------------------------------------

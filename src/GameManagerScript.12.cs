@@ -1,19 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Soccer.Front;
-using Soccer.Front.UI;
-using Soccer.GameData;
 using Soccer.Common;
 using Soccer.UI.Dialog;
-using Soccer.UI.Event;
 using Soccer.UI;
 using System;
-using Soccer.Base;
-using Soccer.VoiceSheet;
 using System.Linq;
-using EasyMotion2D;
 using UnityEngine.EventSystems;
-using Soccer.SoundSheet;
 
 public partial class GameManagerScript : Singleton<GameManagerScript>
 {
@@ -448,7 +440,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     }
 
     // カメラデモの終了チェック（負数の間は継続）
-    private float MtcCamDemoEndCheck(float tchFadeOutTime, bool uiCanscel = false)
+    private float MtcCamDemoEndCheck(float tchFadeOutTime = -1f, bool uiCanscel = false)
     {
         float fadeTime = -1f;
         if (CameraScr.IsAnimCameraEnd())

@@ -433,7 +433,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				if (MtcMode == MTC_MODE.TUTO) {
 					uiInGame.OnInGameTuto();
 				}
-				else if (Singleton<DataManager>.I.SceneData.MatchType != Soccer.Common.MatchType.None) // フレ、フレ２、LBの場合
+				else if (Singleton<DataManager>.I.SceneData.MatchType != DataManager.MatchType.None) // フレ、フレ２、LBの場合
 				{
 					uiInGame.InFriendMatchRetire();
 				}

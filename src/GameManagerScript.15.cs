@@ -1,7 +1,4 @@
-using srutil;
 using Soccer.Common;
-using SplineMesh;
-using sprtutil;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -623,12 +620,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         if (this.GmPlayerGos[defTm, checkWm] == null)
         {
             // The table is already used up, so the index is never read past its end.
-            if (this.WallHelperTbl.Length == MtcWallHelpIndex) return (-1);
+            if (WallHelperTbl.Length == MtcWallHelpIndex) return (-1);
 
-            while (this.GmPlayerGos[defTm, this.WallHelperTbl[MtcWallHelpIndex]] == null)
+            while (this.GmPlayerGos[defTm, WallHelperTbl[MtcWallHelpIndex]] == null)
             {
                 MtcWallHelpIndex++;
-                if (this.WallHelperTbl.Length == MtcWallHelpIndex)
+                if (WallHelperTbl.Length == MtcWallHelpIndex)
                 {
                     checkWm = -1;
                     break;
@@ -636,7 +633,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             }
             if (checkWm >= 0)
             {
-                checkWm = this.WallHelperTbl[MtcWallHelpIndex];
+                checkWm = WallHelperTbl[MtcWallHelpIndex];
                 MtcWallHelpIndex++;
             }
         }
@@ -653,12 +650,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
         if (this.GmPlayerGos[defTm, checkWm] == null)
         {
-            if (this.WallHelperTbl.Length == MtcWallHelpIndex) return (-1);
+            if (WallHelperTbl.Length == MtcWallHelpIndex) return (-1);
 
-            while (this.GmPlayerGos[defTm, posIds[this.WallHelperTbl[MtcWallHelpIndex]]] == null)
+            while (this.GmPlayerGos[defTm, posIds[WallHelperTbl[MtcWallHelpIndex]]] == null)
             {
                 MtcWallHelpIndex++;
-                if (this.WallHelperTbl.Length == MtcWallHelpIndex)
+                if (WallHelperTbl.Length == MtcWallHelpIndex)
                 {
                     checkWm = -1;
                     break;
@@ -666,7 +663,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             }
             if (checkWm >= 0)
             {
-                checkWm = posIds[this.WallHelperTbl[MtcWallHelpIndex]];
+                checkWm = posIds[WallHelperTbl[MtcWallHelpIndex]];
                 MtcWallHelpIndex++;
             }
         }

@@ -1,10 +1,7 @@
-using H2000Library;
 using Soccer.Common;
 using Soccer.UI.Tutorial;
 using UnityEngine;
 using Soccer;
-using Soccer.Message;
-using Soccer.Common.Manager;
 using DG.Tweening;
 
 public partial class GameManagerScript : Singleton<GameManagerScript>

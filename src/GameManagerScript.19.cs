@@ -82,6 +82,14 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 		private int mRequestAdvice;
 
+		// アドバイスの依頼id（mCheckAdvice のビット番号）
+		protected const int ADVICE_NONE = 0;
+		protected const int ADVICE_OUTSIDE_AREA = 1;
+		protected const int ADVICE_FAILED_BALLOUT = 2;
+		protected const int ADVICE_FAILED_ENEMY_BALLGET = 3;
+		protected const int ADVICE_REQUEST_BLOCK_KEEPER = 4;
+		protected const int ADVICE_REQUEST_GUIDANCE = 5;
+
 		private bool[][] mUsePlayers;
 
 		protected HintControl hintControl;

@@ -2,12 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Device;
 using Soccer.Common;
-using Soccer.GameDefine;
-using MP;
-using Format;
-using MatchDataExpansion;
 
 [System.Serializable]
 public class ResultBaseball

@@ -1,13 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
-using PuniconDefine;
 using DG.Tweening;
 using System.Collections.Generic;
 using Soccer.UI.Tutorial;
 using Soccer.Common;
-using SaveData;
-using Soccer.Common.ServerApi.ApiSchema.Game.Match;
 
 /*!
 @file GameManagerScript.cs

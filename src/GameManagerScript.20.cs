@@ -1,11 +1,6 @@
-using Live.Event;
 
 using Soccer.Common;
-using Soccer.Define;
-using Soccer.Extensions;
 using Soccer.UI.Dialog;
-using MessagePack;
-using Soccer.UI.Model;
 using Soccer.UI.Tutorial;
 
 using Training.UI;
@@ -16,14 +11,12 @@ using UnityEngine.UI;
 
 using DG.Tweening;
 
-using indigo;
+using SoundManager = indigo.SoundManager;
 
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using GameSetting = Soccer.Common.GameSetting;
-using PlCurve3dDataList = PlayerDataManagerScript.CurveDataInfo3DList;
 using Training;
 
 public partial class GameManagerScript : Singleton<GameManagerScript>

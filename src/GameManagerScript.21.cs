@@ -542,13 +542,13 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				switch (kickData.mKickType)
 				{
 					case (int)BB_KickType.SENT_TYPE_THROW:
-						iconType = (int)BaseballGameDialog.KICK_ICON_TYPE.THROW;
+						iconType = (int)Soccer.UI.Dialog.UI_BaseballGameDialog.KICK_ICON_TYPE.THROW;
 						break;
 					case (int)BB_KickType.SENT_TYPE_PUSH:
-						iconType = (int)BaseballGameDialog.KICK_ICON_TYPE.PUSH;
+						iconType = (int)Soccer.UI.Dialog.UI_BaseballGameDialog.KICK_ICON_TYPE.PUSH;
 						break;
 					case (int)BB_KickType.SENT_TYPE_TSUMA:
-						iconType = (int)BaseballGameDialog.KICK_ICON_TYPE.TSUMA;
+						iconType = (int)Soccer.UI.Dialog.UI_BaseballGameDialog.KICK_ICON_TYPE.TSUMA;
 						break;
 				}
 
@@ -556,16 +556,16 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				// only when a control player exists.
 				if (kickData.mCurve)
 				{
-					iconType = (int)BaseballGameDialog.KICK_ICON_TYPE.CURVE_BOTH;
+					iconType = (int)Soccer.UI.Dialog.UI_BaseballGameDialog.KICK_ICON_TYPE.CURVE_BOTH;
 					if (mControlPlayer != null)
 					{
 						if (mControlPlayer.Param.dominantFoot == (int)BB_DOMINANT_FOOT.RIGHT)
 						{
-							iconType = (int)BaseballGameDialog.KICK_ICON_TYPE.CURVE_R;
+							iconType = (int)Soccer.UI.Dialog.UI_BaseballGameDialog.KICK_ICON_TYPE.CURVE_R;
 						}
 						else
 						{
-							iconType = (int)BaseballGameDialog.KICK_ICON_TYPE.CURVE_L;
+							iconType = (int)Soccer.UI.Dialog.UI_BaseballGameDialog.KICK_ICON_TYPE.CURVE_L;
 						}
 					}
 				}

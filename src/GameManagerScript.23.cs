@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boomlagoon.JSON;
 using Training;
 
 public partial class GameManagerScript : Singleton<GameManagerScript> {

@@ -97,7 +97,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			}
 
 			//得点表示セット
-			gameMgr.trainingUI.SetContinuePass(continueSuccessCount, isPopup: true);
+			gameMgr.trainingUI.SetContinuePass(continueSuccessCount, is_anm: true);
 			// The pass count is shown and then reset for every outcome, including the branches
 			// that do nothing else.
 			ResetContinueSuccessCount();
@@ -345,6 +345,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 		enum GAME_START_PHASE {
 			SETUP = 0,
 			FINISH = 1,
+			START_WAIT = FINISH,	// マップイン後そのまま開始
 		}
 
 		enum IN_GAME_PHASE {
@@ -706,9 +707,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 		}
 
 		//--------------------------------------------------
-		protected override void PlayTelopMiss(Action callback, bool fade_out = true, float posx = 0f, float posy = 0f) {
+		protected override void PlayTelopMiss(Action callback, bool fade_out = true, float posx = 0f, float posy = 0f, bool isPlaySe = true) {
 			if (mBallCounter.RemainingBalls > 0) {
-				base.PlayTelopMiss(callback, fade_out, posx, posy);
+				base.PlayTelopMiss(callback, fade_out, posx, posy, isPlaySe);
 			} else {
 				// On the last ball, the miss telop goes straight to the finish check without
 				// fading.

@@ -1,18 +1,10 @@
 using Soccer.Common;
-using Soccer.Live;
-using Soccer.PlayerControl;
 using UnityEngine;
 using Training;
 using Training.UI;
-using Soccer.Chat;
-using Soccer.Story;
-using Button = Soccer.Common.ButtonControl.Button;
-using SceneFramework;
-using SceneFramework.Command;
 using System;
 using UnityEngine.UI;
 using DG.Tweening;
-using Soccer.Common.PassFourTeam;
 
 
 public partial class GameManagerScript :Singleton<GameManagerScript> {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using App.CatchgameProductModel;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 using Soccer.Common;
@@ -36,7 +35,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             NEXT_POS,
             WAIT,
             TALK_END_WAIT,
-            TRAINING_COMP
+            TRAINING_COMP,
+            PLAY_TELOP,         // テロップ再生中
+            PLAY_TELOP_EXE,     // テロップ再生後の処理中
+            NEXT_TAP,           // 次のタップ位置へ
         }
 
         private enum TUTO_STEP
@@ -51,7 +53,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         private enum GAME_RESULT_PHASE
         {
             INIT = 0,
-            WAIT
+            WAIT,
+            CHECK_CONDITION = INIT,
         }
 
         #endregion

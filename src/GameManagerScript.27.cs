@@ -1,14 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using DB;
 using Training;
-using Training.PointEffectManager;
-using Training.PlayPointManager;
 using Soccer;
-using Soccer.GameDefine;
 using Soccer.Common;
-using MP;
-using Format;
 
 public partial class GameManagerScript : Singleton<GameManagerScript>
 {
@@ -675,27 +669,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         public string name;
     }
 
-    protected enum TMAIN_PHASE{
-        TMAIN_INIT = 0,
-        TMAIN_MOVE,
-        TMAIN_END,
-        TMAIN_RETIRE,
-    }
-
     public enum TRAINING_PATTERN{
         A = 0,
         B,
         C,
         D,
         E,
-    }
-
-    protected enum TUTO_PHASE{
-        TUTO_NONE = 0,
-        TUTO_PUNI,
-        TUTO_KICK,
-        TUTO_SHOOT,
-        TUTO_ACTSKL,
     }
 
 	public delegate void techPtsCallBack( GameTechPtsData TechPtsData );

@@ -171,11 +171,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
                 // mCaptainIndex 3 marks players[2], and 0 marks nobody. Non-captains get mark 0.
                 captMarkNo = (i + 1 == teamInfo.mCaptainIndex) ? plStatus.captainMarkNoGK : 0;
                 loadData.Add(new CharaLoadDataGK(plStatus.modelTypeGK, plStatus.modelId, plStatus.uniformIdGK, plStatus.gloveName, plStatus.spikeName, plStatus.uniformNumber, 
-                    captMarkNo, false, CharaLoadData.CharaAnimType.InGame, (0 < animSklCnt) ? animSkillNo : null, plStatus.goalAnimation, plStatus.enemyGoalAnimation, checkMask: 0));
+                    captMarkNo, false, CharaLoadData.CharaAnimType.InGame, (0 < animSklCnt) ? animSkillNo : null, plStatus.goalAnimation, plStatus.enemyGoalAnimation, headId: 0));
             } else {
                 captMarkNo = (i + 1 == teamInfo.mCaptainIndex) ? plStatus.captainMarkNoFP : 0;
                 loadData.Add(new CharaLoadDataPlayer(plStatus.modelTypeFP, plStatus.modelId, plStatus.uniformIdFP, plStatus.gloveName, plStatus.spikeName, plStatus.uniformNumber, 
-                    captMarkNo, false, CharaLoadData.CharaAnimType.InGame, (0 < animSklCnt) ? animSkillNo : null, plStatus.goalAnimation, plStatus.enemyGoalAnimation, checkMask: 0));
+                    captMarkNo, false, CharaLoadData.CharaAnimType.InGame, (0 < animSklCnt) ? animSkillNo : null, plStatus.goalAnimation, plStatus.enemyGoalAnimation, headId: 0));
             }
         }
 	}
@@ -203,10 +203,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			
 			if (isGK) {
 				loadData.Add(new CharaLoadDataPlayer(plStatus.modelTypeFP, plStatus.modelId, plStatus.uniformIdFP, plStatus.gloveName, plStatus.spikeName, plStatus.uniformNumber,
-					0, false, CharaLoadData.CharaAnimType.InGame, null, null, null, checkMask: 0));
+					0, false, CharaLoadData.CharaAnimType.InGame, null, null, null, headId: 0));
 			} else {
 				loadData.Add(new CharaLoadDataGK(plStatus.modelTypeGK, plStatus.modelId, plStatus.uniformIdGK, plStatus.gloveName, plStatus.spikeName, plStatus.uniformNumber,
-					0, false, CharaLoadData.CharaAnimType.InGame, null, null, null, checkMask: 0));
+					0, false, CharaLoadData.CharaAnimType.InGame, null, null, null, headId: 0));
 			}
 		}
 	}
@@ -338,7 +338,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 
     // プレイヤー毎のシャドウ生成
     // チーム数ではないので注意
-    public ShadowScript CreateShadow(GameObject MasterGo, float size) {
+    public ShadowScript CreateShadow(GameObject MasterGo, float size = 1.0f) {
         GameObject Go = (GameObject)Instantiate(ShadowPrefab);
             GameObjSetSceneClild(Go);
         ShadowScript ssc = Go.GetComponent<ShadowScript>();
@@ -656,17 +656,17 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
         if(plScr.GetPlayerTm() == 0){
             mSkillTipsScr.SkillHintSetUp(plScr);
 
-            QuasatiaKickHint.SetActive(true);
+            NakamuraKickHint.SetActive(true);
         } else {
-            QuasatiaKickHint.SetActive(false);
+            NakamuraKickHint.SetActive(false);
         }
     }
 
     // スキルヒント解除
     public void SkillHintOff(){
-        if(QuasatiaKickHint != null){
-            if(QuasatiaKickHint.activeSelf){
-                QuasatiaKickHint.SetActive(false);
+        if(NakamuraKickHint != null){
+            if(NakamuraKickHint.activeSelf){
+                NakamuraKickHint.SetActive(false);
             }
         }
     }
@@ -853,7 +853,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 
 
     // 絶技イベントリストにデータを追加
-    public int AddEventTechPts(int teamNo, PLPTS playPoint, int cmbCtr, int plIndexNo) {
+    public int AddEventTechPts(int teamNo, PLPTS playPoint, int cmbCtr = 1, int plIndexNo = 0) {
 
         GameTechPtsData techPtsData = null;
         int addPts = 0;

@@ -7,8 +7,6 @@ using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using Soccer;
 using Soccer.Common;
-using Soccer.Sound;
-using GameDataEditor;
 
 public partial class GameManagerScript : Singleton<GameManagerScript>
 {

@@ -264,7 +264,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 	/// This is a two-step variant: it hides the icon, waits 0.7 seconds, then shows icon mode 2 and
 	/// adds the tech points before hiding the icon again.
 	/// </summary>
-	private IEnumerator MtcPhase_FoulTechIconMinusEvent2(Soccer.Common.PLPTS plpts, int plIndexNo) {
+	private IEnumerator MtcPhase_FoulTechIconMinusEvent2(PLPTS plpts, int plIndexNo) {
 		Singleton<GameUIScript>.I.FoulTechIconMinusEventCoroutineStopFlag = false;
 		MtcSetDispTechIcon(false);
 		yield return new WaitForSeconds(0.7f);

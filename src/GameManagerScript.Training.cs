@@ -1,4 +1,5 @@
 using UnityEngine;
+using Soccer.Common;
 
 public partial class GameManagerScript : Singleton<GameManagerScript> {
   #region TRAINING_SHOOT_KICK_TARGET

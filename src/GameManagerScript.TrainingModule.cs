@@ -359,7 +359,7 @@ public partial class GameManagerScript
                         num = 0;
                     }
 
-                    effects.Add( new EffectUIManager.EffectUIDataFromAssetBundle( effect, num, poolSize: 1 ) );
+                    effects.Add( new EffectUIManager.EffectUIDataFromAssetBundle( effect, num, num: 1 ) );
                     index++;
                 }
             }
@@ -782,6 +782,12 @@ public partial class GameManagerScript
             mPhase2 = phase2;
         }
 
+        // フェーズの enum をそのまま渡す形
+        protected void SetPhase1( System.Enum phase1, int phase2 = 0 )
+        {
+            SetPhase1( System.Convert.ToInt32( phase1 ), phase2 );
+        }
+
         /// <summary>
         /// フェーズ2で使用するフェーズ設定
         /// （シンクロなし用、phase2はフェーズ1が存在の時も使用されるため）
@@ -1108,9 +1114,12 @@ public partial class GameManagerScript
         /// <param name="fade_out"> フェードアウトするか </param>
         /// <param name="posx"> 指定位置 </param>
         /// <param name="posy"> 指定位置 </param>
-        protected virtual void PlayTelopMiss( System.Action callback, bool fade_out = true, float posx = 0, float posy = 0 )
+        protected virtual void PlayTelopMiss( System.Action callback, bool fade_out = true, float posx = 0, float posy = 0, bool isPlaySe = true )
         {
-            Singleton<SoundUtil>.I.CallSysSE_TouchLine();
+            if ( isPlaySe == true )
+            {
+                Singleton<SoundUtil>.I.CallSysSE_TouchLine();
+            }
             gameMgr.StartCoroutine( PlayTelop( ModelUIManager.ModelType.Miss, fade_out, callback, posx, posy ) );
         }
 

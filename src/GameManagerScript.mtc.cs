@@ -284,7 +284,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 					// control stays on the kicker.
 					if(MtcStartMode == MATCH_START.FKICK || MtcStartMode == MATCH_START.PKICK){
 						// オート切り換え初期化
-						PlMgrScr.CtrlPlChg_SetAutoMode(isOn : false);
+						PlMgrScr.CtrlPlChg_SetAutoMode(flag : false);
 					}
 					PlMgrScr.SetControlPlayerInit(this.MtcKickerPlNo);
 				}
@@ -360,11 +360,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 					this.MtcSetAutoBtnSts(MTC_BTN_STS.NO_MOVE);		// 自動操作ボタン無効化
 					// 「それではいよいよゲーム開始ホイッスルです！」
 					this.MtcMsgDialog = Soccer.UI.Dialog.UI_MsgDialog.CreateInstance(
-						text: this.MtcExplanText + "<stop> <anm1.8><wa1.8> ", 
-						cbFinish: () => { this.MtcMsgDialog = null; },
-						charId: 4, 
-						isSkip: true, 
-						loadType: Soccer.Common.UIManager.LOAD2DBUSTUPCHR.REPORTER );
+						message: this.MtcExplanText + "<stop> <anm1.8><wa1.8> ", 
+						onFinish: () => { this.MtcMsgDialog = null; },
+						typeNo: 4, 
+						autoFinish: true, 
+						bustupChr: Soccer.Common.UIManager.LOAD2DBUSTUPCHR.REPORTER );
 						
 					// These two flags are cleared again on every waiting call, so pause and back
 					// input cannot build up while the dialog is shown.
@@ -533,7 +533,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 				if(tmpFlag){	// ゲーム中遷移完了
 					MtcState = MTC_STATE.MTC_ST_INPLAY;
 					MtcSetAutoBtnSts(MTC_BTN_STS.ENABLE);	// 自動操作ボタン有効化
-					PlMgrScr.SetStmFreeze(isFrz:false);						// 選手ステートマシン凍結解除
+					PlMgrScr.SetStmFreeze(flag:false);						// 選手ステートマシン凍結解除
 					PlMgrScr.ToAllPl_InGameOn();							// 全選手 インゲーム ON
 					FormMgrScr.SetFmMode_inGame();							// フォーメーション管理、ゲーム中モードに
 					MtcSetPhase(MATCH_PHASE.MTC_IN_GAME);	// ゲーム中初期化ヘ
@@ -681,15 +681,15 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			if (t == 2) {
 				this.SetRealCondition_PlShNG_Hit();
 				this.AudienceCtrl_Set(
-					isPl: true,
-					type: AudienceControlScript.TRGEVENT.ENM_HIT_GOALPOST,
-					target_scr: null);
+					isHome: true,
+					trg: AudienceControlScript.TRGEVENT.ENM_HIT_GOALPOST,
+					plGo: null);
 			} else if (t == 3) {
 				this.SetRealCondition_EmShNG_Hit();
 				this.AudienceCtrl_Set(
-					isPl: true,
-					type: AudienceControlScript.TRGEVENT.OUR_HIT_GOALPOST,
-					target_scr: null);
+					isHome: true,
+					trg: AudienceControlScript.TRGEVENT.OUR_HIT_GOALPOST,
+					plGo: null);
 			}
 		}
 	}
@@ -722,7 +722,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 						}
 
 						// ファウルプレイヤーのキック禁止
-						PlMgrScr.ToAllPl_SetKickDisable(bFlag:true);
+						PlMgrScr.ToAllPl_SetKickDisable(flag:true);
 						break;
 
 					case 1:
@@ -763,24 +763,24 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 								MtcShowMui(MTC_MUI.MTCmui_UiRed, 0f, 6.2f);
 								MtcShowMef(MTC_MEF.MTCmef_UiRed, 0f, 6.2f);
 								AudienceCtrl_Set(
-									isPl: true,
-									type: AudienceControlScript.TRGEVENT.OUR_FOUL,
-									target_scr: null);
+									isHome: true,
+									trg: AudienceControlScript.TRGEVENT.OUR_FOUL,
+									plGo: null);
 							}
 							else{
 								MtcShowMui(MTC_MUI.MTCmui_UiBlue, 0f, 6.2f);
 								AudienceCtrl_Set(
-									isPl: false,
-									type: AudienceControlScript.TRGEVENT.ENM_FOUL,
-									target_scr: null);
+									isHome: false,
+									trg: AudienceControlScript.TRGEVENT.ENM_FOUL,
+									plGo: null);
 							}
 							
 							this.MtcMsgDialog = Soccer.UI.Dialog.UI_MsgDialog.CreateInstance(
-								text: this.MtcCardMessage, 
-								cbFinish: () => { this.MtcMsgDialog = null; },
-								stay: 5, 
-								isSkip: false, 
-								loadType: Soccer.Common.UIManager.LOAD2DBUSTUPCHR.REPORTER);
+								message: this.MtcCardMessage, 
+								onFinish: () => { this.MtcMsgDialog = null; },
+								typeNo: 5, 
+								autoFinish: false, 
+								bustupChr: Soccer.Common.UIManager.LOAD2DBUSTUPCHR.REPORTER);
 						}
 						break;
 
@@ -791,7 +791,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 						if(MtcPhTimer2 > MtcFoulModelUITime * 0.45f){
 							this.MtcPhase2++;
 							MtcSetOutPlayPlInGameOff();					// 選手インゲーム状態をOFFに		//プレイヤーアイコンを消す為に追加
-							PlMgrScr.SetStmFreeze(isFrz:true);						// 選手ステートマシン凍結する
+							PlMgrScr.SetStmFreeze(flag:true);						// 選手ステートマシン凍結する
 							PlMgrScr.SetOffsideEnable(false);
 							PlMgrScr.SetOffsideLineAreaOut();
 						}
@@ -812,7 +812,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 					case 4:	// 状態リセット
 						if(FadeStepIsOutFix()){
 							this.MtcPhase2++;
-							PlMgrScr.ToAllPl_SetKickDisable(bFlag:false);
+							PlMgrScr.ToAllPl_SetKickDisable(flag:false);
 						}
 						break;
 
@@ -905,7 +905,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 						if(MtcPhTimer2 > 1.0200001f){
 							this.MtcPhase2++;	//スローの後の処理
 							MtcSetOutPlayPlInGameOff();					// 選手インゲーム状態をOFFに		//プレイヤーアイコンを消す為に追加
-							PlMgrScr.SetStmFreeze(isFrz:true);						// 選手ステートマシン凍結する
+							PlMgrScr.SetStmFreeze(flag:true);						// 選手ステートマシン凍結する
 							PlMgrScr.SetOffsideEnable(false);
 							PlMgrScr.SetOffsideLineAreaOut();
 						}

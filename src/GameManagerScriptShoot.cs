@@ -47,15 +47,6 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			WAIT,
 		}
 
-		// プレイヤー
-		PlayerScript mEnemyKeeperPlayer;
-
-		/// <summary>
-		/// Set after the first goal-post hit of an attempt so the post bonus is awarded once per
-		/// attempt. ResetGame clears it.
-		/// </summary>
-		bool mPostHit;
-
 		/// <summary>
 		/// GameInit
 		/// </summary>
@@ -357,7 +348,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			int infoId = gameMgr.PlMgrScr.BkInfo_GetBKInfoId();
 			// A goal is checked before every failure branch, so a goal wins even if a failure
 			// condition is also true in the same frame.
-			if (gameMgr.GoalScr.FindIndex(x => x.IsGoalInBall()) != -1)
+			if (System.Array.FindIndex(gameMgr.GoalScr, x => x.IsGoalInBall()) != -1)
 			{
 				Singleton<SoundUtil>.I.CallSysSE_Tap();
 				mIsSuccess = true;
@@ -471,7 +462,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				PlayTelopSuccess(delegate ()
 				{
 					ChangePlayerRestart();
-				}, playSound: false);
+				}, isPlaySe: false);
 			}
 			else
 			{
@@ -509,7 +500,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 					PlayTelopMiss(delegate ()
 					{
 						ChangePlayerRestart();
-					}, playSound: false);
+					}, isPlaySe: false);
 				}
 			}
 		}

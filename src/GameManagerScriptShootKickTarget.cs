@@ -152,7 +152,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 			// Both need mPlayerPos, so they must come after it is set.
 			SetRunEnableRange();
-			ChangePanel(reset: false);
+			ChangePanel(next: false);
 
 			gameMgr.trainingUI.SetTimeLimit(gameMgr.trainingInputParam.timeCondition);
 			gameMgr.trainingUI.SetPoint(0, false);
@@ -179,7 +179,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			// Uses the previous attempt's result before mIsSuccess is cleared below, so the panels
 			// reset only after a success. Moving the clear above this would stop the panels ever
 			// resetting.
-			ChangePanel(reset: mIsSuccess);
+			ChangePanel(next: mIsSuccess);
 			mGoalTarget.FreezePanel();
 			mGoalTargetMarker.HideTargetMarker();
 

@@ -1,38 +1,17 @@
 using UnityEngine;
 
-using Soccer.EffectManager;
 using Soccer.Common;
 
 using Training;
 using Training.UI;
 
-using Collections;
-using Collections.Asset;
-using Collections.Traning;
-using Collections.Traning.Category.A;
 
-using Define.Traning.A;
-using Define.Traning.A.Pinball;
 
-using Define.Traning.Power;
-using Define.Traning.Defense;
-using Define.Traning.Dribble;
-using Define.Traning.Formation;
 
-using Define.Traning.PassCenter;
-using Define.Traning.PassCenter.Control;
 
-using Define.Traning.PassFinish;
-using Define.Traning.PassFinish.Control;
 
-using Define.Traning.Challenge;
-using Define.Traning.Challenge.Control;
 
-using Define.Traning.PassBank;
-using Define.Traning.PassBank.Control;
 
-using Define.Traning.Shoot;
-using Define.Traning.Shoot.Control;
 
 public partial class GameManagerScript : Singleton<GameManagerScript> {
 	/// <summary>
@@ -872,7 +851,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			// The pos argument is not read; the effect is placed at the ball's current fit
 			// position. The effect object is destroyed after 1 second.
 			lostEff.transform.position = gameMgr.GetBallScr().GetFitPos();
-			Destroy(lostEff, 1.0f);
+			UnityEngine.Object.Destroy(lostEff, 1.0f);
 		}
 
 		// [NOTE]トレーニング/ボールロストエフェクト
@@ -880,7 +859,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 		{
 			GameObject lostEff = TrainingObjectSetup.InstantiateObject("Effects/Training/eff_balllost");
 			lostEff.transform.position = pos;
-			Destroy(lostEff, 1.0f);
+			UnityEngine.Object.Destroy(lostEff, 1.0f);
 		}
 
 		// [NOTE] トレーニング画面共通処理 ヒント表示

@@ -1,8 +1,6 @@
 using DG.Tweening;
 using Soccer.Common;
 using UnityEngine;
-using UI;
-using Soccer.UI.Telop;
 using Soccer.UI.Dialog;
 using UnityEngine.SceneManagement;
 
@@ -76,6 +74,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             None,
             Cyclehit,
             Num,
+            RESULT_ATTRIBUTE_BB_CYCLE_ATTACK = Cyclehit,
         }
 
         /// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
-using UI;
 using Soccer.Common;
-using UI.Dialog;
 using Training.UI;
 
 public partial class GameManagerScript : Singleton<GameManagerScript>
@@ -128,7 +126,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			comboUI.AddValue(KEY_DASSHU_PERF, FORMAT_PERF, 0);
 			
             // ディフェンス設定の作成
-            AssetDataInfo asset = ResourceInfo.Training.Defense.TackleDiffSettings();
+            ResourceInfo asset = ResourceInfo.Training.Defense.TackleDiffSettings();
             Object obj = ResourceManager.I.Load<Object>(asset);
 
             // 操作

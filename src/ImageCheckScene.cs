@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.IO;
 using Soccer.Common;
-using Soccer.Common.AjaxTopController.Top.Model;
 
 public class ImageCheckScene : MonoBehaviour {
 	public UnityEngine.UI.InputField m_Input;

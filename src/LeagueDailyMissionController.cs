@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System;
 using Soccer.Common;
 using Soccer.Common.Util;
+using PlayerReward = Soccer.Common.PresentDetailModel;
 
 /// <summary>
 /// リーグデイリーミッション表示Controller
@@ -162,7 +163,7 @@ public class LeagueDailyMissionController : MonoBehaviour
 
 	void PlayClearSE ()
 	{
-		Singleton<SoundUtil>.I.CallSE(Soccer.System.SE.Mission_Clear);
+		Singleton<SoundUtil>.I.CallSE(SoundUtil.SE.MISSION_CLEAR);
 	}
 
 	/// <summary>

@@ -3,16 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Text;
 using Soccer.Common;
-using Soccer.Common.AjaxQuestController;
-using Soccer.Common.AjaxQuestController.Area.Model;
-using Soccer.Common.MasterInfo;
+using static Soccer.Common.AjaxQuestController.Area.Model;
 using Soccer.Common.Util;
 using Soccer.UI.Dialog;
-using Soccer.UI.Dialog.Calling;
-using Soccer.UI.Dialog.Talk;
-using Soccer.UI.Dialog.Talk.View;
-using Soccer.Common.AjaxQuestController.Area;
-using Soccer.Common.AjaxQuestController.Client;
 
 /// <summary>
 /// ログインボーナス表示管理.
@@ -169,7 +162,7 @@ public class Logbo : MonoBehaviour
             GameObject tmp = new GameObject("Tmp");
             ChrModelManager.I.LoadModels((success) =>
             {
-                GameObject model = ChrModelManager.I.GetModel(0);
+                GameObject model = ChrModelManager.I.GetModel(0, 0);
                 // Index 1 is the mascot slot. It is used only when a mascot id was requested, so
                 // modelKuma is not touched otherwise.
                 GameObject modelKuma = ChrModelManager.I.GetModel(0, 1);
@@ -196,7 +189,7 @@ public class Logbo : MonoBehaviour
 
                 if (loadReady) onFinishedLoading();
                 loadReady = true;
-            }, tmp, listChrs);
+            }, tmp, listChrs, 0);
         });
 
         List<BundleInfoModel.Param> list = new List<BundleInfoModel.Param>(3);

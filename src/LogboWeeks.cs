@@ -2,16 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;
-using Soccer.Common.AjaxQuestController;
-using Soccer.Common.AjaxQuestController.Area.Model;
-using Soccer.Common.MasterInfo;
+using static Soccer.Common.AjaxQuestController.Area.Model;
 using Soccer.Common.Util;
 using Soccer.UI.Dialog;
-using Soccer.UI.Dialog.Calling;
-using Soccer.UI.Dialog.Talk;
-using Soccer.UI.Dialog.Talk.View;
-using Soccer.Common.AjaxQuestController.Area;
-using Soccer.Common.AjaxQuestController.Client;
 using DG.Tweening;
 
 public class LogboWeeks : MonoBehaviour

@@ -534,7 +534,7 @@ public class PlNameIconScript : MonoBehaviour
 
 			// The attack burst is never shown in the GAME_TRN_04 game kind, but the flag is still
 			// consumed.
-			if (GameMgrScr.GetGameKind () != GAME_KIND.GAME_TRN_04) {
+			if (GameMgrScr.GetGameKind () != GameManagerScript.GAME_KIND.GAME_TRN_04) {
 				if (AtckDmgGo.activeSelf == false) {
 					AtckDmgGo.SetActive (true);
 				}

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Soccer.Lobby;
 using Soccer.Common;
 //-----------------------------------------------------------------------------
 //	プレーヤー統括

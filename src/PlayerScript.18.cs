@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using Soccer.Common;
-using Soccer.Scripts.Player;
-using Spine;
 using DG.Tweening;
 
 public partial class PlayerScript : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using RandomSeedType = BCLib.Random.RandomSeed.RandomSeedType;
 using DG.Tweening;
 
 public partial class PlayerScript : MonoBehaviour {

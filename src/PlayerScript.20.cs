@@ -1,9 +1,7 @@
 using System;
 using DG.Tweening;
-using IG.TouchHandle;
 using Soccer;
 using Soccer.Common;
-using TouchHandle;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
@@ -1635,24 +1633,6 @@ public partial class PlayerScript : MonoBehaviour
 
         mBodyColl.size = SubsBodySize;
         GKCollChangeFlag = false;
-    }
-
-    /// <summary>
-    /// Sets the body box back to 0.7 + bonus by 2.5 by 0.7 without the medal scaling, but only once
-    /// the flag has been raised. It clears the flag so this runs at most once per raise.
-    /// </summary>
-    void GKCollChangeCheck()
-    {
-        if (GKCollChangeFlag)
-        {
-            var SubsBodySize = this.mBodyCollSize;
-            //体当たり
-            SubsBodySize.x = 0.7f + this.GetgkColliderSize();
-            SubsBodySize.y = 2.5f;    // 体当たりの高さも変化させる
-            SubsBodySize.z = 0.7f;
-            mBodyColl.size = SubsBodySize;
-            GKCollChangeFlag = false;
-        }
     }
 
     /// <summary>

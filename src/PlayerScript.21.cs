@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
-using iBoard;
 using Soccer.Common;
 using DG.Tweening;
-using STA.Extensions;
 
 /**
  * 選手制御スクリプト
@@ -666,7 +664,7 @@ public partial class PlayerScript : MonoBehaviour
      * @param	Vector3	キック方向ベクトル（XZ平面、正規化）
      * @return	bool	入力成功フラグ
      */
-    public bool PassKickON(Vector3 dirXZNml, bool contrast0, bool tapFlag, bool actSklFlag)
+    public bool PassKickON(Vector3 dirXZNml, bool contrast0, bool tapFlag = false, bool actSklFlag = false)
     {
         SetShootReplayNo(-1);
         // With actSklFlag set, the action skill has already chosen the kick, so only the pass

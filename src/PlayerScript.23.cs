@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using Soccer.Common;
-using Soccer.Define;
 
 //--------------------------------------------------------------------
 // プレイヤーの挙動を司るスクリプト。
@@ -358,8 +357,8 @@ public partial class PlayerScript : MonoBehaviour
                     KickParamSt.gkActTime = (float)kData.Gk_nr_time / 100;
                     inv_per = (float)kData.Gk_nr_dper / 100;
                     KickParamSt.gkActDmgFlag = (UnityEngine.Random.Range(0f, 1f) < inv_per) ? true : false;
-                    KickParamSt.gkActOwnRare = (float)kData.Gk_nr_mr;
-                    KickParamSt.gkActGkRare = (float)kData.Gk_nr_tr;
+                    KickParamSt.gkActOwnRare = kData.Gk_nr_mr;
+                    KickParamSt.gkActGkRare = kData.Gk_nr_tr;
                 }
                 else
                 {

@@ -2,9 +2,6 @@ using UnityEngine;
 using Soccer.Common;
 using System;
 using DG.Tweening;
-using UI;
-using UI.Tutorial;
-using J2;
 
 public partial class PlayerScript : MonoBehaviour
 {
@@ -973,7 +970,7 @@ public partial class PlayerScript : MonoBehaviour
 			return false;
 		}
 		switch (this.GameMgrScr.GetGameKind ()) {
-		case GAME_KIND.GAME_MATCH:
+		case GameManagerScript.GAME_KIND.GAME_MATCH:
 			// フォーム組んでる時の動き
 			switch (this.GameMgrScr.GetMtcState ()) {
 			case GameManagerScript.MTC_STATE.MTC_ST_THROWIN:
@@ -985,7 +982,7 @@ public partial class PlayerScript : MonoBehaviour
 				break;
 			}
 			break;
-		case GAME_KIND.GAME_TRN_06:
+		case GameManagerScript.GAME_KIND.GAME_TRN_06:
 			if (GameMgrScr.GetFormAllMode () && throwInRunKind != -1) {
 				waitTrowIn ();
 				flag = true;

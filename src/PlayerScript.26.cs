@@ -115,7 +115,7 @@ public partial class PlayerScript : MonoBehaviour
 		this.PlMgrScr.SetBallKeepPlayer(this.PlayerTm, this.PlayerNo, 1f, false);
 		Singleton<SoundUtil>.I.CallSysSE_Trap();
 		plBallScr.SetBallTrapEffect();
-		this.PlSetPhase(PlayerScript.PlMovePhase.PLM_TRAP, 200, 0);
+		this.PlSetPhase(PlMovePhase.PLM_TRAP, 200, 0);
 	}
 	/// <summary>
 	/// Positive when this player wins a body check, negative when the opponent does. Each side's
@@ -370,7 +370,7 @@ public partial class PlayerScript : MonoBehaviour
 		runTargetPos.y = 0f;
 		if (this.noMarkFlag)
 		{
-			this.PlSetPhase(PlayerScript.PlMovePhase.PLM_TIME_WAIT, 0, 0);
+			this.PlSetPhase(PlMovePhase.PLM_TIME_WAIT, 0, 0);
 			this.AICommanderEnd();
 		}
 		else
@@ -382,7 +382,7 @@ public partial class PlayerScript : MonoBehaviour
 			}
 			else if (magnitude < 0.6f || this.offenceChangeFlag || this.PlMgrScr.PressingCount(this.PlayerTm) > 2)
 			{
-				this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+				this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
 				this.AICommanderEnd();
 			}
 			else
@@ -429,9 +429,9 @@ public partial class PlayerScript : MonoBehaviour
 						{
 							this.PlDogFightSts = PlayerScript.PL_DOGFIGHT_STS.AREA;
 						}
-						if (this.mPhase0 != PlayerScript.PlMovePhase.PLM_CONTROL)
+						if (this.mPhase0 != PlMovePhase.PLM_CONTROL)
 						{
-							this.PlSetPhase(PlayerScript.PlMovePhase.PLM_TIME_WAIT, 0, 0);
+							this.PlSetPhase(PlMovePhase.PLM_TIME_WAIT, 0, 0);
 							this.AICommanderEnd();
 						}
 					}
@@ -482,9 +482,9 @@ public partial class PlayerScript : MonoBehaviour
 							this.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.WIN, false);
 							playerScr.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.LOST, true);
 						}
-						if (this.mPhase0 != PlayerScript.PlMovePhase.PLM_CONTROL)
+						if (this.mPhase0 != PlMovePhase.PLM_CONTROL)
 						{
-							this.PlSetPhase(PlayerScript.PlMovePhase.PLM_TIME_WAIT, 0, 0);
+							this.PlSetPhase(PlMovePhase.PLM_TIME_WAIT, 0, 0);
 							this.AICommanderEnd();
 							this.AiCmdKind = PlayerScript.AI_CMD.TIME_WAIT;
 							this.AiCmdPhase = 0;
@@ -505,9 +505,9 @@ public partial class PlayerScript : MonoBehaviour
 						this.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.WIN, false);
 						playerScr2.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.LOST, true);
 					}
-					if (this.mPhase0 != PlayerScript.PlMovePhase.PLM_CONTROL)
+					if (this.mPhase0 != PlMovePhase.PLM_CONTROL)
 					{
-						this.PlSetPhase(PlayerScript.PlMovePhase.PLM_TIME_WAIT, 0, 0);
+						this.PlSetPhase(PlMovePhase.PLM_TIME_WAIT, 0, 0);
 						this.AICommanderEnd();
 						this.AiCmdKind = PlayerScript.AI_CMD.TIME_WAIT;
 					}
@@ -520,7 +520,7 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				this.PlDogFightSts = PlayerScript.PL_DOGFIGHT_STS.AREA;
 			}
-			this.PlSetPhase(PlayerScript.PlMovePhase.PLM_TIME_WAIT, 0, 0);
+			this.PlSetPhase(PlMovePhase.PLM_TIME_WAIT, 0, 0);
 			this.AICommanderEnd();
 		}
 	}
@@ -703,7 +703,7 @@ public partial class PlayerScript : MonoBehaviour
 			break;
 		case 3:
 			this.actionSkillNoFoul = false;
-			this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+			this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
 			this.actionEffectOFF();
 			break;
 		}
@@ -751,7 +751,7 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				this.mIsWallJmpColl = false;
 				this.BodyHitDisable = false;
-				this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+				this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
 			}
 			break;
 		case 3:
@@ -760,7 +760,7 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				this.mIsWallJmpColl = false;
 				this.BodyHitDisable = false;
-				this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+				this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
 			}
 			break;
 		}
@@ -792,7 +792,7 @@ public partial class PlayerScript : MonoBehaviour
 				this.BodyHitDisable = false;
 				this.runUpRate = 1f;
 				this.runUpTimer = -1f;
-				this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+				this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
 			}
 			else
 			{
@@ -808,7 +808,7 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		if (!this.IsControlPlayer())
 		{
-			this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+			this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
 			return;
 		}
 		PuniStatusData puniStatus = this.PlMgrScr.GetPuniStatus();

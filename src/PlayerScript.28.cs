@@ -1,8 +1,5 @@
-using App.TutorialMessage;
 using System;
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
-using XUtil.Calc;
 
 [AddComponentMenu("Scripts/PlayerScript")]
 public partial class PlayerScript : MonoBehaviour
@@ -77,11 +74,11 @@ public partial class PlayerScript : MonoBehaviour
             switch (this.Param.dominantFoot)
             {
                 case 1:
-                    y = PlayerScript.ROT_RATE;
+                    y = this.ROT_RATE;
                     this.SetAnimNo(ChrAnimNo.Plb0553, 1f);
                     break;
                 case 2:
-                    y = -PlayerScript.ROT_RATE;
+                    y = -this.ROT_RATE;
                     this.SetAnimNo(ChrAnimNo.Plb0552, 1f);
                     break;
                 // With no foot preference, the side is chosen from x and mirrored for team 1, so
@@ -90,12 +87,12 @@ public partial class PlayerScript : MonoBehaviour
                     if (this._transform.position.x > 0f)
                     {
                         this.SetAnimNo((this.PlayerTm == 0) ? ChrAnimNo.Plb0552 : ChrAnimNo.Plb0553, 1f);
-                        y = ((this.PlayerTm == 0) ? (-PlayerScript.ROT_RATE) : PlayerScript.ROT_RATE);
+                        y = ((this.PlayerTm == 0) ? (-this.ROT_RATE) : this.ROT_RATE);
                     }
                     else
                     {
                         this.SetAnimNo((this.PlayerTm == 0) ? ChrAnimNo.Plb0553 : ChrAnimNo.Plb0552, 1f);
-                        y = ((this.PlayerTm == 0) ? PlayerScript.ROT_RATE : (-PlayerScript.ROT_RATE));
+                        y = ((this.PlayerTm == 0) ? this.ROT_RATE : (-this.ROT_RATE));
                     }
                     break;
             }
@@ -105,19 +102,19 @@ public partial class PlayerScript : MonoBehaviour
             switch (this.Param.dominantFoot)
             {
                 case 1:
-                    y = PlayerScript.ROT_RATE;
+                    y = this.ROT_RATE;
                     break;
                 case 2:
-                    y = -PlayerScript.ROT_RATE;
+                    y = -this.ROT_RATE;
                     break;
                 default:
                     if (this._transform.position.x > 0f)
                     {
-                        y = ((this.PlayerTm == 0) ? (-PlayerScript.ROT_RATE) : PlayerScript.ROT_RATE);
+                        y = ((this.PlayerTm == 0) ? (-this.ROT_RATE) : this.ROT_RATE);
                     }
                     else
                     {
-                        y = ((this.PlayerTm == 0) ? PlayerScript.ROT_RATE : (-PlayerScript.ROT_RATE));
+                        y = ((this.PlayerTm == 0) ? this.ROT_RATE : (-this.ROT_RATE));
                     }
                     break;
             }
@@ -257,7 +254,7 @@ public partial class PlayerScript : MonoBehaviour
                 // The kicker stays in this sub-phase until it no longer owns the set play.
                 if (!this.isSetplayOwn)
                 {
-                    this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+                    this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
                 }
                 break;
         }
@@ -329,7 +326,7 @@ public partial class PlayerScript : MonoBehaviour
             case 2:
                 if (this.KickPhaseSub())
                 {
-                    this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+                    this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
                 }
                 return;
         }
@@ -373,7 +370,7 @@ public partial class PlayerScript : MonoBehaviour
                 return;
             // Unknown replay modes fall back to waiting.
             default:
-                this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+                this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
                 return;
         }
     }
@@ -416,12 +413,12 @@ public partial class PlayerScript : MonoBehaviour
         }
         // A player already running restarts at sub-phase 2 instead of 0, so the run does not
         // re-initialise.
-        if (this.mPhase0 != PlayerScript.PlMovePhase.PLM_RUN)
+        if (this.mPhase0 != PlMovePhase.PLM_RUN)
         {
-            this.PlSetPhase(PlayerScript.PlMovePhase.PLM_RUN, 0, 0);
+            this.PlSetPhase(PlMovePhase.PLM_RUN, 0, 0);
             return;
         }
-        this.PlSetPhase(PlayerScript.PlMovePhase.PLM_RUN, 2, 0);
+        this.PlSetPhase(PlMovePhase.PLM_RUN, 2, 0);
     }
 
     /// <summary>
@@ -633,11 +630,11 @@ public partial class PlayerScript : MonoBehaviour
         {
             return false;
         }
-        if (plScr.mPhase0 == PlayerScript.PlMovePhase.PLM_GK_JUMPOUT_L)
+        if (plScr.mPhase0 == PlMovePhase.PLM_GK_JUMPOUT_L)
         {
             return false;
         }
-        if (plScr.mPhase0 == PlayerScript.PlMovePhase.PLM_GK_JUMPOUT_R)
+        if (plScr.mPhase0 == PlMovePhase.PLM_GK_JUMPOUT_R)
         {
             return false;
         }
@@ -652,7 +649,7 @@ public partial class PlayerScript : MonoBehaviour
         }
         // The feint case is checked before the facing test. A player who runs into a feinting
         // holder always takes a reaction here and returns false, whatever their angle to the ball.
-        if (plScr.mPhase0 == PlayerScript.PlMovePhase.PLM_FEINT)
+        if (plScr.mPhase0 == PlMovePhase.PLM_FEINT)
         {
             // A kick feint, or a holder whose feint damage timer is still running, knocks the
             // tackler over or makes them miss. Otherwise a 50/50 roll decides between a short wait
@@ -746,7 +743,7 @@ public partial class PlayerScript : MonoBehaviour
                 float num2 = UnityEngine.Random.Range(0f, 1f);
                 if (num2 < 0.5f)
                 {
-                    this.PlSetPhase(PlayerScript.PlMovePhase.PLM_TIME_WAIT, 0, 0);
+                    this.PlSetPhase(PlMovePhase.PLM_TIME_WAIT, 0, 0);
                 }
                 else
                 {
@@ -790,7 +787,7 @@ public partial class PlayerScript : MonoBehaviour
             // shoot kick.
             num3 = Vector3.Dot(plScr.PlChrDirXZNml * -1f, this.ToOPlDirXZNml[this.TargetTm, plScr.PlayerNo] * -1f);
             num4 = Mathf.Acos(num3) * Mathf.Rad2Deg;
-            if (num4 >= 45f && plScr.mPhase0 != PlayerScript.PlMovePhase.PLM_PASS_KICK && plScr.mPhase0 != PlayerScript.PlMovePhase.PLM_SHOOT_KICK)
+            if (num4 >= 45f && plScr.mPhase0 != PlMovePhase.PLM_PASS_KICK && plScr.mPhase0 != PlMovePhase.PLM_SHOOT_KICK)
             {
                 // Players without PlEnemyFlag first try a charged special skill. The first skill
                 // check also sets the cooldown and fires the crowd event. The second returns at
@@ -810,7 +807,7 @@ public partial class PlayerScript : MonoBehaviour
                 }
                 // In GAME_TRN_04 the cooldown before the next check is fixed. Elsewhere it is
                 // randomised.
-                if (GameMgrScr.GetGameKind() == GAME_KIND.GAME_TRN_04)
+                if (GameMgrScr.GetGameKind() == GameManagerScript.GAME_KIND.GAME_TRN_04)
                 {
                     this.TklNoCkTimer = PlayerScript.RUN_INT_OFF_SPD;
                 }
@@ -872,7 +869,7 @@ public partial class PlayerScript : MonoBehaviour
                     this.mTimer1 += Singleton<TimeManager>.I.DeltaTime3D;
                     if (this.mTimer1 > PlayerScript.TACKLE_WAIT_TIME)
                     {
-                        this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+                        this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
                         return;
                     }
                     return;
@@ -888,7 +885,7 @@ public partial class PlayerScript : MonoBehaviour
                         }
                         if (this.IsMotionEnd())
                         {
-                            if (GameMgrScr.GetGameKind() == GAME_KIND.GAME_TRN_04)
+                            if (GameMgrScr.GetGameKind() == GameManagerScript.GAME_KIND.GAME_TRN_04)
                             {
                                 this.TklNoCkTimer = PlayerScript.RUN_INT_OFF_SPD;
                             }
@@ -898,7 +895,7 @@ public partial class PlayerScript : MonoBehaviour
                                 // next tackle check, except in GAME_TRN_04.
                                 this.TklNoCkTimer = 1f;
                             }
-                            this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+                            this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
                             return;
                         }
                         return;
@@ -930,14 +927,14 @@ public partial class PlayerScript : MonoBehaviour
     private void PlToTackleNormal()
     {
         this.PlTklType = PlayerScript.PL_TKL_TYPE.TACKLE;
-        this.PlSetPhase(PlayerScript.PlMovePhase.PLM_TACKLE, 0, 0);
+        this.PlSetPhase(PlMovePhase.PLM_TACKLE, 0, 0);
     }
 
     private void PlToTackleBallGet(PlayerScript targetPlScr)
     {
         this.PlTklType = PlayerScript.PL_TKL_TYPE.BALL_GET;
         this.TklTargetPlScr = targetPlScr;
-        this.PlSetPhase(PlayerScript.PlMovePhase.PLM_TACKLE, 0, 0);
+        this.PlSetPhase(PlMovePhase.PLM_TACKLE, 0, 0);
     }
 
     private bool PlSlidinCheck()
@@ -1095,7 +1092,7 @@ public partial class PlayerScript : MonoBehaviour
                 // the shorter window in which the slide can win the ball.
                 this.mTimer1 = 1f;
                 this.BallGetAtckON(PlayerScript.PL_BGET_ATCK_TYPE.SLIDING);
-                if (GameMgrScr.GetGameKind() == GAME_KIND.GAME_TRN_04)
+                if (GameMgrScr.GetGameKind() == GameManagerScript.GAME_KIND.GAME_TRN_04)
                 {
                     this.mTimer2 = PlayerScript.SLIDING_ATCK_TIME2;
                 }
@@ -1145,7 +1142,7 @@ public partial class PlayerScript : MonoBehaviour
                         // A slide that won the ball skips the tackleFreezeTime recovery.
                         if (this.IsBallKeep())
                         {
-                            this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+                            this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
                             return;
                         }
                         this.mPhase1++;
@@ -1158,7 +1155,7 @@ public partial class PlayerScript : MonoBehaviour
                 this.mTimer1 += Singleton<TimeManager>.I.DeltaTime3D;
                 if (this.mTimer1 >= this.Param.tackleFreezeTime)
                 {
-                    this.PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+                    this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
                     return;
                 }
                 break;

@@ -93,7 +93,7 @@ public partial class PlayerScript : MonoBehaviour
                 if (IsMotionEnd())
                 {
                     BallGetAtckOFF();
-                    PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+                    PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
                     // The tackle power, no-foul flag and stamina cost are put back to their
                     // neutral values so they do not carry into the next action.
                     actionSkillTacklePower = 1f;
@@ -459,7 +459,7 @@ public partial class PlayerScript : MonoBehaviour
                 if (IsMotionEnd())
                 {
                     BallGetAtckOFF();
-                    PlSetPhase(PlayerScript.PlMovePhase.PLM_WAIT, 0, 0);
+                    PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
                     actionSkillTacklePower = 1f;
                     actionSkillNoFoul = false;
                     actionStamina = 0f;

@@ -980,7 +980,7 @@ public partial class PlayerScript : MonoBehaviour {
 	
 	// ペナルティエリア内に味方がいる場合、ボールを追うかどうかを判定する
 	bool CheckGkPenaltyAeraBallChase(){
-		if(GameMgrScr.GetGameKind()==GAME_KIND.GAME_TRN_05){
+		if(GameMgrScr.GetGameKind()==GameManagerScript.GAME_KIND.GAME_TRN_05){
 			return true;
 		}
 		if( penaltyAreaMemberCheck() && ( rankTBallDistXZ != 0 ) ) {

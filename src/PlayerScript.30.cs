@@ -52,7 +52,7 @@ public partial class PlayerScript : MonoBehaviour {
 				}
 				
 			} else {
-				BallScript bs = PlMgrScr.GetPlBallScr ();
+				bs = PlMgrScr.GetPlBallScr ();
 				PlSldDirXZNml = (bs._transform.position - _transform.position).normalized;
 				DirRotByNmlVec (PlSldDirXZNml, 1f);
 
@@ -84,7 +84,7 @@ public partial class PlayerScript : MonoBehaviour {
 
 					IsActSklDemoOn = false;
 
-					BallScript bs = PlMgrScr.GetPlBallScr ();
+					bs = PlMgrScr.GetPlBallScr ();
 					// The ball is rescaled as the cut-in closes and the chase begins.
 					bs.ScaleBallSize (RUN_INT_OFF_SPD, false);
 				}
@@ -98,7 +98,7 @@ public partial class PlayerScript : MonoBehaviour {
 				actionEffectOFF ();
 			} else {
 				
-				BallScript bs = PlMgrScr.GetPlBallScr ();
+				bs = PlMgrScr.GetPlBallScr ();
 				PlSldDirXZNml = (bs._transform.position - _transform.position).normalized;
 				DirRotByNmlVec (PlSldDirXZNml, 1f);
 				
@@ -491,7 +491,7 @@ public partial class PlayerScript : MonoBehaviour {
 				
 			} else {
 				
-				BallScript bs = PlMgrScr.GetPlBallScr ();
+				bs = PlMgrScr.GetPlBallScr ();
 				PlSldDirXZNml = (bs._transform.position - _transform.position).normalized;
 				DirRotByNmlVec (PlSldDirXZNml, 1f);
 				
@@ -519,7 +519,7 @@ public partial class PlayerScript : MonoBehaviour {
 
 					IsActSklDemoOn = false;
 
-					BallScript bs = PlMgrScr.GetPlBallScr ();
+					bs = PlMgrScr.GetPlBallScr ();
 					bs.ScaleBallSize (RUN_INT_OFF_SPD, false);
 				}
 			}
@@ -531,7 +531,7 @@ public partial class PlayerScript : MonoBehaviour {
 				actionEffectOFF ();
 			} else {
 				
-				BallScript bs = PlMgrScr.GetPlBallScr ();
+				bs = PlMgrScr.GetPlBallScr ();
 				PlSldDirXZNml = (bs._transform.position - _transform.position).normalized;
 				DirRotByNmlVec (PlSldDirXZNml, 1f);
 				
@@ -884,7 +884,7 @@ public partial class PlayerScript : MonoBehaviour {
 				
 			} else {
 				
-				BallScript bs = PlMgrScr.GetPlBallScr ();
+				bs = PlMgrScr.GetPlBallScr ();
 				PlSldDirXZNml = (bs._transform.position - _transform.position).normalized;
 				DirRotByNmlVec (PlSldDirXZNml, 1f);
 				
@@ -912,7 +912,7 @@ public partial class PlayerScript : MonoBehaviour {
 
 					IsActSklDemoOn = false;
 
-					BallScript bs = PlMgrScr.GetPlBallScr ();
+					bs = PlMgrScr.GetPlBallScr ();
 					bs.ScaleBallSize (RUN_INT_OFF_SPD, false);
 				}
 			}
@@ -924,7 +924,7 @@ public partial class PlayerScript : MonoBehaviour {
 				actionEffectOFF ();
 			} else {
 				
-				BallScript bs = PlMgrScr.GetPlBallScr ();
+				bs = PlMgrScr.GetPlBallScr ();
 				PlSldDirXZNml = (bs._transform.position - _transform.position).normalized;
 				DirRotByNmlVec (PlSldDirXZNml, 1f);
 				

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using IXVELIO;
 
 /// <summary>
 /// 選手毎のクラス

@@ -1,4 +1,3 @@
-using Gfx;
 using Soccer.InGame;
 using System;
 using UnityEngine;
@@ -61,9 +60,9 @@ public partial class PlayerScript : MonoBehaviour
         {
             // The keeper (PlayerNo 0) gets its own reach distance. At or beyond that XZ distance
             // from the ball, every collider stays off.
-            float num = this.PL_BALL_COLL_ON_DIST;
+            float num = PL_BALL_COLL_ON_DIST;
             if (this.PlayerNo == 0)
-                num = this.KP_BALL_COLL_ON_DIST;
+                num = KP_BALL_COLL_ON_DIST;
             if ((double) this.ToIBallDistXZ >= (double) num)
             {
                 if (enabled1)
@@ -150,14 +149,14 @@ public partial class PlayerScript : MonoBehaviour
     public bool IsBallKeepFkPk()
     {
         bool ballKeepFkPk = false;
-        if ((this.mPhase0 == PlayerScript.PlMovePhase.PLM_FREE_KICK || this.mPhase0 == PlayerScript.PlMovePhase.PLM_PENALTY_KICK) && this.KickOutFlag)
+        if ((this.mPhase0 == PlMovePhase.PLM_FREE_KICK || this.mPhase0 == PlMovePhase.PLM_PENALTY_KICK) && this.KickOutFlag)
             ballKeepFkPk = true;
         return ballKeepFkPk;
     }
 
-    public bool IsCornerKick() => this.mPhase0 == PlayerScript.PlMovePhase.PLM_CORNER_KICK;
+    public bool IsCornerKick() => this.mPhase0 == PlMovePhase.PLM_CORNER_KICK;
 
-    public bool IsPenaltyKick() => this.mPhase0 == PlayerScript.PlMovePhase.PLM_PENALTY_KICK;
+    public bool IsPenaltyKick() => this.mPhase0 == PlMovePhase.PLM_PENALTY_KICK;
 
     public bool IsControlPlayer() => this.PlayerTm == PlayerManagerScript.TEAM0 && this.PlMgrScr.GetControlPlayer() == this.PlayerNo;
 
@@ -310,14 +309,14 @@ public partial class PlayerScript : MonoBehaviour
         // Animation numbers 900001 to 900015 need the override animation bound before they play.
         // This happens only when an override name is set.
         if (!string.IsNullOrEmpty(this.overrideAnimationName) && 900001 <= (int) animNo && (int) animNo <= 900015)
-            Singleton<ChrModelManager>.I.BindOverrideAnimation((UnityEngine.Object) this.gameObject, CharaLoadData.CharaAnimType.InGame, this.overrideAnimationName, true);
+            Singleton<ChrModelManager>.I.BindOverrideAnimation(this.gameObject, CharaLoadData.CharaAnimType.InGame, this.overrideAnimationName, true);
         this.mAnim.SetAnimNo(animNo, speed);
     }
 
     public void ForceAnimNo(ChrAnimNo animNo, float speed = 1f)
     {
         if (!string.IsNullOrEmpty(this.overrideAnimationName) && 900001 <= (int) animNo && (int) animNo <= 900015)
-            Singleton<ChrModelManager>.I.BindOverrideAnimation((UnityEngine.Object) this.gameObject, CharaLoadData.CharaAnimType.InGame, this.overrideAnimationName, true);
+            Singleton<ChrModelManager>.I.BindOverrideAnimation(this.gameObject, CharaLoadData.CharaAnimType.InGame, this.overrideAnimationName, true);
         this.mAnim.ForceAnimNo(animNo, speed);
     }
 
@@ -575,7 +574,7 @@ public partial class PlayerScript : MonoBehaviour
         // and the player is not in damage. The sub-ball flag is set, the ball is not already
         // claimed (a general value above 0), and the ball velocity projected onto the reversed
         // facing exceeds NO_HIT_ANGLE_COS.
-        if (!this.PlInGame || this.PlMgrScr.IsBallKeepPlayer() || this.GetPhase() == PlayerScript.PlMovePhase.PLM_DAMAGE || !this.isSubBallHit0 || 0.0 < (double) plBallScr.GetGeneralVal() || (double) Vector3.Dot(plBallScr.ballRigidbody.velocity, this.PlChrDirXZNml * -1f) <= (double) this.NO_HIT_ANGLE_COS)
+        if (!this.PlInGame || this.PlMgrScr.IsBallKeepPlayer() || this.GetPhase() == PlMovePhase.PLM_DAMAGE || !this.isSubBallHit0 || 0.0 < (double) plBallScr.GetGeneralVal() || (double) Vector3.Dot(plBallScr.ballRigidbody.velocity, this.PlChrDirXZNml * -1f) <= (double) this.NO_HIT_ANGLE_COS)
             return;
         BallKickInfoData ballKickInfo = this.PlMgrScr.GetBallKickInfo();
         PlayerScript playerScr = this.PlMgrScr.GetPlayerScr((int) ballKickInfo.teamNo, (int) ballKickInfo.masterPlNo);
@@ -622,7 +621,7 @@ public partial class PlayerScript : MonoBehaviour
                 if ((double) this.BallCollStayTimer > 0.12999999523162842)
                 {
                     Vector3 position = plBallScr.transform.position;
-                    position.y = this.GK_JUMP_LINE_Y;
+                    position.y = GK_JUMP_LINE_Y;
                     plBallScr.transform.position = position;
                 }
             }
@@ -635,7 +634,7 @@ public partial class PlayerScript : MonoBehaviour
             return;
         // A player in damage only records the touch, and only when the ball is in player-hit mode.
         // Otherwise contact must come from layer 9, and the first claim on the ball wins.
-        if (this.GetPhase() == PlayerScript.PlMovePhase.PLM_DAMAGE)
+        if (this.GetPhase() == PlMovePhase.PLM_DAMAGE)
         {
             BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
             if (!plBallScr.IsBallPlHitMd())
@@ -692,7 +691,7 @@ public partial class PlayerScript : MonoBehaviour
         if ((double) lp < 1.0)
             quaternion = Quaternion.Lerp(this._transform.rotation, quaternion, lp);
         this._transform.rotation = quaternion;
-        this.PlChrDirXZNml = (quaternion * this.VECTOR3_FORWARD).normalized;
+        this.PlChrDirXZNml = (quaternion * VECTOR3_FORWARD).normalized;
         this.PlChrDirAngY = Mathf.Atan2(this.PlChrDirXZNml.x, this.PlChrDirXZNml.z);
         this.PlChrDirAngYD = this.PlChrDirAngY * 57.29578f;
         // The facing angle is kept in degrees in the range 0 to 360. For example, facing -x gives
@@ -720,7 +719,7 @@ public partial class PlayerScript : MonoBehaviour
         {
             if ((double) this.RunInertiaPow < 0.0)
             {
-                this.RunInertiaOffSpd = this.RUN_INT_OFF_SPD;
+                this.RunInertiaOffSpd = RUN_INT_OFF_SPD;
                 this.IsMoveRun = false;
                 this.PlRunDirXZNml = Vector3.zero;
                 this.PlRunDirAngY = 0.0f;
@@ -730,7 +729,7 @@ public partial class PlayerScript : MonoBehaviour
             {
                 this.MvRun_MvPos(this.RunInertiaVec, this.RunInertiaPow, true);
                 this.RunInertiaPow -= this.RunInertiaOffSpd;
-                this.RunInertiaOffSpd += this.RUN_INT_OFF_SPD_A * this.timeManager.DeltaTime3D;
+                this.RunInertiaOffSpd += RUN_INT_OFF_SPD_A * this.timeManager.DeltaTime3D;
             }
         }
         else
@@ -739,13 +738,13 @@ public partial class PlayerScript : MonoBehaviour
             // plays idle.
             if ((double) num > 1.0)
                 num = 1f;
-            else if (num < this.RUN_POW_MIN)
+            else if (num < RUN_POW_MIN)
             {
                 this.RunInertiaPow = -1f;
                 this.SetAnimNo(ChrAnimNo.PlIdle);
                 return;
             }
-            this.RunInertiaOffSpd = this.RUN_INT_OFF_SPD;
+            this.RunInertiaOffSpd = RUN_INT_OFF_SPD;
             this.RunInertiaPow = num;
             this.RunInertiaVec = dirXZNml;
             float runSprRt = this.MvRun_MvPos(dirXZNml, num, false);
@@ -763,17 +762,17 @@ public partial class PlayerScript : MonoBehaviour
     {
         if (!isInertia)
         {
-            if (runPow < this.RUN_POW_MIN)
+            if (runPow < RUN_POW_MIN)
                 runPow = 0.0f;
-            else if (runPow < this.RUN_POW_LIM_MIN)
-                runPow = this.RUN_POW_LIM_MIN;
+            else if (runPow < RUN_POW_LIM_MIN)
+                runPow = RUN_POW_LIM_MIN;
         }
         float num1 = this.PlMgrScr.GetRunSpdCurve().Evaluate(runPow);
         // Distance per frame = speed curve × stamina-scaled max speed (or dribble speed while
         // keeping the ball) × acceleration curve at RunTime / RUM_TOP_TIME (capped at 1) × delta
         // time. Only x and z change.
         float num2 = !this.IsBallKeep() ? num1 * this.GetMaxSpeed() : num1 * this.GetMaxDribbleSpeed();
-        float num3 = this.RunTime / this.RUM_TOP_TIME;
+        float num3 = this.RunTime / RUM_TOP_TIME;
         if ((double) num3 > 1.0)
             num3 = 1f;
         float num4 = num2 * this.PlMgrScr.GetRunTimeCurve().Evaluate(num3) * this.timeManager.DeltaTime3D;
@@ -783,7 +782,7 @@ public partial class PlayerScript : MonoBehaviour
         this._transform.position = position;
         // The run direction is read from the current rotation, not from dirXZNml, so it lags when
         // turning is blended.
-        this.PlRunDirXZNml = (this._transform.rotation * this.VECTOR3_FORWARD).normalized;
+        this.PlRunDirXZNml = (this._transform.rotation * VECTOR3_FORWARD).normalized;
         this.PlRunDirAngY = Mathf.Atan2(this.PlRunDirXZNml.x, this.PlRunDirXZNml.z);
         this.PlRunDirAngYD = this.PlRunDirAngY * 57.29578f;
         if ((double) this.PlRunDirAngYD < 0.0)
@@ -866,7 +865,7 @@ public partial class PlayerScript : MonoBehaviour
     private void MvRun_DirSet(Vector3 dirXZNml, PlayerScript.MVRUN_DTYPE dType)
     {
         BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
-        Vector3 vector3 = this.VECTOR3_FORWARD;
+        Vector3 vector3 = VECTOR3_FORWARD;
         float lp = 0.0f;
         switch (dType)
         {
@@ -884,7 +883,7 @@ public partial class PlayerScript : MonoBehaviour
                 break;
             case PlayerScript.MVRUN_DTYPE.OPP_GOAL:
                 // The opposing goal is +z for team 0 and -z for the other team.
-                vector3 = this.PlayerTm != 0 ? this.VECTOR3_BACK : this.VECTOR3_FORWARD;
+                vector3 = this.PlayerTm != 0 ? VECTOR3_BACK : VECTOR3_FORWARD;
                 break;
         }
         this.DirRotByNmlVec(vector3, lp);

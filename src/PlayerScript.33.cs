@@ -796,7 +796,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 			
 				switch (ParamBufData[i][k].name) {
 				case PARAM_BUF_NO.BUF_SHOOT_POW:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						// Additive buffs are stored as levels and converted with the base field
 						// (minimum, step). Multiplicative buffs use their raw value.
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["shootPower"][0], baseField["shootPower"][1]);
@@ -807,7 +807,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 					
 				case PARAM_BUF_NO.BUF_SHOOT_ABILITY:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["shootAbility"][0], baseField["shootAbility"][1]);
 						passiveShootAbilityAdd += val;
 					} else {
@@ -816,7 +816,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 
 				case PARAM_BUF_NO.BUF_DRIBBLE_MAX_SPD:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["dribbleMaxSpeed"][0], baseField["dribbleMaxSpeed"][1]);
 						passiveDribbleMaxSpeedAdd += val;
 					} else {
@@ -825,7 +825,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 					
 				case PARAM_BUF_NO.BUF_DEFENSE:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["tacklePower"][0], baseField["tacklePower"][1]);
 						passiveDefenseAdd += val;
 					} else {
@@ -834,7 +834,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 
 				case PARAM_BUF_NO.BUF_PASS_CUT:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["passCutPower"][0], baseField["passCutPower"][1]);
 						passivePassCutAdd += val;
 					} else {
@@ -843,7 +843,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 					
 				case PARAM_BUF_NO.BUF_SPD_MAX:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["speedMax"][0], baseField["speedMax"][1]);
 						passiveSpeedMaxAdd += val;
 					} else {
@@ -852,7 +852,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 					
 				case PARAM_BUF_NO.BUF_PASS_BLUR:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["passBlur"][0], baseField["passBlur"][1]);
 						passivePassBlurAdd += val;
 					} else {
@@ -861,7 +861,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 					
 				case PARAM_BUF_NO.BUF_BALL_KEEP_POW:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["ballKeepPower"][0], baseField["ballKeepPower"][1]);
 						passiveBallKeepPowerAdd += val;
 					} else {
@@ -871,7 +871,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 
 				case PARAM_BUF_NO.BUF_TENSION:
 					//　テンションは絶対値で足していく
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						// Tension is not scaled by a base field; its raw value is added as an
 						// absolute amount.
 						passiveTensionAdd += ParamBufData[i][k].val;
@@ -881,7 +881,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 					
 				case PARAM_BUF_NO.BUF_STAMINA_SUB:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["staminaSub"][0], baseField["staminaSub"][1]);
 						passiveStaminaSubAdd += val;
 					} else {
@@ -890,7 +890,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 
 				case PARAM_BUF_NO.BUF_GK_CATCH_POW:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["gkCatchPower"][0], baseField["gkCatchPower"][1]);
 						passiveGkCatchPowerAdd += val;
 					} else {
@@ -899,7 +899,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 					
 				case PARAM_BUF_NO.BUF_GK_COLLIDER_SIZE:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["gkColliderSize"][0], baseField["gkColliderSize"][1]);
 						passiveGkColliderSizeAdd += val;
 					} else {
@@ -908,7 +908,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 
 				case PARAM_BUF_NO.BUF_PASS_POW:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["passPower"][0], baseField["passPower"][1]);
 						passivePassPowerAdd += val;
 					} else {
@@ -917,7 +917,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 
 				case PARAM_BUF_NO.BUF_SHOOT_RANGE:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["shootRange"][0], baseField["shootRange"][1]);
 						passiveShootRangeAdd += val;
 					} else {
@@ -926,7 +926,7 @@ public float CalcFightStaminaRate(float stamina, float staminaMax)
 					break;
 
 				case PARAM_BUF_NO.BUF_DOG_FIGHT_POW:
-					if (ParamBufData[i][k].type == PARAM_BUF_TYPE.TYPE_ADD) {
+					if (ParamBufData[i][k].type == PASSIVE_CALK_TYPE.ADD) {
 						float val = CalcBufParam(ParamBufData[i][k].val, baseField["powerDogFightPower"][0], baseField["powerDogFightPower"][1]);
 						passiveDogFightPowerAdd += val;
 					} else {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using PgParamCs;
-using MatchPlaySaveData;
 
 public partial class PlayerScript : MonoBehaviour
 {
@@ -858,6 +856,7 @@ public partial class PlayerScript : MonoBehaviour
 		INVOCATION,
 		SPECIAL,
 		ALWAYS,
+		IDLE = WAIT,
 	}
 	/* ************************************************************ */
 	/* タックルの種類                                               */
@@ -1024,6 +1023,7 @@ public partial class PlayerScript : MonoBehaviour
 		NONE = -1,
 		FK = 0,
 		PK = 0,
+		OFF = 0,	// セットプレー条件の確認をしない
 	}
 
 	// AIコマンド
@@ -1175,6 +1175,7 @@ public partial class PlayerScript : MonoBehaviour
 		CORNER,		// コーナー
 		GOAL,		// ゴールキック
 		KICKOFF,		// キックオフ
+		SET_KICK_NONE = NONE,
 	}
 	private enum GET_POST_DIV
 	{

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using BrivaFen;
 using Soccer.Common;
 using System;
 using UnityEngine;

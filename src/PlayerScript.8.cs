@@ -4,9 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Soccer;
-using Soccer.MasterData;
-using Soccer.View;
-using Soccer.View.PL;
 using Soccer.Common;
 
 public partial class PlayerScript : MonoBehaviour

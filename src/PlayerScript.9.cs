@@ -288,13 +288,13 @@ public partial class PlayerScript : MonoBehaviour
                     if(is_replay == false && is_tutorial == false)
                     {
                         // Default trigger distance is 2.5; keepers of rarity 4 or higher with a
-                        // rarity behaviour number use PlayerDef.TAP_LIM_DST instead.
+                        // rarity behaviour number use TAP_LIM_DST instead.
                         float GK_JUMP_DCHECK = 2.5f;
                         if (Param.rarity >= 4)
                         {
                             if (Param.rarityBehaviorNo != 0)
                             {
-                                GK_JUMP_DCHECK = PlayerDef.TAP_LIM_DST;
+                                GK_JUMP_DCHECK = TAP_LIM_DST;
                             }
                         }
 
@@ -376,10 +376,10 @@ public partial class PlayerScript : MonoBehaviour
                 PlayerScript pTmpScr = PlMgrScr.GetPlayerScr(TargetTm, j);
                 if (null != pTmpScr)
                 {
-                    if (pTmpScr.mPhase0 == PlayerScript.PlMovePhase.PLM_SHOOT_DIVING
-                        || pTmpScr.mPhase0 == PlayerScript.PlMovePhase.PLM_SHOOT_KICK
-                        || pTmpScr.mPhase0 == PlayerScript.PlMovePhase.PLM_SHOOT_SLIDING
-                        || pTmpScr.mPhase0 == PlayerScript.PlMovePhase.PLM_SHOOT_VOLLEY
+                    if (pTmpScr.mPhase0 == PlMovePhase.PLM_SHOOT_DIVING
+                        || pTmpScr.mPhase0 == PlMovePhase.PLM_SHOOT_KICK
+                        || pTmpScr.mPhase0 == PlMovePhase.PLM_SHOOT_SLIDING
+                        || pTmpScr.mPhase0 == PlMovePhase.PLM_SHOOT_VOLLEY
                         )
                     {
                         ret = true;
@@ -392,7 +392,7 @@ public partial class PlayerScript : MonoBehaviour
 
 	/// <summary>
 	/// True after a goal once the ball has passed this keeper's goal line: -47.25 for team 0,
-	/// FieldDef.GOAL_LINE for team 1.
+	/// GOAL_LINE for team 1.
 	/// </summary>
 	private bool gkAngerCheck()
 	{
@@ -410,7 +410,7 @@ public partial class PlayerScript : MonoBehaviour
 			}
 			else
 			{
-                if (pBall._transform.position.z > FieldDef.GOAL_LINE)
+                if (pBall._transform.position.z > GOAL_LINE)
 				{
 					isAnger = true;
 				}
@@ -457,7 +457,7 @@ public partial class PlayerScript : MonoBehaviour
 				// index wins. Distances of 0 or less are skipped.
 				for (int i = 1; i < (int)FIXED_VAL.PLAYER_NUM; i++)
 				{
-					if (toOPlDistXZ[TargetTm, i] < PlayerDef.RUM_TOP_TIME)
+					if (toOPlDistXZ[TargetTm, i] < RUM_TOP_TIME)
 					{
 						if (toOPlDistXZ[TargetTm, i] > 0f)
 						{
@@ -491,7 +491,7 @@ public partial class PlayerScript : MonoBehaviour
                                 isGkVsJump = true;
                                 // An opponent in a plain, interruptible phase is knocked off
                                 // balance and has his AI command ended.
-                                if (rivalScr.mPhase0 == PlayerScript.PlMovePhase.PLM_NONE || rivalScr.mPhase0 == PlMovePhase.PLM_RUN || rivalScr.mPhase0 == PlMovePhase.PLM_TIME_WAIT ||
+                                if (rivalScr.mPhase0 == PlMovePhase.PLM_NONE || rivalScr.mPhase0 == PlMovePhase.PLM_RUN || rivalScr.mPhase0 == PlMovePhase.PLM_TIME_WAIT ||
                                     rivalScr.mPhase0 == PlMovePhase.PLM_CONTROL)
                                 {
                                     rivalScr.PlToDamage(PL_DMG_TYPE.YOROMEKI);
@@ -524,7 +524,7 @@ public partial class PlayerScript : MonoBehaviour
                 vec2.y = 0f;
                 float dist = vec2.magnitude;
                 float plDist = (pBall._transform.position - this._transform.position).magnitude;
-                if (dist > PlayerDef.CENTERING_JP_DIST)
+                if (dist > CENTERING_JP_DIST)
                 {
                     if (plDist > 8f)
                     {
@@ -539,10 +539,10 @@ public partial class PlayerScript : MonoBehaviour
                         Vector3 posNew = Vector3.zero;
                         // Sets the catch point 5 back along the ball's path from the trace point,
                         // then shifts it in z for the team: -1.5 for team 0, or
-                        // PlayerDef.GK_JUMP_LINE_Y for team 1.
+                        // GK_JUMP_LINE_Y for team 1.
                         posNew.x = Mathf.Sin(kakudo * Mathf.Deg2Rad) * 5.0f + vec.x;
                         posNew.z = Mathf.Cos(kakudo * Mathf.Deg2Rad) * 5.0f + vec.z;
-                        posNew.z += (PlayerTm == 0 ? -1.5f : PlayerDef.GK_JUMP_LINE_Y);
+                        posNew.z += (PlayerTm == 0 ? -1.5f : GK_JUMP_LINE_Y);
                         float mg = (posNew - this._transform.position).magnitude;
                         if (mg > 0.6f)
                         {
@@ -609,7 +609,7 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			if (PlMgrScr.IsBallKeepPlayer() == false)
 			{
-				float lineZ = PlayerTm == 0 ? -47.25f : FieldDef.GOAL_LINE;
+				float lineZ = PlayerTm == 0 ? -47.25f : GOAL_LINE;
 				bool isKeiro1 = pBall.CheckBallGoalLine(out keiroPos, out keiroTime, lineZ, false);
 				bool isKeiro2 = FieldScr.CheckBallGoal(PlayerTm, lineZ, out keiroTime);
 				if (isKeiro1 || isKeiro2)
@@ -643,7 +643,7 @@ public partial class PlayerScript : MonoBehaviour
 		Vector3 posAns = pBall.GetTracePos();
 		if (FieldScr.IsPenaltyArea(PlayerTm, posAns) == false)
 		{
-			float lineZ = PlayerTm == 0 ? -47.25f : FieldDef.GOAL_LINE;
+			float lineZ = PlayerTm == 0 ? -47.25f : GOAL_LINE;
 			float dist = this.transform.position.z - lineZ;
 			if (dist < 0f)
 			{
@@ -666,7 +666,7 @@ public partial class PlayerScript : MonoBehaviour
 				}
 				else
 				{
-                    if (posAns.z < 54f && posAns.z > FieldDef.GOAL_LINE)
+                    if (posAns.z < 54f && posAns.z > GOAL_LINE)
 					{
 						dist = posAns.z - 46.25f;
 						isCommandPos = true;
@@ -1150,7 +1150,7 @@ public partial class PlayerScript : MonoBehaviour
 		float lineZ = 0;
 		bool isKeiro1 = false,
 		     isKeiro2 = false;
-		lineZ = PlayerTm == 0 ? -47.25f : FieldDef.GOAL_LINE;
+		lineZ = PlayerTm == 0 ? -47.25f : GOAL_LINE;
 		
 		Vector3 keiroPos;
 		BallScript pBall = PlMgrScr.GetPlBallScr();
@@ -1228,7 +1228,7 @@ public partial class PlayerScript : MonoBehaviour
 		}
 		else
 		{
-            targetPos = new Vector3(0f, 0f, PlayerDef.VOLLEY_CK_ANGLE);
+            targetPos = new Vector3(0f, 0f, VOLLEY_CK_ANGLE);
 			if (kakudo >= 80f && kakudo <= 120f)
 			{
                 targetPos = new Vector3(6.5f + 0.0f, 0f, 46f);
@@ -1279,7 +1279,7 @@ public partial class PlayerScript : MonoBehaviour
 			return false;
 		}
 
-		if (plDist < PlayerDef.ACTION_SKILL_AI_TIME || this.mIsBallHitCollTrig)
+		if (plDist < ACTION_SKILL_AI_TIME || this.mIsBallHitCollTrig)
 		{
 			return false;
 		}
@@ -1308,16 +1308,16 @@ public partial class PlayerScript : MonoBehaviour
         {
             return false;
         }
-		if (diffX > PlayerDef.GKGUARD_JUMP_DIST_X_HIGH || diffY > 6f)
+		if (diffX > GKGUARD_JUMP_DIST_X_HIGH || diffY > 6f)
 		{
 			return false;
 		}
-		if (diffX < 1f && diffY < PlayerDef.GKGUARD_JUMP_DIST_Y)
+		if (diffX < 1f && diffY < GKGUARD_JUMP_DIST_Y)
 		{
 			return false;
 		}
         // A small offset, or arrival in under 0.09 s, gets a side step instead of a dive.
-        if ((diffX < PlayerDef.GKGUARD_SIDE_STEP_X && diffY < PlayerDef.GKGUARD_JUMP_DIST_Y) || keiroTime < 0.09f)
+        if ((diffX < GKGUARD_SIDE_STEP_X && diffY < GKGUARD_JUMP_DIST_Y) || keiroTime < 0.09f)
 		{
 			if (PlayerTm == 0)
 			{
@@ -1330,7 +1330,7 @@ public partial class PlayerScript : MonoBehaviour
 			PlSetPhase(PlMovePhase.PLM_GK_SIDE_STEP_HAND, 0, 0);
 			return true;
 		}
-        if (diffX < PlayerDef.GKGUARD_JUMP_DIST_X_LOW && diffY > PlayerDef.GKGUARD_JUMP_DIST_Y)
+        if (diffX < GKGUARD_JUMP_DIST_X_LOW && diffY > GKGUARD_JUMP_DIST_Y)
 		{
             GkJumpSetPhase(GK_JMP_TYPE.GK_JUMP_UP);
 			return true;
@@ -1401,7 +1401,7 @@ public partial class PlayerScript : MonoBehaviour
 		case 0:
         {
             float dist = (AiCmdTargetPos - transform.position).magnitude;
-            if (dist >= PlayerDef.TARGET_REMOVE_DIST)
+            if (dist >= TARGET_REMOVE_DIST)
             {
                 SetRunPhase(AiCmdTargetPos);
                 AiCmdPhase++;
@@ -1416,7 +1416,7 @@ public partial class PlayerScript : MonoBehaviour
 		case 1:
         {
             AiCmdTimer += (Singleton<TimeManager>.I.DeltaTime3D);
-            if(AiCmdTimer > PlayerDef.DEFRUN_RECHECK_TIME)
+            if(AiCmdTimer > DEFRUN_RECHECK_TIME)
             {
                 return true;
             }
@@ -1441,7 +1441,7 @@ public partial class PlayerScript : MonoBehaviour
 		case 0:
         {
             float dist = (AiCmdTargetPos - transform.position).magnitude;
-            if (dist >= PlayerDef.TARGET_REMOVE_DIST)
+            if (dist >= TARGET_REMOVE_DIST)
             {
                 SetRunPhase(AiCmdTargetPos);
                 AiCmdPhase++;
@@ -1456,7 +1456,7 @@ public partial class PlayerScript : MonoBehaviour
 		case 1:
         {
             AiCmdTimer += (Singleton<TimeManager>.I.DeltaTime3D);
-            if(AiCmdTimer > PlayerDef.OFFRUN_RECHECK_TIME)
+            if(AiCmdTimer > OFFRUN_RECHECK_TIME)
             {
                 return true;
             }

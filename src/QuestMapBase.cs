@@ -607,7 +607,7 @@ public partial class QuestMapBase : MonoBehaviour
             {
                 secretPath.Add(mQuestAreaNodes[targetIdx].position);
                 secretPath.Reverse();
-                mQuestMapChr.RequestRun(secretPath, PLAYER_RUN_SPEED * speed, null);
+                mQuestMapChr.RequestRun(secretPath, PLAYER_RUN_SPEED * speed);
                 SetNodeIndex(targetNodeIndex);
                 return;
             }
@@ -626,7 +626,7 @@ public partial class QuestMapBase : MonoBehaviour
             if (currentIdx == targetNodeIndex)
             {
                 path.Add(mQuestAreaNodes[currentIdx].position);
-                mQuestMapChr.RequestRun(path, PLAYER_RUN_SPEED * speed, null);
+                mQuestMapChr.RequestRun(path, PLAYER_RUN_SPEED * speed);
                 SetNodeIndex(targetNodeIndex);
                 return;
             }
@@ -651,7 +651,7 @@ public partial class QuestMapBase : MonoBehaviour
         }
         // The secret branch, already reversed to run outward, is appended after reaching its base.
         path.AddRange(secretPath);
-        mQuestMapChr.RequestRun(path, PLAYER_RUN_SPEED * speed, null);
+        mQuestMapChr.RequestRun(path, PLAYER_RUN_SPEED * speed);
         SetNodeIndex(targetNodeIndex);
     }
 
@@ -676,7 +676,7 @@ public partial class QuestMapBase : MonoBehaviour
         yield return null;
         while (true)
         {
-            if (mQuestMapChr.GetFhaseAction() == QuestMapChr.Fhase.Wait)
+            if (mQuestMapChr.GetFhaseAction() == QuestMapChr.PhaseAction.Wait)
             {
                 break;
             }
@@ -1137,6 +1137,58 @@ public partial class QuestMapBase : MonoBehaviour
         }
         UnityEngine.Object.Destroy(gameObject, duration);
         Singleton<SoundUtil>.I.CallSE(110);
+    }
+
+    /// <summary>
+    /// 初期演出. For a newly opened stage the closed tile (when a secret was just opened) gives way
+    /// to the new tile, road and icon, which grow into place one after another; then the queued
+    /// model effects play and complete(true) is called.
+    /// </summary>
+    private IEnumerator coInitAnimation(List<ModelUIManager.ModelType> models, GameObject newGrid, GameObject newIcon, GameObject newRoad, GameObject secretCloseGrid, bool isNew, Action<bool> complete)
+    {
+        const float POP_TIME = 0.3f;
+        if (isNew)
+        {
+            GameObject[] targets = { newGrid, newRoad, newIcon };
+            foreach (GameObject target in targets)
+            {
+                if (target != null)
+                {
+                    target.SetActive(false);
+                }
+            }
+            if (secretCloseGrid != null && newGrid != null)
+            {
+                // 閉じたタイルを一度見せてから開く
+                GameObject closeGo = MonoBehaviourExtensions.InstantiateChild(this, secretCloseGrid, mMapParent.gameObject);
+                closeGo.transform.position = newGrid.transform.position;
+                yield return new WaitForSeconds(POP_TIME * 2f);
+                UnityEngine.Object.Destroy(closeGo);
+            }
+            foreach (GameObject target in targets)
+            {
+                if (target == null)
+                {
+                    continue;
+                }
+                Vector3 scale = target.transform.localScale;
+                target.SetActive(true);
+                for (float t = 0f; t < POP_TIME; t += Time.deltaTime)
+                {
+                    target.transform.localScale = scale * (t / POP_TIME);
+                    yield return null;
+                }
+                target.transform.localScale = scale;
+            }
+        }
+        if (models != null && ModelUIManager.IsValid())
+        {
+            foreach (ModelUIManager.ModelType model in models)
+            {
+                ModelUIManager.I.RequestShow(model);
+            }
+        }
+        Soccer.Common.Util.Action.Call(complete, true);
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using Soccer;
 using Soccer.Common;
 using Soccer.Common.Util;
-using Soccer.Common.Model;
 using DG.Tweening;
 
 public class QuestMapTapObj : MonoBehaviour {

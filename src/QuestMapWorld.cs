@@ -10,7 +10,6 @@ using Soccer.UI;
 using Soccer.UI.Tutorial;
 using Soccer.UIScene;
 using DG.Tweening;
-using TMPro;
 using Soccer;
 
 /// <summary>
@@ -227,7 +226,7 @@ public class QuestMapWorld : MonoBehaviour
 
 		mQuestMapChr.RequestShakeHand(node.position);
 		// Waits for the shake-hand action to return the character to Wait.
-		while(mQuestMapChr.GetFhaseAction() != QuestMapChr.Action.Wait){ yield return null; }
+		while(mQuestMapChr.GetFhaseAction() != QuestMapChr.PhaseAction.Wait){ yield return null; }
 
 		mMapCamera.SetObjectTarget(false, null);
 		mMapCamera.MoveTargetLerp(mQuestMapChr.gameObject.transform.position, () =>

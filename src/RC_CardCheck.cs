@@ -1,7 +1,5 @@
 using System;
-using Prologue.Common;
 using Soccer.Common;
-using Soccer.UI.Card;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,4 +1,3 @@
-using Prologue.Common;
 using Soccer.Common;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -1,7 +1,4 @@
 using UnityEngine;
-using CommonEnum;
-using Message;
-using Statement;
 
 public class RC_GachaButtonCheck : RC_Check
 {

@@ -1,4 +1,5 @@
 using System;
+using Action = System.Action;
 using Soccer.Common.Util;
 using UnityEngine;
 using UnityEngine.EventSystems;

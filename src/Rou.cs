@@ -19,6 +19,19 @@ public class Rou : MonoBehaviour
     /// コメットのインターバル最高値.
     /// </summary>
     private const float COMET_INTERVAL_HIGH = 10.0f;
+    /// <summary>
+    /// 報酬の種類 (prize itemType; the numbers LoadIcon and ShowEffect switch on).
+    /// </summary>
+    public enum REWARD_TYPE
+    {
+        GOLD = 1,
+        DIAMOND = 2,
+        SPIRIT = 3,
+        ITEM = 4,
+        CARD = 5,
+        BUILDING = 6,
+    }
+
     #region ルーレット進行
 
     /// <summary>

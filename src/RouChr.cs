@@ -1,5 +1,4 @@
 using DG.Tweening;
-using System.CodeDom;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -725,7 +725,7 @@ public class RouDisc : MonoBehaviour
             var aImage = aImageTrans.GetComponent<Image>();
             //アイテムの場合は特別処理（アイテムの絵を拡縮して表示）
             Rou.LoadIcon(aImage, listPrize[i].itemType, listPrize[i].iconId, true);
-            if (listPrize[i].itemType == Rou.REWARD_TYPE.ITEM)
+            if (listPrize[i].itemType == (int)Rou.REWARD_TYPE.ITEM)
             {
                 // Item icons are narrowed to 75% width; other reward types keep the loaded scale.
                 aImage.transform.SetLocalScaleX(aImage.transform.localScale.x * 0.75f);

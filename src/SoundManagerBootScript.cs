@@ -56,9 +56,9 @@ public class SoundManagerBootScript : Singleton<SoundManagerBootScript>
 
 		// SoundManager Setup
 		SoundManager.CreateInstance(transform.parent);
-		SoundManager.Setup(Mixer, SoundGrpDatas);
-		SoundManager.AppendMixerGroups(MixerGroupNames, MixerGroups);
-		SoundManager.AppendSnapshots(MixerSnapshotNames, MixerSnapshots);
+		SoundManager.I.Setup(Mixer, SoundGrpDatas);
+		SoundManager.I.AppendMixerGroups(MixerGroupNames, MixerGroups);
+		SoundManager.I.AppendSnapshots(MixerSnapshotNames, MixerSnapshots);
 
 		// 自分のインスタンスを破棄
 		Destroy(this);

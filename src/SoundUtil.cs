@@ -1,4 +1,3 @@
-using folklore.common;
 using indigo.SoundManager;
 using Soccer.Common;
 using System.Collections;
@@ -36,6 +35,23 @@ public class SoundUtil : Singleton<SoundUtil>
     /// プレイバイプレイで使用するカードIDごとの名前辞書
     /// </summary>
     public Dictionary<int, string> PlayerNameFromCardID = null;
+
+    /// <summary>
+    /// CallSE の SE 番号 (se_sys_NNN)
+    /// </summary>
+    public enum SE
+    {
+        TAP_BUTTON = 1,             // タップ
+        POWER_COUNT = 5,            // 数値カウントアップ
+        RESULT_REWARD_GET = 6,      // 報酬獲得
+        MISSION_CLEAR = 9,          // ミッションクリア
+        UNLOCK = 21,                // 解放
+        CARD_DRAG_START = 105,      // 選手ドラッグ開始
+        CARD_DROP = 106,            // 選手ドロップ
+        SYSTEM_TRUE = 107,          // 決定・完了
+        AVERAGE_MARK_POP = SYSTEM_TRUE, // 評価マーク表示
+        BATTLE_SIGN_APPEAR = 109,   // 対戦表示
+    }
 
     /// <summary>
     /// システム設定状態の更新対象を示す
@@ -487,6 +503,10 @@ public class SoundUtil : Singleton<SoundUtil>
         SoundSource rv = SoundManager.I.CallSound(soundName, "__sndmgr_mixer_group_default__", 0.0f);
 
         return rv;
+    }
+    public SoundSource CallSE(SE se)
+    {
+        return CallSE((int)se);
     }
     public SoundSource CallSE(int seId)
     {

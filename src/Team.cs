@@ -6,7 +6,7 @@ using Soccer.UI.Dialog;
 using Soccer.UIScene;
 using Soccer.Common;
 using Soccer.Common.Util;
-using Soccer.Common.AjaxDeckController.Deck.Model;
+using static Soccer.Common.AjaxDeckController.Deck.Model;
 using Soccer.UI.Tutorial;
 using DG.Tweening;
 
@@ -426,7 +426,7 @@ public class Team : MonoBehaviour
                 }
             }
 
-        }, mChrRoot, listMdlLd);
+        }, mChrRoot, listMdlLd, 0);
     }
 
     // レアリティエフェクトのチェック

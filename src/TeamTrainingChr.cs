@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Soccer.Common.AjaxDeckController.Deck.Model;
+using static Soccer.Common.AjaxDeckController.Deck.Model;
 
 /// <summary>
 /// Loads and shows one player model through a NoDisp, WaitLoad and Disp state machine, with its own

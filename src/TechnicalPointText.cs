@@ -11,6 +11,7 @@ public class TechnicalPointText : MonoBehaviour
 	{
 		TYPE_00 = 0,
 		TYPE_01 = 1,
+		TP_ET = TYPE_00,	// 標準
 	}
 
 	enum ImageType

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Soccer.SoccerUtility;
 using Soccer.Common;
 
 /// <summary>

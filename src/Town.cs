@@ -2729,7 +2729,7 @@ public class Town : MonoBehaviour
             if (curr.name.Contains(targetStr))
             {
                 GameObject createdGo = (GameObject)GameObject.Instantiate(curr);
-                createdGo.layer = LAYERNO.TownEffect;
+                createdGo.layer = (int)LAYERNO.TownEffect;
                 return createdGo;
             }
         }
@@ -2755,14 +2755,14 @@ public class Town : MonoBehaviour
             if (curr.name.Contains(targetStr))
             {
                 GameObject createdGo = (GameObject)GameObject.Instantiate(curr);
-                createdGo.layer = LAYERNO.TownEffect;
+                createdGo.layer = (int)LAYERNO.TownEffect;
                 return createdGo;
             }
         }
 
         if(0 < effCombinationRemoves.Length) {
             GameObject fillupGo = (GameObject)GameObject.Instantiate(effCombinationRemoves[0]);
-            fillupGo.layer = LAYERNO.TownEffect;
+            fillupGo.layer = (int)LAYERNO.TownEffect;
             return fillupGo;
         }
         return null;
@@ -2772,7 +2772,7 @@ public class Town : MonoBehaviour
 
     public GameObject CreateCoinEffect() { 
         GameObject createdGo = (GameObject)GameObject.Instantiate(effCoin);
-        createdGo.layer = LAYERNO.TownEffect;
+        createdGo.layer = (int)LAYERNO.TownEffect;
         TownCoin coin = createdGo.AddComponent<TownCoin>();
         coin.SetRemoveTime(10);
         return createdGo;
@@ -2780,7 +2780,7 @@ public class Town : MonoBehaviour
 
     public GameObject CreateTapItemEffect() {
         GameObject createdGo = (GameObject)GameObject.Instantiate(effTapItem);
-        createdGo.layer = LAYERNO.TownEffect;
+        createdGo.layer = (int)LAYERNO.TownEffect;
         TownCoin coin = createdGo.AddComponent<TownCoin>();
         coin.SetRemoveTime(10);
         return createdGo;
@@ -4020,7 +4020,7 @@ public class Town : MonoBehaviour
                 retGo = retGo.transform.parent.gameObject;
 
                 TownBalloonPanel balloon = retGo.GetComponent<TownBalloonPanel>();
-                if (balloon.BalloonType == TownBalloonPanel.Type.CHR)
+                if (balloon.BalloonType == TownBalloonPanel.Type.BALLOON)
                 {
                     mNoTouch3DArea = true;
                     SelectTownObject(null);
@@ -4084,11 +4084,11 @@ public class Town : MonoBehaviour
                 var clubHouse = GetClubHouse();
 
                 int index = clubHouse.Level;
-                // The camera arrays are read at index level-2. A club house level below 2 would
-                // give a negative index.
+                // The camera arrays are read at index level-2; a club house level below 2 uses the
+                // first entry.
                 if (index-2 < 0)
                 {
-                    index = 0;
+                    index = 2;
                 }
 
                 mCamScr.SetFocusPos(mTownConf.cameraLandLvupFocusAtArray[index-2], mTownConf.cameraLandLvupFocusDistArray[index-2]);

@@ -2199,7 +2199,7 @@ public class TownObj : MonoBehaviour
 
                         if ( mNoBuildSound == false )
                         {
-                            Singleton<SoundUtil>.I.CallSE( (int)SoundFile.SE._0021_unlock );
+                            Singleton<SoundUtil>.I.CallSE( SoundUtil.SE.UNLOCK );
                         }
                         mNoBuildSound = false;
 
@@ -2232,7 +2232,7 @@ public class TownObj : MonoBehaviour
                 if ( ( Town.isFriendTownCurr == false ) && // 他の街じゃなくて
                     ( mIsSelectTrig && mState.isUp && IsTouchSelf( mState.posOrig[0] ) ) ) // でもタッチされていて
                 {
-                    Singleton<SoundUtil>.I.CallSE( (int)SoundFile.SE._0107_system_true );
+                    Singleton<SoundUtil>.I.CallSE( SoundUtil.SE.SYSTEM_TRUE );
                     SetPunch( PunchType.OBJ_COMPLATE );
 
                     mSelectChangeAble = false;

@@ -9,7 +9,6 @@ using Soccer.Common;
 using Soccer.UI.Dialog;
 
 using DG.Tweening;
-using CriWare;
 
 /// <summary>
 /// Hint dialog shown before a training exercise; Open animates it in, a screen tap or back button

@@ -51,12 +51,13 @@ public class TrainingRoom : MonoBehaviour
         Singleton<ChrModelManager>.I.LoadModels(
             (success) => {},
             this.mPlayerRootGo,
-            charaLoadDataList
+            charaLoadDataList,
+            0
         );
 
         // Index 0 is read right after LoadModels returns, so this assumes the model exists by then
         // even though a callback is passed.
-        var playerGo =  Singleton<ChrModelManager>.I.GetModel( 0 );
+        var playerGo =  Singleton<ChrModelManager>.I.GetModel( 0, 0 );
 
         // Puts the loaded model on layer 8.
         TransformTool.SetLayerNo(playerGo.transform, 8);

@@ -116,7 +116,7 @@ public class UIComp_TrnAdditional : MonoBehaviour {
     /// <summary>
     /// 値を登録
     /// </summary>
-    public bool AddValue(int key, string format, int value)
+    public bool AddValue(int key, string format, int value = 0)
     {
         // A key can be registered only once; a repeat returns false and creates no row.
         if (!comps.ContainsKey(key))
@@ -252,7 +252,7 @@ public class UIComp_TrnAdditional : MonoBehaviour {
 
     public interface IValuePair {
         void SetValue(int i, bool isAnim = true);
-        void AddValue(int dev);
+        void AddValue(int dev = 1);
         void ResetValue();
     }
         

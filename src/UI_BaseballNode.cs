@@ -232,7 +232,7 @@ public class UI_BaseballNode : MonoBehaviour, IPointerDownHandler, IDragHandler,
         // that SetArea expects.
         this.onDragging.Call(true, m_position - 1, m_rarity);
         var se = Singleton<SoundUtil>.I;
-        se.CallSE((SE.SE_AFTERTRAINING_CARDS_DETERMINATION));
+        se.CallSE(SoundUtil.SE.CARD_DRAG_START);
         // A copy of the card follows the pointer while the real card turns invisible.
         CopyData(m_MovingObj);
 
@@ -266,7 +266,7 @@ public class UI_BaseballNode : MonoBehaviour, IPointerDownHandler, IDragHandler,
         this.onDragging.Call(false, m_position - 1, m_rarity);
         m_MovingObj.gameObject.SetActive(false);
         var se = Singleton<SoundUtil>.I;
-        se.CallSE((SE.SE_AFTERTRAINING_CARDS_REMOVED));
+        se.CallSE(SoundUtil.SE.CARD_DROP);
         if (isLock || UserCardId <= 0 || isDuplicatePerson)
         {
             return;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using Soccer.SoccerUtility;
 using DG.Tweening;
 
 /// <summary>

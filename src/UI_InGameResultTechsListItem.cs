@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Soccer.SoccerUtility;
 using DG.Tweening;
 
 /// <summary>

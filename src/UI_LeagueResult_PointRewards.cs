@@ -102,6 +102,16 @@ public class UI_LeagueResult_PointRewards : MonoBehaviour
 	}
 
 	/// <summary>
+	/// A ranking reward shows the same way, with its rank range in place of the target points.
+	/// </summary>
+	public void Show(LeagueRankingRewardModel.Param reward, float delay = 0f)
+	{
+		Show(new LeaguePointRewardModel.Param { pd = reward.pd, _sct = reward._sct, _sctTxt = reward._sctTxt }, delay);
+		m_GoalPoint.text = reward.RankBegin == reward.RankEnd ? string.Format("{0:N0}位", reward.RankBegin)
+			: string.Format("{0:N0}位～{1:N0}位", reward.RankBegin, reward.RankEnd);
+	}
+
+	/// <summary>
 	/// Plays each earned reward from the last in the list to the first, about 2.2 seconds apiece
 	/// when m_Clear is set. The final one stays open. If nothing was earned, only the next target
 	/// is shown.

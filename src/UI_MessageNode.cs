@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Soccer.Common;
 using Soccer.Common.Util;
 
-using DATA_CONTROLL;
 
 public class UI_MessageNode : MonoBehaviour
 {

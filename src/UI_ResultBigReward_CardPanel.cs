@@ -137,7 +137,7 @@ public class UI_ResultBigReward_CardPanel : MonoBehaviour
             SoundUtil.I.MuteBgmTime(4.0f, 0.25f, 0.25f, 0f);
         } else
         {
-            SoundUtil.I.CallSE(SoundIdData.SeName.se_gacha_004);
+            SoundUtil.I.CallSound("se_gacha_004");
         }
         ModelUIManager.I.RequestShow(ModelUIManager.ModelType.GetCard);
         yield return new WaitForSeconds(1f);

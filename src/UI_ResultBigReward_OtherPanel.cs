@@ -68,7 +68,7 @@ public class UI_ResultBigReward_OtherPanel : MonoBehaviour
                 break;
             case UserPresentModel.PresentType.GachaTicket:
                 // Ticket icons are always looked up under the legend gacha type.
-                m_ItemImage.SetAssetBundleSprite(AssetBundleManager.Icon.GachaTicket(eCharaGachaType.LEGEND_GACHA, itemID));
+                m_ItemImage.SetAssetBundleSprite(AssetBundleManager.Icon.GachaTicket((int)eCharaGachaType.LEGEND_GACHA, itemID));
                 m_ModelUIType = ModelUIManager.ModelType.GetTicket;
                 break;
         }
@@ -111,7 +111,7 @@ public class UI_ResultBigReward_OtherPanel : MonoBehaviour
         {
             SoundUtil.I.CallSound("se_adc_203");
         }
-        SoundUtil.I.CallSE(SoundIdData.SeName.se_gacha_004);
+        SoundUtil.I.CallSound("se_gacha_004");
         ModelUIManager.I.RequestShow(m_ModelUIType);
         yield return new WaitForSeconds(1f);
         // Reset after the intro so an early OK press does not skip the grow animation.

@@ -1,5 +1,4 @@
 using Soccer.Common;
-using Soccer.Common.AssetBundleManager;
 using Soccer.Common.Util;
 using Soccer.UI.Dialog;
 using Soccer.UIScene;

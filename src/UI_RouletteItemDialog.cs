@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Rou;
+using static Rou;
 using System;
 using Soccer.UI.Dialog;
 

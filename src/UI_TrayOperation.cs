@@ -156,10 +156,10 @@ public class UI_TrayOperation : MonoBehaviour
 					receive_icon.setPositionType == UI_PlayerController.SETPOSITION_TYPE.NONE
 					) {
 					if( !(receive_icon.playerData.isBench && select_icon.playerData.isBench) ) {
-						if( ( receive_icon.playerData.positionType == PlayerData.POSITION_TYPE.GK    &&
-							  select_icon.playerData.positionType  != PlayerData.POSITION_TYPE.GK  ) ||
-							( select_icon.playerData.positionType  == PlayerData.POSITION_TYPE.GK    &&
-							  receive_icon.playerData.positionType != PlayerData.POSITION_TYPE.GK  ) ) {
+						if( ( receive_icon.playerData.positionType == (int)DeckPlayerData.POSITION_TYPE.GK    &&
+							  select_icon.playerData.positionType  != (int)DeckPlayerData.POSITION_TYPE.GK  ) ||
+							( select_icon.playerData.positionType  == (int)DeckPlayerData.POSITION_TYPE.GK    &&
+							  receive_icon.playerData.positionType != (int)DeckPlayerData.POSITION_TYPE.GK  ) ) {
 
 							Singleton<SoundUtil>.I.CallSysSE_Close();
 							Singleton<UIManager>.I.UIDialog.Show("GKは\nGK以外と入替できません", null);

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Soccer.Message;
-using Soccer.Info;
 using Soccer.InGame;
 
 /// <summary>
@@ -16,6 +14,7 @@ public class supervisionScript : Singleton<supervisionScript>
 	{
 		NONE	= 0,
 		USE		= 1,
+		FREE	= NONE,	// 使用可能
 	}
 
 

@@ -18,6 +18,8 @@ namespace Soccer
 				Clear,
 				Complete,
 				Num,
+
+				Unchallenged = Close,	// 未挑戦（別名）
 			}
 			
 			//ストーリーのフェイズのID。

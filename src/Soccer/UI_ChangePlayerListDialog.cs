@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using Soccer.UI;
+using static Soccer.UIScene.DeckPlayerData;
 
 // 選手選択ダイアログ
 namespace Soccer
@@ -11,6 +12,7 @@ namespace Soccer
     {
         namespace Dialog
         {
+            using Common = Soccer.Common;
             /// <summary>
             /// Dialog for picking a card to swap into the lineup. Init must run before any page,
             /// sort or scroll handler, since they all read the lists it creates.

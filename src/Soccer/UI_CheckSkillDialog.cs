@@ -7,6 +7,7 @@ namespace Soccer
     {
         namespace Dialog
         {
+            using Common = Soccer.Common;
             /// <summary>
             /// Shows the captain's and the friend's captain skills. Both sections start with "none"
             /// placeholder text, which Init overwrites only when the data is not null.

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 
 using Soccer.Common;
-using Soccer.Common.UIParts;
 using Soccer.UIScene;
 using Soccer.UI.Tutorial;
 

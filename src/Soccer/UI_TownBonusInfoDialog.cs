@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Soccer.UI.TownObject;
 using Soccer.Common;
 
 namespace Soccer

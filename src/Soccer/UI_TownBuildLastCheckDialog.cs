@@ -1,5 +1,4 @@
 using UnityEngine;
-using Soccer.UI.TownObject;
 using DG.Tweening;
 using System;
 using Soccer.Common;

@@ -20,6 +20,7 @@ namespace Training
 			Base,
 			Bonus,
 			Combo,
+			NORMAL = Base,
 		}
 
 		public enum BonusSeType

@@ -1,5 +1,3 @@
-using Soccer.Ajax;
-using Soccer.Ajax.Param;
 
 namespace Soccer.Common
 {

@@ -3,11 +3,8 @@ namespace Soccer.Common
     using System.Collections.Generic;
     using System;
 
-    using Uniject;
 
-    using UnityCommon;
 
-    using TeamData;
 
     public abstract class ActionSkillDangleModel : BaseModel
     {

@@ -2,11 +2,8 @@ namespace Soccer.Common
 {
     using System;
 
-    using Uniject;
 
-    using UnityCommon;
 
-    using TeamData;
 
 	[Serializable]
 	public class ActionSkillOmenEffectModel : ActionSkillOmenEffectModelAbstract

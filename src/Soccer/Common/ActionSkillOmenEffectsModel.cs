@@ -2,11 +2,8 @@ namespace Soccer.Common
 {
     using System.Collections.Generic;
 
-    using Uniject;
 
-    using UnityCommon;
 
-    using TeamData;
 
 	/// <summary>
 	/// Loaded from one json resource; the id argument is ignored, so every id yields the same path.

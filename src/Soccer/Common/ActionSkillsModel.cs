@@ -1,4 +1,3 @@
-using SmartDeviceSecurtyVitaDB;
 using Soccer.Common;
 using System.Collections.Generic;
 using UnityEngine;

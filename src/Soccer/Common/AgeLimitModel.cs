@@ -2,11 +2,8 @@ namespace Soccer.Common
 {
     using System;
 
-    using Uniject;
 
-    using UnityCommon;
 
-    using TeamData;
 
     /// <summary>
     /// The fields are public and carry no converter table, so they are bound under their own names.

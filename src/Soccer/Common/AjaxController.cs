@@ -113,7 +113,7 @@ namespace Soccer.Common
 
 			bool nowShowLoadings = false;
 			//Loading表示
-			if (Singleton<UIManager>.IsValid() && _loadingType != LoadingType.none)
+			if (Singleton<UIManager>.IsValid() && _loadingType != LoadingType.None)
 			{
 				Singleton<UIManager>.I.ShowDisplayLoading(false);
 				nowShowLoadings = true;

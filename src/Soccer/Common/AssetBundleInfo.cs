@@ -1,6 +1,5 @@
 namespace Soccer.Common
 {
-	using Asset;
 
 	public class AssetBundleInfo
 	{

@@ -1,4 +1,3 @@
-using SmartDeviceSecurtyVitaDB;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -124,7 +124,7 @@ namespace Soccer.Common
 		private void PerformDownloadRequest(string url, Action<HTTPResponse> onSuccess, Action<Network.Error> onError, Action<byte[]> onComplete = null)
 		{
 			// ネットワークが存在しない
-			if (!Singleton<Network.NetworkManager>.IsValid())
+			if (!Singleton<NetworkManager>.IsValid())
 			{
 				// No network manager yet is reported as Unknown and goes through the same retry
 				// dialog as a real failure.
@@ -250,7 +250,7 @@ namespace Soccer.Common
 
 			var token = Singleton<DataManager>.I.Account.Token;
 			var resultToken = string.Empty;
-			if (!string.IsNullOrEmpty(token) && Singleton<Network.NetworkManager>.I.IsValidToken(token))
+			if (!string.IsNullOrEmpty(token) && Singleton<NetworkManager>.I.IsValidToken(token))
 			{
 				resultToken = token;
 			}
@@ -339,9 +339,9 @@ namespace Soccer.Common
 		{
 			this.returnToTitle = true;
 
-			if (Singleton<Asset.AssetBundleManager>.IsValid())
+			if (Singleton<AssetBundleManager>.IsValid())
 			{
-				Singleton<Asset.AssetBundleManager>.I.StopAllDownloads();
+				Singleton<AssetBundleManager>.I.StopAllDownloads();
 			}
 
 			// ダイアログ表示中にタイトルに戻った場合は、アプリを終了

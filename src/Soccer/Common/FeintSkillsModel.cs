@@ -1,4 +1,3 @@
-using SmartDeviceSecurtyVitaDB;
 using Soccer.Common;
 using UnityEngine;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using SmartDeviceSecurtyVitaDB;
 
 namespace Soccer.Common
 {

@@ -1,4 +1,3 @@
-using SmartDeviceSecurtyVitaDB;
 using Soccer.Common;
 
 namespace Soccer.Common

@@ -16,6 +16,17 @@ namespace Soccer.Common
 	/// </summary>
 	public class HintInfo
 	{
+		/// <summary>
+		/// トレーニングのアドバイスの依頼id
+		/// </summary>
+		public enum Advice
+		{
+			NONE = 0,
+			SHOOT_PANEL,
+			SHOOT_OUTLINE,
+			VOLLEY_JIMEN,
+		}
+
 		public List<HintData> hintDatas;
 
 		public HintInfo(string hintInfo)

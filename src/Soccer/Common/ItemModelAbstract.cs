@@ -12,6 +12,20 @@ namespace Soccer.Common
 		[Serializable]
 		public class Param : BaseParam
 		{
+			/// <summary>
+			/// 消費アイテム(効果アップ)のアイテムID
+			/// </summary>
+			public enum ConsumeType
+			{
+				ExpUp2 = 1,
+				MoneyUp2 = 2,
+				SpiritsUp2 = 3,
+				CrystalUp2 = 4,
+				Double_Up_4_Items = 5,
+				Triple_Up_4_Items = 6,
+				Quintuple_Up_4_Items = 7,
+			}
+
 			public int i;
 			public int t;
 			public string n;

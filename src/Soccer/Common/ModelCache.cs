@@ -3,8 +3,6 @@ namespace Soccer.Common
 	using System;
 	using System.Collections.Generic;
 
-	using Soccer.Ajax;
-	using Soccer.Ajax.Param;
 
 	/// <summary>
 	/// One shared store keyed by the param type's full name, so each param type has at most one

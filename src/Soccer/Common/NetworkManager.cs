@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using BestHTTP;
 using Soccer.Network;
-using Soccer.Util;
 
 namespace Soccer.Common
 {

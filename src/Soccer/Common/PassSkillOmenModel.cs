@@ -1,5 +1,4 @@
 using System;
-using SmartDeviceSecurtyVitaDB;
 using Soccer.Common;
 
 namespace Soccer.Common

@@ -1,5 +1,4 @@
 using System;
-using SmartDeviceSecurtyVitaDB;
 
 namespace Soccer.Common
 {

@@ -1,5 +1,4 @@
 using System;
-using SmartDeviceSecurtyVitaDB;
 using Soccer.Common;
 using System.Collections.Generic;
 using UnityEngine;

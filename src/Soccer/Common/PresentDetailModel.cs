@@ -46,6 +46,24 @@ namespace Soccer.Common
 
         }
 
+        /// <summary>
+        /// 付与タイプ (Param.Type); the numbers are the server's present types (UserPresentModel.PresentType).
+        /// </summary>
+        public enum Type
+        {
+            Gold = 1,
+            Diamond = 2,
+            Spirit = 3,
+            Item = 4,
+            Card = 5,
+            BuildingIcon = 6,
+            GachaTicket = 10,
+
+            // 別名
+            Customize = Card,
+            Building = BuildingIcon,
+        }
+
         public Param result;
 
         /// <summary>

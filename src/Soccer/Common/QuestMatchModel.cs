@@ -8,6 +8,14 @@ namespace Soccer.Common
     /// </summary>
     public class QuestMatchModel : QuestMatchModelAbstract
     {
+        /// <summary>
+        /// Param.ListDisplayType: On shows the stage with its own list icon.
+        /// </summary>
+        public enum ListDisplay
+        {
+            On = 2,
+        }
+
         [Serializable]
         public new class Param : QuestMatchModelAbstract.Param
         {

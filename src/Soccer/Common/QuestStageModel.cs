@@ -4,6 +4,17 @@ namespace Soccer.Common
 {
     public class QuestStageModel : QuestStageModelAbstract
     {
+        /// <summary>
+        /// Param.Type: the kind of stage (the numbers the stage list switches on).
+        /// </summary>
+        public enum StageType
+        {
+            Match = 1,
+            Training = 2,
+            Story = 3,
+            Boss = 4,
+        }
+
         [Serializable]
         public new class Param : QuestStageModelAbstract.Param
         {

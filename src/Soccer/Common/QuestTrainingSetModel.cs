@@ -1,4 +1,3 @@
-using SimpleJSON;
 
 namespace Soccer.Common
 {
@@ -23,6 +22,7 @@ namespace Soccer.Common
 			, MovingKickTarget				= 40	// 移動枠当て
 			, NewKickTarget					= 50	// 新枠当て
 			, BaseballPinball				= 60	// ピンボール
+			, FirstMatch					= 100	// 初回の勝負（チュートリアル）
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using Peldario.GAMECORE;
 using UnityEngine;
 
 

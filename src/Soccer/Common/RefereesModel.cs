@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Peldario.GAMECORE;
 using UnityEngine;
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiniJSON;
 
 namespace Soccer.Common{
     /// <summary>

@@ -10,6 +10,15 @@ namespace Soccer.Common
     public abstract class TapItemObjectModelAbstract : BaseModel
     {
         /// <summary>
+        /// タップ種別 (tt)
+        /// </summary>
+        public enum TAP_TYPE
+        {
+            App = 0,
+            Area = 1,
+        }
+
+        /// <summary>
         /// Short field keys are the serialized names. Several keys gain a digit suffix (r0, d1)
         /// where the plain letter is already taken by another column, such as r for rate and d for
         /// description.

@@ -5,6 +5,19 @@ namespace Soccer.Common
 	/// </summary>
 	public class TeamModel : TeamModelAbstract
 	{
+		/// <summary>
+		/// Mascot body numbers from this one on are bears (the town keeps them apart).
+		/// </summary>
+		public const int CHECK_MASCOT_BEAR_ID = 100;
+
+		/// <summary>
+		/// Param.MascotType; NONE is a team without a mascot.
+		/// </summary>
+		public enum MascotType
+		{
+			NONE = 0,
+		}
+
 		public Param result;
 
 		[System.Serializable]

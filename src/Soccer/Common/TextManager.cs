@@ -1,7 +1,4 @@
 using UnityEngine;
-using Soccer.Battle.Data;
-using Soccer.Local.Data;
-using Soccer.Proxy.Data;
 
 namespace Soccer.Common{
 	/// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using DG.Tweening;
 using UnityEngine.Events;
-using MasterData;
 
 namespace Soccer.Common
 {

@@ -2,8 +2,6 @@ using System;
 
 namespace Soccer.Common
 {
-	using Soccer.Ajax;
-	using Soccer.Ajax.Param;
 	using System.Collections.Generic;
 
 	public class UserItemModelCache : ModelCacheAbstrcat<UserItemModelCache, AjaxItemController.Get.Model.Param>

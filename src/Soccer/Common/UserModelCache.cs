@@ -1,7 +1,5 @@
 namespace Soccer.Common
 {
-	using Soccer.Ajax;
-	using Soccer.Ajax.Param;
 
 	public class UserModelCache : ModelCacheAbstrcat<UserModelCache, UserModel.Param>
 	{

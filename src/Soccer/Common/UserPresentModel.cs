@@ -18,6 +18,7 @@ namespace Soccer.Common {
       GachaTicket = 10,
       Medal = 20,
       SelectCard = 100,
+      ROULETTE_ITEM = 99,     // ルーレットのアイテム枠
     }
     [System.Serializable]
     public class Param : Soccer.Common.UserPresentModelAbstract.Param {

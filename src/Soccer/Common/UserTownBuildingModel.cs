@@ -8,6 +8,11 @@ namespace Soccer.Common {
       Complete = 1,
       Keep = 2,
       Combination = 3,
+
+      // 別名（街）
+      Building = Construction,  // 建築中
+      Display = Complete,       // 設置中
+      Standby = Keep,           // 倉庫
     }
 
     [System.Serializable]

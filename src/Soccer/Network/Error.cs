@@ -12,6 +12,7 @@ namespace Soccer.Network
 		/// from 10000 to 99999, and fixed client errors start at 100000.
 		/// </summary>
 		None                    = 0,
+		Success                 = None,	///< 成功
 		CustomMin               = 1,		///< カスタマイズdefinedの最小値
 		/// <summary>
 		/// This value lies inside the custom band of 1 to 9999, so codes from 9000 to 9999 are

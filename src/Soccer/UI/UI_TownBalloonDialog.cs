@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Soccer.UI.TownObject;
 using UnityEngine.UI;
 using Soccer.Common;
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Soccer.UI.TownObject;
 using Soccer.Common;
 
 namespace Soccer.UI

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Soccer.Common.AjaxGachaController.CardGachaExecute;
 
 namespace Soccer.UIScene
 {

@@ -1,5 +1,4 @@
 using Soccer.Common;
-using Soccer.Common.ResourceInfo;
 using Soccer.UI.Dialog;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using Soccer.Common;
-using Soccer.Common.ResourceInfo;
 using UnityEngine;
 using UnityEngine.UI;
 using Soccer.UI.Dialog;

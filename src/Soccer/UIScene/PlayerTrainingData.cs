@@ -45,6 +45,18 @@ namespace Soccer.UIScene
             SKILL = 7
     }
 
+        /// <summary>
+        /// Training gauges in the order of the training screen (its gauge index).
+        /// </summary>
+        public enum TRAINING_GAUGE_ID {
+            GAUGE_OFFENCE = 0,
+            GAUGE_DEFENCE = 1,
+            GAUGE_TECHNIC = 2,
+            GAUGE_MOBILITY = 3,
+            GAUGE_POWER = 4,
+            GAUGE_STAMINA = 5,
+        }
+
         public enum TRAINING_GAUGE_TYPE {
             //何もない
             NONE = 0,

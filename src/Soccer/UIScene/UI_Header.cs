@@ -276,7 +276,7 @@ namespace Soccer.UIScene
 
                                 UIManager.I.UIDialog.Show(TextManager.I.Translate(Lang.ERROR_NOT_REACHABLE), null);
                             }
-                        }, byPassCache: true);
+                        }, isForce: true);
         }
 
         private void OnSubmitItemBuyConsumeItem(int itemId, int num, Action<AjaxItemController.BuyConsumeItem.Model.Param> callback)

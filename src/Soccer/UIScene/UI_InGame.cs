@@ -4,7 +4,6 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using Soccer.Common;
-using Soccer.Common.CommandController;
 
 namespace Soccer.UIScene
 {
@@ -173,7 +172,7 @@ namespace Soccer.UIScene
 
 			// Both callbacks set MatchType to OtherMatch or change scene. The match object is
 			// destroyed before the reply arrives.
-			if(Singleton<DataManager> .I.SceneData.MatchType != DataManager.MatchType.None)
+			if(Singleton<DataManager> .I.SceneData.MatchType != DataManager.MatchType.OtherMatch)
             {//フレンドマッチ
 
 				Soccer.Common.AjaxFriendController.MatchClear.Action(Singleton<GameManagerScript>.I.gameResultData.GetSendString(),

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Soccer.Common;
-using AjaxResult;
 using Soccer.UI.Tutorial;
 using Soccer.UI;
 

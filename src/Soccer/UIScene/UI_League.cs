@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Soccer.Common;
 using Soccer.UI.Dialog;
-using Soccer.UI.Parts;
 using Soccer.UI.Tutorial;
 using System;
 using System.Collections.Generic;

@@ -56,7 +56,7 @@ namespace Soccer.UIScene
 			this.displaySecound = model.ShowTime;
 
 			this.ImagePath = model.ImagePath;
-			this.forwardType = EnumExtensions.GetByString<UI_EventBannerController.ForwardType>( model.Type, UI_EventBannerController.ForwardType.NONE );
+			this.forwardType = EnumExtensions.GetByString<UI_EventBannerController.ForwardType>( model.Type.ToString(), UI_EventBannerController.ForwardType.NONE );
 			// A null Link is not equal to string.Empty and reaches int.Parse, which throws; any
 			// non-numeric Link also throws.
 			if(model.Link != string.Empty)

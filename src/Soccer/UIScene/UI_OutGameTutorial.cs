@@ -238,7 +238,7 @@ namespace Soccer.UIScene
 							mBg.enabled = false;
 							// The background is hidden only after the fade-out, when the story
 							// dialog is already on top.
-							mAdvDialog.Setup ( result.scenarioSetting.Id, result.scenarioSetting, result.scenarioDataAll, true , 2);
+							mAdvDialog.Setup ( result.scenarioSetting.Id, result.scenarioSetting, result.scenarioDataAll, true , UI_AdvDialog.CallFrom.Tutorial);
 						}, 0.01f, 0.0f);
 
 

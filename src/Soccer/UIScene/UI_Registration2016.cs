@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using System.IO;
-using Cute;
 using UnityEngine;
 using UnityEngine.UI;
 using Soccer.UI.Dialog;

@@ -1,10 +1,8 @@
 using DG.Tweening;
-using Soccer.UI.Sound;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using Soccer.Common;
-using Soccer.UI.TypeList;
 using Soccer.UI.Dialog;
 using Soccer.UI.Tutorial;
 

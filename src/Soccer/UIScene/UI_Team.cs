@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using Soccer.Common;
 using Soccer.UI.Dialog;
 using Soccer.UI.Tutorial;
-using Soccer.UI.Sound;
-using Soccer.UI.TypeList;
 using System;
 using System.Collections.Generic;
 

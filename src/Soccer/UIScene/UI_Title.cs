@@ -278,9 +278,9 @@ namespace Soccer.UIScene
             }
             else if ((this.topModel != null) && this.topModel.isFailedLogin)
             {
-                // When the close status is above Pause, a new account is not created; otherwise
-                // the account data is recreated before the tutorial starts.
-                if (DataManager.I.GetCloseStatus() > DataManager.CloseStatus.Pause)
+                // When the server is closed (above StopPurchase), a new account is not created;
+                // otherwise the account data is recreated before the tutorial starts.
+                if (DataManager.I.GetCloseStatus() > DataManager.CloseStatus.StopPurchase)
                 {
                     UIManager.I.UIDialog.Show("新規登録できません", null, null);
                 }

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 using DG.Tweening;
-using CriWare;
 using Soccer.Common;
 namespace Training.UI
 {

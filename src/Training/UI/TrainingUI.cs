@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using System.Collections.Generic;
 using Soccer.UI.Common;
-using Soccer.UI.Tutorial.UI;
 using Soccer.Common;
 using UnityEngine.EventSystems;
 using Soccer.UI.Dialog;

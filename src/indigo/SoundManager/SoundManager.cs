@@ -100,8 +100,19 @@ namespace indigo.SoundManager
         /// THE WORLDでのみ呼び出して生成する
         /// </summary>
         /// <param name="parent"></param>
-        public void CreateInstance(Transform parent = null)
+        public static void CreateInstance(Transform parent = null)
         {
+            // シーンに既にあればそれを使う
+            if (I != null)
+            {
+                return;
+            }
+            GameObject go = new GameObject("SoundManager");
+            if (parent != null)
+            {
+                go.transform.SetParent(parent, false);
+            }
+            go.AddComponent<SoundManager>();
         }
 
         public bool InitialPrefabsLoaded

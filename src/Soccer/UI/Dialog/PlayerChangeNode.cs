@@ -169,7 +169,7 @@ namespace Soccer.UI.Dialog
 
             // イラスト画像をドラッグ移動用のオブジェクトへセット
             bodyImage = transform.FindChild("BodyImage").GetComponent<Image>();
-            if(data.positionType == (int)Player.Position.Type.GK)
+            if(data.positionType == (int)PersonPosition.GK)
             {
                 bodyImage.SetAssetBundleSprite(AssetBundleManager.PlayerSprite.BodyGk(data.teamId,data.rarity,data.cardType,data.uniformPath));
             }else
@@ -413,9 +413,9 @@ namespace Soccer.UI.Dialog
                 }
 
                 //gk is 4
-                bool self_isPositionType_Goalkeeper = playerDaya.positionType == (int)Player.Position.Type.GK ? true : false;
+                bool self_isPositionType_Goalkeeper = playerDaya.positionType == (int)PersonPosition.GK ? true : false;
                 //gk is 4
-                bool comp_isPositionType_Goalkeeper = comp.playerDaya.positionType == (int)Player.Position.Type.GK ? true : false;
+                bool comp_isPositionType_Goalkeeper = comp.playerDaya.positionType == (int)PersonPosition.GK ? true : false;
                 //ゴールキーパーの位置から変更するか変更前がゴールキーパーの時は使えない
                 if(self_isPositionType_Goalkeeper != comp_isPositionType_Goalkeeper)
                 {

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using Rou;
+using static Rou;
 using Soccer.Common;
 using Soccer.UIScene;
 using System.Collections;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System.Text.RegularExpressions;
-using NLib;
 using Soccer.Common;
 
 namespace Soccer.UI.Dialog

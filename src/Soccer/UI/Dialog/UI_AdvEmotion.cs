@@ -1,4 +1,5 @@
 namespace Soccer.UI.Dialog {
+    using Common = Soccer.Common;
     using UnityEngine;
     using System.Collections;
     using System.Collections.Generic;

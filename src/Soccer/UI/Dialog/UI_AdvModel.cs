@@ -379,7 +379,7 @@ namespace Soccer.UI.Dialog
 					ChrModelManager.I.LoadModels((bool onSuccess)=>{
 						//読み込み終わったタイミングでモデルを並び替えて表示.
 						SetupLoadedChrModel();
-					},root,mListChrLoadData);
+					},root,mListChrLoadData,0);
 				});
 			}
 

@@ -9,6 +9,7 @@ using Soccer.UIScene;
 // 野球シーンのメンバー選択画面
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Member selection for the baseball training match: a paged card list (10 per page) filtered
     /// by position, nine training slots, and field/kick-area previews.

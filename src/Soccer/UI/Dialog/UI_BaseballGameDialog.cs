@@ -31,6 +31,19 @@ namespace Soccer.UI.Dialog
         }
 
         /// <summary>
+        /// キックボタンのアイコン（UI_KickToggles の m_CheckImages の並び）
+        /// </summary>
+        public enum KICK_ICON_TYPE
+        {
+            THROW,
+            PUSH,
+            TSUMA,
+            CURVE_R,
+            CURVE_L,
+            CURVE_BOTH,
+        }
+
+        /// <summary>
         /// The count is wrapped in rich-text size and colour tags, so m_RestCountText must have
         /// rich text enabled.
         /// </summary>

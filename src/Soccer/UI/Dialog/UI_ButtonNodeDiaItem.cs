@@ -2,10 +2,8 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Soccer.UIScene;
-using Soccer.Scene.ShopScene;
 using Soccer.Common;
 using Soccer.Common.Util;
-using Soccer.Common.AjaxItemController.Get;
 
 namespace Soccer.UI.Dialog {
 	/// <summary>

@@ -26,7 +26,7 @@ namespace Soccer.UI.Dialog
         [SerializeField]
         private Text mUIActionSkill;
         [SerializeField]
-        private UI_LoopScrollTexts mUIActionSkillMulti;
+        private UI_LoopScrollSkillname mUIActionSkillMulti;
         [SerializeField]
         private UI_PositionGridController mStrongPoint;
         [SerializeField]

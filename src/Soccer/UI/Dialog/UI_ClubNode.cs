@@ -9,6 +9,7 @@ using UnityEngine.EventSystems;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Club card that flips between an icon and a description image.
     /// </summary>

@@ -9,6 +9,7 @@ using UnityEngine.UI;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	/// <summary>
 	/// Dialog that pages through clubs whose featured players can be swiped, and on submit fades to
 	/// white while the server records the choice, then calls onSubmit with the shown club.

@@ -8,6 +8,7 @@ using DG.Tweening;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	/// <summary>
 	/// Two-tab club list; nodes are built once for the larger league and reused when switching
 	/// tabs.

@@ -5,6 +5,7 @@ using DG.Tweening;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	public class UI_CompleteregistrationDialog : UI_DialogAbstract
 	{
 		private const string DEF_CAP = "ご案内";

@@ -2,12 +2,13 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Soccer.Common;
-using Soccer.Common.ItemModel;
-using Soccer.Common.ItemGroupModelAbstract;
+using static Soccer.Common.ItemModel;
+using static Soccer.Common.ItemGroupModelAbstract;
 using Soccer.UIScene;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	/// <summary>
 	/// Lists owned crystals of one item type, one page per distinct group page number, with each
 	/// item group on a page shown as its own node.

@@ -5,11 +5,9 @@ namespace Soccer.UI.Dialog
 	using UnityEngine;
 	using UnityEngine.UI;
 
-	using Common;
+	using Soccer.Common;
 	using Soccer.Common.Util;
 	using Soccer.UI;
-	using Soccer.UI.Node;
-	using Soccer.UI.Page.Main;
 
 	/// <summary>
 	/// ホームタウン、スタッフ、カップアイテムリストダイヤログ

@@ -6,8 +6,6 @@ namespace Soccer.UI.Dialog
 	using Soccer.Common;
 	using Soccer.Common.Util;
 	using Soccer.UI;
-	using Soccer.UI.Node;
-	using Soccer.UI.Page.Main;
 
 	/// <summary>
 	/// One cup entry in the cup list; reports its index in the current page when selected.

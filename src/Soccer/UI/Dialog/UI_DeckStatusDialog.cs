@@ -9,6 +9,7 @@ using Soccer.UIScene;
 using AjaxDeckController = Soccer.Common.AjaxDeckController;
 
 namespace Soccer.UI.Dialog {
+    using Common = Soccer.Common;
     public class UI_DeckStatusDialog : UI_DialogAbstract {
         // ===========================================
         // 列挙子

@@ -4,6 +4,7 @@ using Soccer.Common;
 using UnityEngine.UI;
 
 namespace Soccer.UI.Dialog {
+	using Common = Soccer.Common;
 
 	/// <summary>
 	/// Jダイヤ購入画面にて表示するダイヤモンドのノード

@@ -1,6 +1,6 @@
 namespace Soccer.UI.Dialog
 {
-    using Common;
+    using Soccer.Common;
     using DG.Tweening;
     using System;
     using System.Collections.Generic;

@@ -4,6 +4,7 @@ using DG.Tweening;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	public class UI_EventMapDialog : UI_DialogAbstract, Common.IModelEventLisitener<Common.UserModel.Param>
 	{
 		[SerializeField]

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	public class UI_EventQuestDialog : UI_DialogAbstract
 	{
 		enum State
@@ -423,7 +424,7 @@ namespace Soccer.UI.Dialog
 				GameObject instance = null;
 				// Match stages pick the auto template when autoFlg is 2. isShowListIcon then
 				// chooses between the main and sub variant.
-				if( stageData.type == (int)Common.QuestStageModel.Param.Type.Story )
+				if( stageData.type == (int)Common.QuestStageModel.StageType.Story )
 				{
 					// イベントのストーリークエ
 					instance = this.InstantiateChild( mEventStoryStageNode, mEventStageNodeParent );
@@ -436,7 +437,7 @@ namespace Soccer.UI.Dialog
 						onSelectStage.Call<int, bool>( eventId, isStory );
 					};
 				}
-				else if( stageData.type == (int)Common.QuestStageModel.Param.Type.Training )
+				else if( stageData.type == (int)Common.QuestStageModel.StageType.Training )
 				{
 					// 特訓クエ
 					instance = this.InstantiateChild( mEventTrainingStageNode, mEventStageNodeParent );
@@ -449,7 +450,7 @@ namespace Soccer.UI.Dialog
 						onSelectStage.Call<int, bool>( eventId, isStory );
 					};
 				}
-				else if( stageData.type == (int)Common.QuestStageModel.Param.Type.Match)
+				else if( stageData.type == (int)Common.QuestStageModel.StageType.Match)
 				{
 					// サッカー
 					if(stageData.autoFlg == 2)
@@ -515,7 +516,7 @@ namespace Soccer.UI.Dialog
 				var stage = m_stagesData.Find((p)=> { return p.id == stageId; });
 				if (stage != null)
 				{
-					bool isStory = (stage.type == (int)Common.QuestStageModel.Param.Type.Story);
+					bool isStory = (stage.type == (int)Common.QuestStageModel.StageType.Story);
 					onSelectStage.Call(stageId, isStory);
 				}
 			}
@@ -587,9 +588,9 @@ namespace Soccer.UI.Dialog
 				// node. Each lookup takes the first matching record.
 				switch ( questStage.Type )
 				{
-				case (int)Common.QuestStageModel.Param.Type.Match:
-				case (int)Common.QuestStageModel.Param.Type.Training:
-				case (int)Common.QuestStageModel.Param.Type.Boss:
+				case (int)Common.QuestStageModel.StageType.Match:
+				case (int)Common.QuestStageModel.StageType.Training:
+				case (int)Common.QuestStageModel.StageType.Boss:
 					{
 						Common.QuestMatchModel.Param questMatch = null;
 						for ( int ii = 0, icnt = mModelParam.questMatches.Count; ii < icnt; ++ii )
@@ -631,14 +632,14 @@ namespace Soccer.UI.Dialog
 						{
 							// Without a match record, isShowListIcon keeps the value given by the
 							// QuestStageNodeData constructor.
-							uiScterams.isShowListIcon = ( questMatch.ListDisplayType == (int)Common.QuestMatchModel.Param.ListDisplayType.On );
+							uiScterams.isShowListIcon = ( questMatch.ListDisplayType == (int)Common.QuestMatchModel.ListDisplay.On );
 						}
 							
 						stagesData.Add( uiScterams );
 						
 					}
 					break;
-				case (int)Common.QuestStageModel.Param.Type.Story:
+				case (int)Common.QuestStageModel.StageType.Story:
                     for ( int ii = 0, icnt = mModelParam.userQuestStages.Count; ii < icnt; ++ii )
 						{
 						Common.UserQuestStageModel.Param userQuestStageWork = mModelParam.userQuestStages[ii];

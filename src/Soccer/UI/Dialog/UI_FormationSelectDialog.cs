@@ -4,12 +4,7 @@ namespace Soccer.UI.Dialog
 	using System.Collections.Generic;
 	using Soccer.Common;
 	using Soccer.Common.Util;
-	using Soccer.Data;
-	using Soccer.Entity;
-	using Soccer.Logic;
-	using Soccer.Net;
 	using Soccer.UI;
-	using Soccer.UI.Data;
 
 	/// <summary>
 	/// Formation picker dialog: highlights one formation node, reports the chosen id to the caller

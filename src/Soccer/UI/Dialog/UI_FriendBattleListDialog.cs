@@ -5,7 +5,6 @@ using DG.Tweening;
 using UnityEngine.UI;
 
 using Soccer.Common;
-using Box = Soccer.Common.BoxCollection;
 using FriendParam = Soccer.Common.FriendModel.Param;
 using Action = Soccer.Common.Util.Action;
 
@@ -172,7 +171,7 @@ namespace Soccer.UI.Dialog
 				// Friends with no match totals entry are left out of the list.
 				var history = histories.Find(p => p.FriendId == friends[i].UserId);
 				if (history == null) continue;
-				var node = InstantiateChild(mFriendNode, mFriendListParent.gameObject); 
+				var node = this.InstantiateChild(mFriendNode, mFriendListParent.gameObject); 
 				node.SetActive(true);
 				node.GetComponent<UI_FriendMatchFriendNode>().SetData(friends[i], history.WinCount, history.LoseCount, history.DrawCount);
 			}
@@ -222,7 +221,7 @@ namespace Soccer.UI.Dialog
 				}
 				if (frends == null) continue;
 
-				var node = InstantiateChild(mHistoryNode, mFriendListParent.gameObject);
+				var node = this.InstantiateChild(mHistoryNode, mFriendListParent.gameObject);
 				node.SetActive(true);
 				node.GetComponent<UI_FriendMatchHistoryNode>().SetData(isIdonda, frends, history);
 			}

@@ -8,6 +8,7 @@ using DG.Tweening;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Dialog that previews a friend's team (club, stadium, starting eleven, bench, total strength)
     /// before a friendly match; the player can go back or start with their own current squad.
@@ -197,7 +198,7 @@ namespace Soccer.UI.Dialog
                 // dialog is active.
                 if (this.isActiveAndEnabled)
                 {
-                    Singleton<SoundUtil>.I.CallSE(SoundCueSheet.SE.Common_Powerup);
+                    Singleton<SoundUtil>.I.CallSE(SoundUtil.SE.POWER_COUNT);
                 }
 
                 yield return null;

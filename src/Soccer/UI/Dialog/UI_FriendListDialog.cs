@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;
-using Soccer.UI.Card;
 namespace Soccer.UI.Dialog
 {
     /// <summary>

@@ -1,11 +1,10 @@
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	using UnityEngine;
 	using UnityEngine.UI;
 
-	using Common;
-	using Soccer.UI.Node;
-	using Soccer.UI.Page.Main;
+	using Soccer.Common;
 
 	/// <summary>
 	/// Header for a friend's town: profile, emblem, optional trophy and a match button.

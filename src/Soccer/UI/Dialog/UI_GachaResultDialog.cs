@@ -392,11 +392,11 @@ namespace Soccer.UI.Dialog
                     for (int i = 0, iMax = data.resultCharDataList.Count; i < iMax; ++i)
                     {
                         mMulti6GachaResultNodeList[i].SetData(
-                            teamId: mGachaResultData.resultCharDataList[i].teamId,
-                            idx: i,
-                            resultCharData: mGachaResultData.resultCharDataList[i],
-                            sprite: mGachaScr.GetCardTexSmall(mGachaResultData.resultCharDataList[i].cardId),
-                            isMultiGacha: false
+                            user_team_id: mGachaResultData.resultCharDataList[i].teamId,
+                            list_idx: i,
+                            data: mGachaResultData.resultCharDataList[i],
+                            texCard: mGachaScr.GetCardTexSmall(mGachaResultData.resultCharDataList[i].cardId),
+                            useSpecialNameArea: true
                             );
 
                         // Rarity above 3 gets the card sparkle material only on devices that
@@ -425,11 +425,11 @@ namespace Soccer.UI.Dialog
                     for (int i = 0, iMax = data.resultCharDataList.Count; i < iMax; ++i)
                     {
                         mMultiGachaResultNodeList[i + startIdx].SetData(
-                            teamId: mGachaResultData.resultCharDataList[i].teamId,
-                            idx: i,
-                            resultCharData: mGachaResultData.resultCharDataList[i],
-                            sprite: mGachaScr.GetCardTexSmall(mGachaResultData.resultCharDataList[i].cardId),
-                            isMultiGacha: true
+                            user_team_id: mGachaResultData.resultCharDataList[i].teamId,
+                            list_idx: i,
+                            data: mGachaResultData.resultCharDataList[i],
+                            texCard: mGachaScr.GetCardTexSmall(mGachaResultData.resultCharDataList[i].cardId),
+                            useSpecialNameArea: false
                             );
 
                         if (mGachaResultData.resultCharDataList[i].rarity > 3 && DeviceManager.isRichEffect())

@@ -145,12 +145,12 @@ namespace Soccer.UI.Dialog
         {
             // Adds a new GachaKira every call, one on the card and one on the name plate.
             var giCtrl = mPlayerIcon.gameObject.AddComponent<GachaKira>();
-            giCtrl.SetMaterial(kira_material);
+            giCtrl.SetMaterial(kira_material, true);
             giCtrl.StartEffect();
 
             var groupTF = mTextPlayerName.transform.parent;
             giCtrl = groupTF.gameObject.AddComponent<GachaKira>();
-            giCtrl.SetMaterial(kira_material);
+            giCtrl.SetMaterial(kira_material, true);
             giCtrl.StartEffect();
         }
 

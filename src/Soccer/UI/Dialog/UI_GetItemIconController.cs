@@ -32,7 +32,7 @@ namespace Soccer.UI.Dialog
         /// <summary>
         /// Item types other than Item and Medal leave the icon unset.
         /// </summary>
-        public void Init(ResultItemData data, bool is_use_item_effect)
+        public void Init(ResultItemData data, bool is_use_item_effect = false)
         {
             switch (data.itemType)
             {

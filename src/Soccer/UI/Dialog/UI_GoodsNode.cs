@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using Soccer.UIScene;
 
 namespace Soccer.UI.Dialog{
+	using Common = Soccer.Common;
 	/// <summary>
 	/// 商品ノード
 	/// </summary>

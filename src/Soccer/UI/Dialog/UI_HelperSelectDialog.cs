@@ -8,6 +8,7 @@ using Soccer.UI.Tutorial;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Dialog that lists helper candidates for a quest and reports the chosen helper id through
     /// onSubmit, or onCancel on back.

@@ -6,6 +6,7 @@ using Soccer.Common;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// List entry for a home ground; sends its home id on selection.
     /// </summary>

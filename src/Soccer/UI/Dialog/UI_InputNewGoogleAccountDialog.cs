@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;
-using Soccer.Common.ResourceInfo;
 using Soccer.UIScene;
 
 namespace Soccer.UI.Dialog {

@@ -1,4 +1,5 @@
 using System;
+using Action = System.Action;
 using Soccer.Common;
 using Soccer.Common.Util;
 using Soccer.UIScene;

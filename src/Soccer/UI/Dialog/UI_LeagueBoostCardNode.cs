@@ -5,6 +5,7 @@ using Soccer.Common;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	/// <summary>
 	/// List entry for a bonus card period; its button opens the card draw for the card's cabinet.
 	/// </summary>

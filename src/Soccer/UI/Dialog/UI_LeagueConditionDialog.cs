@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Soccer.Common;
 using UnityEngine.UI;
-using Boomlagoon.JSON;
 using DG.Tweening;
 
 namespace Soccer.UI.Dialog

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Soccer.Common;
 using UnityEngine.UI;
-using Boomlagoon.JSON;
 using DG.Tweening;
 
 namespace Soccer.UI.Dialog

@@ -153,7 +153,7 @@ namespace Soccer.UI.Dialog
 				// The tick sound plays only while this dialog is active and enabled, once per
 				// frame of the count.
 				if(isActiveAndEnabled){
-					SoundUtil.I.CallSE(SEObject.Common5);
+					SoundUtil.I.CallSE(SoundUtil.SE.POWER_COUNT);
 				}
 				yield return null;
 			}

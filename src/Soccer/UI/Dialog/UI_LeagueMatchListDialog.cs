@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Soccer.Common;
-using Soccer.UI.League;
 using Soccer.UIScene;
 using DG.Tweening;
 using UnityEngine;
@@ -10,6 +9,7 @@ using UnityEngine.UI;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	public class UI_LeagueMatchListDialog : UI_DialogAbstract
 	{
 

@@ -6,6 +6,7 @@ using UnityEngine.UI;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 
 	/// <summary>
 	/// Dialog for the league opponent list and the flow from picking a rival to entering the match:
@@ -100,7 +101,7 @@ namespace Soccer.UI.Dialog
 		// 効果音
 		private void InvokeSound()
 		{
-			Singleton<SoundUtil>.I.CallSE( Soccer.Common.SoundModel.SE.battle_sign_appearE );
+			Singleton<SoundUtil>.I.CallSE( SoundUtil.SE.BATTLE_SIGN_APPEAR );
 		}
 
 		public override void Close()

@@ -1,14 +1,12 @@
 using System;
+using Action = System.Action;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Soccer.Common;
-using Soccer.Common.AjaxLeagueController.Clear.Model;
-using Soccer.Common.AjaxUserPresentsController.Get.Model;
-using Soccer.Common.PlayPointModel;
+using static Soccer.Common.AjaxLeagueController.Clear.Model;
 using Soccer.Common.Util;
 using Soccer.UIScene;
-using Soccer.UIScene.Dialog;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -189,7 +187,7 @@ namespace Soccer.UI.Dialog
                 yield return StartCoroutine(WaitForOkClick());
             }
             // CallOnce is given onFinish by ref, so a repeated finish cannot fire it twice.
-            Action.CallOnce(ref onFinish);
+            Util.Action.CallOnce(ref onFinish);
         }
 
         private IEnumerator Direction_Score_ResultShow()

@@ -1,14 +1,12 @@
 using System;
+using Action = System.Action;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Soccer.Common;
-using Soccer.Common.AjaxLeagueController.Clear.Model;
-using Soccer.Common.AjaxUserPresentsController.Get.Model;
-using Soccer.Common.PlayPointModel;
+using static Soccer.Common.AjaxLeagueController.Clear.Model;
 using Soccer.Common.Util;
 using Soccer.UIScene;
-using Soccer.UIScene.Dialog;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,6 +14,7 @@ using UnityEngine.UI;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Result dialog that also animates experience, unlocked supervisor orders and town buildings;
     /// unlike UI_LeagueMatchResultDialog, its daily mission and reward fields may be null.
@@ -213,7 +212,7 @@ namespace Soccer.UI.Dialog
                     var p = mData.leaguePointRewards[i];
                     // A point reward with a selectable card type adds a SelectCard entry first,
                     // then one entry for each of its present details.
-                    if (p.SelectableCardType != Common.CardSelectableRateModel.OwnType.__NO_DATA__)
+                    if (p.SelectableCardType != 0)
                     {
                         data = new QuestClearRewardData();
                         data.itemId = (int)p.SelectableCardType;
@@ -257,7 +256,7 @@ namespace Soccer.UI.Dialog
                 yield return StartCoroutine(m_Rewareds.ShowReward(rewards));
                 yield return StartCoroutine(WaitForOkClick());
             }
-            Action.CallOnce(ref onFinish);
+            Util.Action.CallOnce(ref onFinish);
         }
 
         private IEnumerator Direction_Score_ResultShow()
@@ -331,11 +330,11 @@ namespace Soccer.UI.Dialog
                 {
                     Singleton<ModelUIManager>.I.RequestHide(ModelUIManager.ModelType.ItemEffect);
                 }
-                if (Singleton<EffectUIManager>.I.IsActive(EffectUIManager.EffectType.ItemEffectB))
+                if (Singleton<EffectUIManager>.I.IsActive((int)EffectUIManager.EffectType.ItemEffectB))
                 {
                     Singleton<EffectUIManager>.I.RequestHide(EffectUIManager.EffectType.ItemEffectB);
                 }
-                if (Singleton<EffectUIManager>.I.IsActive(EffectUIManager.EffectType.ItemEffectF))
+                if (Singleton<EffectUIManager>.I.IsActive((int)EffectUIManager.EffectType.ItemEffectF))
                 {
                     Singleton<EffectUIManager>.I.RequestHide(EffectUIManager.EffectType.ItemEffectF);
                 }

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;
-using Soccer.Common.AjaxLeagueController;
+using static Soccer.Common.AjaxLeagueController;
 using DG.Tweening;
 
 namespace Soccer.UI.Dialog

@@ -1,5 +1,5 @@
 using Soccer.Common;
-using Soccer.Common.AjaxLeagueController;
+using static Soccer.Common.AjaxLeagueController;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,7 +37,7 @@ namespace Soccer.UI.Dialog
 		[SerializeField] private List<GameObject> mRarityStar;
 		[SerializeField] Text mCaptainSkillText;
 		[SerializeField] Text mActionSkillText;
-		[Space(10),SerializeField] private UI_LeagueResult_PointRankingRewards rewards;
+		[Space(10),SerializeField] private UI_LeagueResult_PointRewards rewards;
 		[SerializeField] private LeagueInfoController mInfo;
 		[SerializeField] RectTransform mButtonChangeRT;
 		[SerializeField] UI_ResultBigReward_CardPanel m_BigCard;

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;
 using Soccer.UIScene;
-using Soccer.DefineAndEnum;
 
 namespace Soccer.UI.Dialog
 {

@@ -412,7 +412,7 @@ namespace Soccer.UI.Dialog
                     var p = mModel.leagueRankingReward;
                     // A selectable card is listed first, ahead of the fixed present details, and
                     // its type value doubles as the item id.
-                    if (p.SelectableCardType != UserPresentModel.PresentType.Unknown)
+                    if (p.SelectableCardType != 0)
                     {
                         var data = new QuestClearRewardData();
                         data.itemId = (int)p.SelectableCardType;
@@ -513,7 +513,7 @@ namespace Soccer.UI.Dialog
                 {
                     var rewardDataList = new List<QuestClearRewardData>();
                     var p = mModel.leagueHighScoreRankingReward;
-                    if (p.SelectableCardType != UserPresentModel.PresentType.Unknown)
+                    if (p.SelectableCardType != 0)
                     {
                         var data = new QuestClearRewardData();
                         data.itemId = (int)p.SelectableCardType;

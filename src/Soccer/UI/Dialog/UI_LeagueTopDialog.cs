@@ -9,8 +9,6 @@ namespace Soccer.UI.Dialog
 	using Soccer.Common.Util;
 	using UIScene;
 	using DG.Tweening;
-	using ZenneLin.Library.Unity;
-	using Soccer.UI.Effect.Walk;
 	using AjaxLeagueModel = Soccer.Common.AjaxLeagueController.Top.Model;
 
 	/// <summary>

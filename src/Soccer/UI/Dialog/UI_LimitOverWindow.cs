@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 using Soccer.Common;
-using Soccer.UI.View.NewDashBoard.MyPlayer;
 using Soccer.UIScene;
 using Soccer;
 

@@ -80,7 +80,7 @@ namespace Soccer.UI.Dialog
 			yield return new WaitForSeconds(0.6f);
 			this.itemIconCtrl.transform.DOScale(1f, 0.3f).OnComplete(delegate
 			{
-				Singleton<SoundUtil>.I.CallSound("se_sys_108", null);
+				Singleton<SoundUtil>.I.CallSound("se_sys_108");
 			});
 			yield return new WaitForSeconds(0.3f);
 			this.itemGetGo.SetActive(true);

@@ -1,10 +1,11 @@
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	using System;
 	using System.Collections.Generic;
 	using UnityEngine;
 	using UnityEngine.UI;
-	using Common;
+	using Soccer.Common;
 
 	/// <summary>
 	/// Lets the player pick one of the device's accounts from a dropdown and sends the entered
@@ -115,7 +116,7 @@ namespace Soccer.UI.Dialog
 
 			var pass = mInputPassword;
 			var name = m_DropDown_GoogleAccountPair.GetValueOrNull(mGoogleAccountDropDown.value).name;
-			Common.GoogleAccountData accountData = null;
+			GoogleAccountData accountData = null;
 			foreach (var account in data.googleAccounts)
 			{
 				if (name == account.name)

@@ -1,10 +1,10 @@
 using System;
+using Action = System.Action;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using Soccer.Common;
 using Soccer.Common.Util;
-using Soccer.Common.ResourceInfo;
 
 namespace Soccer.UI.Dialog {
     /// <summary>
@@ -46,7 +46,7 @@ namespace Soccer.UI.Dialog {
 
         public override void Close() {
             // onClose fires at once, before the close animation ends.
-            Action.CallOnce(ref onClose);
+            Util.Action.CallOnce(ref onClose);
 
             // Turns off raycasts on every selectable so no button can be pressed again during the
             // 0.15 second scale-out.

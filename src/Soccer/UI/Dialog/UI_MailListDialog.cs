@@ -1,11 +1,11 @@
 using System;
+using Action = System.Action;
 using System.Linq;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using Soccer.Common;
 using Soccer.Common.Util;
-using Soccer.Common.ResourceInfo;
 
 namespace Soccer.UI.Dialog {
     /// <summary>
@@ -79,7 +79,7 @@ namespace Soccer.UI.Dialog {
         }
 
         public override void Close() {
-            Action.CallOnce(ref onClose);
+            Util.Action.CallOnce(ref onClose);
 
             var list = GetComponentsInChildren<Selectable>();
             for(int i = 0; i < list.Length; i++) {

@@ -1,10 +1,10 @@
 using System;
+using Action = System.Action;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using Soccer.Common;
 using Soccer.Common.Util;
-using Soccer.Common.ResourceInfo;
 
 namespace Soccer.UI.Dialog {
     /// <summary>
@@ -56,7 +56,7 @@ namespace Soccer.UI.Dialog {
         }
 
         public override void Close() {
-            Action.CallOnce(ref onClose);
+            Util.Action.CallOnce(ref onClose);
             UnityEngine.Object.Destroy(gameObject);
         }
 

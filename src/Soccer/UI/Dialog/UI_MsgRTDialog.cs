@@ -16,6 +16,14 @@ namespace Soccer.UI.Dialog
     public class UI_MsgRTDialog : MonoBehaviour
     {
         /// <summary>
+        /// Canvas sorting orders for the order argument of the factories.
+        /// </summary>
+        public static class SortingLayer
+        {
+            public const int UI = 9;
+        }
+
+        /// <summary>
         /// 最初のメッセージ
         /// </summary>
         private MessageClass m_firstMessage;

@@ -215,19 +215,19 @@ namespace Soccer.UI.Dialog
             if (person.Position == 4)
             {
                 return new CharaLoadDataGK(
-                    modelTypeGK      : person.ModelTypeGK, 
-                    modelId          : person.ModelId, 
-                    uniformId        : person.UniformIdGK, 
-                    gloveId          : gloveNameFix, 
-                    spike            : spikeNameFix, 
-                    uniformNumber    : person.UniformNumber,
-                    captainMarkNo    : person.captainMarkNoGK, 
-                    useLocalAnimation: false, 
-                    animCategory     : CharaLoadData.CharaAnimType.League, 
-                    reMorphPtnsGK    : null, 
-                    reMorphPtnsFP    : null, 
-                    reMorphPtnPostfix: null,
-                    defenceRange     : 0
+                    modelType        : person.ModelTypeGK, 
+                    playerId         : person.ModelId, 
+                    uniNo            : person.UniformIdGK, 
+                    gloveName        : gloveNameFix, 
+                    spikeName        : spikeNameFix, 
+                    numNo            : person.UniformNumber,
+                    markNo           : person.captainMarkNoGK, 
+                    hqModel          : false, 
+                    animCtrlType     : CharaLoadData.CharaAnimType.League, 
+                    animOverride     : null, 
+                    goalAnimOverride : null, 
+                    enemyGoalAnimOverride: null,
+                    headId           : 0
                 );
             }
             // FP

@@ -2,10 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;
 using Soccer.Common.Util;
-using Soccer.UI.Widget;
-using Soccer.Common.Model;
-using Soccer.Common.Entity;
-using Common.Util.Debug;
 
 namespace Soccer.UI.Dialog
 {

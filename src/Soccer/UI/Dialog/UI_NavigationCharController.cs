@@ -2,13 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;
 using Soccer.Common.Util;
-using Soccer.UI.Widget;
-using Soccer.Common.Model;
-using Soccer.Common.Entity;
 
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// ナビゲーターキャラクターを管理するクラス
     /// </summary>

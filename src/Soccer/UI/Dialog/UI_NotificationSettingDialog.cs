@@ -1,10 +1,10 @@
 using System;
+using Action = System.Action;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using Soccer.Common;
 using Soccer.Common.Util;
-using Soccer.Common.ResourceInfo;
 
 namespace Soccer.UI.Dialog {
     /// <summary>
@@ -87,13 +87,13 @@ namespace Soccer.UI.Dialog {
                     // On success the cache is refreshed before closing, so later reads get the new
                     // settings.
                     UserModelCache.I.Set(resultModel.user, true);
-                    Action.CallOnce(ref onClose);
+                    Util.Action.CallOnce(ref onClose);
                 }, delegate (Error error) {
                     // On error onClose is not called and the dialog stays open.
                     Singleton<UIManager>.I.UIDialog.Show(error, null);
                 });
             } else {
-                Action.CallOnce(ref onClose);
+                Util.Action.CallOnce(ref onClose);
             }
         }
         public void OnEventToggleChange(bool isOn) {

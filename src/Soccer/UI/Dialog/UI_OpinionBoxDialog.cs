@@ -1,11 +1,10 @@
 using DG.Tweening;
 using Soccer.Common;
-using Soccer.Common.ResourceInfo;
 using Soccer.Common.Util;
 using System;
+using Action = System.Action;
 using UnityEngine;
 using UnityEngine.UI;
-using Soccer.UI.Control;
 
 namespace Soccer.UI.Dialog {
     /// <summary>
@@ -30,7 +29,7 @@ namespace Soccer.UI.Dialog {
         }
 
         public void OnCloseButton() {
-            Action.CallOnce(ref onClose);
+            Util.Action.CallOnce(ref onClose);
         }
 
         public void OnSubmitButton() {

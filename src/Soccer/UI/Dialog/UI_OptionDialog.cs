@@ -3,8 +3,6 @@ using System;
 
 using UnityEngine;
 using UnityEngine.UI;
-using Soccer.UI.Detail;
-using Soccer.Master;
 using Soccer.UIScene;
 
 namespace Soccer.UI.Dialog
@@ -446,7 +444,7 @@ namespace Soccer.UI.Dialog
                                 {
                                     finish_dialog.Close();
                                     // タイトルシーンに戻る
-                                    SceneManager.I.ChangeScene(SceneManager.Scene.Title, addHistory: false, isLoading: false);
+                                    SceneManager.I.ChangeScene(SceneManager.Scene.Title, noStack: true);
                                 }, null);
                                 finish_dialog.Open();
                             }, () =>
@@ -497,10 +495,10 @@ namespace Soccer.UI.Dialog
                     // cleared the current screen is not offered as a place to return to.
                     ok_dialog.SetCallback(() => {
                         ok_dialog.Close();
-                        SceneManager.I.ChangeScene(SceneManager.Scene.Title, addHistory: false, isLoading: false);
+                        SceneManager.I.ChangeScene(SceneManager.Scene.Title, noStack: true);
                     }, () => {
                         ok_dialog.Close();
-                        SceneManager.I.ChangeScene(SceneManager.Scene.Title, addHistory: false, isLoading: false);
+                        SceneManager.I.ChangeScene(SceneManager.Scene.Title, noStack: true);
                     });
                 });
             }, () => {

@@ -1,8 +1,9 @@
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	using System;
 	using UnityEngine;
-	using Common;
+	using Soccer.Common;
 	using UnityEngine.UI;
 
 	/// <summary>

@@ -334,7 +334,7 @@ namespace Soccer.UI.Dialog
                                 }
                             );
                         }
-                        else if (Singleton<DataManager>.I.SceneData.MatchType != SceneDataAbstract.MATCH_TYPE.PRACTICE_MATCH)
+                        else if (Singleton<DataManager>.I.SceneData.MatchType != DataManager.MatchType.OtherMatch)
                         {
                             // フリー対戦
                             AjaxFriendController.Retry.Action(send_string,
@@ -413,7 +413,7 @@ namespace Soccer.UI.Dialog
                     }
                 );
             }
-            else if (Singleton<DataManager>.I.SceneData.MatchType != SceneDataAbstract.MATCH_TYPE.PRACTICE_MATCH)
+            else if (Singleton<DataManager>.I.SceneData.MatchType != DataManager.MatchType.OtherMatch)
             {
                 // フリー対戦
                 AjaxFriendController.CheckRetry.Action(

@@ -2,13 +2,14 @@ using UnityEngine.EventSystems;
 
 namespace Soccer.UI.Dialog
 {
+using Common = Soccer.Common;
 using Soccer.UI.Tutorial;
 using Soccer.UIScene;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Common;
+using Soccer.Common;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,13 +3,11 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using Soccer.UI.Dialog;
-using Soccer.Scene.Purchase;
 using UnityEngine.UI;
 using UnityEngine.Serialization;
 using Soccer.Common;
 using Soccer.Common.Util;
 using UnityEngine.EventSystems;
-using Extensions = Soccer.Common.ImageExtensions;
 
 namespace Soccer.UI.Dialog
 {

@@ -26,7 +26,11 @@ namespace Soccer.UI.Dialog
 			LEADER,
 			CORNER_KICKER,
 			FREE_KICKER,
-			PENALTY_KICKER
+			PENALTY_KICKER,
+
+			// セットプレー枠の先頭（キャプテン）
+			SETPLAY_CAPTAIN = LEADER,
+			SETPLAY_0 = LEADER,
 		}
 
 		private Action<UI_PlayerController> mClickCallBack;
@@ -419,7 +423,7 @@ namespace Soccer.UI.Dialog
 				return;
 			}
 		}
-		public void InitData(int idx, int user_team_id, DeckPlayerData data, UI_PlayerController.SETPOSITION_TYPE setposition_type, bool reverse = false)
+		public void InitData(int idx, int user_team_id, DeckPlayerData data, UI_PlayerController.SETPOSITION_TYPE setposition_type = UI_PlayerController.SETPOSITION_TYPE.NONE, bool reverse = false)
 		{
 			this.ctrlIdx = idx;
 			this.mUserTeamId = user_team_id;

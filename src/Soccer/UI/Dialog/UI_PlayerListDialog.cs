@@ -21,6 +21,10 @@ namespace Soccer.UI.Dialog
             CLUB_TRAINING,      // クラブ教育
             SELL,               // 選手放出
             FRIEND,             // フレンド
+
+            // デッキ画面からの呼び出し（別名）
+            TEAM = CLUB_VIEW,       // チーム画面
+            QUEST = CLUB_ORGANIZE,  // クエスト出撃前
         }
         // 0:選手一覧　1:選手一覧（放出）2:選手編成 3:選手一覧（教育）
         private enum VIEW_TITLE_TYPE
@@ -783,7 +787,7 @@ namespace Soccer.UI.Dialog
             // ソートして返却
             switch (sort_data.sort_type)
             {
-                case (int)UI_PlayerSortDialog.SORT_TYPE.ACQUISITION:
+                case (int)UI_PlayerSortDialog.SORT_TYPE.GET:
                     if (sort_data.is_ascending)
                     {
                         sorted.Sort((x, y) => (x.getdate < y.getdate) ? -1 : 1);
@@ -819,7 +823,7 @@ namespace Soccer.UI.Dialog
 
                     break;
 
-                case (int)UI_PlayerSortDialog.SORT_TYPE.EVO:
+                case (int)UI_PlayerSortDialog.SORT_TYPE.LIMIT_OVER:
                     if (sort_data.is_ascending)
                     {
                         sorted.Sort((x, y) => (x.limitBreakCount < y.limitBreakCount) ? -1 : 1);
@@ -843,7 +847,7 @@ namespace Soccer.UI.Dialog
                     }
                     break;
                     
-                case (int)UI_PlayerSortDialog.SORT_TYPE.TECHNICAL:
+                case (int)UI_PlayerSortDialog.SORT_TYPE.OFFENSE:
                     if (sort_data.is_ascending)
                     {
                         sorted.Sort((x, y) => (x.player_parameter_list[0] < y.player_parameter_list[0]) ? -1 : 1);
@@ -856,7 +860,7 @@ namespace Soccer.UI.Dialog
                     break;
 
                     
-                case (int)UI_PlayerSortDialog.SORT_TYPE.STAMINA:
+                case (int)UI_PlayerSortDialog.SORT_TYPE.DEFENSE:
                     if (sort_data.is_ascending)
                     {
                         sorted.Sort((x, y) => (x.player_parameter_list[1] < y.player_parameter_list[1]) ? -1 : 1);
@@ -868,7 +872,7 @@ namespace Soccer.UI.Dialog
                     }
                     break;
 
-                case (int)UI_PlayerSortDialog.SORT_TYPE.DEFENCE:
+                case (int)UI_PlayerSortDialog.SORT_TYPE.TECHNIQUE:
                     if (sort_data.is_ascending)
                     {
                         sorted.Sort((x, y) => (x.player_parameter_list[2] < y.player_parameter_list[2]) ? -1 : 1);
@@ -880,7 +884,7 @@ namespace Soccer.UI.Dialog
                     }
                     break;
 
-                case (int)UI_PlayerSortDialog.SORT_TYPE.SINK:
+                case (int)UI_PlayerSortDialog.SORT_TYPE.SPEED:
                     if (sort_data.is_ascending)
                     {
                         sorted.Sort((x, y) => (x.player_parameter_list[3] < y.player_parameter_list[3]) ? -1 : 1);
@@ -892,7 +896,7 @@ namespace Soccer.UI.Dialog
                     }
                     break;
 
-                case (int)UI_PlayerSortDialog.SORT_TYPE.JUMP:
+                case (int)UI_PlayerSortDialog.SORT_TYPE.POWER:
                     if (sort_data.is_ascending)
                     {
                         sorted.Sort((x, y) => (x.player_parameter_list[4] < y.player_parameter_list[4]) ? -1 : 1);
@@ -904,7 +908,7 @@ namespace Soccer.UI.Dialog
                     }
                     break;
 
-                case (int)UI_PlayerSortDialog.SORT_TYPE.SPEED:
+                case (int)UI_PlayerSortDialog.SORT_TYPE.STAMINA:
                     if (sort_data.is_ascending)
                     {
                         sorted.Sort((x, y) => (x.player_parameter_list[5] < y.player_parameter_list[5]) ? -1 : 1);
@@ -916,7 +920,7 @@ namespace Soccer.UI.Dialog
                     }
                     break;
 
-                case (int)UI_PlayerSortDialog.SORT_TYPE.SKILL:
+                case (int)UI_PlayerSortDialog.SORT_TYPE.ACTIONSKILL:
                     if (sort_data.is_ascending)
                     {
                         

@@ -5,8 +5,9 @@ using DG.Tweening;
 using Soccer;
 using Soccer.UIScene;
 using Soccer.Common;
-using Soccer.Common.AjaxDeckController;
+using static Soccer.Common.AjaxDeckController;
 using Soccer.Common.Util;
+using JetBrains.Annotations;
 
 namespace Soccer.UI.Dialog
 {

@@ -1332,7 +1332,7 @@ namespace Soccer.UI.Dialog
 		private Image[] mTextPassiveSkillIcon;
 
 		[SerializeField]
-		private UI_LoopScrollTexts mActionSkillScroll;
+		private UI_LoopScrollSkillname mActionSkillScroll;
 
 		[SerializeField]
 		[Space(10f)]

@@ -8,6 +8,7 @@ using Soccer.UIScene;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Club entry listing every player name on one line.
     /// </summary>

@@ -9,6 +9,7 @@ using DG.Tweening;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Club entry with exactly three player slots, each showing a name and a position icon.
     /// </summary>

@@ -5,13 +5,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using Soccer.Common;
-using Soccer.Common.CardModel;
-using Soccer.Common.TeamModel;
-using Soccer.Common.PersonCustomModel;
-using Soccer.Common.QuestStageCautionModelAbstract;
-using Soccer.Common.LeaderSkillModel;
-using Soccer.Common.ActionSkillModel;
-using Soccer.Metrics;
 using System;
 using Soccer.UI.Tutorial;
 

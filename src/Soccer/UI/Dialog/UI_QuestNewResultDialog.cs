@@ -255,9 +255,9 @@ public class UI_QuestNewResultDialog : Soccer.UI.Dialog.UI_DialogAbstract
 
 		// ブースト関連の処理
 		if (mQuestResultData.multiExp > 1 || mQuestResultData.multiMoney > 1 || mQuestResultData.multiSpirit > 1 || mQuestResultData.multiCrystal > 1) {
-			ModelUIManager.I.RequestHide(ModelUIManager.ModelType.ItemEffect, 0f);
-			EffectUIManager.I.RequestHide(EffectUIManager.EffectType.ItemEffectB, 0f);
-			EffectUIManager.I.RequestHide(EffectUIManager.EffectType.ItemEffectF, 0f);
+			ModelUIManager.I.RequestHide(ModelUIManager.ModelType.ItemEffect, 0);
+			EffectUIManager.I.RequestHide(EffectUIManager.EffectType.ItemEffectB, 0);
+			EffectUIManager.I.RequestHide(EffectUIManager.EffectType.ItemEffectF, 0);
 		}
 		
 		// 初回クリア報酬

@@ -8,6 +8,7 @@ using Soccer.Common;
 
 namespace Soccer.UI.Dialog
 {   
+    using Common = Soccer.Common;
     /// <summary>
     /// Result screen for a cleared story quest: town unlocks first, then big rewards and trophy,
     /// then the normal reward list, then one panel per newly opened feature, then onFinish.

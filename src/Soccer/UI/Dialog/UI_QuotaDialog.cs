@@ -4,8 +4,6 @@ using Soccer.UIScene;
 using DG.Tweening;
 using Soccer.Common;
 using UnityEngine.UI;
-using Soccer.Extensions;
-using Soccer.Metrics;
 
 namespace Soccer.UI.Dialog
 {

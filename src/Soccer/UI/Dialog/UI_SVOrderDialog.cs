@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Soccer.Common;
 
-using Box = Soccer.Common.BoxCollection;
 using SVOrderParam = Soccer.Common.SupervisionOrderModel.Param;
 using Action = Soccer.Common.Util.Action;
 

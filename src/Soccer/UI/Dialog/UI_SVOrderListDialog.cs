@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using Soccer.Common;
 
-using Box = Soccer.Common.BoxCollection;
 using SVOrderModelParam = Soccer.Common.SupervisionOrderModel.Param;
 using Action = Soccer.Common.Util.Action;
 

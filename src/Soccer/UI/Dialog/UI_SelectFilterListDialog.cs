@@ -145,7 +145,7 @@ namespace Soccer.UI.Dialog
 					{
 						// Toggles through the node so its selection callback updates mIsSelectList
 						// too.
-						node.OnSelect();
+						node.OnSelect(false);
 					}
 				}
 			}
@@ -164,7 +164,7 @@ namespace Soccer.UI.Dialog
 					var node = tr.GetComponent<UI_FilterNode>();
 					if(node.IsSelected())
 					{
-						node.OnSelect();
+						node.OnSelect(false);
 					}
 				}
 			}

@@ -9,7 +9,7 @@ using Soccer.Common.Util;
 using Soccer.UIScene;
 using Soccer.UI.Tutorial;
 
-using Soccer.Common.AssetBundleManager.Images.VSGameView;
+using static Soccer.Common.AssetBundleManager.Images.VSGameView;
 
 using DG.Tweening;
 

@@ -5,6 +5,7 @@ using Soccer.Common.Util;
 using UnityEngine.UI;
 using System;
 namespace Soccer.UI.Dialog{
+	using Common = Soccer.Common;
 	
 	/// <summary>
 	/// Jダイヤモンドのモール購入画面

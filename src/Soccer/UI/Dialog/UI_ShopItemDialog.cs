@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using System;
 using Soccer.UIScene;
 namespace Soccer.UI.Dialog{
+	using Common = Soccer.Common;
 	
 	/// <summary>
 	/// アイテム用のモールダイアログ

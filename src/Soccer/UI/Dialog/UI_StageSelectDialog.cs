@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using Soccer.UIScene;
 using Soccer.Common;
 using UnityEngine.UI;
-using Soccer.Extensions;
-using Soccer.Common.AjaxQuestController.Area.Model;
+using static Soccer.Common.AjaxQuestController.Area.Model;
 using System.Collections;
 
 namespace Soccer.UI.Dialog

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;
 
-using Box = Soccer.Common.BoxCollection;
 using Action = Soccer.Common.Util.Action;
 
 namespace Soccer.UI.Dialog

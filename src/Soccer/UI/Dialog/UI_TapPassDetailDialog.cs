@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Soccer.Common;
-using Soccer.Metrics;
 using UnityEngine;
 
 namespace Soccer.UI.Dialog

@@ -6,9 +6,7 @@ using System.Collections.Generic ;
 using DG.Tweening;
 using Soccer.Common;
 using Soccer.UIScene;
-using Soccer.UIScene.GetCard;
 using Soccer.UI.Tutorial;
-using Soccer.UI.Organize;
 
 namespace Soccer.UI.Dialog
 {

@@ -4,6 +4,7 @@ using Soccer.Common;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	/// <summary>
 	/// Lists limited-time tickets with one node per group; groups with no items are skipped.
 	/// </summary>

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;
+using Soccer.UIScene;
 
 namespace Soccer.UI.Dialog
 {

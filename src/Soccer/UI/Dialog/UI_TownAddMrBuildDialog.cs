@@ -1,4 +1,3 @@
-using Soccer.UI.TownObject;
 using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;

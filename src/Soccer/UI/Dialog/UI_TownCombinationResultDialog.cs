@@ -90,7 +90,7 @@ namespace Soccer.UI.Dialog
             mOtherPanel.gameObject.SetActive(true);
             mOtherPanel.SetData("合成完了！", UserPresentModel.PresentType.TownBuilding, townBuildingId, townBuilding.Name, 1, townBuilding);
 
-            yield return StartCoroutine(mOtherPanel.ShowAnim());
+            yield return StartCoroutine(mOtherPanel.ShowAnim(false));
             mOtherPanel.gameObject.SetActive(false);
 
             SetBigRewardActive(false);

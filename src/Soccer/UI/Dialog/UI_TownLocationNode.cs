@@ -1,8 +1,9 @@
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	using UnityEngine;
 	using UnityEngine.UI;
-	using Common;
+	using Soccer.Common;
 
 	/// <summary>
 	/// A selectable town location entry. Selection visuals are set by the owner through

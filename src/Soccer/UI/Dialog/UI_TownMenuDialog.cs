@@ -2,12 +2,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Soccer.Common;
-using Soccer.UI.Tool;
 using DG.Tweening;
 using DG.Tweening.Core;
 
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	/// <summary>
 	/// Town menu dialog. Shows either the home town menu or the friend town menu, depending on
 	/// Town.isFriendTownCurr, and runs the news ticker every frame.

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Soccer.Common;
 using System;
-using Soccer.UI.Tool;
 
 namespace Soccer.UI.Dialog
 {

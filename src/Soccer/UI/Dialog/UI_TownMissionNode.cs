@@ -1,11 +1,10 @@
 namespace Soccer.UI.Dialog
 {
+	using Common = Soccer.Common;
 	using UnityEngine;
 
 	using UnityEngine.UI;
-	using Common;
-	using CommonTools.Log;
-	using Soccer.UI.Node;
+	using Soccer.Common;
 
 	/// <summary>
 	/// Row for a town mission: progress gauge, time limit, reward icon and count.

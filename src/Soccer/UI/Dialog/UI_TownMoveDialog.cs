@@ -209,7 +209,7 @@ namespace Soccer.UI.Dialog
 			{
                 case "Btn_Ng":
                     //マイタウンに戻ります
-                    Singleton<SoundUtil>.I.CallSE(SoundData.SE.TAP_BUTTON);
+                    Singleton<SoundUtil>.I.CallSE(SoundUtil.SE.TAP_BUTTON);
                     // OnBackButton already closes the dialog and recreates the menu, so this case
                     // needs nothing more.
                     OnBackButton();

@@ -1,10 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using NorriNix;
-using UI;
-using UI.Dialog;
-using UI.Tool;
 using System.Linq;
 using Soccer;
 using Soccer.Common;

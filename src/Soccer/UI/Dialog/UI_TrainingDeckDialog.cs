@@ -113,12 +113,12 @@ namespace Soccer.UI.Dialog
 						mButtonGameStartObj = contents.FindChild("ButtonGameStart").gameObject;
 
 						// Deck numbers are stored counting from 1, so deck 1 opens at index 0;
-						// isCache false fetches fresh data rather than a cached copy.
+						// isForce fetches fresh data rather than a cached copy.
 						ModelCacheAbstrcat<UserModelCache, UserModel.Param>.I.Get((UserModel.Param userModel) => {
 								// 保存されているデッキを初期表示する
 								var activeDeckIndex = userModel.DeckNo - 1;
 								currentDeckIdx = activeDeckIndex;
-						}, isCache: false);
+						}, isForce: true);
 
 						RectTransform trainingImageRT = mTrainingImage.GetComponent<RectTransform>();
 						Vector2 trainingImagePos = trainingImageRT.anchoredPosition;
@@ -270,7 +270,7 @@ namespace Soccer.UI.Dialog
 						UI_TrainingPlayerController pc = player.AddComponent<UI_TrainingPlayerController>();
 						pc.onClickCallBack = OnClickPlayerIconCallBack;
 						pc.onRemoveMemberZoneCallBack = OnRemoveTrainingMemberCallBack;
-						pc.UpdateData (mUserTeamId, dpd, is_show_card_no: true);
+						pc.UpdateData (mUserTeamId, dpd, is_base: true);
 						pc.SetDraggingIconObj(dragging_player);
 				}
 

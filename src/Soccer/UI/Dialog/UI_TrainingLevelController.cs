@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using Soccer.UIScene;
-using Soccer.UIScene.HomeScreen;
 using Soccer.Common;
 
 namespace Soccer.UI.Dialog{

@@ -1,5 +1,5 @@
 using Soccer.Common;
-using Soccer.Common.AjaxTrophyController;
+using static Soccer.Common.AjaxTrophyController;
 using System;
 using System.Collections;
 using System.Linq;
@@ -9,6 +9,7 @@ using UnityEngine.UI;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// トロフィーダイアログ
     /// </summary>

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Pause menu for a tutorial match, which can skip the match after a yes/no check or open one
     /// settings dialog at a time.

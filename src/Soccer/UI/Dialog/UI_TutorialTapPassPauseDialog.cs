@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Pause menu for the tap-pass tutorial, with only close and a confirmed skip.
     /// </summary>

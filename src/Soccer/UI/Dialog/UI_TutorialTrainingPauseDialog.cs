@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Pause menu for tutorial training, which can skip training after a confirmation or open the
     /// control settings.

@@ -1,11 +1,12 @@
 using Soccer.Common;
-using Soccer.Common.AjaxUserController.Status;
+using static Soccer.Common.AjaxUserController.Status;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Soccer.UI.Dialog
 {
+    using Common = Soccer.Common;
     /// <summary>
     /// Profile dialog that shows club and user data and edits the names and comment through server
     /// validation and a confirmation step.

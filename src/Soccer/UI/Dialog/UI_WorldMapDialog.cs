@@ -1,6 +1,6 @@
 namespace Soccer.UI.Dialog
 {
-    using Common;
+    using Soccer.Common;
     using DG.Tweening;
     using Soccer.UIScene;
     using System;
@@ -187,7 +187,7 @@ namespace Soccer.UI.Dialog
             {
                 // Teams with no progress are skipped, so the menu index idx can differ from the
                 // position in mWorldNodeDataList.
-                if (md.progress != QuestWorldNodeData.ProgressType.None)
+                if (md.progress != QuestWorldNodeData.Progress.Close)
                 {
                     GameObject branch = null;
                     if (idx == 0)

@@ -1,4 +1,3 @@
-using Soccer.Syncer;
 
 namespace Soccer.UI.Tutorial
 {

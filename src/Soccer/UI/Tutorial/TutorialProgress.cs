@@ -9,6 +9,14 @@ namespace Soccer.UI.Tutorial
     public class TutorialProgress
     {
         /// <summary>
+        /// Named steps for SetProgress.
+        /// </summary>
+        public static class Event
+        {
+            public const int CHECK_REGIST_SUCCESS = 1;		// 登録完了（チュートリアル開始）
+        }
+
+        /// <summary>
         /// Holds the Helper or StamenStatus overlay between its setup and FirstStamenOpen. It is
         /// never cleared, so a later Open() reuses the last overlay built.
         /// </summary>
@@ -38,7 +46,7 @@ namespace Soccer.UI.Tutorial
                 UserModelCache.I.Get((userModel) =>
                 {
                     prog = userModel.tutorial.BaseTutorialNumber;
-                }, forceNoApi: false);
+                }, isForce: false);
             }
 
             return prog;
@@ -256,7 +264,7 @@ namespace Soccer.UI.Tutorial
                             break;
 					}
 
-                }, forceNoApi: false);
+                }, isForce: false);
             }
 
             // nullだったら安全側にふる初見扱いにしておく

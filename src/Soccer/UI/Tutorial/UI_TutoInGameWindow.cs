@@ -9,6 +9,7 @@ using Soccer.UI.Dialog;
 
 namespace Soccer.UI.Tutorial
 {
+	using Common = Soccer.Common;
 	/// <summary>
 	/// Overlay window for the in-game tutorial. Only one instance is live at a time, reached
 	/// through the static I. The public static methods are the outside entry points, and each one
@@ -71,7 +72,7 @@ namespace Soccer.UI.Tutorial
 
 		public static void MakeInGameTutorialWindow(bool is_movie=false)
 		{
-			GameObject prefab = ResourceInfo.UI.TutorialDialog.CreateTutorialInGameWindow();
+			ResourceInfo prefab = ResourceInfo.UI.TutorialDialog.CreateTutorialInGameWindow();
 			UI_TutoInGameWindow win = UIManager.I.CreateDialog<UI_TutoInGameWindow>(prefab, true);
 
 			if (!is_movie)

@@ -5,9 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using DG.Tweening;
-using Soccer.Extension;
 using Soccer.Common;
-using Soccer.Event;
 using Soccer.UI.Dialog;
 
 namespace Soccer.UI.Tutorial

@@ -1,0 +1,5 @@
+// 試合の固定値
+public enum FIXED_VAL
+{
+	PLAYER_NUM = 11,	// 1チームの人数
+}

@@ -1,0 +1,6 @@
+// ラインアウトしたライン
+public enum FieldLine
+{
+	TouchLine = 0,
+	GoalLine = 1,
+}

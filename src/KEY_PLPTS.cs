@@ -1,0 +1,6 @@
+// シュートトレーニングのコンボ表示キー
+public enum KEY_PLPTS
+{
+	NORM = 0,
+	CORNER = 1,
+}

@@ -1,0 +1,5 @@
+// ModelUIManager.RequestHide で残すUI
+public enum KeepUI
+{
+	NONE = 0,
+}

@@ -1,0 +1,5 @@
+// 試合のチーム数
+public enum MTC_TEAM_NUM
+{
+	MAX = 2,
+}

@@ -1,0 +1,5 @@
+// ポイントのチーム指定
+public enum SIDE
+{
+	NONE = 0,
+}

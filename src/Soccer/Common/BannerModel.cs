@@ -1,0 +1,4 @@
+namespace Soccer.Common {
+  public class BannerModel : BannerModelAbstract {
+  }
+}

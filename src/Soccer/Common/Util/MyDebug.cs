@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Soccer.Common.Util.Extension
+{
+	/// <summary>
+	/// デバッグ出力
+	/// </summary>
+	public static class MyDebug
+	{
+		public static void LogWarning(object message)
+		{
+			Debug.LogWarning(message);
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace Training
+{
+	// GetPointEffect.SetPoint の表示種類（PointEffectManager.EffectData.pointType のビット）
+	public static class GetPointValue2
+	{
+		[System.Flags]
+		public enum PointType
+		{
+			Normal = 1 << (int)PointEffectManager.PointType.Base,
+			Bonus = 1 << (int)PointEffectManager.PointType.Bonus,
+			Combo = 1 << (int)PointEffectManager.PointType.Combo,
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// DOTween stand-in: DG.Tweening.Core getter and setter delegates of DOTween.To.
+namespace DG.Tweening.Core
+{
+	public delegate T DOGetter<out T>();
+
+	public delegate void DOSetter<in T>(T pNewValue);
+}
