@@ -20,6 +20,22 @@ public static class GameObjectExtensions
 		MaterialBinder.MargeMaterial(go);
 	}
 
+	// 子にする(TransformTool.SetParent)
+	public static void SetParent(this GameObject parentGo, GameObject tarGo, bool doInitParentPos = true)
+	{
+		TransformTool.SetParent(parentGo, tarGo, doInitParentPos);
+	}
+
+	public static Transform GetTargetTransformEquals(this Transform baseTrans, string name, bool ignoreUpperLower = false, bool isActiveOnly = false)
+	{
+		return TransformTool.GetTargetTransformEquals(baseTrans, name, ignoreUpperLower, isActiveOnly);
+	}
+
+	public static Transform GetTargetTransformContains(this Transform baseTrans, string name)
+	{
+		return TransformTool.GetTargetTransformContains(baseTrans, name);
+	}
+
 	public static void SetLayerNo(this Transform tr, int layerNo)
 	{
 		TransformTool.SetLayerNo(tr, layerNo);

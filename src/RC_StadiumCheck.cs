@@ -454,7 +454,7 @@ public class RC_StadiumCheck : RC_Check
             }
 
             onComplete();
-        }, 1024, RenderTextureFormat.RGB565, doClampHalf:true);
+        }, 1024, RenderTextureFormat.RGB565, detachActiveRenderBuffer:true);
     }
 
     private void ApplyAnimCtrl(GameObject tarGo, RuntimeAnimatorController animatorController)

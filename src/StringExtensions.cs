@@ -8,4 +8,10 @@ public static class StringExtensions
 	{
 		return text.Replace("<br />", "\n").Replace("<br/>", "\n").Replace("<br>", "\n");
 	}
+
+	// サーバーでエスケープされた文字(&amp;amp; など)を戻す
+	public static string DecodeHtmlSpecialChars(this string text)
+	{
+		return System.Net.WebUtility.HtmlDecode(text);
+	}
 }

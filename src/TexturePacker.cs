@@ -56,7 +56,7 @@ public class TexturePacker
     /// <param name="sv">左上V</param>
     /// <param name="eu">右下U</param>
     /// <param name="ev">右下V</param>
-    public void AddTex(Texture tex, float su, float sv, float eu, float ev)
+    public void AddTex(Texture tex, float su, float sv, float eu, float ev = 0f)
     {
         // A null texture is dropped here before anything is added, so the lists stay aligned.
         if (tex == null) return;

@@ -102,7 +102,7 @@ public class UI_LeagueRewardPoint : MonoBehaviour
 			if (param.leaguePointRewards[i].SelectableCardType != 0)
 			{
 				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
-				obj.GetComponent<UI_LeagueRewardItem>().SetCardData(param.leaguePointRewards[i].SelectableCardType, param.leaguePointRewards[i].SelectableCardTypeText, st);
+				obj.GetComponent<UI_LeagueRewardItem>().SetCardData((int)param.leaguePointRewards[i].SelectableCardType, param.leaguePointRewards[i].SelectableCardTypeText, st);
                 m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), (float)i / (float)param.leaguePointRewards.Count));
             }
 			// その他報酬

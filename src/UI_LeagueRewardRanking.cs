@@ -71,7 +71,7 @@ public class UI_LeagueRewardRanking : MonoBehaviour
 			if (reward.SelectableCardType != 0)
 			{
 				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
-				obj.GetComponent<UI_LeagueRewardItem>().SetCardData(reward.SelectableCardType, reward.SelectableCardTypeText);
+				obj.GetComponent<UI_LeagueRewardItem>().SetCardData((int)reward.SelectableCardType, reward.SelectableCardTypeText);
                 m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), (float)i / (float)param.leagueRankingRewards.Count));
             }
 			foreach (PresentDetailModel.Param item in reward.PresentDetails)

@@ -1,8 +1,20 @@
 // Stand-in for the game's server on this machine (see README).
-public static class Program
+using System;
+using System.Threading;
+
+namespace GameServer
 {
-	public static int Main(string[] args)
+	public static class Program
 	{
-		return 0;
+		public static int Main(string[] args)
+		{
+			string port = Environment.GetEnvironmentVariable("SOCCER_SERVER_PORT");
+			using (Instance server = Server.Start(string.IsNullOrEmpty(port) ? 5080 : int.Parse(port)))
+			{
+				Console.WriteLine("GameServer listening on " + server.Url);
+				Thread.Sleep(Timeout.Infinite);
+			}
+			return 0;
+		}
 	}
 }

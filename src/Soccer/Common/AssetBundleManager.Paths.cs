@@ -43,7 +43,7 @@ namespace Soccer.Common
 		public static class ADV
 		{
 			public static string Bg(int no) { return string.Format("ADV/bg/adv_bg_{0:000}", no); }
-			public static string BgEffect(string name) { return "ADV/bgeffect/" + name; }
+			public static string BgEffect(int no) { return string.Format("ADV/bgeffect/adv_bgeffect_{0:000}", no); }
 			public static string Reporter(int no) { return string.Format("ADV/chr/reporter_{0:00}", no); }
 			public static string Trainer(int no) { return string.Format("ADV/chr/trainer_{0:00}", no); }
 		}
@@ -152,6 +152,7 @@ namespace Soccer.Common
 			public static class Card
 			{
 				public static string CardPath(int rarity, bool isLarge = false) { return string.Format("Icon/card/{0}/card_{1:00}", Size(isLarge), rarity); }
+				public static string CardPath(SelectableCardType type, bool isLarge = false) { return string.Format("Icon/card/{0}/card_{1}", Size(isLarge), type.ToString().ToLower()); }
 			}
 
 			public static class Town
@@ -259,9 +260,9 @@ namespace Soccer.Common
 		public static class TeamIcon
 		{
 			public static string TeamEmblemPath(int teamId) { return string.Format("TeamIcon/emblem/emblem_{0:000}", teamId); }
-			public static string TeamEmblemPathSecret(int teamId) { return string.Format("TeamIcon/emblem/emblem_secret_{0:000}", teamId); }
+			public static string TeamEmblemPathSecret() { return "TeamIcon/emblem/emblem_secret"; }
 			public static string TeamFlagPath(int teamId) { return string.Format("TeamIcon/flag/flag_{0:000}", teamId); }
-			public static string TeamNewGamePath(int teamId) { return string.Format("TeamIcon/newgame/newgame_{0:000}", teamId); }
+			public static string TeamNewGamePath(int teamId, bool isLarge = true) { return string.Format("TeamIcon/newgame/{0}/newgame_{1:000}", isLarge ? "large" : "small", teamId); }
 			public static string TeamSelectPlayerPath(int teamId) { return string.Format("TeamIcon/selectplayer/selectplayer_{0:000}", teamId); }
 			public static string TeamMapIconPath(int teamId) { return string.Format("TeamIcon/mapicon/mapicon_{0:000}", teamId); }
 			public static string TeamHeaderPath(int teamId) { return string.Format("TeamIcon/header/header_{0:000}", teamId); }

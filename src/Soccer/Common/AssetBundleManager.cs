@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using UnityEngine;
+using UnityEngine.Events;
 using Object = UnityEngine.Object;
 
 namespace Soccer.Common
@@ -26,8 +27,8 @@ namespace Soccer.Common
 		class Collect
 		{
 			public List<BundleInfoModel.Param> list;
-			public Action<BundlePointers> onLoaded;
-			public bool isUnloadByScene;
+			public UnityAction<BundlePointers> onLoaded;
+			public bool throwOnFail;
 		}
 
 		static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true };
@@ -36,7 +37,6 @@ namespace Soccer.Common
 		private readonly Dictionary<string, Dictionary<string, BundleInfoModel.Param>> m_VersionInfo = new Dictionary<string, Dictionary<string, BundleInfoModel.Param>>();
 		// 読み込み済み
 		private readonly Dictionary<string, BundlePointer> m_Loaded = new Dictionary<string, BundlePointer>();
-		private readonly HashSet<string> m_UnloadByScene = new HashSet<string>();
 		// まとめ読みの予約
 		private readonly List<Collect> m_Collects = new List<Collect>();
 		private bool m_IsCollecting = false;
@@ -138,7 +138,8 @@ namespace Soccer.Common
 			return ptr;
 		}
 
-		BundlePointers LoadBundles(List<BundleInfoModel.Param> list, bool isUnloadByScene)
+		// throwOnFailなら読めなかったバンドルをエラーとしてログに出す
+		BundlePointers LoadBundles(List<BundleInfoModel.Param> list, bool throwOnFail)
 		{
 			var ptrs = new BundlePointers();
 			foreach (var info in list)
@@ -147,7 +148,10 @@ namespace Soccer.Common
 				if (ptr != null)
 				{
 					ptrs.results[info.Path] = ptr;
-					if (isUnloadByScene) m_UnloadByScene.Add(info.Path);
+				}
+				else if (throwOnFail)
+				{
+					Debug.LogError("AssetBundle not found: " + info.Path);
 				}
 			}
 			return ptrs;
@@ -162,9 +166,9 @@ namespace Soccer.Common
 		/// <summary>
 		/// まとめ読みに加える（まとめ読み中でなければ次のフレームに読む）
 		/// </summary>
-		public void LoadCollectAppend(List<BundleInfoModel.Param> list, Action<BundlePointers> onLoaded = null, bool isUnloadByScene = true)
+		public void LoadCollectAppend(List<BundleInfoModel.Param> list, UnityAction<BundlePointers> onLoaded = null, bool throwOnFail = true)
 		{
-			var collect = new Collect { list = list, onLoaded = onLoaded, isUnloadByScene = isUnloadByScene };
+			var collect = new Collect { list = list, onLoaded = onLoaded, throwOnFail = throwOnFail };
 			if (m_IsCollecting)
 			{
 				m_Collects.Add(collect);
@@ -175,7 +179,12 @@ namespace Soccer.Common
 			}
 		}
 
-		public void LoadCollectAppendSound(List<BundleInfoModel.Param> list, Action<BundlePointers> onLoaded = null)
+		public void LoadCollectAppend(BundleInfoModel.Param info, UnityAction<BundlePointers> onLoaded = null, bool throwOnFail = true)
+		{
+			LoadCollectAppend(new List<BundleInfoModel.Param> { info }, onLoaded, throwOnFail);
+		}
+
+		public void LoadCollectAppendSound(List<BundleInfoModel.Param> list, UnityAction<BundlePointers> onLoaded = null)
 		{
 			foreach (var info in list)
 			{
@@ -184,7 +193,7 @@ namespace Soccer.Common
 			LoadCollectAppend(list, onLoaded, false);
 		}
 
-		public void LoadCollectLoad(Action<BundlePointers> onComplete)
+		public void LoadCollectLoad(UnityAction<BundlePointers> onComplete)
 		{
 			var collects = new List<Collect>(m_Collects);
 			m_Collects.Clear();
@@ -192,17 +201,17 @@ namespace Soccer.Common
 			StartCoroutine(LoadCoroutine(collects, onComplete));
 		}
 
-		IEnumerator LoadCoroutine(List<Collect> collects, Action<BundlePointers> onComplete)
+		IEnumerator LoadCoroutine(List<Collect> collects, UnityAction<BundlePointers> onComplete)
 		{
 			yield return null;
 			var all = new BundlePointers();
 			foreach (var collect in collects)
 			{
-				BundlePointers ptrs = LoadBundles(collect.list, collect.isUnloadByScene);
+				BundlePointers ptrs = LoadBundles(collect.list, collect.throwOnFail);
 				foreach (var kv in ptrs.results) all.results[kv.Key] = kv.Value;
-				Util.Action.Call(collect.onLoaded, ptrs);
+				if (collect.onLoaded != null) collect.onLoaded(ptrs);
 			}
-			Util.Action.Call(onComplete, all);
+			if (onComplete != null) onComplete(all);
 		}
 
 		// サウンドのバンドルを用意する
@@ -245,7 +254,6 @@ namespace Soccer.Common
 		public void Unload(string path)
 		{
 			m_Loaded.Remove(path);
-			m_UnloadByScene.Remove(path);
 		}
 
 		public void Unload(BundleInfoModel.Param info)
@@ -270,12 +278,12 @@ namespace Soccer.Common
 			}
 		}
 
-		// シーン切り替えで解放するもの
+		// シーン切り替えで解放するもの（版情報のUnloadScene）
 		public void UnloadByScene()
 		{
-			foreach (var path in m_UnloadByScene.ToList())
+			foreach (var ptr in m_Loaded.Values.Where(p => p.info.UnloadScene != 0 && !p.IsMatchCached).ToList())
 			{
-				if (!m_Loaded[path].IsMatchCached) Unload(path);
+				Unload(ptr);
 			}
 		}
 
@@ -296,7 +304,6 @@ namespace Soccer.Common
 		{
 			StopAllDownloads();
 			m_Loaded.Clear();
-			m_UnloadByScene.Clear();
 		}
 	}
 }

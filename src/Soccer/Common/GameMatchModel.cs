@@ -33,7 +33,7 @@ namespace Soccer.Common
 			public Dictionary<int, LeaderSkillModel.Param> leaderSkills;
 			public Dictionary<int, SupervisionOrderModel.Param> supervisionOrders;
 			public Dictionary<string, ActionSkillOmenEffectModel.Param> actionSkillOmenEffects;
-			public Dictionary<int, QuestPlayerStatusValueModel.Param> questPlayerStatusValues;
+			public Dictionary<long, QuestPlayerStatusValueModel.Param> questPlayerStatusValues;
 			public List<UserBaseballStatusInfoModel.Param> userBaseballStatusInfoList;
 			public Dictionary<int, GameKickDataModel.Param> gameKickDatas;
 			public Dictionary<int, GameKickDataModel.Param> requiredGameKickDatas;

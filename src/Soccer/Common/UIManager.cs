@@ -71,7 +71,11 @@ namespace Soccer.Common
 		/// </summary>
 		public T CreateDialog<T>(ResourceInfo resourceInfo, bool isStack = false, bool isBackable = true) where T : UI_DialogAbstract
 		{
-			GameObject prefab = Singleton<ResourceManager>.I.Load<GameObject>(resourceInfo);
+			return CreateDialog<T>(Singleton<ResourceManager>.I.Load<GameObject>(resourceInfo), isStack, isBackable);
+		}
+
+		public T CreateDialog<T>(GameObject prefab, bool isStack = false, bool isBackable = true) where T : UI_DialogAbstract
+		{
 			GameObject go = this.InstantiateChild(prefab, m_UIParent);
 			T dialog = go.GetComponent<T>();
 			if (isStack)

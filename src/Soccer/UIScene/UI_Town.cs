@@ -11,7 +11,7 @@ namespace Soccer.UIScene
 	public class UI_Town : Soccer.Common.UIController
 	{
 		[SerializeField]
-		private Prefab TownMain_prefab;
+		private Soccer.Common.Prefab TownMain_prefab;
 
 		private GameObject TownMainObj;
 		private Town mTownScr;

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum KeyCode { None = 0, Return = 13, KeypadEnter = 271, LeftShift = 304 }
+	public enum KeyCode { None = 0, Escape = 27, Return = 13, KeypadEnter = 271, LeftShift = 304 }
 
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
