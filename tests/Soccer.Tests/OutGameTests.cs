@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using Soccer.Common;
@@ -20,7 +18,7 @@ namespace Soccer.Tests
 	[Collection("EngineLoop")]
 	public class OutGameTests : IDisposable
 	{
-		private static readonly GameServer.Instance s_Server = GameServer.Server.Start(FreePort());
+		private static readonly GameServer.Instance s_Server = GameServer.Server.Start(0);
 
 		public OutGameTests()
 		{
@@ -33,26 +31,6 @@ namespace Soccer.Tests
 			EngineLoop.Reset();
 		}
 
-		private static int FreePort()
-		{
-			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-			return port;
-		}
-
-		// Serialized fields are set in the editor; here the test sets them before the object wakes.
-		private static void SetField(object target, string name, object value)
-		{
-			Type t = target.GetType();
-			FieldInfo f = null;
-			for (; f == null && t != null; t = t.BaseType)
-			{
-				f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			}
-			f.SetValue(target, value);
-		}
 
 		private static T Child<T>(GameObject parent, string name) where T : Component
 		{
@@ -128,11 +106,11 @@ namespace Soccer.Tests
 			nodeGo.transform.SetParent(content.transform, false);
 			nodeGo.SetActive(false);
 			var node = nodeGo.AddComponent<UI_FilterNode>();
-			SetField(node, "mClubIcon", Child<Image>(nodeGo, "Icon"));
-			SetField(node, "mFilterName", Child<Text>(nodeGo, "Name"));
-			SetField(node, "mDeSelectMask", Child<Image>(nodeGo, "Mask"));
-			SetField(node, "mSelectedText", Child<Text>(nodeGo, "Selected"));
-			SetField(dialog, "mFilterNodeBase", nodeGo.transform);
+			TestSupport.SetField(node, "mClubIcon", Child<Image>(nodeGo, "Icon"));
+			TestSupport.SetField(node, "mFilterName", Child<Text>(nodeGo, "Name"));
+			TestSupport.SetField(node, "mDeSelectMask", Child<Image>(nodeGo, "Mask"));
+			TestSupport.SetField(node, "mSelectedText", Child<Text>(nodeGo, "Selected"));
+			TestSupport.SetField(dialog, "mFilterNodeBase", nodeGo.transform);
 			root.SetActive(true);
 			return dialog;
 		}
@@ -183,11 +161,11 @@ namespace Soccer.Tests
 			GameObject dialogGo = new GameObject("Dialog");
 			dialogGo.SetActive(false);
 			UI_Dialog common = dialogGo.AddComponent<UI_Dialog>();
-			SetField(common, "Message", Child<Text>(dialogGo, "Message"));
-			SetField(common, "YesButton", Child<Button>(dialogGo, "Yes"));
-			SetField(common, "NoButton", Child<Button>(dialogGo, "No"));
-			SetField(common, "CloseButton", Child<Button>(dialogGo, "Close"));
-			SetField(ui, "m_UIDialog", common);
+			TestSupport.SetField(common, "Message", Child<Text>(dialogGo, "Message"));
+			TestSupport.SetField(common, "YesButton", Child<Button>(dialogGo, "Yes"));
+			TestSupport.SetField(common, "NoButton", Child<Button>(dialogGo, "No"));
+			TestSupport.SetField(common, "CloseButton", Child<Button>(dialogGo, "Close"));
+			TestSupport.SetField(ui, "m_UIDialog", common);
 			dialogGo.SetActive(true);
 			managers.SetActive(true);
 		}

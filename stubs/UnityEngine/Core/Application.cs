@@ -51,9 +51,13 @@ namespace UnityEngine
 				s_Queued.Enqueue(Tuple.Create(condition, stackTrace, type));
 				return;
 			}
-			LogCallback a = logMessageReceived, b = s_Registered;
-			if (a != null) a(condition, stackTrace, type);
-			if (b != null) b(condition, stackTrace, type);
+			// Unity catches what a handler throws: it is printed, and reaches neither the handlers nor the caller of Debug.Log
+			foreach (LogCallback h in new[] { logMessageReceived, s_Registered })
+			{
+				if (h == null) continue;
+				try { h(condition, stackTrace, type); }
+				catch (Exception e) { Console.Out.WriteLine("Exception: " + e); }
+			}
 		}
 
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }

@@ -13,6 +13,7 @@ namespace UnityEngine
 	{
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Assembly s_Engine = typeof(Object).Assembly;
+		const int MaxDepth = 7; // Unity's serialization depth limit: no class instance is nested deeper
 
 		internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
 		{
@@ -105,6 +106,7 @@ namespace UnityEngine
 					if (!engine && !Serialized(f)) continue;
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					object v = f.GetValue(src);
+					if (v == null && !engine) { f.SetValue(dst, Blank(f.FieldType, depth)); continue; }
 					object c;
 					if (!CloneValue(v, map, depth, engine, out c)) continue;
 					f.SetValue(dst, c);
@@ -126,10 +128,47 @@ namespace UnityEngine
 			if (t.IsArray) return t.GetArrayRank() == 1 && Element(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Element(t.GetGenericArguments()[0]);
 			if (t.IsAbstract || t.IsInterface || t.IsGenericType || typeof(Delegate).IsAssignableFrom(t)) return false;
-			return t.Assembly == s_Engine || IsSerializable(t);
+			return t.Assembly == s_Engine || (IsSerializable(t) && Game(t));
 		}
 
 		static bool IsSerializable(Type t) { return (t.Attributes & TypeAttributes.Serializable) != 0; }
+		// the game's (and its plug-ins') types: Unity serializes no [Serializable] type of the .NET library
+		static bool Game(Type t) { return t.Assembly != s_Engine && (t.Namespace == null || !t.Namespace.StartsWith("System")); }
+
+		// Unity's serializer leaves a serialized field null only for an Object reference: a string is "", an array or List empty,
+		// a [Serializable] class a new instance (so down to the depth limit); AddComponent and the player's scene give the same
+		internal static void FillNulls(object o, int depth)
+		{
+			for (Type t = o.GetType(); t != null && Game(t); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(Fields))
+				{
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || !Serialized(f)) continue;
+					object v = f.GetValue(o);
+					if (v == null) f.SetValue(o, Blank(f.FieldType, depth));
+					else if (f.FieldType.IsValueType && !f.FieldType.IsEnum && Game(f.FieldType))
+					{
+						FillNulls(v, depth + 1);
+						f.SetValue(o, v);
+					}
+				}
+		}
+
+		static object Blank(Type t, int depth)
+		{
+			if (t == typeof(string)) return "";
+			if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+			if (t.IsGenericType) return Activator.CreateInstance(t); // List<T>, the only generic type serialized
+			if (typeof(Object).IsAssignableFrom(t) || !IsSerializable(t) || depth >= MaxDepth) return null;
+			object n = New(t);
+			if (Game(t)) FillNulls(n, depth + 1);
+			return n;
+		}
+
+		static object New(Type t)
+		{
+			try { return Activator.CreateInstance(t, true); }
+			catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }
+		}
 
 		static bool Element(Type t)
 		{
@@ -152,7 +191,7 @@ namespace UnityEngine
 				return true;
 			}
 			if (v is Delegate) return false;
-			if (depth > 7) return false;
+			if (depth >= MaxDepth) return false;
 			Array a = v as Array;
 			if (a != null)
 			{
@@ -189,9 +228,7 @@ namespace UnityEngine
 			}
 			if (IsSerializable(t) || t.Assembly == s_Engine)
 			{
-				object n;
-				try { n = Activator.CreateInstance(t, true); }
-				catch (MissingMethodException) { n = RuntimeHelpers.GetUninitializedObject(t); }
+				object n = New(t);
 				CopyFields(v, n, map, depth + 1);
 				result = n;
 				return true;

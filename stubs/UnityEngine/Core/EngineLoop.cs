@@ -64,6 +64,11 @@ namespace UnityEngine
 			LastException = null;
 			QuitRequested = false;
 			Time.Reset();
+			// what the game or a test may have changed: no touch or click, the screen, gravity and volume as at start
+			Input.Reset();
+			Physics.gravity = new Vector3(0f, -9.81f, 0f);
+			AudioListener.volume = 1f;
+			RenderTexture.active = null;
 			PlayerPrefs.Reload();
 			Application.s_LoadedLevelName = "";
 			Application.s_LoadedLevel = -1;

@@ -90,6 +90,7 @@ namespace UnityEngine
 			}
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_GameObject = this;
+			Cloner.FillNulls(c, 0);
 			m_Components.Add(c);
 			foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{

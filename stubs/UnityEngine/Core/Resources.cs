@@ -113,6 +113,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Cloner.FillNulls(so, 0);
 			Messages.Call(so, "Awake");
 			Messages.Call(so, "OnEnable");
 			return so;

@@ -33,6 +33,7 @@ namespace UnityEngine
 			s_FrameCount = 0;
 			s_TimeScale = 1f;
 			fixedDeltaTime = 0.02f;
+			maximumDeltaTime = 0.3333333f;
 		}
 	}
 }

@@ -40,11 +40,19 @@ namespace UnityEngine
 			s_MouseButtons[button] = pressed;
 			s_MouseChangeFrame[button] = Time.frameCount;
 		}
+
+		internal static void Reset()
+		{
+			s_Touches = new Touch[0];
+			s_MousePosition = Vector3.zero;
+			for (int i = 0; i < s_MouseButtons.Length; i++) { s_MouseButtons[i] = false; s_MouseChangeFrame[i] = -2; }
+			Screen.SetResolution(640, 1136, true);
+		}
 	}
 
 	public sealed class Screen
 	{
-		static int s_Width = 640, s_Height = 1136;
+		static int s_Width = 640, s_Height = 1136; // Input.Reset sets them back
 
 		public static int width { get { return s_Width; } }
 		public static int height { get { return s_Height; } }

@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using System.Threading;
+using Soccer.Common;
+using Soccer.UIScene;
+using UnityEngine;
+using Xunit;
+
+namespace Soccer.Tests
+{
+	/// <summary>
+	/// Town, gacha, league, roulette and menu: for each, the rule it rests on, from the server stand-in's reply
+	/// through the game's own classes.
+	/// </summary>
+	[Collection("EngineLoop")]
+	public class TownGachaLeagueTests : IDisposable
+	{
+		private static readonly GameServer.Instance s_Server = GameServer.Server.Start(0);
+
+		public TownGachaLeagueTests()
+		{
+			Environment.SetEnvironmentVariable("SOCCER_SERVER", s_Server.Url);
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "soccer-town-tests-" + Guid.NewGuid().ToString("N")));
+			// the scene Common with its managers, as the player builds it
+			Program.Boot();
+		}
+
+		public void Dispose()
+		{
+			s_Server.OverrideJson = null;
+			UserModelCache.I.Clear();
+			EngineLoop.Reset();
+		}
+
+		// Runs frames until the condition holds (or 10 s).
+		private static void RunUntil(Func<bool> done)
+		{
+			for (int i = 0; i < 2000 && !done(); i++)
+			{
+				EngineLoop.Frame();
+				Thread.Sleep(5);
+			}
+			Assert.True(done());
+		}
+
+		// The server's reply with the action's result edited.
+		private static void Reply(Action<JsonObject> edit)
+		{
+			s_Server.OverrideJson = json =>
+			{
+				JsonObject root = JsonNode.Parse(json).AsObject();
+				edit(root["result"].AsObject());
+				return root.ToJsonString();
+			};
+		}
+
+		// Serialized fields are set in the editor; here the test sets them.
+		private static FieldInfo Field(object target, string name)
+		{
+			FieldInfo f = null;
+			for (Type t = target.GetType(); f == null && t != null; t = t.BaseType)
+			{
+				f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			}
+			return f;
+		}
+
+		private static void SetField(object target, string name, object value)
+		{
+			Field(target, name).SetValue(target, value);
+		}
+
+		// A prefab of the editor: a template that stays asleep under an inactive holder until it is instantiated.
+		private static GameObject Prefab(string name)
+		{
+			GameObject holder = new GameObject("Assets");
+			holder.SetActive(false);
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(holder.transform, false);
+			return go;
+		}
+
+		private static GameObject Child(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(parent.transform, false);
+			return go;
+		}
+
+		private static T Named<T>(string name) where T : Component
+		{
+			return new GameObject(name).AddComponent<T>();
+		}
+
+		// The objects of the town prefab that Town and TownObj find by name when they wake.
+		private static Town CreateTown()
+		{
+			// the camera (its TownCamera reads the town's editor settings, not here; the build does not reach it)
+			new GameObject("TownCamera");
+			Named<TownController>("Controller");
+			Named<MovCursor>("MovCursor");
+			new GameObject("SpUI");
+			new GameObject("Others");
+			return Named<Town>("TownBase");
+		}
+
+		[Fact]
+		public void TownBuildPlacesTheServersBuildingAndTakesACarpenter()
+		{
+			Town town = CreateTown();
+			town.mUser = new UserModel.Param { CarpenterNum = 2 };
+			town.mUserItems = new List<UserItemModelAbstract.Param>();
+			town.mBuildingParam = new List<TownBuildingModelAbstract.Param> { new TownBuildingModelAbstract.Param { Id = 5, GridX = 2, GridZ = 2, Category = 1 } };
+			town.mBuildingLevelParam = new List<TownBuildingLevelModel.Param> { new TownBuildingLevelModel.Param { BuildingId = 5, Level = 1 } };
+			town.mListUserBuildParam = new List<UserTownBuildingModel.Param> { new UserTownBuildingModel.Param { Id = 1, BuildingId = 9, Level = 2, Status = (int)UserTownBuildingModel.BuildingStatus.Complete } };
+			TownObj building = new GameObject("NewBuilding").AddComponent<TownObj>();
+			building.Init(new UserTownBuildingModel.Param { BuildingId = 5, Level = 1 }, new GameObject("Model"));
+			// a new building being placed (its per-frame steps load the town's art, which is not here)
+			building.enabled = false;
+			building.IsNewItem = true;
+			building.Pos = new Grid { x = 3, z = 4 };
+			long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3600;
+			Reply(r =>
+			{
+				r["userTownBuilding"] = new JsonObject { ["i"] = 77, ["bi"] = 5, ["l"] = 1, ["s"] = 0, ["px"] = 3, ["pz"] = 4, ["bea"] = end };
+				r["user"]["cn"] = 2;
+			});
+
+			bool built = false;
+			town.SendRequestBuild(building, () => built = true, () => { });
+			RunUntil(() => built);
+
+			// the server's building joins the town once, under construction, and keeps a carpenter
+			Assert.Equal(new long[] { 1, 77 }, town.mListUserBuildParam.ConvertAll(p => p.Id));
+			Assert.Equal(77, building.UserTownBuilding.Id);
+			Assert.Equal(5, building.TownBuilding.Id);
+			Assert.Equal(3, building.UserTownBuilding.PosX);
+			Assert.False(building.IsNewItem);
+			Assert.Equal("CONSTRUCT", Field(building, "mPhase0").GetValue(building).ToString());
+			Assert.Equal(1, town.GetFreeCarpenterNum());
+			Assert.Null(EngineLoop.LastException);
+		}
+
+		[Fact]
+		public void GachaShowsTheRequestedCabinetAndDropsTheEmptyOnes()
+		{
+			GameObject main = Prefab("GachaMain_prefab");
+			Child(main, "Camera").AddComponent<GachaCamera>();
+			Child(main, "ChrBkEffCam");
+			Child(main, "Chr3dCam");
+			GameObject tap = Child(Child(main, "Tap"), "Arrow");
+			tap.AddComponent<UnityEngine.UI.Image>();
+			Gacha gacha = Child(main, "Gacha").AddComponent<Gacha>();
+			SetField(gacha, "tapToNextScr", tap.AddComponent<GachaTapNext>());
+			UI_Gacha scene = new GameObject("UI_Gacha").AddComponent<UI_Gacha>();
+			SetField(scene, "GachaMain_prefab", new Prefab { gameObject = main });
+			Reply(r => r["gachaCabinets"] = JsonNode.Parse("[{\"i\": 1, \"cards\": []}, {\"i\": 2, \"cards\": [{}]}, {\"i\": 3, \"cards\": [{}]}]"));
+			// the cabinet that a link (scene:Gacha:3) asked for
+			Singleton<DataManager>.I.SceneData.SelectGachaCabinetId = 3;
+
+			scene.Open(ok => { });
+			Gacha shown = GameObject.Find("GachaMain_prefab(Clone)").GetComponentInChildren<Gacha>();
+			RunUntil(() => shown.mListSortedGachaCabinets != null);
+
+			Assert.Equal(new[] { 2, 3 }, shown.mListSortedGachaCabinets.ConvertAll(c => c.Id));
+			Assert.Equal(3, shown.mCurrCabinetId);
+			// asked once: the next visit starts from the first cabinet
+			Assert.Equal(0, Singleton<DataManager>.I.SceneData.SelectGachaCabinetId);
+		}
+
+		[Fact]
+		public void LeagueShowsTheServersRankPointsAndRecord()
+		{
+			var record = new GameObject("Record").AddComponent<Soccer.UI.Dialog.LeagueRecordControllerNew>();
+			var texts = new Dictionary<string, UnityEngine.UI.Text>();
+			foreach (string name in new[] { "m_LeagueRank", "m_LeaguePoint", "m_HiLeagueRank", "m_HiLeaguePoint", "m_WeeklyRecord" })
+			{
+				texts[name] = Child(record.gameObject, name).AddComponent<UnityEngine.UI.Text>();
+				SetField(record, name, texts[name]);
+			}
+			Reply(r => r["userLeague"] = JsonNode.Parse("{\"lr\": 3, \"p\": 12345, \"ms\": 20000, \"pc\": 6, \"wc\": 3, \"lc\": 1, \"_ranking\": 42, \"_maxScoreRanking\": 7}"));
+			AjaxLeagueController.Top.Model.Param top = null;
+
+			AjaxLeagueController.Top.Action(m => top = m);
+			RunUntil(() => top != null);
+			record.SetData(UI_League.LEAGUE_STATE.ENTRIED, top.userLeague, top.leagueRankCondition);
+
+			Assert.Equal("42<size=26>位</size>", texts["m_LeagueRank"].text);
+			Assert.Equal("12,345<size=18>pt</size>", texts["m_LeaguePoint"].text);
+			Assert.Equal("7<size=26>位</size>", texts["m_HiLeagueRank"].text);
+			Assert.Equal("20,000<size=18>pt</size>", texts["m_HiLeaguePoint"].text);
+			// draws are the games neither won nor lost
+			Assert.Equal("3<size=18>勝</size>1<size=18>敗</size>2<size=18>引分</size>", texts["m_WeeklyRecord"].text);
+		}
+
+		[Fact]
+		public void RouletteStopsOnTheServersSlotAndKeepsTheTicketsLeft()
+		{
+			UI_Roulette scene = new GameObject("UI_Roulette").AddComponent<UI_Roulette>();
+			// what the prize list (roulette/getList) left: the panel and the tickets held
+			var info = new Rou.RouletteInfo
+			{
+				rouItemParam = new RouletteItemModel.Param { Id = 4, No = 2 },
+				userItemParam = new UserItemModel.Param { Amount = 5 },
+			};
+			SetField(scene, "mRouletteInfo", info);
+			// the server's slots count from 1
+			Reply(r =>
+			{
+				r["result"] = 3;
+				r["userItem"]["a"] = 4;
+			});
+			int slot = -1, left = -1;
+
+			scene.OnRouletteStartCallback((s, n) => { slot = s; left = n; }, () => { });
+			RunUntil(() => slot >= 0);
+
+			Assert.Equal(2, slot);
+			Assert.Equal(4, left);
+			Assert.Equal(4, info.userItemParam.Amount);
+		}
+
+		// A badge of the menu, with its number.
+		private static UI_BadgeController Badge(GameObject menu, string name)
+		{
+			GameObject go = Child(menu, name);
+			go.AddComponent<RectTransform>();
+			GameObject count = Child(go, "UI_Num_Count");
+			SetField(count.AddComponent<Soccer.UI.Dialog.UI_SpriteNum>(), "SpriteRoot", count);
+			return go.AddComponent<UI_BadgeController>();
+		}
+
+		[Fact]
+		public void MenuBadgesShowTheUsersWaitingPresentsAndMail()
+		{
+			GameObject go = new GameObject("Menu");
+			go.SetActive(false);
+			var menu = go.AddComponent<Soccer.UI.Dialog.UI_MenuDialog>();
+			UI_BadgeController presents = Badge(go, "Present"), mail = Badge(go, "Mail"), battles = Badge(go, "FriendBattle");
+			SetField(menu, "presetBadge", presents);
+			SetField(menu, "mailboxBadge", mail);
+			SetField(menu, "friendBattleBadge", battles);
+			SetField(menu, "androidArchive", Child(go, "Android").AddComponent<UnityEngine.UI.Image>());
+			SetField(menu, "iOSArchive", Child(go, "iOS").AddComponent<UnityEngine.UI.Image>());
+			go.SetActive(true);
+			UserModelCache.I.Clear();
+			Reply(r =>
+			{
+				r["user"]["ext"]["pn"] = 5;
+				r["user"]["ext"]["dm"] = 0;
+				r["user"]["fmachedNum"] = 1200;
+			});
+
+			menu.Open();
+			RunUntil(() => UserModelCache.I.GetFromLocal() != null);
+
+			Assert.True(presents.gameObject.activeSelf);
+			Assert.Equal(5, presents.GetComponentInChildren<Soccer.UI.Dialog.UI_SpriteNum>().Value);
+			Assert.False(mail.gameObject.activeSelf);
+			// more than the badge holds: 999 and its sign
+			var battleNum = battles.GetComponentInChildren<Soccer.UI.Dialog.UI_SpriteNum>();
+			Assert.Equal(999, battleNum.Value);
+			Assert.True(battleNum.showSign);
+		}
+	}
+}
