@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Soccer.Common;
+using UnityEngine;
+using Xunit;
+
+namespace Soccer.Tests
+{
+	/// <summary>
+	/// The match and a training mini game, each from the step of GameManagerScript's own flow that the
+	/// GameMain prefab's parts reach without the editor. UI_InGame.Open -> GameManagerScript.Open gets through
+	/// LoadData and the bundle load with the server's match data, but GAME_INIT then needs the prefab's
+	/// Punicon (PuniPow), PlIcon_prefab/ImgCanvas, GameUI_prefab and the server's form tables; so each test
+	/// builds the parts the step reads and enters the flow where the prefab would have brought it.
+	/// </summary>
+	[Collection("EngineLoop")]
+	public class MatchTests : IDisposable
+	{
+		private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		private static readonly GameServer.Instance s_Server = GameServer.Server.Start(0);
+
+		public MatchTests()
+		{
+			Environment.SetEnvironmentVariable("SOCCER_SERVER", s_Server.Url);
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "soccer-match-tests-" + Guid.NewGuid().ToString("N")));
+			// the scene Common with its managers (sound, scenes, network), as the player builds it
+			Program.Boot();
+		}
+
+		public void Dispose()
+		{
+			EngineLoop.Reset();
+		}
+
+		private static object Get(object target, string name)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, ANY);
+				if (f != null)
+				{
+					return f.GetValue(target);
+				}
+			}
+			throw new MissingFieldException(target.GetType().Name, name);
+		}
+
+		[Fact]
+		public void MatchGoalInPlayScoresAndTheConcedingTeamKicksOff()
+		{
+			// What MatchResourceInit and GameMatchInit leave: the pitch, the ball, the two goals, the score board.
+			GameObject root = new GameObject("GameMain");
+			FieldScript field = root.AddComponent<FieldScript>();
+			PlayerManagerScript plMgr = root.AddComponent<PlayerManagerScript>();
+			plMgr.enabled = false;
+			GameManagerScript gameMgr = root.AddComponent<GameManagerScript>();
+			GameObject ballGo = new GameObject("Ball");
+			BallScript ball = ballGo.AddComponent<BallScript>();
+			ball.Init();
+			GoalScript[] goals = new GoalScript[2];
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject goalGo = new GameObject("GoalTeam" + i);
+				goalGo.transform.position = new Vector3(0f, 0f, i == 0 ? -FieldScript.PTC_HEIGHT_H : FieldScript.PTC_HEIGHT_H);
+				goals[i] = GoalScript.AddScript(goalGo);
+			}
+			GameUIScript ui = new GameObject("GameUI").AddComponent<GameUIScript>();
+			ui.enabled = false;
+			foreach (string img in new[] { "ImgScoreT0_0", "ImgScoreT0_1", "ImgScoreT1_0", "ImgScoreT1_1" })
+			{
+				TestSupport.SetField(ui, img, new GameObject(img).AddComponent<UnityEngine.UI.Image>());
+			}
+			TestSupport.SetField(ui, "ScSprNum", new Sprite[10]);
+			TestSupport.SetField(gameMgr, "FieldScr", field);
+			TestSupport.SetField(gameMgr, "PlMgrScr", plMgr);
+			TestSupport.SetField(gameMgr, "BallGo", ballGo);
+			TestSupport.SetField(gameMgr, "BallScr", ball);
+			TestSupport.SetField(gameMgr, "GoalScr", goals);
+			TestSupport.SetField(gameMgr, "MtcGameUIScr", ui);
+			TestSupport.SetField(gameMgr, "StadiumScr", new GameObject("Stadium").AddComponent<StadiumScript>());
+			TestSupport.SetField(gameMgr, "MtcPhase0", Enum.Parse(typeof(GameManagerScript).GetNestedType("MATCH_PHASE", ANY), "MTC_IN_GAME"));
+			MethodInfo move = typeof(GameManagerScript).GetMethod("GameMatchMove", ANY);
+
+			// in play, team 0 puts the ball under the bar of the goal team 1 defends (+z)
+			ball.SetNoFitBallPos(new Vector3(1f, 0.5f, FieldScript.PTC_HEIGHT_H + 0.5f));
+			EngineLoop.Frame();
+			move.Invoke(gameMgr, null);
+
+			Assert.Equal("MTC_GOAL", Get(gameMgr, "MtcPhase0").ToString());
+			Assert.Equal(1, gameMgr.startBallTeam);
+			Assert.Equal(0, gameMgr.MtcGetScore(0));
+
+			// the goal demo counts it once
+			move.Invoke(gameMgr, null);
+			move.Invoke(gameMgr, null);
+			Assert.Equal(1, gameMgr.MtcGetScore(0));
+			Assert.Equal(0, gameMgr.MtcGetScore(1));
+		}
+
+		[Fact]
+		public void TrainingSendsItsResultAndMovesToTheResult()
+		{
+			// What GameTrnInit leaves, and the training UI's point counter.
+			GameObject root = new GameObject("GameMain");
+			PlayerManagerScript plMgr = root.AddComponent<PlayerManagerScript>();
+			plMgr.enabled = false;
+			GameManagerScript gameMgr = root.AddComponent<GameManagerScript>();
+			TestSupport.SetField(gameMgr, "PlMgrScr", plMgr);
+			GameObject uiGo = new GameObject("TrainingUI");
+			uiGo.SetActive(false);
+			Training.UI.TrainingUI trainingUI = uiGo.AddComponent<Training.UI.TrainingUI>();
+			Training.UI.ImageNum pointNum = new GameObject("Point").AddComponent<Training.UI.ImageNum>();
+			TestSupport.SetField(pointNum, "mValue", 1234);
+			Training.UI.CountUpImageNum point = pointNum.gameObject.AddComponent<Training.UI.CountUpImageNum>();
+			TestSupport.SetField(point, "mImageNum", pointNum);
+			TestSupport.SetField(trainingUI, "mPoint", point);
+			TestSupport.SetField(gameMgr, "trainingUI", trainingUI);
+			gameMgr.gameResultData.Init(GameResultData.GameType.Training, true);
+			var output = new Training.OutputParam();
+			output.successCount = 3;
+			output.failureCount = 2;
+			TestSupport.SetField(gameMgr, "mTrainingOutputParam", output);
+
+			// the volley drill after its time-up (ReqResult): it asks for the result
+			Type drillType = typeof(GameManagerScript).GetNestedType("GameMgrTrnVolleyKickTarget", ANY);
+			Type phaseType = typeof(GameManagerScript).GetNestedType("TrainingModule", ANY).GetNestedType("PHASE", ANY);
+			object drill = Activator.CreateInstance(drillType, true);
+			TestSupport.SetField(drill, "gameMgr", gameMgr);
+			TestSupport.SetField(drill, "mPhase0", Enum.Parse(phaseType, "REQ_RESULT"));
+			MethodInfo update = drillType.GetMethod("Update", ANY, null, Type.EmptyTypes, null);
+
+			for (int i = 0; i < 2000 && Get(drill, "mPhase0").ToString() == "REQ_RESULT"; i++)
+			{
+				update.Invoke(drill, null);
+				EngineLoop.Frame();
+				Thread.Sleep(1);
+			}
+
+			// the server took quest/clear: on to the result, with the UI's points and the drill's counts sent
+			Assert.Equal("RESULT", Get(drill, "mPhase0").ToString());
+			string[] sent = gameMgr.gameResultData.GetSendString().Split('|');
+			Assert.Equal(((int)GameResultData.GameType.Training).ToString(), sent[0]);
+			Assert.StartsWith("1234,3,2,", sent[1]);
+		}
+	}
+}
