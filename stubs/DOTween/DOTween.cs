@@ -120,12 +120,12 @@ namespace DG.Tweening
 		/// <summary>Kills the tweens of the target or id (first jumping them to their end when complete is true); answers how many.</summary>
 		public static int Kill(object targetOrId, bool complete = false)
 		{
-			return Each(Find(targetOrId), t => t.Kill(complete));
+			return Each(Find(targetOrId), t => t.DoKill(complete));
 		}
 
 		public static int KillAll(bool complete = false)
 		{
-			return Each(Find(null, true), t => t.Kill(complete));
+			return Each(Find(null, true), t => t.DoKill(complete));
 		}
 
 		/// <summary>Jumps the tweens of the target or id to their end, calling OnComplete; answers how many.</summary>

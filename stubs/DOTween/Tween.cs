@@ -70,7 +70,7 @@ namespace DG.Tweening
 				delayComplete = true;
 			}
 			Goto(position + deltaTime, true);
-			if (isComplete && active && autoKill) Kill(false);
+			if (isComplete && active && autoKill) DoKill(false);
 		}
 
 		/// <summary>Moves the tween to the given time (delay left out), calling its callbacks when asked.</summary>
@@ -155,11 +155,11 @@ namespace DG.Tweening
 			Sequence.s_NestedCallbacks = withCallbacks;
 			try { Goto(FullDuration, true); }
 			finally { Sequence.s_NestedCallbacks = true; }
-			if (active && autoKill) Kill(false);
+			if (active && autoKill) DoKill(false);
 		}
 
 		/// <summary>Stops the tween for good; when complete is true it first jumps to its end (calling OnComplete).</summary>
-		public void Kill(bool complete = false)
+		internal void DoKill(bool complete)
 		{
 			if (!active || sequenceParent != null) return;
 			if (complete)
