@@ -13,15 +13,26 @@ public class ConfigData
 	static bool GetBool(string key, bool def) { return PlayerPrefs.GetInt("Config." + key, def ? 1 : 0) == 1; }
 	static void SetBool(string key, bool value) { PlayerPrefs.SetInt("Config." + key, value ? 1 : 0); }
 
+	// 音の設定はSoundUtilがあればすぐに反映する（無ければSoundUtil.Startが反映する）
+	static void SetMute(string key, SoundUtil.SettingMuteType type, bool value)
+	{
+		SetBool(key, value);
+		if (Singleton<SoundUtil>.IsValid()) Singleton<SoundUtil>.I.SetMute(type, value);
+	}
+
 	public int VolumeSound
 	{
 		get { return PlayerPrefs.GetInt("Config.VolumeSound", VOLUME_MAX); }
-		set { PlayerPrefs.SetInt("Config.VolumeSound", value); }
+		set
+		{
+			PlayerPrefs.SetInt("Config.VolumeSound", value);
+			if (Singleton<SoundUtil>.IsValid()) Singleton<SoundUtil>.I.SetMasterVolumeFix(value);
+		}
 	}
-	public bool IsMuteBGM { get { return GetBool("IsMuteBGM", false); } set { SetBool("IsMuteBGM", value); } }
-	public bool IsMuteSE { get { return GetBool("IsMuteSE", false); } set { SetBool("IsMuteSE", value); } }
-	public bool IsMuteVoice { get { return GetBool("IsMuteVoice", false); } set { SetBool("IsMuteVoice", value); } }
-	public bool IsMuteCheer { get { return GetBool("IsMuteCheer", false); } set { SetBool("IsMuteCheer", value); } }
+	public bool IsMuteBGM { get { return GetBool("IsMuteBGM", false); } set { SetMute("IsMuteBGM", SoundUtil.SettingMuteType.BGM, value); } }
+	public bool IsMuteSE { get { return GetBool("IsMuteSE", false); } set { SetMute("IsMuteSE", SoundUtil.SettingMuteType.SE, value); } }
+	public bool IsMuteVoice { get { return GetBool("IsMuteVoice", false); } set { SetMute("IsMuteVoice", SoundUtil.SettingMuteType.PLAYBYPLAY, value); } }
+	public bool IsMuteCheer { get { return GetBool("IsMuteCheer", false); } set { SetMute("IsMuteCheer", SoundUtil.SettingMuteType.AUDIENCE, value); } }
 	public bool IsNotificationEvent { get { return GetBool("IsNotificationEvent", true); } set { SetBool("IsNotificationEvent", value); } }
 	public bool IsNotificationBuild { get { return GetBool("IsNotificationBuild", true); } set { SetBool("IsNotificationBuild", value); } }
 	public bool IsSimpleGraphic { get { return GetBool("IsSimpleGraphic", UserExtModel.DEFAULT_IS_SIMPLE_GRAPHIC); } set { SetBool("IsSimpleGraphic", value); } }

@@ -1,5 +1,6 @@
 using System.Text.Json;
 using UnityEngine;
+using Soccer.Common;
 
 /// <summary>
 /// アプリを閉じても残るデータ。PlayerPrefsにキー(+項目名)で保存し、クラスはJSONで保存する。
@@ -9,6 +10,14 @@ public static class SaveData
 	public enum Key
 	{
 		Account,
+		AccountLocal,
+		AccountStg,
+		AccountStg2,
+		AccountStg3,
+		AccountStg4,
+		AccountStg5,
+		AccountStg6,
+		AccountStg7,
 		AccountOther,
 		Common,
 		CommonLocal,
@@ -25,14 +34,21 @@ public static class SaveData
 		TownMasterVersion,
 	}
 
-	public const Key SaveDataKey = Key.Account;
-	public const Key CommonSaveDataKey = Key.Common;
+	// アカウントと共通データはサーバー環境ごとのキー（StgならCommonStg）。キーの無い環境は本番のキー
+	public static Key SaveDataKey { get { return EnvironmentKey(Key.Account); } }
+	public static Key CommonSaveDataKey { get { return EnvironmentKey(Key.Common); } }
 	public const Key TutorialSaveDataKey = Key.Tutorial;
 	public const Key SoundSourceSettingVersionSaveDataKey = Key.SoundSourceSettingVersion;
 	public const Key UniformVersionSaveDataKey = Key.UniformVersion;
 	public const Key TownMasterVersionSaveDataKey = Key.TownMasterVersion;
 
 	static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true };
+
+	static Key EnvironmentKey(Key key)
+	{
+		Key ret;
+		return System.Enum.TryParse(key.ToString() + Singleton<NetworkManager>.I.GetEnvironment(), out ret) ? ret : key;
+	}
 
 	static string Name(Key key, string name)
 	{
@@ -94,5 +110,10 @@ public static class SaveData
 	public static void SetData<T>(Key key, T data)
 	{
 		PlayerPrefs.SetString(key.ToString(), JsonSerializer.Serialize(data, JsonOptions));
+		// データのある環境の印（UI_SelectServerが削除ボタンを出す）
+		if (key == SaveDataKey || key == CommonSaveDataKey)
+		{
+			PlayerPrefs.SetInt("debugKey" + Singleton<NetworkManager>.I.GetEnvironment(), 1);
+		}
 	}
 }

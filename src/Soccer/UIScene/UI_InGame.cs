@@ -172,7 +172,7 @@ namespace Soccer.UIScene
 
 			// Both callbacks set MatchType to OtherMatch or change scene. The match object is
 			// destroyed before the reply arrives.
-			if(Singleton<DataManager> .I.SceneData.MatchType != DataManager.MatchType.OtherMatch)
+			if(Singleton<DataManager> .I.SceneData.MatchType != DataManager.MatchType.None)
             {//フレンドマッチ
 
 				Soccer.Common.AjaxFriendController.MatchClear.Action(Singleton<GameManagerScript>.I.gameResultData.GetSendString(),

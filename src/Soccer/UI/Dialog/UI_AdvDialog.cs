@@ -150,6 +150,11 @@ namespace Soccer.UI.Dialog
 			{
 				NextLine();
 			}
+			// 表示中のタップは<stop>で止まっている台詞を進める（タップはウィンドウが受け取る）
+			else if (!mIsDispFinish && mTouchClicked)
+			{
+				mMessageWindow.SetMessageSkip();
+			}
 
 			if (mScreenFilter != null && IsScreenFilterWorking())
 			{
@@ -173,7 +178,12 @@ namespace Soccer.UI.Dialog
 			}
 			ScenarioDataModelAbstract.Param line = mDataAll[mLineIdx];
 			GameObject talker = mChrModelGo.GetComponent<UI_AdvModel>().SetChr(line);
-			mMessageWindow.Setup(this, line.Name, line.Msg, talker);
+			// "<br>"は改行、"<pname>"はユーザー名、"<tname>"はチーム名
+			string teamName = string.Empty;
+			string userName = string.Empty;
+			UserModelCache.I.Get(param => { teamName = param.Name; userName = param.UserName; }, false);
+			string msg = line.Msg.Replace("<br>", "\r\n").Replace("<pname>", userName).Replace("<tname>", teamName);
+			mMessageWindow.Setup(this, line.Name, msg, talker);
 			mMessageWindow.StartMove();
 		}
 
@@ -208,6 +218,8 @@ namespace Soccer.UI.Dialog
 		public void SetMessageWindowDispFinish()
 		{
 			mIsDispFinish = true;
+			// 表示中のタップ（<stop>を進めたもの）で次の台詞へは進まない
+			mTouchClicked = false;
 		}
 
 		public void OnSkipButtonClicked()

@@ -101,15 +101,21 @@ namespace Soccer.UI.Dialog
 		public void OnButtonSubmit()
 		{
 			string name = mInputClubName.text.Trim();
-			// 空のクラブ名は登録できない
-			if (string.IsNullOrEmpty(name))
-			{
-				Singleton<UIManager>.I.UIDialog.Show("入力欄が空欄です", null, null);
-				return;
-			}
-			if (onSubmit != null)
-			{
-				onSubmit(mHomeId, name);
+			// クラブ名は2～12文字。登録は確認してから
+			if (name.Length <= 0) {
+				UIManager.I.UIDialog.Show(TextManager.I.Translate(Lang.REGIST_CLUBNAME_LENGTH_ZERO), null, null);
+			} else if (name.Length < 2) {
+				UIManager.I.UIDialog.Show(TextManager.I.Translate(Lang.REGIST_CLUBNAME_LENGTH_LOW), null, null);
+			} else if (name.Length > 12) {
+				UIManager.I.UIDialog.Show(TextManager.I.Translate(Lang.REGIST_CLUBNAME_LENGTH_OVER), null, null);
+			} else {
+				UIManager.I.UIDialog.ShowYesNo(TextManager.I.Translate(Lang.REGIST_REGISTCLUB_CONFIRM), () =>
+				{
+					if (onSubmit != null)
+					{
+						onSubmit(mHomeId, name);
+					}
+				});
 			}
 		}
 	}
