@@ -113,5 +113,44 @@ namespace Soccer.Tests
 			Assert.True(data.IsSavedTutorialId(3));
 			Assert.False(data.IsSavedTutorialId(4));
 		}
+
+		[Fact]
+		public void SaveData_OfOneServerEnvironmentIsDeletedWhileAnothersStays()
+		{
+			RunUntilSettled();
+			DataManager data = Singleton<DataManager>.I;
+			NetworkManager network = Singleton<NetworkManager>.I;
+			network.SetEnvironment(NetworkManager.Environment.Stg2);
+			data.SetAccountToken("token", "stg2-hash");
+			network.SetEnvironment(NetworkManager.Environment.StandAlone);
+			data.SetAccountToken("token", "standalone-hash");
+
+			// the server select screen: its prefab's button template, cloned for each environment
+			GameObject go = new GameObject("UI_SelectServer");
+			go.SetActive(false);
+			GameObject template = new GameObject("ButtonEnvTemplate");
+			template.transform.SetParent(new GameObject("PanelSelectServer").transform, false);
+			template.transform.parent.SetParent(go.transform, false);
+			template.AddComponent<UnityEngine.UI.Image>();
+			template.AddComponent<UnityEngine.UI.Button>();
+			new GameObject("Text").AddComponent<UnityEngine.UI.Text>().transform.SetParent(template.transform, false);
+			new GameObject("DeleteSave").AddComponent<UnityEngine.UI.Button>().transform.SetParent(template.transform, false);
+			template.transform.FindChild("DeleteSave").gameObject.SetActive(false);
+			var select = go.AddComponent<Soccer.UIScene.UI_SelectServer>();
+			go.SetActive(true);
+			// the environments with data show their delete button
+			Transform panel = go.transform.FindChild("PanelSelectServer");
+			Assert.True(panel.FindChild("Stg2/DeleteSave").gameObject.activeSelf);
+			Assert.True(panel.FindChild("StandAlone/DeleteSave").gameObject.activeSelf);
+			Assert.False(panel.FindChild("Stg3/DeleteSave").gameObject.activeSelf);
+
+			select.ClearSpecificSaveData("Stg2");
+			UIManager.I.UIDialog.OnYesButton();
+
+			Assert.False(data.LoadSaveData());
+			network.SetEnvironment(NetworkManager.Environment.StandAlone);
+			Assert.True(data.LoadSaveData());
+			Assert.Equal("standalone-hash", data.Account.UserHash);
+		}
 	}
 }

@@ -222,6 +222,53 @@ namespace Soccer.Tests
 			Assert.Equal(2, reg.Requests);
 		}
 
+		// The club step of the registration and of the club change: its submit is what sends the club to the server.
+		private static UI_ClubDetailDialog CreateClubDetail(string clubName, Action<int, string> onSubmit)
+		{
+			CreateManagers();
+			GameObject go = new GameObject("ClubDetail");
+			go.SetActive(false);
+			var dialog = go.AddComponent<UI_ClubDetailDialog>();
+			TestSupport.SetField(dialog, "mInputClubName", Child<InputField>(go, "Input"));
+			go.SetActive(true);
+			var homes = new List<HomeData> { new HomeData { homeId = 7, homeName = "Home", clubId = 1 } };
+			dialog.Init(new ClubData { clubId = 1, clubName = clubName, homeId = 7 }, "Players", homes, null, null, null);
+			dialog.onSubmit = onSubmit;
+			return dialog;
+		}
+
+		[Theory]
+		[InlineData("", Lang.REGIST_CLUBNAME_LENGTH_ZERO)]
+		[InlineData("F", Lang.REGIST_CLUBNAME_LENGTH_LOW)]
+		[InlineData("ABCDEFGHIJKLM", Lang.REGIST_CLUBNAME_LENGTH_OVER)]
+		public void ClubDetailRefusesABadClubNameWithItsMessageAndSendsNothing(string clubName, Lang expected)
+		{
+			bool submitted = false;
+			var dialog = CreateClubDetail(clubName, (home, name) => submitted = true);
+
+			dialog.OnButtonSubmit();
+
+			Assert.Equal(TextManager.I.Translate(expected), DialogMessage());
+			UIManager.I.UIDialog.OnCloseButton();
+			Assert.False(submitted);
+		}
+
+		[Fact]
+		public void ClubDetailAsksToConfirmAGoodClubNameBeforeSendingIt()
+		{
+			string submitted = null;
+			var dialog = CreateClubDetail("ABCDEFGHIJKL", (home, name) => submitted = home + ":" + name);
+
+			dialog.OnButtonSubmit();
+			Assert.Equal(TextManager.I.Translate(Lang.REGIST_REGISTCLUB_CONFIRM), DialogMessage());
+			UIManager.I.UIDialog.OnNoButton();
+			Assert.Null(submitted);
+
+			dialog.OnButtonSubmit();
+			UIManager.I.UIDialog.OnYesButton();
+			Assert.Equal("7:ABCDEFGHIJKL", submitted);
+		}
+
 		[Theory]
 		[InlineData("", "abcdefgh", "abcdefgh", "現在のパスワードを入力してください")]
 		[InlineData("old", "abcdefg", "abcdefg", "8文字以上12文字以下の\nパスワードを入力してください")]

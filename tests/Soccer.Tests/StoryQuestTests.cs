@@ -142,7 +142,7 @@ namespace Soccer.Tests
 		[Fact]
 		public void Story_ShowsOneLineATap_AndFinishesOnceAfterTheLast()
 		{
-			UserModelCache.I.Set(new UserModel.Param { ti = 1, tutorial = new UserTutorialModel.Param() });
+			UserModelCache.I.Set(new UserModel.Param { ti = 1, un = "Hiro", tutorial = new UserTutorialModel.Param() });
 			GameObject root = new GameObject("UI_AdvDialog");
 			root.SetActive(false);
 			UI_AdvDialog dialog = root.AddComponent<UI_AdvDialog>();
@@ -171,7 +171,7 @@ namespace Soccer.Tests
 			var setting = new ScenarioSettingModel.Param { ca = -1, cb = -1, cc = -1, cd = -1, ce = -1, cf = -1 };
 
 			dialog.Open();
-			dialog.Setup(1, setting, new List<ScenarioDataModelAbstract.Param> { Line("Coach", "Welcome to the club"), Line("Captain", "Let us train") }, true, UI_AdvDialog.CallFrom.QuestStory);
+			dialog.Setup(1, setting, new List<ScenarioDataModelAbstract.Param> { Line("Coach", "Welcome to the club"), Line("Captain", "Let us train<stop><br>with <pname>") }, true, UI_AdvDialog.CallFrom.QuestStory);
 			EngineLoop.Run(3);
 
 			Assert.Equal("Coach", name.text);
@@ -186,7 +186,13 @@ namespace Soccer.Tests
 			Assert.Equal("Captain", name.text);
 
 			EngineLoop.Run(60);
-			Assert.Contains("Let us train", text.text);
+			// the line waits at its <stop> for a tap, then shows the rest, with the user's name
+			Assert.True(window.GetIsTalking());
+			Assert.DoesNotContain("train\r\nwith Hiro", text.text);
+			dialog.OnTouchAreaClicked();
+			EngineLoop.Run(2);
+			Assert.False(window.GetIsTalking());
+			Assert.Contains("Let us train\r\nwith Hiro", text.text);
 			Assert.Equal(0, finished);
 			dialog.OnTouchAreaClicked();
 			EngineLoop.Run(2);

@@ -265,5 +265,23 @@ namespace Soccer.Tests
 			Assert.Equal(999, battleNum.Value);
 			Assert.True(battleNum.showSign);
 		}
+
+		[Fact]
+		public void SoundSettingIsHeardAtOnce()
+		{
+			// SoundUtil has started with the saved setting
+			EngineLoop.Run(2);
+			var dialog = Named<Soccer.UI.Dialog.UI_SoundSettingDialog>("SoundSetting");
+			UnityEngine.Audio.AudioMixer mixer = indigo.SoundManager.SoundManager.I.Mixer;
+			float db;
+
+			dialog.OnChangeMainVolume(1);
+			dialog.OnBgmToggleChange(true);
+
+			Assert.True(mixer.GetFloat("MASTER_VOLUME", out db));
+			Assert.Equal(-8f, db);
+			Assert.True(mixer.GetFloat("BGM_VOLUME", out db));
+			Assert.Equal(-80f, db);
+		}
 	}
 }
