@@ -26,7 +26,8 @@ namespace GameServer
 			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { FieldsOnly } },
 		};
 
-		public static string Build(string controller, string action, NameValueCollection form, string token)
+		/// <param name="userHash">the account's hash that the reply hands out (user/create, logins), or null</param>
+		public static string Build(string controller, string action, NameValueCollection form, string token, string userHash)
 		{
 			Type param = FindResultType(controller, action);
 			if (param == null)
@@ -35,7 +36,8 @@ namespace GameServer
 			}
 			object result = Create(param, 0);
 			Fill(controller + "/" + action, result, form, token);
-			return "{\"error\": {\"code\": 0, \"message\": \"\"}, \"result\": " + JsonSerializer.Serialize(result, param, s_Options) + "}";
+			string account = userHash == null ? "" : "\"userHash\": \"" + userHash + "\", ";
+			return "{\"error\": {\"code\": 0, \"message\": \"\"}, " + account + "\"result\": " + JsonSerializer.Serialize(result, param, s_Options) + "}";
 		}
 
 		/// <summary>
@@ -111,6 +113,18 @@ namespace GameServer
 				SendTable(result, form, "uniform", "uniforms", "{\"val\": {}}");
 				object master = Create(typeof(AjaxTownController.Master.Model.Param), 0);
 				SendTable(result, form, "townMaster", "townMaster", "{\"val\": " + JsonSerializer.Serialize(master, master.GetType(), s_Options) + "}");
+			}
+			if (path == "tutorial/clear")
+			{
+				// the step just saved (SetProgress and Visit read it back from user.tutorial)
+				((AjaxTutorialController.Clear.Model.Param)result).user.tutorial.btn = int.Parse(form["newProg"]);
+			}
+			if (path.EndsWith("Validate"))
+			{
+				// the text checked is the one sent: usernameValidate (inputName), nameValidate and commentValidate (inputText)
+				Set(result, "userName", form["inputName"]);
+				Set(result, "name", form["inputText"]);
+				Set(result, "comment", form["inputText"]);
 			}
 		}
 

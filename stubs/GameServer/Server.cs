@@ -1,5 +1,7 @@
 // Stand-in for the game's server: answers ajax/{controller}/{action} under the game's protocol (see README).
 using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
@@ -66,6 +68,10 @@ namespace GameServer
 	public sealed class Instance : IDisposable
 	{
 		private readonly HttpListener m_Listener = new HttpListener();
+		/// <summary>The account's hash (its key) of each registered session, by session token.</summary>
+		private readonly Dictionary<string, string> m_Accounts = new Dictionary<string, string>();
+		/// <summary>The account's hash of each mail or Google account logged in with.</summary>
+		private readonly Dictionary<string, string> m_Logins = new Dictionary<string, string>();
 
 		public string Url { get; private set; }
 
@@ -119,13 +125,23 @@ namespace GameServer
 				context.Response.StatusCode = 404;
 				return;
 			}
-			string key = Cipher.DEFAULT_NETWORKHASH;
+			Cookie cookie = context.Request.Cookies[NetworkManager.TOKEN_KEY];
+			string token = cookie != null ? cookie.Value : Guid.NewGuid().ToString("N");
+			// a registered session sends and reads under its account's hash (NetworkManager.GetEncryptionKey)
+			string key;
+			if (!m_Accounts.TryGetValue(token, out key))
+			{
+				key = Cipher.DEFAULT_NETWORKHASH;
+			}
 			byte[] plain = Cipher.DecryptRJ128Byte(key, Cipher.DEFAULT_IV_128, data);
 			var form = HttpUtility.ParseQueryString(Encoding.UTF8.GetString(plain));
 
-			Cookie cookie = context.Request.Cookies[NetworkManager.TOKEN_KEY];
-			string token = cookie != null ? cookie.Value : Guid.NewGuid().ToString("N");
-			string json = Replies.Build(parts[1], parts[2], form, token);
+			string userHash = AccountOf(parts[1] + "/" + parts[2], form);
+			if (userHash != null)
+			{
+				m_Accounts[token] = userHash;
+			}
+			string json = Replies.Build(parts[1], parts[2], form, token, userHash);
 			if (OverrideJson != null)
 			{
 				json = OverrideJson(json);
@@ -137,6 +153,30 @@ namespace GameServer
 			byte[] reply = Encoding.UTF8.GetBytes(OverrideBody ?? Server.Encode(json, key));
 			context.Response.ContentType = "text/plain";
 			context.Response.OutputStream.Write(reply, 0, reply.Length);
+		}
+
+		/// <summary>
+		/// The account's hash that user/create (a new account) and the login actions (one account a mail
+		/// or Google account) hand out; null for the other actions.
+		/// </summary>
+		private string AccountOf(string path, NameValueCollection form)
+		{
+			if (path == "user/create")
+			{
+				return Guid.NewGuid().ToString("N");
+			}
+			if (!path.StartsWith("account/login"))
+			{
+				return null;
+			}
+			string name = form["mail"] ?? form["account"];
+			string hash;
+			if (!m_Logins.TryGetValue(name, out hash))
+			{
+				hash = Guid.NewGuid().ToString("N");
+				m_Logins[name] = hash;
+			}
+			return hash;
 		}
 
 		public void Dispose()

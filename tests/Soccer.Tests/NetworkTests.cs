@@ -88,6 +88,20 @@ namespace Soccer.Tests
 			Assert.NotNull(match.matchInfo.enemyTeamInfo);
 		}
 
+		[Fact]
+		public void RegisteredAccountIsAnsweredUnderItsOwnKey()
+		{
+			// the registration's own flow: user/create, then its first tutorial step saved (as TutorialProgress.SetProgress sends it)
+			Call<AjaxUserController.My.Model.Param>((ok, ng) => AjaxUserController.Create.Action(2016, "Club", "Player", 1, 1, 1, ok, ng));
+			Assert.True(Singleton<DataManager>.I.Account.IsRegistered());
+			Assert.NotEqual(Cipher.DEFAULT_NETWORKHASH, Singleton<DataManager>.I.Account.UserHash);
+
+			int step = Soccer.UI.Tutorial.TutorialProgress.Event.CHECK_REGIST_SUCCESS;
+			AjaxTutorialController.Clear.Model.Param saved = Call<AjaxTutorialController.Clear.Model.Param>((ok, ng) => AjaxTutorialController.Clear.Action(step, ok, ng));
+
+			Assert.Equal(step, saved.user.tutorial.BaseTutorialNumber);
+		}
+
 		[Theory]
 		[InlineData("signature", Soccer.Network.Error.InvalidSignature)]
 		[InlineData("body", Soccer.Network.Error.DecryptFailedByDefaultKey)]
