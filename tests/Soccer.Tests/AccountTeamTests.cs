@@ -87,13 +87,6 @@ namespace Soccer.Tests
 		[Fact]
 		public void Login_GameAccount_KeepsTheServersUserHashAndGoesToTheQuest()
 		{
-			// the stand-in decrypts with the default key only, so the account it hands on uses that one
-			s_Server.OverrideJson = json =>
-			{
-				JsonNode reply = JsonNode.Parse(json);
-				reply["userHash"] = Cipher.DEFAULT_NETWORKHASH;
-				return reply.ToJsonString();
-			};
 			Assert.Equal(string.Empty, DataManager.I.Account.UserHash);
 
 			UI_LoginAccountDialog dialog = LoginWith("player@example.com", "secret123");
@@ -106,7 +99,8 @@ namespace Soccer.Tests
 			});
 
 			Assert.Contains(SceneManager.Scene.Quest, seen);
-			Assert.Equal(Cipher.DEFAULT_NETWORKHASH, DataManager.I.Account.UserHash);
+			Assert.True(DataManager.I.Account.IsRegistered());
+			Assert.NotEqual(Cipher.DEFAULT_NETWORKHASH, DataManager.I.Account.UserHash);
 			Assert.Contains(NetworkManager.TOKEN_KEY + "=", DataManager.I.Account.Token);
 			Assert.False(dialog.HttpRequestLock);
 		}
