@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using Soccer.Common;
 using UnityEngine;
 using Xunit;
@@ -13,8 +14,11 @@ namespace Soccer.Tests
 	[Collection("EngineLoop")]
 	public class CoreTests : IDisposable
 	{
+		private static readonly GameServer.Instance s_Server = GameServer.Server.Start(0);
+
 		public CoreTests()
 		{
+			Environment.SetEnvironmentVariable("SOCCER_SERVER", s_Server.Url);
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "soccer-core-tests-" + Guid.NewGuid().ToString("N")));
 			Program.Boot();
 		}
@@ -26,13 +30,14 @@ namespace Soccer.Tests
 
 		static SceneManager Scenes { get { return Singleton<SceneManager>.I; } }
 
-		// Runs frames until no scene change has happened or been pending for 60 frames, recording every scene it passes.
+		// Runs frames (waiting for the server's replies) until no scene change has happened or been pending for 60 frames, recording every scene it passes.
 		static List<SceneManager.Scene> RunUntilSettled(int maxFrames = 300)
 		{
 			var seen = new List<SceneManager.Scene>();
 			for (int i = 0, quiet = 0; i < maxFrames && quiet < 60; i++)
 			{
 				EngineLoop.Frame();
+				Thread.Sleep(1);
 				bool changed = seen.Count == 0 || seen[seen.Count - 1] != Scenes.CurrentScene;
 				if (changed) seen.Add(Scenes.CurrentScene);
 				quiet = changed || Scenes.NextScene != SceneManager.Scene.None ? 0 : quiet + 1;
@@ -47,8 +52,22 @@ namespace Soccer.Tests
 			Assert.Equal(SceneManager.Scene.None, Scenes.CurrentScene);
 
 			List<SceneManager.Scene> seen = RunUntilSettled();
+			Assert.Equal(new[] { SceneManager.Scene.None, SceneManager.Scene.Title }, seen);
 
-			Assert.Equal(new[] { SceneManager.Scene.None, SceneManager.Scene.Title, SceneManager.Scene.Fatal }, seen);
+			// the title's start-up stores the server's top/top reply, shows the title, then takes the start tap
+			bool tapped = false;
+			for (int i = 0; i < 2000 && !tapped; i++)
+			{
+				EngineLoop.Frame();
+				Thread.Sleep(1);
+				tapped = Program.Tap("StartButton");
+			}
+			Assert.True(tapped);
+			Assert.Equal(1, Singleton<DataManager>.I.VersionId);
+
+			// a new user goes to the tutorial, whose scene prefab is not here
+			seen = RunUntilSettled();
+			Assert.Equal(new[] { SceneManager.Scene.Title, SceneManager.Scene.OutGameTuto, SceneManager.Scene.Fatal }, seen);
 		}
 
 		[Fact]

@@ -92,7 +92,7 @@ namespace UnityEngine
 			Type type = original.GetType();
 			// an asset with no parameterless constructor (Material) starts from its copy constructor
 			bool plain = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
-			Object n = (Object)(plain ? Activator.CreateInstance(type, true) : Activator.CreateInstance(type, original));
+			Object n = (Object)(plain ? Activator.CreateInstance(type, true) : Activator.CreateInstance(type, new object[] { original }));
 			CopyFields(original, n, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance), 0);
 			n.m_Name = original.m_Name + "(Clone)";
 			return n;

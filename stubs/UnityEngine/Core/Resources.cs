@@ -1,4 +1,6 @@
-// Unity stand-in: UnityEngine.Resources (the data files in Resources/ beside the program load as TextAsset; a prefab, art or sound is not here: null, as for a missing asset).
+// Unity stand-in: UnityEngine.Resources (the data files in Resources/ beside the program load as TextAsset; art and sound are not here: a blank
+// material, texture, sprite or clip named after the path; a prefab is not here: null, as for a missing asset). Resources.Assets (not Unity API)
+// is the host's hook: the placeholders that it puts in by path load as the editor's assets would.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,12 +33,29 @@ namespace UnityEngine
 			}
 		}
 
-		public static Object Load(string path) { return LoadText(path); }
+		/// <summary>Placeholders for editor assets, by path (not Unity API; the player puts them in).</summary>
+		public static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
+			Object asset;
+			if (path != null && Assets.TryGetValue(path, out asset) && asset != null && systemTypeInstance.IsInstanceOfType(asset)) return asset;
+			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return Blank(path, systemTypeInstance);
 			return LoadText(path);
+		}
+
+		// missing art or sound: a blank one named after the path (a prefab or anything else stays null)
+		static Object Blank(string path, Type type)
+		{
+			Object o = null;
+			if (type == typeof(Material)) o = new Material(Shader.Find("Standard"));
+			else if (type == typeof(Texture) || type == typeof(Texture2D)) o = new Texture2D(1, 1);
+			else if (type == typeof(Sprite)) o = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
+			else if (type == typeof(AudioClip)) o = new AudioClip();
+			if (o != null) o.name = Path.GetFileName(path);
+			return o;
 		}
 
 		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
