@@ -319,7 +319,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		MtcIsGoalTechReady = true;
 	}
 
-	// 試合結果の演出（一定時間待つ）
+	// 試合結果の演出（結果の表示、勝ちはエフェクトも出して一定時間待ち、消す）
 	private const float MTC_RESULT_DEMO_TIME = 2.0f;
 
 	private bool MtcPhaseSub_ResultDemo()
@@ -329,11 +329,26 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			case 0:
 				MtcPhase2++;
 				MtcPhTimer2 = 0f;
+				switch (MtcResultType)
+				{
+					case RESULT_TYPE.WIN:
+						MtcShowMui(MTC_MUI.MTCmui_Win);
+						MtcShowMef(MTC_MEF.MTCmef_Win);
+						break;
+					case RESULT_TYPE.LOSE:
+						MtcShowMui(MTC_MUI.MTCmui_Lose);
+						break;
+					default:
+						MtcShowMui(MTC_MUI.MTCmui_Draw);
+						break;
+				}
 				break;
 			case 1:
 				MtcPhTimer2 += Time.deltaTime;
 				if (MtcPhTimer2 > MTC_RESULT_DEMO_TIME)
 				{
+					MtcHideMui();
+					MtcHideMef();
 					MtcPhase2 = 0;
 					return true;
 				}

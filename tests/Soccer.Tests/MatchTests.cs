@@ -97,6 +97,69 @@ namespace Soccer.Tests
 			move.Invoke(gameMgr, null);
 			Assert.Equal(1, gameMgr.MtcGetScore(0));
 			Assert.Equal(0, gameMgr.MtcGetScore(1));
+
+			// What the half-time and final demos read: the fade prefab, the player icons, the touch state, the
+			// score board's technical point texts (no effect played yet), the match data's play points.
+			GameObject fade = new GameObject("FadeFilter");
+			fade.SetActive(false);
+			GameObject panel = new GameObject("Panel");
+			panel.transform.SetParent(fade.transform);
+			panel.AddComponent<UnityEngine.UI.Image>();
+			TestSupport.SetField(fade.AddComponent<FadeFilterScript>(), "PanelGo", panel);
+			fade.SetActive(true);
+			TestSupport.SetField(gameMgr, "FadeFilterPrefab", fade);
+			TestSupport.SetField(gameMgr, "GameMainParent", root);
+			TestSupport.SetField(gameMgr, "PlIconGo", new GameObject("PlIcon_prefab"));
+			TestSupport.SetField(gameMgr, "PuniSts", new PuniStatusData());
+			TestSupport.SetField(plMgr, "FieldScr", field);
+			gameMgr.GameMatchModel.playPoints = new System.Collections.Generic.Dictionary<int, PlayPointModel.Param>();
+			GameObject tech = new GameObject("TechPts");
+			tech.SetActive(false);
+			TestSupport.SetField(ui, "GameMgrScr", gameMgr);
+			TestSupport.SetField(ui, "TechPtsPlus", tech.AddComponent<TechnicalPointText>());
+			TestSupport.SetField(ui, "TechPtsMinus", tech.AddComponent<TechnicalPointText>());
+			UnityEngine.UI.Text techText = new GameObject("TextTechPts").AddComponent<UnityEngine.UI.Text>();
+			TestSupport.SetField(ui, "TextTechPts", techText);
+			Action<Func<bool>> playWhile = cond =>
+			{
+				for (int i = 0; i < 300 && cond(); i++)
+				{
+					EngineLoop.Frame();
+					move.Invoke(gameMgr, null);
+				}
+			};
+			Func<string> phase = () => Get(gameMgr, "MtcPhase0").ToString();
+
+			// play on (the restart as the prefab's players would make it) with the half's clock out (no time is
+			// set): the ball over the touch line ends the first half; half time syncs the points and reaches the
+			// second half's restart
+			object inGame = Get(gameMgr, "MtcPhase0").GetType().GetField("MTC_IN_GAME").GetValue(null);
+			TestSupport.SetField(gameMgr, "MtcPhase0", inGame);
+			goals[0].Reset();
+			goals[1].Reset();
+			ball.SetNoFitBallPos(new Vector3(FieldScript.PTC_WIDTH_H + 1f, 0.2f, 0f));
+			move.Invoke(gameMgr, null);
+			Assert.Equal("MTC_HALF_END_DEMO", phase());
+			playWhile(() => phase() == "MTC_HALF_END_DEMO");
+			Assert.Equal("MTC_GAME_REINIT", phase());
+			Assert.Equal("0 pt", techText.text);
+			Assert.Equal(1, Get(gameMgr, "MtcRound"));
+
+			// the second half runs out the same way: the final whistle, then the result with the win banner
+			TestSupport.SetField(gameMgr, "MtcPhase0", inGame);
+			move.Invoke(gameMgr, null);
+			Assert.Equal("MTC_GAME_END_DEMO", phase());
+			playWhile(() => phase() == "MTC_GAME_END_DEMO");
+			Assert.Equal("MTC_GAME_RESULT", phase());
+			bool[] banners = (bool[])Get(gameMgr, "MtcMuiFlags");
+			bool[] effects = (bool[])Get(gameMgr, "MtcMefFlags");
+			int win = (int)Enum.Parse(typeof(GameManagerScript).GetNestedType("MTC_MUI", ANY), "MTCmui_Win");
+			playWhile(() => !banners[win] && (int)Get(gameMgr, "MtcPhase1") < 3);
+			Assert.True(banners[win]);
+			Assert.True(effects[0]);	// MTCmef_Win
+			// the demo waits, then hides them before the result is sent
+			playWhile(() => (int)Get(gameMgr, "MtcPhase1") < 3);
+			Assert.False(banners[win] || effects[0]);
 		}
 
 		[Fact]
