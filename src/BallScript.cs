@@ -115,6 +115,14 @@ public class BallScript : MonoBehaviour
 	private Color mTrailColor = Color.white;
 	private bool mShadowEnable = true;
 	private readonly ActStatusFlags mStatusFlags = new ActStatusFlags();
+	// 曲がり・ドライブ・バックスピン（ShotByLandPos の浮き球で、着地までの時間 mSpinTime だけ効く）
+	private float mSpinTime;
+	private float mSpinTimer;
+	private Vector3 mCvAcc0;				// 横の加速度 mCvAcc0 + mCvAcc1 * 経過時間
+	private Vector3 mCvAcc1;
+	private float mDrvStTime;				// ドライブ（下向きの加速度 mDrvAcc）の始まる時間
+	private float mDrvAcc;
+	private float mBackSpinAcc;			// バックスピンの上向きの加速度
 
 	void Awake()
 	{
@@ -217,6 +225,12 @@ public class BallScript : MonoBehaviour
 		else
 		{
 			vel += Physics.gravity * dt;
+			if (mSpinTimer < mSpinTime)
+			{
+				vel += (mCvAcc0 + mCvAcc1 * mSpinTimer) * dt;
+				vel.y += (mBackSpinAcc - ((mSpinTimer >= mDrvStTime) ? mDrvAcc : 0f)) * dt;
+				mSpinTimer += dt;
+			}
 		}
 		pos += vel * dt;
 		if (pos.y < BALL_RADIUS)
@@ -233,6 +247,7 @@ public class BallScript : MonoBehaviour
 				isBound = true;
 				isBoundBeforeFit = true;
 				shotFlag = false;
+				mSpinTime = 0f;
 			}
 		}
 		_transform.position = pos;
@@ -302,7 +317,8 @@ public class BallScript : MonoBehaviour
 
 	/// <summary>
 	/// 目標地点に落ちるように蹴る。グランダーは目標地点で止まる速さで転がす。
-	/// curve・drive・backSpin は見た目の曲がりで、着地点は変えない。
+	/// 浮き球は cvStAng（度）ずれた向きに出て cvAng（度）曲がり、飛行の drvPer の割合からドライブ（重力の drvPow 倍で落ちる）、
+	/// バックスピン（重力の backSpinPow 倍で浮く）がかかる。どれも着地の時間と地点は変えない。
 	/// </summary>
 	public void ShotByLandPos(Vector3 targetPos, float angX, bool markFlag, bool shotFlg, bool atrbGrounder, float grnCursorDist,
 		float cvAng, float cvStAng, float drvPer, float drvPow, float backSpinPow)
@@ -313,6 +329,7 @@ public class BallScript : MonoBehaviour
 		float dist = d.magnitude;
 		Vector3 dir = (dist > 0f) ? d / dist : _transform.forward;
 		Vector3 vel;
+		float flyTime = 0f;
 		if (atrbGrounder || angX <= 0f)
 		{
 			// v^2 = 2 a s で目標で止まる（grnCursorDist だけ先まで転がる）
@@ -330,10 +347,41 @@ public class BallScript : MonoBehaviour
 			float speed = (denom > 0f) ? Mathf.Sqrt(g * dist * dist / denom) : 0f;
 			vel = dir * (speed * Mathf.Cos(ang));
 			vel.y = speed * Mathf.Sin(ang);
+			flyTime = (speed > 0f) ? dist / (speed * Mathf.Cos(ang)) : 0f;
 		}
 		StartFlight(vel, markFlag, atrbGrounder);
 		shotFlag = shotFlg;
 		mTracePos = new Vector3(targetPos.x, 0f, targetPos.z);
+		if (flyTime > 0f)
+		{
+			SetSpin(vel, dir, flyTime, cvAng, cvStAng, drvPer, drvPow, backSpinPow);
+		}
+	}
+
+	// 着地までの時間 t で、横の速さ u0（cvStAng の向き）から u1（cvStAng+cvAng の向き）へ変わり横のずれが 0 に戻る加速度、
+	// ドライブ・バックスピンで変わる高さを打ち消す上向きの初速を決める
+	private void SetSpin(Vector3 vel, Vector3 dir, float t, float cvAng, float cvStAng, float drvPer, float drvPow, float backSpinPow)
+	{
+		float g = -Physics.gravity.y;
+		mCvAcc0 = mCvAcc1 = Vector3.zero;
+		if (cvAng != 0f)
+		{
+			Vector3 side = Vector3.Cross(Vector3.up, dir);
+			float vh = Vector3.Dot(vel, dir);
+			float u0 = vh * Mathf.Tan(cvStAng * Mathf.Deg2Rad);
+			float u1 = vh * Mathf.Tan((cvStAng + cvAng) * Mathf.Deg2Rad);
+			vel += side * u0;
+			mCvAcc0 = side * (-2f * (u1 + 2f * u0) / t);
+			mCvAcc1 = side * (6f * (u0 + u1) / (t * t));
+		}
+		mDrvStTime = drvPer * t;
+		mDrvAcc = drvPow * g;
+		mBackSpinAcc = backSpinPow * g;
+		float dt = t - mDrvStTime;
+		vel.y += (0.5f * mDrvAcc * dt * dt - 0.5f * mBackSpinAcc * t * t) / t;
+		ballRigidbody.velocity = vel;
+		mSpinTime = t;
+		mSpinTimer = 0f;
 	}
 
 	private void StartFlight(Vector3 vel, bool markFlag, bool grounder)
@@ -346,6 +394,7 @@ public class BallScript : MonoBehaviour
 		ResetBallPlHit();
 		kickAfterTimer = 0.2f;
 		mDispMark = markFlag;
+		mSpinTime = 0f;
 		SetBeforeCollDir(vel);
 		ballRigidbody.velocity = vel;
 		mIsTrace = true;
@@ -365,6 +414,7 @@ public class BallScript : MonoBehaviour
 		{
 			shotFlag = false;
 			mIsTrace = false;
+			mSpinTime = 0f;
 			isBoundBeforeFit = false;
 			ballRigidbody.velocity = Vector3.zero;
 			if (lerpTime <= 0f)
@@ -405,6 +455,7 @@ public class BallScript : MonoBehaviour
 		mFitPlayer = null;
 		mIsTrace = false;
 		shotFlag = false;
+		mSpinTime = 0f;
 		ballRigidbody.velocity = Vector3.zero;
 		if (pos.y < BALL_RADIUS)
 		{
@@ -508,6 +559,7 @@ public class BallScript : MonoBehaviour
 	public void SetBallVelocity(Vector3 vel)
 	{
 		ballRigidbody.velocity = vel;
+		mSpinTime = 0f;
 		if (vel.sqrMagnitude > 0f)
 		{
 			mFitPlayer = null;

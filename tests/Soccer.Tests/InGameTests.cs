@@ -58,6 +58,27 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void CurvedKickBendsInFlightAndStillLandsOnTheTarget()
+		{
+			BallScript ball = CreateBall(new Vector3(0f, 0.2f, 0f));
+			Vector3 target = new Vector3(0f, 0f, 25f);
+
+			// a 30 degree curve that starts 15 degrees off the line, with a drive over the second half of the flight
+			ball.ShotByLandPos(target, 20f, true, true, false, 0f, 30f, -15f, 0.5f, 0.5f, 0f);
+
+			float widest = 0f;
+			for (int i = 0; i < 300 && !ball.isBound; i++)
+			{
+				EngineLoop.Frame();
+				widest = Mathf.Max(widest, Mathf.Abs(ball.transform.position.x));
+			}
+			Assert.True(ball.isBound, "the ball never came down");
+			Assert.InRange(widest, 1f, 3f);
+			Vector3 landed = ball.transform.position;
+			Assert.InRange(new Vector2(landed.x - target.x, landed.z - target.z).magnitude, 0f, 1.0f);
+		}
+
+		[Fact]
 		public void KickPowerAndDirectionSetTheLaunchVelocity()
 		{
 			BallScript ball = CreateBall(new Vector3(0f, 0.2f, 0f));
