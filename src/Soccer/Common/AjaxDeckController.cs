@@ -77,6 +77,20 @@ namespace Soccer.Common
 				public UserCardStatusModel.Param userCardStatusBase;
 				public UserCardStatusModel.Param userCardStatusTotal;
 			}
+
+			/// <summary>
+			/// 各ステップの必要アイテム(needItemsMap)を作る. エラー応答には result がない
+			/// </summary>
+			public override void Apply()
+			{
+				if (result != null)
+				{
+					foreach (SkillTreeDetailModel.Param detail in result.skillTreeDetails)
+					{
+						detail.Apply();
+					}
+				}
+			}
 		}
 
 		public class AutoDeck
@@ -169,6 +183,20 @@ namespace Soccer.Common
 			public class Model : BaseModel
 			{
 				public Param result;
+
+				/// <summary>
+				/// 各フォーメーションの位置(positions)を作る. エラー応答には result がない
+				/// </summary>
+				public override void Apply()
+				{
+					if (result != null)
+					{
+						foreach (FormationModel.Param formation in result.formations)
+						{
+							formation.CreatePositions();
+						}
+					}
+				}
 
 				[Serializable]
 				public class Param : BaseParam

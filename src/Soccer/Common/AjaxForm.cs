@@ -12,7 +12,7 @@ namespace Soccer.Common
 	public static class AjaxForm
 	{
 		/// <summary>
-		/// 名前, 値, 名前, 値... からフォームを作る. bool は 1/0, リストはカンマ区切り, null は送らない
+		/// 名前, 値, 名前, 値... からフォームを作る. bool は 1/0, ExtUserCardId は cardId:userId, リストはカンマ区切り, null は送らない
 		/// </summary>
 		public static WWWForm Create(params object[] nameValues)
 		{
@@ -37,6 +37,10 @@ namespace Soccer.Common
 			{
 				return Convert.ToInt64(value).ToString();
 			}
+			if (value is Soccer.UIScene.ExtUserCardId)
+			{
+				return ((Soccer.UIScene.ExtUserCardId)value).toExtString();
+			}
 			if (value is IEnumerable && !(value is string))
 			{
 				List<string> items = new List<string>();
@@ -55,6 +59,15 @@ namespace Soccer.Common
 			{
 				callback(value);
 			}
+		}
+
+		/// <summary>
+		/// 試合開始の応答: 呼び出し元と試合シーンが読む SceneData に置いてから渡す
+		/// </summary>
+		public static void CallMatch(Action<GameMatchModel.Param> callback, GameMatchModel.Param match)
+		{
+			Singleton<DataManager>.I.SceneData.GameMatchModel = match;
+			Call(callback, match);
 		}
 	}
 }

@@ -206,20 +206,9 @@ namespace Soccer.Common
 
 		public class MatchStart
 		{
-			public static void Action(int userId, bool isRetry, bool isBoost, long userDeckId, int formationId, List<AjaxDeckController.PlayerPosition> playerPositionList, Soccer.UIScene.ExtUserCardId leaderUserCardId, Soccer.UIScene.ExtUserCardId cornerKickUserCardId, Soccer.UIScene.ExtUserCardId freeKickUserCardId, Soccer.UIScene.ExtUserCardId penaltyKickUserCardId, Action<Model.Param> success = null, Action<Error> error = null, Action<Model> complete = null)
+			public static void Action(int userId, bool isRetry, bool isBoost, long userDeckId, int formationId, List<AjaxDeckController.PlayerPosition> playerPositionList, Soccer.UIScene.ExtUserCardId leaderUserCardId, Soccer.UIScene.ExtUserCardId cornerKickUserCardId, Soccer.UIScene.ExtUserCardId freeKickUserCardId, Soccer.UIScene.ExtUserCardId penaltyKickUserCardId, Action<GameMatchModel.Param> success = null, Action<Error> error = null, Action<GameMatchModel> complete = null)
 			{
-				I.Post<Model>("matchStart", AjaxForm.Create("userId", userId, "isRetry", isRetry, "isBoost", isBoost, "userDeckId", userDeckId, "formationId", formationId, "playerPositionList", playerPositionList, "leaderUserCardId", leaderUserCardId, "cornerKickUserCardId", cornerKickUserCardId, "freeKickUserCardId", freeKickUserCardId, "penaltyKickUserCardId", penaltyKickUserCardId), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
-			}
-
-			public class Model : BaseModel
-			{
-				public Param result;
-
-				[Serializable]
-				public class Param : BaseParam
-				{
-					public string gkChangeMessage;
-				}
+				I.Post<GameMatchModel>("matchStart", AjaxForm.Create("userId", userId, "isRetry", isRetry, "isBoost", isBoost, "userDeckId", userDeckId, "formationId", formationId, "playerPositionList", playerPositionList, "leaderUserCardId", leaderUserCardId, "cornerKickUserCardId", cornerKickUserCardId, "freeKickUserCardId", freeKickUserCardId, "penaltyKickUserCardId", penaltyKickUserCardId), LoadingType.All, m => AjaxForm.CallMatch(success, m.result), error, complete);
 			}
 		}
 

@@ -18,7 +18,12 @@ namespace Soccer.Common
 		{
 			public static void Action(int itemId, int num, Action<Model.Param> success = null, Action<Error> error = null, Action<Model> complete = null)
 			{
-				I.Post<Model>("buyConsumeItem", AjaxForm.Create("itemId", itemId, "num", num), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<Model>("buyConsumeItem", AjaxForm.Create("itemId", itemId, "num", num), LoadingType.All, m =>
+				{
+					// 応答に個数がないので, 次の取得でサーバーから読み直す
+					UserItemModelCache.I.Clear();
+					AjaxForm.Call(success, m.result);
+				}, error, complete);
 			}
 
 			public class Model : BaseModel
@@ -78,7 +83,11 @@ namespace Soccer.Common
 		{
 			public static void Action(int id, int num, Action<Model.Param> success = null, Action<Error> error = null, Action<Model> complete = null)
 			{
-				I.Post<Model>("sellCrystal", AjaxForm.Create("id", id, "num", num), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<Model>("sellCrystal", AjaxForm.Create("id", id, "num", num), LoadingType.All, m =>
+				{
+					UserItemModelCache.I.Update(new List<UserItemModelAbstract.Param> { m.result.userItem });
+					AjaxForm.Call(success, m.result);
+				}, error, complete);
 			}
 
 			public class Model : BaseModel
@@ -97,7 +106,11 @@ namespace Soccer.Common
 		{
 			public static void Action(int itemId, Action<Model.Param> success = null, Action<Error> error = null, Action<Model> complete = null)
 			{
-				I.Post<Model>("useConsumeItem", AjaxForm.Create("itemId", itemId), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<Model>("useConsumeItem", AjaxForm.Create("itemId", itemId), LoadingType.All, m =>
+				{
+					UserItemModelCache.I.Update(new List<UserItemModelAbstract.Param> { m.result.userItem });
+					AjaxForm.Call(success, m.result);
+				}, error, complete);
 			}
 
 			public class Model : BaseModel

@@ -452,7 +452,7 @@ namespace Soccer.Common
 		{
 			public static void Action(int userId, bool giantkillingFlag, bool isAway, long userDeckId, int formationId, List<AjaxDeckController.PlayerPosition> playerPositionList, Soccer.UIScene.ExtUserCardId leaderUserCardId, Soccer.UIScene.ExtUserCardId cornerKickUserCardId, Soccer.UIScene.ExtUserCardId freeKickUserCardId, Soccer.UIScene.ExtUserCardId penaltyKickUserCardId, Action<GameMatchModel.Param> success = null, Action<Error> error = null, Action<GameMatchModel> complete = null)
 			{
-				I.Post<GameMatchModel>("start", AjaxForm.Create("userId", userId, "giantkillingFlag", giantkillingFlag, "isAway", isAway, "userDeckId", userDeckId, "formationId", formationId, "playerPositionList", playerPositionList, "leaderUserCardId", leaderUserCardId, "cornerKickUserCardId", cornerKickUserCardId, "freeKickUserCardId", freeKickUserCardId, "penaltyKickUserCardId", penaltyKickUserCardId), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<GameMatchModel>("start", AjaxForm.Create("userId", userId, "giantkillingFlag", giantkillingFlag, "isAway", isAway, "userDeckId", userDeckId, "formationId", formationId, "playerPositionList", playerPositionList, "leaderUserCardId", leaderUserCardId, "cornerKickUserCardId", cornerKickUserCardId, "freeKickUserCardId", freeKickUserCardId, "penaltyKickUserCardId", penaltyKickUserCardId), LoadingType.All, m => AjaxForm.CallMatch(success, m.result), error, complete);
 			}
 		}
 

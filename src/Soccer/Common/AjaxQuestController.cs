@@ -115,7 +115,12 @@ namespace Soccer.Common
 
 			public static void Action(string result, long continueId, Action<Model.Param> success = null, Action<Error> error = null, Action<Model> complete = null)
 			{
-				I.Post<Model>("clear", AjaxForm.Create("result", result, "continueId", continueId), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<Model>("clear", AjaxForm.Create("result", result, "continueId", continueId), LoadingType.All, m =>
+				{
+					// 結果画面が読む (試合もトレーニングも)
+					Singleton<DataManager>.I.SceneData.QuestResultData = new Soccer.UIScene.QuestResultData(m.result);
+					AjaxForm.Call(success, m.result);
+				}, error, complete);
 			}
 
 			public class Model : BaseModel
@@ -361,7 +366,7 @@ namespace Soccer.Common
 		{
 			public static void Action(int selectQuestStageId, int selectEventPresentId, long userDeckId, int formationId, List<AjaxDeckController.PlayerPosition> playerPositionList, Soccer.UIScene.ExtUserCardId leaderUserCardId, Soccer.UIScene.ExtUserCardId cornerKickUserCardId, Soccer.UIScene.ExtUserCardId freeKickUserCardId, Soccer.UIScene.ExtUserCardId penaltyKickUserCardId, bool isRetry, bool isBoost, Action<GameMatchModel.Param> success = null, Action<Error> error = null, Action<GameMatchModel> complete = null)
 			{
-				I.Post<GameMatchModel>("start", AjaxForm.Create("selectQuestStageId", selectQuestStageId, "selectEventPresentId", selectEventPresentId, "userDeckId", userDeckId, "formationId", formationId, "playerPositionList", playerPositionList, "leaderUserCardId", leaderUserCardId, "cornerKickUserCardId", cornerKickUserCardId, "freeKickUserCardId", freeKickUserCardId, "penaltyKickUserCardId", penaltyKickUserCardId, "isRetry", isRetry, "isBoost", isBoost), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<GameMatchModel>("start", AjaxForm.Create("selectQuestStageId", selectQuestStageId, "selectEventPresentId", selectEventPresentId, "userDeckId", userDeckId, "formationId", formationId, "playerPositionList", playerPositionList, "leaderUserCardId", leaderUserCardId, "cornerKickUserCardId", cornerKickUserCardId, "freeKickUserCardId", freeKickUserCardId, "penaltyKickUserCardId", penaltyKickUserCardId, "isRetry", isRetry, "isBoost", isBoost), LoadingType.All, m => AjaxForm.CallMatch(success, m.result), error, complete);
 			}
 		}
 
@@ -369,12 +374,12 @@ namespace Soccer.Common
 		{
 			public static void Action(int selectQuestStageId, int selectEventPresentId, List<long> userCardIdList, bool isTraining, bool isBoost, Action<GameMatchModel.Param> success = null, Action<Error> error = null, Action<GameMatchModel> complete = null)
 			{
-				I.Post<GameMatchModel>("startTraining", AjaxForm.Create("selectQuestStageId", selectQuestStageId, "selectEventPresentId", selectEventPresentId, "userCardIdList", userCardIdList, "isTraining", isTraining, "isBoost", isBoost), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<GameMatchModel>("startTraining", AjaxForm.Create("selectQuestStageId", selectQuestStageId, "selectEventPresentId", selectEventPresentId, "userCardIdList", userCardIdList, "isTraining", isTraining, "isBoost", isBoost), LoadingType.All, m => AjaxForm.CallMatch(success, m.result), error, complete);
 			}
 
 			public static void Action(int selectQuestStageId, int selectEventPresentId, long userDeckId, int formationId, List<AjaxDeckController.PlayerPosition> trainingPlayerPositionList, bool isTraining, bool isBoost, Action<GameMatchModel.Param> success = null, Action<Error> error = null, Action<GameMatchModel> complete = null)
 			{
-				I.Post<GameMatchModel>("startTraining", AjaxForm.Create("selectQuestStageId", selectQuestStageId, "selectEventPresentId", selectEventPresentId, "userDeckId", userDeckId, "formationId", formationId, "trainingPlayerPositionList", trainingPlayerPositionList, "isTraining", isTraining, "isBoost", isBoost), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<GameMatchModel>("startTraining", AjaxForm.Create("selectQuestStageId", selectQuestStageId, "selectEventPresentId", selectEventPresentId, "userDeckId", userDeckId, "formationId", formationId, "trainingPlayerPositionList", trainingPlayerPositionList, "isTraining", isTraining, "isBoost", isBoost), LoadingType.All, m => AjaxForm.CallMatch(success, m.result), error, complete);
 			}
 		}
 
