@@ -1,5 +1,7 @@
 // Stand-in for the game's server: answers ajax/{controller}/{action} under the game's protocol (see README).
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Specialized;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
@@ -73,6 +75,8 @@ namespace GameServer
 		public Func<string, string> OverrideJson;
 		public string OverrideBody;
 		public string OverrideSignature;
+		/// <summary>For tests: the form of the last request of each action ("quest/start").</summary>
+		public readonly ConcurrentDictionary<string, NameValueCollection> Forms = new ConcurrentDictionary<string, NameValueCollection>();
 
 		public Instance(int port)
 		{
@@ -122,6 +126,7 @@ namespace GameServer
 			string key = Cipher.DEFAULT_NETWORKHASH;
 			byte[] plain = Cipher.DecryptRJ128Byte(key, Cipher.DEFAULT_IV_128, data);
 			var form = HttpUtility.ParseQueryString(Encoding.UTF8.GetString(plain));
+			Forms[parts[1] + "/" + parts[2]] = form;
 
 			Cookie cookie = context.Request.Cookies[NetworkManager.TOKEN_KEY];
 			string token = cookie != null ? cookie.Value : Guid.NewGuid().ToString("N");

@@ -255,14 +255,36 @@ namespace Soccer.Tests
 			// the Unity stand-in can't clone a Material yet (its Awake's last step, the card shine): not this job's
 			EngineLoop.LastException = null;
 			deckDialog.playerListDataList = new List<PlayerListData>();
-			deckDialog.formations = new List<FormationModel.Param> { new FormationModel.Param { Id = 1 }, new FormationModel.Param { Id = 3 } };
+			// the formations of the server's deck reply, as InitRequest keeps them; formation 3 puts slot 2 at (40, 25)
+			s_Server.OverrideJson = json =>
+			{
+				JsonNode reply = JsonNode.Parse(json);
+				reply["result"]["formations"] = JsonNode.Parse("[{\"i\": 1}, {\"i\": 3, \"p1\": 40, \"p2\": 25}]");
+				return reply.ToJsonString();
+			};
+			AjaxDeckController.Deck.Model.Param deckReply = null;
+			AjaxDeckController.Deck.Action(-1, r => deckReply = r);
+			RunUntil(() => deckReply != null);
+			deckDialog.formations = deckReply.formations;
 			deckDialog.SetDeckDataList(1, 0, new List<DeckData> { new DeckData(model.userDecks[0], model.userCards, model.cards, model.persons, model.userCardStatusesTotal, null, false) });
 			// the organize mode's copy of each deck, each with its changed mark (what OnOrganizeButton makes)
 			var temp = new List<DeckData> { new DeckData(deckDialog.deckDataList[0]) };
 			var changed = new List<bool> { false };
 			TestSupport.SetField(deckDialog, "mCMTempDecks", temp);
 			TestSupport.SetField(deckDialog, "mIsChangedDeck", changed);
-			TestSupport.SetField(deckDialog, "mCMIconField", new List<UI_PlayerController>());
+			// the organize mode's field icon of slot 2 (its prefab's parts)
+			new GameObject("UI_Camera").AddComponent<Camera>();
+			GameObject iconGo = new GameObject("Icon");
+			iconGo.SetActive(false);
+			iconGo.AddComponent<RectTransform>();
+			foreach (string part in new[] { "Forcused", "Selected", "LabelChanged", "BlankCard", "PlayerBodyImage", "PlayerFaceImage", "PlayerPositionImage", "PlayerFrameImage" })
+			{
+				Add<Image>(iconGo, part);
+			}
+			UI_PlayerController icon = iconGo.AddComponent<UI_PlayerController>();
+			iconGo.SetActive(true);
+			icon.InitData(2, 1, new DeckPlayerData { userCardId = -2 });
+			TestSupport.SetField(deckDialog, "mCMIconField", new List<UI_PlayerController> { icon });
 			// the server keeps the formation and answers the deck as it stores it
 			Dictionary<string, string> columns = new UserDeckModel().GetColumnNameConverterDictionary();
 			s_Server.OverrideJson = json =>
@@ -287,6 +309,8 @@ namespace Soccer.Tests
 			Assert.Equal(3, temp[0].formationId);
 			Assert.True(changed[0]);
 			Assert.Equal(1, deckDialog.deckDataList[0].formationId);
+			// the icon went to the formation's place for its slot
+			Assert.Equal(new Vector2(0.4f, 0.25f), icon.playerData.position);
 
 			bool sent = false;
 			typeof(UI_DeckStatusDialog).GetMethod("OnSubmitDialogAllDeck", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(deckDialog, new object[] { (System.Action)(() => sent = true), (System.Action)(() => { }) });
@@ -300,6 +324,31 @@ namespace Soccer.Tests
 			// the formation button shows the formation kept
 			Assert.True(Obj(deckDialog.gameObject, "Contents/OrganizeMenu/ButtonFormation/LabelRoot/Formation_3").activeSelf);
 			Assert.False(Obj(deckDialog.gameObject, "Contents/OrganizeMenu/ButtonFormation/LabelRoot/Formation_1").activeSelf);
+		}
+
+		[Fact]
+		public void Team_TheTrainingDialogGetsTheItemsEachStepNeeds()
+		{
+			// the server's skill tree of the card (tree 4, offense up to step 2): step 1 needs 3 of item 101 and 1 of item 102
+			s_Server.OverrideJson = json =>
+			{
+				JsonNode reply = JsonNode.Parse(json);
+				reply["result"]["card"]["sti"] = 4;
+				reply["result"]["card"]["ci"] = "0,0";
+				reply["result"]["teams"] = JsonNode.Parse("{\"0\": {}}");
+				reply["result"]["skillTrees"] = JsonNode.Parse("{\"4\": {\"i\": 4, \"om\": 2}}");
+				reply["result"]["skillTreeDetails"] = JsonNode.Parse("[{\"pt\": 1, \"n0\": 1, \"ni\": \"101:3,102:1\"}]");
+				return reply.ToJsonString();
+			};
+			UI_Team team = new GameObject("UI_Team").AddComponent<UI_Team>();
+			PlayerTrainingData training = null;
+
+			// what the status dialog's training button asks the team scene for before it opens the training dialog
+			typeof(UI_Team).GetMethod("OnGetPlayerTrainingData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(team, new object[] { 5L, (Action<PlayerTrainingData>)(d => training = d) });
+			RunUntil(() => training != null);
+
+			Assert.Equal(new List<int> { 101, 102 }, training.offenseTrainingCostList[0].crystalIdList);
+			Assert.Equal(new List<int> { 3, 1 }, training.offenseTrainingCostList[0].crystalNumList);
 		}
 	}
 }

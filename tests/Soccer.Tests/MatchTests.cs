@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using System.Threading;
 using Soccer.Common;
 using UnityEngine;
@@ -31,6 +32,7 @@ namespace Soccer.Tests
 
 		public void Dispose()
 		{
+			s_Server.OverrideJson = null;
 			EngineLoop.Reset();
 		}
 
@@ -130,6 +132,18 @@ namespace Soccer.Tests
 			TestSupport.SetField(drill, "gameMgr", gameMgr);
 			TestSupport.SetField(drill, "mPhase0", Enum.Parse(phaseType, "REQ_RESULT"));
 			MethodInfo update = drillType.GetMethod("Update", ANY, null, Type.EmptyTypes, null);
+			// the server's clear: the stage (a training) with its three sub missions, the user's levels
+			s_Server.OverrideJson = json =>
+			{
+				JsonNode reply = JsonNode.Parse(json);
+				reply["result"]["questStage"] = JsonNode.Parse("{\"n\": \"Volley\", \"t\": 2, \"smi\": 1, \"smi1\": 2, \"smi2\": 3}");
+				reply["result"]["submissions"] = JsonNode.Parse("{\"1\": {\"_text\": \"a\"}, \"2\": {\"_text\": \"b\"}, \"3\": {\"_text\": \"c\"}}");
+				reply["result"]["preSubMissionStates"] = JsonNode.Parse("[true, false, false]");
+				reply["result"]["nowSubMissionStates"] = JsonNode.Parse("[true, true, false]");
+				reply["result"]["expLevels"] = JsonNode.Parse("[{\"l\": 1, \"e\": 0}, {\"l\": 2, \"e\": 100}]");
+				reply["result"]["totalPlayPoint"] = 1234;
+				return reply.ToJsonString();
+			};
 
 			for (int i = 0; i < 2000 && Get(drill, "mPhase0").ToString() == "REQ_RESULT"; i++)
 			{
@@ -143,6 +157,11 @@ namespace Soccer.Tests
 			string[] sent = gameMgr.gameResultData.GetSendString().Split('|');
 			Assert.Equal(((int)GameResultData.GameType.Training).ToString(), sent[0]);
 			Assert.StartsWith("1234,3,2,", sent[1]);
+			// and the result screen has the clear's result
+			Soccer.UIScene.QuestResultData shown = Singleton<DataManager>.I.SceneData.QuestResultData;
+			Assert.Equal(Soccer.UIScene.QuestResultData.QuestType.TRAINING, shown.questType);
+			Assert.Equal("Volley", shown.questName);
+			Assert.Equal(1234, shown.techPoint);
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using System.Threading;
 using Soccer.Common;
 using Soccer.UI.Dialog;
@@ -295,6 +296,35 @@ namespace Soccer.Tests
 			Assert.Equal(12, DataManager.I.SceneData.SelectQuestStageId);
 			Assert.Equal(900, DataManager.I.SceneData.ScenarioSettingId);
 			Assert.Contains(SceneManager.Scene.Story, seen);
+
+			// the match stage's quick match: the user's first deck (its 15 slots hold card 0, the leader is card 7 of user 3), then quest/start
+			DataManager.I.SceneData.SelectQuestStageId = 11;
+			UserModelCache.I.Set(new UserModel.Param { DeckNo = 1 });
+			s_Server.OverrideJson = json =>
+			{
+				JsonNode reply = JsonNode.Parse(json);
+				if (reply["result"]["userDecks"] != null)
+				{
+					reply["result"]["userDecks"] = JsonNode.Parse("[{\"i\": 70, \"ui\": 3, \"dn\": 1, \"luci\": 7, \"pkuci\": 8}]");
+					reply["result"]["userCards"] = JsonNode.Parse("{\"0\": {\"i\": 0, \"ui\": 3, \"ci\": 9}}");
+					reply["result"]["cards"] = JsonNode.Parse("{\"9\": {\"i\": 9, \"pi\": 5}}");
+					reply["result"]["persons"] = JsonNode.Parse("{\"5\": {\"i\": 5}}");
+					reply["result"]["userCardStatusesTotal"] = JsonNode.Parse("{\"0\": {}}");
+				}
+				return reply.ToJsonString();
+			};
+			GameObject enemy = new GameObject("UI_EnemyFormation");
+			enemy.SetActive(false);
+			TestSupport.SetField(quest, "mEnemyFormationDialog", enemy.AddComponent<UI_EnemyFormation>());
+
+			typeof(UI_Quest).GetMethod("OnEnemyFormationQuickMatch", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(quest, null);
+			RunUntil(() => Scenes.NextScene == SceneManager.Scene.InGame);
+
+			// the start callback read the server's match (kept for the match scene) and went to it
+			Assert.Equal(SceneManager.Scene.InGame, Scenes.NextScene);
+			Assert.Equal(2, DataManager.I.SceneData.GameMatchModel.match.OpeningDemo);
+			Assert.Equal("7:3", s_Server.Forms["quest/start"]["leaderUserCardId"]);
+			Assert.Equal("8:3", s_Server.Forms["quest/start"]["penaltyKickUserCardId"]);
 		}
 
 		[Fact]

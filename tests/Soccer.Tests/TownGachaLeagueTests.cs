@@ -32,6 +32,7 @@ namespace Soccer.Tests
 		{
 			s_Server.OverrideJson = null;
 			UserModelCache.I.Clear();
+			UserItemModelCache.I.Clear();
 			EngineLoop.Reset();
 		}
 
@@ -264,6 +265,26 @@ namespace Soccer.Tests
 			var battleNum = battles.GetComponentInChildren<Soccer.UI.Dialog.UI_SpriteNum>();
 			Assert.Equal(999, battleNum.Value);
 			Assert.True(battleNum.showSign);
+		}
+
+		[Fact]
+		public void ItemUseLeavesTheServersCountForTheItemDialog()
+		{
+			// the items the item dialog was opened with: one of item 7; the server uses it up
+			UserItemModelCache.I.Set(new AjaxItemController.Get.Model.Param { userItems = new List<UserItemModelAbstract.Param> { new UserItemModel.Param { ItemId = 7, Amount = 1 } } });
+			Reply(r =>
+			{
+				r["userItem"]["ii"] = 7;
+				r["userItem"]["a"] = 0;
+			});
+			AjaxItemController.UseConsumeItem.Model.Param used = null;
+
+			// the item dialog's use, as the header hands it on
+			typeof(UI_Header).GetMethod("OnSubmitItemUseConsumeItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(UIManager.I.UIHeader, new object[] { 7, (Action<AjaxItemController.UseConsumeItem.Model.Param>)(r => used = r) });
+			RunUntil(() => used != null);
+
+			// what the dialog reads again to show the counts
+			Assert.Equal(0, UserItemModelCache.I.GetFromLocal().userItems.Find(x => x.ItemId == 7).Amount);
 		}
 	}
 }
