@@ -1,5 +1,6 @@
 // Stand-in for the game's server: answers ajax/{controller}/{action} under the game's protocol (see README).
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
@@ -79,6 +80,8 @@ namespace GameServer
 		public Func<string, string> OverrideJson;
 		public string OverrideBody;
 		public string OverrideSignature;
+		/// <summary>For tests: the form of the last request of each action ("quest/start").</summary>
+		public readonly ConcurrentDictionary<string, NameValueCollection> Forms = new ConcurrentDictionary<string, NameValueCollection>();
 
 		public Instance(int port)
 		{
@@ -135,6 +138,7 @@ namespace GameServer
 			}
 			byte[] plain = Cipher.DecryptRJ128Byte(key, Cipher.DEFAULT_IV_128, data);
 			var form = HttpUtility.ParseQueryString(Encoding.UTF8.GetString(plain));
+			Forms[parts[1] + "/" + parts[2]] = form;
 
 			string userHash = AccountOf(parts[1] + "/" + parts[2], form);
 			if (userHash != null)
