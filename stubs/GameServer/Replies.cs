@@ -119,6 +119,18 @@ namespace GameServer
 				// the step just saved (SetProgress and Visit read it back from user.tutorial)
 				((AjaxTutorialController.Clear.Model.Param)result).user.tutorial.btn = int.Parse(form["newProg"]);
 			}
+			if (path == "quest/clear")
+			{
+				// the result screen (QuestResultData) reads the stage's three sub-missions, their states and the level table
+				var clear = (AjaxQuestController.Clear.Model.Param)result;
+				foreach (int id in new[] { clear.questStage.SubMissionId1, clear.questStage.SubMissionId2, clear.questStage.SubMissionId3 })
+				{
+					clear.submissions[id] = new SubMissionModel.Param();
+				}
+				clear.preSubMissionStates = new List<bool> { false, false, false };
+				clear.nowSubMissionStates = new List<bool> { false, false, false };
+				clear.expLevels = new List<LevelUserExperienceModelAbstract.Param> { new LevelUserExperienceModelAbstract.Param { Level = 1 } };
+			}
 			if (path.EndsWith("Validate"))
 			{
 				// the text checked is the one sent: usernameValidate (inputName), nameValidate and commentValidate (inputText)

@@ -82,6 +82,9 @@ namespace Soccer.Tests
 			Assert.NotNull(Call<AjaxRouletteController.GetList.Model.Param>((ok, ng) => AjaxRouletteController.GetList.Action(1, ok, ng)));
 			Assert.NotNull(Call<AjaxTutorialController.RegisterTop.Model.Param>((ok, ng) => AjaxTutorialController.RegisterTop.Action(2016, ok, ng)));
 			Assert.NotNull(Call<AjaxFriendController.Info.Model.Param>((ok, ng) => AjaxFriendController.Info.Action(ok, ng)));
+			// a clear's reply gives the result screen its result
+			Assert.NotNull(Call<AjaxQuestController.Clear.Model.Param>((ok, ng) => AjaxQuestController.Clear.Action("{}", 0L, ok, ng)));
+			Assert.NotNull(Singleton<DataManager>.I.SceneData.QuestResultData);
 			// a match start carries the teams that the match reads
 			GameMatchModel.Param match = Call<GameMatchModel.Param>((ok, ng) => AjaxTutorialController.PuniconMatch.Action(1, ok, ng));
 			Assert.NotNull(match.matchInfo.playerTeamInfo);

@@ -30,7 +30,7 @@ namespace Soccer.Tests
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "soccer-story-tests-" + Guid.NewGuid().ToString("N")));
 			ModelCache.ClearAll();
 			Program.Boot();
-			// the title's prefab is not here: the start settles in Fatal
+			// the start settles in the title (its placeholder), the boot's top/top answered
 			RunUntilSettled();
 		}
 
