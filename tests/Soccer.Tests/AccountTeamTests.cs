@@ -343,6 +343,32 @@ namespace Soccer.Tests
 
 			Assert.Equal(new List<int> { 101, 102 }, training.offenseTrainingCostList[0].crystalIdList);
 			Assert.Equal(new List<int> { 3, 1 }, training.offenseTrainingCostList[0].crystalNumList);
+
+			// a step learnt (deck/skillUp) with 260 spirits and 3 crystals cached: the training window, given the caches as its
+			// Init's Notify(false) gives them, then holds the reply's spirits and the crystals that item/get reads anew
+			UserModelCache.I.Set(new UserModel.Param { s = 260, ext = new UserExtModel.Param() });
+			UserItemModelCache.I.Set(new AjaxItemController.Get.Model.Param { items = new List<ItemModel.Param> { new ItemModel.Param { i = 101 } }, userItems = new List<UserItemModel.Param> { new UserItemModel.Param { ii = 101, a = 3 } } });
+			s_Server.OverrideJson = json =>
+			{
+				JsonNode reply = JsonNode.Parse(json);
+				reply["result"]["user"]["s"] = 110;
+				reply["result"]["userItems"] = JsonNode.Parse("[{\"ii\": 101, \"a\": 1}]");
+				reply["result"]["items"] = JsonNode.Parse("[{\"i\": 101}]");
+				return reply.ToJsonString();
+			};
+			bool learnt = false;
+			AjaxDeckController.SkillUp.Action(5L, 0, 1, false, m => learnt = true);
+			RunUntil(() => learnt);
+			GameObject go = new GameObject("UI_TrainingWindow");
+			go.SetActive(false);
+			UI_TrainingWindow window = go.AddComponent<UI_TrainingWindow>();
+			UserModelCache.I.Get(window.OnModelCacheNotify);
+			UserItemModelCache.I.Get(window.OnModelCacheNotify);
+			FieldInfo crystals = typeof(UI_TrainingWindow).GetField("mUserCrystalList", BindingFlags.Instance | BindingFlags.NonPublic);
+			RunUntil(() => crystals.GetValue(window) != null);
+
+			Assert.Equal(110, typeof(UI_TrainingWindow).GetField("mHaveSpirits", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window));
+			Assert.Equal(1, ((List<UserCrystalData>)crystals.GetValue(window))[0].haveNum);
 		}
 	}
 }

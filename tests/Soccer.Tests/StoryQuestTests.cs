@@ -303,6 +303,22 @@ namespace Soccer.Tests
 			Assert.Equal(900, DataManager.I.SceneData.ScenarioSettingId);
 			Assert.Contains(SceneManager.Scene.Story, seen);
 
+			// the training deck's start with no message from the server: quest/startTraining's shooting drill (type 2) opens its scene
+			GameObject deck = new GameObject("UI_TrainingDeckDialog");
+			deck.SetActive(false);
+			TestSupport.SetField(quest, "mTrainingDeckDialog", deck.AddComponent<UI_TrainingDeckDialog>());
+			TestSupport.SetField(quest, "mTrainingDeckData", new List<DeckData> { new DeckData { playerDataList = new List<DeckPlayerData>() } });
+			s_Server.OverrideJson = json =>
+			{
+				JsonNode reply = JsonNode.Parse(json);
+				reply["result"]["training"]["questTrainingSet"]["tt"] = 2;
+				return reply.ToJsonString();
+			};
+			typeof(UI_Quest).GetMethod("OnTrainingDeckGameStart", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(quest, new object[] { new List<long>() });
+			RunUntil(() => Scenes.NextScene == SceneManager.Scene.InGameTrnShootA);
+			Assert.Equal(SceneManager.Scene.InGameTrnShootA, Scenes.NextScene);
+			RunUntilSettled();
+
 			// the match stage's quick match: the user's first deck (its 15 slots hold card 0, the leader is card 7 of user 3), then quest/start
 			DataManager.I.SceneData.SelectQuestStageId = 11;
 			UserModelCache.I.Set(new UserModel.Param { DeckNo = 1 });

@@ -93,6 +93,16 @@ namespace Soccer.Common
 			}
 		}
 
+		/// <summary>
+		/// 育成(skillUp, limitBreak, equipBreak)の応答: ユーザーは応答の user にし, アイテムは応答に個数がないので次の取得でサーバーから読み直す
+		/// </summary>
+		static void CallTrained(Action<SkillTreeActionModel.Param> success, SkillTreeActionModel m)
+		{
+			UserModelCache.I.Set(m.result.user);
+			UserItemModelCache.I.Clear();
+			AjaxForm.Call(success, m.result);
+		}
+
 		public class AutoDeck
 		{
 			public static void Action(int autoType, Action<Model.Param> success = null, Action<Error> error = null, Action<Model> complete = null)
@@ -252,7 +262,7 @@ namespace Soccer.Common
 		{
 			public static void Action(long userCardId, int itemId, Action<SkillTreeActionModel.Param> success = null, Action<Error> error = null, Action<SkillTreeActionModel> complete = null)
 			{
-				I.Post<SkillTreeActionModel>("equipBreak", AjaxForm.Create("userCardId", userCardId, "itemId", itemId), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<SkillTreeActionModel>("equipBreak", AjaxForm.Create("userCardId", userCardId, "itemId", itemId), LoadingType.All, m => CallTrained(success, m), error, complete);
 			}
 		}
 
@@ -286,7 +296,7 @@ namespace Soccer.Common
 		{
 			public static void Action(long userCardId, int itemId, Action<SkillTreeActionModel.Param> success = null, Action<Error> error = null, Action<SkillTreeActionModel> complete = null)
 			{
-				I.Post<SkillTreeActionModel>("limitBreak", AjaxForm.Create("userCardId", userCardId, "itemId", itemId), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<SkillTreeActionModel>("limitBreak", AjaxForm.Create("userCardId", userCardId, "itemId", itemId), LoadingType.All, m => CallTrained(success, m), error, complete);
 			}
 		}
 
@@ -328,7 +338,7 @@ namespace Soccer.Common
 		{
 			public static void Action(long userCardId, int parameterType, int toLevel, bool useDiamond, Action<SkillTreeActionModel.Param> success = null, Action<Error> error = null, Action<SkillTreeActionModel> complete = null)
 			{
-				I.Post<SkillTreeActionModel>("skillUp", AjaxForm.Create("userCardId", userCardId, "parameterType", parameterType, "toLevel", toLevel, "useDiamond", useDiamond), LoadingType.All, m => AjaxForm.Call(success, m.result), error, complete);
+				I.Post<SkillTreeActionModel>("skillUp", AjaxForm.Create("userCardId", userCardId, "parameterType", parameterType, "toLevel", toLevel, "useDiamond", useDiamond), LoadingType.All, m => CallTrained(success, m), error, complete);
 			}
 		}
 

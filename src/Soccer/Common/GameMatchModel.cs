@@ -21,7 +21,7 @@ namespace Soccer.Common
 			public bool isTutorial;
 			public bool isUniformName;
 			public bool isUniformNumber;
-			public string message;
+			public string message = string.Empty;
 			public string gkChangeMessage = string.Empty;
 			public int continueOwn;
 			public int continueOpp;
