@@ -110,7 +110,7 @@ namespace GameServer
 			{
 				// The boot stores these tables (as {"val": ...}) when its version differs from the server's (1).
 				SendTable(result, form, "soundSourceSetting", "soundSourceSettings", "{\"val\": []}");
-				SendTable(result, form, "uniform", "uniforms", "{\"val\": {}}");
+				SendTable(result, form, "uniform", "uniforms", "{\"val\": " + JsonSerializer.Serialize(BaseModel.Load<UniformsModel>().uniforms, s_Options) + "}");
 				object master = Create(typeof(AjaxTownController.Master.Model.Param), 0);
 				SendTable(result, form, "townMaster", "townMaster", "{\"val\": " + JsonSerializer.Serialize(master, master.GetType(), s_Options) + "}");
 			}

@@ -68,6 +68,12 @@ namespace Soccer.Tests
 			// a new user goes to the tutorial, whose scene prefab is not here
 			seen = RunUntilSettled();
 			Assert.Equal(new[] { SceneManager.Scene.Title, SceneManager.Scene.OutGameTuto, SceneManager.Scene.Fatal }, seen);
+
+			// a player in uniform 1 loads past its uniform, read from the table that top/top stored
+			bool loaded = false;
+			Singleton<ChrModelManager>.I.LoadCollectAppend(new List<CharaLoadData> { new CharaLoadDataPlayer(CharaLoadDataPlayer.ModelType.Short, 1, 1, "glove", "spike", 10, 0) }, () => loaded = true);
+			RunUntilSettled();
+			Assert.True(loaded);
 		}
 
 		[Fact]
