@@ -54,7 +54,23 @@ namespace Soccer.Tests
 			List<SceneManager.Scene> seen = RunUntilSettled();
 			Assert.Equal(new[] { SceneManager.Scene.None, SceneManager.Scene.Title }, seen);
 
-			// the title's start-up stores the server's top/top reply, shows the title, then takes the start tap
+			// the title's start-up stores the server's top/top reply and shows the title, whose BGM prefab comes from Resources
+			var sound = Singleton<indigo.SoundManager.SoundManager>.I;
+			for (int i = 0; i < 2000 && !sound.CheckSoundSourceManaged("snd_bgm_001_02_prefab"); i++)
+			{
+				EngineLoop.Frame();
+				Thread.Sleep(1);
+			}
+			Assert.True(sound.CheckSoundSourceManaged("snd_bgm_001_02_prefab"));
+			// the title's clear cache, DataManager.ClearCache as its Yes calls it (the OK dialog after it is an editor asset),
+			// resets the table versions and drops the sound prefabs
+			DataManager data = Singleton<DataManager>.I;
+			Assert.Equal(new[] { 1, 1, 1 }, new[] { data.LoadSoundSourceSettingVersion(), data.LoadTownMasterVersion(), data.LoadUniformVersion() });
+			DataManager.ClearCache();
+			Assert.Equal(new[] { 0, 0, 0 }, new[] { data.LoadSoundSourceSettingVersion(), data.LoadTownMasterVersion(), data.LoadUniformVersion() });
+			Assert.Empty(sound.SoundPrefabsDic);
+
+			// then it takes the start tap
 			bool tapped = false;
 			for (int i = 0; i < 2000 && !tapped; i++)
 			{
