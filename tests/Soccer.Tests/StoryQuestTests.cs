@@ -172,7 +172,7 @@ namespace Soccer.Tests
 			var setting = new ScenarioSettingModel.Param { ca = -1, cb = -1, cc = -1, cd = -1, ce = -1, cf = -1 };
 
 			dialog.Open();
-			dialog.Setup(1, setting, new List<ScenarioDataModelAbstract.Param> { Line("Coach", "Welcome to the club"), Line("Captain", "Let us train<stop><br>with <pname>") }, true, UI_AdvDialog.CallFrom.QuestStory);
+			dialog.Setup(1, setting, new List<ScenarioDataModelAbstract.Param> { Line("Coach", "Welcome to the club"), Line("Keeper", "One...<stop> two...<stop> three!"), Line("Captain", "Let us train<stop><br>with <pname>") }, true, UI_AdvDialog.CallFrom.QuestStory);
 			EngineLoop.Run(3);
 
 			Assert.Equal("Coach", name.text);
@@ -184,14 +184,28 @@ namespace Soccer.Tests
 			Assert.Equal("Coach", name.text);
 			dialog.OnTouchAreaClicked();
 			EngineLoop.Run(2);
+			Assert.Equal("Keeper", name.text);
+
+			// a tap at a <stop> types on to the next one; after the last, the next tap goes on
+			EngineLoop.Run(60);
+			Assert.EndsWith("<color=#00000000> two... three!</color>", text.text);
+			foreach (string shown in new[] { "<color=#00000000> three!</color>", "One... two... three!" })
+			{
+				dialog.OnTouchAreaClicked();
+				EngineLoop.Run(60);
+				Assert.EndsWith(shown, text.text);
+			}
+			Assert.Equal("Keeper", name.text);
+			dialog.OnTouchAreaClicked();
+			EngineLoop.Run(2);
 			Assert.Equal("Captain", name.text);
 
 			EngineLoop.Run(60);
-			// the line waits at its <stop> for a tap, then shows the rest, with the user's name
+			// the line waits at its <stop> for a tap, then types the rest, with the user's name
 			Assert.True(window.GetIsTalking());
 			Assert.DoesNotContain("train\r\nwith Hiro", text.text);
 			dialog.OnTouchAreaClicked();
-			EngineLoop.Run(2);
+			EngineLoop.Run(30);
 			Assert.False(window.GetIsTalking());
 			Assert.Contains("Let us train\r\nwith Hiro", text.text);
 			Assert.Equal(0, finished);

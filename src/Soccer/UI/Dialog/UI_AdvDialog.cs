@@ -150,8 +150,8 @@ namespace Soccer.UI.Dialog
 			{
 				NextLine();
 			}
-			// 表示中のタップは<stop>で止まっている台詞を進める（タップはウィンドウが受け取る）
-			else if (!mIsDispFinish && mTouchClicked)
+			// <stop>で止まっている台詞はタップで先へ（文字送り中のタップはウィンドウが受け取り、全文を表示する）
+			else if (!mIsDispFinish && mMessageWindow.GetIsMessageStop() && GetTouchAreaClickedTrg())
 			{
 				mMessageWindow.SetMessageSkip();
 			}

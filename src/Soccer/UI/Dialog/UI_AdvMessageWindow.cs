@@ -508,6 +508,14 @@ namespace Soccer.UI.Dialog
 		}
 
 		/// <summary>
+		/// stopタグで待っているか.
+		/// </summary>
+		public bool GetIsMessageStop()
+		{
+			return (m_MessageStop) && (!m_MessageStopRelease);
+		}
+
+		/// <summary>
 		/// メッセージ表示スキップ.
 		/// </summary>
 		public void SetMessageSkip()
