@@ -469,6 +469,7 @@ public class AudienceControlScript : MonoBehaviour
                 if( ChantPlayTimer < RsvChantTime ) {
                     ChantPlayTimer = RsvChantTime ;
                 }
+                RsvChant = CHANTTYPE.NONE ;
             } else {
                 // The old chant fades out over 2 s while the new one fades in over 1 s in the
                 // callback, so the two overlap.
@@ -515,11 +516,11 @@ public class AudienceControlScript : MonoBehaviour
                     {
                         // The chant is indexed by CHANTTYPE value, so ChantSoundSourceName needs
                         // an entry for each type from CHANT to CHANCE.
-                        PlayingChantSoundSource = Singleton<indigo.SoundManager.SoundManager>.I.CallSound(
+                        indigo.SoundManager.SoundSource chantSrc = Singleton<indigo.SoundManager.SoundManager>.I.CallSound(
                             ChantSoundSourceName[ (int)CHANTTYPE.CHANT ],
                             ChantChangeProc_cb1,
-                            PlayMixerGroupName, 0f )
-                            .SetVolume( ( IsHome == true ) ? ( 1.00f ) : ( 1.00f ) ) ;
+                            PlayMixerGroupName, 0f ) ;
+                        PlayingChantSoundSource = ( chantSrc != null ) ? chantSrc.SetVolume( ( IsHome == true ) ? ( 1.00f ) : ( 1.00f ) ) : null ;
                         PlayingChant = CHANTTYPE.CHANT ;
                         ChantPlayTimer = 10f + UnityEngine.Random.Range( 0f, 25f ) ;
                         EnvPlayPhase = 0 ;
