@@ -50,6 +50,7 @@ public class BlurUICreator : MonoBehaviour {
 		TextureScale.Bilinear(ss,512,512);
 
 		m_Image.texture = CreateBlurTexture (1, ss);
+		Destroy (ss);
 		m_Image.enabled = true;
 		m_Image.color = clear;
 		m_Image.DOFade(1f,0.5f);
