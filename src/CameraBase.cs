@@ -21,15 +21,15 @@ public class CameraBase : MonoBehaviour
     protected CameraMode            mCamMode;
 
 	/// <summary>
-	/// Assigning any value turns the camera on. Update and LateUpdate do nothing until this has
-	/// been assigned.
+	/// Assigning true turns the camera on and false turns it off. Update and LateUpdate do nothing
+	/// while it is off.
 	/// </summary>
 	public bool IsCameraActive {
 		get {
 			return (mIsCameraActive);
 		}
 		set {
-			mIsCameraActive = true;
+			mIsCameraActive = value;
 		}
 	}
 
