@@ -197,10 +197,10 @@ public class ChrModelManager : Singleton<ChrModelManager>
             maBodies[matNo, matPos].AddComponent<KubifuriScript>();
         }
 
-        // A slot with no head, such as a mascot or cheerleader, goes into AddRigidBody without the
-        // existing-Rigidbody check.
+        // The Rigidbody is added only once, also for a slot with no head such as a mascot or
+        // cheerleader.
         if(attachRigidBody && maBodies[matNo, matPos] != null){
-            if(maHeads[matNo, matPos] == null || maBodies[matNo, matPos].GetComponent<Rigidbody>() == null){
+            if(maBodies[matNo, matPos].GetComponent<Rigidbody>() == null){
                 AddRigidBody(maBodies[matNo, matPos]);
             }
         }
@@ -1250,7 +1250,7 @@ public class ChrModelManager : Singleton<ChrModelManager>
         // 頭
         var headInfo = ResourceInfo.Chara.CoachHead(data.headNo);
         // The coach, referee, mascot and cheerleader loaders do not stop on a missing model. A
-        // null body source makes Instantiate throw in CreateBodyModel.
+        // null body source leaves the body slot empty.
         GameObject headSrc = LoadModelSrc(headInfo.path, mBundlePointers);
 
         maHeads[matNo, matPos] = CreateHeadModel(headSrc, matPos);
@@ -1327,6 +1327,10 @@ public class ChrModelManager : Singleton<ChrModelManager>
          ***************************************/
 
         GameObject body = maBodies[matNo, matPos];
+        if (body == null)
+        {
+            return null;
+        }
         body.transform.SetParent(parentGo.transform); //ボディの親をPlayerListに変更
 
         Transform bodyTransform = null;
@@ -1626,13 +1630,9 @@ public class ChrModelManager : Singleton<ChrModelManager>
     {
         TexturePacker packer = new TexturePacker();
 
-        // When the data is already marked loaded, onComplete is never called, so the single load
-        // does not finish.
-        if (p.isLoaded)
-        {
-            return;
-        }
-        else
+        // The material belongs to this character alone, so it is packed even when the data is
+        // already marked loaded.
+        if (!p.isLoaded)
         {
             p.isLoaded = true;
         }
@@ -1730,6 +1730,11 @@ public class ChrModelManager : Singleton<ChrModelManager>
     /// </summary>
     private GameObject CreateBodyModel(GameObject mdlSrc, int texIndexNo)
     {
+        if (mdlSrc == null)
+        {
+            return null;
+        }
+
         GameObject mdlInstance = UnityEngine.Object.Instantiate(mdlSrc, VECTOR3_ZERO, QUATERNION_IDENTITY);
 
         // UVを取得して、マテリアル周りをここでごまかす対応を取る
