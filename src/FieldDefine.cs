@@ -723,7 +723,7 @@ public enum KICKID{
 	AS_219_PASS = 0,
 	AS_220_V_SHOOT_0= 0,
 	AS_220_V_SHOOT_1= 1,
-	AS_220_V_SHOOT_2 =1,
+	AS_220_V_SHOOT_2 =2,
 
 	AS_222_V_SHOOT = 0,
 
