@@ -417,6 +417,7 @@ public partial class FormManager : Singleton<FormManager>
 		mBasePos[0] = new Vector3( 0, 0, -FieldScr.ptcHEIGHT_H * 0.25f );
 		mBasePos[1] = new Vector3( 0, 0, FieldScr.ptcHEIGHT_H/2 );
 
+		mFormCurrent = new FormData[TEAM_NUM];
 		mFormCurrent[0] = mFormInFiledUserDeck[0];
 		// At kick-off team 1 uses its template formation, not the deck.
 		mFormCurrent[1] = mFormInFiled[1];
@@ -1235,6 +1236,11 @@ public partial class FormManager : Singleton<FormManager>
 		{
 			Vector3 tempvec = new Vector3( mFormInFiledUserDeck[teamNo].form_pos[i].offset.x, mFormInFiledUserDeck[teamNo].form_pos[i].offset.y, mFormInFiledUserDeck[teamNo].form_pos[i].offset.z );
 			FieldScr.ChangePtcNormPos( ref tempvec );
+			if ( teamNo == 1 )
+			{
+				tempvec.x = tempvec.x * -1.0f;
+				tempvec.z = tempvec.z * -1.0f;
+			}
 			// This converts back to deck form by halving x and flipping z. It assumes exactly 10
 			// outfield entries.
 			change_list.Add( new Vector2( tempvec.x /2.0f, (-1.0f) * tempvec.z ) );
