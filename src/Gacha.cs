@@ -322,13 +322,12 @@ public partial class Gacha : MonoBehaviour
     {
         UnloadDrawCharaAB();
         UnLoadCardAB();     
-        // Unloads the same pickup set that StepAbInit loaded, rebuilt from the current cabinet.
-        // For 11 or more cards the pick is random, so the unloaded set can differ from the loaded
-        // one.
+        // Unloads the same pickup set that StepAbInit loaded, as kept from that load.
+        // When nothing was kept, the set is rebuilt from the current cabinet.
         var targetCabinet = GetTargetCabinet(mCurrCabinetId);
 
-        var pickupCards = GetDisplayPickupCards(targetCabinet);
-        var charaLoadingList = GetCharaLoadDataList(targetCabinet, pickupCards);
+        var pickupCards = mLoadedPickupCards ?? GetDisplayPickupCards(targetCabinet);
+        var charaLoadingList = mLoadedCharaLoadingList ?? GetCharaLoadDataList(targetCabinet, pickupCards);
         ChrModelManager.I.UnloadCharacter(charaLoadingList);
 
         for (int i = 0; i < pickupCards.Count; i++)
@@ -518,6 +517,9 @@ public partial class Gacha : MonoBehaviour
 
     private bool mIsGachaDrawEnd = true;
 
+    private List<CardModel.Param> mLoadedPickupCards;
+    private List<CharaLoadData> mLoadedCharaLoadingList;
+
 
     // -----------------------
     void StepAbInit()
@@ -546,6 +548,8 @@ public partial class Gacha : MonoBehaviour
 
         var listPickupCards = GetDisplayPickupCards(cabinet);
         var charaLoadingList = GetCharaLoadDataList(cabinet, listPickupCards);
+        mLoadedPickupCards = listPickupCards;
+        mLoadedCharaLoadingList = charaLoadingList;
 
 
         // The pickup container is rebuilt on every cabinet change, so characters from the previous
