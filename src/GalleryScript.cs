@@ -54,7 +54,7 @@ public class GalleryScript : MonoBehaviour {
 			if(!bRun)
 			{
 				mNpcScript.SetAnim(ChrAnimNo.PlWalk);
-				// The remaining gap is under one frame's step, so snap exactly onto the target.
+				// The remaining horizontal gap is under one frame's step, so snap exactly onto the target.
 				this.transform.position = mTargetPos;
 				mPhase1 = Phase1.Rotation;
 			}
@@ -78,7 +78,9 @@ public class GalleryScript : MonoBehaviour {
 		// Run uses TimeManager.DeltaTime3D while the arrival threshold uses Time.deltaTime; if the
 		// two clocks differ, the last step can overshoot or stop short.
 		Run(mTargetPos, RunSpeed);
-		float dist = (this.transform.position - mTargetPos).sqrMagnitude;
+		Vector3 diff = this.transform.position - mTargetPos;
+		diff.y = 0.0f;
+		float dist = diff.sqrMagnitude;
 		// Both sides are squared so no square root is needed: at 60 fps the step is 6 * 1/60 =
 		// 0.1, so arrival is within 0.01 squared distance.
 		float minDist = Mathf.Pow(RunSpeed * Time.deltaTime, 2.0f);
