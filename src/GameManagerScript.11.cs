@@ -273,7 +273,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				}
 			}
 			
-			if (GmSpvScrs[plTmNo] != null) GmSpvScrs[0].SetAnim(ChrAnimNo.Ev000co0000, Vector3.zero, 0f);
+			if (GmSpvScrs[0] != null) GmSpvScrs[0].SetAnim(ChrAnimNo.Ev000co0000, Vector3.zero, 0f);
 			
 			// Switches to the other team: 0 becomes 1 and 1 becomes 0, so the second loop animates
 			// the opposing side.
@@ -293,7 +293,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				}
 			}
 			
-			if (GmSpvScrs[plTmNo] != null) GmSpvScrs[1].SetAnim(ChrAnimNo.Ev000co0001, Vector3.zero, 0f);
+			if (GmSpvScrs[1] != null) GmSpvScrs[1].SetAnim(ChrAnimNo.Ev000co0001, Vector3.zero, 0f);
 			
 			if (GmRefereeScrs[0] != null) GmRefereeScrs[0].SetAnim(ChrAnimNo.Ev000rf0000, Vector3.zero, 0f);
 			if (GmRefereeScrs[1] != null) GmRefereeScrs[1].SetAnim(ChrAnimNo.Ev000rf0001, Vector3.zero, 0f);
