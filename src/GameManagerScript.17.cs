@@ -321,6 +321,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			TutoPlayerPosOut();
 			TutoPlayerOtherInit();
 			plScr.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
+			pPos = plScr.transform.position;
 
 			PlMgrScr.ToPl_SetCtrlTrDisable( 0, 1, true );
 			PlMgrScr.ToPl_SetKickDisable( 0, 1, true );
