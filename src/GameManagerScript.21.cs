@@ -614,8 +614,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			else
 			{
 				var check = false;
-				// The button index is the column i, so unused ids below zero leave gaps where
-				// later buttons no longer match their column.
+				// Unused ids below zero get no button, so mKickIndex holds the button index and
+				// GetKickColumn maps it back to its column.
 				for (var i = 0; i < mBaseballPlaceInfo.mKickUse.mKickIds.GetLength(1); ++i)
 				{
 					var kickId = mBaseballPlaceInfo.mKickUse.mKickIds[positionId, i];
@@ -636,7 +636,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 						if (flag && !check)
 						{
 							// 無効化されていないキックを初期化
-							mKickIndex = i;
+							mKickIndex = kicKValid.Count;
 							check = true;
 						}
 
@@ -669,7 +669,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		private bool CheckKickIndex(int positionId, int index)
 		{
 			// Reads mKickIndex rather than the index argument, so callers set mKickIndex first.
-			var id = mBaseballPlaceInfo.mKickUse.mKickIds[positionId, mKickIndex];
+			var id = mBaseballPlaceInfo.mKickUse.mKickIds[positionId, GetKickColumn(positionId, mKickIndex)];
 			if (id != BB_DEFINE.BB_INVALID_KICK_NO)
 			{
 				if (mControlPlayer != null)
@@ -685,6 +685,25 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			}
 
 			return false;
+		}
+
+		// ボタン番号からテーブルの列へ
+		private int GetKickColumn(int positionId, int buttonIndex)
+		{
+			var count = 0;
+			for (var i = 0; i < mBaseballPlaceInfo.mKickUse.mKickIds.GetLength(1); ++i)
+			{
+				if (mBaseballPlaceInfo.mKickUse.mKickIds[positionId, i] >= 0)
+				{
+					if (count == buttonIndex)
+					{
+						return i;
+					}
+					count++;
+				}
+			}
+
+			return buttonIndex;
 		}
 
 		public void SetKickIndex(int index)
@@ -731,7 +750,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 					SetKickData();
 				}
 
-				var id = mBaseballPlaceInfo.mKickUse.mKickIds[positionId, mKickIndex];
+				var id = mBaseballPlaceInfo.mKickUse.mKickIds[positionId, GetKickColumn(positionId, mKickIndex)];
 				kickData = mBaseballPlaceInfo.mKickDatas[id];
 			}
 
