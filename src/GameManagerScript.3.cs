@@ -201,7 +201,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 				isGK = (i == teamInfo.mGkIndex); // キーパーならtrue ※このタイミングで入るのはここだけ
 			}
 			
-			if (isGK) {
+			if (!isGK) {
 				loadData.Add(new CharaLoadDataPlayer(plStatus.modelTypeFP, plStatus.modelId, plStatus.uniformIdFP, plStatus.gloveName, plStatus.spikeName, plStatus.uniformNumber,
 					0, false, CharaLoadData.CharaAnimType.InGame, null, null, null, headId: 0));
 			} else {
