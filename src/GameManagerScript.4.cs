@@ -201,7 +201,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                     int scriptAttachId = param.GetScriptAttachId(iii);
                     // The shared dictionary dedupes by effect name, so players with the same
                     // effect share one hidden instance.
-                    if (effectName != null && !effects.ContainsKey(effectName))
+                    if (!string.IsNullOrEmpty(effectName) && !effects.ContainsKey(effectName))
                     {
                         var effectPrefab = LoadModelActionSkillOmenEffect(effectName, scriptAttachId);
                         effects.Add(effectName, effectPrefab);
@@ -245,7 +245,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 {
                     string effectName = effectParams.GetEffectName(iii);
                     int scriptAttachId = effectParams.GetScriptAttachId(iii);
-                    if (effectName != null && !effects.ContainsKey(effectName))
+                    if (!string.IsNullOrEmpty(effectName) && !effects.ContainsKey(effectName))
                     {
                         var effectPrefab = LoadModelActionSkillOmenEffect(effectName, scriptAttachId);
                         effects.Add(effectName, effectPrefab);
