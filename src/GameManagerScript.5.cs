@@ -419,10 +419,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				{
 					gameResultData.AddEventShoot(MatchPeriod, MtcPlayGameSec, GameSide.Opponent, (PlayerIndexNo)T1PlDeckIndexs[plNo], kickInfoId, isPa);
 				}
+				// tmNo must be a valid index into MtcStatsShoot.
+				MtcStatsShoot[tmNo]++;
 			}
-			// The shot count is raised whether or not a replay is playing, because it sits outside
-			// the replay check. tmNo must therefore be a valid index into MtcStatsShoot.
-			MtcStatsShoot[tmNo]++;
 		}
 	}
 
