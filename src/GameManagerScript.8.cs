@@ -635,7 +635,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 {
                     if (mPData.plScrIndex == ms_no[j])
                     {   
-                        if (mPData.plScrIndex >= 0)
+                        if (mPData.plScrIndex >= 0 && Array.IndexOf(cpuBenchCatIndices, mPData.plScrIndex, 0, benchCnt) < 0)
                         {
                             cpuBenchCatIndices[benchCnt] = mPData.plScrIndex;
                             cpuBenchCatPriority[benchCnt] = mPData.plCategory;
