@@ -132,10 +132,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 				gameMgr.StartCoroutine(PlayTelop(ModelUIManager.ModelType.Baseball_Score89, false, callback));
 				break;
 			}
-			// The flash caption is always started with the same callback, so for scores 1 to 9 the
-			// callback runs twice, once per coroutine; for any other score it runs once, after the
-			// flash only.
-			gameMgr.StartCoroutine(PlayTelop(ModelUIManager.ModelType.Baseball_ScoreFlash, false, callback));
+			// For scores 1 to 9 the callback runs once, after the score caption; for any other
+			// score it runs once, after the flash only.
+			gameMgr.StartCoroutine(PlayTelop(ModelUIManager.ModelType.Baseball_ScoreFlash, false, (score >= 1 && score <= 9) ? null : callback));
 		}
 
 		/// <summary>
@@ -196,10 +195,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			}
 
 			if (se) Singleton<SoundUtil>.I.CallSysSE_TrainingDispTime();
-			// The callback runs here at once, whatever sec is, and PlayTelop also runs it after
-			// the caption ends, so for 0 to 10 and 30 it fires twice; callers must tolerate a
-			// repeated call.
-			if (callback != null)
+			// The callback runs here at once only when no caption was started; for 0 to 10 and 30
+			// PlayTelop runs it once after the caption ends.
+			if (!se && callback != null)
 			{
 				callback();
 			}
