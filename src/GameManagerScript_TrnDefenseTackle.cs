@@ -373,7 +373,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             {
                 // The phase moves on before BeginInGame so this start runs only once. The callback
                 // then sets RUN after the countdown finishes.
-                this.SetPhase1((int)IN_GAME_PHASE.RESTART);
+                this.SetPhase1((int)IN_GAME_PHASE.WAIT);
 
                 AllEnemyDamageOff();
                 this.BeginInGame(() =>
