@@ -17,12 +17,12 @@ public class KickTargetNewOnePanel : KickTargetOnePanel
 
 	protected override void OnCollisionEnter (Collision collision)
 	{
-		// Only the first collision reports the hit; later layer 9 contacts just switch the
+		// Only the first layer 9 collision reports the hit; later layer 9 contacts just switch the
 		// collider off so the ball passes through the falling panel.
 		if (wasHit) {
 			if (collision.gameObject.layer == 9)
 				mCollider.enabled = false;
-		} else {
+		} else if (collision.gameObject.layer == 9) {
 			wasHit = true;
 			base.OnCollisionEnter (collision);
 		}
