@@ -377,9 +377,16 @@ public class KickTargetPanels : MonoBehaviour
 			{
 				if( mOnePanels[t,i] != null )
 				{
-					// Init on every pool panel, including unused ones, reactivates and arms all of
-					// them.
-					mOnePanels[t,i].Init();
+					// Init reactivates and arms the panels of the chosen layout; the other pool
+					// panels are hidden.
+					if( t == pt )
+					{
+						mOnePanels[t,i].Init();
+					}
+					else
+					{
+						mOnePanels[t,i].gameObject.SetActive( false );
+					}
 				}
 			}
 		}
