@@ -49,8 +49,7 @@ public class KubifuriScript : MonoBehaviour
 
 
 	/// <summary>
-	/// Captured once at start in world space and then used in the root's local frame, so they
-	/// assume the root's starting rotation.
+	/// Set once at start in the root's local frame, the same frame as the local look vectors.
 	/// </summary>
 	private Vector3 mReferenceLookDir = Vector3.zero;
 	private Vector3 mReferenceUpDir = Vector3.zero;
@@ -124,8 +123,8 @@ public class KubifuriScript : MonoBehaviour
 		mLastTr = chestTr.transform.GetTargetTransformEq("head");
 		
 
-		mReferenceLookDir = mRootNodeTr.rotation * Vector3.forward.normalized;
-		mReferenceUpDir = mRootNodeTr.rotation * Vector3.up.normalized;
+		mReferenceLookDir = Vector3.forward.normalized;
+		mReferenceUpDir = Vector3.up.normalized;
 
 		//--------------------------
 		mAngleH = 0.0f;
