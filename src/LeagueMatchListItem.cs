@@ -95,7 +95,7 @@ public class LeagueMatchListItem : MonoBehaviour {
 			m_TeamName.text = UserData.Name;
 			m_UserName.text = UserData.UserName;
 			// The power figure comes from opp, not UserData, even inside the user block.
-			m_TotalPower.text = string.Format("{0}",opp.StatusTotalValue);
+			if(opp != null) m_TotalPower.text = string.Format("{0}",opp.StatusTotalValue);
 			m_Level.text = UserData.Level.ToString();
 			m_Message.text = UserData.AppealComment;
 		}
