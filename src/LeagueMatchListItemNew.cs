@@ -70,7 +70,7 @@ public class LeagueMatchListItemNew : MonoBehaviour {
 			m_TeamName.text = UserData.Name;
 			m_UserName.text = UserData.UserName;
 			// The power figure is read from opp inside the UserData block.
-			m_TotalPower.text = string.Format("{0}",opp.StatusTotalValue);
+			if(opp != null) m_TotalPower.text = string.Format("{0}",opp.StatusTotalValue);
 			m_Message.text = UserData.AppealComment;
 		}
 		
