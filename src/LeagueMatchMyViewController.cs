@@ -70,6 +70,11 @@ public class LeagueMatchMyViewController : MonoBehaviour
             }
             else
             {
+                if (m_EffectCoroutine != null)
+                {
+                    StopCoroutine(m_EffectCoroutine);
+                    m_EffectCoroutine = null;
+                }
                 mBonusLabel.text = "自総合力ボーナス";
                 mBonus.text = string.Format("{0}%", userLeague.Bonus);
             }
