@@ -135,16 +135,16 @@ public class MaterialBinder : MonoBehaviour {
 		// ------------------------------
 		if( mInsertBlock == 0 )
 		{
-			mListMaterial.Add( new Material( Shader.Find("Unlit/Texture") ) );
-
 			if( mBlockMax <= mListPackTargetTexture.Count )
 			{
 				BindTexture((bool success)=>{
+					mListMaterial.Add( new Material( Shader.Find("Unlit/Texture") ) );
 					onBoundTexture();
 				});
 			}
 			else
 			{
+				mListMaterial.Add( new Material( Shader.Find("Unlit/Texture") ) );
 				onBoundTexture();
 			}
 		}
@@ -298,6 +298,8 @@ public class MaterialBinder : MonoBehaviour {
 				nuv[ k ] = new Vector2( uv[ k ].x * baseUvWidth + uvStartX, uv[ k ].y * baseUvWidth - uvStartY );
 			}
 
+			mf.mesh.uv = nuv;
+
 			// The instances point at the old mesh and must be built before mf.mesh is replaced.
 			List<CombineInstance> listCI = new List<CombineInstance>();
 			
@@ -313,7 +315,6 @@ public class MaterialBinder : MonoBehaviour {
 			mf.mesh = new Mesh();
 			// Submeshes merge into one, so the single atlas material covers the whole mesh.
 			mf.sharedMesh.CombineMeshes( listCI.ToArray(), true, false );
-			mf.sharedMesh.uv = nuv;
 		}
 	}
 
@@ -400,7 +401,7 @@ public class MaterialBinder : MonoBehaviour {
 				else
 				{
 					// Jenkinsビルド（？）したときだけ必要とかあるから、無いと止まる
-					if( renderer.material.shader == null )
+					if( renderer.materials[ n ].shader == null )
 					{
 						renderer.materials[ n ].shader = Shader.Find( "Unlit/Texture" );
 					}
