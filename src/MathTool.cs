@@ -89,9 +89,8 @@ class MathTool
 		// B's line crosses.
 		var nCross  = nCross0 + nCross1;
 
-		// The threshold is absolute, so short segments are rejected too. Two perpendicular unit
-		// segments give exactly 1 and return false.
-		if( 1.0f < Mathf.Abs( nCross ) )
+		// Parallel segments give zero and are rejected.
+		if( 0.0f != nCross )
 		{
 			var nRate = nCross0 / nCross;
 			if( IsCrossXZ( vA0, vA1, vB0, vB1 ) )
