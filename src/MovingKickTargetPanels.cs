@@ -43,7 +43,7 @@ public class MovingKickTargetPanels : KickTargetPanels {
 	#region Private Methods
 
 	/// <summary>
-	/// Unlisted counts fall back to Num2. With fewer than two visible panels it ends at once
+	/// Unlisted counts fall back to Num2. With fewer than two visible panels it ends after one frame
 	/// without moving anything.
 	/// </summary>
 	public IEnumerator SwitchPanels(int num) {
@@ -82,6 +82,7 @@ public class MovingKickTargetPanels : KickTargetPanels {
 			}
 		}
 		if (activePanels.Count < 2) {
+			yield return null;
 			switchRoutine = null;
 			yield break;
 		}
