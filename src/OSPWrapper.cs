@@ -254,6 +254,7 @@ public class OSPWrapper : Singleton<OSPWrapper>
     /// </summary>
     private IEnumerator _CheckPlayingJingle(float audioLength)
     {
+        this.pendingJingles++;
         audioMixer.TransitionToSnapshots(new AudioMixerSnapshot[]
         {
 			this.AudioMixerSnapShotSet[SNAPSHOT_MASTER],
@@ -265,6 +266,7 @@ public class OSPWrapper : Singleton<OSPWrapper>
 		}, SNAPSHOT_TRANSITION_TIME);
 
         yield return new WaitForSeconds(audioLength);
+        this.pendingJingles--;
 
         // A reset made during the wait already restored the master snapshot; the flag is cleared
         // here so only one pending jingle skips its release.
@@ -286,6 +288,7 @@ public class OSPWrapper : Singleton<OSPWrapper>
     }
 
     private bool mixerReset = false;
+    private int pendingJingles = 0;
     /// <summary>
     /// Restores the master mix at once and marks that the next finishing jingle must not blend
     /// again.
@@ -302,7 +305,7 @@ public class OSPWrapper : Singleton<OSPWrapper>
 			0f,
 		}, SNAPSHOT_TRANSITION_TIME);
 
-        this.mixerReset = true;
+        this.mixerReset = this.pendingJingles > 0;
     }
 
     public void PausingSound(bool pause)
@@ -380,6 +383,8 @@ public class OSPWrapper : Singleton<OSPWrapper>
     }
 
     private bool isCrossFading = false;
+    private bool stopAfterCrossFade = false;
+    private float stopAfterCrossFadeTime = 0.5f;
 
     IEnumerator CrossFadeBGM_Impl(SoundKey soundKey,float fadeTime = 0.5f)
     {
@@ -445,6 +450,13 @@ public class OSPWrapper : Singleton<OSPWrapper>
         this.BGM_Right = New_BGM_RightSource;
 
         isCrossFading = false;
+        if (stopAfterCrossFade)
+        {
+            stopAfterCrossFade = false;
+            this.BGM_Left.DOKill();
+            this.BGM_Right.DOKill();
+            StopBGM(stopAfterCrossFadeTime);
+        }
         yield break;
     }
 
@@ -453,6 +465,11 @@ public class OSPWrapper : Singleton<OSPWrapper>
     /// </summary>
     public void StopBGM(float fadeTime = 0.5f)
     {
+        if (isCrossFading)
+        {
+            stopAfterCrossFade = true;
+            stopAfterCrossFadeTime = fadeTime;
+        }
         StopCrossFadeBGM();
 
         this.BGM_Left.DOFade(0.0f, fadeTime).OnComplete(() =>
@@ -478,9 +495,9 @@ public class OSPWrapper : Singleton<OSPWrapper>
 
         foreach (var src in AudioTracks)
         {
-            // Compares the clip name with the track object's name and that track's playback time
-            // against the real clock.
-            if (data.Sound.name == src.name && (now - src.time) < SUPPRESSING_TIME)
+            // A track with the same clip that was started less than the window ago counts as a
+            // repeat; the track's time is the real time of its play call.
+            if (data.Sound == src.clip && (now - src.time) < SUPPRESSING_TIME)
             {
                 return true;
             }
