@@ -146,8 +146,9 @@ public class PlayByPlayVoiceControlScript : MonoBehaviour {
 			}
 			EndIndex.Add( i );
 		}
-		// Every index is collected, and removing by the stored index while the list shrinks skips
-		// entries. The list is not cleared after this loop.
+		// Every index is collected and removed from the highest down, so each stored index stays
+		// valid while the list shrinks.
+		EndIndex.Reverse();
 		foreach( var wkindex in EndIndex ) {
 			var data = PlayingVoices[wkindex];
 			PlayingVoices.Remove( data );
