@@ -1264,8 +1264,8 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 			// s has passed since the last change.
 			if( camUpFlag || CtrlPlOffeNoChg ) {
 				if( !CtrlPlOffeNoChg ) {
-					if( CtrlPlCandidate != ControlPlayer ) {
-					// Assumes a control player already exists whenever a candidate is found.
+					if( ControlPlayerScr != null && CtrlPlCandidate != ControlPlayer ) {
+					// Compares against the current control player, when one exists.
 					float dist = ControlPlayerScr.toTBallDistXZ - PlayerScrs[TEAM0,CtrlPlCandidate].toTBallDistXZ;
 						if( dist >= CTRL_PL_CK_DIST ) {
 							SetControlPlayer( CtrlPlCandidate );
@@ -1344,13 +1344,13 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 							float maxCtrlTime = CTRL_PL_CHG_DEF_TIME;
 							// Hold time is 0.7 s, or 1.7 s while the opposing keeper holds the
 							// ball in a match. The switch then also needs the two distances to
-							// differ by at least 1.
+							// differ by at least 1 when a control player exists.
 							if( GameMgrScr.IsMatchGame() && IsKeeperKeepBall( TEAM1 ) ) {
 								maxCtrlTime = CTRL_PL_CHG_DEF_GK_TIME;
 							}
 							if( CtrlPlChgTimer > maxCtrlTime ) {
-								float targetDist = -1;
-								if( PlayerScrs[TEAM0,ControlPlayer] != null ) {
+								float targetDist = ( ControlPlayer == PL_NONE ) ? 1 : -1;
+								if( ControlPlayer != PL_NONE && PlayerScrs[TEAM0,ControlPlayer] != null ) {
 									targetDist = Mathf.Abs(PlayerScrs[TEAM0,ControlPlayer].toTBallDistXZ - PlayerScrs[TEAM0,CtrlPlCandidate].toTBallDistXZ);
 								}
 								if( targetDist >= 1 ) {
@@ -1453,7 +1453,7 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 			offsideOk = true;
 			CtrlPlMakeTmpBuff( dmgOk, keprOk, keppHumOk, offsideOk );
 			if( CtrlPlTmpBuffNum == 0 ) {
-				keprOk = false;
+				keprOk = true;
 				CtrlPlMakeTmpBuff( dmgOk, keprOk, keppHumOk, offsideOk );
 				if( CtrlPlTmpBuffNum == 0 ) {
 					return;
@@ -2368,12 +2368,14 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 
 		//審判による余裕
 		float margin = 0f;
-		switch( matchModel.match.referee.Id ) {
-		case 0:	margin = 1f;	break;
-		case 1:	margin = 0.75f;	break;
-		case 2:	margin = 0.5f;	break;
-		case 3:	margin = 0.25f;	break;
-		case 4:	margin = 0f;	break;
+		if( matchModel.match.referee != null ) {
+			switch( matchModel.match.referee.Id ) {
+			case 0:	margin = 1f;	break;
+			case 1:	margin = 0.75f;	break;
+			case 2:	margin = 0.5f;	break;
+			case 3:	margin = 0.25f;	break;
+			case 4:	margin = 0f;	break;
+			}
 		}
 		linePos.z -= margin;
 		return linePos;
@@ -2422,12 +2424,14 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 
 		//審判による余裕
 		float margin = 0f;
-		switch( matchModel.match.referee.Id ) {
-		case 0:	margin = 1f;	break;
-		case 1:	margin = 0.75f;	break;
-		case 2:	margin = 0.5f;	break;
-		case 3:	margin = 0.25f;	break;
-		case 4:	margin = 0f;	break;
+		if( matchModel.match.referee != null ) {
+			switch( matchModel.match.referee.Id ) {
+			case 0:	margin = 1f;	break;
+			case 1:	margin = 0.75f;	break;
+			case 2:	margin = 0.5f;	break;
+			case 3:	margin = 0.25f;	break;
+			case 4:	margin = 0f;	break;
+			}
 		}
 		linePos.z += margin;
 		return linePos;
@@ -2715,9 +2719,7 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 
 	public void SetNoBallCahseTimer( float tim )
 	{
-		if( NoBallChaseTimer >= 0f ) {
-			NoBallChaseTimer = tim;
-		}
+		NoBallChaseTimer = tim;
 	}
 
 	public bool IsNoBallCahse()
