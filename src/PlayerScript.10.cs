@@ -144,9 +144,9 @@ public partial class PlayerScript : MonoBehaviour {
             float limDist           = 25.0f * Param.passPower;      // 普通パスで許容できる距離
             float tapDist           =  12.0f * Param.passPower;     // この距離以内のパスはタップでいける
             if(AIPassTargets[i].trgtDst<limDist) {                  // 普通パスで行ける範囲か？
-                // Tap is chosen only for the band from tapDist up to limDist, e.g. passPower 1
-                // gives taps from 12 m to under 25 m; shorter ones stay normal passes.
-                if(enable && AIPassTargets[i].trgtDst>=tapDist){    // タップ可能か？
+                // Tap is chosen only for targets closer than tapDist, e.g. passPower 1 gives taps
+                // under 12 m; from 12 m to under 25 m they stay normal passes.
+                if(enable && AIPassTargets[i].trgtDst<tapDist){     // タップ可能か？
                     AIPassTargets[i].contrast = false;
                     AIPassTargets[i].tapFlag = true;
                 } else {                                            // 普通パス
@@ -479,10 +479,9 @@ public partial class PlayerScript : MonoBehaviour {
 
                     if(UnityEngine.Random.Range(0f,1f)<rate) {
                         retBl = true;
-                        // Only a success is cached; after a failure AiIsCkVPassRes keeps its
-                        // earlier value.
-                        AiIsCkVPassRes = retBl;
                     }
+                    // The result of each roll, success or failure, is cached.
+                    AiIsCkVPassRes = retBl;
                 }
             } else {
                 AiIsCkVPassRate = false;
