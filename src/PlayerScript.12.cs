@@ -190,11 +190,11 @@ public partial class PlayerScript : MonoBehaviour
 			}
 			break;
 		case 2:
-			mPhase1++;
-			// The freeze timer starts at 0.3 rather than 0, so the freeze lasts 0.3 s less than
-			// gkResponseFreezeTime. For example, 1.0 gives 0.7 s.
-			mTimer1 = 0.3f;
 			if (IsMotionEnd ()) {
+				mPhase1++;
+				// The freeze timer starts at 0.3 rather than 0, so the freeze lasts 0.3 s less than
+				// gkResponseFreezeTime. For example, 1.0 gives 0.7 s.
+				mTimer1 = 0.3f;
 				actionEffectOFF ();
 				switch (GkAsSaveJmpType) {
 				case GK_JMP_TYPE.GK_JUMP_LEFT:
@@ -483,7 +483,7 @@ public partial class PlayerScript : MonoBehaviour
 					position.z += ((PlayerTm == 0) ? 0.5f : -0.5f);
 					float num = Mathf.Abs(position.y - position2.y);
 					position2.y = position.y;
-					float x = (plBallScr._transform.position - position).magnitude;
+					float x = (position2 - position).magnitude;
 					// The punch fires when the ball is within 3 vertically and within 3 in
 					// distance of the reach point, or when the collision trigger has already
 					// registered a hit.
