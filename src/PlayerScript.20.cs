@@ -1542,8 +1542,8 @@ public partial class PlayerScript : MonoBehaviour
                 {
                     mTimer1 -= TimeManager.I.DeltaTime3D;
                     // The angry animation starts after a RUN_INT_OFF_SPD delay. The keeper keeps
-                    // turning toward the ball meanwhile. mPhase1 is not advanced here, so
-                    // SetAnimNo is expected to move it on.
+                    // turning toward the ball meanwhile. mPhase1 is advanced when the animation
+                    // starts.
                     if (mTimer1 < 0)
                     {
                         // gkAngerKind must be 0 to 2. Any other value keeps Gka0600, and in phase
@@ -1560,6 +1560,7 @@ public partial class PlayerScript : MonoBehaviour
                                 an = ChrAnimNo.Gka0604;
                                 break;
                         }
+                        ++mPhase1;
                         SetAnimNo(an);
                     }
 
