@@ -270,7 +270,7 @@ public partial class PlayerScript : MonoBehaviour
             // パラメータ無効
             return Param.shootHeadBlur;
         }
-        return Param.shootBlur;
+        return Param.shootHeadBlur;
     }
 
     /**
@@ -1116,7 +1116,7 @@ public partial class PlayerScript : MonoBehaviour
             }
         }
 
-        return false;
+        return act;
     }
 
     /**
