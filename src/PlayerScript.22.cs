@@ -1002,7 +1002,7 @@ public partial class PlayerScript : MonoBehaviour
 		for(int tmIdx=0; tmIdx<PlayerManagerScript.TEAM_NUM; tmIdx++){
 			for(int plIdx=0; plIdx<PlayerManagerScript.TEAM_PLAYER_NUM; plIdx++){
 				
-				if(tmIdx == PlayerTm || plIdx == PlayerNo){
+				if(tmIdx == PlayerTm && plIdx == PlayerNo){
 					continue;
 				}
 				
