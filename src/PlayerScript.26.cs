@@ -275,7 +275,7 @@ public partial class PlayerScript : MonoBehaviour
 				// When the player's bearing to the ball is within 30° of the marking bearing, the
 				// target is swung 45° away on the opposite side. Otherwise the run would pass
 				// through the ball carrier.
-				num4 -= num2;
+				num4 = Mathf.DeltaAngle(num2, num4);
 				if (num4 > -30f && num4 < 30f)
 				{
 					if (num4 > 0f)
