@@ -1097,7 +1097,7 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			// Subtracting the facing makes the angle relative to the body. For example, a target
 			// at 100 with facing 90 gives 10, which counts as ahead.
-			num -= plChrDirAngYD;
+			num = Mathf.Repeat(num - plChrDirAngYD, 360f);
 			if (num < 0f)
 			{
 				num += 360f;
