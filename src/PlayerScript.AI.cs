@@ -657,10 +657,9 @@ public partial class PlayerScript : MonoBehaviour
 	// AICmd - フォームランオフコマンド.
 	private bool AIFormRunOff()
 	{
-		// This has room for only three players, while the loop below scans numbers 1 to 10. More
-		// than three non-null opponents would overflow the array. The later loop over i < 3 needs
-		// all three slots filled.
-		PlayerScript[] deffender=new PlayerScript[3];	// ボールを持たれてるチームメイトのディフェンダー.
+		// This has room for every player the loop below scans, numbers 1 to 10. The later loop
+		// over i < 3 needs the first three slots filled.
+		PlayerScript[] deffender=new PlayerScript[10];	// ボールを持たれてるチームメイトのディフェンダー.
 		PlayerScript chPlSaki = null;
 		PlayerScript chPlGole = null;
 		Vector3 trgPos=Vector3.zero;
@@ -975,7 +974,7 @@ public partial class PlayerScript : MonoBehaviour
 						}
 						else
 						{
-							trgPos.z=-20.0f + (zz*10.0f);
+							trgPos.z=20.0f - (zz*10.0f);
 						}
 					}
 					else
@@ -1014,8 +1013,8 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		BallScript ballscr=PlMgrScr.GetPlBallScr();
 		
-		PlayerScript[] def=new PlayerScript[3];
-		PlayerScript[] offe=new PlayerScript[3];
+		PlayerScript[] def=new PlayerScript[10];
+		PlayerScript[] offe=new PlayerScript[10];
 		
 		//ディフェンダー吸いだし.
 		int pcnt=0;
