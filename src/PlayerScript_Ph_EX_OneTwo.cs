@@ -321,8 +321,9 @@ public partial class PlayerScript : MonoBehaviour {
 			}
 			break;
 		case 4:
-			// The final phase does nothing, so leaving it depends on phase changes made outside
-			// this method.
+			// The final phase ends the skill and returns to waiting.
+			actionEffectOFF ();
+			PlSetPhase (PlMovePhase.PLM_WAIT, 0, 0);
 			break;
 		}
 	}
