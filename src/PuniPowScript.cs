@@ -296,7 +296,7 @@ public class PuniPowScript : MonoBehaviour
 		FmPosTween =
 			FlkMarkGo
 				.transform
-				.DOMove( pos, 0.50f )
+				.DOLocalMove( pos, 0.50f )
 				.SetEase( Ease.OutCirc )
 				.SetUpdate( true );
 
