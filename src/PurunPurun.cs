@@ -115,8 +115,8 @@ public class PurunPurun : MonoBehaviour
 
 	private void Init()
 	{
-		mReferenceLookDir = rootTr.rotation * mInitFrontDir.normalized;
-		mReferenceUpDir = rootTr.rotation * Vector3.up.normalized;
+		mReferenceLookDir = mInitFrontDir.normalized;
+		mReferenceUpDir = Vector3.up.normalized;
 		mDirUp = mReferenceUpDir;
 
 		//胸の移動場所
