@@ -450,7 +450,7 @@ public partial class QuestMapBase : MonoBehaviour
                                 // character (3010).
                                 renderer.sharedMaterial.renderQueue = 4000;
                             }
-                            tapObjects.Add(tapObjIds[j], gameObject);
+                            tapObjects[tapObjIds[j]] = gameObject;
                         }
                     }
                 }
@@ -463,8 +463,9 @@ public partial class QuestMapBase : MonoBehaviour
             GameObject newRoad = CreateRoad(bossUi, roadUi, secretRoad, openSecretNumber > 0);
             GameObject newIcon = CreateIcon(iconNew, icClear, icComp);
             // Second call, now that areas and icons exist, so the current stage and new stages get
-            // their animator states.
-            SetNodeIndex(nodeIndex);
+            // their animator states. nodeIndex was found in area_list order, so it is mapped to the
+            // same node's position in the sorted list.
+            SetNodeIndex(area_list.Count > 0 ? mQuestAreaNodes.IndexOf(area_list[nodeIndex]) : nodeIndex);
             // mNodeIndex must be a valid index into the sorted node list or this throws.
             CreatePlayer(mQuestAreaNodes[mNodeIndex], person, plLoadData, ballModel);
             InitCamera(isAnimStartCamera, delegate
