@@ -104,7 +104,7 @@ public class QuestMapCamera : MonoBehaviour {
 		// applied.
 		SetAngleType(AngleType.Up, false);
 		transform.position = startPos;
-		SetAngleType(startAngle, false);
+		SetAngleType(startAngle, startPos, false);
 		mIsMoveTarget = true;
 		mMoveTargetPos = targetPos;
 		mCameraPos.localPosition = Vector3.back * startCameraHight;
