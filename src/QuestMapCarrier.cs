@@ -75,6 +75,6 @@ public class QuestMapCarrier : MonoBehaviour {
 
 	public void CompleteTween()
 	{
-		DG.Tweening.DOTween.Complete(this.gameObject);
+		DG.Tweening.DOTween.Complete(this.transform);
 	}
 }
