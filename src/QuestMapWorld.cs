@@ -393,10 +393,10 @@ public class QuestMapWorld : MonoBehaviour
 			}
 			// This call runs before any areas, icons or emblems exist, so it only stores the
 			// index; the second call after they are built applies the animator states.
-			SetNodeIndex(idx);
-			// Nodes are re-sorted by id here, but idx was found in world_list order, so mNodeIndex
-			// points into the sorted list only when world_list was already in id order.
+			// Nodes are re-sorted by id here; idx was found in world_list order, so it is mapped
+			// to the same node's position in the sorted list.
 			CreateQuestWorldNode(world_list);
+			SetNodeIndex(world_list.Count > 0 ? mQuestWorldNodes.IndexOf(world_list[idx]) : idx);
 			CreateMap(worldMap, cloudObj);
 			GameObject icon = CreateIcon(newObj, clearObj, compObj, (openNewWorld == 1));
 			GameObject emblemAnim = CreateEmblem((openNewWorld == 1));
@@ -668,16 +668,16 @@ public class QuestMapWorld : MonoBehaviour
 		}else{
 			SetNodeIndex(mQuestWorldNodes.IndexOf(questWorldNode));
 			
-			// mNodeIndex indexes mQuestWorldNodes but is reused on mQuestMapAreas; areas exist
-			// only for nodes not Unchallenged, so the two line up only when no Unchallenged node
-			// comes before this one.
-			mQuestMapChr.RequestRunVec3(mQuestMapAreas[mNodeIndex].transform.position, PLAYER_RUN_SPEED, () =>
+			// Areas exist only for nodes not Unchallenged, so the area is looked up by its node
+			// index rather than by list position.
+			QuestMapArea targetArea = mQuestMapAreas.Find((m)=>m.Index == mNodeIndex);
+			mQuestMapChr.RequestRunVec3(targetArea.transform.position, PLAYER_RUN_SPEED, () =>
 			{
 				Singleton<UIManager>.I.UIFade.SetInputOn();
 				SetPhase(Phase.InAreaMap);
 			});
 			InputDisable();
-			mMapCamera.MoveTargetLerp(mQuestMapAreas[mNodeIndex].transform.position, InputEnable);
+			mMapCamera.MoveTargetLerp(targetArea.transform.position, InputEnable);
 
 			Soccer.Common.Util.Action.Call<int, bool>(this.onPreSelectStage, questWorldNode.teamId, false);
 		}
@@ -987,7 +987,7 @@ public class QuestMapWorld : MonoBehaviour
 
 	/// <summary>
 	/// Searches by team id in sorted-node order, then runs the character to that area and enters
-	/// the area map. Uses the same node/area index pairing as RequestWorldNode.
+	/// the area map. Runs to the node's own position, so no area is needed.
 	/// </summary>
 	public void ForcusTarget(int team_id)
 	{
@@ -1004,7 +1004,7 @@ public class QuestMapWorld : MonoBehaviour
 				}
 				
 				
-				mQuestMapChr.RequestRunVec3(mQuestMapAreas[mNodeIndex].transform.position, PLAYER_RUN_SPEED, () =>
+				mQuestMapChr.RequestRunVec2(mQuestWorldNodes[i].position, PLAYER_RUN_SPEED, () =>
 				{
 					mMapCamera.SetObjectTarget(false, null);
 					InputEnable();
