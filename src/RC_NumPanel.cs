@@ -138,11 +138,11 @@ public class RC_NumPanel : MonoBehaviour
     /// <summary>値.</summary>
     private void CheckIndex()
     {
-        // Values wrap instead of clamping: below the minimum jumps to the maximum, at or above the
-        // maximum jumps to the minimum. With Min 0 and Max 1, pressing +1 from 0 gives 1, which
-        // wraps back to 0.
+        // Values wrap instead of clamping: below the minimum jumps to one less than the maximum, at
+        // or above the maximum jumps to the minimum. With Min 0 and Max 1, pressing +1 from 0 gives
+        // 1, which wraps back to 0.
         if (this.CurrValue < this.MinValue) {
-            this.CurrValue = this.MaxValue;
+            this.CurrValue = this.MaxValue - 1;
         } else if (this.MaxValue <= this.CurrValue) {
             this.CurrValue = this.MinValue;
         }
