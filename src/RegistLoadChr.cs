@@ -81,6 +81,7 @@ public class RegistLoadChr : MonoBehaviour {
 					P.ChangeState (StateID.WaitLoad);
 					return;
 				}
+				P.isLoad = false;
 				System.GC.Collect ();
 				//ロード終わったからモデル作る。
 				ChrModelManager.I.LoadCharacterSingle (( GameObject firstCharacter) => {
