@@ -71,8 +71,8 @@ public class RouChr : MonoBehaviour
                     // Turns a fraction of the way each frame toward the camera in the XZ plane, so
                     // the character eases round rather than snapping.
                     TownChr.RotTarPosXZ(gameObject, mCamScr.transform.position, 0.2f);
-                    // mTimer1 is never advanced in this class, so this exit depends on it changing
-                    // elsewhere.
+                    // mTimer1 advances by frame time here, so this step ends after two seconds.
+                    mTimer1 += Time.deltaTime;
                     if(2.0f < mTimer1)
                     {
                         mStep1++;
