@@ -219,10 +219,10 @@ public class RouItemPanel : MonoBehaviour
                         pos.y = mPopStartY;
                         transform.position = pos;
                         // Each landing keeps 90% of the speed and flips it upward, so the bounce
-                        // decays until under 0.01.
+                        // decays until one frame of gravity would cancel it.
                         mPopVelY *= 0.9f;
                         mPopVelY *= -1.0f;
-                        if (mPopVelY < 0.01f)
+                        if (mPopVelY < 3.0f)
                         {
                             mStep1++;
                         }
