@@ -405,7 +405,7 @@ namespace Soccer.Common
 				// ':'-separated parts, and only "browser" or "scene" URLs are handled.
 				if (popup.YesURL == string.Empty)
 				{
-					Util.Action.Call(callback);
+					CheckAndShowPopupList(popupList, index + 1, callback);
 				}
 				else
 				{
@@ -427,7 +427,7 @@ namespace Soccer.Common
 				// Same rule as yesCallback, applied to NoURL.
 				if (popup.NoURL == string.Empty)
 				{
-					Util.Action.Call(callback);
+					CheckAndShowPopupList(popupList, index + 1, callback);
 				}
 				else
 				{
@@ -449,7 +449,7 @@ namespace Soccer.Common
 			{
 				if (popup.YesURL == string.Empty)
 				{
-					Util.Action.Call(callback);
+					CheckAndShowPopupList(popupList, index + 1, callback);
 				}
 				else
 				{
