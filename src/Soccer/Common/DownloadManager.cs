@@ -180,9 +180,10 @@ namespace Soccer.Common
 						default:
 							int errorCode = 0;
 							// Assumes the exception message starts with a three-digit status; for
-							// example "404 ..." yields error 300404. A message shorter than three
-							// characters throws here.
-							if (int.TryParse(req.Exception.Message.Substring(0, 3), out errorCode))
+							// example "404 ..." yields error 300404. A missing exception or a message
+							// shorter than three characters is treated as DetectAssetHttpError.
+							if (req.Exception != null && req.Exception.Message != null && req.Exception.Message.Length >= 3 &&
+								int.TryParse(req.Exception.Message.Substring(0, 3), out errorCode))
 							{
 								error = (Network.Error)(300000 + errorCode);
 							}
