@@ -50,7 +50,7 @@ namespace Soccer.Common
 
                 // 現在のデッキ情報を取得
                 supervisionOrder1 = nowDeck.supervisionOrder1;
-                // offenseStyle is not copied from nowDeck and keeps 0, unlike defenseStyle.
+                offenseStyle = nowDeck.offenseStyle;
                 supervisionOrder2 = nowDeck.supervisionOrder2;
                 supervisionOrder3 = nowDeck.supervisionOrder3;
                 // nowDeck is dereferenced with no null check, so a null deck throws here.
