@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -47,7 +48,7 @@ namespace Soccer.Common
 			int        areaType     = -1;
 			// Each pass reads one tag or none, then always consumes values for the current type,
 			// so at least one recognised tag must come first; a leading value with type -1 is
-			// skipped by neither switch and loops forever.
+			// skipped without being read.
 			for (int cnt = 0; cnt < value.Length; )
 			{
 				string str = value[cnt];
@@ -134,69 +135,72 @@ namespace Soccer.Common
 					case 0: // OB
 						// Table coordinates are moved into scene space: x minus 32, z mirrored
 						// from 47, and a fixed height of 0.3. For example 32,40 gives (0, 0.3, 7).
-						obPos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						obPos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 1: // OS
-						osPos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						osPos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 2: // ST
-						stPos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						stPos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 3: // RE
-						rePos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						rePos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 4: // CR
-						crPos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						crPos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 5: // CY
-						cyPos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						cyPos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 6: // CB
-						cbPos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						cbPos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 7: // P
 						// Each "p" entry starts a new AreaPosInfo holding exactly two points, so
 						// one tag use covers four values.
 						areaPosInfo = new AreaPosInfo();
 						arPos.Add(areaPosInfo);
-						areaPosInfo.pPos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
-						areaPosInfo.pPos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						areaPosInfo.pPos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
+						areaPosInfo.pPos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 8: // L
-						lPos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						lPos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 9: // G
-						gPos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						gPos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 10: // RE1
-						re1Pos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						re1Pos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 11: // RE2
-						re2Pos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						re2Pos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 12: // RE3
-						re3Pos.Add(new Vector3(float.Parse(value[cnt++]) - 32, 0.3f, 47 - float.Parse(value[cnt++])));
+						re3Pos.Add(new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture) - 32, 0.3f, 47 - float.Parse(value[cnt++], CultureInfo.InvariantCulture)));
 						break;
 					case 13: // CS
 						// The "cs" values are stored in the cr fields.
 						crType  = int.Parse(value[cnt++]);
-						crValue = float.Parse(value[cnt++]);
+						crValue = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 						break;
 					case 14: // RES1
 						re1Type  = int.Parse(value[cnt++]);
-						re1Value = float.Parse(value[cnt++]);
+						re1Value = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 						break;
 					case 15: // RES2
 						re2Type  = int.Parse(value[cnt++]);
-						re2Value = float.Parse(value[cnt++]);
+						re2Value = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 						break;
 					case 16: // RES3
 						re3Type  = int.Parse(value[cnt++]);
-						re3Value = float.Parse(value[cnt++]);
+						re3Value = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 						break;
 					case 17: // HR
 						// Any nonzero value turns the flag on; without an "hr" tag it stays true.
 						roundHealingRepop = int.Parse(value[cnt++]) == 0 ? false : true;
+						break;
+					default:
+						cnt++;
 						break;
 				}
 			}
