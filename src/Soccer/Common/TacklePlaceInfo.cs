@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Soccer.Common
@@ -55,39 +56,39 @@ namespace Soccer.Common
 			usePointNum = int.Parse(value[cnt++]);
 
 			// テンポ
-			tempoStart = float.Parse(value[cnt++]);
-			tempoEnd = float.Parse(value[cnt++]);
+			tempoStart = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
+			tempoEnd = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 
 			// 動作タイプ
 			moveType = int.Parse(value[cnt++]);
 
 			// 開始ライン
-			startLinePos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
-			startLineWidth = float.Parse(value[cnt++]);
+			startLinePos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
+			startLineWidth = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 			
 			// 終了ライン
-			endLinePos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
-			endLineWidth = float.Parse(value[cnt++]);
+			endLinePos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
+			endLineWidth = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 
 			// プレイヤーの初期位置
-			playerPos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			playerPos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			
 			// 敵の初期位置
 			enemyStartPos = new Vector3[ENEMY_NUM];
 			for(int i = 0; i < enemyStartPos.Length; i++)
 			{
-				enemyStartPos[i] = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+				enemyStartPos[i] = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			}
 			
 			// 敵の終了位置
 			enemyEndPos = new Vector3[ENEMY_NUM];
 			for(int i = 0; i < enemyEndPos.Length; i++)
 			{
-				enemyEndPos[i] = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+				enemyEndPos[i] = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			}
 			
 			// 敵の待機位置
-			enemyWaitPos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			enemyWaitPos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 		}
 	}
 }
