@@ -485,8 +485,8 @@ namespace Soccer.Common
             // not stored.
             dicList.Add("skillTreeId", "sti");
             dicList.Add("goodArea", "ga");
-            // convertItem maps onto ci, the same field that backs CardId.
-            dicList.Add("convertItem", "ci");
+            // convertItem maps onto cvi, which has no matching field in Param, so CardId is left as is.
+            dicList.Add("convertItem", "cvi");
             dicList.Add("tradeFlag", "tf");
             dicList.Add("goalAnimationName", "gan");
             dicList.Add("inGameAnimationName", "igan");
