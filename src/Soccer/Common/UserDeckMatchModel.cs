@@ -245,7 +245,7 @@ namespace Soccer.Common
                 newIds[12] = UserCardId13;
                 newIds[13] = UserCardId14;
                 newIds[14] = UserCardId15;
-                newIds[15] = UserCardId15;
+                newIds[15] = UserCardId16;
 
                 // Puts changeList[i] into slot i + 1 by swapping it with whatever sits there now.
                 // Ids that are not found are skipped. changeList may have at most 15 entries, or
