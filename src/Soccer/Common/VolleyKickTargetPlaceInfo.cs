@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Soccer.Common
@@ -52,7 +53,7 @@ namespace Soccer.Common
 			int cnt = 0;
 
 			// プレイヤーの平面位置
-			playerPos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			playerPos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			
 			// パネルの段数
 			panelStep = new int[PANEL_STEP_NUM];
@@ -78,17 +79,17 @@ namespace Soccer.Common
 				machinePlaceInfo[i].machineParam = new MachineParam[PANEL_STEP_NUM];
 
 				// 位置・向き
-				machinePlaceInfo[i].pos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
-				machinePlaceInfo[i].angle = float.Parse(value[cnt++]);
+				machinePlaceInfo[i].pos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
+				machinePlaceInfo[i].angle = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 
 				for(int j = 0; j < machinePlaceInfo[i].machineParam.Length; j++)
 				{
 					machinePlaceInfo[i].machineParam[j] = new MachineParam();
 
-					machinePlaceInfo[i].machineParam[j].power = float.Parse(value[cnt++]);
-					machinePlaceInfo[i].machineParam[j].powerBlur = float.Parse(value[cnt++]);
-					machinePlaceInfo[i].machineParam[j].angle = float.Parse(value[cnt++]);
-					machinePlaceInfo[i].machineParam[j].angleBlur = float.Parse(value[cnt++]);
+					machinePlaceInfo[i].machineParam[j].power = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
+					machinePlaceInfo[i].machineParam[j].powerBlur = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
+					machinePlaceInfo[i].machineParam[j].angle = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
+					machinePlaceInfo[i].machineParam[j].angleBlur = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 				}
 			}
 		}
