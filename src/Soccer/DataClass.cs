@@ -460,7 +460,9 @@ namespace Soccer
 				convertItem		= data.convertItem;
 				convertItemNum	= data.convertItemNum;
 				action_skill_name		= data.action_skill_name;
+				action_skill_level		= data.action_skill_level;
 				action_skill_names		= data.action_skill_names;
+				leader_skill_name		= data.leader_skill_name;
 				leader_skill_desc		= data.leader_skill_desc;
 				action_skill_categories = new List<int>( data.action_skill_categories );
 				cardType = data.cardType;							// カードタイプ
