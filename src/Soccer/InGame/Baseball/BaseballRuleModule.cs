@@ -75,8 +75,8 @@ namespace Soccer.InGame.Baseball
 		/// <returns><c>true</c>, if different, <c>false</c> otherwise.</returns>
 		public bool Diff (BaseballRuleModule baseballRuleModule)
 		{
-			// The loop starts at 1, so a change in Score[0] alone is not reported as a difference.
-			for (int i = 1; i < Score.Length; i++) {
+			// Compares the score of every team.
+			for (int i = 0; i < Score.Length; i++) {
 				if (Score [i] != baseballRuleModule.score [i]) {
 					return true;
 				}
@@ -129,10 +129,22 @@ namespace Soccer.InGame.Baseball
 		public void AddBallCount (int runner)
 		{
 			BallCount += 1;
-			// Fourth ball advances the batter and any forced chain like a single.
+			// Fourth ball advances the batter and any forced chain.
 			if(BallCount > BallCountMax){
 				BallCount = 0;
-				Add1BHit (runner);
+				InitPlayer ();
+				int firstEmpty = 1;
+				while (firstEmpty < Runner.Length && Runner [firstEmpty] != RunnerNone) {
+					firstEmpty++;
+				}
+				if (firstEmpty >= Runner.Length) {
+					AddScore (GetTeamIndex ());
+					firstEmpty = Runner.Length - 1;
+				}
+				for (int i = firstEmpty; i > 1; i--) {
+					Runner [i] = Runner [i - 1];
+				}
+				Runner [1] = runner;
 			}
 		}
 
