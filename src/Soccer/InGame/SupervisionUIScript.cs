@@ -501,7 +501,7 @@ namespace Soccer.InGame
 		{
 			// The first disabled frame only hides the instruction object. The panel reset happens
 			// on a following frame.
-			if (mSupervisionInstruction.activeInHierarchy)
+			if (mSupervisionInstruction != null && mSupervisionInstruction.activeInHierarchy)
 			{
 				mSupervisionInstruction.SetActive ( false );
 				return;
@@ -520,8 +520,8 @@ namespace Soccer.InGame
 
 			if ( mButtonIconSeq != null )
 			{
-				// These restore callbacks run only if this sequence is killed after this point.
-				// Clearing the field here stops this class from reusing it.
+				// These restore callbacks run when the sequence is killed just below. Clearing the
+				// field stops this class from reusing it.
 				mButtonIconSeq.OnKill ( delegate () {
 					mButtonIcon.DOKill ();
 					mButtonIcon.localScale = VECTOR3_ONE;
@@ -531,6 +531,7 @@ namespace Soccer.InGame
 					mSpeach.DOKill ();
 					mSpeach.localScale = VECTOR3_ZERO;
 				});
+				mButtonIconSeq.Kill ( false );
 				mButtonIconSeq = null;
 			}
 
@@ -540,6 +541,7 @@ namespace Soccer.InGame
 					mBase.DOKill ();
 					mBase.anchoredPosition = BASE_DEFAULT_POS;
 				});
+				mButtonInstructionSeq.Kill ( false );
 				mButtonInstructionSeq = null;
 			}
 
@@ -549,6 +551,7 @@ namespace Soccer.InGame
 					mBase.DOKill ();
 					mBase.anchoredPosition = BASE_DEFAULT_POS;
 				} );
+				mButtonOutSeq.Kill ( false );
 				mButtonOutSeq = null;
 			}
 
