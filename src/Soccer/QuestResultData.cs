@@ -197,7 +197,7 @@ namespace Soccer {
 			{
 				List<int> returnList = new List<int>();
 				
-				if (list != null)
+				if (list != null && list.Count > 0)
 				{
 					//リザルトで表示するゲージの初期値は0とする
 					for ( int j = 0; j < list[0].Level - 1; j++)
