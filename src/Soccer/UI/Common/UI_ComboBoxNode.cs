@@ -17,7 +17,10 @@ namespace Soccer.UI.Common
         /// </summary>
         public UI_ComboBoxNode(string caption)
         {
-            Caption = caption;
+            if (m_Text != null)
+            {
+                Caption = caption;
+            }
         }
 
         /// <summary>
