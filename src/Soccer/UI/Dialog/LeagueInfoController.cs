@@ -132,8 +132,8 @@ namespace Soccer.UI.Dialog
 			// the end or to the start.
 			isOyasumi = false;
 
-			// && binds before ||, so forceShow shows the league even after CloseAt.
-			if (param != null && Singleton<DataManager>.I.TimeData.IsInTime(param.CloseAt) || forceShow)
+			// With a league given, forceShow shows it even after CloseAt.
+			if (param != null && (Singleton<DataManager>.I.TimeData.IsInTime(param.CloseAt) || forceShow))
 			{
 				m_Title.text = param.Name;
 				// OpenAt and CloseAt are Unix seconds converted through the local-time epoch in
@@ -174,7 +174,7 @@ namespace Soccer.UI.Dialog
 
 			// This must run before any caption sprite is assigned, or the caption would become the
 			// default.
-			if(defaultLogo == null){
+			if(defaultLogo == null && m_GrandprixIimage != null){
 				defaultLogo = m_GrandprixIimage.sprite;
 			}
 			
@@ -207,7 +207,13 @@ namespace Soccer.UI.Dialog
 				m_StartDate.text = (baseTime + TimeSpan.FromSeconds(param.OpenAt)).ToString("MM/dd HH:mm");
 				countTime = baseTime + TimeSpan.FromSeconds(param.CloseAt);
 				m_EndDate.text = countTime.ToString("MM/dd HH:mm");
-				m_Timelimt.text = string.Empty;
+				onCountFinish = null;
+
+				if (m_Timelimt != null)
+				{
+					isCountDown = false;
+					m_Timelimt.text = string.Empty;
+				}
 			}
 			else
 			{
@@ -223,7 +229,7 @@ namespace Soccer.UI.Dialog
 				}
 			}
 
-			if(defaultLogo == null){
+			if(defaultLogo == null && m_GrandprixIimage != null){
 				defaultLogo = m_GrandprixIimage.sprite;
 			}
 			
@@ -280,7 +286,7 @@ namespace Soccer.UI.Dialog
 				}
 			}
 
-			if(defaultLogo == null){
+			if(defaultLogo == null && m_GrandprixIimage != null){
 				defaultLogo = m_GrandprixIimage.sprite;
 			}
 			
@@ -330,7 +336,7 @@ namespace Soccer.UI.Dialog
 				}
 			}
 
-			if(defaultLogo == null){
+			if(defaultLogo == null && m_GrandprixIimage != null){
 				defaultLogo = m_GrandprixIimage.sprite;
 			}
 			
@@ -376,8 +382,8 @@ namespace Soccer.UI.Dialog
 						// The flag is cleared before the callback, so the callback can call a SetX
 						// method again and restart the countdown.
 						isCountDown = false;
-						Soccer.Common.Util.Action.CallOnce(ref onCountFinish);
 						m_Timelimt.text = "＜  終了  ＞";
+						Soccer.Common.Util.Action.CallOnce(ref onCountFinish);
 					}
 				}else{
 					// Same cascade as above, using the "until start" texts for the break state.
@@ -402,8 +408,8 @@ namespace Soccer.UI.Dialog
 					else
 					{
 						isCountDown = false;
-						Soccer.Common.Util.Action.CallOnce(ref onCountFinish);
 						m_Timelimt.text = "＜  終了  ＞";
+						Soccer.Common.Util.Action.CallOnce(ref onCountFinish);
 					}
 				}
 			}
