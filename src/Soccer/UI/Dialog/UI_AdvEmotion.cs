@@ -146,7 +146,7 @@ namespace Soccer.UI.Dialog {
                 UI_AdvModel.ChrModelData	chrData	= scr.GetChrModelData( m_MasterChrGO );
                 // This only triggers when another balloon has been registered for the same
                 // character.
-                if( chrData != null && chrData.EmotionScr != this ) {		// 紐付けているので、自分のモノ出ないのならIdleへ
+                if( chrData != null && chrData.EmotionScr != this && m_DestroyTimer <= 0f ) {		// 紐付けているので、自分のモノ出ないのならIdleへ
                     m_Animator.SetBool( "FinishFlag", true );
                     m_DestroyTimer	= 2.0f;	// まあ明示的に1.0秒出れていればいいので
                     StartCoroutine( DestroyProc() );
@@ -158,9 +158,9 @@ namespace Soccer.UI.Dialog {
         }
     
         IEnumerator DestroyProc() {
-            m_DestroyTimer	-= Time.deltaTime;
-            if( m_DestroyTimer > 0f ) {
+            while( m_DestroyTimer > 0f ) {
                 yield return null;
+                m_DestroyTimer	-= Time.deltaTime;
             }
             Destroy( this.gameObject );
         }
