@@ -603,7 +603,7 @@ namespace Soccer.UI.Dialog
 				bool isFade = false;
 				// A leading '!' sets LeapP to 1 below, so the model jumps straight to its new
 				// position and alpha on the next frame with no tween.
-				if(pos[0] == '!'){
+				if(pos.Length > 0 && pos[0] == '!'){
 					pos = pos.Substring(1);
 					isFade = true;
 				}
