@@ -175,14 +175,14 @@ namespace Soccer.UI.Dialog
 			for(int i = 0; i<formationData.positions.Count; i++)
 			{
 				mDeckData.playerDataList[i].position = formationData.positions[i];
+				this.mStamenMembers[i].gameObject.SetActive(true);
 				// A negative userCardId marks an empty slot, which is filled with the helper when
 				// one was found.
 				if (mDeckData.playerDataList[i].userCardId < 0)
 				{
 					if (this.mHelperData == null)
 					{
-						MonoBehaviourExtensions.DestroyAndSetNull(this.mStamenMembers[i]);
-						mDeckData.playerDataList.RemoveAt(i);
+						this.mStamenMembers[i].gameObject.SetActive(false);
 					}
 					else
 					{
@@ -202,6 +202,17 @@ namespace Soccer.UI.Dialog
 						mDeckData.playerDataList[i],
 						UI_PlayerController.SETPOSITION_TYPE.NONE,
 						false);
+				}
+			}
+
+			if (this.mHelperData == null)
+			{
+				for (int i = formationData.positions.Count - 1; i >= 0; i--)
+				{
+					if (mDeckData.playerDataList[i].userCardId < 0)
+					{
+						mDeckData.playerDataList.RemoveAt(i);
+					}
 				}
 			}
 
