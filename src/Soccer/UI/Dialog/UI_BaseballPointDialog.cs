@@ -51,7 +51,7 @@ namespace Soccer.UI.Dialog
             nodePreafabEven.SetActive(false);
             nodePreafabOdd.SetActive(false);
             // Starting at zero scale keeps the dialog hidden until Open runs its tween.
-            transform.localScale = Vector3.zero;
+            m_Window.transform.localScale = Vector3.zero;
         }
 
 
