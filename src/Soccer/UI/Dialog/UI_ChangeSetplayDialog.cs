@@ -955,10 +955,10 @@ namespace Soccer.UI.Dialog
             else if ( actSkillIds.Count == 1 )
             {
                 mActSkillPrefab.SetActive( true );
-                mTextSkill_ActSkillTitle.text = GameMatch.actionSkills[inStatus.ActionSkillId].Name;
-                mTextSkill_ActSkillDesc.text = GameMatch.actionSkills[inStatus.ActionSkillId].Description;
-                mStatSkillArea.SetStrongPointBit( GameMatch.actionSkills[inStatus.ActionSkillId].PlayerGridArea );
-                mTextSkill_ActSkillLevel.text = "Lv." + ( inStatus.ActionSkillLv + 1 ).ToString();
+                mTextSkill_ActSkillTitle.text = GameMatch.actionSkills[actSkillIds[0]].Name;
+                mTextSkill_ActSkillDesc.text = GameMatch.actionSkills[actSkillIds[0]].Description;
+                mStatSkillArea.SetStrongPointBit( GameMatch.actionSkills[actSkillIds[0]].PlayerGridArea );
+                mTextSkill_ActSkillLevel.text = "Lv." + ( actSkillLvs[0] + 1 ).ToString();
                 mActSkillScroll.enabled = false;
 
                 scBase.sizeDelta = new Vector2( scBase.sizeDelta.x, 160f );
