@@ -320,6 +320,10 @@ namespace Soccer.UI.Dialog
                 {
                     return;
                 }
+                if (calledPlayerIdx != mShowPlayerIdx)
+                {
+                    return;
+                }
 
             	mPlayersSprite.enabled = true;
                 mPlayersSprite.sprite = obj.CreateSpriteFromTexture2d();
