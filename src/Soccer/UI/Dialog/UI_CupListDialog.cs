@@ -100,6 +100,7 @@ namespace Soccer.UI.Dialog
 		public void SetFavCupChange(CupModelParam tarParam)
 		{
 			// The favourite node's index is always 0; it is never used to look up the list.
+			mSelItem = tarParam;
 			favCupNode.SetData(0, tarParam);
 		}
 
@@ -234,9 +235,8 @@ namespace Soccer.UI.Dialog
 			{
 				this.onGetList.Invoke(mPageIdx + 1, (have_num, page_idx, page_max, present_list) =>
 				{
-					// Reloading a page always passes isFriend false and mSelItem, which is never
-					// assigned here, so the favourite slot gets null.
-					this.Init(have_num, page_idx, page_max, present_list, mSelItem, false);
+					// Reloading a page keeps the friend mode and the favourite currently shown.
+					this.Init(have_num, page_idx, page_max, present_list, mSelItem, mIsFriend);
 
 					if (resetPosition)
 					{
