@@ -996,6 +996,7 @@ namespace Soccer.UI.Dialog {
                                     }
                                 }
                             }
+                            mIsChangedDeck[ currentChangeIdx ] = true;
                             mOrganizeIconRoot.BroadcastMessage( "ResetStatusDisp", null, SendMessageOptions.DontRequireReceiver );
                         }
                         //***
@@ -1999,22 +2000,25 @@ namespace Soccer.UI.Dialog {
         }
 
         /// <summary>
-        /// When the list already exists, the new entry is always appended, even after it has
-        /// replaced a matching entry. A card that already had an equip record therefore ends up
-        /// with two records.
+        /// When the list already exists, a matching entry is replaced, and the new entry is
+        /// appended only when no entry for that card was found.
         /// </summary>
         public virtual void UpdateEquipData(UserCardEquipmentModelAbstract.Param newEquip) {
             if( model.userCardEquips == null ) {
                 model.userCardEquips = new List<UserCardEquipmentModelAbstract.Param>();
                 model.userCardEquips.Add( newEquip );
             } else {
+                bool found = false;
                 for( int i = 0, imax = model.userCardEquips.Count; i < imax; i++ ) {
                     if( model.userCardEquips[ i ].UserCardId == newEquip.UserCardId ) {
                         model.userCardEquips[ i ] = newEquip;
+                        found = true;
                         break;
                     }
                 }
-                model.userCardEquips.Add( newEquip );
+                if( !found ) {
+                    model.userCardEquips.Add( newEquip );
+                }
             }
 
             for( int i = 0, size = playerListDataList.Count; i < size; i++ ) {
@@ -2230,7 +2234,7 @@ namespace Soccer.UI.Dialog {
                 autoType,
                 ( AjaxDeckController.AutoDeck.Model.Param model ) => {
                     List<DeckPlayerData> deckPlayerDataList = new List<DeckPlayerData>();
-                    var userDeck = this.model.userDecks[ currentDeckIdx ];
+                    var userDeck = this.model.userDecks[ currentChangeIdx ];
                     // Set updated UserCard, Card and Persons
                     foreach( var userCardKVP in model.userCards ) {
                         this.model.userCards[ userCardKVP.Key ] = userCardKVP.Value;
