@@ -87,6 +87,7 @@ namespace Soccer.UI.Dialog
 		public System.Action<int, System.Action<bool>>	onEventPageCheck = null;
 
 		Coroutine										m_BoostCheckCoroutine = null;
+		System.Action									m_PendingStageRun = null;
 		bool isSelectEvent = false;
 
 		List<UIScene.QuestStageNodeData>				m_stagesData = null;
@@ -144,6 +145,12 @@ namespace Soccer.UI.Dialog
 				mModelParam != null)
 			{
 				m_BoostCheckCoroutine = StartCoroutine(CheckBoost());
+			}
+			if(m_PendingStageRun != null)
+			{
+				var act = m_PendingStageRun;
+				m_PendingStageRun = null;
+				StartCoroutine(coOneFrameLater(act));
 			}
 		}
 		void OnDisable()
@@ -290,7 +297,7 @@ namespace Soccer.UI.Dialog
 
 			// Deferred one frame so the stage list and callbacks exist before a pending stage is
 			// run. RunQuestStageId is cleared so it fires only once.
-			StartCoroutine(coOneFrameLater(() =>
+			System.Action runPendingStage = (() =>
 			{
 				if( Singleton<DataManager>.I.SceneData.RunQuestStageId > 0	)
 				{
@@ -298,7 +305,15 @@ namespace Soccer.UI.Dialog
 					Singleton<DataManager>.I.SceneData.RunQuestStageId = 0;
 
 				}
-			}));
+			});
+			if(gameObject.activeInHierarchy)
+			{
+				StartCoroutine(coOneFrameLater(runPendingStage));
+			}
+			else
+			{
+				m_PendingStageRun = runPendingStage;
+			}
 
 
 
