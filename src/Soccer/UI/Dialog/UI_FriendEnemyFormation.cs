@@ -297,6 +297,7 @@ namespace Soccer.UI.Dialog
             for (int i = 0; i < userCardIds.Length; i++)
             {
                 var userCard = p.enemyDeckInfo.userCards.GetValueOrNull(userCardIds[i]);
+                if (userCard == null) { continue; }
                 var card = p.enemyDeckInfo.cards.GetValueOrNull(userCard.CardId);
                 // Cards whose card, person or status data is missing are skipped, so the list can
                 // be shorter than UserCardIds and an entry's index no longer matches its list
