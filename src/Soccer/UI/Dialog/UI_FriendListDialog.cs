@@ -468,7 +468,7 @@ namespace Soccer.UI.Dialog
                         // A full page is taken to mean more may follow; a last page of exactly
                         // pageMax entries still leaves Right on, and the next page may come back
                         // empty.
-                        mRightSearchBtn.interactable = search_result.Count == pageMax;
+                        mRightSearchBtn.interactable = search_result != null && search_result.Count == pageMax;
                     });
                     break;
                 case SEARCH_TYPE.CLUBNAME:
@@ -477,7 +477,7 @@ namespace Soccer.UI.Dialog
                         UpdateFriendList(search_result);
                         mSeachFooter.SetActive(true);
                         mLeftSearchBtn.interactable = page > 0;
-                        mRightSearchBtn.interactable = search_result.Count == pageMax;
+                        mRightSearchBtn.interactable = search_result != null && search_result.Count == pageMax;
                     });
                     break;
                 case SEARCH_TYPE.NONE:
