@@ -100,6 +100,7 @@ namespace Soccer.UI.Dialog
         private bool mIsEffectActive = false;
         private bool mIsNoReply10 = false;
         private bool mIsBackAble = true;
+        private bool mUseTicket = false;
 
         private bool mStopReplyButton = false;
         /// <summary>
@@ -262,7 +263,7 @@ namespace Soccer.UI.Dialog
                     int startCallIndex = (mGachaResultData.resultCharDataList.Count % 2 == 0) ? 1 : 0;
 
                     Camera main = UI.Common.UI_CameraManager.I.GetCamera();
-                    if (1 < mMultiGachaResultNodeList.Length)
+                    if (1 < mGachaResultData.resultCharDataList.Count)
                     {
                         UnityEngine.Vector2 offset = new UnityEngine.Vector2( KIRA_EFF_0_X, 0f );
 
@@ -370,6 +371,7 @@ namespace Soccer.UI.Dialog
         Init( UIScene.GachaResultData data , bool useTicket = false )
         {
             mIsNoReply10 = false;
+            mUseTicket = useTicket;
             // More than one result uses a grid view; exactly one uses the detail view. An empty
             // list would make the single branch fail on index 0.
             bool isMulti = data.resultCharDataList.Count > 1;
@@ -862,18 +864,18 @@ namespace Soccer.UI.Dialog
 
                 buttonChangePlayerGo.SetActive( mIsStamenButtonEnable);
 
-                // Fewer than 11 cards is treated as the six-card grid here, so any multi draw
-                // other than eleven returns to the MULTI6 view.
-                if ( mCardCount < 11 )
+                // Six-card draws return to the MULTI6 view; other multi draws return to the
+                // MULTI view.
+                if ( mCardCount == 6 )
                 {
                     mResultMainList[(int)RESULT_MAIN.MULTI6].SetActive(true);
-                    ShowReplayWindow(true);
+                    ShowReplayWindow(!mUseTicket);
                     ShowMultiReplayWindowItems(false);
                 }
                 else
                 {
                     mResultMainList[(int)RESULT_MAIN.MULTI].SetActive(true);
-                    ShowReplayWindow(true);
+                    ShowReplayWindow(!mUseTicket);
                     // mIsNoReply10 is set in Init for type 4 draws and keeps the multi replay
                     // items hidden on return.
                     if (mIsNoReply10)
