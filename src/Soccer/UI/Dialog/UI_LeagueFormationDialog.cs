@@ -165,9 +165,8 @@ namespace Soccer.UI.Dialog
 			List<DeckPlayerData> ret = new List<DeckPlayerData>();
 			long[] curIds = deck.UserCardIds;
 
-			// The loop stops at the shortest of the deck ids and the card, person and status
-			// tables, so with short tables the deck is cut off.
-			for (int i = 0; i < curIds.Length && i < cards.Count && i < persons.Count && i < statuses.Count; i++)
+			// The loop covers every deck id; the card, person and status tables are looked up by key.
+			for (int i = 0; i < curIds.Length; i++)
 			{
 				long id = curIds[i];
 				UserCardModel.Param userCard = userCards[id];
