@@ -111,13 +111,14 @@ namespace Soccer.UI.Dialog
 
 			if (isLegend)
 			{
-				// Hidden for legend cards, but never re-enabled for a normal card shown after a
+				// Hidden for legend cards; re-enabled below for a normal card shown after a
 				// legend one.
 				m_CardImage.enabled = false;
 				m_legend = LegendCameraController.Create(cardId, new Vector2(0, 60f), 3.3f, 42f, 1, "Normal");
 			}
 			else
 			{
+				m_CardImage.enabled = true;
 				m_CardImage.SetAssetBundleSprite(AssetBundleManager.PlayerCard.CardPath(cardId, true));
 			}
 
