@@ -145,13 +145,14 @@ namespace Soccer.UI.Dialog
             }
             m_AggregatingText.SetActive(false);
             m_Scroll.gameObject.SetActive(true);
+            int target = beforeCount + deltaCount;
             if (m_Type == RankingType.TotalScore)
             {
                 AjaxLeagueController.Ranking.Action(type, beforeCount + deltaCount,(res) =>
                 {
                     // The offset is committed only when the response arrives, so a request that
                     // never answers leaves the page where it was.
-                    beforeCount += deltaCount;
+                    beforeCount = target;
                     if (rankings != null)
                     {
                         rankings.Clear();
@@ -178,7 +179,7 @@ namespace Soccer.UI.Dialog
             {
                 AjaxLeagueController.RankingMaxScore.Action(type, beforeCount + deltaCount, (res) =>
                 {
-                    beforeCount += deltaCount;
+                    beforeCount = target;
                     if (rankings != null)
                     {
                         rankings.Clear();
