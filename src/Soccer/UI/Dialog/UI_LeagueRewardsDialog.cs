@@ -123,7 +123,12 @@ namespace Soccer.UI.Dialog
             // on their prefab state.
             AjaxLeagueController.PointRewardList.Action((p) =>
             {
+                bool isCached = m_PointModel != null;
                 m_PointModel = p;
+                if (isCached || m_type != RewardType.GetPoint)
+                {
+                    return;
+                }
                 mPointList.SetData(userLeague.Point, p);
             }, null, null);
 
@@ -171,8 +176,13 @@ namespace Soccer.UI.Dialog
                     {
                         AjaxLeagueController.PointRewardList.Action((p) =>
                         {
-                            SetTabBG(RewardType.GetPoint);
+                            bool isCached = m_PointModel != null;
                             m_PointModel = p;
+                            if (isCached || m_type != RewardType.GetPoint)
+                            {
+                                return;
+                            }
+                            SetTabBG(RewardType.GetPoint);
                             mPointList.SetData(m_UserLeague.Point, m_PointModel);
                         }, null, null);
                     }
@@ -189,8 +199,13 @@ namespace Soccer.UI.Dialog
                         AjaxLeagueController.RankingRewardList.Action(AjaxLeagueController.RankingRewardType.Point
                         , (r) =>
                         {
-                            SetTabBG(RewardType.TotalRanking);
+                            bool isCached = m_TotalRankingModel != null;
                             m_TotalRankingModel = r;
+                            if (isCached || m_type != RewardType.TotalRanking)
+                            {
+                                return;
+                            }
+                            SetTabBG(RewardType.TotalRanking);
                             if (isNotAggregating)
                             {
                                 mRankingList.SetData(m_UserLeague.Ranking, m_TotalRankingModel);
@@ -224,8 +239,13 @@ namespace Soccer.UI.Dialog
                         AjaxLeagueController.RankingRewardList.Action(AjaxLeagueController.RankingRewardType.HighScore
                         , (r) =>
                         {
-                            SetTabBG(RewardType.HiScoreRanking);
+                            bool isCached = m_HiscoreRankingModel != null;
                             m_HiscoreRankingModel = r;
+                            if (isCached || m_type != RewardType.HiScoreRanking)
+                            {
+                                return;
+                            }
+                            SetTabBG(RewardType.HiScoreRanking);
 
                             if (isNotAggregating)
                             {
