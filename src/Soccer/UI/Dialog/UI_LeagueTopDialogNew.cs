@@ -496,7 +496,6 @@ namespace Soccer.UI.Dialog
 			if (balloonList != null)
 			{
 				int count = balloonList.Count;
-				message = balloon.Message + "<stop>";
 				array2 = new string[count];
 				array = new int[count];
 				for (int i = 0; i < count; i++)
@@ -557,6 +556,10 @@ namespace Soccer.UI.Dialog
 				Singleton<EffectUIManager>.I.AddAssetBundlesLoadCollectAppend(list);
 				Singleton<AssetBundleManager>.I.LoadCollectLoad(delegate (BundlePointers ptrs)
 				{
+					if (this == null)
+					{
+						return;
+					}
 					for (int j = 0; j < this.m_BoostEffectUI.Count; j++)
 					{
 						// The load is asynchronous, so the dialog may have been disabled in the
