@@ -27,6 +27,7 @@ namespace Soccer.UI.Dialog
         
         protected Sprite mFaceSprite;
         protected Sprite mBodySprite;
+        private int mIconRequestId;
 
         public System.Action onClickCallBack;
 	    
@@ -72,6 +73,7 @@ namespace Soccer.UI.Dialog
             mPlayerFaceImage.enabled = false;
 	        mBodySprite = null;
 	        mFaceSprite = null;
+	        int requestId = ++mIconRequestId;
 
             string path;
             // Position type 4 gets the goalkeeper body; every other value gets the outfield body.
@@ -82,7 +84,7 @@ namespace Soccer.UI.Dialog
                     // Loads finish asynchronously and may arrive after the card is destroyed.
                     // Unity's overloaded == makes a destroyed component compare equal to null, so
                     // this check drops the result.
-                    if (this == null || this.gameObject == null)
+                    if (this == null || this.gameObject == null || requestId != mIconRequestId)
                     {
                         return;
                     }
@@ -105,7 +107,7 @@ namespace Soccer.UI.Dialog
             {
                 path = AssetBundleManager.PlayerSprite.BodyPl (user_team_id, rarity, cardType, uniformPath);
                 AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (UnityEngine.Object obj) => {
-                    if (this == null || this.gameObject == null)
+                    if (this == null || this.gameObject == null || requestId != mIconRequestId)
                     {
                         return;
                     }
@@ -124,7 +126,7 @@ namespace Soccer.UI.Dialog
 
 			path = AssetBundleManager.PlayerSprite.Face(model_id);
 			AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (UnityEngine.Object obj) => {
-				if (this == null || this.gameObject == null)
+				if (this == null || this.gameObject == null || requestId != mIconRequestId)
 				{
 					return;
 				}
