@@ -424,7 +424,7 @@ namespace Soccer.UI.Dialog
             this.mPickedIcon = icon;
             this.mPosGridCtrl.SetStrongPoint(icon.GetStrongPointList());
             // The index stays -1 if the icon is in neither list, for example a set-piece icon. In
-            // that case mIsPickedField keeps its previous value.
+            // that case nothing stays picked.
             this.mPickedIconIndex = -1;
             int index = 0;
             int count = this.mFieldPlayerListIcon.Count;
@@ -474,6 +474,11 @@ namespace Soccer.UI.Dialog
                     }
                     index++;
                 }
+            }
+            if (this.mPickedIconIndex == -1)
+            {
+                this.mPosGridCtrl.AllOff();
+                this.mPickedIcon = null;
             }
         }
 
@@ -1690,10 +1695,10 @@ namespace Soccer.UI.Dialog
             else if (item.Count == 1)
             {
                 this.mActSkillPrefab.SetActive(true);
-                this.mTextSkill_ActSkillTitle.text = GameMatch.actionSkills[param.ActionSkillId].Name;
-                this.mTextSkill_ActSkillDesc.text = GameMatch.actionSkills[param.ActionSkillId].Description;
-                this.mStatSkillArea.SetStrongPointBit(GameMatch.actionSkills[param.ActionSkillId].PlayerGridArea);
-                this.mTextSkill_ActSkillLevel.text = "Lv." + (param.ActionSkillLv + 1).ToString();
+                this.mTextSkill_ActSkillTitle.text = GameMatch.actionSkills[item[0]].Name;
+                this.mTextSkill_ActSkillDesc.text = GameMatch.actionSkills[item[0]].Description;
+                this.mStatSkillArea.SetStrongPointBit(GameMatch.actionSkills[item[0]].PlayerGridArea);
+                this.mTextSkill_ActSkillLevel.text = "Lv." + (list2[0] + 1).ToString();
                 this.mActSkillScroll.enabled = false;
                 component.sizeDelta = new Vector2(component.sizeDelta.x, 160f);
                 index = 0;
