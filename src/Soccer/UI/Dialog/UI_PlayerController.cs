@@ -587,7 +587,7 @@ namespace Soccer.UI.Dialog
 			// position turned back into a rate, clamped to 0..1.
 			if (this.isBench || this.isTray)
 			{
-				this.SetPosition(this.prePosition);
+				this.SetPosition(this.prePositionRate);
 				this.dropPosition = this.prePosition;
 				return;
 			}
