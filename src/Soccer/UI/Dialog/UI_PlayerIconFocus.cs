@@ -14,12 +14,13 @@ namespace Soccer.UI.Dialog
 		private void Awake()
 		{
 			this.mForcusImage = base.GetComponent<Image>();
+			this.mMyTransform = base.GetComponent<RectTransform>();
 			this.SetVisible(false);
 		}
 		public void SetForcus(GameObject target)
 		{
-			// The transform is fetched here, so SetVisible(true) before the first SetForcus has no
-			// transform to raise.
+			// The transform is also fetched in Awake, so SetVisible(true) before the first SetForcus
+			// still has a transform to raise.
 			this.mMyTransform = base.GetComponent<RectTransform>();
 			this.mForcusTarget = target.GetComponent<RectTransform>();
 			this.mMyTransform.anchoredPosition = this.mForcusTarget.anchoredPosition;
