@@ -150,7 +150,7 @@ namespace Soccer.UI.Dialog
         /// The swipe threshold is one eighth of the screen height. On a 1136 px tall screen that is
         /// 142 px.
         /// </summary>
-        private float swipeDistance = Screen.height / 16f * 2f;
+        private float swipeDistance;
         private bool mIsTouching;
 
         [SerializeField]
@@ -164,6 +164,7 @@ namespace Soccer.UI.Dialog
         {
             base.Awake();
 
+            swipeDistance = Screen.height / 16f * 2f;
             mPlayerListIconList = new List<UI_PlayerSmallCardController>();
             mViewTitleList = new List<GameObject>();
             mSelectedUserCardIdList = new List<long>();
