@@ -26,6 +26,8 @@ namespace Soccer.UI.Dialog
 			// background.
 			if (sprite != null) {
 				mCardImage.sprite = sprite;
+				mCardImage.enabled = true;
+				mSetCardId = card_id;
 			} else {
 				// Remembers the newest requested ID, so a late callback for an older request is
 				// ignored.
@@ -69,6 +71,7 @@ namespace Soccer.UI.Dialog
 			// 絆ボーナス星ベースを表示
 			mBondCardBase.enabled		= true;
 			mBondCardImage.enabled		= true;
+			mSetBondCardId				= card_id;
 
             // 絆ボーナスの星が0の場合は非表示にしてリターンする
             if (card_id <= 0)
