@@ -563,8 +563,8 @@ namespace Soccer.UI.Dialog
                 int totalAbilityCount = 0;
                 int lastOpenAbilityIndex = 0;
                 bool isAllUnLocked = true;
-                // Descriptions are appended only for slots the card owns, in slot order. An
-                // unopened slot adds an empty string so the order is kept.
+                // A description is appended for every slot, in slot order. An unopened or unowned
+                // slot adds an empty string so the order is kept.
                 mTextSkill_AbilityDescs = new List<string>();
                 for (int ability_index = 1; ability_index <= 6; ability_index++)
                 {
@@ -608,6 +608,7 @@ namespace Soccer.UI.Dialog
                         this.mTextSkill_AbilityStar[ability_index - 1].gameObject.SetActive(false);
                         this.mTextSkill_AbilityDescButton[ability_index - 1].gameObject.SetActive(false);
                         this.mTextSkill_AbilityTitles[ability_index - 1].text = string.Empty;
+                        this.mTextSkill_AbilityDescs.Add(string.Empty);
                     }
                 }
 
