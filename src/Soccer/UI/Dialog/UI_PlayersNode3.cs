@@ -40,6 +40,12 @@ namespace Soccer.UI.Dialog
             mClubIcon.enabled = true;
         }
 
+        void OnDestroy()
+        {
+            if (mMaskText != null)
+                mMaskText.GetComponent<Text>().DOKill();
+        }
+
         public void SetNodeData(ClubData data, bool is_selected)
         {
 			List<string> player_name = new List<string>();
@@ -75,6 +81,7 @@ namespace Soccer.UI.Dialog
 				mPlayerPositions[i].sprite = mPositionType[position_type[i]];
 			}
 
+			mMaskText.GetComponent<Text>().DOKill();
 			if (is_selected) {
 				mMask.SetActive(true);
 				mMaskText.SetActive(true);
