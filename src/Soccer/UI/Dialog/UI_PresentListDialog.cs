@@ -197,7 +197,7 @@ namespace Soccer.UI.Dialog
 				onGetList(mPageIdx+1, (have_num, page_idx, page_max, present_list)=>{
 					Init(have_num, page_idx, page_max, present_list);
 
-					if(resetPosition) {
+					if(resetPosition && this != null) {
 						mScroll.verticalNormalizedPosition = 1;
 					}
 
