@@ -818,12 +818,12 @@ public class UI_QuestNewResultDialog : Soccer.UI.Dialog.UI_DialogAbstract
 			return;
 		}
 		
-		if(this.m_SuperVisior.activeInHierarchy){
+		if(this.m_SuperVisior != null && this.m_SuperVisior.activeInHierarchy){
 			this.m_SuperVisior.GetComponent<UI_Result_SuperVisior>().CloseDialog();
 			return;
 		}
 		
-		if(this.m_TownRelease.activeInHierarchy){
+		if(this.m_TownRelease != null && this.m_TownRelease.activeInHierarchy){
 			this.m_TownRelease.GetComponent<UI_Result_TownRelease>().CloseDialog();
 			return;
 		}	
