@@ -78,9 +78,9 @@ namespace Soccer.UI.Dialog
                 // exactly, e.g. 2505 in steps of 250 ends with a step of 5.
                 if (add_exp < div) div = add_exp;
 
-                // Only one level is gained per step, so a step that passes two thresholds raises
-                // the second one on the next step.
-                if (max_exp > 0 && now_exp >= max_exp)
+                // A step may pass more than one threshold, so levels are raised until the next
+                // threshold is ahead.
+                while (max_exp > 0 && now_exp >= max_exp)
                 {
                     now_lv++;
                     is_lv_up = true;
@@ -146,7 +146,7 @@ namespace Soccer.UI.Dialog
 
                 if (add_exp < div) div = add_exp;
 
-                if (max_exp > 0 && now_exp >= max_exp)
+                while (max_exp > 0 && now_exp >= max_exp)
                 {
                     is_lv_up = true;
                     now_lv++;
@@ -252,7 +252,7 @@ namespace Soccer.UI.Dialog
 
                 if (add_exp < div) div = add_exp;
 
-                if (max_exp > 0 && now_exp >= max_exp)
+                while (max_exp > 0 && now_exp >= max_exp)
                 {
                     now_lv++;
                     is_lv_up = true;
@@ -308,7 +308,7 @@ namespace Soccer.UI.Dialog
 
                 if (add_exp < div) div = add_exp;
 
-                if (max_exp > 0 && now_exp >= max_exp)
+                while (max_exp > 0 && now_exp >= max_exp)
                 {
                     is_lv_up = true;
                     now_lv++;
