@@ -33,6 +33,7 @@ namespace Soccer.UI.Dialog
 					if (model.canReview) {
 						UI_ReviewNaviDialog dlg = Singleton<Soccer.Common.UIManager>.I.CreateDialog<UI_ReviewNaviDialog>(new Soccer.Common.ResourceInfo("UI/Dialog/Menu/UI_ReviewNaviDialog"));
 						dlg.Init(model.title, model.body, model.url, model.diatext);
+						dlg.onClose = close;
 						dlg.Open();
 					}
 				}
