@@ -75,7 +75,7 @@ namespace Soccer.UI.Dialog {
                     // caused.
                     mScrollState = SCROLL_STATE.END;
                     if( null != mScrollRect.verticalScrollbar ) {mScrollRect.verticalScrollbar.value = 1.0f;}
-                    if( null != mScrollRect.horizontalScrollbar ) {mScrollRect.horizontalScrollbar.value = 1.0f;}
+                    if( null != mScrollRect.horizontalScrollbar ) {mScrollRect.horizontalScrollbar.value = 0.0f;}
                 }
             }
         }
