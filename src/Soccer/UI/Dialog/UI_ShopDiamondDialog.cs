@@ -27,6 +27,11 @@ namespace Soccer.UI.Dialog{
 		/// 商品のリスト
 		/// </summary>
 		private List<GoldItemModel.Param> mGoodsList;
+
+		/// <summary>
+		/// 表示中の商品ノード
+		/// </summary>
+		private List<GameObject> mDrawnNodes = new List<GameObject>();
 		
 
 		/// <summary>
@@ -173,8 +178,15 @@ namespace Soccer.UI.Dialog{
 			Singleton<UIManager>.I.SetTimeout(() => {
 				// Runs with a 0 delay after the response, so nodes are created on a later frame
 				// rather than inside the network callback.
+				foreach(GameObject old in this.mDrawnNodes){
+					if(old != null){
+						GameObject.Destroy(old);
+					}
+				}
+				this.mDrawnNodes.Clear();
 				foreach(GoldItemModel.Param param in goldItems){
 					GameObject go = this.InstantiateChild(this.mGoodsNode,this.mScrollViewRoot);
+					this.mDrawnNodes.Add(go);
 					go.SetActive(true);
 					UI_DiamondNode goodsNode=go.GetComponent<UI_DiamondNode>();
 					goodsNode.SetData(param);
@@ -335,8 +347,8 @@ namespace Soccer.UI.Dialog{
 					// 誕生日がなかったら入力する
 					if(result.birthDay == null)
 					{
-						// This path returns with m_RequestLock still true, so further taps are
-						// ignored until the dialog is rebuilt.
+						// The lock is released here, and the birth input then reloads the list.
+						this.m_RequestLock = false;
 						this.UpdateBirth();
 						return ;
 					}
