@@ -175,6 +175,20 @@ namespace Soccer.UI.Dialog {
                             else images[i].enabled = false;
                         }
                     }
+                    else if (Value == 0 && i == localDigit - 1)
+                    {
+                        images[i].enabled = true;
+                        images[i].color = Color;
+                        images[i].sprite = SourceImages[0];
+                    }
+                    else if (Value <= 0)
+                    {
+                        if (ZeroPadding && i > localDigit - 1)
+                        {
+                            images[i].sprite = SourceImages[0];
+                        }
+                        else images[i].enabled = false;
+                    }
                 }
 
             }
