@@ -456,9 +456,8 @@ namespace Soccer.UI.Dialog
 
 		private void MakeTrayIcon()
 		{
-			// With an empty icon list nothing is rebuilt, so a tray that once had no members stays
-			// empty when switching decks.
-			if (mCMIconTray.Count <= 0) return;
+			// Outside the editing mode there is no icon list, so nothing is rebuilt.
+			if (mCMIconTray == null) return;
 			GameObject parent = GameObject.Find("/UIView/UI_TeamDialog(Clone)/Contents/ChangeMembers/IconTray/ScrollView/Content");
 
 			// Goes backwards because Destroy only takes effect at frame end; the old parents still
