@@ -103,7 +103,7 @@ namespace Soccer.UI.Dialog
 
         public void OnCancelUseItemButton()
         {
-            mConfirmDialog.Close();
+            if (mConfirmDialog != null) mConfirmDialog.Close();
             mConfirmDialog = null;
         }
 
