@@ -26,6 +26,7 @@ namespace Soccer.UI.Dialog
         private int mCurrPage = 1;
         private int mMaxPage = 1;
         private GameObject mFooterDummyGo = null; //フッター用ダミー
+        private int mListRequestId = 0;
 
         //早送りボタン
         private Button mArrowLeftButton = null;
@@ -138,14 +139,18 @@ namespace Soccer.UI.Dialog
             }
 
 
+            int requestId = ++mListRequestId;
             AjaxFriendController.FollowList.Action
             (
                 page,
                 result =>
                 {
+                    if (requestId != mListRequestId)
+                    {
+                        return;
+                    }
                     mFriendDataList = result.friends;
-                    // Replaced on every response, so two quick page flips can each fill the list,
-                    // and the earlier nodes stay visible but are no longer tracked.
+                    // Only the latest request fills the list, so earlier responses are ignored.
                     mFriendList = new List<UI_FriendNode>();
                     foreach (var fndInfo in mFriendDataList)
                     {
