@@ -194,6 +194,9 @@ namespace Soccer.UI.Dialog
 			case MsgType.AREA_OPEN:
 				UI_TownMenuDialog.Create ();
 				break;
+			case MsgType.NEED_RANK:
+				UI_TownMenuDialog.Create ();
+				break;
 			}
 		}
 		
