@@ -58,12 +58,6 @@ namespace Soccer.UI.Dialog
             mMoveCancelGo = TransformTool.GetTargetTransformEquals(transform, "MoveCancelPanel").gameObject;
             mMoveGo = TransformTool.GetTargetTransformEquals(transform, "MovePanel").gameObject;
 
-            // mMoveBtnScr is always taken from the cancel panel. When the target is not a new
-            // item, that panel is destroyed just below, so the reference goes stale and the later
-            // null check on it sees a destroyed object.
-            var moveBtnObj = TransformTool.GetTargetTransformEquals(mMoveCancelGo.transform, "Btn_MoveOk").gameObject;
-			mMoveBtnScr = moveBtnObj.GetComponent<Button>();
-
             //新規追加アイテムだったら消す
             if (targetTownObj != null && targetTownObj.IsNewItem == true)
             {
@@ -76,6 +70,10 @@ namespace Soccer.UI.Dialog
                 Destroy(mMoveCancelGo);
                 mMoveTarGo = mMoveGo;
             }
+
+            // mMoveBtnScr is taken from the panel that is kept, so it refers to the visible button.
+            var moveBtnObj = TransformTool.GetTargetTransformEquals(mMoveTarGo.transform, "Btn_MoveOk").gameObject;
+			mMoveBtnScr = moveBtnObj.GetComponent<Button>();
             
             if (targetTownObj != null)
             {
