@@ -277,7 +277,7 @@ namespace Soccer.UI.Dialog
 				// 選択中デッキのセット
 				private void ChangeCurrentDeck(bool is_anim = true)
 				{
-						// Masks must be cleared on the old deck before the index is used, since
+						// Callers that change the index clear the old deck's masks first, since
 						// the helper only scans the current deck's icons.
 						SetAllNonTrainingMemberDisabledMask(false);
 		 
@@ -375,6 +375,7 @@ namespace Soccer.UI.Dialog
 
 				public void OnButtonLeft()
 				{
+						SetAllNonTrainingMemberDisabledMask(false);
 						this.currentDeckIdx -= 1;
 						if(this.currentDeckIdx < 0)
 						{
@@ -386,6 +387,7 @@ namespace Soccer.UI.Dialog
 
 				public void OnButtonRight()
 				{
+						SetAllNonTrainingMemberDisabledMask(false);
 						this.currentDeckIdx += 1;
 						if(this.currentDeckIdx > mDeckMaxNum - 1)
 						{
