@@ -437,7 +437,7 @@ namespace Soccer.UI.Dialog
 			// The gauge view reports 0-based indices while levels here are counts, so shift to
 			// make idx the level the touch asks for.
 			idx += 1;
-			if(idx < mTrainedLevel){	//育成済みのゲージタッチは無効
+			if(idx <= mTrainedLevel){	//育成済みのゲージタッチは無効
 				return;
 			}
 			int from = mTrainedLevel + mTrainingLevel;
@@ -490,7 +490,7 @@ namespace Soccer.UI.Dialog
 			// run after UpdateCrystal.
 			for( int i = 0, ito = crystalIdTypes.Count; i < ito; ++i )
 			{
-				UI_TrainingCrystal crystal = mCrystalObjList[i];
+				UI_TrainingCrystal crystal = i < mCrystalObjList.Count ? mCrystalObjList[i] : null;
 				int crystal_id = crystalIdTypes[i];
 				int index = trainingTotalCostData.crystalIdList.IndexOf( crystal_id );
 				if( index >= 0 )
@@ -500,9 +500,12 @@ namespace Soccer.UI.Dialog
 					UserCrystalData ucd = mUserCrystalList.Find( x => { return x.crystalId == crystal_id; } );
 					int have = ucd != null ? ucd.haveNum : 0;
 
-					crystal.gameObject.SetActive( true );
-					// The third argument is true when the crystal is short or not needed.
-					crystal.UpdateData( crystal_id, need, need > have || need == 0);
+					if( crystal != null )
+					{
+						crystal.gameObject.SetActive( true );
+						// The third argument is true when the crystal is short or not needed.
+						crystal.UpdateData( crystal_id, need, need > have || need == 0);
+					}
 
 					// Every listed crystal type must be covered for the train button to be
 					// enabled.
@@ -510,7 +513,10 @@ namespace Soccer.UI.Dialog
 				}
 				else
 				{
-					crystal.UpdateData( crystal_id, 0, false);
+					if( crystal != null )
+					{
+						crystal.UpdateData( crystal_id, 0, false);
+					}
 				}
 			}
 			mNeedSpiritsNum.text = Singleton<TextManager>.I.Translate(Lang.TRAINING_SPIRITS_NEEDCOUNT, trainingTotalCostData.spirits);
