@@ -346,6 +346,8 @@ namespace Soccer.UI.Dialog
                             listTrophies = new List<UserTrophyModelAbstract.Param>(mModel.userTrophies);
                             // Removes by user-trophy Id here, while Init removes by TrophyId.
                             listTrophies.Remove(listTrophies.Find(p => p.Id == appealTrophyId));
+                            maxPageIndex = Mathf.Max(listTrophies.Count - 1, 0) / PAGE_COUNT;
+                            m_maxPageText.text = (maxPageIndex + 1).ToString();
                             // Stays on the current page, clamped in case the list has shrunk.
                             SetTrophies(pageIndex);
                         });
