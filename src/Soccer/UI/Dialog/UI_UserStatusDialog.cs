@@ -322,8 +322,14 @@ namespace Soccer.UI.Dialog
         {
             UI_TrophyDialog.ShowTrophyDialog(trophy =>
             {
-                // The trophy dialog passes null when nothing new was picked, and that null is
-                // passed on to the node here.
+                // The trophy dialog passes null when nothing new was picked, and the shown
+                // trophy is then left as it is.
+                if (trophy == null)
+                {
+                    return;
+                }
+                mTrophyNode.gameObject.SetActive(true);
+                mNoTrophy.SetActive(false);
                 mTrophyNode.SetTorophyData(trophy, -1);
             });
         }
