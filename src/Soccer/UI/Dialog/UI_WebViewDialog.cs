@@ -302,7 +302,7 @@ namespace Soccer.UI.Dialog
 			else
 			{
 				float marginLeft = -sizeDelta.x * mRect.pivot.x + anchoredPosition.x;
-				float marginRight = -sizeDelta.x * (1f - mRect.pivot.x) + anchoredPosition.x;
+				float marginRight = -sizeDelta.x * (1f - mRect.pivot.x) - anchoredPosition.x;
 				float marginTop = -sizeDelta.y * mRect.pivot.y + anchoredPosition.y;
 				float marginBottom = -sizeDelta.y * (1f - mRect.pivot.y) - anchoredPosition.y;
  
