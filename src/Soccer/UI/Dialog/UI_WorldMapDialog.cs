@@ -281,7 +281,7 @@ namespace Soccer.UI.Dialog
                     mNormalClearRate.Value = qw.clearRateOnNormal;
 
                     // メニュー位置調整
-                    mListMenuScrollCtrl.SetIdx(cnt);
+                    mListMenuScrollCtrl.SetIdx(mWorldNodeDataList.GetRange(0, cnt).FindAll(w => w.progress != QuestWorldNodeData.Progress.Close).Count);
 
                     break;
                 }
@@ -336,14 +336,15 @@ namespace Soccer.UI.Dialog
             if (FindObjectOfType<QuestMapChr>().isMove)
                 return;
 
-            // list_idx is used against mWorldNodeDataList, which also holds skipped locked teams,
-            // so out-of-range taps just return.
-            if (mWorldNodeDataList == null || (list_idx < 0) || (list_idx >= mWorldNodeDataList.Count) || (mWorldNodeDataList[list_idx] == null))
+            // list_idx is a menu index, so it is mapped onto the teams shown in the menu;
+            // out-of-range taps just return.
+            var node_data = mWorldNodeDataList == null ? null : GetMenuNodeData(list_idx);
+            if (node_data == null)
             {
                 return;
             }
 
-            var team_id = mWorldNodeDataList[list_idx].teamId;
+            var team_id = node_data.teamId;
             if (mCurrentTeamId != team_id)
             {
                 mCurrentTeamId = team_id;
@@ -352,10 +353,27 @@ namespace Soccer.UI.Dialog
             }
             else
             {
-                Util.Action.Call(onSelect, mWorldNodeDataList[list_idx]);
+                Util.Action.Call(onSelect, node_data);
             }
         }
         
+        private QuestWorldNodeData GetMenuNodeData(int menu_idx)
+        {
+            var idx = 0;
+            foreach (var md in mWorldNodeDataList)
+            {
+                if (md != null && md.progress != QuestWorldNodeData.Progress.Close)
+                {
+                    if (idx == menu_idx)
+                    {
+                        return md;
+                    }
+                    idx += 1;
+                }
+            }
+            return null;
+        }
+
         private void OnFinishScrollListMenu()
         {
         }
