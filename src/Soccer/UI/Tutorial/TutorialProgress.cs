@@ -320,12 +320,13 @@ namespace Soccer.UI.Tutorial
 			// This throws if the TownMain_prefab clone or its Controller child is missing, so call
 			// it only after the town has loaded.
 			TownController tc = GameObject.Find("/TownMain_prefab(Clone)/Controller").GetComponent<TownController>();
-			// Town input stays disabled until the visit is confirmed by the server. If the request
-			// fails, the controller is never turned back on.
+			// Town input stays disabled until the guide is closed, and the visit is then reported
+			// to the server.
 			tc.enabled = false;
 
 			UI_TutorialOverlapDescription.SetupFirstNavi( "Town", () =>
 			{
+				tc.enabled = true;
 				Visit( check_flag, ( result ) =>
 				{
 					tc.enabled = true;
