@@ -634,6 +634,7 @@ namespace Soccer.UI.Tutorial
 			{
 				// Runs once after the last message: fire its end callback, fade the background
 				// out, then shrink the window and close.
+				mIsLoadEnd = false;
 				if(mCount > 0)
 				{
 					mMessage[mCount-1].end_message_callback.Invoke();
