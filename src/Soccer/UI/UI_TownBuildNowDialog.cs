@@ -128,10 +128,9 @@ namespace Soccer.UI
                                 case Type.BUILD_BY_DIA:
                                     if(mTargetTownObj!=null)
                                     {
-                                    	// Uses the static target rather than the copy checked
-                                    	// above; the two differ only if Create ran again
-                                    	// meanwhile.
-                                    	targetTownObj.SetReqCompleteByDia();
+                                    	// Uses the dialog's own copy of the target, which later
+                                    	// Create calls do not change.
+                                    	mTargetTownObj.SetReqCompleteByDia();
 										UI_TownMenuDialog.Create();
                                     }	
 								break;
@@ -150,7 +149,7 @@ namespace Soccer.UI
                                         // ダイヤ購入ダイアログを出してパスする
                                         if (userCrystalNum < needCrystal)
                                         {
-											targetTownObj.ShowBuyDiaDialog(model.ext.Gold, needCrystal, () =>
+											mTargetTownObj.ShowBuyDiaDialog(model.ext.Gold, needCrystal, () =>
 											{
 												// ゴールド更新
 												ModelCacheAbstrcat<UserModelCache, UserModel.Param>.I.Get(model2 =>
@@ -166,7 +165,7 @@ namespace Soccer.UI
                                         // 普通に加速させる
                                         else
                                         {
-                                            targetTownObj.SetReqCompleteByDia();
+                                            mTargetTownObj.SetReqCompleteByDia();
                                             UI_TownMenuDialog.Create();
                                         }
 
