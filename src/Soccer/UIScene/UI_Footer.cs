@@ -222,8 +222,8 @@ namespace Soccer.UIScene
                     FooterToggles[4].isOn = true;
                     break;
             }       
-            // This reset only undoes the flag for handlers that ran synchronously; the Town and
-            // League handlers run later inside UserModelCache callbacks and may see it as true.
+            // The Town and League handlers copy the flag before their UserModelCache callbacks
+            // run, so this reset does not reach those callbacks.
             isRunToggleEvent = true;
         }
 
@@ -287,8 +287,10 @@ namespace Soccer.UIScene
             if (isON == true)
             {
                 // The unlock check runs inside the cache callback, so it may finish after this
-                // method returns; forceFlg and isRunToggleEvent are read inside the callback, not
-                // when the tap happened.
+                // method returns; forceFlg and isRunToggleEvent are copied here, so the callback
+                // uses their values from when the toggle changed.
+                bool force = forceFlg;
+                bool runToggleEvent = isRunToggleEvent;
                 UserModelCache.I.Get(model =>
                 {
                     if (!model.ext.IsFooterEnableTown)
@@ -302,7 +304,7 @@ namespace Soccer.UIScene
                     else
                     {
                         SetTween(FooterScene.Town);
-                        if (isRunToggleEvent == true)
+                        if (runToggleEvent == true)
                         {
                             //　手動用の処理　フレンズタウンに戻る処理を追加
                             if (Town.isFriendTown)
@@ -317,7 +319,7 @@ namespace Soccer.UIScene
                             else
                             {
                                 //  リクエストから戻ってきたばかりの可能性がある自チームの場合
-                                Singleton<SceneManager>.I.ChangeScene(SceneManager.Scene.Town, forceFlg, false);
+                                Singleton<SceneManager>.I.ChangeScene(SceneManager.Scene.Town, force, false);
                             }
                         }
                         AddColorToggles[2].SetActive(true);
@@ -353,6 +355,8 @@ namespace Soccer.UIScene
         {
             if (isON == true)
             {
+                bool force = forceFlg;
+                bool runToggleEvent = isRunToggleEvent;
                 UserModelCache.I.Get(model =>
                 {
                     if (!model.ext.IsFooterEnableLeague)
@@ -363,8 +367,8 @@ namespace Soccer.UIScene
                     else
                     {
                         SetTween(FooterScene.League);
-                        if (isRunToggleEvent == true)
-                            Singleton<SceneManager>.I.ChangeScene(SceneManager.Scene.League, forceFlg, false);
+                        if (runToggleEvent == true)
+                            Singleton<SceneManager>.I.ChangeScene(SceneManager.Scene.League, force, false);
 
                         AddColorToggles[3].SetActive(true);
                     }
