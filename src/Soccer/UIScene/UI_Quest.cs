@@ -1258,7 +1258,10 @@ namespace Soccer.UIScene
 		{
 			UIManager.I.UIFade.Out(() =>
 				{
-					mBaseMapDialog.Close();
+					if (mBaseMapDialog != null)
+					{
+						mBaseMapDialog.Close();
+					}
 
 					InputDisableQuestMapBase();
 
