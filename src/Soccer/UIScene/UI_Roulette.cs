@@ -238,8 +238,8 @@ namespace Soccer.UIScene
                 // prize data is in place.
                 this.m_LeagueRouletteDialog.onRouletteStartCallback = this.OnRouletteStartCallback;
                 this.m_LeagueRouletteDialog.Open();
-                // onSuccess is not called on error, so the roulette assets never load and the
-                // scene is never revealed.
+                // onSuccess is not called on error; the error dialog takes the player back
+                // instead.
                 onSuccess();
             },
             (Common.Error err) =>
@@ -247,7 +247,7 @@ namespace Soccer.UIScene
                 //エラーダイアログ
                 UIManager.I.UIDialog.Show(err, () =>
                 {
-                    return;
+                    this.OnLeagueRouletteBack();
                 });
 
                 //戻る
