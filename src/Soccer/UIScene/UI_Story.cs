@@ -40,6 +40,11 @@ namespace Soccer.UIScene
             
             // The flag is reset right after the request starts, before its response arrives.
             DataManager.I.SceneData.IsTutoEvent = false;
+
+            if (onComplete != null)
+            {
+                onComplete(true);
+            }
         }
 
         /// <summary>
