@@ -388,7 +388,7 @@ namespace Soccer
                 public void OnGachaCardListButton()
                 {
                     SoundUtil.I.CallSysSE_Tap();
-                    OpenWebView("help/specified-commercial-transactions-law");
+                    OpenWebView("gacha/list/id/" + mGachaScr.GetSelectedCabinet().Id);
                 }
             }
         }
