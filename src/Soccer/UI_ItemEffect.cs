@@ -74,6 +74,8 @@ namespace Soccer
 				// バナーの入れ替え
 				void ChangeBanner()
 				{
+					mIsSetData = false;
+
 					// 表示ノード数を取得
 					int show_count = 0;
 					foreach (ItemEffectNode item_effect in mItemEffectList)
