@@ -721,11 +721,10 @@ namespace Soccer
 							break;
 						case "Btn_Page_Right":
 							++mCurrentPage;
-							// The page is clamped to the last page, so with mMaxPage 0 it becomes
-							// -1.
+							// The page is clamped to the last page, and never below 0.
 							if( mCurrentPage > mMaxPage - 1 )
 							{
-								mCurrentPage = mMaxPage - 1;
+								mCurrentPage = Mathf.Max( mMaxPage - 1 , 0 );
 								btnLeft.SetBtnInteractive( false );
 							}
 							UpdateView();
