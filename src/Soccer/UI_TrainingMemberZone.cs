@@ -116,7 +116,7 @@ namespace Soccer
 						foreach (Transform child in mMemberList.transform) {
 							UI_TrainingPlayerController child_controller = child.GetComponent<UI_TrainingPlayerController> ();
 							// member枠内に既にあるならドロップを受け付けない
-							if (dropped_controller.playerData.registrationNumber == child_controller.playerData.registrationNumber) {
+							if (child.gameObject != dropped && dropped_controller.playerData.registrationNumber == child_controller.playerData.registrationNumber) {
 								return;
 							}
 						}
