@@ -573,8 +573,8 @@ public class SoundUtil : Singleton<SoundUtil>
         {
             yield return null;
         }
-        // The flag is taken here and cleared only inside finishedLoading. Callers arriving in the
-        // meantime therefore wait out their full waitTime.
+        // The flag is taken here and cleared inside finishedLoading, or at once when the sound is
+        // not downloaded. Callers arriving in the meantime wait until it clears or waitTime ends.
         isFadeLoading = true;
 
         //呼出中管理テーブルに登録
@@ -629,6 +629,10 @@ public class SoundUtil : Singleton<SoundUtil>
                     });
                     break;
             }
+        }
+        else
+        {
+            isFadeLoading = false;
         }
     }
 
