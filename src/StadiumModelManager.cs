@@ -243,10 +243,13 @@ public class StadiumModelManager : MonoBehaviour
 							parentGo.SetChild(item, false);
 						}
 					}
-					// SetupCloth is called even when parentGo is null, and it then calls
-					// GetComponentInChildren on parentGo.
-					SetupCloth(parentGo);
-					CreatePresentBoard(parentGo);
+					// SetupCloth and CreatePresentBoard are called only when parentGo is set, since
+					// they dereference parentGo.
+					if (parentGo != null)
+					{
+						SetupCloth(parentGo);
+						CreatePresentBoard(parentGo);
+					}
 					onComplete(StadiumScr);
 				});
 			});
