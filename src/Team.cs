@@ -222,7 +222,7 @@ public class Team : MonoBehaviour
             {
                 if (i >= 15)
                 {
-                    return;
+                    break;
                 }
             }
 
@@ -230,7 +230,7 @@ public class Team : MonoBehaviour
             {
                 if (i >= 15)
                 {
-                    return;
+                    break;
                 }
             }
 
@@ -2592,12 +2592,12 @@ public class Team : MonoBehaviour
             {
                 if (isTeam)
                 {
-                    return;
+                    break;
                 }
 
                 if (!isHelper)
                 {
-                    return;
+                    break;
                 }
             }
 
@@ -2644,12 +2644,12 @@ public class Team : MonoBehaviour
                         {
                             if (isTeam)
                             {
-                                return;
+                                break;
                             }
 
                             if (!isHelper)
                             {
-                                return;
+                                break;
                             }
                         }
 
