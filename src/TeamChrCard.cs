@@ -76,7 +76,7 @@ public class TeamChrCard : MonoBehaviour {
 			m_state_id = StateId.Out;
 			// Stops running tweens on the transform before the next sequence is queued.
 			this.gameObject.transform.DOKill();
-			if(mTweenSequence == null) mTweenSequence = DOTween.Sequence();
+			mTweenSequence = DOTween.Sequence().SetTarget(this.gameObject.transform);
 			mTweenSequence.Append(this.gameObject.transform.DOLocalMove(scStartPos,s_time).SetEase(m_easetype)).Join(this.gameObject.transform.DOScale(scStartScale,s_time).SetEase(m_easetype).OnComplete(ChangeCardIdAndDisp)).SetRecyclable();
 			break;
 		}
@@ -93,7 +93,7 @@ public class TeamChrCard : MonoBehaviour {
 			m_state_id = StateId.Out;
 			this.gameObject.transform.DOKill();
 
-			if(mTweenSequence == null) mTweenSequence = DOTween.Sequence();
+			mTweenSequence = DOTween.Sequence().SetTarget(this.gameObject.transform);
 			// Starts from the shown pose, so the out animation runs even if the in animation was
 			// cut short.
 			this.gameObject.transform.localPosition = scEndPos;
@@ -119,7 +119,7 @@ public class TeamChrCard : MonoBehaviour {
 			m_state_id = StateId.In;
 			this.gameObject.transform.DOKill();
 
-			if(mTweenSequence == null) mTweenSequence = DOTween.Sequence();
+			mTweenSequence = DOTween.Sequence().SetTarget(this.gameObject.transform);
 			this.gameObject.transform.localPosition = scStartPos;
 			this.gameObject.transform.localScale = scStartScale;
 			mTweenSequence.Append(this.gameObject.transform.DOLocalMove(scEndPos,0.5f).SetEase(m_easetype)).Join(this.gameObject.transform.DOScale(scEndScale,0.5f).SetEase(m_easetype).OnComplete(()=>{
