@@ -68,8 +68,10 @@ public class TeamFocusPanel : MonoBehaviour {
 		}
 		m_position.enabled = false;
 		m_name.text = string.Empty;
+		m_level.text = string.Empty;
 		foreach(Text t in m_params){
 			t.text = string.Empty;
 		}
+		m_total.text = string.Empty;
 	}
 }
