@@ -161,6 +161,8 @@ public class TeamTrainingChr : MonoBehaviour {
 		public override void Init(){
 			// Loading finishes in a callback that moves to Disp, whose exit step then sets up the
 			// model.
+			Singleton<ChrModelManager>.I.UnloadCharacter(P.m_load);
+			P.m_load.Clear();
 			CharaLoadData load = Team.SetupModel(P.m_card_id,P.m_model,false);
 			P.m_load.Add(load);
 			Singleton<ChrModelManager>.I.LoadCollectAppend(P.m_load,()=>{
