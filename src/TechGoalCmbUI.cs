@@ -32,9 +32,9 @@ public class TechGoalCmbUI : MonoBehaviour
 		RectTr = GetComponent<RectTransform>();
 		RectTr.localScale = Vector3.zero;
 		RectTr.localPosition = INIT_POS;
-		Num0Go = GameObject.Find("Cnum0");
+		Num0Go = FindOwnDigit("Cnum0");
 		Num0Img = Num0Go.GetComponent<Image>();
-		Num1Go = GameObject.Find("Cnum1");
+		Num1Go = FindOwnDigit("Cnum1");
 		Num1Img = Num1Go.GetComponent<Image>();
 
 		// The tens digit is shown only for 10 and up; above 99 the index passes the sprite table.
@@ -69,6 +69,14 @@ public class TechGoalCmbUI : MonoBehaviour
 	void EraseCallback()
 	{
 		Destroy(gameObject);
+	}
+
+	GameObject FindOwnDigit( string name )
+	{
+		foreach( Transform t in GetComponentsInChildren<Transform>(true) ) {
+			if( t.name == name ) return t.gameObject;
+		}
+		return GameObject.Find(name);
 	}
 
 	/// <summary>
