@@ -86,13 +86,14 @@ public class ThrowingMachineAnime : MonoBehaviour
 	{
 		Quaternion target_q = Quaternion.Euler(ang_x, ang_y, ang_z);
 		float dot = Quaternion.Dot(trs.localRotation, target_q);
-		// A dot of magnitude 1 means the rotations match, so easing stops; speed is the Slerp
-		// fraction per frame, not per second.
-		if (Mathf.Abs(dot) < 1.0f)
+		// A dot within kEpsilon of magnitude 1 means the rotations match, so the joint snaps to the
+		// target and easing stops; speed is the Slerp fraction per frame, not per second.
+		if (1.0f - Mathf.Abs(dot) > Quaternion.kEpsilon)
 		{
 			trs.localRotation = Quaternion.Slerp(trs.localRotation, target_q, speed);
 			return true;
 		}
+		trs.localRotation = target_q;
 		return false;
 	}
 
