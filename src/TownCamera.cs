@@ -54,7 +54,7 @@ public class TownCamera : CameraBase {
     #region マスカメラ
     // 最接近/Fixed状態にする
     public  void 		SetDistNear() {
-		Vector3 dirVec = mMoveTar - mLookAtTar;
+		Vector3 dirVec = Vector3.back;
 		dirVec.Normalize();
 		// Applies the configured default tilt and yaw to a vector that starts pointing toward -z.
 		dirVec = Quaternion.Euler(mTownScr.TownConfig.cameraDefaltAngleX, 0 , 0 ) * Quaternion.Euler(0 , mTownScr.TownConfig.caneraDefaultAngleY, 0 ) * dirVec;
@@ -417,7 +417,7 @@ public class TownCamera : CameraBase {
 
 			// Applied every frame even without input, so a fling or a zoom cannot leave the camera
 			// outside the bounds.
-			Vector3 diffV = CheckCamMove( mLookAtTar + mMoveMomentVel * Time.deltaTime );
+			Vector3 diffV = CheckCamMove( mLookAtTar );
 			diffV -= mLookAtTar;
 			mMoveTar += diffV;
 			mLookAtTar += diffV;
