@@ -125,6 +125,7 @@ namespace Training.UI
 
 			// Digit images are counted first so the array excludes the sign and unit.
 			spriteList = new Image[length];
+			int digitIndex = 0;
 
 			for(int i=0; i<images.Length; i++){
 				if(images[i].name.CompareTo(SIGN_OBJ_NAME) == 0){
@@ -134,7 +135,7 @@ namespace Training.UI
 					mUnitSprite = images[i];
 				}
 				else{
-					spriteList[i] = images[i];
+					spriteList[digitIndex++] = images[i];
 				}
 			}
 
