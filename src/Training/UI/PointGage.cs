@@ -250,7 +250,7 @@ namespace Training.UI
 
             // ランクを更新する
             // 0より大きいランクをチェック
-            for (int i = mCurrentRank + 1; i < mRankPointList.Count; i++)
+            for (int i = mRankPointList.Count - 1; i > mCurrentRank; i--)
             {
                 if (mRankPointList[i] <= mTargetValue)
                 {
