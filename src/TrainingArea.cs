@@ -16,7 +16,7 @@ public class TrainingArea : MonoBehaviour
 
     public float x { get { return mAreaRect.x; } }
     public float y { get { return mAreaRect.y; } }
-    public Vector3 centerPos { get { return mAreaRect.center; } }
+    public Vector3 centerPos { get { return new Vector3 (mAreaRect.center.x, 0f, mAreaRect.center.y); } }
     public float width { get { return mAreaRect.width; } }
     public float height { get { return mAreaRect.height; } }
 
