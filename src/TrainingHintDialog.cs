@@ -123,7 +123,8 @@ public class TrainingHintDialog : UI_DialogAbstract
             return;
         }
 
-        Camera AnchorCam = transform.FindChild("TrainingHintDialog_Camera").GetComponent<Camera>();
+        Transform anchorTrs = transform.FindChild("TrainingHintDialog_Camera");
+        Camera AnchorCam = anchorTrs != null ? anchorTrs.GetComponent<Camera>() : null;
 
         if (AnchorCam == null)
         {
