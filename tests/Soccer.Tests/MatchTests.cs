@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.Json.Nodes;
@@ -162,6 +163,66 @@ namespace Soccer.Tests
 			// the demo waits, then hides them before the result is sent
 			playWhile(() => (int)Get(gameMgr, "MtcPhase1") < 3);
 			Assert.False(banners[win] || effects[0]);
+		}
+
+		[Fact]
+		public void CrowdChantEndsAndCommentaryFinishesWithSeveralVoices()
+		{
+			// The home crowd as SoundUtil sets it up; the chant sounds are bundles that are not here.
+			var chants = new Dictionary<int, SoundChantModel.Param>();
+			chants[(int)AudienceControlScript.CHANTTRGEVENT.KICKOFF] = new SoundChantModel.Param { ctn = "chant", tsb = 0.5f };
+			AudienceControlScript crowd = new GameObject("AudienceControl_Home").AddComponent<AudienceControlScript>();
+			crowd.Setup(true, "AUDIENCE_A", new[] { "chant", "cheer", "overcome", "pileup", "chance" }, new List<SoundAudienceTriggerModel.Param>(), chants);
+			// the normal chant is playing and the kick-off asks for it again: it runs its time, then quiet follows
+			TestSupport.SetField(crowd, "PlayingChant", AudienceControlScript.CHANTTYPE.CHANT);
+			TestSupport.SetField(crowd, "RsvChant", AudienceControlScript.CHANTTYPE.NONE);
+			crowd.SetChantChangeTrgEvent(AudienceControlScript.CHANTTRGEVENT.KICKOFF);
+			for (int i = 0; i < 30; i++)
+			{
+				EngineLoop.Frame();
+			}
+			Assert.Equal(1, Get(crowd, "EnvPlayPhase"));
+			// the quiet ends: the chant starts again though its sound is missing
+			TestSupport.SetField(crowd, "ChantPlayTimer", 0f);
+			EngineLoop.Frame();
+			Assert.Equal(0, Get(crowd, "EnvPlayPhase"));
+
+			// The commentary with two calls going when the match ends: it stops them all, so the next match calls anew.
+			var triggers = new List<SoundPlaybyplayTriggerModel.Param>();
+			foreach (string trigger in new[] { "GOAL", "SHOOT" })
+			{
+				triggers.Add(new SoundPlaybyplayTriggerModel.Param { tn = trigger, sn = "voice_" + trigger, pp = 100f, sis = 5f });
+			}
+			PlayByPlayVoiceControlScript voice = new GameObject("PlayByPlayVoiceControl").AddComponent<PlayByPlayVoiceControlScript>();
+			voice.Setup("PLAYBYPLAY_VOICE", new List<SoundPlaybyplayNameModel.Param>(), triggers);
+			Assert.Equal(PlayByPlayVoiceControlScript.TrgEventRes.OK, voice.RequestTrgEvent("GOAL", "", "", null));
+			Assert.Equal(PlayByPlayVoiceControlScript.TrgEventRes.OK, voice.RequestTrgEvent("SHOOT", "", "", null));
+			voice.Finish();
+			Assert.Equal(PlayByPlayVoiceControlScript.TrgEventRes.OK, voice.RequestTrgEvent("GOAL", "", "", null));
+		}
+
+		[Fact]
+		public void BaseballPointDialogPopsIn()
+		{
+			// The baseball game's point dialog as its prefab holds it: the window, the two row prefabs, the list.
+			GameObject root = new GameObject("UI_BaseballPointDialog");
+			root.SetActive(false);
+			Soccer.UI.Dialog.UI_BaseballPointDialog dialog = root.AddComponent<Soccer.UI.Dialog.UI_BaseballPointDialog>();
+			GameObject window = new GameObject("Window");
+			window.transform.SetParent(root.transform, false);
+			TestSupport.SetField(dialog, "m_Window", window);
+			TestSupport.SetField(dialog, "nodePreafabOdd", new GameObject("NodeOdd"));
+			TestSupport.SetField(dialog, "nodePreafabEven", new GameObject("NodeEven"));
+			TestSupport.SetField(dialog, "nodeParent", new GameObject("Nodes"));
+			root.SetActive(true);
+
+			dialog.Open();
+			for (int i = 0; i < 15; i++)
+			{
+				EngineLoop.Frame();
+			}
+			Assert.Equal(Vector3.one, root.transform.localScale);
+			Assert.Equal(Vector3.one, window.transform.localScale);
 		}
 
 		[Fact]
