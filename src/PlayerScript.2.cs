@@ -881,7 +881,7 @@ public partial class PlayerScript : MonoBehaviour
                     dif += 360;
                 }
 
-                dif -= targetScr.plChrDirAngYD;
+                dif = Mathf.DeltaAngle(targetScr.plChrDirAngYD, dif);
 
                 if (dif > GKJUMP_GRAVITY && dif < 60)
                 {
