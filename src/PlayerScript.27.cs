@@ -343,13 +343,13 @@ public partial class PlayerScript : MonoBehaviour {
                             // This turns the incoming ball direction into a 0-360 heading and
                             // subtracts the body's heading. A positive difference picks the right
                             // slide trap and anything else the left. Example: ball heading 90,
-                            // body 30, difference +60, so the right slide. The difference is not
-                            // wrapped, so a ball at 10 with the body at 350 gives -340 and the
-                            // left slide.
+                            // body 30, difference +60, so the right slide. The difference is
+                            // wrapped to -180..180, so a ball at 10 with the body at 350 gives +20
+                            // and the right slide.
                             float bkAngleD = Mathf.Atan2(PlChrDirXZNmlUnder.x, PlChrDirXZNmlUnder.z) * Mathf.Rad2Deg;
                             if (bkAngleD < 0.0f) bkAngleD += 360.0f;
                             bkAngleD %= 360.0f;
-                            bkAngleD -= PlChrDirAngYD;
+                            bkAngleD = Mathf.DeltaAngle(PlChrDirAngYD, bkAngleD);
                             if (bkAngleD > 0.0f) {
                                 SetAnimNo(ChrAnimNo.pla0530, 1.0f);		// 右ｽﾗｲﾄﾞﾄﾗｯﾌﾟ
                             } else {
@@ -462,7 +462,7 @@ public partial class PlayerScript : MonoBehaviour {
                         float bkAngleD = Mathf.Atan2(PlChrDirXZNmlUnder.x, PlChrDirXZNmlUnder.z) * Mathf.Rad2Deg;
                         if (bkAngleD < 0.0f) bkAngleD += 360.0f;
                         bkAngleD %= 360.0f;
-                        bkAngleD -= PlChrDirAngYD;
+                        bkAngleD = Mathf.DeltaAngle(PlChrDirAngYD, bkAngleD);
                         if (bkAngleD > 0.0f) {
                             SetAnimNo(ChrAnimNo.pla0532, 1.0f);	// 右ｽﾗｲﾄﾞﾄﾗｯﾌﾟ
                         } else {
