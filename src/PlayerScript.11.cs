@@ -598,6 +598,7 @@ public partial class PlayerScript : MonoBehaviour {
 
 		// 選出された審判パラメータを取得する
 		Soccer.Common.RefereeModel.Param RefereeParam = GameMgrScr.GameMatchModel.match.referee;
+		if (RefereeParam == null) return false;
 
 		// 反則値がテーブルを超えていた場合は最高値を代入
 		if (foulPts > 19) foulPts = 19;
