@@ -290,6 +290,39 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void FormationRunCommandsEndWithFullTeamsOnThePitch()
+		{
+			// Two full teams (a keeper and ten outfield players each) and the ball; one player of team 1 in the
+			// formation attack and defence commands, each at the point where its time is up.
+			GameObject root = new GameObject("GameMain");
+			PlayerManagerScript plMgr = root.AddComponent<PlayerManagerScript>();
+			plMgr.enabled = false;
+			GameManagerScript gameMgr = root.AddComponent<GameManagerScript>();
+			new GameObject("TimeManager").AddComponent<TimeManager>();
+			SetField(gameMgr, typeof(GameManagerScript), "BallScr", CreateBall(new Vector3(0f, 0.2f, 0f)));
+			SetField(plMgr, typeof(PlayerManagerScript), "GameMgrScr", gameMgr);
+			PlayerScript[,] players = (PlayerScript[,])typeof(PlayerManagerScript).GetField("PlayerScrs", ANY).GetValue(plMgr);
+			for (int tm = 0; tm < 2; tm++)
+			{
+				for (int no = 0; no < 11; no++)
+				{
+					players[tm, no] = new GameObject("Player" + tm + "_" + no).AddComponent<PlayerScript>();
+					SetField(players[tm, no], typeof(PlayerScript), "PlayerTm", tm);
+					SetField(players[tm, no], typeof(PlayerScript), "PlayerNo", no);
+				}
+			}
+			PlayerScript player = players[1, 5];
+			SetField(player, typeof(PlayerScript), "PlMgrScr", plMgr);
+			SetField(player, typeof(PlayerScript), "TargetTm", 0);
+			SetField(player, typeof(PlayerScript), "AiCmdPhase", 1);
+
+			SetField(player, typeof(PlayerScript), "AiCmdTimer", -1f);
+			Assert.True((bool)typeof(PlayerScript).GetMethod("AIFormRunOff", ANY).Invoke(player, null));
+			SetField(player, typeof(PlayerScript), "AiCmdTimer", 10f);
+			Assert.True((bool)typeof(PlayerScript).GetMethod("AIFormRunDef", ANY).Invoke(player, null));
+		}
+
+		[Fact]
 		public void FormationPositionsComeFromTheMasterData()
 		{
 			FormationsModel model = BaseModel.Load<FormationsModel>();
@@ -299,6 +332,45 @@ namespace Soccer.Tests
 			Assert.Equal(Vector2.zero, f.positions[0]);
 			Assert.Equal(new Vector2(0.15f, 0.22f), f.positions[1]);
 			Assert.Equal(new Vector2(0.15f, 0.78f), f.enemyPositions[1]);
+		}
+
+		[Fact]
+		public void KickOffKeepsTheOpponentsDeckFormation()
+		{
+			// Both teams' deck formations and the templates, the pitch, the ball and the player manager the
+			// formation manager places the teams with.
+			GameObject root = new GameObject("GameMain");
+			FieldScript field = root.AddComponent<FieldScript>();
+			PlayerManagerScript plMgr = root.AddComponent<PlayerManagerScript>();
+			plMgr.enabled = false;
+			GameManagerScript gameMgr = root.AddComponent<GameManagerScript>();
+			FormManager formMgr = root.AddComponent<FormManager>();
+			SetField(gameMgr, typeof(GameManagerScript), "BallScr", CreateBall(new Vector3(0f, 0.2f, 0f)));
+			SetField(plMgr, typeof(PlayerManagerScript), "GameMgrScr", gameMgr);
+			SetField(formMgr, typeof(FormManager), "FieldScr", field);
+			SetField(formMgr, typeof(FormManager), "PlMgrScr", plMgr);
+			SetField(formMgr, typeof(FormManager), "mFormPoss", new Vector3[][] { new Vector3[10], new Vector3[10] });
+			Func<float, FormData> form = z =>
+			{
+				FormData f = new FormData();
+				for (int i = 0; i < 10; i++)
+				{
+					f.form_pos.Add(new FormPos(FormPos.TYPE_MF, new Vector3(i - 4.5f, 0f, z)));
+				}
+				return f;
+			};
+			FormData[] decks = { form(-10f), form(10f) };
+			FormData opponentsDeck = decks[1];
+			SetField(formMgr, typeof(FormManager), "mFormInFiled", new FormData[] { form(-5f), form(5f) });
+			SetField(formMgr, typeof(FormManager), "mFormInFiledUserDeck", decks);
+
+			// in play, the kick-off (team 1 lines up in its template), then in play again
+			formMgr.SetFmMode_inGame();
+			formMgr.SetFmMode_KickOff();
+			formMgr.SetFmMode_inGame();
+
+			// team 1's deck is still its own, not the template it lined up in
+			Assert.Same(opponentsDeck, decks[1]);
 		}
 
 		[Fact]

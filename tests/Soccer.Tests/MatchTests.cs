@@ -226,6 +226,26 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void OffsideLinesOfAMatchWithoutARefereeHaveNoMargin()
+		{
+			// A match whose data names no referee, the ball in team 0's half, no defenders placed yet.
+			GameObject root = new GameObject("GameMain");
+			PlayerManagerScript plMgr = root.AddComponent<PlayerManagerScript>();
+			plMgr.enabled = false;
+			GameManagerScript gameMgr = root.AddComponent<GameManagerScript>();
+			BallScript ball = new GameObject("Ball").AddComponent<BallScript>();
+			ball.Init();
+			ball.transform.position = new Vector3(0f, 0.2f, -10f);
+			TestSupport.SetField(gameMgr, "BallScr", ball);
+			TestSupport.SetField(gameMgr, "_gameMatchModel", new GameMatchModel.Param { match = new GameMatchInfoModel.Param() });
+			TestSupport.SetField(plMgr, "GameMgrScr", gameMgr);
+
+			// each line is held at the ball or the halfway line, with no referee's allowance
+			Assert.Equal(-10f, plMgr.CalcOffsideLineTeam0().z, 3);
+			Assert.Equal(0f, plMgr.CalcOffsideLineTeam1().z, 3);
+		}
+
+		[Fact]
 		public void TrainingSendsItsResultAndMovesToTheResult()
 		{
 			// What GameTrnInit leaves, and the training UI's point counter.
