@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Soccer.Common
@@ -36,13 +37,13 @@ namespace Soccer.Common
 			int cnt = 0;
 			
 			// ゲートの平面位置
-			conePos0 = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
-			conePos1 = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
-			conePos2 = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
-			conePos3 = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			conePos0 = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
+			conePos1 = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
+			conePos2 = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
+			conePos3 = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 
 			// プレイヤーの平面位置
-			playerPos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			playerPos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 
 			// パネルの段数
 			panelStep = new int[PANEL_STEP_NUM];
@@ -101,11 +102,11 @@ namespace Soccer.Common
 			// プレイヤーの待機位置
 			for (int i = 0; i < playerWaitingPositions.Length; i++)
 			{
-				playerWaitingPositions[i] = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+				playerWaitingPositions[i] = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			}
 
 			startBalls = int.Parse(value[cnt++]);
-			ballParameter = float.Parse(value[cnt++]);
+			ballParameter = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 		}
 	}
 }
