@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Soccer.Common
@@ -30,21 +31,21 @@ namespace Soccer.Common
 			int cnt = 0;
 			
 			// エリアの位置
-			areaPos0 = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			areaPos0 = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			
 			// エリアのサイズ
-			areaSizeX0 = float.Parse(value[cnt++]);
-			areaSizeZ0 = float.Parse(value[cnt++]);
+			areaSizeX0 = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
+			areaSizeZ0 = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 
-			areaPos1 = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			areaPos1 = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			
 			// エリアのサイズ
-			areaSizeX1 = float.Parse(value[cnt++]);
-			areaSizeZ1 = float.Parse(value[cnt++]);
+			areaSizeX1 = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
+			areaSizeZ1 = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 
 			// プレイヤーの位置
-			playerPos0 = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
-			playerPos1 = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			playerPos0 = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
+			playerPos1 = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 		}
 	}
 }
