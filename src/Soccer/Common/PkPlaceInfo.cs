@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Soccer.Common
@@ -26,7 +27,7 @@ namespace Soccer.Common
 			enemyPos = new Vector3[ENEMY_NUM];
 			for(int i = 0; i < enemyPos.Length; i++)
 			{
-				enemyPos[i] = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+				enemyPos[i] = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			}
 		}
 	}
