@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Soccer.Common
@@ -32,17 +33,17 @@ namespace Soccer.Common
 			int cnt = 0;
 
 			// ボールの始点エリアの平面位置
-			areaPos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			areaPos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 				
 			// ボールの始点エリアのサイズ
-			areaSizeX = float.Parse(value[cnt++]);
-			areaSizeZ = float.Parse(value[cnt++]);
+			areaSizeX = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
+			areaSizeZ = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 			
 			// ゴールのサイズ
-			goalSize = float.Parse(value[cnt++]);
+			goalSize = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 
 			// キーパーの平面位置
-			keeperPos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			keeperPos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			
 			// ゴールのサイズ
 			goalHeight = 2;
