@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Soccer.Common
@@ -35,24 +36,24 @@ namespace Soccer.Common
 			int cnt = 0;
 
 			// エリアの位置
-			areaPos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			areaPos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			
 			// エリアのサイズ
-			areaSizeX = float.Parse(value[cnt++]);
-			areaSizeZ = float.Parse(value[cnt++]);
+			areaSizeX = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
+			areaSizeZ = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 
 			// プレイヤーの位置
 			playerPos = new Vector3[PLAYER_NUM];
 			for(int i = 0; i < playerPos.Length; i++)
 			{
-				playerPos[i] = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+				playerPos[i] = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			}
 
 			// 敵の位置
 			enemyPos = new Vector3[ENEMY_NUM];
 			for(int i = 0; i < enemyPos.Length; i++)
 			{
-				enemyPos[i] = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+				enemyPos[i] = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			}
 		}
 	}
