@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -91,8 +92,8 @@ namespace Soccer.Common
 				data.mKickId1      = int.Parse(info[2]);
 				data.mKickType     = int.Parse(info[3]);
 				data.mCardRarity   = int.Parse(info[4]);
-				data.mDistanceMin = float.Parse(info[5]);
-				data.mDistanceMax = float.Parse(info[6]);
+				data.mDistanceMin = float.Parse(info[5], CultureInfo.InvariantCulture);
+				data.mDistanceMax = float.Parse(info[6], CultureInfo.InvariantCulture);
 				if(info.Length > 7)
 				{
 					string colStr = info[7];
@@ -192,54 +193,54 @@ namespace Soccer.Common
 							SetStringToTypeAndDepth(info[0], out pb.mType, out pb.mDepth);
 							// Place x is shifted by 72 here, while base positions in AddBasePos
 							// are used as they stand.
-							pb.mPosition = new Vector3(float.Parse(info[1]) - 72, 0, float.Parse(info[2]));
+							pb.mPosition = new Vector3(float.Parse(info[1], CultureInfo.InvariantCulture) - 72, 0, float.Parse(info[2], CultureInfo.InvariantCulture));
 							break;
 						case 4:
 							SetStringToTypeAndDepth(info[0], out pb.mType, out pb.mDepth);
-							rot = float.Parse(info[1]);
+							rot = float.Parse(info[1], CultureInfo.InvariantCulture);
 							// A rotation of -1 means keep the object's own rotation.
 							if (rot != -1)
 							{
 								pb.mChangeRot = true;
 								pb.mRotationY = rot;
 							}
-							pb.mPosition = new Vector3(float.Parse(info[2]) - 72, 0, float.Parse(info[3]));
+							pb.mPosition = new Vector3(float.Parse(info[2], CultureInfo.InvariantCulture) - 72, 0, float.Parse(info[3], CultureInfo.InvariantCulture));
 							break;
 						case 5:
 							SetStringToTypeAndDepth(info[0], out pb.mType, out pb.mDepth);
-							rot = float.Parse(info[1]);
+							rot = float.Parse(info[1], CultureInfo.InvariantCulture);
 							if (rot != -1)
 							{
 								pb.mChangeRot = true;
 								pb.mRotationY = rot;
 							}
 							pb.mChangeScale = true;
-							pb.mScale = new Vector3(float.Parse(info[2]), 1, 1);
-							pb.mPosition = new Vector3(float.Parse(info[3]) - 72, 0, float.Parse(info[4]));
+							pb.mScale = new Vector3(float.Parse(info[2], CultureInfo.InvariantCulture), 1, 1);
+							pb.mPosition = new Vector3(float.Parse(info[3], CultureInfo.InvariantCulture) - 72, 0, float.Parse(info[4], CultureInfo.InvariantCulture));
 							break;
 						case 6:
 							SetStringToTypeAndDepth(info[0], out pb.mType, out pb.mDepth);
-							rot = float.Parse(info[1]);
+							rot = float.Parse(info[1], CultureInfo.InvariantCulture);
 							if (rot != -1)
 							{
 								pb.mChangeRot = true;
 								pb.mRotationY = rot;
 							}
 							pb.mChangeScale = true;
-							pb.mScale = new Vector3(float.Parse(info[2]), float.Parse(info[3]), 1);
-							pb.mPosition = new Vector3(float.Parse(info[4]) - 72, 0, float.Parse(info[5]));
+							pb.mScale = new Vector3(float.Parse(info[2], CultureInfo.InvariantCulture), float.Parse(info[3], CultureInfo.InvariantCulture), 1);
+							pb.mPosition = new Vector3(float.Parse(info[4], CultureInfo.InvariantCulture) - 72, 0, float.Parse(info[5], CultureInfo.InvariantCulture));
 							break;
 						case 7:
 							SetStringToTypeAndDepth(info[0], out pb.mType, out pb.mDepth);
-							rot = float.Parse(info[1]);
+							rot = float.Parse(info[1], CultureInfo.InvariantCulture);
 							if (rot != -1)
 							{
 								pb.mChangeRot = true;
 								pb.mRotationY = rot;
 							}
 							pb.mChangeScale = true;
-							pb.mScale = new Vector3(float.Parse(info[2]), float.Parse(info[3]), float.Parse(info[4]));
-							pb.mPosition = new Vector3(float.Parse(info[5]) - 72, 0, float.Parse(info[6]));
+							pb.mScale = new Vector3(float.Parse(info[2], CultureInfo.InvariantCulture), float.Parse(info[3], CultureInfo.InvariantCulture), float.Parse(info[4], CultureInfo.InvariantCulture));
+							pb.mPosition = new Vector3(float.Parse(info[5], CultureInfo.InvariantCulture) - 72, 0, float.Parse(info[6], CultureInfo.InvariantCulture));
 							break;
 					}
 				}
@@ -252,16 +253,16 @@ namespace Soccer.Common
 		/// </summary>
 		private int AddBasePos(int count, string[] ts, List<Vector3> basePos)
 		{
-			Vector3 pos = new Vector3(float.Parse(ts[count++]), 0, float.Parse(ts[count++]));
+			Vector3 pos = new Vector3(float.Parse(ts[count++], CultureInfo.InvariantCulture), 0, float.Parse(ts[count++], CultureInfo.InvariantCulture));
 			basePos.Add(pos);
 
-			pos = new Vector3(float.Parse(ts[count++]), 0, float.Parse(ts[count++]));
+			pos = new Vector3(float.Parse(ts[count++], CultureInfo.InvariantCulture), 0, float.Parse(ts[count++], CultureInfo.InvariantCulture));
 			basePos.Add(pos);
 
-			pos = new Vector3(float.Parse(ts[count++]), 0, float.Parse(ts[count++]));
+			pos = new Vector3(float.Parse(ts[count++], CultureInfo.InvariantCulture), 0, float.Parse(ts[count++], CultureInfo.InvariantCulture));
 			basePos.Add(pos);
 
-			pos = new Vector3(float.Parse(ts[count++]), 0, float.Parse(ts[count++]));
+			pos = new Vector3(float.Parse(ts[count++], CultureInfo.InvariantCulture), 0, float.Parse(ts[count++], CultureInfo.InvariantCulture));
 			basePos.Add(pos);
 
 			return count;
