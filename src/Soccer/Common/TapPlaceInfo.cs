@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Soccer.Common
@@ -39,11 +40,11 @@ namespace Soccer.Common
 			int cnt = 0;
 			
 			// エリアの位置
-			areaPos = new Vector3(float.Parse(value[cnt++]), 0, float.Parse(value[cnt++]));
+			areaPos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
 			
 			// エリアのサイズ
-			areaSizeX = float.Parse(value[cnt++]);
-			areaSizeZ = float.Parse(value[cnt++]);
+			areaSizeX = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
+			areaSizeZ = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 
 			// カウント
 			startTotalCount = int.Parse(value[cnt++]);
@@ -58,8 +59,8 @@ namespace Soccer.Common
 			for(int i = 0; i < rotationPos.Length; i++)
 			{
 				Vector3 vec = Vector3.zero;
-				vec.x = float.Parse(value[cnt++]);
-				vec.z = float.Parse(value[cnt++]);
+				vec.x = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
+				vec.z = float.Parse(value[cnt++], CultureInfo.InvariantCulture);
 				rotationPos[i] = vec;
 			}
 			
