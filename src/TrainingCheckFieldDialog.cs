@@ -53,7 +53,8 @@ public class TrainingCheckFieldDialog : Soccer.UI.Dialog.UI_DialogAbstract{
 		if (canvas == null) {
 			return;	
 		}
-		var cameraObj = transform.FindChild("TrainingCheckFieldDialog_Camera").GetComponent<Camera>();
+		Transform cameraTrs = transform.FindChild("TrainingCheckFieldDialog_Camera");
+		var cameraObj = cameraTrs != null ? cameraTrs.GetComponent<Camera>() : null;
 		if (cameraObj == null) {
 			return;			
 		}
