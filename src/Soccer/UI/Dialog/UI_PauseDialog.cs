@@ -74,9 +74,8 @@ namespace Soccer.UI.Dialog
             {
                 return;
             }
-            // FindChild throws if the child is missing, so the null check below only covers a
-            // child that has no Camera component.
-            Camera objCam = transform.FindChild("PauseDialog_Camera").GetComponent<Camera>();
+            Transform camTrs = transform.FindChild("PauseDialog_Camera");
+            Camera objCam = camTrs != null ? camTrs.GetComponent<Camera>() : null;
             if (objCam == null)
             {
                 return;
