@@ -218,6 +218,59 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void VolleyPlaceInfoReadsDotDecimalsOnADeviceWithCommaDecimals()
+		{
+			// Player x, z; 3 steps; 3 panel counts; per machine x, z, angle and 3 sets of power, blur, angle, blur.
+			string row = "1.5,30.5,0,3,6,2,3,4,"
+				+ "-8.5,40,12.5,14.5,0.5,30,2.5,15,0.5,30,2.5,16,0.5,30,2.5,"
+				+ "8.5,40,-12.5,14.5,0.5,30,2.5,15,0.5,30,2.5,16,0.5,30,2.5";
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				var place = new VolleyKickTargetPlaceInfo(row);
+				Assert.Equal(new Vector3(1.5f, 0f, 30.5f), place.playerPos);
+				Assert.Equal(new Vector3(-8.5f, 0f, 40f), place.machinePlaceInfo[0].pos);
+				Assert.Equal(12.5f, place.machinePlaceInfo[0].angle);
+				Assert.Equal(0.5f, place.machinePlaceInfo[1].machineParam[2].powerBlur);
+			}
+			finally
+			{
+				System.Globalization.CultureInfo.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
+		public void MovingPanelsSwapAgainAfterATurnWithOnePanelLeft()
+		{
+			MovingKickTargetPanels panels = new GameObject("Panels").AddComponent<MovingKickTargetPanels>();
+			Transform left = new GameObject("PanelL").transform;
+			Transform right = new GameObject("PanelR").transform;
+			left.position = new Vector3(-2f, 1f, 40f);
+			right.position = new Vector3(2f, 1f, 40f);
+			Transform[,] pool = new Transform[6, 12];
+			pool[(int)KickTargetPanels.PanelType.Num2, 0] = left;
+			pool[(int)KickTargetPanels.PanelType.Num2, 1] = right;
+			SetField(panels, typeof(KickTargetPanels), "mPanels", pool);
+
+			// One panel was hit and is hidden: nothing to swap this turn.
+			right.gameObject.SetActive(false);
+			panels.MovePanels(2);
+			EngineLoop.Frame();
+			Assert.Equal(new Vector3(-2f, 1f, 40f), left.position);
+
+			// Both shown again: the next turn swaps them.
+			right.gameObject.SetActive(true);
+			panels.MovePanels(2);
+			for (int i = 0; i < 60; i++)
+			{
+				EngineLoop.Frame();
+			}
+			Assert.Equal(new Vector3(2f, 1f, 40f), left.position);
+			Assert.Equal(new Vector3(-2f, 1f, 40f), right.position);
+		}
+
+		[Fact]
 		public void GoalCountsOnlyABallUnderTheBarBetweenThePosts()
 		{
 			GameObject root = new GameObject("GameMain");
