@@ -140,10 +140,9 @@ namespace Soccer.Tests
 			};
 		}
 
-		[Fact]
-		public void Story_ShowsOneLineATap_AndFinishesOnceAfterTheLast()
+		// The adv dialog's prefab: the character model with its six cameras and images, and the message window.
+		static UI_AdvDialog CreateAdvDialog()
 		{
-			UserModelCache.I.Set(new UserModel.Param { ti = 1, un = "Hiro", tutorial = new UserTutorialModel.Param() });
 			GameObject root = new GameObject("UI_AdvDialog");
 			root.SetActive(false);
 			UI_AdvDialog dialog = root.AddComponent<UI_AdvDialog>();
@@ -167,6 +166,17 @@ namespace Soccer.Tests
 			TestSupport.SetField(dialog, "mMessageWindow", window);
 			TestSupport.SetField(dialog, "mChrRawImages", images);
 			root.SetActive(true);
+			return dialog;
+		}
+
+		[Fact]
+		public void Story_ShowsOneLineATap_AndFinishesOnceAfterTheLast()
+		{
+			UserModelCache.I.Set(new UserModel.Param { ti = 1, un = "Hiro", tutorial = new UserTutorialModel.Param() });
+			UI_AdvDialog dialog = CreateAdvDialog();
+			UI_AdvMessageWindow window = dialog.GetComponentInChildren<UI_AdvMessageWindow>();
+			Text name = Obj(dialog.gameObject, "MessageWindow/Name").GetComponent<Text>();
+			Text text = Obj(dialog.gameObject, "MessageWindow/Text").GetComponent<Text>();
 			int finished = 0;
 			dialog.OnFinish = () => finished++;
 			var setting = new ScenarioSettingModel.Param { ca = -1, cb = -1, cc = -1, cd = -1, ce = -1, cf = -1 };
@@ -214,6 +224,45 @@ namespace Soccer.Tests
 			dialog.OnTouchAreaClicked();
 			EngineLoop.Run(2);
 			Assert.Equal(1, finished);
+		}
+
+		[Fact]
+		public void Story_TheSceneIsReadyAtOnce_AndPlaysTheStagesStory()
+		{
+			UserModelCache.I.Set(new UserModel.Param { ti = 1, un = "Hiro", tutorial = new UserTutorialModel.Param() });
+			// the dialog's prefab, and the stage's story as the server sends it
+			GameObject prefab = CreateAdvDialog().gameObject;
+			prefab.SetActive(false);
+			string path = ResourceInfo.UI.AdvDialog.CreateAdvDialog().path;
+			Resources.Assets[path] = prefab;
+			s_Server.OverrideJson = json =>
+			{
+				JsonNode reply = JsonNode.Parse(json);
+				reply["result"]["scenarioSetting"] = JsonNode.Parse("{\"ca\": -1, \"cb\": -1, \"cc\": -1, \"cd\": -1, \"ce\": -1, \"cf\": -1}");
+				reply["result"]["scenarioDataAll"] = JsonNode.Parse("[{\"n\": \"Coach\", \"m\": \"Welcome\", \"tc\": \"a\", \"ap\": \"c\", \"bp\": \"not\", \"cp\": \"not\", \"dp\": \"not\", \"ep\": \"not\", \"fp\": \"not\", \"aa\": \"c\", \"ba\": \"c\", \"ca\": \"c\", \"da\": \"c\", \"ea\": \"c\", \"fa\": \"c\"}]");
+				return reply.ToJsonString();
+			};
+			DataManager.I.SceneData.SelectQuestStageId = 12;
+			try
+			{
+				UI_Story story = new GameObject("UI_Story").AddComponent<UI_Story>();
+				bool? ready = null;
+
+				// as SceneManager opens the scene: it hides the loading display and fades in only once Open reports ready
+				story.Open(ok => ready = ok);
+				var dialog = (UI_AdvDialog)typeof(UI_Story).GetField("mAdvDialog", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(story);
+				Text name = Obj(dialog.gameObject, "MessageWindow/Name").GetComponent<Text>();
+				RunUntil(() => name.text == "Coach");
+				// the error reports that the character model's Update sends until the story arrives are answered too
+				RunUntilSettled();
+
+				Assert.True(ready);
+				Assert.Equal("Coach", name.text);
+			}
+			finally
+			{
+				Resources.Assets.Remove(path);
+			}
 		}
 
 		// The stage select dialog's prefab: the area name, and the list root holding one template node of each kind.
@@ -361,6 +410,90 @@ namespace Soccer.Tests
 			Assert.Equal(2, DataManager.I.SceneData.GameMatchModel.match.OpeningDemo);
 			Assert.Equal("7:3", s_Server.Forms["quest/start"]["leaderUserCardId"]);
 			Assert.Equal("8:3", s_Server.Forms["quest/start"]["penaltyKickUserCardId"]);
+		}
+
+		[Fact]
+		public void Quest_WorldMapMenuCentresAndPicksTheTeamsItLists()
+		{
+			// the world map dialog's prefab: the place panel, the buttons and the team menu, whose first entry is the template
+			GameObject root = new GameObject("UI_WorldMapDialog");
+			root.SetActive(false);
+			root.AddComponent<RectTransform>();
+			root.AddComponent<Canvas>();
+			UI_WorldMapDialog map = root.AddComponent<UI_WorldMapDialog>();
+			Add<RectTransform>(root, "Contents/ListMenu");
+			foreach (string path in new[] { "ButtonChangeYear", "ListMenu/ButtonOpen", "ListMenu/ButtonClose", "ButtonEventQuest" })
+			{
+				Obj(root, "Contents/" + path);
+			}
+			Add<CanvasGroup>(root, "Contents/PlacePanel");
+			Text place = Add<Text>(root, "Contents/PlacePanel/TextPlace");
+			UI_SpriteNum rate = Add<UI_SpriteNum>(root, "Contents/PlacePanel/NormalPanel/Rate");
+			TestSupport.SetField(rate, "SpriteRoot", rate.gameObject);
+			ScrollRect scroll = Add<ScrollRect>(root, "Contents/ListMenu/ScrollView");
+			scroll.content = Add<RectTransform>(root, "Contents/ListMenu/ScrollView/Content");
+			UI_FixedScrollViewController scrollCtrl = scroll.gameObject.AddComponent<UI_FixedScrollViewController>();
+			GameObject entry = Obj(root, "Contents/ListMenu/ScrollView/Content/Team");
+			entry.AddComponent<CanvasGroup>();
+			UI_WorldListMenuNode node = entry.AddComponent<UI_WorldListMenuNode>();
+			TestSupport.SetField(node, "mImage", Add<Image>(entry, "Banner"));
+			TestSupport.SetField(node, "m_CompRate", Add<Text>(entry, "Rate"));
+			TestSupport.SetField(node, "m_CompImage", Add<Image>(entry, "Complete"));
+			TestSupport.SetField(node, "mScrollViewCtrl", scrollCtrl);
+			TestSupport.SetField(map, "m_WorldMapHeader", Add<Image>(root, "Contents/Header"));
+			TestSupport.SetField(map, "mListMenuRoot", scroll.content.gameObject);
+			TestSupport.SetField(map, "mListMenuNodeBase", entry);
+			TestSupport.SetField(map, "mListMenuScrollCtrl", scrollCtrl);
+			TestSupport.SetField(map, "mEventNew", Obj(root, "Contents/IsNew"));
+			root.SetActive(true);
+			// the teams in the map's order: the second is not challenged yet, so the menu lists the other three
+			var teams = new List<QuestWorldNodeData>
+			{
+				new QuestWorldNodeData { teamId = 31, name = "First", progress = QuestWorldNodeData.Progress.Clear },
+				new QuestWorldNodeData { teamId = 32, name = "Second", progress = QuestWorldNodeData.Progress.Close },
+				new QuestWorldNodeData { teamId = 33, name = "Third", progress = QuestWorldNodeData.Progress.New },
+				new QuestWorldNodeData { teamId = 34, name = "Fourth", progress = QuestWorldNodeData.Progress.Clear },
+			};
+			int preSelected = 0;
+			map.onPreSelect = (team, move) => preSelected = team;
+
+			map.Open();
+			map.Init(33, false, 1, teams, 0);
+			EngineLoop.Run(2);
+
+			// the current team's entry is the menu's second
+			Assert.Equal("Third", place.text);
+			Assert.Equal(1, scrollCtrl.Idx);
+			// the map's character stands, and the user taps the menu's last entry
+			GameObject player = new GameObject("QuestMapChr");
+			player.AddComponent<Animator>();
+			player.AddComponent<QuestMapChr>();
+			scroll.content.GetComponentsInChildren<UI_WorldListMenuNode>()[2].OnSelect();
+			Assert.Equal(34, preSelected);
+			Assert.Equal("Fourth", place.text);
+		}
+
+		[Fact]
+		public void QuestResult_TheExperienceCountUpRaisesEveryLevelTheLastStepPasses()
+		{
+			// the result's experience plate
+			GameObject go = new GameObject("PlateExp");
+			go.SetActive(false);
+			UI_ResultExp plate = go.AddComponent<UI_ResultExp>();
+			Text level = Add<Text>(go, "Level");
+			TestSupport.SetField(plate, "GetExp", Add<Text>(go, "GetExp"));
+			TestSupport.SetField(plate, "Level", level);
+			TestSupport.SetField(plate, "RemainExp", Add<Text>(go, "RemainExp"));
+			TestSupport.SetField(plate, "ExpGauge", Add<Slider>(go, "ExpGauge"));
+			go.SetActive(true);
+			EngineLoop.Run(1);
+			// level 1 gains 1100 in ten steps of 110: the last one, to 1100, passes both 1050 and 1090
+			var result = new QuestResultData { level = 1, exp = 0, addExp = 1100, expList = new List<int> { 0, 1050, 1090, 5000 } };
+
+			plate.StartCoroutine(plate.StartExpAdd(result));
+			EngineLoop.Run(15);
+
+			Assert.Equal("3", level.text);
 		}
 
 		[Fact]
