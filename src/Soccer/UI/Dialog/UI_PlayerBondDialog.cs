@@ -132,10 +132,10 @@ public class UI_PlayerBondDialog : UI_DialogAbstract
 	Vector2                 mTouchPos;                  //!< 座標保持
 	bool                    mIsTouching;                //!< タッチ中かどうか
 	/// <summary>
-	/// Set when the object is created, using the screen height at that moment. A swipe must cover
+	/// Set in Awake, using the screen height at that moment. A swipe must cover
 	/// at least one eighth of the screen height, for example 240 px on a 1920 px tall screen.
 	/// </summary>
-	float swipeDistance = Screen.height / 16f * 2f;     //!< スワイプとみなす距離
+	float swipeDistance;     //!< スワイプとみなす距離
 	bool	isDispDeckAndEquip = true;	// 右上の情報がデッキか装備か
 
 	[SerializeField]
@@ -226,6 +226,7 @@ public class UI_PlayerBondDialog : UI_DialogAbstract
 	{
 		base.Awake();
 
+		swipeDistance = Screen.height / 16f * 2f;
 		mMasterCardList = new List<UI_PlayerSmallCardBondController>( PLAYER_LIST_SHOW_NUM_MAX );
 		mBondCardList = new List<UI_PlayerSmallCardBondController>( PLAYER_LIST_SHOW_BOND_NUM_MAX );
 
