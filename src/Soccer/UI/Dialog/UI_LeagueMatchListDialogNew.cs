@@ -413,8 +413,8 @@ namespace Soccer.UI.Dialog
 			for( int i = 0; i < userCardIds.Length; i++ )
 			{
 				var uc = p.enemyDeckInfo.userCards.GetValueOrNull( userCardIds[i] );
-				// uc is used without a null check, so every card id in the deck must have a
-				// matching user card entry. A missing card, person or status skips that slot.
+				// A missing user card, card, person or status skips that slot.
+				if( uc == null ) { continue; }
 				var c = p.enemyDeckInfo.cards.GetValueOrNull( uc.CardId );
 				if( c == null ) { continue; }
 				var cp = p.enemyDeckInfo.persons.GetValueOrNull( c.PersonId );
