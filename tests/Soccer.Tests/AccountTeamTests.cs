@@ -321,6 +321,24 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void Team_ACardFliesOutAndInAgainEachTime()
+		{
+			TeamChrCard card = new GameObject("Card").AddComponent<TeamChrCard>();
+			Transform tf = card.transform;
+
+			card.Disp();
+			EngineLoop.Run(30);
+			Assert.Equal(new Vector3(1f, 1.5f, 1.5f), tf.localScale);
+			// a second fly-out and fly-in play their tweens too
+			card.Hide();
+			EngineLoop.Run(30);
+			Assert.Equal(Vector3.zero, tf.localScale);
+			card.Disp();
+			EngineLoop.Run(30);
+			Assert.Equal(new Vector3(1f, 1.5f, 1.5f), tf.localScale);
+		}
+
+		[Fact]
 		public void Team_TheTrainingDialogGetsTheItemsEachStepNeeds()
 		{
 			// the server's skill tree of the card (tree 4, offense up to step 2): step 1 needs 3 of item 101 and 1 of item 102
