@@ -321,6 +321,28 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void Team_ACardTakenOffByAnEquipChangeIsNoLongerEquipped()
+		{
+			UserModelCache.I.Set(new UserModel.Param { TeamId = 1, DeckNo = 1, tutorial = new UserTutorialModel.Param() });
+			var model = new AjaxDeckController.Deck.Model.Param
+			{
+				userCards = new Dictionary<long, UserCardModel.Param>(),
+				userCardEquips = new List<UserCardEquipmentModelAbstract.Param> { new UserCardEquipmentModelAbstract.Param { UserCardId = 1, SlotNum = 1, EquipCard1 = 2 } },
+			};
+			UI_DeckStatusDialog deckDialog = CreateDeckStatusDialog(model);
+			EngineLoop.LastException = null;
+			typeof(UI_DeckStatusDialog).GetProperty("deckDataList").SetValue(deckDialog, new List<DeckData>());
+			var third = new PlayerListData { userCardId = 3 };
+			deckDialog.playerListDataList = new List<PlayerListData> { third };
+
+			// card 1 takes card 3, then card 4, as the equip replies give them
+			deckDialog.UpdateEquipData(new UserCardEquipmentModelAbstract.Param { UserCardId = 1, SlotNum = 1, EquipCard1 = 3 });
+			deckDialog.UpdateEquipData(new UserCardEquipmentModelAbstract.Param { UserCardId = 1, SlotNum = 1, EquipCard1 = 4 });
+
+			Assert.False(third.isEquipped);
+		}
+
+		[Fact]
 		public void Team_ACardFliesOutAndInAgainEachTime()
 		{
 			TeamChrCard card = new GameObject("Card").AddComponent<TeamChrCard>();
