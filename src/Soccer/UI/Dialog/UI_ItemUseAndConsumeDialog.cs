@@ -176,9 +176,7 @@ namespace Soccer.UI.Dialog
 
         public void OnCancelUseItemButton()
         {
-            // mConfirmDialog is never assigned in this class, so this method throws if it is
-            // called.
-            mConfirmDialog.Close();
+            if (mConfirmDialog != null) mConfirmDialog.Close();
             mConfirmDialog = null;
         }
 
