@@ -198,6 +198,23 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void LeagueInfoWithoutALeagueSaysNoneIsHeld()
+		{
+			// a result screen's info, which shows its league even after it closed (its prefab has no logo)
+			var info = new GameObject("Info").AddComponent<Soccer.UI.Dialog.LeagueInfoController>();
+			var title = Child(info.gameObject, "m_Title").AddComponent<UnityEngine.UI.Text>();
+			SetField(info, "m_Title", title);
+			foreach (string name in new[] { "m_StartDate", "m_EndDate", "m_Timelimt" })
+			{
+				SetField(info, name, Child(info.gameObject, name).AddComponent<UnityEngine.UI.Text>());
+			}
+
+			info.SetData(null, () => { }, true);
+
+			Assert.Equal("開催しておりません", title.text);
+		}
+
+		[Fact]
 		public void RouletteStopsOnTheServersSlotAndKeepsTheTicketsLeft()
 		{
 			UI_Roulette scene = new GameObject("UI_Roulette").AddComponent<UI_Roulette>();
@@ -222,6 +239,20 @@ namespace Soccer.Tests
 			Assert.Equal(2, slot);
 			Assert.Equal(4, left);
 			Assert.Equal(4, info.userItemParam.Amount);
+		}
+
+		[Fact]
+		public void RoulettePrizePanelBouncesAndSettles()
+		{
+			new GameObject("RouCamera").AddComponent<Camera>();
+			GameObject panel = Child(new GameObject("Slot"), "ItemPanel");
+			Child(panel, "Image");
+			RouItemPanel pop = panel.AddComponent<RouItemPanel>();
+
+			pop.SetStep(RouItemPanel.Step.POP);
+			EngineLoop.Run(60);
+
+			Assert.Equal(RouItemPanel.Step.NORMAL, Field(pop, "mStep0").GetValue(pop));
 		}
 
 		// A badge of the menu, with its number.
@@ -283,6 +314,15 @@ namespace Soccer.Tests
 			Assert.Equal(-8f, db);
 			Assert.True(mixer.GetFloat("BGM_VOLUME", out db));
 			Assert.Equal(-80f, db);
+		}
+
+		[Fact]
+		public void TicketDialogCancelDoesNotThrow()
+		{
+			var dialog = Named<Soccer.UI.Dialog.UI_TicketUseDialog>("TicketUse");
+
+			// no confirm dialog is open: cancel only closes one if there is
+			Assert.Null(Record.Exception(dialog.OnCancelUseItemButton));
 		}
 
 		[Fact]
