@@ -146,6 +146,44 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void TownMissionRightArrowOnAnEmptyListStaysOnTheFirstPage()
+		{
+			GameObject go = new GameObject("TownMission");
+			go.SetActive(false);
+			var dialog = go.AddComponent<Soccer.UI.Dialog.UI_TownMissionDialog>();
+			foreach (string name in new[] { "mCharangeNode", "mFinishNode", "mCharangeNodeEvent", "mFinishNodeEvent", "mCompleteNode", "mCompleteNodeEvent",
+				"mWindowCharange", "mWindowComplete", "mCaptionCharange", "mCaptionComplete", "mCharangeButtonActive", "mCompleteButtonActive",
+				"mCharangeListEntry", "mCompleteListEntry", "mCautionWindow" })
+			{
+				SetField(dialog, name, Child(go, name));
+			}
+			var pageNow = Child(go, "PageNow").AddComponent<UnityEngine.UI.Text>();
+			var pageMax = Child(go, "PageMax").AddComponent<UnityEngine.UI.Text>();
+			SetField(dialog, "mTextDescription", Child(go, "Description").AddComponent<UnityEngine.UI.Text>());
+			SetField(dialog, "pageNowNum", pageNow);
+			SetField(dialog, "pageMaxNum", pageMax);
+			SetField(dialog, "mPager", Child(go, "Pager").AddComponent<RectTransform>());
+			SetField(dialog, "btnRight", Child(go, "Right").AddComponent<Soccer.UI.Dialog.UI_ButtonController>());
+			SetField(dialog, "btnLeft", Child(go, "Left").AddComponent<Soccer.UI.Dialog.UI_ButtonController>());
+			SetField(dialog, "m_ChallengeScroll", Child(go, "ChallengeScroll").AddComponent<UnityEngine.UI.ScrollRect>());
+			SetField(dialog, "m_CompleteScroll", Child(go, "CompleteScroll").AddComponent<UnityEngine.UI.ScrollRect>());
+			// no mission yet: no page
+			Reply(r =>
+			{
+				r["maxPage"] = 0;
+				r["num"] = 0;
+				r["townMissions"] = new JsonArray();
+				r["userTownMissions"] = new JsonArray();
+			});
+			go.SetActive(true);
+			RunUntil(() => pageMax.text == "0");
+
+			dialog.OnClickButton(new GameObject("Btn_Page_Right"));
+
+			Assert.Equal("1", pageNow.text);
+		}
+
+		[Fact]
 		public void GachaShowsTheRequestedCabinetAndDropsTheEmptyOnes()
 		{
 			GameObject main = Prefab("GachaMain_prefab");
@@ -296,6 +334,35 @@ namespace Soccer.Tests
 			var battleNum = battles.GetComponentInChildren<Soccer.UI.Dialog.UI_SpriteNum>();
 			Assert.Equal(999, battleNum.Value);
 			Assert.True(battleNum.showSign);
+		}
+
+		[Fact]
+		public void FriendSearchThatFindsNobodyShowsTheEmptyList()
+		{
+			GameObject go = new GameObject("FriendList");
+			go.SetActive(false);
+			var dialog = go.AddComponent<Soccer.UI.Dialog.UI_FriendListDialog>();
+			GameObject footer = Child(go, "SearchFooter");
+			var right = Child(footer, "Right").AddComponent<UnityEngine.UI.Button>();
+			GameObject noList = Child(go, "NoList");
+			SetField(dialog, "mTextNoList", Child(noList, "Text").AddComponent<UnityEngine.UI.Text>());
+			SetField(dialog, "mTextCaption", Child(go, "Caption").AddComponent<UnityEngine.UI.Text>());
+			SetField(dialog, "mFriendListParent", Child(go, "List").transform);
+			SetField(dialog, "mFriendNodeBase", Child(go, "Node"));
+			SetField(dialog, "mScrollRect", Child(go, "Scroll").AddComponent<UnityEngine.UI.ScrollRect>());
+			SetField(dialog, "mSearchButtons", Child(go, "SearchButtons"));
+			SetField(dialog, "mSeachFooter", footer);
+			SetField(dialog, "mLeftSearchBtn", Child(footer, "Left").AddComponent<UnityEngine.UI.Button>());
+			SetField(dialog, "mRightSearchBtn", right);
+			go.SetActive(true);
+			// the menu hands on the server's list, which is absent when nobody has that name
+			dialog.onUserNameSearch = (name, page, done) => done(null);
+
+			dialog.UpdateSeachList(Soccer.UI.Dialog.UI_FriendListDialog.SEARCH_TYPE.USERNAME, 0);
+
+			Assert.True(noList.activeSelf);
+			Assert.True(footer.activeSelf);
+			Assert.False(right.interactable);
 		}
 
 		[Fact]
