@@ -90,6 +90,23 @@ namespace Soccer.Tests
 			Singleton<ChrModelManager>.I.LoadCollectAppend(new List<CharaLoadData> { new CharaLoadDataPlayer(CharaLoadDataPlayer.ModelType.Short, 1, 1, "glove", "spike", 10, 0) }, () => loaded = true);
 			RunUntilSettled();
 			Assert.True(loaded);
+			// a coach whose models are not here fails its group's load instead of throwing
+			bool? coachLoaded = null;
+			Singleton<ChrModelManager>.I.LoadModels(success => coachLoaded = success, new GameObject("Field"), new List<CharaLoadData> { new CharaLoadDataCoach(CharaLoadDataCoach.BodyType.Shirt, 1) }, 2);
+			Assert.False(coachLoaded);
+		}
+
+		[Fact]
+		public void CallBgm_AfterABgmThatIsNotDownloaded_ChangesWithoutWaiting()
+		{
+			RunUntilSettled();
+			SoundUtil.I.CallBgm("bgm_999");
+			SoundUtil.I.CallBgm("bgm_104");
+			for (int i = 0; i < 3; i++)
+			{
+				EngineLoop.Frame();
+			}
+			Assert.Equal("snd_bgm_104_prefab", SoundUtil.I.BgmSoundSource.GetCalledName());
 		}
 
 		[Fact]

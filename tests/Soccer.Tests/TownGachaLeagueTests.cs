@@ -366,6 +366,28 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void LeftAlignedNumberShowsZeroAfterANumber()
+		{
+			GameObject go = new GameObject("UI_Num");
+			var num = go.AddComponent<Soccer.UI.Dialog.UI_SpriteNum>();
+			SetField(num, "SpriteRoot", go);
+			var images = new[] { Child(go, "0").AddComponent<UnityEngine.UI.Image>(), Child(go, "1").AddComponent<UnityEngine.UI.Image>() };
+			for (int i = 0; i < 10; i++)
+			{
+				num.SourceImages[i] = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+			}
+			num.Digit = 2;
+			num.Align = Soccer.UI.Dialog.UI_SpriteNum.Alignment.LEFT;
+
+			num.Value = 25;
+			num.Value = 0;
+
+			Assert.True(images[0].enabled);
+			Assert.Same(num.SourceImages[0], images[0].sprite);
+			Assert.False(images[1].enabled);
+		}
+
+		[Fact]
 		public void SoundSettingIsHeardAtOnce()
 		{
 			// SoundUtil has started with the saved setting
