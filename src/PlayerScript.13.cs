@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Soccer.Common;
 using DG.Tweening;
@@ -67,7 +68,7 @@ public partial class PlayerScript : MonoBehaviour {
 				KickMvPhase = 0;
 				overrideAnimationName = Singleton<GameManagerScript>.I.ActionSkills[invocationActionSkillId].AnimationAssetName;
 				// アニメーション速度
-				float anim_speed = float.Parse(KickParamMv.exParams.Split(',')[2]);
+				float anim_speed = float.Parse(KickParamMv.exParams.Split(',')[2], CultureInfo.InvariantCulture);
 				if(anim_speed <= 0) {
 					anim_speed = 1;
 				}
@@ -498,7 +499,7 @@ public partial class PlayerScript : MonoBehaviour {
 					KickMvPhase++;
 					if(IsBallKeep()) {
 						//--上下角度リセット処理
-						float kickUpDownAngle = float.Parse(KickParamMv.exParams.Split(',')[0]) / 100;
+						float kickUpDownAngle = float.Parse(KickParamMv.exParams.Split(',')[0], CultureInfo.InvariantCulture) / 100;
 						KickParamMv.dirXZNml = dirAdjust(KickParamMv.dirXZNml, kickUpDownAngle);
 						Vector3 add_vec = KickParamMv.force * KickParamMv.dirXZNml + _transform.position;
 						KickParamMv.targetPos = new Vector3(add_vec.x, add_vec.y, add_vec.z);
@@ -783,7 +784,7 @@ public partial class PlayerScript : MonoBehaviour {
 				KickMvPhase++;
 				// The first field of exParams is the feint duration, and it also drives the feint
 				// damage window. The second field is the up/down angle in hundredths.
-				KickMvTimer = float.Parse(KickParamMv.exParams.Split(',')[0]);
+				KickMvTimer = float.Parse(KickParamMv.exParams.Split(',')[0], CultureInfo.InvariantCulture);
 				feintDamageTimer = KickMvTimer;
 				feintDamageKindRate = 1f;
 				feintAttackSet();
@@ -804,7 +805,7 @@ public partial class PlayerScript : MonoBehaviour {
 					KickMvPhase++;
 					if(IsBallKeep()) {
 						//--上下角度リセット処理
-						float kickUpDownAngle = float.Parse(KickParamMv.exParams.Split(',')[1]) / 100;
+						float kickUpDownAngle = float.Parse(KickParamMv.exParams.Split(',')[1], CultureInfo.InvariantCulture) / 100;
 						KickParamMv.dirXZNml = dirAdjust(KickParamMv.dirXZNml, kickUpDownAngle);
 						Vector3 add_vec = KickParamMv.force * KickParamMv.dirXZNml + _transform.position;
 						KickParamMv.targetPos = new Vector3(add_vec.x, add_vec.y, add_vec.z);
