@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -1135,7 +1136,7 @@ namespace Soccer.UI.Dialog
 			_TagStr = _TagStr.Replace(">", string.Empty);
 
 			float _MessWaitNo;
-			if (float.TryParse(_TagStr, out _MessWaitNo) == false)
+			if (float.TryParse(_TagStr, NumberStyles.Float, CultureInfo.InvariantCulture, out _MessWaitNo) == false)
 			{
 				return -1f;
 			}
