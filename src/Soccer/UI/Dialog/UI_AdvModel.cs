@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 using Soccer.UI.Dialog;
 using Soccer.Common;
@@ -613,7 +614,7 @@ namespace Soccer.UI.Dialog
 				// one second. A ":s" at index 0 is ignored.
 				if(pos.IndexOf(":s") > 0){
 					var subArray = pos.Split(new string[]{":s"},System.StringSplitOptions.None);
-					float moveSpeed = float.Parse(subArray[1]) * 0.1f;
+					float moveSpeed = float.Parse(subArray[1], CultureInfo.InvariantCulture) * 0.1f;
 					m_ChrModels[i].chrMoveSpeed = moveSpeed;
 					pos = subArray[0];
 				}
