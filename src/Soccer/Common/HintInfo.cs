@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Soccer.Common
 {
@@ -47,11 +48,11 @@ namespace Soccer.Common
 				}
 				if (count < max)
 				{
-					data.sizex = float.Parse(ts[count++]);
+					data.sizex = float.Parse(ts[count++], CultureInfo.InvariantCulture);
 				}
 				if (count < max)
 				{
-					data.sizey = float.Parse(ts[count++]);
+					data.sizey = float.Parse(ts[count++], CultureInfo.InvariantCulture);
 				}
 				this.hintDatas.Add(data);
 			}
