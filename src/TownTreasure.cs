@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -398,8 +399,8 @@ public class TownTreasure : MonoBehaviour
             var aryPos = positionText.Split(':');
             if( 2 <= aryPos.Length)
             {
-                float.TryParse(aryPos[0], out pos.x);
-                float.TryParse(aryPos[1], out pos.z);
+                float.TryParse(aryPos[0], NumberStyles.Float, CultureInfo.InvariantCulture, out pos.x);
+                float.TryParse(aryPos[1], NumberStyles.Float, CultureInfo.InvariantCulture, out pos.z);
             }
         }
         return pos;
@@ -416,9 +417,9 @@ public class TownTreasure : MonoBehaviour
             var ary = scaleText.Split(':');
             if (3 <= ary.Length)
             {
-                float.TryParse(ary[0], out size.x);
-                float.TryParse(ary[1], out size.y);
-                float.TryParse(ary[2], out size.z);
+                float.TryParse(ary[0], NumberStyles.Float, CultureInfo.InvariantCulture, out size.x);
+                float.TryParse(ary[1], NumberStyles.Float, CultureInfo.InvariantCulture, out size.y);
+                float.TryParse(ary[2], NumberStyles.Float, CultureInfo.InvariantCulture, out size.z);
             }
         }
         return size;
