@@ -3,6 +3,7 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using Soccer;
@@ -781,7 +782,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         int changeCnt = content.SearchType[(int)info].ChangeAmt;
 
         // 基準スタミナを取得
-        float stmPoint = float.Parse(content.SearchType[(int)info].StrParams);
+        float stmPoint = float.Parse(content.SearchType[(int)info].StrParams, CultureInfo.InvariantCulture);
 
         // ピッチから下がる人物選考
         int[] saveNo = new int[3];
