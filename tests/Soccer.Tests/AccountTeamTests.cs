@@ -321,6 +321,46 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void Team_ACardTakenOffByAnEquipChangeIsNoLongerEquipped()
+		{
+			UserModelCache.I.Set(new UserModel.Param { TeamId = 1, DeckNo = 1, tutorial = new UserTutorialModel.Param() });
+			var model = new AjaxDeckController.Deck.Model.Param
+			{
+				userCards = new Dictionary<long, UserCardModel.Param>(),
+				userCardEquips = new List<UserCardEquipmentModelAbstract.Param> { new UserCardEquipmentModelAbstract.Param { UserCardId = 1, SlotNum = 1, EquipCard1 = 2 } },
+			};
+			UI_DeckStatusDialog deckDialog = CreateDeckStatusDialog(model);
+			EngineLoop.LastException = null;
+			typeof(UI_DeckStatusDialog).GetProperty("deckDataList").SetValue(deckDialog, new List<DeckData>());
+			var third = new PlayerListData { userCardId = 3 };
+			deckDialog.playerListDataList = new List<PlayerListData> { third };
+
+			// card 1 takes card 3, then card 4, as the equip replies give them
+			deckDialog.UpdateEquipData(new UserCardEquipmentModelAbstract.Param { UserCardId = 1, SlotNum = 1, EquipCard1 = 3 });
+			deckDialog.UpdateEquipData(new UserCardEquipmentModelAbstract.Param { UserCardId = 1, SlotNum = 1, EquipCard1 = 4 });
+
+			Assert.False(third.isEquipped);
+		}
+
+		[Fact]
+		public void Team_ACardFliesOutAndInAgainEachTime()
+		{
+			TeamChrCard card = new GameObject("Card").AddComponent<TeamChrCard>();
+			Transform tf = card.transform;
+
+			card.Disp();
+			EngineLoop.Run(30);
+			Assert.Equal(new Vector3(1f, 1.5f, 1.5f), tf.localScale);
+			// a second fly-out and fly-in play their tweens too
+			card.Hide();
+			EngineLoop.Run(30);
+			Assert.Equal(Vector3.zero, tf.localScale);
+			card.Disp();
+			EngineLoop.Run(30);
+			Assert.Equal(new Vector3(1f, 1.5f, 1.5f), tf.localScale);
+		}
+
+		[Fact]
 		public void Team_TheTrainingDialogGetsTheItemsEachStepNeeds()
 		{
 			// the server's skill tree of the card (tree 4, offense up to step 2): step 1 needs 3 of item 101 and 1 of item 102

@@ -218,6 +218,59 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void VolleyPlaceInfoReadsDotDecimalsOnADeviceWithCommaDecimals()
+		{
+			// Player x, z; 3 steps; 3 panel counts; per machine x, z, angle and 3 sets of power, blur, angle, blur.
+			string row = "1.5,30.5,0,3,6,2,3,4,"
+				+ "-8.5,40,12.5,14.5,0.5,30,2.5,15,0.5,30,2.5,16,0.5,30,2.5,"
+				+ "8.5,40,-12.5,14.5,0.5,30,2.5,15,0.5,30,2.5,16,0.5,30,2.5";
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				var place = new VolleyKickTargetPlaceInfo(row);
+				Assert.Equal(new Vector3(1.5f, 0f, 30.5f), place.playerPos);
+				Assert.Equal(new Vector3(-8.5f, 0f, 40f), place.machinePlaceInfo[0].pos);
+				Assert.Equal(12.5f, place.machinePlaceInfo[0].angle);
+				Assert.Equal(0.5f, place.machinePlaceInfo[1].machineParam[2].powerBlur);
+			}
+			finally
+			{
+				System.Globalization.CultureInfo.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
+		public void MovingPanelsSwapAgainAfterATurnWithOnePanelLeft()
+		{
+			MovingKickTargetPanels panels = new GameObject("Panels").AddComponent<MovingKickTargetPanels>();
+			Transform left = new GameObject("PanelL").transform;
+			Transform right = new GameObject("PanelR").transform;
+			left.position = new Vector3(-2f, 1f, 40f);
+			right.position = new Vector3(2f, 1f, 40f);
+			Transform[,] pool = new Transform[6, 12];
+			pool[(int)KickTargetPanels.PanelType.Num2, 0] = left;
+			pool[(int)KickTargetPanels.PanelType.Num2, 1] = right;
+			SetField(panels, typeof(KickTargetPanels), "mPanels", pool);
+
+			// One panel was hit and is hidden: nothing to swap this turn.
+			right.gameObject.SetActive(false);
+			panels.MovePanels(2);
+			EngineLoop.Frame();
+			Assert.Equal(new Vector3(-2f, 1f, 40f), left.position);
+
+			// Both shown again: the next turn swaps them.
+			right.gameObject.SetActive(true);
+			panels.MovePanels(2);
+			for (int i = 0; i < 60; i++)
+			{
+				EngineLoop.Frame();
+			}
+			Assert.Equal(new Vector3(2f, 1f, 40f), left.position);
+			Assert.Equal(new Vector3(-2f, 1f, 40f), right.position);
+		}
+
+		[Fact]
 		public void GoalCountsOnlyABallUnderTheBarBetweenThePosts()
 		{
 			GameObject root = new GameObject("GameMain");
@@ -290,6 +343,39 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void FormationRunCommandsEndWithFullTeamsOnThePitch()
+		{
+			// Two full teams (a keeper and ten outfield players each) and the ball; one player of team 1 in the
+			// formation attack and defence commands, each at the point where its time is up.
+			GameObject root = new GameObject("GameMain");
+			PlayerManagerScript plMgr = root.AddComponent<PlayerManagerScript>();
+			plMgr.enabled = false;
+			GameManagerScript gameMgr = root.AddComponent<GameManagerScript>();
+			new GameObject("TimeManager").AddComponent<TimeManager>();
+			SetField(gameMgr, typeof(GameManagerScript), "BallScr", CreateBall(new Vector3(0f, 0.2f, 0f)));
+			SetField(plMgr, typeof(PlayerManagerScript), "GameMgrScr", gameMgr);
+			PlayerScript[,] players = (PlayerScript[,])typeof(PlayerManagerScript).GetField("PlayerScrs", ANY).GetValue(plMgr);
+			for (int tm = 0; tm < 2; tm++)
+			{
+				for (int no = 0; no < 11; no++)
+				{
+					players[tm, no] = new GameObject("Player" + tm + "_" + no).AddComponent<PlayerScript>();
+					SetField(players[tm, no], typeof(PlayerScript), "PlayerTm", tm);
+					SetField(players[tm, no], typeof(PlayerScript), "PlayerNo", no);
+				}
+			}
+			PlayerScript player = players[1, 5];
+			SetField(player, typeof(PlayerScript), "PlMgrScr", plMgr);
+			SetField(player, typeof(PlayerScript), "TargetTm", 0);
+			SetField(player, typeof(PlayerScript), "AiCmdPhase", 1);
+
+			SetField(player, typeof(PlayerScript), "AiCmdTimer", -1f);
+			Assert.True((bool)typeof(PlayerScript).GetMethod("AIFormRunOff", ANY).Invoke(player, null));
+			SetField(player, typeof(PlayerScript), "AiCmdTimer", 10f);
+			Assert.True((bool)typeof(PlayerScript).GetMethod("AIFormRunDef", ANY).Invoke(player, null));
+		}
+
+		[Fact]
 		public void FormationPositionsComeFromTheMasterData()
 		{
 			FormationsModel model = BaseModel.Load<FormationsModel>();
@@ -299,6 +385,45 @@ namespace Soccer.Tests
 			Assert.Equal(Vector2.zero, f.positions[0]);
 			Assert.Equal(new Vector2(0.15f, 0.22f), f.positions[1]);
 			Assert.Equal(new Vector2(0.15f, 0.78f), f.enemyPositions[1]);
+		}
+
+		[Fact]
+		public void KickOffKeepsTheOpponentsDeckFormation()
+		{
+			// Both teams' deck formations and the templates, the pitch, the ball and the player manager the
+			// formation manager places the teams with.
+			GameObject root = new GameObject("GameMain");
+			FieldScript field = root.AddComponent<FieldScript>();
+			PlayerManagerScript plMgr = root.AddComponent<PlayerManagerScript>();
+			plMgr.enabled = false;
+			GameManagerScript gameMgr = root.AddComponent<GameManagerScript>();
+			FormManager formMgr = root.AddComponent<FormManager>();
+			SetField(gameMgr, typeof(GameManagerScript), "BallScr", CreateBall(new Vector3(0f, 0.2f, 0f)));
+			SetField(plMgr, typeof(PlayerManagerScript), "GameMgrScr", gameMgr);
+			SetField(formMgr, typeof(FormManager), "FieldScr", field);
+			SetField(formMgr, typeof(FormManager), "PlMgrScr", plMgr);
+			SetField(formMgr, typeof(FormManager), "mFormPoss", new Vector3[][] { new Vector3[10], new Vector3[10] });
+			Func<float, FormData> form = z =>
+			{
+				FormData f = new FormData();
+				for (int i = 0; i < 10; i++)
+				{
+					f.form_pos.Add(new FormPos(FormPos.TYPE_MF, new Vector3(i - 4.5f, 0f, z)));
+				}
+				return f;
+			};
+			FormData[] decks = { form(-10f), form(10f) };
+			FormData opponentsDeck = decks[1];
+			SetField(formMgr, typeof(FormManager), "mFormInFiled", new FormData[] { form(-5f), form(5f) });
+			SetField(formMgr, typeof(FormManager), "mFormInFiledUserDeck", decks);
+
+			// in play, the kick-off (team 1 lines up in its template), then in play again
+			formMgr.SetFmMode_inGame();
+			formMgr.SetFmMode_KickOff();
+			formMgr.SetFmMode_inGame();
+
+			// team 1's deck is still its own, not the template it lined up in
+			Assert.Same(opponentsDeck, decks[1]);
 		}
 
 		[Fact]

@@ -146,6 +146,44 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void TownMissionRightArrowOnAnEmptyListStaysOnTheFirstPage()
+		{
+			GameObject go = new GameObject("TownMission");
+			go.SetActive(false);
+			var dialog = go.AddComponent<Soccer.UI.Dialog.UI_TownMissionDialog>();
+			foreach (string name in new[] { "mCharangeNode", "mFinishNode", "mCharangeNodeEvent", "mFinishNodeEvent", "mCompleteNode", "mCompleteNodeEvent",
+				"mWindowCharange", "mWindowComplete", "mCaptionCharange", "mCaptionComplete", "mCharangeButtonActive", "mCompleteButtonActive",
+				"mCharangeListEntry", "mCompleteListEntry", "mCautionWindow" })
+			{
+				SetField(dialog, name, Child(go, name));
+			}
+			var pageNow = Child(go, "PageNow").AddComponent<UnityEngine.UI.Text>();
+			var pageMax = Child(go, "PageMax").AddComponent<UnityEngine.UI.Text>();
+			SetField(dialog, "mTextDescription", Child(go, "Description").AddComponent<UnityEngine.UI.Text>());
+			SetField(dialog, "pageNowNum", pageNow);
+			SetField(dialog, "pageMaxNum", pageMax);
+			SetField(dialog, "mPager", Child(go, "Pager").AddComponent<RectTransform>());
+			SetField(dialog, "btnRight", Child(go, "Right").AddComponent<Soccer.UI.Dialog.UI_ButtonController>());
+			SetField(dialog, "btnLeft", Child(go, "Left").AddComponent<Soccer.UI.Dialog.UI_ButtonController>());
+			SetField(dialog, "m_ChallengeScroll", Child(go, "ChallengeScroll").AddComponent<UnityEngine.UI.ScrollRect>());
+			SetField(dialog, "m_CompleteScroll", Child(go, "CompleteScroll").AddComponent<UnityEngine.UI.ScrollRect>());
+			// no mission yet: no page
+			Reply(r =>
+			{
+				r["maxPage"] = 0;
+				r["num"] = 0;
+				r["townMissions"] = new JsonArray();
+				r["userTownMissions"] = new JsonArray();
+			});
+			go.SetActive(true);
+			RunUntil(() => pageMax.text == "0");
+
+			dialog.OnClickButton(new GameObject("Btn_Page_Right"));
+
+			Assert.Equal("1", pageNow.text);
+		}
+
+		[Fact]
 		public void GachaShowsTheRequestedCabinetAndDropsTheEmptyOnes()
 		{
 			GameObject main = Prefab("GachaMain_prefab");
@@ -198,6 +236,23 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void LeagueInfoWithoutALeagueSaysNoneIsHeld()
+		{
+			// a result screen's info, which shows its league even after it closed (its prefab has no logo)
+			var info = new GameObject("Info").AddComponent<Soccer.UI.Dialog.LeagueInfoController>();
+			var title = Child(info.gameObject, "m_Title").AddComponent<UnityEngine.UI.Text>();
+			SetField(info, "m_Title", title);
+			foreach (string name in new[] { "m_StartDate", "m_EndDate", "m_Timelimt" })
+			{
+				SetField(info, name, Child(info.gameObject, name).AddComponent<UnityEngine.UI.Text>());
+			}
+
+			info.SetData(null, () => { }, true);
+
+			Assert.Equal("開催しておりません", title.text);
+		}
+
+		[Fact]
 		public void RouletteStopsOnTheServersSlotAndKeepsTheTicketsLeft()
 		{
 			UI_Roulette scene = new GameObject("UI_Roulette").AddComponent<UI_Roulette>();
@@ -222,6 +277,20 @@ namespace Soccer.Tests
 			Assert.Equal(2, slot);
 			Assert.Equal(4, left);
 			Assert.Equal(4, info.userItemParam.Amount);
+		}
+
+		[Fact]
+		public void RoulettePrizePanelBouncesAndSettles()
+		{
+			new GameObject("RouCamera").AddComponent<Camera>();
+			GameObject panel = Child(new GameObject("Slot"), "ItemPanel");
+			Child(panel, "Image");
+			RouItemPanel pop = panel.AddComponent<RouItemPanel>();
+
+			pop.SetStep(RouItemPanel.Step.POP);
+			EngineLoop.Run(60);
+
+			Assert.Equal(RouItemPanel.Step.NORMAL, Field(pop, "mStep0").GetValue(pop));
 		}
 
 		// A badge of the menu, with its number.
@@ -268,6 +337,57 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void FriendSearchThatFindsNobodyShowsTheEmptyList()
+		{
+			GameObject go = new GameObject("FriendList");
+			go.SetActive(false);
+			var dialog = go.AddComponent<Soccer.UI.Dialog.UI_FriendListDialog>();
+			GameObject footer = Child(go, "SearchFooter");
+			var right = Child(footer, "Right").AddComponent<UnityEngine.UI.Button>();
+			GameObject noList = Child(go, "NoList");
+			SetField(dialog, "mTextNoList", Child(noList, "Text").AddComponent<UnityEngine.UI.Text>());
+			SetField(dialog, "mTextCaption", Child(go, "Caption").AddComponent<UnityEngine.UI.Text>());
+			SetField(dialog, "mFriendListParent", Child(go, "List").transform);
+			SetField(dialog, "mFriendNodeBase", Child(go, "Node"));
+			SetField(dialog, "mScrollRect", Child(go, "Scroll").AddComponent<UnityEngine.UI.ScrollRect>());
+			SetField(dialog, "mSearchButtons", Child(go, "SearchButtons"));
+			SetField(dialog, "mSeachFooter", footer);
+			SetField(dialog, "mLeftSearchBtn", Child(footer, "Left").AddComponent<UnityEngine.UI.Button>());
+			SetField(dialog, "mRightSearchBtn", right);
+			go.SetActive(true);
+			// the menu hands on the server's list, which is absent when nobody has that name
+			dialog.onUserNameSearch = (name, page, done) => done(null);
+
+			dialog.UpdateSeachList(Soccer.UI.Dialog.UI_FriendListDialog.SEARCH_TYPE.USERNAME, 0);
+
+			Assert.True(noList.activeSelf);
+			Assert.True(footer.activeSelf);
+			Assert.False(right.interactable);
+		}
+
+		[Fact]
+		public void LeftAlignedNumberShowsZeroAfterANumber()
+		{
+			GameObject go = new GameObject("UI_Num");
+			var num = go.AddComponent<Soccer.UI.Dialog.UI_SpriteNum>();
+			SetField(num, "SpriteRoot", go);
+			var images = new[] { Child(go, "0").AddComponent<UnityEngine.UI.Image>(), Child(go, "1").AddComponent<UnityEngine.UI.Image>() };
+			for (int i = 0; i < 10; i++)
+			{
+				num.SourceImages[i] = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+			}
+			num.Digit = 2;
+			num.Align = Soccer.UI.Dialog.UI_SpriteNum.Alignment.LEFT;
+
+			num.Value = 25;
+			num.Value = 0;
+
+			Assert.True(images[0].enabled);
+			Assert.Same(num.SourceImages[0], images[0].sprite);
+			Assert.False(images[1].enabled);
+		}
+
+		[Fact]
 		public void SoundSettingIsHeardAtOnce()
 		{
 			// SoundUtil has started with the saved setting
@@ -283,6 +403,15 @@ namespace Soccer.Tests
 			Assert.Equal(-8f, db);
 			Assert.True(mixer.GetFloat("BGM_VOLUME", out db));
 			Assert.Equal(-80f, db);
+		}
+
+		[Fact]
+		public void TicketDialogCancelDoesNotThrow()
+		{
+			var dialog = Named<Soccer.UI.Dialog.UI_TicketUseDialog>("TicketUse");
+
+			// no confirm dialog is open: cancel only closes one if there is
+			Assert.Null(Record.Exception(dialog.OnCancelUseItemButton));
 		}
 
 		[Fact]
