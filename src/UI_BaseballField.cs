@@ -47,7 +47,7 @@ public class UI_BaseballField : MonoBehaviour
             else
             {
                 // Used for places without an explicit rotation.
-                rect.localRotation = Quaternion.FromToRotation(Vector3.zero, rect.anchoredPosition);
+                rect.localRotation = Quaternion.FromToRotation(Vector3.up, rect.anchoredPosition);
             }
 
             // スプライトセット
