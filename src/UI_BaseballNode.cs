@@ -224,6 +224,8 @@ public class UI_BaseballNode : MonoBehaviour, IPointerDownHandler, IDragHandler,
 
     public void OnBeginDrag(PointerEventData data)
     {
+        pressed = false;
+        pressedTime = 0;
         if (isLock || UserCardId <= 0 || isDuplicatePerson)
         {
             return;
