@@ -23,7 +23,7 @@ public class UI_Header_League : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		m_LeagueType = (LeagueType)Random.Range (0, 2);
+		m_LeagueType = (LeagueType)Random.Range (0, 3);
 		SetData ();
 	}
 	
