@@ -121,7 +121,7 @@ public class UI_LeagueRewardPoint : MonoBehaviour
             // Scrolls so that the next target appears about two rows from the top. For example,
             // with count 6 and 10 targets, 1 - 4/6 gives 0.33. The result is clamped to the range
             // 0 to 1.
-            initPos = Mathf.Clamp(1 - ((float)(count - 2) / (float)(param.leaguePointRewards.Count - 4)), 0f, 1f);
+            initPos = Mathf.Clamp(1 - (count == 2 ? 0f : (float)(count - 2) / (float)(param.leaguePointRewards.Count - 4)), 0f, 1f);
         }
         StartCoroutine(SetPos(() =>
         {
