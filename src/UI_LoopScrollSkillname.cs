@@ -60,6 +60,12 @@ public class UI_LoopScrollSkillname : MonoBehaviour
             prefab.transform.FindChild("Name").GetComponent<Text>().text = string.Empty;
         }
 
+        if (mCoroutine != null)
+        {
+            StopCoroutine(mCoroutine);
+            mCoroutine = null;
+        }
+
         //ループスクロールはリストが複数あるときのみ走らせる
         if (this != null && gameObject != null && gameObject.activeInHierarchy && m_Texts.Count > 1)
         {
