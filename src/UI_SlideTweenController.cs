@@ -105,7 +105,7 @@ public class UI_SlideTweenController : MonoBehaviour {
     /// Ignored when already out; the callback argument is not invoked.
     /// </summary>
     public void PlayOut(System.Action callback = null) {
-        if (mState == State.OUT) {
+        if (mState == State.OUT && mRectTransform.anchoredPosition == startPosition) {
              return;
         }
         mState = State.SlIDING;
