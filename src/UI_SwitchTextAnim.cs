@@ -45,6 +45,11 @@ public class UI_SwitchTextAnim : MonoBehaviour
         else
         {
             // Clears the text but keeps the previous list, so OnEnable can bring it back.
+            if (this.m_Coroutine != null)
+            {
+                this.StopCoroutine(this.m_Coroutine);
+                this.m_Coroutine = null;
+            }
             m_Text.text = string.Empty;
         }
     }
