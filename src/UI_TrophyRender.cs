@@ -70,6 +70,10 @@ public class UI_TrophyRender : MonoBehaviour
 		}
 		Singleton<AssetBundleManager>.I.LoadCollectAppend(infos, delegate(BundlePointers ptrs)
 		{
+			if (this == null)
+			{
+				return;
+			}
 			for (int j = 0; j < infos.Count; j++)
 			{
 				// Paths that are already loaded are skipped, so appending the same trophy twice
@@ -77,7 +81,10 @@ public class UI_TrophyRender : MonoBehaviour
 				if (!this.objDict.ContainsKey(infos[j].Path))
 				{
 					GameObject gameObject = this.InstantiateChild(ptrs.results[infos[j].Path].LoadOne<GameObject>(), this.m_TrophyParent);
-					gameObject.layer = LayerMask.NameToLayer("Any1");
+					foreach (Transform transform in gameObject.GetComponentsInChildren<Transform>(true))
+					{
+						transform.gameObject.layer = LayerMask.NameToLayer("Any1");
+					}
 					Renderer[] componentsInChildren = gameObject.GetComponentsInChildren<Renderer>();
 					foreach (Renderer renderer in componentsInChildren)
 					{
