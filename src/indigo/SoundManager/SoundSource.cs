@@ -212,7 +212,7 @@ namespace indigo.SoundManager
 
 				// Waits while the clip loads; it also ends if the component or clip goes null,
 				// which is checked again below.
-				while( AudioSourceCmp != null && AudioSourceCmp.clip != null && AudioSourceCmp.clip.loadState != AudioDataLoadState.Loaded ) {
+				while( AudioSourceCmp != null && AudioSourceCmp.clip != null && AudioSourceCmp.clip.loadState != AudioDataLoadState.Loaded && AudioSourceCmp.clip.loadState != AudioDataLoadState.Failed ) {
 					yield return null;
 				}
 
@@ -607,7 +607,7 @@ namespace indigo.SoundManager
 
 			int	nowVoice = 0;
 			// Start above any real priority so the first counted source sets it; after the loop
-			// this holds the smallest (highest-priority) value among live sources of this group.
+			// this holds the smallest (lowest-priority) value among live sources of this group.
 			int	maxPrio = 0x00010000;
 			for( int i = 0; i < srcList.Count; i++ ) {
 				if( srcList[ i ].GetIsDestroyTrigger() == false && srcList[ i ].GetSoundGroupName() == SoundGroupName ) {
@@ -628,7 +628,7 @@ namespace indigo.SoundManager
 				}
 				//同優先度の場合は長く再生してるものから変える
 				else {
-					// Among the highest-priority sources the one with the longest PlayTime is
+					// Among the lowest-priority sources the one with the longest PlayTime is
 					// dropped. PlayTime counts only frames after Play started, so a delayed source
 					// still waiting reads 0 and is the last to be chosen.
 					float	maxTime = -1.0f;
