@@ -407,7 +407,7 @@ public class supervisionScript : Singleton<supervisionScript>
 				// Clearing any instruction that sets it resets it to NONE, even while another
 				// instruction that set it is still active.
 				supervisionOrder[teamNO] = ORDER_TYPE.FORMATION_FRONT;
-				if( supervisionOrder0[1,teamNO] ) {
+				if( supervisionOrder0[2,teamNO] ) {
 					supervisionOrder2[index,teamNO] = true;
 					PlMgrScr.teamOfenseRate[teamNO] += 0.1f;
 				}

@@ -246,6 +246,27 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void SupervisorOrdersOfAPairGiveTheirBonusInEitherOrder()
+		{
+			// the coach's orders during a match, as SupervisionOrderUIScript applies them for team 0
+			GameObject root = new GameObject("GameMain");
+			PlayerManagerScript plMgr = root.AddComponent<PlayerManagerScript>();
+			plMgr.enabled = false;
+			supervisionScript spv = root.AddComponent<supervisionScript>();
+			spv.enabled = false;
+			TestSupport.SetField(spv, "GameMgrScr", root.AddComponent<GameManagerScript>());
+			TestSupport.SetField(spv, "PlMgrScr", plMgr);
+			TestSupport.SetField(spv, "FormMgrScr", root.AddComponent<FormManager>());
+
+			// orders 2 and 3 are a pair: the second of them applied adds 0.1 to the attack, and its clear takes it back
+			spv.SupervisionOrder(2, true, 0);
+			spv.SupervisionOrder(3, true, 0);
+			Assert.Equal(0.1f, plMgr.teamOfenseRate[0], 3);
+			spv.SupervisionOrder(3, false, 0);
+			Assert.Equal(0f, plMgr.teamOfenseRate[0], 3);
+		}
+
+		[Fact]
 		public void TrainingSendsItsResultAndMovesToTheResult()
 		{
 			// What GameTrnInit leaves, and the training UI's point counter.
