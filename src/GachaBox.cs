@@ -169,7 +169,7 @@ public class GachaBox : MonoBehaviour
             //伝説系カードを作成
             for (int card_idx = 0, card_max = mListPickupChr.Count; card_idx < card_max; ++card_idx)
             {
-                var card = mListPickupChr[card_idx].cardParam as Soccer.Common.CardModel.Param;
+                var card = mListPickupChr[card_idx].cardParam;
                 // Pickups without a legend prefab fall back to the "normal" child in
                 // SwitchCardImage.
                 if (!gacha_legend_card.ContainsKey(card.Id))

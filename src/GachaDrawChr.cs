@@ -172,7 +172,7 @@ public class GachaDrawChr : MonoBehaviour
 			// toggle them.
 			if(mBallGo == null)
 			{
-				mBallGo = GameObject.Instantiate(mBallPrefab) as GameObject;
+				mBallGo = GameObject.Instantiate(mBallPrefab);
 			}
 			
 			trans.SetChild(mBallGo.transform);
@@ -181,7 +181,7 @@ public class GachaDrawChr : MonoBehaviour
 			
 			if(mBallEffGo == null)
 			{
-				mBallEffGo = GameObject.Instantiate(Resources.Load<GameObject>("Gacha/Gacha_effect/Prefabs/lgc_out_ball")) as GameObject;
+				mBallEffGo = GameObject.Instantiate(Resources.Load<GameObject>("Gacha/Gacha_effect/Prefabs/lgc_out_ball"));
 				mBallGo.SetChild(mBallEffGo);
 			}
 

@@ -167,7 +167,7 @@ public class GachaLegendCard : MonoBehaviour {
     CardState cardState = CardState.Wait) {
     // The state is set right after AddComponent and before the first Update, so the trigger fired
     // in step 0 uses the requested state.
-    GameObject legGo = GameObject.Instantiate(legCardGo) as GameObject;
+    GameObject legGo = GameObject.Instantiate(legCardGo);
 
     ResetShader(legGo);
 

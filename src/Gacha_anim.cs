@@ -490,7 +490,7 @@ public partial class Gacha : MonoBehaviour
             else
             {
                 // 途中でpos_xxがの無い場合は中心座標からのoffsetで位置を補正する
-                float offsetX = 1.2f * ((float)MAX_PICKUP_CARD - (float)mGachaResultCards.Count);
+                float offsetX = 1.2f * (MAX_PICKUP_CARD - (float)mGachaResultCards.Count);
                 for (int i = 0, iMax = mGachaResultCards.Count; i < iMax; ++i)
                 {
                     var posGo = ballPosGo.transform.GetTargetTransformEq( string.Format("pos_{0:00}", i)).gameObject;
@@ -624,7 +624,7 @@ public partial class Gacha : MonoBehaviour
             break;
         }
         // Named "old_ball" so ShowGacha2LevelupBall can find it among the owner's children.
-        var oldBallEff = ((GameObject)Instantiate(ballEff));
+        var oldBallEff = Instantiate(ballEff);
         oldBallEff.name = "old_ball";
         posGo.SetChild(oldBallEff, true);
 
@@ -635,7 +635,7 @@ public partial class Gacha : MonoBehaviour
 
         if (ballEff2 != null)
         {
-            var newBallEff = ((GameObject)Instantiate(ballEff2));
+            var newBallEff = Instantiate(ballEff2);
             newBallEff.name = "new_ball";
             posGo.SetChild(newBallEff, true);
             newBallEff.SetActive(false);
@@ -911,7 +911,7 @@ public partial class Gacha : MonoBehaviour
 
                 // Rarities above 2 get the gold pillar. Only the first pillar sits outside the
                 // pillar group, so it survives when the group is destroyed at step 7.
-                var pillarGo = (GameObject) Instantiate ( (2 < mGachaResultCards[mDrawCardPos].Rarity) ? this.effectLightPillarGGo : this.effectLightPillarGo, mListGachaChrRootPos[mDrawCardPos], Quaternion.identity );
+                var pillarGo = Instantiate ( (2 < mGachaResultCards[mDrawCardPos].Rarity) ? this.effectLightPillarGGo : this.effectLightPillarGo, mListGachaChrRootPos[mDrawCardPos], Quaternion.identity );
 
                 if ( 0 == mDrawCardPos ) {
                     mGachaGachaStoreGo.SetChild( pillarGo );
@@ -1618,9 +1618,9 @@ public partial class Gacha : MonoBehaviour
             return 0.0f;
         }
         if ( MAX_PICKUP_CARD == cardNum ) {
-            return 75.0f - 15.0f * (float)index;
+            return 75.0f - 15.0f * index;
         }
-        return 75.0f - (15.0f * (float)index) - (7.5f * ((float)MAX_PICKUP_CARD-(float)cardNum));
+        return 75.0f - (15.0f * index) - (7.5f * (MAX_PICKUP_CARD - (float)cardNum));
     }
 
     private void SetSceneCamera(int no, bool isLegend, bool single = true)
@@ -1738,7 +1738,7 @@ public partial class Gacha : MonoBehaviour
 
                     // Later balls reveal their upgrade later, 0.1 s per index, matching the
                     // staggered appearance.
-                    mGacha2LevelupWait = 5.8f + (float)mGacha2LevelupBallIndex * 0.1f;
+                    mGacha2LevelupWait = 5.8f + mGacha2LevelupBallIndex * 0.1f;
                     mStep1++;
 
                 } else {
@@ -1809,7 +1809,7 @@ public partial class Gacha : MonoBehaviour
             mTimer1 += Time.deltaTime;
             if (0.03f < mTimer1) {
 
-                var pillarGo = (GameObject) Instantiate ( (2 < mGachaResultCards[mDrawCardPos].Rarity) ? this.effectLightPillarGGo : this.effectLightPillarGo, mListGachaChrRootPos[mDrawCardPos], Quaternion.identity );
+                var pillarGo = Instantiate ( (2 < mGachaResultCards[mDrawCardPos].Rarity) ? this.effectLightPillarGGo : this.effectLightPillarGo, mListGachaChrRootPos[mDrawCardPos], Quaternion.identity );
 
                 var dsapperTargetGo = mListGachaBallAnim[mDrawCardPos].gameObject;
                 // Each ball hides 0.7 s after its pillar appears, so the two overlap.
@@ -2360,7 +2360,7 @@ public partial class Gacha : MonoBehaviour
         if ( null == mLegendGachaLoopCameraEffGo ) {
             // Created once and reused across cabinet changes. It sits under the background
             // container, which is rebuilt on a cabinet change.
-            mLegendGachaLoopCameraEffGo = Instantiate ( Resources.Load<GameObject>("Gacha/Gacha_effect/Prefabs/lgc_field_loop") ) as GameObject;
+            mLegendGachaLoopCameraEffGo = Instantiate ( Resources.Load<GameObject>("Gacha/Gacha_effect/Prefabs/lgc_field_loop") );
             this.mGachaBgGo.SetChild ( mLegendGachaLoopCameraEffGo );
         }
 

@@ -788,7 +788,7 @@ public partial class Gacha : MonoBehaviour
         AssetBundleManager.I.LoadCollectAppend(loadList2, (ptrs) =>
         {
             mBallPr = (GameObject) ptrs.results[url].LoadAll()[0];
-            mBallGo = (GameObject) Instantiate(mBallPr);
+            mBallGo = Instantiate(mBallPr);
             MaterialBinder.ResetShader(mBallGo, null);
             mBallScr = mBallGo.AddComponent<GachaBall>();
             // The ball starts at zero scale and stays invisible until something scales it up.

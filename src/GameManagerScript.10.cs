@@ -267,7 +267,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 								{
 									// The combo UI is created only for team 0 goals with a nonzero
 									// combo count; phase 5 erases it and clears the reference.
-									var tgcGo = Instantiate(TechGoalCmbUIPrefab) as GameObject;
+									var tgcGo = Instantiate(TechGoalCmbUIPrefab);
 									tgcGo.transform.SetParent(GameUIParent.transform);
 
 									MtcTechGoalCmbUIScr = tgcGo.GetComponent<TechGoalCmbUI>();

@@ -66,7 +66,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				// Each positioned cheer character gets its own clip, counting up from Ev080che0001
 				// by array index, so the enum must hold at least as many consecutive entries as
 				// GmCheerPosScrs has elements.
-				if (GmCheerPosScrs[i] != null) GmCheerPosScrs[i].ForceAnim((ChrAnimNo)(ChrAnimNo.Ev080che0001 + i), Vector3.zero, 0f);
+				if (GmCheerPosScrs[i] != null) GmCheerPosScrs[i].ForceAnim(ChrAnimNo.Ev080che0001 + i, Vector3.zero, 0f);
 			}
 			
 			for (int i=0; i<GmCheerScrs.Length; ++i)

@@ -22,7 +22,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		recvPlNo = MtcGetKickOffRecipPlNo( kickPlNo );
 
 		/* キッカー登録 */
-		MtcKickerPlNo = (int)kickPlNo;
+		MtcKickerPlNo = kickPlNo;
 		/* ボールキーププレイヤー情報の初期化 */
 		PlMgrScr.SetBallKeepPlayerInit(StartBallTeam, MtcKickerPlNo);
 		/* キックオフ、テロップ用のディスプレイ、Ｘ軸側（袖）に飛び出させる */
@@ -312,7 +312,7 @@ if(wkDist  < 0.5f) {
 		int kickPlNo;
 
 		/* CK未指定チェック */
-		kickPlNo = (int)MtcCkKickPlNo[StartBallTeam];
+		kickPlNo = MtcCkKickPlNo[StartBallTeam];
 		// A negative match-time choice falls back to the configured kicker. If that is also
 		// negative, the array index fails before the null check.
 		if(kickPlNo < 0) {
@@ -541,7 +541,7 @@ if(wkDist  < 0.5f) {
 
 
 		/* スローイン選定 */
-		MtcKickerPlNo = (int)plNo;
+		MtcKickerPlNo = plNo;
 
 		/* スローイン未指定なら	*/
 		if(MtcSiKickPlNo[StartBallTeam] < 0) {
@@ -636,14 +636,14 @@ if(wkDist  < 0.5f) {
 	//===========================================================================
 	private void MtcSetplayPlPos_FreeKick()
 	{
-		int kickPlNo = (int)MtcFkKickPlNo[StartBallTeam];
+		int kickPlNo = MtcFkKickPlNo[StartBallTeam];
 		if(kickPlNo < 0) {					/* CH04 */
 
 			// idProc stays 1 only while the configured FK kicker is still on the pitch. The
 			// distance-based choice below then overrides that configured player, and it is skipped
 			// once the ability search has run (idProc 2).
 			int idProc = 1;						/* 固定設定で決めるチェック中 */
-			kickPlNo = (int)MtcCfgFkKickPlNo[StartBallTeam];	/* プレイメーカ 指定Ｆキック いるなら */
+			kickPlNo = MtcCfgFkKickPlNo[StartBallTeam];	/* プレイメーカ 指定Ｆキック いるなら */
 			if(GmPlayerGos[StartBallTeam, kickPlNo] == null) {	/* プレイメーカ 指定Ｆキック いないから個定 */
 				kickPlNo = -1;					/* 初期化 */
 				idProc = 2;
@@ -909,9 +909,9 @@ if(wkDist  < 0.5f) {
 	//　概要：　　プレイヤー配置　ペナルティーキック
 	private void MtcSetplayPlPos_PenaltyKick()
 	{
-		int kickPlNo = (int)MtcPkKickPlNo[StartBallTeam];
+		int kickPlNo = MtcPkKickPlNo[StartBallTeam];
 		if(kickPlNo < 0) {
-			kickPlNo = (int)MtcCfgPkKickPlNo[StartBallTeam];	/* プレイメーカ 指定Ｐキック いるなら */
+			kickPlNo = MtcCfgPkKickPlNo[StartBallTeam];	/* プレイメーカ 指定Ｐキック いるなら */
 		}
 		if(GmPlayerGos[StartBallTeam, kickPlNo] == null) {	/* 指定Ｐキック いないから個定 */
 			kickPlNo = -1;									/* プレイメーカが退場しといるものから決める */

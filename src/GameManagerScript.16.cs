@@ -594,10 +594,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 // Positions are fractions of the half pitch length ptcHEIGHT_H. With 100 as an
                 // example, the player starts at 22, the near opponent at 47 and the far one at
                 // 99.99.
-                emScr10.transform.position = new Vector3(0.0f, 0.0f, (float)FieldScr.ptcHEIGHT_H * 0.9999f);
+                emScr10.transform.position = new Vector3(0.0f, 0.0f, FieldScr.ptcHEIGHT_H * 0.9999f);
                 emGo12.SetActive(true);
-                emScr12.transform.position = new Vector3(0.0f, 0.0f, (float)FieldScr.ptcHEIGHT_H * 0.47f);
-                plScr01.transform.position = new Vector3(0.0f, 0.0f, (float)FieldScr.ptcHEIGHT_H * 0.22f);
+                emScr12.transform.position = new Vector3(0.0f, 0.0f, FieldScr.ptcHEIGHT_H * 0.47f);
+                plScr01.transform.position = new Vector3(0.0f, 0.0f, FieldScr.ptcHEIGHT_H * 0.22f);
                 // The ball is given to our player 1 before the input locks below, so the drill
                 // starts with him holding it.
                 PlMgrScr.SetBallKeepPlayer(0, 1, 1.0f, false);
@@ -618,7 +618,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
                 // The ball is placed 0.0001 of ptcHEIGHT_H ahead of the player's z, just in front
                 // of his feet.
-                BallScr.SetNoFitBallPos(new Vector3(0.0f, 0.0f, (float)FieldScr.ptcHEIGHT_H * 0.2201f));
+                BallScr.SetNoFitBallPos(new Vector3(0.0f, 0.0f, FieldScr.ptcHEIGHT_H * 0.2201f));
                 plScr01.DirRotByNmlVec(Vector3.forward, 1.0f);
                 // Rotation is forced again in step 1 for about 0.08 s, which holds the facing
                 // until the fade-in starts.
@@ -826,42 +826,42 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         // 70%.
         if (TutoActSklOk == false)
         {
-            if (v3.z > (float)FieldScr.ptcHEIGHT_H * 0.7f)
+            if (v3.z > FieldScr.ptcHEIGHT_H * 0.7f)
             {
-                v3.z = (float)FieldScr.ptcHEIGHT_H * 0.7f;
+                v3.z = FieldScr.ptcHEIGHT_H * 0.7f;
             }
-            else if (v3.z < (float)FieldScr.ptcHEIGHT_H * 0.18f)
+            else if (v3.z < FieldScr.ptcHEIGHT_H * 0.18f)
             {
-                v3.z = (float)FieldScr.ptcHEIGHT_H * 0.18f;
+                v3.z = FieldScr.ptcHEIGHT_H * 0.18f;
             }
 
-            if (v3.x > (float)FieldScr.ptcWIDTH_H * 0.01f)
+            if (v3.x > FieldScr.ptcWIDTH_H * 0.01f)
             {
-                v3.x = (float)FieldScr.ptcWIDTH_H * 0.01f;
+                v3.x = FieldScr.ptcWIDTH_H * 0.01f;
             }
-            else if (v3.x < (float)FieldScr.ptcWIDTH_H * -0.01f)
+            else if (v3.x < FieldScr.ptcWIDTH_H * -0.01f)
             {
-                v3.x = (float)FieldScr.ptcWIDTH_H * -0.01f;
+                v3.x = FieldScr.ptcWIDTH_H * -0.01f;
             }
         }
         else
         {
-            if (v3.z > (float)FieldScr.ptcHEIGHT_H * 0.7f)
+            if (v3.z > FieldScr.ptcHEIGHT_H * 0.7f)
             {
-                v3.z = (float)FieldScr.ptcHEIGHT_H * 0.7f;
+                v3.z = FieldScr.ptcHEIGHT_H * 0.7f;
             }
-            else if (v3.z < (float)FieldScr.ptcHEIGHT_H * -0.5f)
+            else if (v3.z < FieldScr.ptcHEIGHT_H * -0.5f)
             {
-                v3.z = (float)FieldScr.ptcHEIGHT_H * -0.5f;
+                v3.z = FieldScr.ptcHEIGHT_H * -0.5f;
             }
 
-            if (v3.x > (float)FieldScr.ptcWIDTH_H * 0.35f)
+            if (v3.x > FieldScr.ptcWIDTH_H * 0.35f)
             {
-                v3.x = (float)FieldScr.ptcWIDTH_H * 0.35f;
+                v3.x = FieldScr.ptcWIDTH_H * 0.35f;
             }
-            else if (v3.x < (float)FieldScr.ptcWIDTH_H * -0.35f)
+            else if (v3.x < FieldScr.ptcWIDTH_H * -0.35f)
             {
-                v3.x = (float)FieldScr.ptcWIDTH_H * -0.35f;
+                v3.x = FieldScr.ptcWIDTH_H * -0.35f;
             }
         }
         // This is written every frame, so any movement outside the box is pulled back on the same

@@ -681,10 +681,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     public void KickLineLoadPrefab()
     {
         // Both kick lines are created once and hidden until needed.
-        KickLineRGo = GameObject.Instantiate(KickLineRedPrefab) as GameObject;
+        KickLineRGo = GameObject.Instantiate(KickLineRedPrefab);
         GameObjSetSceneClild(KickLineRGo);
         KickLineRScr = KickLineRGo.GetComponent<KickLineScript>();
-        KickLineBGo = GameObject.Instantiate(KickLineBluePrefab) as GameObject;
+        KickLineBGo = GameObject.Instantiate(KickLineBluePrefab);
         GameObjSetSceneClild(KickLineBGo);
         KickLineBScr = KickLineBGo.GetComponent<KickLineScript>();
 
@@ -700,7 +700,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         // this throws.
         imageCanvas = PlIcon_prefab.transform.FindChild("ImgCanvas").gameObject;
 
-        NakamuraKickHint = GameObject.Instantiate(SkillTips) as GameObject;
+        NakamuraKickHint = GameObject.Instantiate(SkillTips);
         NakamuraKickHint.transform.parent = imageCanvas.transform;
         mSkillTipsScr = NakamuraKickHint.GetComponent<UI_SkillTips>();
         mSkillTipsScr.setCamera(CameraGo);

@@ -287,7 +287,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				var baseObj = mGoalItems[type];
 				if (baseObj != null)
 				{
-					var obj = GameObject.Instantiate(baseObj) as GameObject;
+					var obj = GameObject.Instantiate(baseObj);
 					if (obj != null)
 					{
 						obj.transform.SetParent(mGoalParent);

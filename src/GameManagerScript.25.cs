@@ -49,7 +49,7 @@ public partial class GameManagerScript :Singleton<GameManagerScript> {
                 mKickInfoId = kickInfoId;
                 mKickInfo = gameMgr.PlMgrScr.GetBallKickInfo();
 
-                if (plkeep.GetPlayerNo() == (int)mKickInfo.masterPlNo)
+                if (plkeep.GetPlayerNo() == mKickInfo.masterPlNo)
                 {
                     SelectNearBallPlayer();
                     SetPhase1((int)IN_GAME_PHASE.JUDGE);
@@ -112,7 +112,7 @@ public partial class GameManagerScript :Singleton<GameManagerScript> {
                 mKickInfo = gameMgr.PlMgrScr.GetBallKickInfo();
                 for (int i = 0; i < mControlPlayers.Length; ++i)
                 {
-                    if (mControlPlayers[i].GetPlayerNo() == (int)mKickInfo.masterPlNo)
+                    if (mControlPlayers[i].GetPlayerNo() == mKickInfo.masterPlNo)
                     {
                         mLastBallKeepPlayerNo = i;
                         break;

@@ -22,9 +22,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
             }
 		} else {
             // サーバーから送られてこなかった場合はデフォルト値を代入
-			ChrLoadDataMat[2].Add(new CharaLoadDataReferee((CharaLoadDataReferee.BodyType)CharaLoadDataReferee.BodyType.Long, 1, (CharaLoadDataReferee.ColorType)CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
-			ChrLoadDataMat[2].Add(new CharaLoadDataReferee((CharaLoadDataReferee.BodyType)CharaLoadDataReferee.BodyType.Long, 1, (CharaLoadDataReferee.ColorType)CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
-			ChrLoadDataMat[2].Add(new CharaLoadDataReferee((CharaLoadDataReferee.BodyType)CharaLoadDataReferee.BodyType.Long, 1, (CharaLoadDataReferee.ColorType)CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
+			ChrLoadDataMat[2].Add(new CharaLoadDataReferee(CharaLoadDataReferee.BodyType.Long, 1, CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
+			ChrLoadDataMat[2].Add(new CharaLoadDataReferee(CharaLoadDataReferee.BodyType.Long, 1, CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
+			ChrLoadDataMat[2].Add(new CharaLoadDataReferee(CharaLoadDataReferee.BodyType.Long, 1, CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
 		}
 
 		// 監督
@@ -62,12 +62,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
             break;
         default:
             // 審判
-			ChrLoadDataMat[2].Add(new CharaLoadDataReferee((CharaLoadDataReferee.BodyType)CharaLoadDataReferee.BodyType.Long, 1, (CharaLoadDataReferee.ColorType)CharaLoadDataReferee.ColorType.Green, (GameMatchModel.match.OpeningDemo == 1) ? CharaLoadData.CharaAnimType.Opening : CharaLoadData.CharaAnimType.InGame));
-			ChrLoadDataMat[2].Add(new CharaLoadDataReferee((CharaLoadDataReferee.BodyType)CharaLoadDataReferee.BodyType.Long, 1, (CharaLoadDataReferee.ColorType)CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.InGameResult));
-			ChrLoadDataMat[2].Add(new CharaLoadDataReferee((CharaLoadDataReferee.BodyType)CharaLoadDataReferee.BodyType.Long, 1, (CharaLoadDataReferee.ColorType)CharaLoadDataReferee.ColorType.Green, (GameMatchModel.match.HalfTimeDemo == 1) ? CharaLoadData.CharaAnimType.HalfTime : CharaLoadData.CharaAnimType.InGame));
-			ChrLoadDataMat[2].Add(new CharaLoadDataReferee((CharaLoadDataReferee.BodyType)CharaLoadDataReferee.BodyType.Long, 1, (CharaLoadDataReferee.ColorType)CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
-			ChrLoadDataMat[2].Add(new CharaLoadDataReferee((CharaLoadDataReferee.BodyType)CharaLoadDataReferee.BodyType.Long, 1, (CharaLoadDataReferee.ColorType)CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
-			ChrLoadDataMat[2].Add(new CharaLoadDataReferee((CharaLoadDataReferee.BodyType)CharaLoadDataReferee.BodyType.Long, 1, (CharaLoadDataReferee.ColorType)CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
+			ChrLoadDataMat[2].Add(new CharaLoadDataReferee(CharaLoadDataReferee.BodyType.Long, 1, CharaLoadDataReferee.ColorType.Green, (GameMatchModel.match.OpeningDemo == 1) ? CharaLoadData.CharaAnimType.Opening : CharaLoadData.CharaAnimType.InGame));
+			ChrLoadDataMat[2].Add(new CharaLoadDataReferee(CharaLoadDataReferee.BodyType.Long, 1, CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.InGameResult));
+			ChrLoadDataMat[2].Add(new CharaLoadDataReferee(CharaLoadDataReferee.BodyType.Long, 1, CharaLoadDataReferee.ColorType.Green, (GameMatchModel.match.HalfTimeDemo == 1) ? CharaLoadData.CharaAnimType.HalfTime : CharaLoadData.CharaAnimType.InGame));
+			ChrLoadDataMat[2].Add(new CharaLoadDataReferee(CharaLoadDataReferee.BodyType.Long, 1, CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
+			ChrLoadDataMat[2].Add(new CharaLoadDataReferee(CharaLoadDataReferee.BodyType.Long, 1, CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
+			ChrLoadDataMat[2].Add(new CharaLoadDataReferee(CharaLoadDataReferee.BodyType.Long, 1, CharaLoadDataReferee.ColorType.Green, CharaLoadData.CharaAnimType.Referee));
             break;
         }
        
@@ -339,7 +339,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
     // プレイヤー毎のシャドウ生成
     // チーム数ではないので注意
     public ShadowScript CreateShadow(GameObject MasterGo, float size = 1.0f) {
-        GameObject Go = (GameObject)Instantiate(ShadowPrefab);
+        GameObject Go = Instantiate(ShadowPrefab);
             GameObjSetSceneClild(Go);
         ShadowScript ssc = Go.GetComponent<ShadowScript>();
             ssc.Setup(MasterGo, size);
@@ -417,7 +417,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
             Destroy(FadeFilterGo);
         }
 
-		FadeFilterGo = (GameObject)Instantiate(FadeFilterPrefab);
+		FadeFilterGo = Instantiate(FadeFilterPrefab);
 			FadeFilterGo.name = "FadeFilterStep";
 			FadeFilterGo.transform.SetParent( GameMainParent.transform );    //取締役指定
 			FadeFilterScr = FadeFilterGo.GetComponent<FadeFilterScript>();
@@ -533,7 +533,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
         if (0 <= sklNo) {
             // Skill events are logged only in match games. AddEventActSkill also drops them during
             // a replay.
-            if((int)GameKind == (int)GAME_KIND.GAME_MATCH) { 
+            if(GameKind == (int)GAME_KIND.GAME_MATCH) { 
                 AddEventActSkill(sklNo, sklTm, sklPl);
             }  
         }
@@ -577,7 +577,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
             // Nothing is shown when GameUIParent is null.
             this.Destroy_ActSklNameUI();
 
-            ActSklNameUIGo = (GameObject)Instantiate(ActSklNameUIPrefab);
+            ActSklNameUIGo = Instantiate(ActSklNameUIPrefab);
             ActSklNameUIGo.transform.SetParent(GameUIParent.transform);
             ActSklNameUIScr = this.ActSklNameUIGo.GetComponent<ActSklNameUI>();
             ActSklNameUIScr.SetUp(lvl, name, teamNo, 1.25f);

@@ -228,7 +228,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			temp = true;
 			// Only id 34 is merged: a repeated award adds its points to the existing entry instead
 			// of taking a new slot. Every other result id appends each time.
-			if( (int)techPtsData.id == 34)
+			if(techPtsData.id == 34)
 			{
 				if( MtcTechResultLogCtr != 0 )
 				{

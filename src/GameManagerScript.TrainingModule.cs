@@ -410,7 +410,7 @@ public partial class GameManagerScript
         {
             var def = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(Soccer.Common.ResourceInfo.Training.UI.TrainingUI()) as GameObject;
 
-            GameObject trainingUI = Instantiate(def) as GameObject;
+            GameObject trainingUI = Instantiate(def);
 
             gameMgr.GameUIParent.SetChild(trainingUI, false);
             // A width delta of 0 keeps the parent's width under stretch anchors; the height is
@@ -998,10 +998,10 @@ public partial class GameManagerScript
         protected void PlayScore( int point, System.Action callback )
         {
             // The background is handed to the score object so that both are destroyed together.
-            var bg = Instantiate(Singleton<ResourceManager>.I.Load<GameObject>(Soccer.Common.ResourceInfo.Training.UI.TrainingResultBg())) as GameObject;
+            var bg = Instantiate(Singleton<ResourceManager>.I.Load<GameObject>(Soccer.Common.ResourceInfo.Training.UI.TrainingResultBg()));
             bg.transform.SetParent( Singleton<UIManager>.I.UIParent.transform );
 
-            var       obj = Instantiate(Singleton<ResourceManager>.I.Load<GameObject>(Soccer.Common.ResourceInfo.Training.UI.TrainingResultScore())) as GameObject;
+            var       obj = Instantiate(Singleton<ResourceManager>.I.Load<GameObject>(Soccer.Common.ResourceInfo.Training.UI.TrainingResultScore()));
             TrainingResultScore score = obj.GetComponent<TrainingResultScore>();
             score.AddDestroyObject( bg );
             // The score shown is clamped to 0 to 999999; the new-record check below uses the

@@ -447,7 +447,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 			int lastBallTchTeam = gameMgr.PlMgrScr.GetLastBallTchTeam();
 
-			if (lastBallTchTeam == (int)PlayerManagerScript.TEAM1)
+			if (lastBallTchTeam == PlayerManagerScript.TEAM1)
 			{
 				gameMgr.gameResultData.AddTrnCommonTouchGk();
 			}

@@ -235,7 +235,7 @@ public class HintControl : MonoBehaviour {
     //  Setting a state
     if (is_first) {
       // Here inTimer becomes the delay before "tap to start" appears. It is not the idle timeout.
-      inTimer = (float)FirstHelpAppearCount;
+      inTimer = FirstHelpAppearCount;
       nowState = StateID.HELP;
     } else {
       nowState = StateID.INGAME;
@@ -445,8 +445,8 @@ public class HintControl : MonoBehaviour {
         // Hint panels are placed on a 640x1136 reference canvas whose width is stretched to the
         // screen aspect. On a 1080x1920 screen the scale is 1080 / (640*1920/1136) ≈ 1.0, and on
         // 1125x2436 it is about 0.82.
-        float fwdth = (float)Screen.width / ((640.0f * (float)Screen.height) / 1136.0f);
-        panelObj.GetComponent<RectTransform>().anchoredPosition = new Vector2((float)pos.x * 640.0f * fwdth, pos.y * 1136.0f);
+        float fwdth = Screen.width / ((640.0f * Screen.height) / 1136.0f);
+        panelObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(pos.x * 640.0f * fwdth, pos.y * 1136.0f);
       }
     }
   }

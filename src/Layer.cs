@@ -6,8 +6,8 @@ public static class Layer
 {
 	public enum Mask
 	{
-		Town = (int)LAYERNO.Any0,
-		Town3dButton = (int)LAYERNO.TOWNOBJ,
-		TownObjSelect = (int)LAYERNO.TownObjFront,
+		Town = LAYERNO.Any0,
+		Town3dButton = LAYERNO.TOWNOBJ,
+		TownObjSelect = LAYERNO.TownObjFront,
 	}
 }

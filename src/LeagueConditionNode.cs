@@ -39,7 +39,7 @@ public class LeagueConditionNode : MonoBehaviour
 		m_CondtionState.enabled = state;
 		m_CondtionTitle.text = title;
 		// Fill is progress/max. For example, 3 of 10 gives 0.3.
-		m_ConditionProgress.fillAmount = ((float)progress/(float)max);
+		m_ConditionProgress.fillAmount = (progress / (float)max);
 		// Targets above 1000 show the bare count, so 1500 of 5000 reads "1500" instead of
 		// "1500/5000".
 		if(max > 1000){

@@ -91,7 +91,7 @@ public class OSPWrapper : Singleton<OSPWrapper>
         // Every track is parented to this object, so destroying the manager destroys the pool.
         for (int i = 0; i < MAX_TRACK; ++i)
         {
-            var go = Instantiate(AudioSourcePrefab, this.transform.position, Quaternion.identity) as GameObject;
+            var go = Instantiate(AudioSourcePrefab, this.transform.position, Quaternion.identity);
             go.transform.SetParent(this.transform, false);
             this.AudioTracks.Add(go.GetComponent<OSPSourceWrapper>());
         }

@@ -75,7 +75,7 @@ public class PlNameIconScript : MonoBehaviour
 	/// This is a static value read from Screen when the class is first used, and it stays the same
 	/// for the rest of the run.
 	/// </summary>
-	private static readonly float SCREEN_ASPECT_RATIO_MUL2 = ((float)Screen.width / (float)Screen.height) * 2.0f;	// キャンバスのアスペクト比の補正値の二倍
+	private static readonly float SCREEN_ASPECT_RATIO_MUL2 = (Screen.width / (float)Screen.height) * 2.0f;	// キャンバスのアスペクト比の補正値の二倍
 	private static readonly Vector2 ARROW_CENTER = new Vector2(0.0f, 0.0f);
 	private static readonly Vector2 AROOW_DIR = new Vector2(-1.0f, 0.0f);
 	private static readonly float TIME_ERASE_TIME		= 1.5f;
@@ -228,7 +228,7 @@ public class PlNameIconScript : MonoBehaviour
 		NameScale = NameTrans.localScale;
 		// This is read once at start, so a later change of window size is not reflected here or in
 		// SCREEN_ASPECT_RATIO_MUL2.
-		Aspect = (float)Screen.width / (float)Screen.height;
+		Aspect = Screen.width / (float)Screen.height;
 		AlphaLv = AlphaLvOld = 0;
 	}
 	private void OnEnable()
@@ -1255,7 +1255,7 @@ public class PlNameIconScript : MonoBehaviour
 		vPos.x *= 2.0f;
 		vPos.y *= 2.0f;
 		vPos.z  = 0.0f;
-		vPos.x *= (float)Screen.width / (float)Screen.height;
+		vPos.x *= Screen.width / (float)Screen.height;
 		NameMasterTrans.position = vPos;
 
 	}

@@ -11,7 +11,7 @@ public class PlOffsideIconScript : MonoBehaviour
 
     // 画面縦サイズに対する横サイズの比率を元に出す横の表示最大/最小位置 
     // Max / Min Position in Width Esitmated from the ratio of the width to the height of the screen.
-    private static readonly float SCREEN_ASPECT_RATIO_MUL2 = 2.0f * ((float)Screen.width / (float)Screen.height);
+    private static readonly float SCREEN_ASPECT_RATIO_MUL2 = 2.0f * (Screen.width / (float)Screen.height);
     /// <summary>
     /// These are evaluated once, when the class is first used, so a later change in screen size
     /// does not move the clamp edges. On 16:9 this edge is about 1.71, and the left edge is about

@@ -112,7 +112,7 @@ public class PlayerChangeDemoUI : MonoBehaviour {
 		{
 			for( int i = 0; i < m_OldPlayerNames.Length; ++i )
 			{
-				var go = (GameObject)Instantiate( PlayerChangePanel_prefab );
+				var go = Instantiate(PlayerChangePanel_prefab);
 				go.transform.SetParent( PlayerChangePanelRoot_GO[0].transform );
 				go.transform.localScale = Vector3.one;
 				var panelScr = go.GetComponent<PlayerChangeDemoPanelUI>();
@@ -126,7 +126,7 @@ public class PlayerChangeDemoUI : MonoBehaviour {
 		{
 			for (int i = 0; i < e_OldPlayerNames.Length; ++i)
 			{
-				var go = (GameObject)Instantiate( PlayerChangePanel_prefab );
+				var go = Instantiate(PlayerChangePanel_prefab);
 				go.transform.SetParent( PlayerChangePanelRoot_GO[1].transform );
 				go.transform.localScale = Vector3.one;
 				var panelScr = go.GetComponent<PlayerChangeDemoPanelUI>();

@@ -3558,7 +3558,7 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 							data = GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.players[plNo];
 						}
 						
-						GameObject plNmIcon = Instantiate( PlNameIconPrefab ) as GameObject;
+						GameObject plNmIcon = Instantiate( PlNameIconPrefab );
 						plNmIcon.transform.SetParent( IconRootGo.transform );
 						plNmIcon.name = "PlIcon";
 						PlNameIconScript plNmIconScr = plNmIcon.GetComponent<PlNameIconScript>();
@@ -3573,13 +3573,13 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 		if( GameMgrScr.GetGameKind() == GameManagerScript.GAMEMODE.MISSION ) {
 			// The captain index is 1-based.
 			PlStatus plInfo = GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.players[GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.mCaptainIndex - 1];
-			PlayerScript gk = PlayerScrs[TEAM0,0] as PlayerScript;
+			PlayerScript gk = PlayerScrs[TEAM0,0];
 			if( gk != null ) {
 				gk.Param.captainSkill = plInfo.captainSkill;
 			}
 			
 			plInfo = GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.players[GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.mCaptainIndex - 1];
-			gk = PlayerScrs[TEAM1,0] as PlayerScript;
+			gk = PlayerScrs[TEAM1,0];
 			if( gk != null ) {
 				gk.Param.captainSkill = plInfo.captainSkill;
 			}
@@ -4134,7 +4134,7 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 
 	//★ミスエフェクト
 	public GameObject SetPlEffect_TrapMiss( GameObject parent ) {
-		GameObject rtn = Instantiate( trapMissEffectPrefab ) as GameObject;
+		GameObject rtn = Instantiate( trapMissEffectPrefab );
 		GameMgrScr.GameObjSetSceneClild( rtn );
 		rtn.transform.SetParent( parent.transform, false );
 		rtn.transform.localScale	 = VECTOR3_ONE;

@@ -377,7 +377,7 @@ public partial class PlayerScript : MonoBehaviour {
 		}
 
 		// キープの場合はボール所持のまま
-		bool isGrey = ((int)bgetDmgType == (int)BGET_DMG_TYPE.KEEP) ? true : false;
+		bool isGrey = (bgetDmgType == (int)BGET_DMG_TYPE.KEEP) ? true : false;
 
 		// 反則チェック
 		bool foulFlag = DckFoulCheck(atckPlScr, foulPts, isGrey);
@@ -417,7 +417,7 @@ public partial class PlayerScript : MonoBehaviour {
 			}
 			// The tackle-success stat is recorded only in match games, and only when a technique
 			// type was chosen.
-			if ((int)techType != (int)BGET_TECH_TYPE.TECH_NONE) {
+			if (techType != (int)BGET_TECH_TYPE.TECH_NONE) {
 				// ゲーム勝負画面で技術点をカウント時、成功記録
 				if (GameMgrScr.IsMatchGame()) {
 					GameMgrScr.MtcStatsTkl[atckPlScr.PlayerTm] += 1;

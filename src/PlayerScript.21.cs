@@ -338,7 +338,7 @@ public partial class PlayerScript : MonoBehaviour
     /// </summary>
     private void actionPowerUpdate(int type, int dataType, int punctuation)
     {
-        float punctuationCk = (float)dataType % (float)punctuation;
+        float punctuationCk = dataType % (float)punctuation;
         punctuationCk = (float)punctuationCk / 100f;
         // Type 4 (throw-in) sets neither rate, and GetThrowInPower does not read them.
         switch (type)

@@ -868,7 +868,7 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		// Rarity is treated as starting at 1, and values above 5 are clamped to index 4. For
 		// example, rarity 7 uses VolleyCkDistFlk[4].
-		int rareIndex = (int)Param.rarity - 1;
+		int rareIndex = Param.rarity - 1;
 		
 		if(rareIndex >= 5){
 			rareIndex = 4;

@@ -133,7 +133,7 @@ public partial class PlayerScript : MonoBehaviour
                             // Heading is measured from +z toward +x. Team 1 is rotated by 180
                             // degrees so both teams share one frame. The result is true for
                             // headings from 0 to 180 degrees, which means toward +x for team 0.
-                            float ang = Mathf.Atan2((float)dirXZNml.x, (float)dirXZNml.z) * Mathf.Rad2Deg;
+                            float ang = Mathf.Atan2(dirXZNml.x, dirXZNml.z) * Mathf.Rad2Deg;
                             if (PlayerTm == 1)
                             {
                                 ang -= 180.0f;
@@ -389,7 +389,7 @@ public partial class PlayerScript : MonoBehaviour
                 KickParamSt.noBallChsOwnRare = -1.0f;
             }
             else {
-                KickParamSt.noBallChsOwnRare = (float)kData.Nbch_mr;
+                KickParamSt.noBallChsOwnRare = kData.Nbch_mr;
             }
 
             // セットプレー乱数UP

@@ -129,7 +129,7 @@ public partial class PlayerScript : MonoBehaviour
 		float num2 = power * emScr.CalcFightStaminaRate(this, false, false);
 		if (num == num2)
 		{
-			return (float)((this.PlMgrScr.GetOffenceTeamNo() != this.PlayerTm) ? 1 : -1);
+			return (this.PlMgrScr.GetOffenceTeamNo() != this.PlayerTm) ? 1 : -1;
 		}
 		return num - num2;
 	}
@@ -144,7 +144,7 @@ public partial class PlayerScript : MonoBehaviour
 		float num2 = dogFightPower * emScr.CalcFightStaminaRate(this, false, false);
 		if (num == num2)
 		{
-			return (float)((this.PlMgrScr.GetOffenceTeamNo() != this.PlayerTm) ? 1 : -1);
+			return (this.PlMgrScr.GetOffenceTeamNo() != this.PlayerTm) ? 1 : -1;
 		}
 		return num - num2;
 	}
@@ -249,7 +249,7 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				// The goal centre at z = ±ptcHEIGHT_H, chosen by team. The angle from the ball
 				// toward it, kept in 0–360, places the marker goal-side of the ball.
-				Vector3 vector = new Vector3(0f, 0f, (float)((this.PlayerTm != 0) ? FieldScr.ptcHEIGHT_H : (-(float)FieldScr.ptcHEIGHT_H)));
+				Vector3 vector = new Vector3(0f, 0f, (float)((this.PlayerTm != 0) ? FieldScr.ptcHEIGHT_H : (-FieldScr.ptcHEIGHT_H)));
 				Vector3 vector2 = vector - plBallScr.GetTracePos();
 				float num2 = Mathf.Atan2(vector2.x, vector2.z) * 57.29578f;
 				if (num2 < 0f)
@@ -922,7 +922,7 @@ public partial class PlayerScript : MonoBehaviour
 					vector = tracePos - this._transform.position;
 					if (this.PlMgrScr.IsBallKeepPlayer())
 					{
-						Vector3 vector3 = new Vector3(0f, 0f, (float)(-(float)FieldScr.ptcHEIGHT_H)) - tracePos;
+						Vector3 vector3 = new Vector3(0f, 0f, (float)(-FieldScr.ptcHEIGHT_H)) - tracePos;
 						float num = Mathf.Atan2(vector3.x, vector3.z) * 57.29578f;
 						Vector3 vector4;
 						vector4.x = Mathf.Sin(num * 0.0174532924f) * 4f + tracePos.x;

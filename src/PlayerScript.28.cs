@@ -208,7 +208,7 @@ public partial class PlayerScript : MonoBehaviour
                                 float num = FieldScr.ptcPENALTY_AREA_WIDTH * 1.2f / 2f;
                                 num = UnityEngine.Random.Range(-num, num);
                                 int num2 = UnityEngine.Random.Range(1, 4);
-                                float num3 = FieldScr.ptcHEIGHT_H - FieldScr.ptcPENALTY_AREA_HEIGHT / 3f * (float)num2;
+                                float num3 = FieldScr.ptcHEIGHT_H - FieldScr.ptcPENALTY_AREA_HEIGHT / 3f * num2;
                                 // Team 1 attacks toward negative z, so the target depth is
                                 // mirrored.
                                 if (this.PlayerTm != 0)
@@ -468,7 +468,7 @@ public partial class PlayerScript : MonoBehaviour
         {
             num = 0;
         }
-        float num2 = 2f + (float)num * 0.5f;
+        float num2 = 2f + num * 0.5f;
         Vector3 goalPos = FieldScr.GetGoalPos(this.PlayerTm, ballPos);
         Vector3 b = ballPos;
         if (this.RankDefDistXZ == 0)
@@ -482,7 +482,7 @@ public partial class PlayerScript : MonoBehaviour
             }
             else
             {
-                b = (goalPos - ballPos) * (1f / (8f - (float)num));
+                b = (goalPos - ballPos) * (1f / (8f - num));
             }
         }
         else if (this.RankDefDistXZ == 1)

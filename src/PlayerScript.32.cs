@@ -30,10 +30,10 @@ public partial class PlayerScript : MonoBehaviour
     /// </summary>
     private void SwitchPlBallCollider()
     {
-        bool enabled1 = ((Collider) this.mBodyColl).enabled;
-        bool enabled2 = ((Collider) this.mWallJmpColl).enabled;
-        bool enabled3 = ((Collider) this.mGkSaveColl).enabled;
-        bool enabled4 = ((Collider) this.mGkSvBoxColl).enabled;
+        bool enabled1 = this.mBodyColl.enabled;
+        bool enabled2 = this.mWallJmpColl.enabled;
+        bool enabled3 = this.mGkSaveColl.enabled;
+        bool enabled4 = this.mGkSvBoxColl.enabled;
         bool flag1 = false;
         if (this.ReplayCollOff)
             flag1 = true;
@@ -42,19 +42,19 @@ public partial class PlayerScript : MonoBehaviour
         // A timer counts as running while it is zero or above, and the Update_Move countdown runs
         // it below zero to end it. Any running collider-off timer, or either flag, disables every
         // ball collider.
-        if ((double) this.CollOffTimeFlag >= 0.0 || (double) this.CollOffPaneTmFlag >= 0.0 || ((double) this.CollOffSpPnTmFlag >= 0.0 || this.CollOffOneTwoFlag) || this.KickCollOffFlag)
+        if (this.CollOffTimeFlag >= 0.0 || this.CollOffPaneTmFlag >= 0.0 || (this.CollOffSpPnTmFlag >= 0.0 || this.CollOffOneTwoFlag) || this.KickCollOffFlag)
             flag1 = true;
         if (flag1)
         {
             if (enabled1)
-                ((Collider) this.mBodyColl).enabled = false;
+                this.mBodyColl.enabled = false;
             if (enabled2)
-                ((Collider) this.mWallJmpColl).enabled = false;
+                this.mWallJmpColl.enabled = false;
             if (enabled3)
-                ((Collider) this.mGkSaveColl).enabled = false;
+                this.mGkSaveColl.enabled = false;
             if (!enabled4)
                 return;
-            ((Collider) this.mGkSvBoxColl).enabled = false;
+            this.mGkSvBoxColl.enabled = false;
         }
         else
         {
@@ -63,65 +63,65 @@ public partial class PlayerScript : MonoBehaviour
             float num = PL_BALL_COLL_ON_DIST;
             if (this.PlayerNo == 0)
                 num = KP_BALL_COLL_ON_DIST;
-            if ((double) this.ToIBallDistXZ >= (double) num)
+            if (this.ToIBallDistXZ >= (double) num)
             {
                 if (enabled1)
-                    ((Collider) this.mBodyColl).enabled = false;
+                    this.mBodyColl.enabled = false;
                 if (enabled2)
-                    ((Collider) this.mWallJmpColl).enabled = false;
+                    this.mWallJmpColl.enabled = false;
                 if (enabled3)
-                    ((Collider) this.mGkSaveColl).enabled = false;
+                    this.mGkSaveColl.enabled = false;
                 if (!enabled4)
                     return;
-                ((Collider) this.mGkSvBoxColl).enabled = false;
+                this.mGkSvBoxColl.enabled = false;
             }
             else if (this.mIsGkSaveColl)
             {
                 if (enabled1)
-                    ((Collider) this.mBodyColl).enabled = false;
+                    this.mBodyColl.enabled = false;
                 if (enabled2)
-                    ((Collider) this.mWallJmpColl).enabled = false;
+                    this.mWallJmpColl.enabled = false;
                 if (!enabled3)
-                    ((Collider) this.mGkSaveColl).enabled = true;
+                    this.mGkSaveColl.enabled = true;
                 if (!enabled4)
                     return;
-                ((Collider) this.mGkSvBoxColl).enabled = false;
+                this.mGkSvBoxColl.enabled = false;
             }
             else if (this.mIsGkSvBoxColl)
             {
                 if (enabled1)
-                    ((Collider) this.mBodyColl).enabled = false;
+                    this.mBodyColl.enabled = false;
                 if (enabled2)
-                    ((Collider) this.mWallJmpColl).enabled = false;
+                    this.mWallJmpColl.enabled = false;
                 if (enabled3)
-                    ((Collider) this.mGkSaveColl).enabled = false;
+                    this.mGkSaveColl.enabled = false;
                 if (enabled4)
                     return;
-                ((Collider) this.mGkSvBoxColl).enabled = true;
+                this.mGkSvBoxColl.enabled = true;
             }
             else if (!this.mIsWallJmpColl)
             {
                 if (!enabled1)
-                    ((Collider) this.mBodyColl).enabled = true;
+                    this.mBodyColl.enabled = true;
                 if (enabled2)
-                    ((Collider) this.mWallJmpColl).enabled = false;
+                    this.mWallJmpColl.enabled = false;
                 if (enabled3)
-                    ((Collider) this.mGkSaveColl).enabled = false;
+                    this.mGkSaveColl.enabled = false;
                 if (!enabled4)
                     return;
-                ((Collider) this.mGkSvBoxColl).enabled = false;
+                this.mGkSvBoxColl.enabled = false;
             }
             else
             {
                 if (enabled1)
-                    ((Collider) this.mBodyColl).enabled = false;
+                    this.mBodyColl.enabled = false;
                 if (!enabled2)
-                    ((Collider) this.mWallJmpColl).enabled = true;
+                    this.mWallJmpColl.enabled = true;
                 if (enabled3)
-                    ((Collider) this.mGkSaveColl).enabled = false;
+                    this.mGkSaveColl.enabled = false;
                 if (!enabled4)
                     return;
-                ((Collider) this.mGkSvBoxColl).enabled = false;
+                this.mGkSvBoxColl.enabled = false;
             }
         }
     }
@@ -167,8 +167,8 @@ public partial class PlayerScript : MonoBehaviour
     public bool InMyArea()
     {
         if (this.PlayerTm == 0)
-            return (double) this._transform.position.z < 0.0;
-        return 0.0 < (double) this._transform.position.z;
+            return this._transform.position.z < 0.0;
+        return 0.0 < this._transform.position.z;
     }
 
     /// <summary>
@@ -187,16 +187,16 @@ public partial class PlayerScript : MonoBehaviour
         this.mAnim = this.gameObject.AddComponent<ChrAnim>();
         // The scene lookups run only when GameMgrScr has not already been assigned. In that case
         // the field, manager and game singletons are taken from here.
-        if ((UnityEngine.Object) this.GameMgrScr == (UnityEngine.Object) null)
+        if (this.GameMgrScr == null)
         {
             GameObject gameObject = GameObject.Find("Supervision");
-            if ((UnityEngine.Object) gameObject != (UnityEngine.Object) null)
+            if (gameObject != null)
                 this.mSuperVisionScr = gameObject.GetComponent<global::Soccer.InGame.SupervisionUIScript>();
             GameObject gameObject1 = GameObject.Find("SupervisionPrefab");
-            if ((UnityEngine.Object) gameObject1 != (UnityEngine.Object) null)
+            if (gameObject1 != null)
                 this.supervisionScr = gameObject1.GetComponent<supervisionScript>();
             else
-                this.supervisionScr = (supervisionScript) null;
+                this.supervisionScr = null;
             this.FieldScr = Singleton<FieldScript>.I;
             this.PlMgrScr = Singleton<PlayerManagerScript>.I;
             this.GameMgrScr = Singleton<GameManagerScript>.I;
@@ -259,7 +259,7 @@ public partial class PlayerScript : MonoBehaviour
             this.actionSkillInvocationList[index] = 0;
             this.actionInvocationTimer[index] = 0.0f;
         }
-        this.LookDirGo = (GameObject) null;
+        this.LookDirGo = null;
         this.LookDirFlag = true;
         this.KickDisable = false;
         // The run range is the pitch size plus 3 units in each dimension.
@@ -268,26 +268,26 @@ public partial class PlayerScript : MonoBehaviour
         {
             // The taker and captain numbers in match info are 1-based, so they are compared with
             // PlayerNo + 1. For example, cornerKickPlayerNo 1 picks the keeper, PlayerNo 0.
-            if ((double) this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.cornerKickPlayerNo == (double) this.PlayerNo + 1.0)
+            if (this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.cornerKickPlayerNo == this.PlayerNo + 1.0)
                 this.CKInCharge = true;
-            if ((double) this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.penaltyKickPlayerNo == (double) this.PlayerNo + 1.0)
+            if (this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.penaltyKickPlayerNo == this.PlayerNo + 1.0)
                 this.PKInCharge = true;
-            if ((double) this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.freeKickPlayerNo == (double) this.PlayerNo + 1.0)
+            if (this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.freeKickPlayerNo == this.PlayerNo + 1.0)
                 this.FKInCharge = true;
-            if ((double) this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.mCaptainIndex == (double) this.PlayerNo + 1.0)
+            if (this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.mCaptainIndex == this.PlayerNo + 1.0)
                 this.captainInCharge = true;
             this.PersonTeamId = this.Param.personTeamId;
             this.DefStyle = this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.tactics[3];
         }
         else
         {
-            if ((double) this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.cornerKickPlayerNo == (double) this.PlayerNo + 1.0)
+            if (this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.cornerKickPlayerNo == this.PlayerNo + 1.0)
                 this.CKInCharge = true;
-            if ((double) this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.penaltyKickPlayerNo == (double) this.PlayerNo + 1.0)
+            if (this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.penaltyKickPlayerNo == this.PlayerNo + 1.0)
                 this.PKInCharge = true;
-            if ((double) this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.freeKickPlayerNo == (double) this.PlayerNo + 1.0)
+            if (this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.freeKickPlayerNo == this.PlayerNo + 1.0)
                 this.FKInCharge = true;
-            if ((double) this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.mCaptainIndex == (double) this.PlayerNo + 1.0)
+            if (this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.mCaptainIndex == this.PlayerNo + 1.0)
                 this.captainInCharge = true;
             this.PersonTeamId = this.Param.personTeamId;
             this.DefStyle = this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.tactics[3];
@@ -357,13 +357,13 @@ public partial class PlayerScript : MonoBehaviour
                 this.offenceChangeTimer = this.Param.speedRunResponse * 90f;
                 this.oldOffenceTeam = offenceTeamNo;
             }
-            if ((double) this.offenceChangeTimer > 0.0)
+            if (this.offenceChangeTimer > 0.0)
             {
                 this.offenceChangeTimer -= deltaTime3;
                 // offenceChangeFlag is true only on the single frame where the timer crosses below
                 // zero. On the next frame the timer is no longer positive, so the else branch
                 // clears it.
-                this.offenceChangeFlag = (double) this.offenceChangeTimer < 0.0;
+                this.offenceChangeFlag = this.offenceChangeTimer < 0.0;
             }
             else
                 this.offenceChangeFlag = false;
@@ -380,7 +380,7 @@ public partial class PlayerScript : MonoBehaviour
             // With no-recovery on, Update still runs but with a zero time step.
             if (this.PlMgrScr.IsStmNoRecover())
                 num = 0.0f;
-            this.mStamina.Update((PlayerScript) this, num);
+            this.mStamina.Update(this, num);
         }
         float maxRemain = this.GetStamina().GetMaxRemain();
         if (!this.sweatOutDisable)
@@ -390,32 +390,32 @@ public partial class PlayerScript : MonoBehaviour
             // disabled.
             if ((double) maxRemain < 0.25)
             {
-                if ((UnityEngine.Object) this.sweatGo == (UnityEngine.Object) null)
+                if (this.sweatGo == null)
                     this.sweatGo = this.PlMgrScr.SetPlEffect_TrapMiss(this.gameObject);
                 else if (!this.sweatGo.activeSelf)
                     this.sweatGo.SetActive(true);
             }
         }
-        else if ((UnityEngine.Object) this.sweatGo != (UnityEngine.Object) null)
+        else if (this.sweatGo != null)
             this.sweatGo.SetActive(false);
-        if ((double) this.cursorNoCheckTime > 0.0)
+        if (this.cursorNoCheckTime > 0.0)
             this.cursorNoCheckTime -= deltaTime3;
-        if ((double) this.TklNoCkTimer >= 0.0)
+        if (this.TklNoCkTimer >= 0.0)
             this.TklNoCkTimer -= deltaTime3;
-        if ((double) this.backStepTimer >= 0.0)
+        if (this.backStepTimer >= 0.0)
             this.backStepTimer -= deltaTime3;
-        if ((double) this.backStepCancelTimer >= 0.0)
+        if (this.backStepCancelTimer >= 0.0)
             this.backStepCancelTimer -= deltaTime3;
-        if ((double) this.aiGkNoReactionTImer >= 0.0)
+        if (this.aiGkNoReactionTImer >= 0.0)
             this.aiGkNoReactionTImer -= deltaTime3;
-        if ((double) this.aiGkNoReactionTImer2 >= 0.0)
+        if (this.aiGkNoReactionTImer2 >= 0.0)
             this.aiGkNoReactionTImer2 -= deltaTime3;
-        if ((double) this.chargeWaitTimer >= 0.0)
+        if (this.chargeWaitTimer >= 0.0)
         {
             this.chargeWaitTimer -= deltaTime3;
             // When the charge wait runs out, charge becomes available, except for rarity-1
             // players.
-            if ((double) this.chargeWaitTimer < 0.0 && this.Param.rarity != 1)
+            if (this.chargeWaitTimer < 0.0 && this.Param.rarity != 1)
                 this.chargeSetFlag = true;
         }
         if (this.IsBallKeep())
@@ -424,45 +424,45 @@ public partial class PlayerScript : MonoBehaviour
             this.ballKeepTimer = 0.0f;
         // When the defence buff timer has expired, its multipliers are reset to 1 every frame. Its
         // effect object is destroyed once.
-        if ((double) this.actionDEFUpTimer >= 0.0)
+        if (this.actionDEFUpTimer >= 0.0)
             this.actionDEFUpTimer -= deltaTime3;
         else
         {
             this.actionDEFDogFightPower = 1f;
             this.actionDEFSpeedMax = 1f;
             this.actionDEFChargePower = 1f;
-            if ((UnityEngine.Object) this.actionDEFUpObj != (UnityEngine.Object) null)
+            if (this.actionDEFUpObj != null)
             {
-                UnityEngine.Object.Destroy((UnityEngine.Object) this.actionDEFUpObj);
-                this.actionDEFUpObj = (GameObject) null;
+                UnityEngine.Object.Destroy(this.actionDEFUpObj);
+                this.actionDEFUpObj = null;
             }
         }
-        if ((double) this.AIShootNoCheckTimer >= 0.0)
+        if (this.AIShootNoCheckTimer >= 0.0)
             this.AIShootNoCheckTimer -= deltaTime3;
-        if ((double) this.AIActionSkillWaitTimer >= 0.0)
+        if (this.AIActionSkillWaitTimer >= 0.0)
             this.AIActionSkillWaitTimer -= deltaTime3;
-        if ((double) this.trapNoMissTimer >= 0.0)
+        if (this.trapNoMissTimer >= 0.0)
             this.trapNoMissTimer -= deltaTime3;
-        if ((double) this.gkVsJumpTImer >= 0.0)
+        if (this.gkVsJumpTImer >= 0.0)
             this.gkVsJumpTImer -= deltaTime3;
-        if ((double) this.runUpTimer >= 0.0)
+        if (this.runUpTimer >= 0.0)
             this.runUpTimer -= deltaTime3;
         else
             this.runUpRate = 1f;
-        if ((double) this.dogFightPowerUpTimer >= 0.0)
+        if (this.dogFightPowerUpTimer >= 0.0)
             this.dogFightPowerUpTimer -= deltaTime3;
         else
             this.dogFightPowerUpRate = 1f;
-        if ((double) this.feintDamageTimer >= 0.0)
+        if (this.feintDamageTimer >= 0.0)
             this.feintDamageTimer -= deltaTime3;
-        if ((double) this.PlAiRobSldDivTime >= 0.0)
+        if (this.PlAiRobSldDivTime >= 0.0)
             this.PlAiRobSldDivTime -= deltaTime3;
         // A keeper holding the ball in hand for 6 seconds drops the hand-ball state and requests a
         // kick.
         if (this.GKHandBall)
         {
             this.gkHandBallTimer += deltaTime3;
-            if ((double) this.gkHandBallTimer >= 6.0)
+            if (this.gkHandBallTimer >= 6.0)
             {
                 this.GKHandBall = false;
                 this.GKKickRequest = true;
@@ -470,7 +470,7 @@ public partial class PlayerScript : MonoBehaviour
         }
         else
             this.gkHandBallTimer = 0.0f;
-        if ((double) this.ballRobCancelTimer >= 0.0)
+        if (this.ballRobCancelTimer >= 0.0)
         {
             this.ballRobCancelTimer -= deltaTime3;
             BallKickInfoData ballKickInfo = this.PlMgrScr.GetBallKickInfo();
@@ -481,30 +481,30 @@ public partial class PlayerScript : MonoBehaviour
             if (this.PlMgrScr.IsKeepBall(0) || this.PlMgrScr.IsKeepBall(1))
                 this.ballRobCancelTimer = -1f;
         }
-        if ((double) this.noMarkTimer >= 0.0)
+        if (this.noMarkTimer >= 0.0)
         {
             this.noMarkTimer -= deltaTime3;
-            if ((double) this.noMarkTimer < 0.0)
+            if (this.noMarkTimer < 0.0)
                 this.noMarkFlag = false;
         }
-        if ((double) this.PlOneTwoPassDisTimer >= 0.0)
+        if (this.PlOneTwoPassDisTimer >= 0.0)
             this.PlOneTwoPassDisTimer -= deltaTime3;
-        if ((double) this.plAdvantageTimer >= 0.0)
+        if (this.plAdvantageTimer >= 0.0)
             this.plAdvantageTimer -= deltaTime3;
-        if ((double) this.mPlVlyFlagTimer >= 0.0)
+        if (this.mPlVlyFlagTimer >= 0.0)
             this.mPlVlyFlagTimer -= deltaTime3;
-        if ((double) this.gkNoReactionTimer >= 0.0)
+        if (this.gkNoReactionTimer >= 0.0)
             this.gkNoReactionTimer -= deltaTime3;
-        if ((double) this.foulPointUpTimer >= 0.0)
+        if (this.foulPointUpTimer >= 0.0)
         {
             this.foulPointUpTimer -= deltaTime3;
-            if ((double) this.foulPointUpTimer < 0.0)
+            if (this.foulPointUpTimer < 0.0)
                 this.foulPointUpPoint = 0;
         }
-        if ((double) this.foulPointUpActTimer >= 0.0)
+        if (this.foulPointUpActTimer >= 0.0)
         {
             this.foulPointUpActTimer -= deltaTime3;
-            if ((double) this.foulPointUpActTimer < 0.0)
+            if (this.foulPointUpActTimer < 0.0)
                 this.foulPointUpActPoint = 0;
         }
         // Only the keeper tracks how long it has held the ball. The count restarts when a
@@ -522,7 +522,7 @@ public partial class PlayerScript : MonoBehaviour
             else
             {
                 PlayerScript ballKeepPlayerScr = this.PlMgrScr.GetBallKeepPlayerScr();
-                if ((UnityEngine.Object) ballKeepPlayerScr != (UnityEngine.Object) null)
+                if (ballKeepPlayerScr != null)
                 {
                     if (ballKeepPlayerScr.PlayerNo != this.PlayerNo || ballKeepPlayerScr.PlayerTm != this.PlayerTm)
                     {
@@ -536,29 +536,29 @@ public partial class PlayerScript : MonoBehaviour
                     this.gkBallKeepTimer += deltaTime3;
             }
         }
-        if ((double) this.gkFlyOutCheckTimer > 0.0)
+        if (this.gkFlyOutCheckTimer > 0.0)
             this.gkFlyOutCheckTimer -= deltaTime3;
-        if ((double) this.CollOffTimeFlag >= 0.0)
+        if (this.CollOffTimeFlag >= 0.0)
             this.CollOffTimeFlag -= deltaTime3;
-        if ((double) this.CollOffPaneTmFlag >= 0.0)
+        if (this.CollOffPaneTmFlag >= 0.0)
             this.CollOffPaneTmFlag -= deltaTime3;
-        if ((double) this.CollOffSpPnTmFlag >= 0.0)
+        if (this.CollOffSpPnTmFlag >= 0.0)
             this.CollOffSpPnTmFlag -= deltaTime3;
-        if ((double) this.actionDefeStmTiemr >= 0.0)
+        if (this.actionDefeStmTiemr >= 0.0)
         {
             this.actionDefeStmTiemr -= deltaTime3;
-            if ((double) this.actionDefeStmTiemr < 0.0)
+            if (this.actionDefeStmTiemr < 0.0)
                 this.actionDefeStm = 0.0f;
         }
-        if ((double) this.PlBHitAddTimer >= 0.0)
+        if (this.PlBHitAddTimer >= 0.0)
             this.PlBHitAddTimer -= deltaTime3;
         // This passive-skill timer counts only while a match game is in play. When it expires, the
         // buff in that slot ends.
-        if (this.GameMgrScr.IsMatchGame() && this.GameMgrScr.MtcIsInPlay() && (double) this.PlPkPsvSklTimer >= 0.0)
+        if (this.GameMgrScr.IsMatchGame() && this.GameMgrScr.MtcIsInPlay() && this.PlPkPsvSklTimer >= 0.0)
         {
             this.PlPkPsvSklTimer -= deltaTime3;
-            if ((double) this.PlPkPsvSklTimer < 0.0)
-                this.EndPassiveParamBufData((int) this.PlPkPsvSklIndex, 0);
+            if (this.PlPkPsvSklTimer < 0.0)
+                this.EndPassiveParamBufData(this.PlPkPsvSklIndex, 0);
         }
         // Movement runs first, so the collider switch sees the collider-off timers that were
         // already counted down this frame.
@@ -574,20 +574,20 @@ public partial class PlayerScript : MonoBehaviour
         // and the player is not in damage. The sub-ball flag is set, the ball is not already
         // claimed (a general value above 0), and the ball velocity projected onto the reversed
         // facing exceeds NO_HIT_ANGLE_COS.
-        if (!this.PlInGame || this.PlMgrScr.IsBallKeepPlayer() || this.GetPhase() == PlMovePhase.PLM_DAMAGE || !this.isSubBallHit0 || 0.0 < (double) plBallScr.GetGeneralVal() || (double) Vector3.Dot(plBallScr.ballRigidbody.velocity, this.PlChrDirXZNml * -1f) <= (double) this.NO_HIT_ANGLE_COS)
+        if (!this.PlInGame || this.PlMgrScr.IsBallKeepPlayer() || this.GetPhase() == PlMovePhase.PLM_DAMAGE || !this.isSubBallHit0 || 0.0 < (double) plBallScr.GetGeneralVal() || (double) Vector3.Dot(plBallScr.ballRigidbody.velocity, this.PlChrDirXZNml * -1f) <= this.NO_HIT_ANGLE_COS)
             return;
         BallKickInfoData ballKickInfo = this.PlMgrScr.GetBallKickInfo();
-        PlayerScript playerScr = this.PlMgrScr.GetPlayerScr((int) ballKickInfo.teamNo, (int) ballKickInfo.masterPlNo);
+        PlayerScript playerScr = this.PlMgrScr.GetPlayerScr(ballKickInfo.teamNo, ballKickInfo.masterPlNo);
         // Against a kick by the opposing team, pass-cut power scaled by stamina must beat the
         // kicker's pass blur scaled the same way. Any other ball uses a random roll, so pass-cut
         // power 0.3 blocks about 30% of the time.
-        if (ballKickInfo.teamNo == this.TargetTm && (UnityEngine.Object) playerScr != (UnityEngine.Object) null)
+        if (ballKickInfo.teamNo == this.TargetTm && playerScr != null)
         {
-            if ((double) this.GetPassCutPower() * (double) this.CalcFightStaminaRate(playerScr, false, false) <= (double) playerScr.Param.passBlur * (double) playerScr.CalcFightStaminaRate((PlayerScript) this, false, false))
+            if ((double) this.GetPassCutPower() * (double) this.CalcFightStaminaRate(playerScr, false, false) <= playerScr.Param.passBlur * (double) playerScr.CalcFightStaminaRate(this, false, false))
                 return;
             // The player number is stored as the ball's general value to mark the hit. The hit
             // direction is taken from the ball's last collision direction.
-            plBallScr.SetGeneralVal((float) this.PlayerNo, false);
+            plBallScr.SetGeneralVal(this.PlayerNo, false);
             this.mIsBallHitCollTrig = true;
             this.ballHitVec = plBallScr.GetBeforeOnCollDirXZNml();
         }
@@ -595,7 +595,7 @@ public partial class PlayerScript : MonoBehaviour
         {
             if ((double) this.GetPassCutPower() <= (double) UnityEngine.Random.Range(0.0f, 1f))
                 return;
-            plBallScr.SetGeneralVal((float) this.PlayerNo, false);
+            plBallScr.SetGeneralVal(this.PlayerNo, false);
             this.mIsBallHitCollTrig = true;
             this.ballHitVec = plBallScr.GetBeforeOnCollDirXZNml();
         }
@@ -618,7 +618,7 @@ public partial class PlayerScript : MonoBehaviour
             if ((double) y > 2.0 && (double) y < 2.3799999f)
             {
                 this.BallCollStayTimer += this.timeManager.DeltaTime3D;
-                if ((double) this.BallCollStayTimer > 0.12999999523162842)
+                if (this.BallCollStayTimer > 0.12999999523162842)
                 {
                     Vector3 position = plBallScr.transform.position;
                     position.y = GK_JUMP_LINE_Y;
@@ -649,7 +649,7 @@ public partial class PlayerScript : MonoBehaviour
             BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
             if ((double) plBallScr.GetGeneralVal() > 0.0)
                 return;
-            plBallScr.SetGeneralVal((float) this.PlayerNo, false);
+            plBallScr.SetGeneralVal(this.PlayerNo, false);
             this.mIsBallHitCollTrig = true;
             this.ballHitVec = plBallScr.GetBeforeOnCollDirXZNml();
         }
@@ -662,7 +662,7 @@ public partial class PlayerScript : MonoBehaviour
     private void OnAnimatorMove()
     {
         Animator animator = this.mAnim.GetAnimator();
-        if (!((UnityEngine.Object) animator != (UnityEngine.Object) null))
+        if (!(animator != null))
             return;
         // Root motion is copied straight onto the transform, so animation drives the player's
         // position and rotation.
@@ -696,10 +696,10 @@ public partial class PlayerScript : MonoBehaviour
         this.PlChrDirAngYD = this.PlChrDirAngY * 57.29578f;
         // The facing angle is kept in degrees in the range 0 to 360. For example, facing -x gives
         // -90°, which is stored as 270°.
-        if ((double) this.PlChrDirAngYD >= 0.0)
+        if (this.PlChrDirAngYD >= 0.0)
             return;
         this.PlChrDirAngYD += 360f;
-        if ((double) this.PlChrDirAngYD < 360.0)
+        if (this.PlChrDirAngYD < 360.0)
             return;
         this.PlChrDirAngYD = 0.0f;
     }
@@ -717,7 +717,7 @@ public partial class PlayerScript : MonoBehaviour
         // decays faster and faster until the power goes negative.
         if ((double) num < 0.0)
         {
-            if ((double) this.RunInertiaPow < 0.0)
+            if (this.RunInertiaPow < 0.0)
             {
                 this.RunInertiaOffSpd = RUN_INT_OFF_SPD;
                 this.IsMoveRun = false;
@@ -785,10 +785,10 @@ public partial class PlayerScript : MonoBehaviour
         this.PlRunDirXZNml = (this._transform.rotation * VECTOR3_FORWARD).normalized;
         this.PlRunDirAngY = Mathf.Atan2(this.PlRunDirXZNml.x, this.PlRunDirXZNml.z);
         this.PlRunDirAngYD = this.PlRunDirAngY * 57.29578f;
-        if ((double) this.PlRunDirAngYD < 0.0)
+        if (this.PlRunDirAngYD < 0.0)
         {
             this.PlRunDirAngYD += 360f;
-            if ((double) this.PlRunDirAngYD >= 360.0)
+            if (this.PlRunDirAngYD >= 360.0)
                 this.PlRunDirAngYD = 0.0f;
         }
         // The value returned is the raw speed-curve value, which the caller uses as the animation
@@ -824,7 +824,7 @@ public partial class PlayerScript : MonoBehaviour
                 // opposite way along z.
                 if (this.PlayerTm == 0)
                 {
-                    if ((double) dirXZNml.x > 0.0)
+                    if (dirXZNml.x > 0.0)
                     {
                         this.SetAnimNo(ChrAnimNo.GkWalkR, speed);
                         break;
@@ -832,7 +832,7 @@ public partial class PlayerScript : MonoBehaviour
                     this.SetAnimNo(ChrAnimNo.GkWalkL, speed);
                     break;
                 }
-                if ((double) dirXZNml.x > 0.0)
+                if (dirXZNml.x > 0.0)
                 {
                     this.SetAnimNo(ChrAnimNo.GkWalkL, speed);
                     break;
@@ -844,7 +844,7 @@ public partial class PlayerScript : MonoBehaviour
                 // in, mirrored for the other team.
                 if (this.PlayerTm == 0)
                 {
-                    if ((double) this._transform.position.x < 0.0)
+                    if (this._transform.position.x < 0.0)
                     {
                         this.SetAnimNo(ChrAnimNo.PlSideRunL, speed);
                         break;
@@ -852,7 +852,7 @@ public partial class PlayerScript : MonoBehaviour
                     this.SetAnimNo(ChrAnimNo.PlSideRunR, speed);
                     break;
                 }
-                if ((double) this._transform.position.x > 0.0)
+                if (this._transform.position.x > 0.0)
                 {
                     this.SetAnimNo(ChrAnimNo.PlSideRunL, speed);
                     break;

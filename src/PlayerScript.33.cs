@@ -476,7 +476,7 @@ public partial class PlayerScript : MonoBehaviour
 	
 	public void SetMissKickEffect()
 	{
-		GameObject rs = (GameObject)Instantiate(PlMgrScr.KickMissEffect);
+		GameObject rs = Instantiate(PlMgrScr.KickMissEffect);
 		rs.transform.SetParent(_transform, false);
 		rs.transform.localPosition = Vector3.zero;
 		rs.name = "efct5";

@@ -796,7 +796,7 @@ public partial class PlayerScript : MonoBehaviour
 			};
 			// Team 1 gets the same range rotated by 180 degrees. For example, a roll of -30
 			// becomes 150, and a team 0 roll of -30 wraps to 330.
-			num = UnityEngine.Random.Range((float)dirRangeTbl4[gridPos.z, gridPos.x, 0], (float)dirRangeTbl4[gridPos.z, gridPos.x, 1]);
+			num = UnityEngine.Random.Range(dirRangeTbl4[gridPos.z, gridPos.x, 0], (float)dirRangeTbl4[gridPos.z, gridPos.x, 1]);
 			if (PlayerTm == 1)
 			{
 				num += 180f;
@@ -926,7 +926,7 @@ public partial class PlayerScript : MonoBehaviour
 			// Unlike case 8, row z=0 lane 2 here spans 120..240 instead of -5..5. For team 0 that
 			// aims back toward its own side; after the team 1 flip it becomes 300..420, which
 			// wraps to 300..60.
-			num = UnityEngine.Random.Range((float)dirRangeTbl3[gridPos.z, gridPos.x, 0], (float)dirRangeTbl3[gridPos.z, gridPos.x, 1]);
+			num = UnityEngine.Random.Range(dirRangeTbl3[gridPos.z, gridPos.x, 0], (float)dirRangeTbl3[gridPos.z, gridPos.x, 1]);
 			if (PlayerTm == 1)
 			{
 				num += 180f;
@@ -1055,7 +1055,7 @@ public partial class PlayerScript : MonoBehaviour
 			};
 			// The ten-range rows here are identical for every gridPos.z, so only gridPos.x (lane
 			// 0..4) changes the result, from 0..45 in lane 0 to -45..0 in lane 4.
-			num = UnityEngine.Random.Range((float)dirRangeTbl[gridPos.z, gridPos.x, 0], (float)dirRangeTbl[gridPos.z, gridPos.x, 1]);
+			num = UnityEngine.Random.Range(dirRangeTbl[gridPos.z, gridPos.x, 0], (float)dirRangeTbl[gridPos.z, gridPos.x, 1]);
 			if (PlayerTm == 1)
 			{
 				num += 180f;

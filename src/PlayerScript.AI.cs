@@ -604,7 +604,7 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		// A raw phase value of 0 counts as idle, as do control and guard. Commands treat any of
 		// these as finished.
-		if((int)mPhase0==0)
+		if(mPhase0 == 0)
 		{
 			return true;
 		}

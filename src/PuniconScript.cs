@@ -74,7 +74,7 @@ public class PuniconScript : Singleton<PuniconScript> {
 		EdgeTimer = 0.0f;
 
 		//
-		ScrAspect = (float)Screen.width/(float)Screen.height;
+		ScrAspect = Screen.width / (float)Screen.height;
 
 		//------
 		CmdCkFlkTh = CMD_FLK_CK_SPD_MIN;

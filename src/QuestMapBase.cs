@@ -1046,11 +1046,11 @@ public partial class QuestMapBase : MonoBehaviour
                         GameObject worldUI;
                         if (questAreaNodeData.areaType == 2)
                         {
-                            worldUI = (UnityEngine.Object.Instantiate(bossUIPrefab, gameObject.transform.position + m_WorldUIOffset, Quaternion.identity) as GameObject);
+                            worldUI = UnityEngine.Object.Instantiate(bossUIPrefab, gameObject.transform.position + m_WorldUIOffset, Quaternion.identity);
                         }
                         else
                         {
-                            worldUI = (UnityEngine.Object.Instantiate(normalUIPrefab, gameObject.transform.position + m_WorldUIOffset, Quaternion.identity) as GameObject);
+                            worldUI = UnityEngine.Object.Instantiate(normalUIPrefab, gameObject.transform.position + m_WorldUIOffset, Quaternion.identity);
                         }
                         // The world UI keeps its world position under the world canvas, then
                         // resets scale so the canvas scale does not change it.

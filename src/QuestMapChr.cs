@@ -70,8 +70,8 @@ public class QuestMapChr : MonoBehaviour {
 
 	void Start()
 	{
-		busObj = (Instantiate(Resources.Load<GameObject>("questmap/quest_obj/Quest_Bus_Prefab")) as GameObject).GetComponent<QuestMapCarrier>();
-		plane = (Instantiate(Resources.Load<GameObject>("questmap/quest_obj/Quest_Plane_Prefab")) as GameObject).GetComponent<QuestMapCarrier>();
+		busObj = Instantiate(Resources.Load<GameObject>("questmap/quest_obj/Quest_Bus_Prefab")).GetComponent<QuestMapCarrier>();
+		plane = Instantiate(Resources.Load<GameObject>("questmap/quest_obj/Quest_Plane_Prefab")).GetComponent<QuestMapCarrier>();
 
 		m_Camera = FindObjectOfType<QuestMapCamera>();
 
@@ -303,7 +303,7 @@ public class QuestMapChr : MonoBehaviour {
 		float x = transform.position.x - targetPos.x;
 		float z = transform.position.z - targetPos.y;
 		float atan = Mathf.Atan2(x, z);
-		float angle = ((atan * 180)/ (float)Mathf.PI);
+		float angle = ((atan * 180)/ Mathf.PI);
 		transform.rotation = Quaternion.Euler(0, 180 + angle, 0);
 
 	}

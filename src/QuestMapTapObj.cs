@@ -38,7 +38,7 @@ public class QuestMapTapObj : MonoBehaviour {
 		m_UserTapObj = userTapObj;
 		m_UiCallback = uiCallback;
 		this.transform.localPosition = GetPos(userTapObj.Position);
-		this.transform.localEulerAngles = new Vector3(0,(float)tapObj.Direction,0);
+		this.transform.localEulerAngles = new Vector3(0, tapObj.Direction, 0);
 
 		SetLoopTween();
 	}

@@ -128,7 +128,7 @@ public class RC_PlayerCheck : RC_Check
 			mHeadGo = (GameObject)LoadObj(ptrs, bp);
 			if (mHeadGo != null)
 			{
-				mHeadGo = (GameObject)Instantiate(mHeadGo);
+				mHeadGo = Instantiate(mHeadGo);
 				transform.SetChild(mHeadGo.transform);
 				// Starts facing 180 degrees, the same as the initial mHeadRotY.
 				mHeadGo.transform.rotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);

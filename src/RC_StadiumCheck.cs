@@ -329,7 +329,7 @@ public class RC_StadiumCheck : RC_Check
 
     private GameObject LoadStadiumModel(GameObject modelSrcGo)
     {
-        var modelGo = GameObject.Instantiate(modelSrcGo) as GameObject;
+        var modelGo = GameObject.Instantiate(modelSrcGo);
         var renderers = modelGo.transform.GetComponentsInChildren<Renderer>();
 
         foreach (var renderer in renderers)
@@ -469,7 +469,7 @@ public class RC_StadiumCheck : RC_Check
     /// </summary>
     private void MakeAdTex(Action<Texture2D> callback)
     {
-        var go = UnityEngine.GameObject.Instantiate(mAdObjGo) as GameObject;
+        var go = UnityEngine.GameObject.Instantiate(mAdObjGo);
         // The copy is hidden and only its textures are read; it is destroyed once packing
         // finishes.
         go.SetActive(false);

@@ -301,7 +301,7 @@ public class RC_TownCheck : RC_Check
 			{
 				// The loaded asset is the bundle's prefab; only the instance is placed in the
 				// scene.
-				mModelGo = (GameObject) Instantiate(mModelGo);
+				mModelGo = Instantiate(mModelGo);
 				AssingSpecialScript(mModelGo);
 				
 				mModelGo.transform.rotation = Quaternion.Euler(0f, 180f, 0f);

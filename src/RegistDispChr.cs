@@ -135,7 +135,7 @@ public class RegistDispChr : MonoBehaviour {
 							RenderTexture.ReleaseTemporary( rt );
 							is_delete_render_texture = true;
 						}
-						m.mainTexture = (Texture)null;
+						m.mainTexture = null;
 					}
 				}
 			}
@@ -162,7 +162,7 @@ public class RegistDispChr : MonoBehaviour {
 			if (mCam.targetTexture != null) {
 				RenderTexture.ReleaseTemporary (mCam.targetTexture);
 			}
-			mCam.targetTexture = (RenderTexture)null;
+			mCam.targetTexture = null;
 		}
 		Destroy (mCam);
 		mCam = null;

@@ -39,7 +39,7 @@ public class SlideTechPoint : MonoBehaviour
 
 		// Starts at half the node width to the right; each higher index sits one node height plus
 		// 10 lower, so index 0 is at y 0 and index 2 at -2*(h+10).
-		float starPositionX = (float)mNode.sizeDelta.x/2;
+		float starPositionX = mNode.sizeDelta.x / 2;
 		float startPositionY = (float)(mNode.sizeDelta.y+10) * -index;
 
 		//初期化

@@ -456,7 +456,7 @@ public class Team : MonoBehaviour
                     if (chr.transform.FindChild(mShadowObj.name + "(Clone)/" + mLimitBreakObjLegend.name + "(Clone)") == null)
                     {
                         var s = chr.transform.FindChild(mShadowObj.name + "(Clone)");
-                        var sou = (GameObject)GameObject.Instantiate(mLimitBreakObjLegend);
+                        var sou = GameObject.Instantiate(mLimitBreakObjLegend);
                         var sot = sou.transform;
                         sot.SetParent(s);
                         sot.localPosition = VECTOR3_ZERO;
@@ -469,7 +469,7 @@ public class Team : MonoBehaviour
                     if (chr.transform.FindChild(mShadowObj.name + "(Clone)/" + mLimitBreakObj5.name + "(Clone)") == null)
                     {
                         var s = chr.transform.FindChild(mShadowObj.name + "(Clone)");
-                        var sou = (GameObject)GameObject.Instantiate(mLimitBreakObj5);
+                        var sou = GameObject.Instantiate(mLimitBreakObj5);
                         var sot = sou.transform;
                         sot.SetParent(s);
                         sot.localPosition = VECTOR3_ZERO;
@@ -482,7 +482,7 @@ public class Team : MonoBehaviour
                     if (chr.transform.FindChild(mShadowObj.name + "(Clone)/" + mLimitBreakObj.name + "(Clone)") == null)
                     {
                         var s = chr.transform.FindChild(mShadowObj.name + "(Clone)");
-                        var sou = (GameObject)GameObject.Instantiate(mLimitBreakObj);
+                        var sou = GameObject.Instantiate(mLimitBreakObj);
                         var sot = sou.transform;
                         sot.SetParent(s);
                         sot.localPosition = VECTOR3_ZERO;
@@ -500,7 +500,7 @@ public class Team : MonoBehaviour
                     if (chr.transform.FindChild(mShadowObj.name + "(Clone)/" + mLevelMaxObjLegend.name + "(Clone)") == null)
                     {
                         var s = chr.transform.FindChild(mShadowObj.name + "(Clone)");
-                        var sou = (GameObject)GameObject.Instantiate(mLevelMaxObjLegend);
+                        var sou = GameObject.Instantiate(mLevelMaxObjLegend);
                         var sot = sou.transform;
                         sot.SetParent(s);
                         sot.localPosition = VECTOR3_ZERO;
@@ -513,7 +513,7 @@ public class Team : MonoBehaviour
                     if (chr.transform.FindChild(mShadowObj.name + "(Clone)/" + mLevelMaxObj5.name + "(Clone)") == null)
                     {
                         var s = chr.transform.FindChild(mShadowObj.name + "(Clone)");
-                        var sou = (GameObject)GameObject.Instantiate(mLevelMaxObj5);
+                        var sou = GameObject.Instantiate(mLevelMaxObj5);
                         var sot = sou.transform;
                         sot.SetParent(s);
                         sot.localPosition = VECTOR3_ZERO;
@@ -526,7 +526,7 @@ public class Team : MonoBehaviour
                     if (chr.transform.FindChild(mShadowObj.name + "(Clone)/" + mLevelMaxObj.name + "(Clone)") == null)
                     {
                         var s = chr.transform.FindChild(mShadowObj.name + "(Clone)");
-                        var sou = (GameObject)GameObject.Instantiate(mLevelMaxObj);
+                        var sou = GameObject.Instantiate(mLevelMaxObj);
                         var sot = sou.transform;
                         sot.SetParent(s);
                         sot.localPosition = VECTOR3_ZERO;
@@ -570,7 +570,7 @@ public class Team : MonoBehaviour
         //
         // 影
         //
-        var s = (GameObject)GameObject.Instantiate(mShadowObj);
+        var s = GameObject.Instantiate(mShadowObj);
         var st = s.transform;
         // The shadow's own script is turned off. Its height is then set through TeamShadow below.
         var ss = s.GetComponent<ShadowScript>();
@@ -583,7 +583,7 @@ public class Team : MonoBehaviour
         // レアエフェクト
         //
         if (type == 1 && mRareEffObjLegend != null) {
-            var ru = (GameObject)GameObject.Instantiate(mRareEffObjLegend);
+            var ru = GameObject.Instantiate(mRareEffObjLegend);
             var rt = ru.transform;
             rt.SetParent(st);
             rt.localPosition = VECTOR3_ZERO;
@@ -591,7 +591,7 @@ public class Team : MonoBehaviour
             TransformTool.SetLayerNo(rt, 10);            
         } else if (rarity > 4 && mRareEffObj5 != null)
         {
-            var ru = (GameObject)GameObject.Instantiate(mRareEffObj5);
+            var ru = GameObject.Instantiate(mRareEffObj5);
             var rt = ru.transform;
             rt.SetParent(st);
             rt.localPosition = VECTOR3_ZERO;
@@ -600,7 +600,7 @@ public class Team : MonoBehaviour
         }
         else if (rarity > 3 && mRareEffObj != null )
         {
-            var ru = (GameObject)GameObject.Instantiate(mRareEffObj);
+            var ru = GameObject.Instantiate(mRareEffObj);
             var rt = ru.transform;
             rt.SetParent(st);
             rt.localPosition = VECTOR3_ZERO;
@@ -612,7 +612,7 @@ public class Team : MonoBehaviour
         // 限界突破マックスエフェクト
         //
         if ( type == 1 && is_limitbreakmax && mLimitBreakObjLegend != null ) {
-            var ru = (GameObject)GameObject.Instantiate(mLimitBreakObjLegend);
+            var ru = GameObject.Instantiate(mLimitBreakObjLegend);
             var rt = ru.transform;
             rt.SetParent(st);
             rt.localPosition = VECTOR3_ZERO;
@@ -620,7 +620,7 @@ public class Team : MonoBehaviour
             TransformTool.SetLayerNo(rt, 10);            
         } else if (rarity > 4 && is_limitbreakmax && mLimitBreakObj5 != null)
         {
-            var ru = (GameObject)GameObject.Instantiate(mLimitBreakObj5);
+            var ru = GameObject.Instantiate(mLimitBreakObj5);
             var rt = ru.transform;
             rt.SetParent(st);
             rt.localPosition = VECTOR3_ZERO;
@@ -629,7 +629,7 @@ public class Team : MonoBehaviour
         }
         else if (rarity > 3 && is_limitbreakmax && mLimitBreakObj != null)
         {
-            var ru = (GameObject)GameObject.Instantiate(mLimitBreakObj);
+            var ru = GameObject.Instantiate(mLimitBreakObj);
             var rt = ru.transform;
             rt.SetParent(st);
             rt.localPosition = VECTOR3_ZERO;
@@ -642,7 +642,7 @@ public class Team : MonoBehaviour
         // レベルMAXエフェクト
         //
         if ( type == 1 && is_levelmax && mLevelMaxObjLegend != null) {
-            var ru = (GameObject)GameObject.Instantiate(mLevelMaxObjLegend);
+            var ru = GameObject.Instantiate(mLevelMaxObjLegend);
             var rt = ru.transform;
             rt.SetParent(st);
             rt.localPosition = VECTOR3_ZERO;
@@ -650,7 +650,7 @@ public class Team : MonoBehaviour
             TransformTool.SetLayerNo(rt, 10);
         } else if (rarity > 4 && is_levelmax && mLevelMaxObj5 != null)
         {
-            var ru = (GameObject)GameObject.Instantiate(mLevelMaxObj5);
+            var ru = GameObject.Instantiate(mLevelMaxObj5);
             var rt = ru.transform;
             rt.SetParent(st);
             rt.localPosition = VECTOR3_ZERO;
@@ -659,7 +659,7 @@ public class Team : MonoBehaviour
         }
         else if (rarity > 3 && is_levelmax && mLevelMaxObj != null)
         {
-            var ru = (GameObject)GameObject.Instantiate(mLevelMaxObj);
+            var ru = GameObject.Instantiate(mLevelMaxObj);
             var rt = ru.transform;
             rt.SetParent(st);
             rt.localPosition = VECTOR3_ZERO;
@@ -1015,7 +1015,7 @@ public class Team : MonoBehaviour
                 // to the focused player and plays it.
                 if (P.mRareSelObj != null)
                 {
-                    P.mRareSel = (GameObject)Instantiate(P.mRareSelObj);
+                    P.mRareSel = Instantiate(P.mRareSelObj);
                     P.mRareSelParticles = P.mRareSel.GetComponentsInChildren<ParticleSystem>();
                     TransformTool.SetLayerNo(P.mRareSel.transform, 10);
 
@@ -1027,7 +1027,7 @@ public class Team : MonoBehaviour
 
                 if (P.mRareSelObj5 != null)
                 {
-                    P.mRareSel5 = (GameObject)Instantiate(P.mRareSelObj5);
+                    P.mRareSel5 = Instantiate(P.mRareSelObj5);
                     P.mRareSel5Particles = P.mRareSel5.GetComponentsInChildren<ParticleSystem>();
                     TransformTool.SetLayerNo(P.mRareSel5.transform, 10);
 
@@ -1039,7 +1039,7 @@ public class Team : MonoBehaviour
 
                 if (P.mRareSelObjLegend != null)
                 {
-                    P.mRareSelLegend = (GameObject)Instantiate(P.mRareSelObjLegend);
+                    P.mRareSelLegend = Instantiate(P.mRareSelObjLegend);
                     P.mRareSelLegendParticles = P.mRareSelLegend.GetComponentsInChildren<ParticleSystem>();
                     TransformTool.SetLayerNo(P.mRareSelLegend.transform, 10);
 
@@ -2396,7 +2396,7 @@ public class Team : MonoBehaviour
             else
             {
                 var dpd = dpds[i];
-                var dpds_pos = (Vector2)dpd.position;
+                var dpds_pos = dpd.position;
 
                 pos.x = (-dpds_pos.x + 0.5f) * w;
                 pos.z = (dpds_pos.y - 0.5f) * h - k;

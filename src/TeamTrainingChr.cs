@@ -84,7 +84,7 @@ public class TeamTrainingChr : MonoBehaviour {
 		m_states.Add(new Disp(this));
 		// Starts in NoDisp; the states are listed in StateID order, so the enum value works as the
 		// index.
-		m_nowstate = m_states[(int)0];
+		m_nowstate = m_states[0];
 		m_load = new List<CharaLoadData>();
 		m_model = model;
 	}

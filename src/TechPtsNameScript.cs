@@ -82,7 +82,7 @@ public class TechPtsNameScript : MonoBehaviour
 								}
 								// Minutes are rounded to nearest, e.g. 90 seconds shows 2.
 								m_time.text = Mathf.RoundToInt (goalLog [i].second / 60f).ToString () + "分";
-				newObj = this.InstantiateChild(mTextGroup, mTextGroupParent) as GameObject;
+				newObj = this.InstantiateChild(mTextGroup, mTextGroupParent);
 				newObj.SetActive (true);
 						}
 				}
@@ -102,7 +102,7 @@ public class TechPtsNameScript : MonoBehaviour
 					roundE.text = "後半";
 					}
 					timeE.text = Mathf.RoundToInt (goalLog [i].second / 60f).ToString () + "分";
-					newObj = this.InstantiateChild(eTextGroup, eTextGroupParent) as GameObject;
+					newObj = this.InstantiateChild(eTextGroup, eTextGroupParent);
 				newObj.SetActive (true);
 				}
 			}

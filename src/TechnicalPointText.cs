@@ -132,7 +132,7 @@ public class TechnicalPointText : MonoBehaviour
 
 		// One separator per three places above the first: len 3 (four digits) shows one comma, len
 		// 5 still shows one.
-		int commaNum = (int)(len/3);
+		int commaNum = len / 3;
 		if( mComma != null && mComma.Length > 0 ){
 			for( int i = 0 ;i < mComma.Length; ++i ){
 				bool comma = ( i < commaNum ? true : false );

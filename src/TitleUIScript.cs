@@ -44,7 +44,7 @@ public class TitleUIScript : MonoBehaviour {
 
 	// ----------------------------------------
 	public void OnTitleUIStartButton() {
-		GameObject fadeFilterObj = (GameObject)Instantiate( FadeFilterPrefab );
+		GameObject fadeFilterObj = Instantiate(FadeFilterPrefab);
 		FadeFilterScript filter = fadeFilterObj.GetComponent<FadeFilterScript>();
 		filter.Setup( 1.0f, 0.5f, 0.5f, 0.5f );
 		// ----------------------------------------

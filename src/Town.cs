@@ -930,7 +930,7 @@ public class Town : MonoBehaviour
 
                 GameObject mdl = null;
                 GameObject ld = ptrs.results[assetPath].LoadOne<GameObject>();
-                mdl = (GameObject)GameObject.Instantiate(ld);
+                mdl = GameObject.Instantiate(ld);
                 if (townBuildingLevelParam.BuildingId == 1)
                 {
                     // クラブハウスのコアモデルには建物と大きな旗が含まれている。
@@ -2342,7 +2342,7 @@ public class Town : MonoBehaviour
                 GameObject mdlGo = (GameObject)atomPtrs[0];
                 if (mdlGo != null && doInstance)
                 {
-                    mdlGo = GameObject.Instantiate(mdlGo) as GameObject;
+                    mdlGo = GameObject.Instantiate(mdlGo);
                 }
                 onResult(mdlGo);
             }, throwOnFail: false);
@@ -2388,7 +2388,7 @@ public class Town : MonoBehaviour
                 var atomPtrs = ptrs.results[path].LoadAll(null);
                 var mdlGo  = (GameObject)atomPtrs[0];
 
-                mdlGo = GameObject.Instantiate(mdlGo) as GameObject;
+                mdlGo = GameObject.Instantiate(mdlGo);
 
                 // クラブハウスのコアモデルには建物が含まれている。
                 // その旗の色により、チーム色にして挙げないといけない。
@@ -2436,7 +2436,7 @@ public class Town : MonoBehaviour
         }
 
         // Clone物をつくる
-        GameObject cloneGo = (GameObject)GameObject.Instantiate(mdl);
+        GameObject cloneGo = GameObject.Instantiate(mdl);
 
         if (cloneGo == null)
         {
@@ -2728,13 +2728,13 @@ public class Town : MonoBehaviour
             GameObject curr = effFacls[i];
             if (curr.name.Contains(targetStr))
             {
-                GameObject createdGo = (GameObject)GameObject.Instantiate(curr);
+                GameObject createdGo = GameObject.Instantiate(curr);
                 createdGo.layer = (int)LAYERNO.TownEffect;
                 return createdGo;
             }
         }
 
-        GameObject fillupGo = (GameObject)GameObject.Instantiate(effFacls[0]);
+        GameObject fillupGo = GameObject.Instantiate(effFacls[0]);
         float x = (w / 3f);
         float z = (h / 3f);
         fillupGo.transform.SetLocalScaleX(x);
@@ -2754,14 +2754,14 @@ public class Town : MonoBehaviour
             GameObject curr = effCombinationRemoves[i];
             if (curr.name.Contains(targetStr))
             {
-                GameObject createdGo = (GameObject)GameObject.Instantiate(curr);
+                GameObject createdGo = GameObject.Instantiate(curr);
                 createdGo.layer = (int)LAYERNO.TownEffect;
                 return createdGo;
             }
         }
 
         if(0 < effCombinationRemoves.Length) {
-            GameObject fillupGo = (GameObject)GameObject.Instantiate(effCombinationRemoves[0]);
+            GameObject fillupGo = GameObject.Instantiate(effCombinationRemoves[0]);
             fillupGo.layer = (int)LAYERNO.TownEffect;
             return fillupGo;
         }
@@ -2771,7 +2771,7 @@ public class Town : MonoBehaviour
     #endregion
 
     public GameObject CreateCoinEffect() { 
-        GameObject createdGo = (GameObject)GameObject.Instantiate(effCoin);
+        GameObject createdGo = GameObject.Instantiate(effCoin);
         createdGo.layer = (int)LAYERNO.TownEffect;
         TownCoin coin = createdGo.AddComponent<TownCoin>();
         coin.SetRemoveTime(10);
@@ -2779,7 +2779,7 @@ public class Town : MonoBehaviour
     }
 
     public GameObject CreateTapItemEffect() {
-        GameObject createdGo = (GameObject)GameObject.Instantiate(effTapItem);
+        GameObject createdGo = GameObject.Instantiate(effTapItem);
         createdGo.layer = (int)LAYERNO.TownEffect;
         TownCoin coin = createdGo.AddComponent<TownCoin>();
         coin.SetRemoveTime(10);
@@ -2832,7 +2832,7 @@ public class Town : MonoBehaviour
         {
             if (mKamiFubukiEffGo == null)
             {
-                mKamiFubukiEffGo = GameObject.Instantiate(effKamiFubuki) as GameObject;
+                mKamiFubukiEffGo = GameObject.Instantiate(effKamiFubuki);
 
                 mKamiFubukiEffGo.transform.position = mCamScr.transform.position;
                 mCamScr.gameObject.SetChild(mKamiFubukiEffGo);
@@ -4135,7 +4135,7 @@ public class Town : MonoBehaviour
                 GameObject nextLvGo = mNextLvLandGo;
                 if (nextLvGo != null)
                 {
-                    nextLvGo = (GameObject)GameObject.Instantiate(nextLvGo);
+                    nextLvGo = GameObject.Instantiate(nextLvGo);
                 }
                 mLandGo = LoadLand(nextLvGo);
                 mPhase1++;
@@ -4741,7 +4741,7 @@ public class Town : MonoBehaviour
         float maxDist = 0;
         if (0 < posList.Count)
         {
-            sumPos /= (float)posList.Count;
+            sumPos /= posList.Count;
             Vector3 v = posList[0] - sumPos;
             maxDist = v.magnitude;
         }
@@ -4931,8 +4931,8 @@ public class Town : MonoBehaviour
             ptrs =>
             {
                 var ptrModelAirShip = ptrs.results[paramAirShip.Path];
-                var orgModelAirShip = 
-                    (GameObject)GameObject.Instantiate((GameObject)ptrModelAirShip.LoadAll(null)[0]);
+                var orgModelAirShip =
+                    GameObject.Instantiate((GameObject)ptrModelAirShip.LoadAll(null)[0]);
 
                 MaterialBinder.ResetShader(orgModelAirShip, "Unlit/Texture");
                 TransformTool.SetLayerNo(orgModelAirShip.transform, 17);
@@ -4970,7 +4970,7 @@ public class Town : MonoBehaviour
             ptrs =>
             {
                 var ptrModelAirShip = ptrs.results[paramAirShip.Path];
-                var objBalloon = (GameObject)GameObject.Instantiate((GameObject)ptrModelAirShip.LoadAll(null)[0]);
+                var objBalloon = GameObject.Instantiate((GameObject)ptrModelAirShip.LoadAll(null)[0]);
 
                 MaterialBinder.ResetShader(objBalloon, "Unlit/Texture");
                 TransformTool.SetLayerNo(objBalloon.transform, 17);
@@ -5009,7 +5009,7 @@ public class Town : MonoBehaviour
                 var ptrModelDuck = ptrs.results[paramDuck.Path];
 
                 mDuckGo =
-                    (GameObject)GameObject.Instantiate((GameObject)ptrModelDuck.LoadAll(null)[0]);
+                    GameObject.Instantiate((GameObject)ptrModelDuck.LoadAll(null)[0]);
 
                 MaterialBinder.ResetShader(mDuckGo, "Unlit/Texture");
                 mDuckGo.SetActive(false);
@@ -5048,7 +5048,7 @@ public class Town : MonoBehaviour
             return;
         }
 
-        GameObject mJoyAddGo = GameObject.Instantiate(joySrcGo) as GameObject;
+        GameObject mJoyAddGo = GameObject.Instantiate(joySrcGo);
         mJoyAddGo.SetActive(false);
         // Joyの子オブジェクト名 => Joyの子GameObject
         Dictionary<string, GameObject> dicJoyTransform = new Dictionary<string, GameObject>();
@@ -5094,7 +5094,7 @@ public class Town : MonoBehaviour
     {
         GameObject posListGo = GameObject.Instantiate(
         Resources.Load<GameObject>("Town/town/rankup/rankup_chr_pos_00")
-        ) as GameObject;
+        );
 
         List<Transform> mgrTfs = new List<Transform>();
         List<Transform> masTfs = new List<Transform>();

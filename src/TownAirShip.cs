@@ -6,7 +6,7 @@ public class TownAirShip : MonoBehaviour
 
 	void Awake()
 	{
-		mShadowGo = GameObject.Instantiate(Resources.Load<GameObject>("Town/shadow/AirShipShadow")) as GameObject;
+		mShadowGo = GameObject.Instantiate(Resources.Load<GameObject>("Town/shadow/AirShipShadow"));
 		GameObject ship = gameObject.transform.GetChild(0).gameObject;
 		// The shadow is attached to the first child, the ship, so it follows the ship's motion.
 		ship.SetChild(mShadowGo, false);

@@ -228,7 +228,7 @@ public class TownCamera : CameraBase {
 			nowValue = Mathf.Max( Mathf.Min( mPnchStartCamDist - nowValue, cameraDistFar ), mTownScr.TownConfig.cameraDistNear );
 
 			if( mOldCamDist < 0.0f ) {
-				mOldCamDist = (float)nowValue;
+				mOldCamDist = nowValue;
 			}
 			// Zoom momentum is the frame change plus half the previous momentum. It keeps zooming
 			// after release in NomalCameraMove.
@@ -236,7 +236,7 @@ public class TownCamera : CameraBase {
 
 			mMoveTar = mLookAtTar + camDirAtToCam * (float)nowValue;	// 現在の高さ維持だと勾配で詰めるときテンポが悪い
 
-			mOldCamDist = (float)nowValue;
+			mOldCamDist = nowValue;
 		}
 	}
 

@@ -14,12 +14,12 @@ public class TownChr : MonoBehaviour
 	/// </summary>
 	public enum ChrType
 	{
-		PLAYER = (int)CharaLoadData.CharaType.Player,
-		KEEPER = (int)CharaLoadData.CharaType.GK,
-		REFEREE = (int)CharaLoadData.CharaType.Referee,
-		COACH = (int)CharaLoadData.CharaType.Coach,
-		MASCOT = (int)CharaLoadData.CharaType.Mascot,
-		CHEERLEADER = (int)CharaLoadData.CharaType.CheerLeader,
+		PLAYER = CharaLoadData.CharaType.Player,
+		KEEPER = CharaLoadData.CharaType.GK,
+		REFEREE = CharaLoadData.CharaType.Referee,
+		COACH = CharaLoadData.CharaType.Coach,
+		MASCOT = CharaLoadData.CharaType.Mascot,
+		CHEERLEADER = CharaLoadData.CharaType.CheerLeader,
 		MANAGER,
 		REPOTER,
 	}
@@ -384,7 +384,7 @@ public class TownChr : MonoBehaviour
 			return;
 		}
 		mStampTimer = STAMP_INTERVAL;
-		GameObject stamp = (GameObject)Instantiate(mShadowPrefab, transform.position, transform.rotation);
+		GameObject stamp = Instantiate(mShadowPrefab, transform.position, transform.rotation);
 		Destroy(stamp, STAMP_LIFE);
 	}
 

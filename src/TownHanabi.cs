@@ -11,7 +11,7 @@ public static class TownHanabi
 	public static GameObject Fire(GameObject parent, Camera cam, Vector3 pos)
 	{
 		GameObject prefab = Resources.Load<GameObject>(EFFECT_PATH);
-		GameObject go = prefab != null ? (GameObject)Object.Instantiate(prefab) : new GameObject("Hanabi");
+		GameObject go = prefab != null ? Object.Instantiate(prefab) : new GameObject("Hanabi");
 		go.layer = (int)LAYERNO.TownEffect;
 		go.transform.SetParent(parent.transform, false);
 		go.transform.position = pos;

@@ -81,7 +81,7 @@ public class TownTimePanel : MonoBehaviour
         var remain = mTargetTownObj.UserTownBuilding.BuildEndAt - dt;
         var total = (float)(mTargetTownObj.UserTownBuilding.BuildEndAt - mTargetTownObj.UserTownBuilding.BuildStartAt);
         // Example: start 100, end 200, now 150 gives remain 50, total 100 and fill 0.5.
-        var prog = 1.0f - ((float)remain / total);
+        var prog = 1.0f - (remain / total);
         // The remaining time is capped at the total, so the text never shows more than the full
         // build length.
         mText.text = MakeRemainText(total < remain ? (long)total : remain, false);
@@ -181,7 +181,7 @@ public class TownTimePanel : MonoBehaviour
         // If either lookup fails, no panel is created.
         if( mSpUIGo == null || mTimePanelGo == null ) { return; }
 
-        var go = Instantiate(mTimePanelGo) as GameObject;
+        var go = Instantiate(mTimePanelGo);
         var timePanel = go.AddComponent<TownTimePanel>();
         timePanel.SetTownObject(targetTownObj);
         go.transform.SetParent(mSpUIGo.transform);

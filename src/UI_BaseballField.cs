@@ -51,7 +51,7 @@ public class UI_BaseballField : MonoBehaviour
             }
 
             // スプライトセット
-            int index = GetSpriteID((int)places[i].mType);
+            int index = GetSpriteID(places[i].mType);
             Sprite sp = m_fieldImages[index];
             Image img = obj.GetComponent<Image>();
             img.sprite = sp;

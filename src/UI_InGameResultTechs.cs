@@ -150,7 +150,7 @@ public class UI_InGameResultTechs : MonoBehaviour
 		}
 
 		// Sets the exact final value, since the loop truncates and may stop short.
-		totalPoint = baseTotalPoint + (int)(addTotalPoint);
+		totalPoint = baseTotalPoint + addTotalPoint;
 		SetTotalPoint(totalPoint);
 		SetTotalPointEff(totalPoint);
 

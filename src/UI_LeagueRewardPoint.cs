@@ -87,7 +87,7 @@ public class UI_LeagueRewardPoint : MonoBehaviour
 				obj.GetComponent<UI_LeagueRewardPointHeader>().SetData(param.leaguePointRewards[i].Point, param.leaguePointRewards[i].Point - point);
                 // Every row of a target shares the position i / count, so culling hides or shows a
                 // target's header and its items together.
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), (float)i / (float)param.leaguePointRewards.Count));
+                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
                 // The index of the next target is remembered so the initial scroll can be centred
                 // near it.
                 count = i;
@@ -96,21 +96,21 @@ public class UI_LeagueRewardPoint : MonoBehaviour
 			{
 				obj = this.InstantiateChild(m_HeaderNormal, m_ListParent);
 				obj.GetComponent<UI_LeagueRewardPointHeader>().SetData(param.leaguePointRewards[i].Point);
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), (float)i / (float)param.leaguePointRewards.Count));
+                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
             }
 			// 特殊報酬
 			if (param.leaguePointRewards[i].SelectableCardType != 0)
 			{
 				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
 				obj.GetComponent<UI_LeagueRewardItem>().SetCardData((int)param.leaguePointRewards[i].SelectableCardType, param.leaguePointRewards[i].SelectableCardTypeText, st);
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), (float)i / (float)param.leaguePointRewards.Count));
+                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
             }
 			// その他報酬
 			foreach (PresentDetailModel.Param item in param.leaguePointRewards[i].PresentDetails)
 			{
 				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
 				obj.GetComponent<UI_LeagueRewardItem>().SetData(item, st);
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), (float)i / (float)param.leaguePointRewards.Count));
+                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
             }
 		}
 		m_HeaderCurrent.SetActive(false);
@@ -121,7 +121,7 @@ public class UI_LeagueRewardPoint : MonoBehaviour
             // Scrolls so that the next target appears about two rows from the top. For example,
             // with count 6 and 10 targets, 1 - 4/6 gives 0.33. The result is clamped to the range
             // 0 to 1.
-            initPos = Mathf.Clamp(1 - (count == 2 ? 0f : (float)(count - 2) / (float)(param.leaguePointRewards.Count - 4)), 0f, 1f);
+            initPos = Mathf.Clamp(1 - (count == 2 ? 0f : (count - 2) / (float)(param.leaguePointRewards.Count - 4)), 0f, 1f);
         }
         StartCoroutine(SetPos(() =>
         {

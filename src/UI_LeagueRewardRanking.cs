@@ -60,19 +60,19 @@ public class UI_LeagueRewardRanking : MonoBehaviour
             bool isNow = (ranking > prevMaxRank) && (ranking <= reward.Ranking);
             GameObject obj = this.InstantiateChild(m_DividerPrefab, m_ListParent);
 			obj.GetComponent<UI_LeagueRewards_RankingDivide>().SetData(reward.Ranking, prevMaxRank + 1, isNow);
-            m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), (float)i / (float)param.leagueRankingRewards.Count));
+            m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
             if (reward.TrophyId > 0)
 			{
 				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
 				// If no trophy with that id is found, Find returns null and it is passed on as is.
 				obj.GetComponent<UI_LeagueRewardItem>().SetData(param.trophies.Find((TrophyModelAbstract.Param p) => p.Id == reward.TrophyId));
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), (float)i / (float)param.leagueRankingRewards.Count));
+                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
             }
 			if (reward.SelectableCardType != 0)
 			{
 				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
 				obj.GetComponent<UI_LeagueRewardItem>().SetCardData((int)reward.SelectableCardType, reward.SelectableCardTypeText);
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), (float)i / (float)param.leagueRankingRewards.Count));
+                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
             }
 			foreach (PresentDetailModel.Param item in reward.PresentDetails)
 			{
@@ -80,7 +80,7 @@ public class UI_LeagueRewardRanking : MonoBehaviour
 				// Ranking rewards are always shown as pending, since none are claimed while the
 				// list is displayed.
 				obj.GetComponent<UI_LeagueRewardItem>().SetData(item, UI_LeagueRewardItem.State.NotGet);
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), (float)i / (float)param.leagueRankingRewards.Count));
+                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
             }
             prevMaxRank = reward.Ranking;
 		}

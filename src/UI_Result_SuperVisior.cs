@@ -40,12 +40,12 @@ public class UI_Result_SuperVisior : MonoBehaviour
   {
     // The onOpen callback is passed by reference to CallOnce, so it fires after the first finished
     // open animation.
-    this.transform.DOScale(this.BaseScale, 0.2f).OnComplete((TweenCallback) (() => Soccer.Common.Util.Action.CallOnce(ref this.onOpen)));
+    this.transform.DOScale(this.BaseScale, 0.2f).OnComplete(() => Soccer.Common.Util.Action.CallOnce(ref this.onOpen));
   }
 
   public void CloseDialog()
   {
-    this.transform.DOScale(Vector3.zero, 0.2f).OnComplete((TweenCallback) (() => this.gameObject.SetActive(false)));
+    this.transform.DOScale(Vector3.zero, 0.2f).OnComplete(() => this.gameObject.SetActive(false));
   }
 
   /// <summary>
@@ -58,7 +58,7 @@ public class UI_Result_SuperVisior : MonoBehaviour
     {
       int id = ids[index];
 
-      SupervisionOrderModel.Param param = datas.Find((Predicate<SupervisionOrderModel.Param>) (p => p.Id == id));
+      SupervisionOrderModel.Param param = datas.Find(p => p.Id == id);
       if (param != null)
       {
         GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.nodePreafab);
@@ -69,7 +69,7 @@ public class UI_Result_SuperVisior : MonoBehaviour
       }
     }
     // The scroll rect is optional; panels without one skip the scroll reset.
-    if ((UnityEngine.Object) this.mScroll != (UnityEngine.Object) null)
+    if (this.mScroll != null)
       this.ResetPos();
   }
 
@@ -83,7 +83,7 @@ public class UI_Result_SuperVisior : MonoBehaviour
       gameObject.transform.localScale = Vector3.one;
       gameObject.GetComponent<UI_Result_SuperVisiorNode>().SetData(datas[index].Name);
     }
-    if ((UnityEngine.Object) this.mScroll != (UnityEngine.Object) null)
+    if (this.mScroll != null)
       this.ResetPos();
   }
 
@@ -98,8 +98,8 @@ public class UI_Result_SuperVisior : MonoBehaviour
   /// </summary>
   private IEnumerator coResetPos()
   {
-    yield return (object) null;
-    yield return (object) null;
+    yield return null;
+    yield return null;
     this.mScroll.verticalNormalizedPosition = 1f;
   }
 }

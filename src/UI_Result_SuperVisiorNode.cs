@@ -18,6 +18,6 @@ public class UI_Result_SuperVisiorNode : MonoBehaviour
   public void SetData(string message)
   {
     // The message is inserted as is, so any markup it carries is rendered by the rich text.
-    this.svoText.text = string.Format(FORMAT_SVO_TEXT, (object) message);
+    this.svoText.text = string.Format(FORMAT_SVO_TEXT, message);
   }
 }

@@ -39,12 +39,12 @@ public class UI_Result_Technics : MonoBehaviour
 
   public void CloseDialog()
   {
-    this.transform.DOScale(Vector3.zero, 0.2f).OnComplete((TweenCallback) (() => this.transform.parent.gameObject.SetActive(false)));
+    this.transform.DOScale(Vector3.zero, 0.2f).OnComplete(() => this.transform.parent.gameObject.SetActive(false));
   }
 
   public void OnClickInfo()
   {
-    UI_WebViewDialog.ShowWebview("news/show", (Action) null);
+    UI_WebViewDialog.ShowWebview("news/show", null);
   }
 
   public void Init(List<int> ids, List<ClearEvaluationData> datas)
@@ -53,7 +53,7 @@ public class UI_Result_Technics : MonoBehaviour
     {
       int id = ids[index];
 
-      ClearEvaluationData clearEvaluationData = datas.Find((Predicate<ClearEvaluationData>) (p => p.index == id));
+      ClearEvaluationData clearEvaluationData = datas.Find(p => p.index == id);
       if (clearEvaluationData != null)
       {
         // The stripe follows the position in ids, not the count of rows shown, so a skipped id can

@@ -37,12 +37,12 @@ public class UI_Result_TownRelease : MonoBehaviour
   {
     // The onOpen callback is passed by reference to CallOnce, so it fires after the first finished
     // open animation.
-    this.transform.DOScale(this.BaseScale, 0.2f).OnComplete((TweenCallback) (() => Soccer.Common.Util.Action.CallOnce(ref this.onOpen)));
+    this.transform.DOScale(this.BaseScale, 0.2f).OnComplete(() => Soccer.Common.Util.Action.CallOnce(ref this.onOpen));
   }
 
   public void CloseDialog()
   {
-    this.transform.DOScale(Vector3.zero, 0.2f).OnComplete((TweenCallback) (() => this.gameObject.SetActive(false)));
+    this.transform.DOScale(Vector3.zero, 0.2f).OnComplete(() => this.gameObject.SetActive(false));
   }
 
   /// <summary>
@@ -59,7 +59,7 @@ public class UI_Result_TownRelease : MonoBehaviour
       // The icon path comes from the facility id; the false flag is passed as is.
       gameObject.GetComponent<UI_Result_TownReleaseNode>().SetData(Soccer.Common.AssetBundleManager.Icon.Town.BuildingIcon(current.facilityId, false), current.message);
     }
-    if ((UnityEngine.Object) this.mScroll != (UnityEngine.Object) null)
+    if (this.mScroll != null)
       this.ResetPos();
   }
 
@@ -73,7 +73,7 @@ public class UI_Result_TownRelease : MonoBehaviour
       gameObject.transform.localScale = Vector3.one;
       gameObject.GetComponent<UI_Result_TownReleaseNode>().SetData(Soccer.Common.AssetBundleManager.Icon.Town.BuildingIcon(current.BuildingId, false), current.Text);
     }
-    if ((UnityEngine.Object) this.mScroll != (UnityEngine.Object) null)
+    if (this.mScroll != null)
       this.ResetPos();
   }
 
@@ -87,8 +87,8 @@ public class UI_Result_TownRelease : MonoBehaviour
   /// </summary>
   private IEnumerator coResetPos()
   {
-    yield return (object) null;
-    yield return (object) null;
+    yield return null;
+    yield return null;
     this.mScroll.verticalNormalizedPosition = 1f;
   }
 }

@@ -17,7 +17,7 @@ public class UI_Result_TownReleaseNode : MonoBehaviour
 
   public void SetData(string iconPath, string message)
   {
-    (this.townIcon as Image).SetAssetBundleSprite(iconPath);
+    this.townIcon.SetAssetBundleSprite(iconPath);
     this.townText.text = message;
   }
 }

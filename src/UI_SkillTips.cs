@@ -32,7 +32,7 @@ public class UI_SkillTips : MonoBehaviour
 			pl_pos.x *= 2f; 
 			pl_pos.y *= 2f; 
 			pl_pos.z = 0;
-			pl_pos.x *= (float)Screen.width / (float)Screen.height;
+			pl_pos.x *= Screen.width / (float)Screen.height;
 			pl_pos.x += 0.2f;
 			pl_pos.y -= 0.15f;
 			mSkillHint.transform.position = pl_pos;

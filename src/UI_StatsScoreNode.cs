@@ -23,7 +23,7 @@ public class UI_StatsScoreNode : MonoBehaviour
 		{
 			// Scales seconds past the half into shown added minutes, at least 1; e.g. 30 s of 60
 			// added-time seconds with 4 added minutes shows +2.
-			plus = Mathf.Max(1, Mathf.CeilToInt((float)((data.seconds - halftime) * defaultAdd) / (float)addSec));
+			plus = Mathf.Max(1, Mathf.CeilToInt((data.seconds - halftime) * defaultAdd / (float)addSec));
 		}
 
 		if (data.isFirstHalf)

@@ -105,23 +105,23 @@ public class supervisionScript : Singleton<supervisionScript>
 	public ORDER_TYPE[] supervisionOrder = new ORDER_TYPE[TEAM_NUM];
 
 	//監督指示の状況
-	public bool[,] supervisionOrder0 = new bool[(int)ORDER_KIND_MAX_NUM , TEAM_NUM];			//使用状況
+	public bool[,] supervisionOrder0 = new bool[ORDER_KIND_MAX_NUM, TEAM_NUM];			//使用状況
 	/// <summary>
 	/// supervisionOrder1 marks a +0.05 bonus from an own partner instruction.
 	/// </summary>
-	private bool[,] supervisionOrder1 = new bool[(int)ORDER_KIND_MAX_NUM , TEAM_NUM];			//効果中
+	private bool[,] supervisionOrder1 = new bool[ORDER_KIND_MAX_NUM, TEAM_NUM];			//効果中
 	/// <summary>
 	/// supervisionOrder2 marks a +0.1 bonus from a stronger own partner.
 	/// </summary>
-	private bool[,] supervisionOrder2 = new bool[(int)ORDER_KIND_MAX_NUM , TEAM_NUM];			//効果増幅中
+	private bool[,] supervisionOrder2 = new bool[ORDER_KIND_MAX_NUM, TEAM_NUM];			//効果増幅中
 	/// <summary>
 	/// supervisionOrder3 marks a -0.05 penalty placed on the opponent's modifier.
 	/// </summary>
-	private bool[,] supervisionOrder3 = new bool[(int)ORDER_KIND_MAX_NUM , TEAM_NUM];			//弱点効果中
+	private bool[,] supervisionOrder3 = new bool[ORDER_KIND_MAX_NUM, TEAM_NUM];			//弱点効果中
 	/// <summary>
 	/// supervisionOrder4 marks a -0.1 penalty placed on the opponent's modifier.
 	/// </summary>
-	private bool[,] supervisionOrder4 = new bool[(int)ORDER_KIND_MAX_NUM , TEAM_NUM];			//弱点効果増幅中
+	private bool[,] supervisionOrder4 = new bool[ORDER_KIND_MAX_NUM, TEAM_NUM];			//弱点効果増幅中
 
 	//AI監督指示
 	public int[] orderType			= new int[ORDER_MAX_NUM];

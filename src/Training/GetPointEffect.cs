@@ -23,7 +23,7 @@ namespace Training
 		/// Computed once from the screen size at class load; a later resolution change is not
 		/// reflected.
 		/// </summary>
-		private static readonly float	SCREEN_RATIO_MUL2 = ((float)Screen.width / (float)Screen.height) * 2.0f;
+		private static readonly float	SCREEN_RATIO_MUL2 = (Screen.width / (float)Screen.height) * 2.0f;
 
 		// Use this for initialization
 		void Awake ()

@@ -6,9 +6,9 @@ namespace Training
 		[System.Flags]
 		public enum PointType
 		{
-			Normal = 1 << (int)PointEffectManager.PointType.Base,
-			Bonus = 1 << (int)PointEffectManager.PointType.Bonus,
-			Combo = 1 << (int)PointEffectManager.PointType.Combo,
+			Normal = 1 << PointEffectManager.PointType.Base,
+			Bonus = 1 << PointEffectManager.PointType.Bonus,
+			Combo = 1 << PointEffectManager.PointType.Combo,
 		}
 	}
 }

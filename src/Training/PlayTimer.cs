@@ -62,7 +62,7 @@ namespace Training
 				++mNoticeTimeIdx;
 				// A notice more than 5 seconds late, such as after a time jump, returns 0 instead
 				// of a stale value.
-				if( ( (float)notice_value - remainTime ) > 5.0f )
+				if( (notice_value - remainTime ) > 5.0f )
 				{
 					notice_value = 0;
 				}

@@ -161,7 +161,7 @@ namespace GameServer
 			}
 			try
 			{
-				field.SetValue(target, field.FieldType == typeof(bool) ? (object)(value.ToString() == "1" || value.ToString() == "True") : Convert.ChangeType(value, field.FieldType, CultureInfo.InvariantCulture));
+				field.SetValue(target, field.FieldType == typeof(bool) ? value.ToString() == "1" || value.ToString() == "True" : Convert.ChangeType(value, field.FieldType, CultureInfo.InvariantCulture));
 			}
 			catch (Exception)
 			{

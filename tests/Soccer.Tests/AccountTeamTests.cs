@@ -307,7 +307,7 @@ namespace Soccer.Tests
 			Assert.Equal(new Vector2(0.4f, 0.25f), icon.playerData.position);
 
 			bool sent = false;
-			typeof(UI_DeckStatusDialog).GetMethod("OnSubmitDialogAllDeck", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(deckDialog, new object[] { (System.Action)(() => sent = true), (System.Action)(() => { }) });
+			typeof(UI_DeckStatusDialog).GetMethod("OnSubmitDialogAllDeck", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(deckDialog, new object[] { (System.Action)(() => sent = true), () => { } });
 			RunUntil(() => sent);
 
 			Assert.Null(EngineLoop.LastException);

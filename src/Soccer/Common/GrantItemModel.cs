@@ -26,7 +26,7 @@ namespace Soccer.Common
             /// Parsed from t through the LabeledEnum labels on every read: "money" gives Money and
             /// "gold" gives Gold.
             /// </summary>
-            public ItemType Type { get { return (ItemType)LabeledEnumAttribute.ToEnum<ItemType>(t); } }
+            public ItemType Type { get { return LabeledEnumAttribute.ToEnum<ItemType>(t); } }
 
             public int Amount { get { return a; } }
 

@@ -36,7 +36,7 @@ namespace Soccer.Common
 				Util.Action.Call(onLoaded, tex);
 			}, (Network.Error error) =>
 			{
-				Util.Action.Call(onLoaded, (Texture2D)null);
+				Util.Action.Call(onLoaded, null);
 			});
 		}
 

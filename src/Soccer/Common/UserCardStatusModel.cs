@@ -268,11 +268,11 @@ namespace Soccer.Common
                     paramList = new System.Collections.Generic.List<int>();
                     // Averages round up: GkFlyOutRange 71 and GkResponseMaxSpeed 68 give ceil(139
                     // / 2f) = 70. The float cast avoids integer division, which would give 69.
-                    paramList.Add(UnityEngine.Mathf.CeilToInt((float)(this.GkFlyOutRange + GkResponseMaxSpeed) / 2f));
-                    paramList.Add(UnityEngine.Mathf.CeilToInt((float)(this.GkCatchPower + GkHighPower) / 2f));
+                    paramList.Add(UnityEngine.Mathf.CeilToInt((this.GkFlyOutRange + GkResponseMaxSpeed) / 2f));
+                    paramList.Add(UnityEngine.Mathf.CeilToInt((this.GkCatchPower + GkHighPower) / 2f));
                     // The third value uses the same PassBlur and BallKeepPower pair for both
                     // goalkeepers and field players.
-                    paramList.Add(UnityEngine.Mathf.CeilToInt((float)(this.PassBlur + BallKeepPower) / 2f));
+                    paramList.Add(UnityEngine.Mathf.CeilToInt((this.PassBlur + BallKeepPower) / 2f));
                     paramList.Add(this.SpeedMax);
                     paramList.Add(this.PowerChargePower);
                     paramList.Add(this.StaminaMax);
@@ -284,9 +284,9 @@ namespace Soccer.Common
                     paramList = new System.Collections.Generic.List<int>();
                     // Field-player equivalent of the GK first two values: ShootPower 80 and
                     // DribbleMaxSpeed 75 give ceil(77.5) = 78.
-                    paramList.Add(UnityEngine.Mathf.CeilToInt((float)(this.ShootPower + DribbleMaxSpeed) / 2f));
-                    paramList.Add(UnityEngine.Mathf.CeilToInt((float)(this.TacklePower + PassCutPower) / 2f));
-                    paramList.Add(UnityEngine.Mathf.CeilToInt((float)(this.PassBlur + BallKeepPower) / 2f));
+                    paramList.Add(UnityEngine.Mathf.CeilToInt((this.ShootPower + DribbleMaxSpeed) / 2f));
+                    paramList.Add(UnityEngine.Mathf.CeilToInt((this.TacklePower + PassCutPower) / 2f));
+                    paramList.Add(UnityEngine.Mathf.CeilToInt((this.PassBlur + BallKeepPower) / 2f));
                     paramList.Add(this.SpeedMax);
                     paramList.Add(this.PowerChargePower);
                     paramList.Add(this.StaminaMax);

@@ -78,7 +78,7 @@ namespace Soccer.UIScene
             var totalUserCardStatus = model.userCardStatusTotal;
             var baseUserCardStatus = model.userCardStatusBase;
             var teams = model.teams;
-            var skillTrees = model.skillTrees[(int)card.SkillTreeId];
+            var skillTrees = model.skillTrees[card.SkillTreeId];
             var detailData = new PlayerDetailData(userCard, card, person, totalUserCardStatus, baseUserCardStatus, teams, model.leaderSkills,
             model.actionSkills, model.passiveSkills, model.skillTrees, model.actionSkillDangles);
             this.id = person.Id;
@@ -270,7 +270,7 @@ namespace Soccer.UIScene
                 crystalIdList = new List<int>(model.needItemsMap.Keys);
                 crystalNumList = new List<int>(model.needItemsMap.Values);
                 // NeedGold is narrowed to int; values beyond int range would not survive the cast.
-                diamondNum = (int)model.NeedGold;
+                diamondNum = model.NeedGold;
                 switch(model.ParameterType){
                     case (int)Soccer.Common.SkillTreeDetailModel.ParameterType.Offense:
                     case (int)Soccer.Common.SkillTreeDetailModel.ParameterType.Defense:

@@ -114,7 +114,7 @@ namespace Soccer.UIScene
 
 			mSelectedPlayersId = 0;
 
-			m_BgModelGo = UnityEngine.Object.Instantiate(BgModel_prefab) as GameObject;
+			m_BgModelGo = UnityEngine.Object.Instantiate(BgModel_prefab);
 		}
 
 		public override void Open(Action<bool> onComplete)
@@ -343,7 +343,7 @@ namespace Soccer.UIScene
 			// The card lookup can return null, and card.PersonId is read without a check. Every
 			// pickup card id must therefore exist in the master cards.
 			var person = masterModels.persons.GetValueOrNull(card.PersonId);
-			return new PlayerListData(card, (PersonModel.Param)person);
+			return new PlayerListData(card, person);
 		}
 		// クラチェン用
 		public void CreateIsChangeClubDialog()

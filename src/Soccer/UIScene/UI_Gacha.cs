@@ -43,7 +43,7 @@ namespace Soccer.UIScene
 
 			// The instance lives outside this UI's hierarchy, so Close has to destroy it
 			// explicitly.
-			mGachaMainGo = (GameObject)GameObject.Instantiate(GachaMain_prefab.gameObject);
+			mGachaMainGo = GameObject.Instantiate(GachaMain_prefab.gameObject);
 
 			mGachaScr = mGachaMainGo.GetComponentInChildren<Gacha>();
 

@@ -1967,7 +1967,7 @@ namespace Soccer.UIScene
 
 					// Enemy positions are indexed in the same order as CardIds. A card missing
 					// from cardList would fail in the person lookup.
-					DeckPlayerData dpd = new DeckPlayerData(i, 0, (long)i, enemyPositionList[i], enemy_card, enemy_person, enemy_user_status, requestPhaseInfoModel.enemyUniformIconPath);
+					DeckPlayerData dpd = new DeckPlayerData(i, 0, i, enemyPositionList[i], enemy_card, enemy_person, enemy_user_status, requestPhaseInfoModel.enemyUniformIconPath);
 					vs_data.enemyPlayerList.Add(dpd);
 				}
 

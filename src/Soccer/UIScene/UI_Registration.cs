@@ -63,7 +63,7 @@ namespace Soccer.UIScene
 			// reference height of 1136, this gives -936.
 			mNaviPosition = new Vector2(0, -(GetComponent<CanvasScaler>().referenceResolution.y - 200));
 
-			m_BgModelGo = (GameObject)Instantiate(BgModel_prefab);
+			m_BgModelGo = Instantiate(BgModel_prefab);
 		}
 
 		/// <summary>

@@ -105,7 +105,7 @@ namespace Soccer.UIScene
 			mNaviPosition = new Vector2 (0, -(GetComponent<CanvasScaler> ().referenceResolution.y - 200));
 			// The background model is created once per scene instance and destroyed in Close; a
 			// second Awake without Close would leave the first one behind.
-			m_BgModelGo = (GameObject)GameObject.Instantiate (BgModel_prefab);
+			m_BgModelGo = GameObject.Instantiate(BgModel_prefab);
 		}
 		
 		
@@ -352,7 +352,7 @@ namespace Soccer.UIScene
 			
 			var person = masterModels.persons.GetValueOrNull (card.PersonId);
 			
-			return new PlayerListData(card, (PersonModel.Param)person);
+			return new PlayerListData(card, person);
 		}
 		
 		public void CreateInputGMNameDialog()

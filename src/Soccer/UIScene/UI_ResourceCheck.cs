@@ -167,7 +167,7 @@ namespace Soccer.UIScene
 				mCurrCheckPrefab = null;
 			}
 			// Only one check prefab exists at a time; the previous one is destroyed first.
-			mCurrCheckPrefab = (GameObject)Instantiate(newPrefab);
+			mCurrCheckPrefab = Instantiate(newPrefab);
 		}
 	}
 }

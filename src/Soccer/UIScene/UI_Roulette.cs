@@ -75,7 +75,7 @@ namespace Soccer.UIScene
             UIManager.I.SetDisplayScreenTap(false);
 
             //ルーレットを生成
-            mRouletteMainGo = UnityEngine.Object.Instantiate (RouletteMain_prefab.gameObject) as UnityEngine.GameObject;
+            mRouletteMainGo = UnityEngine.Object.Instantiate (RouletteMain_prefab.gameObject);
             // The Rou component may sit on a child of the prefab root, so it is looked up in
             // children rather than on the root.
             mRouScr = mRouletteMainGo.GetComponentInChildren<Rou> ();

@@ -25,7 +25,7 @@ namespace Soccer.UIScene
                     continue;
                 }
 
-                var envObj = (GameObject)Object.Instantiate(envTemplateObj);
+                var envObj = Object.Instantiate(envTemplateObj);
                 envObj.transform.SetParent(envTemplateObj.transform.parent);
                 envObj.transform.localScale = Vector3.one;
                 envObj.transform.FindChild("Text").GetComponent<Text>().text = env.ToString();

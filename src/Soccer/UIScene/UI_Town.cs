@@ -21,7 +21,7 @@ namespace Soccer.UIScene
 			Singleton<Soccer.Common.UIManager>.I.SetDisplayFooter (false);
 			Singleton<Soccer.Common.UIManager>.I.SetDisplayHeader (false);
 			Singleton<Soccer.Common.UIManager>.I.SetDisplayScreenTap (false);
-			TownMainObj = GameObject.Instantiate (TownMain_prefab.gameObject) as GameObject;
+			TownMainObj = GameObject.Instantiate (TownMain_prefab.gameObject);
 			var parentObj = GameObject.Find ("TownBase");
 			mTownScr = parentObj.GetComponent<Town> ();
 			mTownScr.Open ();

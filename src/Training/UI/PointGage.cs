@@ -167,27 +167,27 @@ namespace Training.UI
             var point = 0f;
             // Marker height is start plus span times the threshold fraction, e.g. S=800 of SS=1000
             // over a 300 span gives start+240.
-            point = (float)RANK_STANDARD_SS / mMaxValue;
+            point = RANK_STANDARD_SS / mMaxValue;
             Vector2 rankPos = mRankSS.anchoredPosition;
             rankPos.y = GAGE_HEIGHT + GAGE_MAX_HEIGHT * point;
             mRankSS.anchoredPosition = rankPos;
 
-            point = (float)RANK_STANDARD_S / mMaxValue;
+            point = RANK_STANDARD_S / mMaxValue;
             rankPos = mRankS.anchoredPosition;
             rankPos.y = GAGE_HEIGHT + GAGE_MAX_HEIGHT * point;
             mRankS.anchoredPosition = rankPos;
 
-            point = (float)RANK_STANDARD_A / mMaxValue;
+            point = RANK_STANDARD_A / mMaxValue;
             rankPos = mRankA.anchoredPosition;
             rankPos.y = GAGE_HEIGHT + GAGE_MAX_HEIGHT * point;
             mRankA.anchoredPosition = rankPos;
 
-            point = (float)RANK_STANDARD_B / mMaxValue;
+            point = RANK_STANDARD_B / mMaxValue;
             rankPos = mRankB.anchoredPosition;
             rankPos.y = GAGE_HEIGHT + GAGE_MAX_HEIGHT * point;
             mRankB.anchoredPosition = rankPos;
 
-            point = (float)RANK_STANDARD_C / mMaxValue;
+            point = RANK_STANDARD_C / mMaxValue;
             rankPos = mRankC.anchoredPosition;
             rankPos.y = GAGE_HEIGHT + GAGE_MAX_HEIGHT * point;
             mRankC.anchoredPosition = rankPos;

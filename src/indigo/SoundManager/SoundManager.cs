@@ -698,7 +698,7 @@ namespace indigo.SoundManager
 
             // The prefab stays the key in SoundPrefabsDic; every call plays a fresh instance of
             // it.
-            GameObject go = (GameObject)Instantiate(SoundPrefabsDic[soundName], Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(SoundPrefabsDic[soundName], Vector3.zero, Quaternion.identity);
 
             if (parent == null)
             {

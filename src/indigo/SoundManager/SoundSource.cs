@@ -140,7 +140,7 @@ namespace indigo.SoundManager
 		{
 			// Equal temperament: each semitone multiplies pitch by 2^(1/12). keyCount 12 gives 2.0
 			// (one octave up), -12 gives 0.5, 7 gives about 1.498.
-			AudioSourceCmp.pitch = Mathf.Pow( 2.0f, (float)keyCount / 12.0f );	//2の12乗根、半音ずつの変化
+			AudioSourceCmp.pitch = Mathf.Pow( 2.0f, keyCount / 12.0f );	//2の12乗根、半音ずつの変化
 			return this;
 		}
 

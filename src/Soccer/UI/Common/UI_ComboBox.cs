@@ -61,7 +61,7 @@ namespace Soccer.UI.Common
         public void AddNodeItem(NodeItem item)
         {
             //初期化
-            var clone = (GameObject)Instantiate(m_NodeButton);
+            var clone = Instantiate(m_NodeButton);
             clone.GetComponentInChildren<Text>().text = item.Caption;
             clone.transform.SetParent(m_Contents.transform);
             clone.transform.localScale = Vector3.one;

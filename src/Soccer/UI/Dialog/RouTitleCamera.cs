@@ -191,7 +191,7 @@ namespace Soccer.UI.Dialog {
 		public static RouTitleCamera Create(int titleId,Vector2 pos,float scale = 1,float cameraDepth = 32) {
 
 			// カメラのPrefabを読み込む
-			GameObject cameraGo = GameObject.Instantiate(Resources.Load<GameObject>("roulette/rouTitleCamera")) as GameObject;
+			GameObject cameraGo = GameObject.Instantiate(Resources.Load<GameObject>("roulette/rouTitleCamera"));
 
 			// UI用のカメラのコンポーネントを取得する
 			RouTitleCamera uiTitleCamera = cameraGo.GetComponent<RouTitleCamera>();

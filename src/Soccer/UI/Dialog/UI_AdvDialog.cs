@@ -238,7 +238,7 @@ namespace Soccer.UI.Dialog
 			{
 				return;
 			}
-			GameObject go = (GameObject)Instantiate(mEmotionPrefabs[no]);
+			GameObject go = Instantiate(mEmotionPrefabs[no]);
 			go.AddComponent<UI_AdvEmotion>().Setup(this, talkerGo, mEmotionOffset, tagStr);
 		}
 

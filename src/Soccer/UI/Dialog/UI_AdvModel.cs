@@ -457,7 +457,7 @@ namespace Soccer.UI.Dialog
 			else
 			{
 				// With no BaseBgData, the default clubhouse from Resources is used.
-				GameObject clubHouse = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Clubhouse/clubhouse_00"));
+				GameObject clubHouse = GameObject.Instantiate(Resources.Load<GameObject>("Clubhouse/clubhouse_00"));
 				clubHouse.transform.SetLayerNo(0);
 				clubHouse.transform.SetParent(this.ClubroomRoot.transform);
 				clubHouse.transform.localPosition = Vector3.zero;
@@ -720,14 +720,14 @@ namespace Soccer.UI.Dialog
 			switch(type){
 			case ChrModelData.ChrAnimType.Adv:{
 				if(0 <= animNo){
-					anim.SetInteger("AnimNo",(int)animNo);
+					anim.SetInteger("AnimNo", animNo);
 					StartCoroutine(ResetAnimNoProc(anim));
 				}
 				break;
 			}
 			case ChrModelData.ChrAnimType.PlayerFP:{
 				if(0 <= animNo){
-					anim.SetInteger("AnimNo",(int)animNo);
+					anim.SetInteger("AnimNo", animNo);
 					StartCoroutine(ResetAnimNoProc(anim));
 				}
 				break;
@@ -736,14 +736,14 @@ namespace Soccer.UI.Dialog
 				if(0 <= animNo){
 					// Goalkeeper and mascot motions share the AnimNo parameter through offsets of
 					// 10000 and 20000. For example, mascot motion 3 is sent as 20003.
-					anim.SetInteger("AnimNo",(int)animNo + 10000);
+					anim.SetInteger("AnimNo", animNo + 10000);
 					StartCoroutine(ResetAnimNoProc(anim));
 				}
 				break;
 			}
 			case ChrModelData.ChrAnimType.Mascot:{
 				if(0 <= animNo){
-					anim.SetInteger("AnimNo",(int)animNo + 20000);
+					anim.SetInteger("AnimNo", animNo + 20000);
 					StartCoroutine(ResetAnimNoProc(anim));
 				}
 				break;
@@ -767,7 +767,7 @@ namespace Soccer.UI.Dialog
 			yield return null;
 
 			if(anim != null){
-				anim.SetInteger("AnimNo",(int)-1);
+				anim.SetInteger("AnimNo", -1);
 			}
 		}
 

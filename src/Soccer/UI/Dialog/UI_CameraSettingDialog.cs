@@ -41,7 +41,7 @@ namespace Soccer.UI.Dialog
 				this.UserSetting = UserModel.ext;
 				// The 0–100 zoom is mapped onto the slider range, for example 50 with maxValue 2
 				// gives 1.
-				this.mCameraSlider.value = (float)this.UserSetting.CameraZoom / 100f * this.mCameraSlider.maxValue;
+				this.mCameraSlider.value = this.UserSetting.CameraZoom / 100f * this.mCameraSlider.maxValue;
 			}, false);
 			this.isInit = false;
 		}

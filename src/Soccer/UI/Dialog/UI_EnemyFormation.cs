@@ -158,7 +158,7 @@ namespace Soccer.UI.Dialog
 			{
 				// The count rises linearly over showTime and is clamped to 0..99999. For example,
 				// 20000 at 0.25 of 0.5 s shows 10000. The sound plays once per frame.
-				this.mEnemyTotalPowerNum.text = Mathf.Clamp((int)((float)totalPower * (Time.time - StartTime) / showTime), 0, 99999).ToString();
+				this.mEnemyTotalPowerNum.text = Mathf.Clamp((int)(totalPower * (Time.time - StartTime) / showTime), 0, 99999).ToString();
 				Singleton<SoundUtil>.I.CallSE(5);
 				yield return null;
 			}

@@ -67,7 +67,7 @@ namespace Soccer.UI.Dialog
 
         public override void Open()
         {
-            BGObj = GameObject.Instantiate(BGPrefab) as GameObject;
+            BGObj = GameObject.Instantiate(BGPrefab);
         }
 
         //破棄

@@ -260,7 +260,7 @@ namespace Soccer.UI.Dialog
                     col.SetActive(true);
                     // Each row's position is its index as a fraction of the list, with 0 at the
                     // top. For example, row 25 of 100 is 0.25.
-                    m_children.Add(new ChildObj(col.GetComponent<CanvasGroup>(), ((float)i / (float)rankings.Count)));
+                    m_children.Add(new ChildObj(col.GetComponent<CanvasGroup>(), (i / (float)rankings.Count)));
                     if (curretnType == UI_League.RANKING_TYPE.USER && data.UserId == model.Id)
                     {
                         myIdx = i;
@@ -283,7 +283,7 @@ namespace Soccer.UI.Dialog
                     // - 9 is the scrollable range. For example, with myIdx 50 and 100 rows, 46/91
                     // is about 0.51, giving a position of about 0.49. The first rows clamp to the
                     // top.
-                    SetScrollPosition(1f - Mathf.Clamp((float)(myIdx - 4) / (float)(rankings.Count - 9), 0f, 1f), () =>
+                    SetScrollPosition(1f - Mathf.Clamp((myIdx - 4) / (float)(rankings.Count - 9), 0f, 1f), () =>
                     {
                         // The layout components are switched off once the scroll position is set.
                         // Hiding culled rows then cannot collapse or shift the remaining rows,

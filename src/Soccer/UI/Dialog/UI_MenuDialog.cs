@@ -340,7 +340,7 @@ namespace Soccer.UI.Dialog
                 return;
             }
 
-            var tmp = model as UserModel.Param;
+            var tmp = model;
 
             if (tmp != null)
             {

@@ -242,10 +242,10 @@ namespace Soccer.UI.Dialog
                     person.UniformNumber,
                     person.captainMarkNoFP, 
                     false, 
-                    CharaLoadData.CharaAnimType.League, 
-                    (string[])null, 
-                    (string)null, 
-                    (string)null, 
+                    CharaLoadData.CharaAnimType.League,
+                    null,
+                    null,
+                    null, 
                     0
                 );
             }

@@ -515,7 +515,7 @@ public class UI_PlayerBondDialog : UI_DialogAbstract
 			{
 				if( this.mBondPlayerDataList[i] == this.mCardBond )
 				{
-					this.mCurrentPage = ( int )( i / PLAYER_LIST_SHOW_BOND_NUM_MAX );
+					this.mCurrentPage = i / PLAYER_LIST_SHOW_BOND_NUM_MAX;
 					break;
 				}
 			}
@@ -691,7 +691,7 @@ public class UI_PlayerBondDialog : UI_DialogAbstract
 
 					if( data.action_skill_categories != null && data.action_skill_categories.Count > 0 )
 					{
-						mBondCardList[i].SetActionSkillName( skillName, (int)( data.action_skill_categories[0] ) );
+						mBondCardList[i].SetActionSkillName( skillName, data.action_skill_categories[0] );
 					}
 					else
 					{

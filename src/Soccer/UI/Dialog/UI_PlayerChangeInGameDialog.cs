@@ -205,13 +205,13 @@ namespace Soccer.UI.Dialog
             // Maps a screen pixel position into a canvas space 1136 units tall, centred on the
             // screen. For example, on a 640x1136 pixel camera, a touch at (320, 568) becomes (0,
             // 0).
-            press_pos.y = (press_pos.y / ((float) cam.pixelHeight)) * 1136f;
+            press_pos.y = (press_pos.y / cam.pixelHeight) * 1136f;
             press_pos.y -= 0.5f * 1136f;
             // The width scales with the aspect ratio so units stay square. A 0.5625 aspect gives a
             // space 639 units wide, running from about -319.5 to 319.5.
-            float num2 = ((float) cam.pixelWidth) / ((float) cam.pixelHeight);
+            float num2 = cam.pixelWidth / ((float) cam.pixelHeight);
             float num3 = num2 * 1136f;
-            press_pos.x = (press_pos.x / ((float) cam.pixelWidth)) * num3;
+            press_pos.x = (press_pos.x / cam.pixelWidth) * num3;
             press_pos.x -= 0.5f * num3;
         }
 
@@ -1262,7 +1262,7 @@ namespace Soccer.UI.Dialog
             while (index < count)
             {
                 PlayerChangeData item = list[index];
-                GameObject child = UnityEngine.Object.Instantiate(this.mIconPrefab) as GameObject;
+                GameObject child = UnityEngine.Object.Instantiate(this.mIconPrefab);
                 child.name = "Field";
                 UI_PlayerChangeInGameIcon component = child.GetComponent<UI_PlayerChangeInGameIcon>();
                 RectTransform transform = child.GetComponent<RectTransform>();
@@ -1283,7 +1283,7 @@ namespace Soccer.UI.Dialog
             while (index < num4)
             {
                 PlayerChangeData item = list2[index];
-                GameObject gameObject = UnityEngine.Object.Instantiate(this.mIconPrefab) as GameObject;
+                GameObject gameObject = UnityEngine.Object.Instantiate(this.mIconPrefab);
                 gameObject.name = "Bench";
                 UI_PlayerChangeInGameIcon component = gameObject.GetComponent<UI_PlayerChangeInGameIcon>();
                 RectTransform transform2 = gameObject.GetComponent<RectTransform>();
@@ -1665,7 +1665,7 @@ namespace Soccer.UI.Dialog
                 {
                     if (item[index] != 0)
                     {
-                        child = UnityEngine.Object.Instantiate(this.mActSkillPrefab) as GameObject;
+                        child = UnityEngine.Object.Instantiate(this.mActSkillPrefab);
                         child.transform.FindChild("ActSkillName").GetComponent<Text>().text = GameMatch.actionSkills[item[index]].Name;
                         // Stored levels are zero-based. For example, a stored 0 is displayed as
                         // "Lv.1".

@@ -241,7 +241,7 @@ namespace Soccer.UI.Dialog
 			{
 				// Set-piece slots lie in one row, SET_PLAYER_POSITION_SPACE apart. Example with no
 				// offset: PENALTY_KICKER (3) sits at x = 100 + 104*3 = 412, y = 121.
-				this.mTransform.anchoredPosition = new Vector2(this.LEADER_PLAYER_POSITION_OFFSET.x * (float)this.isOfst + this.LEADER_PLAYER_POSITION.x + this.SET_PLAYER_POSITION_SPACE * (float)this.mSetpositionType, this.LEADER_PLAYER_POSITION_OFFSET.y * (float)this.isOfst + this.LEADER_PLAYER_POSITION.y);
+				this.mTransform.anchoredPosition = new Vector2(this.LEADER_PLAYER_POSITION_OFFSET.x * this.isOfst + this.LEADER_PLAYER_POSITION.x + this.SET_PLAYER_POSITION_SPACE * (float)this.mSetpositionType, this.LEADER_PLAYER_POSITION_OFFSET.y * this.isOfst + this.LEADER_PLAYER_POSITION.y);
 				return;
 			}
 			if (!this.isBench)
@@ -275,11 +275,11 @@ namespace Soccer.UI.Dialog
 				// x = 380 + 2*(-95) = 190; index 15 and up share the single friend slot.
 				if (this.ctrlIdx < 15)
 				{
-					this.mTransform.anchoredPosition = new Vector2(this.BENCH_PLAYER_POSITION_OFFSET.x * (float)this.isOfst + this.benchOffset.x + this.BENCH_PLAYER_POSITION_BASE.x + (float)(this.ctrlIdx - 11) * this.BENCH_PLAYER_POSITION_SPACE, this.BENCH_PLAYER_POSITION_OFFSET.y * (float)this.isOfst + this.benchOffset.y + this.BENCH_PLAYER_POSITION_BASE.y);
+					this.mTransform.anchoredPosition = new Vector2(this.BENCH_PLAYER_POSITION_OFFSET.x * this.isOfst + this.benchOffset.x + this.BENCH_PLAYER_POSITION_BASE.x + (this.ctrlIdx - 11) * this.BENCH_PLAYER_POSITION_SPACE, this.BENCH_PLAYER_POSITION_OFFSET.y * this.isOfst + this.benchOffset.y + this.BENCH_PLAYER_POSITION_BASE.y);
 				}
 				else
 				{
-					this.mTransform.anchoredPosition = new Vector2(this.BENCH_PLAYER_POSITION_OFFSET.x * (float)this.isOfst + this.benchOffset.x + this.FRIEND_PLAYER_POSITION.x, this.BENCH_PLAYER_POSITION_OFFSET.y * (float)this.isOfst + this.benchOffset.y + this.FRIEND_PLAYER_POSITION.y);
+					this.mTransform.anchoredPosition = new Vector2(this.BENCH_PLAYER_POSITION_OFFSET.x * this.isOfst + this.benchOffset.x + this.FRIEND_PLAYER_POSITION.x, this.BENCH_PLAYER_POSITION_OFFSET.y * this.isOfst + this.benchOffset.y + this.FRIEND_PLAYER_POSITION.y);
 				}
 				// Bench players carry no pitch rate, so their stored position is reset to zero.
 				this.playerData.position = Vector2.zero;
@@ -379,7 +379,7 @@ namespace Soccer.UI.Dialog
 		{
 			if (this.mSetpositionType != UI_PlayerController.SETPOSITION_TYPE.NONE)
 			{
-				this.mTransform.anchoredPosition = new Vector2(this.LEADER_PLAYER_POSITION_OFFSET.x * (float)this.isOfst + this.LEADER_PLAYER_POSITION.x + this.SET_PLAYER_POSITION_SPACE * (float)this.mSetpositionType, this.LEADER_PLAYER_POSITION_OFFSET.y * (float)this.isOfst + this.LEADER_PLAYER_POSITION.y);
+				this.mTransform.anchoredPosition = new Vector2(this.LEADER_PLAYER_POSITION_OFFSET.x * this.isOfst + this.LEADER_PLAYER_POSITION.x + this.SET_PLAYER_POSITION_SPACE * (float)this.mSetpositionType, this.LEADER_PLAYER_POSITION_OFFSET.y * this.isOfst + this.LEADER_PLAYER_POSITION.y);
 				return;
 			}
 			if (!this.isBench)
@@ -413,11 +413,11 @@ namespace Soccer.UI.Dialog
 			{
 				if (this.ctrlIdx < 15)
 				{
-					this.mTransform.anchoredPosition = new Vector2(this.BENCH_PLAYER_POSITION_OFFSET.x * (float)this.isOfst + this.benchOffset.x + this.BENCH_PLAYER_POSITION_BASE.x + (float)(this.ctrlIdx - 11) * this.BENCH_PLAYER_POSITION_SPACE, this.BENCH_PLAYER_POSITION_OFFSET.y * (float)this.isOfst + this.benchOffset.y + this.BENCH_PLAYER_POSITION_BASE.y);
+					this.mTransform.anchoredPosition = new Vector2(this.BENCH_PLAYER_POSITION_OFFSET.x * this.isOfst + this.benchOffset.x + this.BENCH_PLAYER_POSITION_BASE.x + (this.ctrlIdx - 11) * this.BENCH_PLAYER_POSITION_SPACE, this.BENCH_PLAYER_POSITION_OFFSET.y * this.isOfst + this.benchOffset.y + this.BENCH_PLAYER_POSITION_BASE.y);
 				}
 				else
 				{
-					this.mTransform.anchoredPosition = new Vector2(this.BENCH_PLAYER_POSITION_OFFSET.x * (float)this.isOfst + this.benchOffset.x + this.FRIEND_PLAYER_POSITION.x, this.BENCH_PLAYER_POSITION_OFFSET.y * (float)this.isOfst + this.benchOffset.y + this.FRIEND_PLAYER_POSITION.y);
+					this.mTransform.anchoredPosition = new Vector2(this.BENCH_PLAYER_POSITION_OFFSET.x * this.isOfst + this.benchOffset.x + this.FRIEND_PLAYER_POSITION.x, this.BENCH_PLAYER_POSITION_OFFSET.y * this.isOfst + this.benchOffset.y + this.FRIEND_PLAYER_POSITION.y);
 				}
 				this.playerData.position = Vector2.zero;
 				return;

@@ -105,7 +105,7 @@ namespace Soccer.UI.Dialog
 			{
 				// Each preset list needs one value per slider; type indexes preset_list by OFFENSE
 				// 0, DEFENSE 1, BALANCE 2.
-				mSliderList [i].value = (int)mPresetValueList [type] [i];
+				mSliderList [i].value = mPresetValueList[type][i];
 			}
 			isPlaySE = true;
 		}

@@ -263,7 +263,7 @@ namespace Soccer.UI.Dialog
             foreach (KeyValuePair<long, KeepBuildingMergeData> data in KeepBuildings)
             {
                 //フィルターをおこなっている場所は飛ばす
-                int catNum = (int)mTownScr.GetBuildingParam((int)data.Value.buildingId).Category - 1;
+                int catNum = mTownScr.GetBuildingParam((int)data.Value.buildingId).Category - 1;
 
                 if (!mVisibleSettings[catNum]) { continue; }
 

@@ -83,7 +83,7 @@ namespace Soccer.UI.Dialog
                 // The vertical offset scales with screen height against a base of 800. For
                 // example, a 1600 px screen raises the panel by 300 px, and an 800 px screen by
                 // 150 px.
-                mMoveTarGo.transform.position = new Vector3(pos.x, pos.y + (((float)Screen.height) / 800.0f * 150.0f), 0);
+                mMoveTarGo.transform.position = new Vector3(pos.x, pos.y + (Screen.height / 800.0f * 150.0f), 0);
                 // The panel stays hidden until the first OnUpdate repositions it. This avoids a
                 // one-frame flash at the Awake position.
                 mMoveTarGo.SetActive(false);

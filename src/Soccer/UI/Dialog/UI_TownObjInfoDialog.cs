@@ -227,7 +227,7 @@ namespace Soccer.UI.Dialog
             {
                 return addMoneyInHour;
             }
-            return Mathf.RoundToInt(value * ((float)60f) * ((float)60));
+            return Mathf.RoundToInt(value * ((float)60f) * 60);
         }
 
         #endregion
@@ -1007,7 +1007,7 @@ namespace Soccer.UI.Dialog
 
             UnityEngine.UI.Slider slider = TransformExtender.GetTargetTransformEq(profitGuageTr, "Guage").GetComponent<UnityEngine.UI.Slider>();
             slider.minValue = 0f;
-            slider.maxValue = (float)townBuildLevelParam.AddMoneyMax;
+            slider.maxValue = townBuildLevelParam.AddMoneyMax;
             slider.value = pftVal;
         }
         #endregion

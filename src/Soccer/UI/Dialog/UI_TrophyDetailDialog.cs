@@ -83,7 +83,7 @@ namespace Soccer.UI.Dialog
 			m_TrophyDescription.text = mTrophy.Description.Replace("<br>", "\r\n");
 
 			// Instantiated without a parent, so Close has to destroy it separately.
-			m_TrophyRenderObj = GameObject.Instantiate(m_TrophyRenderPrefab) as GameObject;
+			m_TrophyRenderObj = GameObject.Instantiate(m_TrophyRenderPrefab);
 
 			m_TrophyRenderObj.GetComponent<UI_TrophyRender>().SetTrophy(trophy.ImageId);
 

@@ -248,11 +248,11 @@ namespace Soccer.UI.Dialog
 			{
 				const int REF_HEIGHT = 1136;
 
-				float ratio = (float)Screen.width / (float)Screen.height;
+				float ratio = Screen.width / (float)Screen.height;
 				int refWidth = (int)(REF_HEIGHT * ratio);
 
-				float wRatio = (float)Screen.width / (float)refWidth;
-				float hRatio = (float)Screen.height / (float)REF_HEIGHT;
+				float wRatio = Screen.width / (float)refWidth;
+				float hRatio = Screen.height / (float)REF_HEIGHT;
 
 				int nLeft	= (int)((left  + FRAME_MARGIN_LEFT ) * wRatio);
 				int nTop	= (int)((top    + FRAME_MARGIN_TOP  ) * hRatio);

@@ -33,7 +33,7 @@ namespace Soccer.UI.Dialog
 		{
 			// Distance from the scroll offset of this entry. For example, with FixedSize 100,
 			// index 2 and the content at y = -150, the distance is |150 - 200| = 50.
-			float distance = Mathf.Abs(Mathf.Abs(this.mContentTransform.anchoredPosition.y) - this.mScrollViewCtrl.FixedSize * (float)this.mIdx);
+			float distance = Mathf.Abs(Mathf.Abs(this.mContentTransform.anchoredPosition.y) - this.mScrollViewCtrl.FixedSize * this.mIdx);
 			// Alpha drops linearly to zero at 2.5 entry sizes away; at half an entry away it is 1
 			// - 0.5/2.5 = 0.8.
 			this.mCanvasGroup.alpha = Mathf.Clamp01(1f - distance / (this.mScrollViewCtrl.FixedSize * this.MENU_ALPHA_RATE));
