@@ -93,7 +93,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The values that the boot and the jobs read.
+		/// The values that the boot and the game's screens read.
 		/// </summary>
 		private static void Fill(string path, object result, NameValueCollection form, string token)
 		{

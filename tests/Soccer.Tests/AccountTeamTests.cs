@@ -246,7 +246,7 @@ namespace Soccer.Tests
 				model.userCardStatusesTotal[n] = new UserCardStatusModel.Param();
 			}
 			UI_DeckStatusDialog deckDialog = CreateDeckStatusDialog(model);
-			// the Unity stand-in can't clone a Material yet (its Awake's last step, the card shine): not this job's
+			// the Unity stand-in can't clone a Material, so the last step of its Awake (the card shine) throws: that is cleared, the shine is not checked here
 			EngineLoop.LastException = null;
 			deckDialog.playerListDataList = new List<PlayerListData>();
 			// the formations of the server's deck reply, as InitRequest keeps them; formation 3 puts slot 2 at (40, 25)

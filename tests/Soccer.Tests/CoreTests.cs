@@ -9,7 +9,7 @@ using Xunit;
 namespace Soccer.Tests
 {
 	/// <summary>
-	/// The start and the scene changes the jobs rest on, through the player's own set-up of the scene Common.
+	/// The start and the scene changes that the game rests on, through the player's own set-up of the scene Common.
 	/// </summary>
 	[Collection("EngineLoop")]
 	public class CoreTests : IDisposable
