@@ -460,27 +460,27 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
         }
     }
 
-    public void SetTutoPause(bool flag) {
+    public void SetTutoPause(bool isPause) {
 		bool OldFlag = TutoPauseOn;
-		TutoPauseOn = flag;
+		TutoPauseOn = isPause;
 		// Time scale and pad are changed only when the flag actually flips. Setting the same value
 		// twice leaves them alone. Releasing the pause forces timeScale back to 1, whatever it was
 		// before.
 		if(OldFlag) {
-            if(!flag) {
+            if(!isPause) {
                 PuniconScr.PuniconEnable();
 				Time.timeScale = 1f;
             }
         } else {
-            if(flag) {
+            if(isPause) {
 				Time.timeScale = 0f;
                 PuniconScr.PuniconDiable();
 			}
 		}
      }
 
-    public void SetPauseOnMoveMode(bool flag) {
-        PauseOnMove = flag;
+    public void SetPauseOnMoveMode(bool pauseOnMove) {
+        PauseOnMove = pauseOnMove;
     }
 
     public bool IsGamePause() {

@@ -580,7 +580,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             }
         }
 
-        int num = ms_no.Count;
+        int passiveEntryCount = ms_no.Count;
         if (!isFull)
         {
             // Fills the remaining slots by the position priority for the current score, taking
@@ -632,7 +632,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         {
             foreach(MtcChgCPUDataClass mPData in this.MtcChgCpuBncData)
             {
-                for (int j = 0; j < num; j++)
+                for (int j = 0; j < passiveEntryCount; j++)
                 {
                     if (mPData.plScrIndex == ms_no[j])
                     {   
@@ -1072,31 +1072,31 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     private int[] MtcCheckCPUMembChg_GetBenchFromPitchPriority(CHANGE_PLAYER_PRIORITY priority)
     {
         // Any priority without a case of its own returns the three-zero array created here.
-        int[] array = new int[3];
+        int[] pitchPriority = new int[3];
 
         switch (priority)
         {
             case CHANGE_PLAYER_PRIORITY.FW_TYPE:
-                array = new int[] { (int)CHANGE_PLAYER_PRIORITY.FW_TYPE, (int)CHANGE_PLAYER_PRIORITY.MF_TYPE,
+                pitchPriority = new int[] { (int)CHANGE_PLAYER_PRIORITY.FW_TYPE, (int)CHANGE_PLAYER_PRIORITY.MF_TYPE,
                                     (int)CHANGE_PLAYER_PRIORITY.DF_TYPE };
                 break;
 
             case CHANGE_PLAYER_PRIORITY.MF_TYPE:
-                array = new int[] { (int)CHANGE_PLAYER_PRIORITY.MF_TYPE, (int)CHANGE_PLAYER_PRIORITY.FW_TYPE,
+                pitchPriority = new int[] { (int)CHANGE_PLAYER_PRIORITY.MF_TYPE, (int)CHANGE_PLAYER_PRIORITY.FW_TYPE,
                                     (int)CHANGE_PLAYER_PRIORITY.DF_TYPE };
                 break;
 
             case CHANGE_PLAYER_PRIORITY.DF_TYPE:
-                array = new int[] { (int)CHANGE_PLAYER_PRIORITY.DF_TYPE, (int)CHANGE_PLAYER_PRIORITY.MF_TYPE,
+                pitchPriority = new int[] { (int)CHANGE_PLAYER_PRIORITY.DF_TYPE, (int)CHANGE_PLAYER_PRIORITY.MF_TYPE,
                                     (int)CHANGE_PLAYER_PRIORITY.FW_TYPE};
                 break;
 
             case CHANGE_PLAYER_PRIORITY.GK_TYPE:
-                array = new int[] { (int)CHANGE_PLAYER_PRIORITY.GK_TYPE, -1, -1};
+                pitchPriority = new int[] { (int)CHANGE_PLAYER_PRIORITY.GK_TYPE, -1, -1};
                 break;
         }
 
-        return array;
+        return pitchPriority;
     }
     #endregion
 }

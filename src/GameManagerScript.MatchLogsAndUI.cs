@@ -77,9 +77,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 	}
 
 	/*-----------------------------------------------------------------------*/
-	public void SetMtcTechPointDisp(bool flag)
+	public void SetMtcTechPointDisp(bool isDisp)
 	{
-		MtcTechPointDisp=flag;
+		MtcTechPointDisp=isDisp;
 	}
 
 	/*-----------------------------------------------------------------------*/
@@ -154,9 +154,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 	/*-----------------------------------------------------------------------*/
 	public void MtcTechPtsCallBack(GameTechPtsData techPtsData)
 	{
-		bool temp;
+		bool appendEntry;
 
-		temp = false;
+		appendEntry = false;
 		/*No.72*/
 		if( techPtsData.addPoint == 0 )
 		{
@@ -225,7 +225,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		case PLPTS.PTS_DIFF_GOAL:		/*	試合の得点 n対n	*/
 		case PLPTS.PTS_SCORELESS:		/*	0対0で試合終了	*/
 			// By default a result-type award appends a new entry to the result log.
-			temp = true;
+			appendEntry = true;
 			// Only id 34 is merged: a repeated award adds its points to the existing entry instead
 			// of taking a new slot. Every other result id appends each time.
 			if(techPtsData.id == 34)
@@ -236,19 +236,19 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 					{
 						if(MtcTechResultLog[i].id == techPtsData.id)
 						{
-							// The total is raised inside the merge path too, because temp is
+							// The total is raised inside the merge path too, because appendEntry is
 							// cleared and the append step below is skipped.
 							MtcTechPoint = MtcTechPoint +techPtsData.addPoint;
 							MtcTechResultLog[i].pts += techPtsData.addPoint;
-							// Clearing temp prevents the same points from being added a second
+							// Clearing appendEntry prevents the same points from being added a second
 							// time below.
-							temp = false;
+							appendEntry = false;
 							break;
 						}
 					}
 				}
 			}
-			if( temp == true )
+			if( appendEntry == true )
 			{
 				// For example, a first id 34 award of 5 creates an entry with pts 5; a second
 				// award of 3 leaves one entry with pts 8 and raises the total by 8 overall.

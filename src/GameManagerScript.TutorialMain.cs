@@ -533,14 +533,14 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     {
         // The flag is reset before each ball, so one ball's result does not carry over to the
         // next.
-        bool flag = false;
+        bool isLost = false;
 
         if (TutoBallGo0.activeSelf)
         {
-            flag = false;
+            isLost = false;
             if (TutoBallGo0.transform.position.z > FieldScr.ptcHEIGHT_H * 1.2f && TutoPhase0 == TUTO_PHASE.TUTO_SHOOT)
             {
-                flag = true;
+                isLost = true;
             }
             else if (
                 !TutoBallScr0.IsFitPlayer() &&
@@ -548,10 +548,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 TutoBallScr0.shotFlag
             )
             {
-                flag = true;
+                isLost = true;
             }
 
-            if (flag)
+            if (isLost)
             {
                 var plEffBallLost = InstantiateObject(AssetBundleManager.InGame.EffBallLostPath());
                 plEffBallLost.transform.position = TutoBallScr0.transform.position;
@@ -562,12 +562,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             }
         }
 
-        flag = false;
+        isLost = false;
         if (TutoBallGo1.activeSelf)
         {
             if (TutoBallGo1.transform.position.z > FieldScr.ptcHEIGHT_H * 1.2f && TutoPhase0 == TUTO_PHASE.TUTO_SHOOT)
             {
-                flag = true;
+                isLost = true;
             }
             else if (
                 !TutoBallScr1.IsFitPlayer() &&
@@ -575,10 +575,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 TutoBallScr1.shotFlag
             )
             {
-                flag = true;
+                isLost = true;
             }
 
-            if (flag)
+            if (isLost)
             {
                 var plEffBallLost = InstantiateObject(AssetBundleManager.InGame.EffBallLostPath());
                 plEffBallLost.transform.position = TutoBallScr1.transform.position;
@@ -589,12 +589,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             }
         }
 
-        flag = false;
+        isLost = false;
         if (TutoBallGo2.activeSelf)
         {
             if (TutoBallGo2.transform.position.z > FieldScr.ptcHEIGHT_H * 1.2f && TutoPhase0 == TUTO_PHASE.TUTO_SHOOT)
             {
-                flag = true;
+                isLost = true;
             }
             else if (
                 !TutoBallScr2.IsFitPlayer() &&
@@ -602,10 +602,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 TutoBallScr2.shotFlag
             )
             {
-                flag = true;
+                isLost = true;
             }
 
-            if (flag)
+            if (isLost)
             {
                 var plEffBallLost = InstantiateObject(AssetBundleManager.InGame.EffBallLostPath());
                 plEffBallLost.transform.position = TutoBallScr2.transform.position;
@@ -616,12 +616,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             }
         }
 
-        flag = false;
+        isLost = false;
         if (TutoBallGo3.activeSelf)
         {
             if (TutoBallGo3.transform.position.z > FieldScr.ptcHEIGHT_H * 1.2f && TutoPhase0 == TUTO_PHASE.TUTO_SHOOT)
             {
-                flag = true;
+                isLost = true;
             }
             else if (
                 !TutoBallScr3.IsFitPlayer() &&
@@ -629,10 +629,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 TutoBallScr3.shotFlag
             )
             {
-                flag = true;
+                isLost = true;
             }
 
-            if (flag)
+            if (isLost)
             {
                 var plEffBallLost = InstantiateObject(AssetBundleManager.InGame.EffBallLostPath());
                 plEffBallLost.transform.position = TutoBallScr3.transform.position;
