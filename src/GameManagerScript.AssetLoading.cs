@@ -119,8 +119,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         if (mBundlePointers.results.ContainsKey(ab_path))
         {
             var objs = mBundlePointers.results[ab_path].LoadAll();
-            GameObject retObj = (GameObject)Instantiate(objs[0]);
-            return retObj;
+            return (GameObject)Instantiate(objs[0]);
         }
         return null;
     }
@@ -264,8 +263,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         int iBallId = GameMatchModel.matchInfo.stadiumType.BallId;
         string abPath = ResourceInfo.InGame.Core.CreateBallRenderer(iBallId).path;
         // Returns the prefab itself, not an instance; the caller must instantiate it.
-        var prefBallModel = mBundlePointers.results[abPath].LoadOne<GameObject>();
-        return prefBallModel;
+        return mBundlePointers.results[abPath].LoadOne<GameObject>();
     }
 
     /// <summary>
@@ -277,8 +275,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     [Obsolete("mBundlePointersから直接ロードしてください！")]
     private BundlePointer GetAssetBundleObject(ResourceInfo info)
     {
-        var result = GetAssetBundleObject(info.path);
-        return result;
+        return GetAssetBundleObject(info.path);
     }
 
     [Obsolete("mBundlePointersから直接ロードしてください！")]

@@ -888,31 +888,25 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
     public int GetActSklSuccessCkType(int sklNo) {
 
         var param = ActionSkills.GetValueOrNull(sklNo);
-        int art = param.SkillSuccessCkType;
 
-        return (art);
+        return (param.SkillSuccessCkType);
     }
 
     public float GetActSklComboTime(int sklNo) {
         var param = ActionSkills.GetValueOrNull(sklNo);
-        float art = param.ComboSecond;
 
-        return (art);
+        return (param.ComboSecond);
     }
 
     public float GetActSklSklScSecond(int sklNo) {
         var param = ActionSkills.GetValueOrNull(sklNo);
 
-        float art = param.SkillSuccessSecond;
-        
-        return (art);
+        return (param.SkillSuccessSecond);
     }
 
     public float GetActSklToGoalSecond(int sklNo) {
         var param = ActionSkills.GetValueOrNull(sklNo);
 
-        float art = param.ToGoalSecond;
-
-        return (art);
+        return (param.ToGoalSecond);
     }
 }

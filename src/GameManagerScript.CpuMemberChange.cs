@@ -889,9 +889,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         }
 
         Soccer.Common.GameMatchTeamInfo tmi = this.GameMatchModel.matchInfo.enemyTeamInfo;
-        int num = saveNo.Length;
         int backPickupCount = 0;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < saveNo.Length; i++)
         {
             if (saveNo[i] == -1)
             {
