@@ -227,7 +227,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         }
 
         // イレギュラー
-        if (this.MtcRound == 1)
+        if (this.MtcRound == MTC_SECOND)
         {
             if (this.MtcIsAddTime)
             {
@@ -441,7 +441,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
         // MtcRound 0 is the first half, so LATTER_HALF rules never fire before the second half
         // starts.
-        if (this.MtcRound == 0)
+        if (this.MtcRound == MTC_FIRST)
         {
             // 後半が開始していないと、判定しない
             return false;
@@ -552,7 +552,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                     {
                         case 205:
                         case 206:
-                            if (this.MtcRound != 0)
+                            if (this.MtcRound != MTC_FIRST)
                             {
                                 cpuBenchCatIndices[benchCnt] = pData.plScrIndex;
                                 cpuBenchCatPriority[benchCnt] = pData.plCategory;
@@ -943,7 +943,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                                 case 205:
                                 case 206:
                                     // 後半のみ交代
-                                    if (this.MtcRound != 0)
+                                    if (this.MtcRound != MTC_FIRST)
                                     {
                                         MtcAddChangePlayer(1, saveNo[i], MtcChgCpu_bnc_data_obj.plScrIndex);
 

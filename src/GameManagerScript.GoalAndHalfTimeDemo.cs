@@ -795,9 +795,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 	/// </summary>
 	void MtcHalfDemoInitUsePlayer()
 	{
-		for(int teamNo = 0; teamNo < 2; teamNo++)
+		for(int teamNo = 0; teamNo < GAME_TEAM_NUM; teamNo++)
 		{
-			for(int listNo = 0; listNo < 4; listNo++)
+			for(int listNo = 0; listNo < MTC_HALFDEMO_PL_NUM; listNo++)
 			{
 				// Clear both arrays first, so slots not filled by the search below stay null.
 				MtcHalfDemoUsePlayer[teamNo, listNo] = null;
@@ -805,7 +805,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			}
 		}
 
-		for(int teamNo = 0; teamNo < 2; teamNo++)
+		for(int teamNo = 0; teamNo < GAME_TEAM_NUM; teamNo++)
 		{
 			if(teamNo == 0)
 			{
@@ -895,7 +895,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 		// Substitutes come first: slots from GAME_TEAM_PLAYER_NUM up to 15, stopping when all four
 		// demo slots are filled.
-		for(int playerNo = GAME_TEAM_PLAYER_NUM; playerNo < 16; playerNo++)
+		for(int playerNo = GAME_TEAM_PLAYER_NUM; playerNo < GAME_TEAM_ALL_PL_NUM; playerNo++)
 		{
 			if(useCt >= MtcHalfDemoUsePlayer.GetLength(1))
 			{

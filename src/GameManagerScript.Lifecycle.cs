@@ -663,7 +663,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             TutoBallScr3 = TutoBallGo3.GetComponent<BallScript>();
             TutoBallScr3.Init();
         }
-        else if (GameKind == GAME_KIND.GAME_TRN_04 && GameMatchModel.training.questTrainingSet.TrainingType == 19)
+        else if (GameKind == GAME_KIND.GAME_TRN_04 && GameMatchModel.training.questTrainingSet.TrainingType == (int)QuestTrainingSetModel.TrainingType.DefenseTackle)
         {
             GameTrnSetBall(BallScr);
 

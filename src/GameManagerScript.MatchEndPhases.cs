@@ -140,7 +140,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			Singleton<SoundUtil>.I.CallSysSE_EndGame();
 			// MtcCfgHalfMode == 1 reuses the first-half end banner, for matches with a single
 			// half.
-			if (MtcCfgHalfMode == 1) {
+			if (MtcCfgHalfMode == (int)HALF_ENBL_MODE.FIRST_ONLY) {
 				MtcShowMui(MTC_MUI.MTCmui_Halfend_1, 0);
 			} else {
 				MtcShowMui(MTC_MUI.MTCmui_Halfend_2, 0);
@@ -203,13 +203,13 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				} else if (MtcTeam0Score < MtcTeam1Score) {
 					// 自チーム負け
 					MtcResultType = RESULT_TYPE.LOSE;
-					if (MtcCfgClearType == 3) {
+					if (MtcCfgClearType == (int)GAME_CLEAR_TYPE.BALLKICK_AND_DRAW) {
 						MtcTechResultAddFlag = true;
 					}
 				} else {
 					// 引き分け
 					MtcResultType = RESULT_TYPE.DRAW;
-					if (MtcCfgClearType != 1) {
+					if (MtcCfgClearType != (int)GAME_CLEAR_TYPE.BALLKICK_AND_GOAL) {
 						MtcTechResultAddFlag = true;
 					}
 				}

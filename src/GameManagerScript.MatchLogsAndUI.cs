@@ -228,7 +228,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			appendEntry = true;
 			// Only id 34 is merged: a repeated award adds its points to the existing entry instead
 			// of taking a new slot. Every other result id appends each time.
-			if(techPtsData.id == 34)
+			if(techPtsData.id == (int)PLPTS.PTS_DIFF_GOAL_N)
 			{
 				if( MtcTechResultLogCtr != 0 )
 				{
@@ -336,7 +336,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		// a slot as unused.
 		MtcTechGoalLogCtr = 0;
 
-		for(int i=0;i<16;i++)
+		for(int i=0;i<MTC_TECH_LOG_NUM;i++)
 		{
 			MtcTechGoalLog[i].id 	= -1;
 			MtcTechGoalLog[i].pts 	= 0;
@@ -352,7 +352,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		// old entries past it are ignored.
 		MtcTechResultLogCtr = 0;
 
-		for(int i=0;i<16;i++)
+		for(int i=0;i<MTC_TECH_LOG_NUM;i++)
 		{
 			MtcTechResultLog[i].id 	= -1;
 			MtcTechResultLog[i].pts	= 0;

@@ -260,7 +260,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     {
         MtcSetInPlayMode_Kickoff(round, 2);
         MtcRound = round;
-        MatchPeriod = round == 0 ? ResultInGameEvent.Period.FirstHalf : ResultInGameEvent.Period.SecondHalf;
+        MatchPeriod = round == MTC_FIRST ? ResultInGameEvent.Period.FirstHalf : ResultInGameEvent.Period.SecondHalf;
         MtcPlayRealSec = 0f;
         MtcPlayGameSec = 0;
         MtcIsAddTime = false;
@@ -373,7 +373,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         {
             // Each team logs at most 16 goals; later goals still count in the score but are not
             // recorded here.
-            if (MtcT0GoalLogCtr < 16)
+            if (MtcT0GoalLogCtr < MTC_GOAL_LOG_NUM)
             {
                 MtcT0GoalLog[MtcT0GoalLogCtr].round = round;
                 MtcT0GoalLog[MtcT0GoalLogCtr].second = second;
@@ -383,7 +383,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 MtcT0GoalLogCtr++;
             }
         }
-        else if (MtcT1GoalLogCtr < 16)
+        else if (MtcT1GoalLogCtr < MTC_GOAL_LOG_NUM)
         {
             MtcT1GoalLog[MtcT1GoalLogCtr].round = round;
             MtcT1GoalLog[MtcT1GoalLogCtr].second = second;
@@ -407,7 +407,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     private void MtcStadiumDirSet()
     {
         // Pitch direction swaps at half time, and the away setting inverts which half is reversed.
-        bool isReverse = MtcCfgAway ? MtcRound == 0 : MtcRound != 0;
+        bool isReverse = MtcCfgAway ? MtcRound == MTC_FIRST : MtcRound != MTC_FIRST;
         StadiumScr.StadiumReset(isReverse);
     }
 
@@ -618,7 +618,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         MtcSetOutPlayFlagSet();
 
         // Half mode 2 starts directly in the second half.
-        if (MtcCfgHalfMode != 2)
+        if (MtcCfgHalfMode != (int)HALF_ENBL_MODE.SECOND_ONLY)
         {
             MtcInitHalf(0);
             MtcSetInPlayMode_Kickoff(0, 1);
@@ -639,7 +639,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         MtcSendOffCtr[1] = 0;
         MtcChgReq = 0;
         MtcChgData.Clear();
-        for (int i = 0; i < 16; i++)
+        for (int i = 0; i < GAME_TEAM_ALL_PL_NUM; i++)
         {
             MtcChgPlTbl[i] = i;
             MtcChgEmTbl[i] = i;
@@ -753,15 +753,15 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         MtcTechNoFoul = true;
         SetTectPtsCallBack(new techPtsCallBack(MtcTechPtsCallBack));
         MtcGameUIScr.SetTechPoint(MtcTechPoint, false, 0, string.Empty, TechnicalPointText.EffectPlayType.TYPE_00, true);
-        MtcTechGoalLog = new MtcTechLog[16];
-        MtcTechResultLog = new MtcTechLog[16];
+        MtcTechGoalLog = new MtcTechLog[MTC_TECH_LOG_NUM];
+        MtcTechResultLog = new MtcTechLog[MTC_TECH_LOG_NUM];
         MtcClrGoalTechLog();
         MtcClrResultTechLog();
         MtcTechAllGameSec = 0;
         MtcTechGoalCmbUIScr = null;
 
         MtcStatsFullTime = 0f;
-        for (int team = 0; team < 2; team++)
+        for (int team = 0; team < GAME_TEAM_NUM; team++)
         {
             MtcStatsOffeTime[team] = 0f;
             MtcStatsOffeRate[team] = 0f;
@@ -778,8 +778,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         }
 
         MtcTechIsInPlayAdd = false;
-        MtcT0GoalLog = new MtcGoalLog[16];
-        MtcT1GoalLog = new MtcGoalLog[16];
+        MtcT0GoalLog = new MtcGoalLog[MTC_GOAL_LOG_NUM];
+        MtcT1GoalLog = new MtcGoalLog[MTC_GOAL_LOG_NUM];
         MtcT0GoalLogCtr = 0;
         MtcT1GoalLogCtr = 0;
         MtcRound0AddiSec = 0;

@@ -170,7 +170,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 					PlayerScript playerScr;
 					int rtyIdx = 0;
 
-					for (int tmNo = 0; tmNo < 2; ++tmNo)
+					for (int tmNo = 0; tmNo < GAME_TEAM_NUM; ++tmNo)
 					{
 						for (int plInTmNo = 0; plInTmNo < GAME_TEAM_PLAYER_NUM; ++plInTmNo)
 						{
@@ -198,9 +198,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 					GmBenchTopGo = ChrModelManager.I.GetBenchGo();
 
-					for (int tmNo = 0; tmNo < 2; ++tmNo)
+					for (int tmNo = 0; tmNo < GAME_TEAM_NUM; ++tmNo)
 					{
-						for (int plInTmNo = 0; plInTmNo < 5; ++plInTmNo)
+						for (int plInTmNo = 0; plInTmNo < GAME_TEAM_BENCH_NUM; ++plInTmNo)
 						{
 							playerGo = ChrModelManager.I.GetModel(tmNo, plInTmNo + GAME_TEAM_PLAYER_NUM, false, true);
 							GmBenchGos[tmNo, plInTmNo] = playerGo;
@@ -217,7 +217,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 					GmRefereeTopGo = ChrModelManager.I.GetRefereeGo();
 
-					for (int plInTmNo = 0; plInTmNo < 3; ++plInTmNo)
+					for (int plInTmNo = 0; plInTmNo < GAME_REFEREE_NUM; ++plInTmNo)
 					{
 						// Team 2 holds the non-team models. Their indexes are fixed by group:
 						// referees use 0–2, supervisors 3–4, cheer squad 5–10, and mascots start
@@ -278,7 +278,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 					GmCheerTopGo = ChrModelManager.I.GetCheerGo();
 
-					for (int plInTmNo = 0; plInTmNo < 6; ++plInTmNo)
+					for (int plInTmNo = 0; plInTmNo < GAME_CHEER_NUM; ++plInTmNo)
 					{
 						playerGo = ChrModelManager.I.GetModel(2, 5 + plInTmNo, false, true);
 						if (playerGo == null)
@@ -312,7 +312,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 					GmMascotTopGo = ChrModelManager.I.GetMascotGo();
 
-					for (int plInTmNo = 0; plInTmNo < 2; ++plInTmNo)
+					for (int plInTmNo = 0; plInTmNo < GAME_MASCOT_NUM; ++plInTmNo)
 					{
 						playerGo = ChrModelManager.I.GetModel(2, GAME_TEAM_PLAYER_NUM + plInTmNo, false, true);
 						if (playerGo == null)
@@ -414,7 +414,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			GmRefereeTopGo.SetActive (false);
 		}
 
-		for (int plInTmNo = 0; plInTmNo < 3; ++plInTmNo)
+		for (int plInTmNo = 0; plInTmNo < GAME_REFEREE_NUM; ++plInTmNo)
 		{
 			if (GmRefereeGos [plInTmNo] != null)
 			{
@@ -450,7 +450,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			GmCheerTopGo.SetActive (false);
 		}
 
-		for (int plInTmNo = 0; plInTmNo < 6; ++plInTmNo)
+		for (int plInTmNo = 0; plInTmNo < GAME_CHEER_NUM; ++plInTmNo)
 		{
 			if (GmCheerGos [plInTmNo] != null)
 			{
@@ -466,7 +466,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		// Unlike the other groups, mascot models and their shadows are switched on here. The
 		// mascot root is then switched off, so the whole group stays hidden until that root is
 		// turned back on.
-		for (int plInTmNo = 0; plInTmNo < 2; ++plInTmNo)
+		for (int plInTmNo = 0; plInTmNo < GAME_MASCOT_NUM; ++plInTmNo)
 		{
 			if (GmMascotGos [plInTmNo] != null)
 			{
@@ -491,7 +491,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 	/// </summary>
 	private void MtcRtyPlScrReInit()
 	{
-		for (int tmNo = 0; tmNo < 2; ++tmNo)
+		for (int tmNo = 0; tmNo < GAME_TEAM_NUM; ++tmNo)
 		{
 			for (int plInTmNo = 0; plInTmNo < GAME_TEAM_PLAYER_NUM; ++plInTmNo)
 			{

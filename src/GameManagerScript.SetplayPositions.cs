@@ -30,7 +30,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		float XRDistEx = MTC_START_KICKOFF_MUI_DISP_TIME;		/* テロップ用のディスプレイをらめている見えない壁(左手)の飛び出し幅 */
 
 		/* 全員ループ -> ５ｍ以内の場合は強制移動 */
-		for(int Team = 0; Team < 2; Team++)
+		for(int Team = 0; Team < GAME_TEAM_NUM; Team++)
 		{
 			for(int PlayerNo = 0; PlayerNo < GAME_TEAM_PLAYER_NUM; PlayerNo++)
 			{
@@ -149,7 +149,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 	{
 		bool PosOverFlg = false;
 		/* 値チェック */
-		for(int Team = 0; Team < 2; Team++)
+		for(int Team = 0; Team < GAME_TEAM_NUM; Team++)
 		{
 			for(int PlayerNo = 0; PlayerNo < GAME_TEAM_PLAYER_NUM; PlayerNo++)
 			{
@@ -736,7 +736,7 @@ if(wkDist  < 0.5f) {
 		PlayerScript KickerScr = GmPlayerScrs[StartBallTeam, MtcKickerPlNo];
 		if(KickerGO != null && KickerScr != null) {
 			Vector3 kickerPos = KickerGO.transform.position;		/* フリーキックキッカーの位置	*/
-			for(int Team = 0; Team < 2; Team ++) {
+			for(int Team = 0; Team < GAME_TEAM_NUM; Team ++) {
         		for(int PlayerNo = 0; PlayerNo < GAME_TEAM_PLAYER_NUM; PlayerNo ++) {
 					if(GmPlayerGos[Team, PlayerNo] != null && GmPlayerScrs[Team, PlayerNo] != null) {
 						if(StartBallTeam == Team && MtcKickerPlNo == PlayerNo) continue;
@@ -783,7 +783,7 @@ if(wkDist  < 0.5f) {
 		// The test uses the hip bones of the kicker and the other players, not their root
 		// transforms, so it reflects the animated pose.
 		Vector3 kickerPos = kickerScr.transform.FindChild("root").transform.FindChild("hip").position;		/* フリーキックキッカーの位置	*/
-		for(int Team = 0; Team < 2; Team ++) {
+		for(int Team = 0; Team < GAME_TEAM_NUM; Team ++) {
        		for(int PlayerNo = 0; PlayerNo < GAME_TEAM_PLAYER_NUM; PlayerNo ++) {
 				if(GmPlayerGos[Team, PlayerNo] != null && GmPlayerScrs[Team, PlayerNo] != null) {
 

@@ -509,7 +509,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     private void TutoPlayerPosOut()
     {
         GameObject plObj;
-        for (int j = 0; j < 2; j++)
+        for (int j = 0; j < GAME_TEAM_NUM; j++)
         {
             for (int i = 0; i < GAME_TEAM_PLAYER_NUM; i++)
             {
@@ -701,7 +701,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                             GmPlayerTopGo = Singleton<ChrModelManager>.I.GetPlayersGo();
 
                             GameObject go1;
-                            for(int j = 0; j < 2; j++) {
+                            for(int j = 0; j < GAME_TEAM_NUM; j++) {
                                 for(int i = 0; i < GAME_TEAM_PLAYER_NUM; i++) {
                                     // Team players use indexes 0 to GAME_TEAM_PLAYER_NUM-1. The
                                     // bench below uses indexes 11 to 15 of the same team.
@@ -720,11 +720,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                             }
 
                             GmBenchTopGo = Singleton<ChrModelManager>.I.GetBenchGo();
-                            for (int j = 0; j < 2; j++)
+                            for (int j = 0; j < GAME_TEAM_NUM; j++)
                             {
-                                for (int i = 0; i < 5; i++)
+                                for (int i = 0; i < GAME_TEAM_BENCH_NUM; i++)
                                 {
-                                    go1 = Singleton<ChrModelManager>.I.GetModel(j, i + 11, true, true);
+                                    go1 = Singleton<ChrModelManager>.I.GetModel(j, i + GAME_TEAM_PLAYER_NUM, true, true);
                                     GmBenchGos[j, i] = go1;
                                     go1.transform.parent = GmBenchTopGo.transform;
                                     go1.SetActive(false);
@@ -733,7 +733,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                             GmBenchTopGo.SetActive(false);
 
                             GmRefereeTopGo = Singleton<ChrModelManager>.I.GetRefereeGo();
-                            for(int i = 0; i < 3; i++) {
+                            for(int i = 0; i < GAME_REFEREE_NUM; i++) {
                                 // Group 2 holds the extra characters: index 0-2 referees, 3-4
                                 // supervisors, 5-10 cheer, and GAME_TEAM_PLAYER_NUM+i mascots. A
                                 // missing model is skipped.
@@ -768,7 +768,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                             GmSpvTopGo.SetActive(false);
 
                             GmCheerTopGo = Singleton<ChrModelManager>.I.GetCheerGo();
-                            for(int i = 0; i < 6; i++) {
+                            for(int i = 0; i < GAME_CHEER_NUM; i++) {
                                 GameObject chObj = Singleton<ChrModelManager>.I.GetModel(2, 5 + i, true, true);
                                 if(chObj == null) continue;
                                 GameObject cPObj = new GameObject("CheerPos"+i);
@@ -789,7 +789,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                             GmCheerTopGo.SetActive(false);
 
                             GmMascotTopGo = Singleton<ChrModelManager>.I.GetMascotGo();
-                            for(int i = 0; i < 2; i++) {
+                            for(int i = 0; i < GAME_MASCOT_NUM; i++) {
                                 GameObject mstObj = Singleton<ChrModelManager>.I.GetModel(2, GAME_TEAM_PLAYER_NUM + i, true, true);
                                 if(mstObj == null) continue;
                                 GmMascotGos[i] = mstObj;
