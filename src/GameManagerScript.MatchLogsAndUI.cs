@@ -130,7 +130,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 	}
 
 	/*-----------------------------------------------------------------------*/
-	/*ファウルし放題なら落とす | No.86 */
+	/*ファウルし放題なら落とす */
 	/*-----------------------------------------------------------------------*/
 	public bool IsOkMtcFoul()
 	{
@@ -139,8 +139,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		retFlag = false;
 		// A foul is allowed only when fouls are enabled, no demo stop is active and the match is
 		// in the in-game phase. If any condition fails, the result is false.
-		if( (PlMgrScr.IsFoulEnable() == true) &&	/* No.86 */
-			(DemoStopActive == false) &&			/* No.85 */
+		if( (PlMgrScr.IsFoulEnable() == true) &&
+			(DemoStopActive == false) &&
 			(MtcPhase0 == MATCH_PHASE.MTC_IN_GAME) )
 		{
 			retFlag = true;
@@ -157,7 +157,6 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		bool appendEntry;
 
 		appendEntry = false;
-		/*No.72*/
 		if( techPtsData.addPoint == 0 )
 		{
 			return;
@@ -293,7 +292,6 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			// receives the already-updated figure.
 			MtcTechPoint = MtcTechPoint +techPtsData.addPoint;
 
-			/*No.72*/
 			switch( (PLPTS)techPtsData.id ) 
 			{
 			case PLPTS.PTS_OFFSIDE:	/* オフサイド	*/
