@@ -61,41 +61,41 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			tmInfo = ((MtcFoulTm == 0)? GameMatchModel.matchInfo.playerTeamInfo: GameMatchModel.matchInfo.enemyTeamInfo);
 			var plSt = tmInfo.players[tmp_playerScript.GetPlInTmNo()];
 			MtcMsgDialog = null;
-			Vector3 ahd1 = Vector3.zero;
+			Vector3 demoPos = Vector3.zero;
 
 			switch (MtcFoulSubDemoType) {
 			case 0:
-				ahd1 = CameraScr.SetAnimCamera(CameraScript.CamNo.ev030cm0000, MtcFoulPos);
-				PlMgrScr.SetAI_MotDemo(MtcFoulTm, MtcFoulPl, ahd1, ChrAnimNo.Ev030pla0000, 0, false);
+				demoPos = CameraScr.SetAnimCamera(CameraScript.CamNo.ev030cm0000, MtcFoulPos);
+				PlMgrScr.SetAI_MotDemo(MtcFoulTm, MtcFoulPl, demoPos, ChrAnimNo.Ev030pla0000, 0, false);
 				if (GmRefereeScrs[0] != null) {
-					GmRefereeScrs[0].SetAnim(ChrAnimNo.Ev030rf0000, ahd1, 0);
+					GmRefereeScrs[0].SetAnim(ChrAnimNo.Ev030rf0000, demoPos, 0);
 				}
 				MtcCardMessage = MtcTeamName[MtcFoulTm] + "<br>" + plSt.name + " 選手<br>イエローカードです！<stop> <anm1><wa1> ";
 				break;
 
 			case 1:
-				ahd1 = CameraScr.SetAnimCamera(CameraScript.CamNo.ev031cm0000, MtcFoulPos);
-				PlMgrScr.SetAI_MotDemo(MtcFoulTm, MtcFoulPl, ahd1, ChrAnimNo.Ev031pla0000, 0, false);
+				demoPos = CameraScr.SetAnimCamera(CameraScript.CamNo.ev031cm0000, MtcFoulPos);
+				PlMgrScr.SetAI_MotDemo(MtcFoulTm, MtcFoulPl, demoPos, ChrAnimNo.Ev031pla0000, 0, false);
 				if (GmRefereeScrs[0] != null) {
-					GmRefereeScrs[0].SetAnim(ChrAnimNo.Ev031rf0000, ahd1, 0);
+					GmRefereeScrs[0].SetAnim(ChrAnimNo.Ev031rf0000, demoPos, 0);
 				}
 				MtcCardMessage = MtcTeamName[MtcFoulTm] + "<br>" + plSt.name + " 選手<br>イエローカードです！<stop> <anm1><wa1> ";
 				break;
 
 			case 2:
-				ahd1 = CameraScr.SetAnimCamera(CameraScript.CamNo.ev040cm0000, MtcFoulPos);
-				PlMgrScr.SetAI_MotDemo(MtcFoulTm, MtcFoulPl, ahd1, ChrAnimNo.Ev040pla0000, 0, false);
+				demoPos = CameraScr.SetAnimCamera(CameraScript.CamNo.ev040cm0000, MtcFoulPos);
+				PlMgrScr.SetAI_MotDemo(MtcFoulTm, MtcFoulPl, demoPos, ChrAnimNo.Ev040pla0000, 0, false);
 				if (GmRefereeScrs[0] != null) {
-					GmRefereeScrs[0].SetAnim(ChrAnimNo.Ev040rf0000, ahd1, 0);
+					GmRefereeScrs[0].SetAnim(ChrAnimNo.Ev040rf0000, demoPos, 0);
 				}
 				MtcCardMessage = MtcTeamName[MtcFoulTm] + "<br>" + plSt.name + " 選手<br>レッドカード！<br>無念の退場です！<stop> <anm1><wa1> ";
 				break;
 
 			case 3:
-				ahd1 = CameraScr.SetAnimCamera(CameraScript.CamNo.ev041cm0000, MtcFoulPos);
-				PlMgrScr.SetAI_MotDemo(MtcFoulTm, MtcFoulPl, ahd1, ChrAnimNo.Ev041pla0000, 0, false);
+				demoPos = CameraScr.SetAnimCamera(CameraScript.CamNo.ev041cm0000, MtcFoulPos);
+				PlMgrScr.SetAI_MotDemo(MtcFoulTm, MtcFoulPl, demoPos, ChrAnimNo.Ev041pla0000, 0, false);
 				if (GmRefereeScrs[0] != null) {
-					GmRefereeScrs[0].SetAnim(ChrAnimNo.Ev041rf0000, ahd1, 0);
+					GmRefereeScrs[0].SetAnim(ChrAnimNo.Ev041rf0000, demoPos, 0);
 				}
 				MtcCardMessage = MtcTeamName[MtcFoulTm] + "<br>" + plSt.name + " 選手<br>レッドカード！<br>無念の退場です！<stop> <anm1><wa1> ";
 				break;

@@ -245,12 +245,12 @@ if(wkDist  < 0.5f) {
 				// The exclusion list is matched against GetPlayerNo(), but the dictionary stores
 				// that value and later uses it as the array slot. This only works where the two
 				// numbers are equal.
-				int plm2 = plScr.GetPlayerNo();
-				if(exclusionNoList.Contains(plm2) == true) continue;
+				int playerNo = plScr.GetPlayerNo();
+				if(exclusionNoList.Contains(playerNo) == true) continue;
 				PlayerScript.CATEGORY plCate = plScr.GetPlayerCT();
 				if(categoryNoListDict.ContainsKey(plCate) == false)
 				{	categoryNoListDict[plCate] = new List<int>();	}
-				categoryNoListDict[plCate].Add( plm2 );			/* カテゴリ登録	*/
+				categoryNoListDict[plCate].Add( playerNo );			/* カテゴリ登録	*/
 			}
 		}
 
