@@ -124,16 +124,16 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         }
         int GetPlayerNum()
         {
-            int num = 0;
+            int count = 0;
             for (int i = 0; i < PlayerManagerScript.TEAM_PLAYER_NUM; i++)
             {
                 var pl = GetPlayerScr(PlayerManagerScript.TEAM0, i);
                 if (pl != null)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
 
         public override void ResetComboInfo()
@@ -233,10 +233,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             // control when they fire.
             for (int i = 0; i < RECEIVE_EFFECT_NUM; i++)
             {
-                var obj = TrainingObjectSetup.InstantiateObject(ResourceInfo.Training.Practice.EffTrainingItem02().path);
-                obj.transform.SetParent(mControlPlayer.transform);
-                obj.transform.localPosition = Vector3.zero;
-                mReceiveEffect.Add(new GameManagerScript.GameMgrTrnDribbleSpeedDribble.ReceiveEffect(obj));
+                var effectObj = TrainingObjectSetup.InstantiateObject(ResourceInfo.Training.Practice.EffTrainingItem02().path);
+                effectObj.transform.SetParent(mControlPlayer.transform);
+                effectObj.transform.localPosition = Vector3.zero;
+                mReceiveEffect.Add(new GameManagerScript.GameMgrTrnDribbleSpeedDribble.ReceiveEffect(effectObj));
             }
 
             gameMgr.trainingUI.SetTimeLimit(gameMgr.trainingInputParam.timeCondition);

@@ -101,16 +101,16 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
         int GetPlayerNum()
         {
-            int num = 0;
+            int count = 0;
             for (int i = 0; i < PlayerManagerScript.TEAM_PLAYER_NUM; i++)
             {
                 var pl = GetPlayerScr(PlayerManagerScript.TEAM0, i);
                 if (pl != null)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
 
         public override void ResetComboInfo()

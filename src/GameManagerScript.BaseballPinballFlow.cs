@@ -457,9 +457,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             mDistanceArea = gameMgr.transform.FindChild("DistanceArea").GetComponent<BaseballDistanceArea>();
             // The copy goal base is set up and then hidden, so it stays out of view until it is
             // used.
-            GameObject gameObject = gameMgr.transform.FindChild("CopyGoalBase").gameObject;
-            TrainingObjectSetup.Setup(gameObject);
-            gameObject.SetActive(false);
+            GameObject copyGoalBase = gameMgr.transform.FindChild("CopyGoalBase").gameObject;
+            TrainingObjectSetup.Setup(copyGoalBase);
+            copyGoalBase.SetActive(false);
             InitRunner();
             InitGoalPosition();
             CreateGoalPosition();
@@ -473,10 +473,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             // Wait positions are stored in child order, and a runner leaving home is sent to
             // mWaitPositions[player index]. There must be at least as many children as control
             // players.
-            Transform transform = gameMgr.transform.FindChild("WaitPosition");
-            for (int i = 0; i < transform.childCount; i++)
+            Transform waitPositionRoot = gameMgr.transform.FindChild("WaitPosition");
+            for (int i = 0; i < waitPositionRoot.childCount; i++)
             {
-                mWaitPositions.Add(transform.GetChild(i).position);
+                mWaitPositions.Add(waitPositionRoot.GetChild(i).position);
             }
             // Null players are skipped, so a list index matches the team slot only when every slot
             // holds a player. Runner IDs always refer to list indexes.
@@ -752,9 +752,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         /// </summary>
         private int CheckGoalAreaHit(int defaultValue)
         {
-            int num = 0;
+            int maxDepth = 0;
             int result = defaultValue;
-            bool flag = false;
+            bool isAreaFound = false;
             for (int i = 0; i < mGoals.Count; i++)
             {
                 BaseballGoalScript baseballGoalScript = mGoals[i];
@@ -762,22 +762,22 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 {
                     int depth = baseballGoalScript.GetDepth();
                     int hitCount = baseballGoalScript.GetHitCount();
-                    if (depth > num)
+                    if (depth > maxDepth)
                     {
-                        num = depth;
+                        maxDepth = depth;
                         result = hitCount;
-                        flag = true;
+                        isAreaFound = true;
                     }
-                    else if (depth == num)
+                    else if (depth == maxDepth)
                     {
                         // At depth 0, the first matching area replaces defaultValue even when its
                         // hit count is lower. Example: default 2 and a single depth-0 area with
                         // hit 1 gives 1.
-                        if (!flag || hitCount > result)
+                        if (!isAreaFound || hitCount > result)
                         {
                             result = hitCount;
                         }
-                        flag = true;
+                        isAreaFound = true;
                     }
                 }
             }
@@ -847,7 +847,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         /// </summary>
         private void GamePlayRunning()
         {
-            bool flag = true;
+            bool checkTapEnd = true;
             GAME_RUNNING_PHASE phase = (GAME_RUNNING_PHASE)Phase2;
             switch (phase)
             {
@@ -862,10 +862,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 break;
             case GAME_RUNNING_PHASE.RUN_END:
                 GamePlayRunningEnd();
-                flag = false;
+                checkTapEnd = false;
                 break;
             }
-            if (flag)
+            if (checkTapEnd)
             {
                 UpdateTapEnd();
             }
@@ -897,21 +897,21 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         /// </summary>
         private void GamePlayRunningRun()
         {
-            bool flag = true;
+            bool allRunsDone = true;
             UpdateHomeInModel();
             for (int i = 0; i < mRunnerIds.Length; i++)
             {
                 if (mRunnerIds[i] != RUNNER_NONE && mControlPlayers[mRunnerIds[i]].GetPhase() == PlMovePhase.PLM_RUN)
                 {
-                    flag = false;
+                    allRunsDone = false;
                 }
             }
-            if (flag)
+            if (allRunsDone)
             {
-                int num = mRunnerIds[3];
-                if (num != RUNNER_NONE)
+                int homeRunnerId = mRunnerIds[3];
+                if (homeRunnerId != RUNNER_NONE)
                 {
-                    mControlPlayers[num].SetRunPhase(mWaitPositions[num]);
+                    mControlPlayers[homeRunnerId].SetRunPhase(mWaitPositions[homeRunnerId]);
                 }
                 AddRunner(1, true);
                 mRunCount--;
@@ -961,8 +961,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             {
                 if (mRunnerIds[i] != RUNNER_NONE)
                 {
-                    int num = (i + 1) % mRunnerIds.Length;
-                    mControlPlayers[mRunnerIds[i]].SetRunPhase(mBaseballPlaceInfo.mBasePos[num]);
+                    int nextBase = (i + 1) % mRunnerIds.Length;
+                    mControlPlayers[mRunnerIds[i]].SetRunPhase(mBaseballPlaceInfo.mBasePos[nextBase]);
                 }
             }
             mRunCheckTimer = 0f;

@@ -287,13 +287,13 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				var baseObj = mGoalItems[type];
 				if (baseObj != null)
 				{
-					var obj = GameObject.Instantiate(baseObj);
-					if (obj != null)
+					var goalObj = GameObject.Instantiate(baseObj);
+					if (goalObj != null)
 					{
-						obj.transform.SetParent(mGoalParent);
-						obj.transform.position = placeBase.mPosition;
+						goalObj.transform.SetParent(mGoalParent);
+						goalObj.transform.position = placeBase.mPosition;
 
-						var goal = obj.GetComponent<BaseballGoalAttachScript>();
+						var goal = goalObj.GetComponent<BaseballGoalAttachScript>();
 						if (goal != null)
 						{
 							// 深度計算
@@ -303,12 +303,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 						if (placeBase.mChangeRot)
 						{
-							obj.transform.rotation = Quaternion.Euler(0.0f, placeBase.mRotationY, 0.0f);
+							goalObj.transform.rotation = Quaternion.Euler(0.0f, placeBase.mRotationY, 0.0f);
 						}
 						else
 						{
 							// Without an explicit rotation the target faces the world origin.
-							obj.transform.LookAt(Vector3.zero);
+							goalObj.transform.LookAt(Vector3.zero);
 						}
 
 						if( placeBase.mChangeScale && goal != null)
@@ -622,25 +622,25 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 					if (kickId >= 0)
 					{
 						var kIckData = mBaseballPlaceInfo.mKickDatas[kickId];
-						var flag = true;
+						var isValid = true;
 						if (mControlPlayer != null)
 						{
 							// A kick whose card rarity exceeds the player's is still listed but
 							// shown disabled.
 							if (kIckData.mCardRarity > mControlPlayer.Param.rarity)
 							{
-								flag = false;
+								isValid = false;
 							}
 						}
 
-						if (flag && !check)
+						if (isValid && !check)
 						{
 							// 無効化されていないキックを初期化
 							mKickIndex = kicKValid.Count;
 							check = true;
 						}
 
-						kicKValid.Add(flag);
+						kicKValid.Add(isValid);
 						kicKText.Add(mBaseballPlaceInfo.mKickDatas[kickId].mName);
 						kickIconTypes.Add(GetKickIconType(mBaseballPlaceInfo.mKickDatas[kickId]));
 					}

@@ -115,10 +115,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
             // quick pickups can overlap without creating new objects.
             for (int i = 0; i < 4; i++)
             {
-                GameObject obj = TrainingObjectSetup.InstantiateObject(ResourceInfo.Training.Practice.EffTrainingItem02().path);
-                obj.transform.SetParent(mControlPlayer.transform);
-                obj.transform.localPosition = Vector3.zero;
-                mReceiveEffect.Add(new GameMgrTrnDribbleSpeedDribble.ReceiveEffect(obj));
+                GameObject effectObj = TrainingObjectSetup.InstantiateObject(ResourceInfo.Training.Practice.EffTrainingItem02().path);
+                effectObj.transform.SetParent(mControlPlayer.transform);
+                effectObj.transform.localPosition = Vector3.zero;
+                mReceiveEffect.Add(new GameMgrTrnDribbleSpeedDribble.ReceiveEffect(effectObj));
             }
 
             gameMgr.trainingUI.SetTimeLimit(gameMgr.trainingInputParam.timeCondition);
@@ -892,10 +892,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
             // the same way.
             for (int i = 0; i < RECEIVE_EFFECT_NUM; i++)
             {
-                GameObject obj = TrainingObjectSetup.InstantiateObject(ResourceInfo.Training.Practice.EffTrainingItem02().path);
-                obj.transform.SetParent(mControlPlayer.transform);
-                obj.transform.localPosition = Vector3.zero;
-                mReceiveEffect.Add(new ReceiveEffect(obj));
+                GameObject effectObj = TrainingObjectSetup.InstantiateObject(ResourceInfo.Training.Practice.EffTrainingItem02().path);
+                effectObj.transform.SetParent(mControlPlayer.transform);
+                effectObj.transform.localPosition = Vector3.zero;
+                mReceiveEffect.Add(new ReceiveEffect(effectObj));
             }
 
             gameMgr.trainingUI.SetTimeLimit(gameMgr.trainingInputParam.timeCondition);

@@ -427,18 +427,18 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 		/// panelNum[1].
 		/// </summary>
 		public int CurrentNum() {
-			int num = 0;
+			int panelCount = 0;
 			int step1 = mKickTargetPlaceInfo.panelStep[1];
 			int step2 = mKickTargetPlaceInfo.panelStep[2];
 
 			if (step2 != 0 && step2 <= mKickCount) {
-				num = mKickTargetPlaceInfo.panelNum[2];
+				panelCount = mKickTargetPlaceInfo.panelNum[2];
 			} else if (step1 != 0 && step1 <= mKickCount) {
-				num = mKickTargetPlaceInfo.panelNum[1];
+				panelCount = mKickTargetPlaceInfo.panelNum[1];
 			} else {
-				num = mKickTargetPlaceInfo.panelNum[0];
+				panelCount = mKickTargetPlaceInfo.panelNum[0];
 			}
-			return num;
+			return panelCount;
 		}
 
 	}
@@ -565,13 +565,13 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			for (int i = 0; i < 3; i++) {
 				otherTrainingPositions[i] = mNewKickTargetPlaceInfo.playerWaitingPositions[i];
 			}
-			int num = 0;
+			int memberNo = 0;
 			PlayerScript player = null;
-			// Team-0 players 1 onward go to the waiting spots, using index num, and the loop stops
+			// Team-0 players 1 onward go to the waiting spots, using index memberNo, and the loop stops
 			// at the first missing player. The array holds three spots, so indices 1 and 2 are
 			// reached and player 0 is not placed here.
-			while ((player = GetPlayerScr(PlayerManagerScript.TEAM0, ++num)) != null) {
-				player.transform.position = otherTrainingPositions[num];
+			while ((player = GetPlayerScr(PlayerManagerScript.TEAM0, ++memberNo)) != null) {
+				player.transform.position = otherTrainingPositions[memberNo];
 				gameMgr.PlMgrScr.SetKick_KickTargetTap(player.GetPlayerTm(), player.GetPlayerNo());
 			}
 		}
@@ -612,11 +612,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			bool flg = false;
 
 			for (int i = 0; i < hitCount; i++) {
-				int num = mKickTargetPanels.GetLastHitPanelIdxs(i);
-				if (num == mKickTargetPanels.GetMaxPointIndex()) {
+				int panelIdx = mKickTargetPanels.GetLastHitPanelIdxs(i);
+				if (panelIdx == mKickTargetPanels.GetMaxPointIndex()) {
 					flg = true;
 				}
-				int count = AddTechnicalPoint(mPlptss[num]);
+				int count = AddTechnicalPoint(mPlptss[panelIdx]);
 				totalCalcCount += count;
 				totalCount += count;
 			}
@@ -639,7 +639,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			}, mBallCounter.RemainingBalls>0 ? fade_out : false, isPlaySe);
 		}
 
-		protected override void PlayTelopNuki(int num, Action callback, bool fade_out = true) {
+		protected override void PlayTelopNuki(int hitCount, Action callback, bool fade_out = true) {
 			PlayTelopSuccess(callback, fade_out);
 		}
 
@@ -721,29 +721,29 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 
 		//--------------------------------------------------
 		void InitPanel() {
-			int num;
+			int panelCount;
 			int step1 = mKickTargetPlaceInfo.panelStep[1];
 			int step2 = mKickTargetPlaceInfo.panelStep[2];
 			if (step2 != 0 && step2 <= mKickCount) {
 				currentPanelPosition = 2;
-				num = mKickTargetPlaceInfo.panelNum[2];
+				panelCount = mKickTargetPlaceInfo.panelNum[2];
 			} else if (step1 != 0 && step1 <= mKickCount) {
 				currentPanelPosition = 1;
-				num = mKickTargetPlaceInfo.panelNum[1];
+				panelCount = mKickTargetPlaceInfo.panelNum[1];
 			} else {
 				currentPanelPosition = 0;
-				num = mKickTargetPlaceInfo.panelNum[0];
+				panelCount = mKickTargetPlaceInfo.panelNum[0];
 			}
 
-			mPoints = new int[num];
-			mPlptss = new PLPTS[num];
+			mPoints = new int[panelCount];
+			mPlptss = new PLPTS[panelCount];
 
 			// One panel chosen at random gets the stage's high score, and every other panel gets
 			// the low score.
-			int random = UnityEngine.Random.Range(0, num);
+			int random = UnityEngine.Random.Range(0, panelCount);
 
 			// ランダムで最大点を入れる
-			for (int i = 0; i < num; i++) {
+			for (int i = 0; i < panelCount; i++) {
 				if (i == random) {
 					mPoints[i] = mPointTable[0][(int)mNewKickTargetPlaceInfo.highScore[currentPanelPosition]];
 					mPlptss[i] = mPlptsTable[0][(int)mNewKickTargetPlaceInfo.highScore[currentPanelPosition]];
@@ -753,7 +753,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 				}
 
 			}
-			mKickTargetPanels.SetPanels(num, mPoints);
+			mKickTargetPanels.SetPanels(panelCount, mPoints);
 			mKickTargetPanels.Clear();
 		}
 

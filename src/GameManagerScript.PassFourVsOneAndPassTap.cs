@@ -259,13 +259,13 @@ public partial class GameManagerScript :Singleton<GameManagerScript> {
                 }
                 PlayerScript script = mControlPlayers[i];
                 Vector3 pos = script.transform.position;
-                Vector3 v = pos - basePos;
+                Vector3 offset = pos - basePos;
                 //角度
                 float angle = Vector2.Angle(
                                 new Vector2(baseDir.x, baseDir.z),
-                                new Vector2(v.x, v.z));
+                                new Vector2(offset.x, offset.z));
                 //その角度に伸びている線に対して
-                distanceSquare[i] = Mathf.Abs(v.magnitude * Mathf.Sin(angle * Mathf.Deg2Rad));
+                distanceSquare[i] = Mathf.Abs(offset.magnitude * Mathf.Sin(angle * Mathf.Deg2Rad));
             }
 
             // If every other slot stays at MaxValue, minNo remains 0, which can be the keeper
@@ -432,9 +432,9 @@ public partial class GameManagerScript :Singleton<GameManagerScript> {
 
 			//トレーニング用オブジェクトの配置
 			var prefab = ResourceManager.I.Load<UnityEngine.Object>(Soccer.Common.ResourceInfo.Training.Tap.TrnObject());
-			var go = ((GameObject)Instantiate(prefab)).transform;
-			Soccer.Common.TrainingObjectSetup.Setup(go.gameObject);
-			go.transform.SetParent(gameMgr.transform, false);
+			var trnObjTransform = ((GameObject)Instantiate(prefab)).transform;
+			Soccer.Common.TrainingObjectSetup.Setup(trnObjTransform.gameObject);
+			trnObjTransform.transform.SetParent(gameMgr.transform, false);
 
 			gameMgr.BallGo.transform.position = mTapPlaceInfo.areaPos;
 			gameMgr.CameraScr.SetTrainingCameraPhase(gameMgr.GameMatchModel.training.questTrainingCameraPlace, true);
@@ -443,7 +443,7 @@ public partial class GameManagerScript :Singleton<GameManagerScript> {
 			mControlPlayer = GetPlayerScr(PlayerManagerScript.TEAM0, 0);
 			mCatchPlayer = GetPlayerScr(PlayerManagerScript.TEAM0, 1);
 			SetRunEnableRange();
-			mPassTapStage = go.GetChild(0).GetComponent<PassTapStage>();
+			mPassTapStage = trnObjTransform.GetChild(0).GetComponent<PassTapStage>();
 			mPassTapStage.SetPlaceInfo(mTapPlaceInfo);
 
 			mCatchPlayerPosIndex = 0;

@@ -818,7 +818,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 break;
         }
 
-        Vector3 v3 = plScr01.transform.position;
+        Vector3 plPos = plScr01.transform.position;
 
         // Until the skill succeeds the player is kept on a narrow strip: x within ±1% of
         // ptcWIDTH_H and z between 18% and 70% of ptcHEIGHT_H. That keeps him heading straight
@@ -826,47 +826,47 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         // 70%.
         if (TutoActSklOk == false)
         {
-            if (v3.z > FieldScr.ptcHEIGHT_H * 0.7f)
+            if (plPos.z > FieldScr.ptcHEIGHT_H * 0.7f)
             {
-                v3.z = FieldScr.ptcHEIGHT_H * 0.7f;
+                plPos.z = FieldScr.ptcHEIGHT_H * 0.7f;
             }
-            else if (v3.z < FieldScr.ptcHEIGHT_H * 0.18f)
+            else if (plPos.z < FieldScr.ptcHEIGHT_H * 0.18f)
             {
-                v3.z = FieldScr.ptcHEIGHT_H * 0.18f;
+                plPos.z = FieldScr.ptcHEIGHT_H * 0.18f;
             }
 
-            if (v3.x > FieldScr.ptcWIDTH_H * 0.01f)
+            if (plPos.x > FieldScr.ptcWIDTH_H * 0.01f)
             {
-                v3.x = FieldScr.ptcWIDTH_H * 0.01f;
+                plPos.x = FieldScr.ptcWIDTH_H * 0.01f;
             }
-            else if (v3.x < FieldScr.ptcWIDTH_H * -0.01f)
+            else if (plPos.x < FieldScr.ptcWIDTH_H * -0.01f)
             {
-                v3.x = FieldScr.ptcWIDTH_H * -0.01f;
+                plPos.x = FieldScr.ptcWIDTH_H * -0.01f;
             }
         }
         else
         {
-            if (v3.z > FieldScr.ptcHEIGHT_H * 0.7f)
+            if (plPos.z > FieldScr.ptcHEIGHT_H * 0.7f)
             {
-                v3.z = FieldScr.ptcHEIGHT_H * 0.7f;
+                plPos.z = FieldScr.ptcHEIGHT_H * 0.7f;
             }
-            else if (v3.z < FieldScr.ptcHEIGHT_H * -0.5f)
+            else if (plPos.z < FieldScr.ptcHEIGHT_H * -0.5f)
             {
-                v3.z = FieldScr.ptcHEIGHT_H * -0.5f;
+                plPos.z = FieldScr.ptcHEIGHT_H * -0.5f;
             }
 
-            if (v3.x > FieldScr.ptcWIDTH_H * 0.35f)
+            if (plPos.x > FieldScr.ptcWIDTH_H * 0.35f)
             {
-                v3.x = FieldScr.ptcWIDTH_H * 0.35f;
+                plPos.x = FieldScr.ptcWIDTH_H * 0.35f;
             }
-            else if (v3.x < FieldScr.ptcWIDTH_H * -0.35f)
+            else if (plPos.x < FieldScr.ptcWIDTH_H * -0.35f)
             {
-                v3.x = FieldScr.ptcWIDTH_H * -0.35f;
+                plPos.x = FieldScr.ptcWIDTH_H * -0.35f;
             }
         }
         // This is written every frame, so any movement outside the box is pulled back on the same
         // frame.
-        plScr01.transform.position = v3;
+        plScr01.transform.position = plPos;
 
         return retFlag;
     }

@@ -275,9 +275,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
       mKickTargetPanels.Clear();
     }
     //パネルの数からポイントを取得
-    public virtual int[] GetPanelPoint(int num) {
+    public virtual int[] GetPanelPoint(int panelCount) {
       int[] point = null;
-      switch (num) {
+      switch (panelCount) {
         case 2: point = mPointTable[0]; break;
         case 3: point = mPointTable[1]; break;
         case 4: point = mPointTable[2]; break;
@@ -288,9 +288,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
       return point;
     }
     //パネルの数から得点評価点テーブルを取得
-    public virtual PLPTS[] GetPlptsPoint(int num) {
+    public virtual PLPTS[] GetPlptsPoint(int panelCount) {
       PLPTS[] point = null;
-      switch (num) {
+      switch (panelCount) {
         case 2: point = mPlptsTable[0]; break;
         case 3: point = mPlptsTable[1]; break;
         case 4: point = mPlptsTable[2]; break;

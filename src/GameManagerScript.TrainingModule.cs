@@ -349,17 +349,17 @@ public partial class GameManagerScript
                 int index = 0;
                 foreach ( var effect in dic.Value )
                 {
-                    // Every effect of a banner is queued with count 2 except the second one (index
+                    // Every effect of a banner is queued with depth 2 except the second one (index
                     // 1), which gets 0.
-                    int num = 2;
+                    int depth = 2;
 
                     // Finsh  panel_finish
                     if ( index == 1 )
                     {
-                        num = 0;
+                        depth = 0;
                     }
 
-                    effects.Add( new EffectUIManager.EffectUIDataFromAssetBundle( effect, num, num: 1 ) );
+                    effects.Add( new EffectUIManager.EffectUIDataFromAssetBundle( effect, depth, num: 1 ) );
                     index++;
                 }
             }
@@ -1001,8 +1001,8 @@ public partial class GameManagerScript
             var bg = Instantiate(Singleton<ResourceManager>.I.Load<GameObject>(Soccer.Common.ResourceInfo.Training.UI.TrainingResultBg()));
             bg.transform.SetParent( Singleton<UIManager>.I.UIParent.transform );
 
-            var       obj = Instantiate(Singleton<ResourceManager>.I.Load<GameObject>(Soccer.Common.ResourceInfo.Training.UI.TrainingResultScore()));
-            TrainingResultScore score = obj.GetComponent<TrainingResultScore>();
+            var       scoreObj = Instantiate(Singleton<ResourceManager>.I.Load<GameObject>(Soccer.Common.ResourceInfo.Training.UI.TrainingResultScore()));
+            TrainingResultScore score = scoreObj.GetComponent<TrainingResultScore>();
             score.AddDestroyObject( bg );
             // The score shown is clamped to 0 to 999999; the new-record check below uses the
             // unclamped value.
@@ -1128,15 +1128,15 @@ public partial class GameManagerScript
         /// </summary>
         /// <param name="callback"> コールバック </param>
         /// <param name="fade_out"> フェードアウトするか </param>
-        protected virtual void PlayTelopNuki( int num, System.Action callback, bool fade_out = true )
+        protected virtual void PlayTelopNuki( int hitCount, System.Action callback, bool fade_out = true )
         {
             ModelUIManager.ModelType type;
             // Counts other than 3 and 4 all show the Nuki2 banner.
-            if (num == 3)
+            if (hitCount == 3)
             {
                 type = ModelUIManager.ModelType.Nuki3;
             }
-            else if (num == 4)
+            else if (hitCount == 4)
             {
                 type = ModelUIManager.ModelType.Nuki4;
             }

@@ -424,9 +424,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				// whose notice value equals the full starting time.
 				this.gameMgr.trainingOutputParam.SetStartTime(this.mTimer.remainTotalSeconds);
 			}
-			GameObject gameObject = new GameObject("PointEffectManager");
-			gameObject.transform.SetParent(this.gameMgr.transform);
-			this.mPointEffectManager = gameObject.AddComponent<PointEffectManager>();
+			GameObject effectManagerGo = new GameObject("PointEffectManager");
+			effectManagerGo.transform.SetParent(this.gameMgr.transform);
+			this.mPointEffectManager = effectManagerGo.AddComponent<PointEffectManager>();
 			this.mPointEffectManager.Init(this.gameMgr.CameraScr.GetComponent<Camera>(), this.gameMgr.PlMgrScr.GetIconRootGo(), this.GetMulSeCount(), this.GetBonusSeType());
 			GameMatchModel.Param matchModel = this.gameMgr.GameMatchModel;
 			this.SetupEnablePlayer();
@@ -539,12 +539,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				this.mTimer.UpdateTime();
 				this.gameMgr.trainingUI.SetTimeLimit(this.mTimer.remainTime);
 				this.gameMgr.trainingOutputParam.remainTime = this.mTimer.remainTotalSeconds;
-				int num = this.mTimer.CheckNotice();
+				int noticeSeconds = this.mTimer.CheckNotice();
 				// A notice of zero or less means no banner is due this frame; a notice equal to
 				// the start time is skipped so the drill does not open with a countdown banner.
-				if (num > 0 && this.gameMgr.trainingOutputParam.startTime != num)
+				if (noticeSeconds > 0 && this.gameMgr.trainingOutputParam.startTime != noticeSeconds)
 				{
-					this.PlayTelopNokori(num, null);
+					this.PlayTelopNokori(noticeSeconds, null);
 				}
 			}
 		}
@@ -791,51 +791,51 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			{
 				this.gameMgr.StadiumScr = stadiumScr;
 				this.gameMgr.StadiumScr.StadiumReset(false);
-				Transform transform = this.gameMgr.FieldGo.transform.FindChild("GoalTeam0");
+				Transform goalTransform = this.gameMgr.FieldGo.transform.FindChild("GoalTeam0");
 				// A goal that is not found is skipped and its GoalScr entry is left as it was, so
 				// a field without a goal for one team still loads.
-				if (transform)
+				if (goalTransform)
 				{
-					this.gameMgr.GoalScr[0] = transform.GetComponentInChildren<GoalScript>();
+					this.gameMgr.GoalScr[0] = goalTransform.GetComponentInChildren<GoalScript>();
 				}
-				transform = this.gameMgr.FieldGo.transform.FindChild("GoalTeam1");
-				if (transform)
+				goalTransform = this.gameMgr.FieldGo.transform.FindChild("GoalTeam1");
+				if (goalTransform)
 				{
-					this.gameMgr.GoalScr[1] = transform.GetComponentInChildren<GoalScript>();
+					this.gameMgr.GoalScr[1] = goalTransform.GetComponentInChildren<GoalScript>();
 				}
 				this.LoadChrModels(this.gameMgr.GameMatchModel.training.questTrainingSet.EnemyPersonNum, delegate
 				{
 					this.gameMgr.PlMgrScr.SetActionSkillOmenEffects(this.gameMgr.LoadModelActionSkillOmenEffects());
-					int num = 0;
+					int galleryIndex = 0;
 					GameObject prefab = Singleton<Soccer.Common.ResourceManager>.I.Load<GameObject>(ResourceInfo.Training.Common.GalleryWord());
 					QuestTrainingGalleryPlaceModel.Param questTrainingGalleryPlace = this.gameMgr.GameMatchModel.training.questTrainingGalleryPlace;
 					for (int i = 0; i < PlayerManagerScript.TEAM_NUM; i++)
 					{
-						// num2 counts only enabled players within the team, so the models get
-						// consecutive indices even when some slots are empty. num is shared across
+						// loadNumber counts only enabled players within the team, so the models get
+						// consecutive indices even when some slots are empty. galleryIndex is shared across
 						// both teams but only grows for team 0.
-						int num2 = 0;
+						int loadNumber = 0;
 						for (int j = 0; j < PlayerManagerScript.TEAM_PLAYER_NUM; j++)
 						{
 							if (this.mUsePlayers[i][j])
 							{
-								this.CreateTrnPlayerModel(i, j, num2);
-								num2++;
+								this.CreateTrnPlayerModel(i, j, loadNumber);
+								loadNumber++;
 							}
-							else if (i == 0 && num < questTrainingGalleryPlace.UseGalleryNum)
+							else if (i == 0 && galleryIndex < questTrainingGalleryPlace.UseGalleryNum)
 							{
-								bool blend = num < questTrainingGalleryPlace.RankCGallayNum;
-								GalleryScript galleryScript = this.CreateTrnNpcModel(num, i, j, questTrainingGalleryPlace, blend);
-								GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(prefab);
-								GalleryWord component = gameObject.GetComponent<GalleryWord>();
-								component.Init(galleryScript, this.gameMgr.GameMatchModel.training.questTrainingGalleryWord.PopStartTime, this.gameMgr.GameMatchModel.training.questTrainingGalleryWord.PopTime);
-								component.transform.SetParent(this.gameMgr.GameUIParent.transform);
+								bool blend = galleryIndex < questTrainingGalleryPlace.RankCGallayNum;
+								GalleryScript galleryScript = this.CreateTrnNpcModel(galleryIndex, i, j, questTrainingGalleryPlace, blend);
+								GameObject galleryWordGo = UnityEngine.Object.Instantiate<GameObject>(prefab);
+								GalleryWord galleryWord = galleryWordGo.GetComponent<GalleryWord>();
+								galleryWord.Init(galleryScript, this.gameMgr.GameMatchModel.training.questTrainingGalleryWord.PopStartTime, this.gameMgr.GameMatchModel.training.questTrainingGalleryWord.PopTime);
+								galleryWord.transform.SetParent(this.gameMgr.GameUIParent.transform);
 								// The spectator word bubble is placed first among the UI children
 								// so it draws behind the rest of the game UI.
-								component.transform.SetSiblingIndex(0);
-								component.transform.localScale = Vector3.one;
-								this.gameMgr.trainingGallery.AddGalleryObject(galleryScript, component);
-								num++;
+								galleryWord.transform.SetSiblingIndex(0);
+								galleryWord.transform.localScale = Vector3.one;
+								this.gameMgr.trainingGallery.AddGalleryObject(galleryScript, galleryWord);
+								galleryIndex++;
 							}
 						}
 					}

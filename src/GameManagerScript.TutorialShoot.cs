@@ -34,14 +34,14 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
         public static int GetTeamBitmap(System.Collections.Generic.List<MtcChgDataClass> datas)
         {
-            int num = 0;
+            int bitmap = 0;
             foreach (MtcChgDataClass current in datas)
             {
                 // Each team number sets one bit. Team 0 gives 1 and team 1 gives 2, so both teams
                 // give 3. The & 31 keeps the shift within an int.
-                num |= 1 << (current.chgTeamNo & 31);
+                bitmap |= 1 << (current.chgTeamNo & 31);
             }
-            return num;
+            return bitmap;
         }
 
         public static string GetTeamName(System.Collections.Generic.List<MtcChgDataClass> datas, int teamNo)
@@ -59,28 +59,28 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
         public static string[] GetTeamPlayerNames(System.Collections.Generic.List<MtcChgDataClass> datas, int teamNo, bool isOld)
         {
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
             foreach (MtcChgDataClass current in datas)
             {
                 if (current.chgTeamNo == teamNo)
                 {
-                    list.Add(isOld ? current.chgOldPlName : current.chgNewPlName);
+                    names.Add(isOld ? current.chgOldPlName : current.chgNewPlName);
                 }
             }
-            return list.ToArray();
+            return names.ToArray();
         }
 
         public static int[] GetTeamPlayerCategories(System.Collections.Generic.List<MtcChgDataClass> datas, int teamNo, bool isOld)
         {
-            System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+            System.Collections.Generic.List<int> categories = new System.Collections.Generic.List<int>();
             foreach (MtcChgDataClass current in datas)
             {
                 if (current.chgTeamNo == teamNo)
                 {
-                    list.Add(isOld ? current.chgOldPlCategory : current.chgNewPlCategory);
+                    categories.Add(isOld ? current.chgOldPlCategory : current.chgNewPlCategory);
                 }
             }
-            return list.ToArray();
+            return categories.ToArray();
         }
     }
 
@@ -120,7 +120,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
     private bool TutoPhase_PuniOpe()
     {
-        bool flag = false;
+        bool isDone = false;
         PlayerScript playerScr = this.PlMgrScr.GetPlayerScr(0, 1);
         switch (this.TutoPhase2)
         {
@@ -256,7 +256,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             case 6:
                 if (this.FadeStepIsOutFix())
                 {
-                    flag = true;
+                    isDone = true;
                     this.TutoPhase2 = 0;
                     this.PuniconScr.SetFlkMarkOff(false);
                     this.PlMgrScr.SetStmAllTimeMax(false);
@@ -287,7 +287,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             position.x = this.FieldScr.ptcWIDTH_H * -0.35f;
         }
         playerScr.transform.position = position;
-        return flag;
+        return isDone;
     }
 
     private void TutoPhase_Shoot()
@@ -312,10 +312,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
     private bool TutoPhase_ShootExp()
     {
-        bool flag = false;
+        bool isDone = false;
         PlayerScript playerScr = this.PlMgrScr.GetPlayerScr(0, 1);
-        UnityEngine.GameObject playerGo = this.PlMgrScr.GetPlayerGo(1, 0);
-        PlayerScript playerScr2 = this.PlMgrScr.GetPlayerScr(1, 0);
+        UnityEngine.GameObject keeperGo = this.PlMgrScr.GetPlayerGo(1, 0);
+        PlayerScript keeperScr = this.PlMgrScr.GetPlayerScr(1, 0);
         switch (this.TutoPhase2)
         {
             case 0:
@@ -333,10 +333,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                     this.TutoDlgCbFlag = true;
                 });
                 playerScr.transform.position = new UnityEngine.Vector3(0f, 0f, this.FieldScr.ptcHEIGHT_H * 0.35f);
-                playerGo.SetActive(true);
+                keeperGo.SetActive(true);
                 // The goalkeeper of team 1 is placed almost on the far line (0.9999 of the
                 // half-height) and made active.
-                playerScr2.transform.position = new UnityEngine.Vector3(0f, 0f, this.FieldScr.ptcHEIGHT_H * 0.9999f);
+                keeperScr.transform.position = new UnityEngine.Vector3(0f, 0f, this.FieldScr.ptcHEIGHT_H * 0.9999f);
                 this.PlMgrScr.ToPl_SetCtrlTrDisable(0, 1, true);
                 this.PlMgrScr.ToPl_SetKickDisable(0, 1, true);
                 this.PlMgrScr.ToPl_SetInGameFlag(0, 1, true);
@@ -374,7 +374,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                     UI_TutoInGameWindow.SetMessage(0);
                     UI_TutoInGameWindow.SetOptIsTapDelay(true, 1f);
                     this.TutoDlgCbFlag = false;
-                    UI_TutoInGameWindow.SetEndWindowCallback(delegate(int num)
+                    UI_TutoInGameWindow.SetEndWindowCallback(delegate(int messageId)
                     {
                         this.TutoDlgCbFlag = true;
                         UI_TutoInGameWindow.SetEndWindowCallback(null);
@@ -402,15 +402,15 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 }
                 break;
         }
-        return flag;
+        return isDone;
     }
 
     private bool TutoPhase_ShootOpe()
     {
-        bool flag = false;
+        bool isDone = false;
         PlayerScript playerScr = this.PlMgrScr.GetPlayerScr(0, 1);
-        UnityEngine.GameObject playerGo = this.PlMgrScr.GetPlayerGo(1, 0);
-        PlayerScript playerScr2 = this.PlMgrScr.GetPlayerScr(1, 0);
+        UnityEngine.GameObject keeperGo = this.PlMgrScr.GetPlayerGo(1, 0);
+        PlayerScript keeperScr = this.PlMgrScr.GetPlayerScr(1, 0);
         switch (this.TutoPhase2)
         {
             case 0:
@@ -418,8 +418,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 this.TutoPlayerPosOut();
                 this.TutoPlayerOtherInit();
                 playerScr.transform.position = new UnityEngine.Vector3(0f, 0f, this.FieldScr.ptcHEIGHT_H * 0.98f);
-                playerGo.SetActive(true);
-                playerScr2.transform.position = new UnityEngine.Vector3(0f, 0f, this.FieldScr.ptcHEIGHT_H * 0.9999f);
+                keeperGo.SetActive(true);
+                keeperScr.transform.position = new UnityEngine.Vector3(0f, 0f, this.FieldScr.ptcHEIGHT_H * 0.9999f);
                 this.PlMgrScr.ToPl_SetCtrlTrDisable(0, 1, true);
                 this.PlMgrScr.ToPl_SetKickDisable(0, 1, true);
                 this.PlMgrScr.ToPl_SetInGameFlag(0, 1, false);
@@ -653,9 +653,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                     this.TutoShoot_BallErTimer -= UnityEngine.Time.deltaTime;
                     if (this.TutoShoot_BallErTimer < 0f)
                     {
-                        UnityEngine.GameObject gameObject = this.InstantiateObject(AssetBundleManager.InGame.EffBallLostPath());
-                        gameObject.transform.position = this.BallScr.transform.position;
-                        UnityEngine.Object.Destroy(gameObject, 1f);
+                        UnityEngine.GameObject lostEffect = this.InstantiateObject(AssetBundleManager.InGame.EffBallLostPath());
+                        lostEffect.transform.position = this.BallScr.transform.position;
+                        UnityEngine.Object.Destroy(lostEffect, 1f);
                         this.BallGo.SetActive(false);
                         this.BallScr.shotFlag = false;
                     }
@@ -672,7 +672,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             case 7:
                 if (this.FadeStepIsOutFix())
                 {
-                    flag = true;
+                    isDone = true;
                     this.TutoPhase2 = 0;
                     this.PlIconGo.SetActive(false);
                     this.PlMgrScr.ToPl_SetVKickDisable(0, 1, false);
@@ -699,7 +699,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             position.x = this.FieldScr.ptcWIDTH_H * -0.35f;
         }
         playerScr.transform.position = position;
-        return flag;
+        return isDone;
     }
 
     private bool TutoPhase_ShootOpe_ShootCk()
@@ -708,10 +708,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         // A new kick is detected only when the kick-info id differs from the last one seen. Step 0
         // of TutoPhase_ShootOpe stores the current id first, so no kick made before the drill is
         // counted.
-        int num = this.PlMgrScr.BkInfo_GetBKInfoId();
-        if (num != this.TutoKickInfoId)
+        int kickInfoId = this.PlMgrScr.BkInfo_GetBKInfoId();
+        if (kickInfoId != this.TutoKickInfoId)
         {
-            this.TutoKickInfoId = num;
+            this.TutoKickInfoId = kickInfoId;
             this.TutoTmpMsg = this.TutoPhase_ShootOpe_KickMsg();
             // The fourth counted kick, weak and strong together, ends the drill whatever its kind.
             // Its message replaces the per-kick message, and TutoShoot_EndFlag sends the flow to
@@ -754,18 +754,18 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     {
         string result = null;
         BallKickInfoData ballKickInfo = this.PlMgrScr.GetBallKickInfo();
-        int num = 0;
+        int kickKind = 0;
         // The kick kind comes only from contrastFlag. False counts as a weak flick and raises
         // TutoKickWkCtr, and true counts as a strong flick and raises TutoKickSkCtr.
         if (!ballKickInfo.contrastFlag)
         {
-            num = 0;
+            kickKind = 0;
         }
         else
         {
-            num = 1;
+            kickKind = 1;
         }
-        switch (num)
+        switch (kickKind)
         {
             // A null result means no message is shown. Sub-step 102 then skips the dialog wait
             // (103) and goes straight to waiting for the ball reset (104).

@@ -207,31 +207,31 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             // panelNum[2] panels take over, then panelStep[1] for panelNum[1]; a step of 0
             // disables that stage. Example: steps {_,5,10} give panelNum[0] for kicks 0-4, [1] for
             // 5-9 and [2] from 10.
-            int num = 0;
+            int panelCount = 0;
             int secondStep = mVolleyKickTargetPlaceInfo.panelStep[1];
             int forthStep = mVolleyKickTargetPlaceInfo.panelStep[2];
             if(forthStep != 0 && forthStep <= mKickCount)
             {
-                num = mVolleyKickTargetPlaceInfo.panelNum[2];
+                panelCount = mVolleyKickTargetPlaceInfo.panelNum[2];
             }
             else if(secondStep != 0 && secondStep <= mKickCount)
             {
-                num = mVolleyKickTargetPlaceInfo.panelNum[1];
+                panelCount = mVolleyKickTargetPlaceInfo.panelNum[1];
             }
             else
             {
-                num = mVolleyKickTargetPlaceInfo.panelNum[0];
+                panelCount = mVolleyKickTargetPlaceInfo.panelNum[0];
             }
             
-            // num has to be 2, 3, 4, 6, 9 or 12; any other value returns null arrays and the swap
+            // panelCount has to be 2, 3, 4, 6, 9 or 12; any other value returns null arrays and the swap
             // loop below would fail.
-            mPoints = GetPanelPoint(num);
-            mPlptss = GetPlptsPoint(num);
+            mPoints = GetPanelPoint(panelCount);
+            mPlptss = GetPlptsPoint(panelCount);
             
 			//ポイント入れ替えて適当にする
 			for(int idx = 0; 50 > idx; ++idx){
-				int idxA = Random.Range(0, num);
-				int idxB = Random.Range(0, num);
+				int idxA = Random.Range(0, panelCount);
+				int idxB = Random.Range(0, panelCount);
 				
                 // GetPanelPoint returns the shared table row, so this shuffle also reorders
                 // mPointTable itself; the order carries over between layouts.
@@ -244,16 +244,16 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 mPlptss[idxB] = tmpPlpts;
 			}
             
-            mKickTargetPanels.SetPanels(num ,mPoints);
+            mKickTargetPanels.SetPanels(panelCount ,mPoints);
             mKickTargetPanels.Clear();
         }
         
         /// <summary>
         /// Maps a panel count to its row in mPointTable; counts outside the table give null.
         /// </summary>
-        public int[] GetPanelPoint(int num){
+        public int[] GetPanelPoint(int panelCount){
             int[] points = null;
-            switch(num)
+            switch(panelCount)
             {
                 case 2:
                     points = mPointTable[0];
@@ -279,9 +279,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             return points;
         }
         
-        public PLPTS[] GetPlptsPoint(int num){
+        public PLPTS[] GetPlptsPoint(int panelCount){
             PLPTS[] plpts = null;
-            switch(num)
+            switch(panelCount)
             {
                 case 2:
                     plpts = mPlptsTable[0];

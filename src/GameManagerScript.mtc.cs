@@ -617,13 +617,13 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 		//プレイヤーチェンジのクールタイム
 		if(MtcEmChgTime > 0f) MtcEmChgTime -= Time.deltaTime;
 
-		bool qb1;
+		bool isPause;
 		// 残り時間がゼロになっているかどうか
-		var isTimeOver = MtcMoveCheckGameTime(isPause : out qb1);
+		var isTimeOver = MtcMoveCheckGameTime(isPause : out isPause);
 		// When time is over, play still continues until the ball holder kicks (after more than 3
 		// seconds in play) or until MtcTimerOverVlCtr reaches 4. While a demo stop is active, only
 		// the line-out path below can end the match.
-		if(isTimeOver && qb1){
+		if(isTimeOver && isPause){
 			MtcIsTimeOver = true;
 			if(!DemoStopActive){
 				if(PlMgrScr.IsBallKeepAndKickPlayer() && MtcInPlayTimer > 3f){
@@ -674,17 +674,17 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 		// The post-hit value is read and cleared before use, so the sound plays once per hit. A
 		// value of 2 or 3 also picks which side's audience reaction to trigger.
 		if (bScr.isGoalPostHitSnd != 0) {
-			var t = bScr.isGoalPostHitSnd;
+			var postHitSide = bScr.isGoalPostHitSnd;
 			bScr.isGoalPostHitSnd = 0;
 
 			Singleton<SoundUtil>.I.CallSysSE_Hit_GoalBar();
-			if (t == 2) {
+			if (postHitSide == 2) {
 				this.SetRealCondition_PlShNG_Hit();
 				this.AudienceCtrl_Set(
 					isHome: true,
 					trg: AudienceControlScript.TRGEVENT.ENM_HIT_GOALPOST,
 					plGo: null);
-			} else if (t == 3) {
+			} else if (postHitSide == 3) {
 				this.SetRealCondition_EmShNG_Hit();
 				this.AudienceCtrl_Set(
 					isHome: true,

@@ -67,8 +67,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			comboUI.AddValue((int)KEY_PLPTS.CORNER, FORMAT_CORNER, 0);
 
 			// 組み立て位置の生成
-			UnityEngine.Object obj = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(ResourceInfo.Training.SetPlay.PKChallengePosition());
-			mTrnPosRoot = ((GameObject)UnityEngine.Object.Instantiate(obj)).transform;
+			UnityEngine.Object prefab = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(ResourceInfo.Training.SetPlay.PKChallengePosition());
+			mTrnPosRoot = ((GameObject)UnityEngine.Object.Instantiate(prefab)).transform;
 			mTrnPosRoot.parent = gameMgr.transform;
 			mPlayerPosRoot = mTrnPosRoot.FindChild("Player");
 
@@ -82,8 +82,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 										   0f,
 										   INIT_BALL_POSITION.z - 2.5f);
 
-			obj = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(ResourceInfo.Training.Common.GoalObject());
-			GameObject go = (GameObject)UnityEngine.Object.Instantiate(obj);
+			prefab = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(ResourceInfo.Training.Common.GoalObject());
+			GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
 			go.transform.SetParent(gameMgr.transform);
 			mGoalTarget = go.GetComponent<Training.GoalTarget>();
 			mGoalTargetMarker = go.GetComponent<Training.GoalTargetMark>();

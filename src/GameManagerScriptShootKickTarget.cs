@@ -110,8 +110,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			comboUI.AddValue(KEY_NUKI4, FORMAT_NUKI4, 0);
 
 			// キックターゲット
-			UnityEngine.Object obj = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(kickTargetInfo);
-			Transform kickTargetTransform = ((GameObject)UnityEngine.Object.Instantiate(obj)).transform;
+			UnityEngine.Object prefab = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(kickTargetInfo);
+			Transform kickTargetTransform = ((GameObject)UnityEngine.Object.Instantiate(prefab)).transform;
 			TrainingObjectSetup.Setup(kickTargetTransform.gameObject);
 			kickTargetTransform.SetParent(gameMgr.transform);
 
@@ -122,14 +122,14 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			mCheckLines = _checkLine.GetComponentsInChildren<PassCheckPoint>();
 
 			// パネル位置、キック速度を変更する
-			obj = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(ResourceInfo.Training.Shoot.KickTargetParam());
-			Transform _params = ((GameObject)UnityEngine.Object.Instantiate(obj)).transform;
+			prefab = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(ResourceInfo.Training.Shoot.KickTargetParam());
+			Transform _params = ((GameObject)UnityEngine.Object.Instantiate(prefab)).transform;
 			TrainingObjectSetup.Setup(_params.gameObject);
 			_params.SetParent(gameMgr.transform);
 
 			// ゴールターゲット
-			obj = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(ResourceInfo.Training.Common.GoalObject());
-			GameObject go = (GameObject)UnityEngine.Object.Instantiate(obj);
+			prefab = Singleton<ResourceManager>.I.Load<UnityEngine.Object>(ResourceInfo.Training.Common.GoalObject());
+			GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
 			go.transform.SetParent(gameMgr.transform);
 			mGoalTarget = go.GetComponent<Training.GoalTarget>();
 			mGoalTargetMarker = go.GetComponent<Training.GoalTargetMark>();

@@ -127,10 +127,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			
             // ディフェンス設定の作成
             ResourceInfo asset = ResourceInfo.Training.Defense.TackleDiffSettings();
-            Object obj = ResourceManager.I.Load<Object>(asset);
+            Object prefab = ResourceManager.I.Load<Object>(asset);
 
             // 操作
-            Transform tfOperating = (Object.Instantiate(obj) as GameObject).transform;
+            Transform tfOperating = (Object.Instantiate(prefab) as GameObject).transform;
             // The settings object is parented to the manager so it lives in the manager's
             // hierarchy.
             tfOperating.parent = gameMgr.transform;
