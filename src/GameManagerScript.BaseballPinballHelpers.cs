@@ -870,8 +870,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			// Only the first batter to complete the cycle across the order gets the attribute.
 			if (!mTeamCyclehit)
 			{
-				var flag = IsCyclehit();
-				if (flag)
+				if (IsCyclehit())
 				{
 					// サイクルヒット
 					mResultBaseball.attribute = (int)ResultAttribute.RESULT_ATTRIBUTE_BB_CYCLE_ATTACK;

@@ -663,8 +663,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			// mPhase1 doubles as a request-sent flag: once it leaves 0 this method returns at
 			// once, so the retire request is sent only once even though OnUpdate calls it every
 			// frame.
-			int phase = this.mPhase1;
-			if (phase != 0)
+			if (this.mPhase1 != 0)
 			{
 				return;
 			}
@@ -694,8 +693,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		{
 			// Same single-send guard as RequestRetire: only the first call with mPhase1 at 0 sends
 			// the clear request.
-			int phase = this.mPhase1;
-			if (phase != 0)
+			if (this.mPhase1 != 0)
 			{
 				return;
 			}
@@ -719,8 +717,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 		private void RequestTutorialResult()
 		{
-			int phase = this.mPhase1;
-			if (phase != 0)
+			if (this.mPhase1 != 0)
 			{
 				return;
 			}
