@@ -577,7 +577,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
         private void GameOpeningInit()
         {
-            SetPhase1(1, 0);
+            SetPhase1((int)OPENING_PHASE.PLAY, 0);
             gameMgr.StartCoroutine(BaseballOpening());
         }
 
@@ -645,7 +645,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             }
             PlayTelopPlayball(delegate()
             {
-                SetPhase1(2, 0);
+                SetPhase1((int)OPENING_PHASE.FINISH, 0);
             });
         }
 
@@ -693,7 +693,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                     mBaseballGameDialog.ShowStart();
                 }
                 mBaseballGameDialog.ShowUI();
-                SetPhase1(1, 0);
+                SetPhase1((int)IN_GAME_PHASE.GAME, 0);
             }
         }
 
@@ -713,7 +713,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 mControlPlayer.InGameOff();
                 SetPlRunSpeed(MOVE_SPEED_RUN);
                 mCameraMode = GameManagerScript.GameMgrTrnBaseballPinball.CAMERA_MODE.HIT;
-                SetPhase1(2, 0);
+                SetPhase1((int)IN_GAME_PHASE.JUDGE, 0);
             }
         }
 
@@ -731,7 +731,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 {
                     mGoalScore = baseballGoalScript.GetHitCount();
                     Singleton<SoundUtil>.I.CallSysSE_PanelBreak();
-                    SetPhase1(3, 0);
+                    SetPhase1((int)IN_GAME_PHASE.JUDGE_RESULT, 0);
                     break;
                 }
             }
@@ -740,7 +740,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 if (gameMgr.GetBallScr().moveVec.magnitude < 0.05f)
                 {
                     mGoalScore = CheckGoalAreaHit(mGoalScore);
-                    SetPhase1(3, 0);
+                    SetPhase1((int)IN_GAME_PHASE.JUDGE_RESULT, 0);
                 }
             }
         }
@@ -801,7 +801,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             UpdateResult();
             CalcTechPointBaseball(mResultBaseball, mControlPlayer);
             PlayJudgeSound();
-            SetPhase1(7, 0);
+            SetPhase1((int)IN_GAME_PHASE.WAIT, 0);
             // A home run waits MTC_CPU_CHG_STMN before running and sets mHrModelUIPlaying while
             // its telop shows, so UpdateHomeInModel does not show the score telop on top of it.
             // Other hits wait MTC_START_MUI_DISP_TIME. An out goes straight to the next batter
@@ -816,7 +816,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 }, false, false);
                 PlayWaitTime(delegate()
                 {
-                    SetPhase1(4, 0);
+                    SetPhase1((int)IN_GAME_PHASE.RUNNING, 0);
                 }, GameManagerScript.MTC_CPU_CHG_STMN);
             }
             else if (mGoalScore > 0)
@@ -824,7 +824,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 PlayTelopBaseball(mResultBaseball.resultBatter, null, false, true);
                 PlayWaitTime(delegate()
                 {
-                    SetPhase1(4, 0);
+                    SetPhase1((int)IN_GAME_PHASE.RUNNING, 0);
                 }, GameManagerScript.MTC_START_MUI_DISP_TIME);
             }
             else
@@ -880,7 +880,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             mRunEndTimer += Singleton<TimeManager>.I.DeltaTime3D;
             if (mRunEndTimer >= RunEndTime)
             {
-                SetPhase1(7, 0);
+                SetPhase1((int)IN_GAME_PHASE.WAIT, 0);
                 PlayFadeOut(delegate
                 {
                     gameMgr.trainingUI.HideSlideTechPoint();
@@ -1012,7 +1012,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             PlayerGamesetHide();
             if (gameMgr.IsFadeIn())
             {
-                SetPhase1(7, 0);
+                SetPhase1((int)IN_GAME_PHASE.WAIT, 0);
                 DisableInput();
                 PlayTelopBaseballGameset(delegate
                 {
@@ -1040,18 +1040,18 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         /// </summary>
         private void GameResultInit()
         {
-            SetPhase1(2, 0);
+            SetPhase1((int)GAME_RESULT_PHASE.WAIT, 0);
             gameMgr.FadeStepFadeIn();
             PlayScore(GetTotalTechnicalPoint(), delegate
             {
                 HideTelopResultRank();
-                SetPhase1(1, 0);
+                SetPhase1((int)GAME_RESULT_PHASE.FINISH, 0);
             });
         }
 
         private void GameResultFinish()
         {
-            SetPhase1(2, 0);
+            SetPhase1((int)GAME_RESULT_PHASE.WAIT, 0);
             FinishGame();
         }
 

@@ -113,7 +113,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
             mReceiveEffectIndex = 0;
             // This fills a pool of four pickup effects that ReceiveEffectStart cycles through, so
             // quick pickups can overlap without creating new objects.
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < RECEIVE_EFFECT_NUM; i++)
             {
                 GameObject effectObj = TrainingObjectSetup.InstantiateObject(ResourceInfo.Training.Practice.EffTrainingItem02().path);
                 effectObj.transform.SetParent(mControlPlayer.transform);
