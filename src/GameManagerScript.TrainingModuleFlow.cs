@@ -400,11 +400,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		{
 			this.gameMgr.FadeStepSet(1f, 0f, GameManagerScript.FADE_TIME, Color.black);
 			this.gameMgr.GameUIParent = GameObject.Find("GameUI_prefab");
-			foreach (Transform transform in this.gameMgr.GameUIParent.transform)
+			foreach (Transform child in this.gameMgr.GameUIParent.transform)
 			{
-				if (this.gameMgr.GameUIParent.transform != transform)
+				if (this.gameMgr.GameUIParent.transform != child)
 				{
-					transform.gameObject.SetActive(false);
+					child.gameObject.SetActive(false);
 				}
 			}
 			this.gameMgr.PlMgrScr.SetActSklEnableMode(true);
@@ -852,7 +852,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			{
 				if (enemyPlayers > 0)
 				{
-					Singleton<ChrModelManager>.I.LoadModels(delegate(bool success2)
+					Singleton<ChrModelManager>.I.LoadModels(delegate(bool enemySuccess)
 					{
 						onComplete.Invoke();
 					}, this.gameMgr.GameMainParent, this.gameMgr.ChrLoadDataMat[1], 1);

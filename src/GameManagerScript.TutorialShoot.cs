@@ -35,22 +35,22 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         public static int GetTeamBitmap(System.Collections.Generic.List<MtcChgDataClass> datas)
         {
             int bitmap = 0;
-            foreach (MtcChgDataClass current in datas)
+            foreach (MtcChgDataClass chgData in datas)
             {
                 // Each team number sets one bit. Team 0 gives 1 and team 1 gives 2, so both teams
                 // give 3. The & 31 keeps the shift within an int.
-                bitmap |= 1 << (current.chgTeamNo & 31);
+                bitmap |= 1 << (chgData.chgTeamNo & 31);
             }
             return bitmap;
         }
 
         public static string GetTeamName(System.Collections.Generic.List<MtcChgDataClass> datas, int teamNo)
         {
-            foreach (MtcChgDataClass current in datas)
+            foreach (MtcChgDataClass chgData in datas)
             {
-                if (current.chgTeamNo == teamNo)
+                if (chgData.chgTeamNo == teamNo)
                 {
-                    return current.chgTeamName;
+                    return chgData.chgTeamName;
                 }
             }
             // Returns an empty string when no record belongs to the team.
@@ -60,11 +60,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         public static string[] GetTeamPlayerNames(System.Collections.Generic.List<MtcChgDataClass> datas, int teamNo, bool isOld)
         {
             System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
-            foreach (MtcChgDataClass current in datas)
+            foreach (MtcChgDataClass chgData in datas)
             {
-                if (current.chgTeamNo == teamNo)
+                if (chgData.chgTeamNo == teamNo)
                 {
-                    names.Add(isOld ? current.chgOldPlName : current.chgNewPlName);
+                    names.Add(isOld ? chgData.chgOldPlName : chgData.chgNewPlName);
                 }
             }
             return names.ToArray();
@@ -73,11 +73,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         public static int[] GetTeamPlayerCategories(System.Collections.Generic.List<MtcChgDataClass> datas, int teamNo, bool isOld)
         {
             System.Collections.Generic.List<int> categories = new System.Collections.Generic.List<int>();
-            foreach (MtcChgDataClass current in datas)
+            foreach (MtcChgDataClass chgData in datas)
             {
-                if (current.chgTeamNo == teamNo)
+                if (chgData.chgTeamNo == teamNo)
                 {
-                    categories.Add(isOld ? current.chgOldPlCategory : current.chgNewPlCategory);
+                    categories.Add(isOld ? chgData.chgOldPlCategory : chgData.chgNewPlCategory);
                 }
             }
             return categories.ToArray();
