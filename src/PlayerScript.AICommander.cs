@@ -193,11 +193,11 @@ public partial class PlayerScript : MonoBehaviour
 				// the order is 3, 0, 1.
 				for (int zC = 1; zC < actionSkillInvocationList.Length; zC++)
 				{
-					int z3 = (afInvocationIndex + zC) % actionSkillInvocationList.Length;
-					if (actionSkillInvocationList[z3] != 0)
+					int nextIndex = (afInvocationIndex + zC) % actionSkillInvocationList.Length;
+					if (actionSkillInvocationList[nextIndex] != 0)
 					{
-						afInvocationIndex = z3;
-						afInvocationSkillId = actionSkillInvocationList[z3];
+						afInvocationIndex = nextIndex;
+						afInvocationSkillId = actionSkillInvocationList[nextIndex];
 						afLoopTimer = 1.0f;
 						passArrowOff();
 						passArrowOn(afInvocationSkillId);
@@ -266,9 +266,9 @@ public partial class PlayerScript : MonoBehaviour
 
 	public bool CheckPlayerGridArea(int playerGridArea)
 	{
-		int d = 0;
-		int d2 = 0;
-		bool skillOnCheckFlag = skillOnCheck_playerGridArea(playerGridArea, 0, ref d, ref d2);
+		int checkCount = 0;
+		int successCount = 0;
+		bool skillOnCheckFlag = skillOnCheck_playerGridArea(playerGridArea, 0, ref checkCount, ref successCount);
 		return skillOnCheckFlag;
 	}
 

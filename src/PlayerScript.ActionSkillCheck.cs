@@ -144,17 +144,17 @@ public partial class PlayerScript : MonoBehaviour
 
     bool emDribbleGoalCheck()
     {
-		bool flag = false;
+		bool isKeeperNear = false;
         
         PlayerScript player = PlMgrScr.GetBallKeepPlayerScr();
         // The check fires only when the ball keeper belongs to the targeted team and is within 3
         // units of this player on XZ.
         if (player != null && TargetTm == player.PlayerTm && ToOPlDistXZ[TargetTm, player.PlayerNo] < 3.0f)
         {
-			flag = true;
+			isKeeperNear = true;
         }
   
-		return (flag);
+		return (isKeeperNear);
     }
 
     // シューズの角度選択処理
@@ -628,24 +628,24 @@ public partial class PlayerScript : MonoBehaviour
     /** アクションスキルの発動条件のチェック処理 */
     public void ActionSkillCheck()
     {
-		bool flag = false;
+		bool isAnyInvoked = false;
 		
         ClearActionSkillInvocationCheckedList();
         
         if (Param.actionSkillList == null) Param.actionSkillList = new List<int>();
         if (Param.actionSkillLvList == null) Param.actionSkillLvList = new List<int>();
-        int num = Param.actionSkillList.Count;
+        int skillCount = Param.actionSkillList.Count;
         actionArrowRoutine();   // 攻撃方向が設定されているスキルの攻撃方向選択処理
 
         // ゲーム中に設定スキルが存在しないなら発動抑止
-        if (num == 0 || !actionSkillDisable)
+        if (skillCount == 0 || !actionSkillDisable)
         {
             return;
         }
 
         int typeOut = 0;    // 攻撃側スキルの種類判定用
         int levelOut = 0;   // 攻撃側スキルのレベル
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < skillCount; i++)
         {
             // Each skill's interval timer keeps counting down every frame, even when it is blocked
             // further down.
@@ -727,8 +727,8 @@ public partial class PlayerScript : MonoBehaviour
 					if (skillOnCheck (skill)) {
 						// Only the first qualifying skill starts the herald effect and becomes the
 						// output skill. Later ones are only marked in actionSkillInvocationList.
-						if (flag == false) {
-							flag = true;
+						if (isAnyInvoked == false) {
+							isAnyInvoked = true;
 							actionSkillCtlAutoInvocationInit ();
 							actionSkillInvocation = true;
 
@@ -746,8 +746,8 @@ public partial class PlayerScript : MonoBehaviour
 					}
 				} else {
 					if (skillOnCheck (skill)) {
-						if (flag == false) {
-							flag = true;
+						if (isAnyInvoked == false) {
+							isAnyInvoked = true;
 							actionSkillCtlAutoInvocationInit ();
 							actionSkillInvocation = true;
 							actionheraldParamOn ();
@@ -771,7 +771,7 @@ public partial class PlayerScript : MonoBehaviour
 			if (actionSkillInvocationList[i] != 0) {
 				if(actionSkillInvocation == true) {
 					if(mPhase0 == PlMovePhase.PLM_CONTROL || mPhase0 == PlMovePhase.PLM_RUN || mPhase0 == 0) {
-						flag = true;
+						isAnyInvoked = true;
 						
 						FeintSkillModelAbstract.Param feintSkill = Singleton<GameManagerScript>.I.ActionSkills[Param.actionSkill].feintSkill;
 				
@@ -793,10 +793,10 @@ public partial class PlayerScript : MonoBehaviour
 		
 		// When no skill qualified, every herald and pass arrow is cleared. Otherwise
 		// auto-invocation runs for the marked skills.
-		if (flag == false) {
+		if (isAnyInvoked == false) {
 			actionSkillInvocation = false;
 			
-			for (int i = 0; i < num; i++) {
+			for (int i = 0; i < skillCount; i++) {
 				skillHeraldEffectOff (i);
 			}
 			actionheraldParamOff ();
@@ -810,17 +810,17 @@ public partial class PlayerScript : MonoBehaviour
 
 	/** アクションスキルの追加の発動条件のチェック処理 */
 	public bool ActionSkillExCheck(int skillId){
-		bool flag = true;
+		bool isMet = true;
 		
 		switch(skillId){
 			case 244:
-				flag = ActionSkillExCheck_244();
+				isMet = ActionSkillExCheck_244();
 				break;
 			default:
 				break;
 		}
 	
-		return(flag);
+		return(isMet);
 	}
 	
 	public bool ActionSkillExCheck_244(){
@@ -1053,13 +1053,13 @@ public partial class PlayerScript : MonoBehaviour
 	
 	//** AI用  フリーキック、自動アクションスキル発動判定処理
 	public bool actionSkillFreeKickSet () {
-		int num = Param.actionSkillList.Count;
-		bool flag = false;
+		int skillCount = Param.actionSkillList.Count;
+		bool result = false;
         // The skip flag must go back to NONE on every return path, or later skillOnCheck calls
         // would keep skipping checks.
         skipSkillOnCheckSetPlayFlag = SKIP_SKILL_ON_CHECK_TYPE.FK;   // 条件確認スキップ設定, FKはスタミナの状態を見るため
 
-		for (int i = 0; i < num; i++) 
+		for (int i = 0; i < skillCount; i++) 
 		{
 			Param.actionSkill = Param.actionSkillList[i];
 			
@@ -1088,16 +1088,16 @@ public partial class PlayerScript : MonoBehaviour
 		}
 
         skipSkillOnCheckSetPlayFlag = SKIP_SKILL_ON_CHECK_TYPE.NONE;
-        return (flag);
+        return (result);
 	}
 
 	//* AI用 PKキック、自動アクションスキル発動判定処理
 	public bool actionSkillPenaltyKickSet () {
-		int num = Param.actionSkillList.Count;
-		bool flag = false;
+		int skillCount = Param.actionSkillList.Count;
+		bool result = false;
         skipSkillOnCheckSetPlayFlag = SKIP_SKILL_ON_CHECK_TYPE.FK;   // 条件確認スキップ設定, FKはスタミナの状態を見るため)
 
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < skillCount; i++) {
 			Param.actionSkill = Param.actionSkillList[i];
 			
 			if (!IsPenaltyKickSkill()) {
@@ -1124,7 +1124,7 @@ public partial class PlayerScript : MonoBehaviour
 		}
 
         skipSkillOnCheckSetPlayFlag = SKIP_SKILL_ON_CHECK_TYPE.NONE;
-        return (flag);
+        return (result);
     }
 
     public void actionEffectReset(int team, int no, int actionskillNo)

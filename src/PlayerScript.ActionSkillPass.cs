@@ -21,12 +21,12 @@ public partial class PlayerScript : MonoBehaviour
 		Vector3 result = dirXZNml;
 		// The angle is measured from +Z toward +X in degrees and wrapped to 0..360. For example,
 		// x=1, z=0 gives 90 and x=-1, z=0 gives 270.
-		float num = Mathf.Atan2(dirXZNml.x, dirXZNml.z) * 57.29578f;
-		if (num < 0f)
+		float angle = Mathf.Atan2(dirXZNml.x, dirXZNml.z) * 57.29578f;
+		if (angle < 0f)
 		{
-			num += 360f;
+			angle += 360f;
 		}
-		num %= 360f;
+		angle %= 360f;
 		switch (shootAdj)
 		{
 		// Each band is 25 degrees wide, from 320..345 pulled to 345 up to 15..40 pulled to 15.
@@ -34,88 +34,88 @@ public partial class PlayerScript : MonoBehaviour
 		case 1:
 			if (PlayerTm == 0)
 			{
-				if (num >= 320f && num <= 345f)
+				if (angle >= 320f && angle <= 345f)
 				{
-					num = 345f;
+					angle = 345f;
 				}
-				if (num <= 40f && num >= 15f)
+				if (angle <= 40f && angle >= 15f)
 				{
-					num = 15f;
+					angle = 15f;
 				}
 			}
 			else
 			{
-				if (num >= 140f && num <= 165f)
+				if (angle >= 140f && angle <= 165f)
 				{
-					num = 165f;
+					angle = 165f;
 				}
-				if (num <= 220f && num >= 195f)
+				if (angle <= 220f && angle >= 195f)
 				{
-					num = 195f;
+					angle = 195f;
 				}
 			}
 			break;
 		case 2:
 			if (PlayerTm == 0)
 			{
-				if (mGridPos.x == 0 && num >= 50f && num <= 75f)
+				if (mGridPos.x == 0 && angle >= 50f && angle <= 75f)
 				{
-					num = 75f;
+					angle = 75f;
 				}
-				if (mGridPos.x == 0 && num <= 130f && num >= 105f)
+				if (mGridPos.x == 0 && angle <= 130f && angle >= 105f)
 				{
-					num = 105f;
+					angle = 105f;
 				}
-				if (mGridPos.x == 4 && num >= 230f && num <= 255f)
+				if (mGridPos.x == 4 && angle >= 230f && angle <= 255f)
 				{
-					num = 255f;
+					angle = 255f;
 				}
-				if (mGridPos.x == 4 && num <= 310f && num >= 285f)
+				if (mGridPos.x == 4 && angle <= 310f && angle >= 285f)
 				{
-					num = 285f;
+					angle = 285f;
 				}
 			}
 			else
 			{
-				if (mGridPos.x == 4 && num >= 50f && num <= 75f)
+				if (mGridPos.x == 4 && angle >= 50f && angle <= 75f)
 				{
-					num = 75f;
+					angle = 75f;
 				}
-				if (mGridPos.x == 4 && num <= 130f && num >= 105f)
+				if (mGridPos.x == 4 && angle <= 130f && angle >= 105f)
 				{
-					num = 105f;
+					angle = 105f;
 				}
-				if (mGridPos.x == 0 && num >= 230f && num <= 255f)
+				if (mGridPos.x == 0 && angle >= 230f && angle <= 255f)
 				{
-					num = 255f;
+					angle = 255f;
 				}
-				if (mGridPos.x == 0 && num <= 310f && num >= 285f)
+				if (mGridPos.x == 0 && angle <= 310f && angle >= 285f)
 				{
-					num = 285f;
+					angle = 285f;
 				}
 			}
 			break;
 		case 3:
 			if (PlayerTm == 0)
 			{
-				if (num >= 320f && num <= 345f)
+				if (angle >= 320f && angle <= 345f)
 				{
-					num = 345f;
+					angle = 345f;
 				}
-				if (num <= 40f && num >= 15f)
+				if (angle <= 40f && angle >= 15f)
 				{
-					num = 15f;
+					angle = 15f;
 				}
 			}
 			else
 			{
-				if (num >= 140f && num <= 165f)
+				if (angle >= 140f && angle <= 165f)
 				{
-					num = 165f;
+					angle = 165f;
 				}
-				if (num <= 220f && num >= 195f)
+				if (angle <= 220f && angle >= 195f)
 				{
-					num = 195f;
+					angle = 195f;
 				}
 			}
 			break;
@@ -126,134 +126,134 @@ public partial class PlayerScript : MonoBehaviour
 				// first move 345..360 to 30, and the next check then leaves 30 as it is.
 				if (mGridPos.x == 0 || mGridPos.x == 1)
 				{
-					if (num >= 345f)
+					if (angle >= 345f)
 					{
-						num = 30f;
+						angle = 30f;
 					}
 				}
-				if ((mGridPos.x == 0 || mGridPos.x == 1) && num >= 5f && num <= 30f)
+				if ((mGridPos.x == 0 || mGridPos.x == 1) && angle >= 5f && angle <= 30f)
 				{
-					num = 30f;
+					angle = 30f;
 				}
-				if ((mGridPos.x == 0 || mGridPos.x == 1) && num <= 85f && num >= 60f)
+				if ((mGridPos.x == 0 || mGridPos.x == 1) && angle <= 85f && angle >= 60f)
 				{
-					num = 60f;
+					angle = 60f;
 				}
 				// In lanes 3 and 4, angles up to 15 jump to 330. A later check with a 330 lower
 				// bound then keeps that value.
 				if (mGridPos.x == 3 || mGridPos.x == 4)
 				{
-					if (num <= 15f)
+					if (angle <= 15f)
 					{
-						num = 330f;
+						angle = 330f;
 					}
 				}
-				if ((mGridPos.x == 3 || mGridPos.x == 4) && num <= 355f && num >= 330f)
+				if ((mGridPos.x == 3 || mGridPos.x == 4) && angle <= 355f && angle >= 330f)
 				{
-					num = 330f;
+					angle = 330f;
 				}
-				if ((mGridPos.x == 3 || mGridPos.x == 4) && num >= 275f && num <= 300f)
+				if ((mGridPos.x == 3 || mGridPos.x == 4) && angle >= 275f && angle <= 300f)
 				{
-					num = 300f;
+					angle = 300f;
 				}
 			}
 			else
 			{
-				if ((mGridPos.x == 0 || mGridPos.x == 1) && num >= 95f && num <= 120f)
+				if ((mGridPos.x == 0 || mGridPos.x == 1) && angle >= 95f && angle <= 120f)
 				{
-					num = 120f;
+					angle = 120f;
 				}
-				if ((mGridPos.x == 0 || mGridPos.x == 1) && num <= 175f && num >= 150f)
+				if ((mGridPos.x == 0 || mGridPos.x == 1) && angle <= 175f && angle >= 150f)
 				{
-					num = 150f;
+					angle = 150f;
 				}
-				if ((mGridPos.x == 3 || mGridPos.x == 4) && num <= 265f && num >= 240f)
+				if ((mGridPos.x == 3 || mGridPos.x == 4) && angle <= 265f && angle >= 240f)
 				{
-					num = 240f;
+					angle = 240f;
 				}
-				if ((mGridPos.x == 3 || mGridPos.x == 4) && num >= 185f && num <= 210f)
+				if ((mGridPos.x == 3 || mGridPos.x == 4) && angle >= 185f && angle <= 210f)
 				{
-					num = 210f;
+					angle = 210f;
 				}
 			}
 			break;
 		case 5:
 			if (PlayerTm == 0)
 			{
-				if (mGridPos.x == 0 && num >= 50f && num <= 75f)
+				if (mGridPos.x == 0 && angle >= 50f && angle <= 75f)
 				{
-					num = 75f;
+					angle = 75f;
 				}
-				if (mGridPos.x == 0 && num <= 130f && num >= 105f)
+				if (mGridPos.x == 0 && angle <= 130f && angle >= 105f)
 				{
-					num = 105f;
+					angle = 105f;
 				}
-				if (mGridPos.x == 4 && num >= 230f && num <= 255f)
+				if (mGridPos.x == 4 && angle >= 230f && angle <= 255f)
 				{
-					num = 255f;
+					angle = 255f;
 				}
-				if (mGridPos.x == 4 && num <= 310f && num >= 285f)
+				if (mGridPos.x == 4 && angle <= 310f && angle >= 285f)
 				{
-					num = 285f;
+					angle = 285f;
 				}
 			}
 			else
 			{
-				if (mGridPos.x == 4 && num >= 50f && num <= 75f)
+				if (mGridPos.x == 4 && angle >= 50f && angle <= 75f)
 				{
-					num = 75f;
+					angle = 75f;
 				}
-				if (mGridPos.x == 4 && num <= 130f && num >= 105f)
+				if (mGridPos.x == 4 && angle <= 130f && angle >= 105f)
 				{
-					num = 105f;
+					angle = 105f;
 				}
-				if (mGridPos.x == 0 && num >= 230f && num <= 255f)
+				if (mGridPos.x == 0 && angle >= 230f && angle <= 255f)
 				{
-					num = 255f;
+					angle = 255f;
 				}
-				if (mGridPos.x == 0 && num <= 310f && num >= 285f)
+				if (mGridPos.x == 0 && angle <= 310f && angle >= 285f)
 				{
-					num = 285f;
+					angle = 285f;
 				}
 			}
 			break;
 		case 6:
 			if (PlayerTm == 0)
 			{
-				if (mGridPos.x == 0 && num >= 20f && num <= 45f)
+				if (mGridPos.x == 0 && angle >= 20f && angle <= 45f)
 				{
-					num = 45f;
+					angle = 45f;
 				}
-				if (mGridPos.x == 0 && num <= 115f && num >= 90f)
+				if (mGridPos.x == 0 && angle <= 115f && angle >= 90f)
 				{
-					num = 90f;
+					angle = 90f;
 				}
-				if (mGridPos.x == 4 && num >= 245f && num <= 270f)
+				if (mGridPos.x == 4 && angle >= 245f && angle <= 270f)
 				{
-					num = 270f;
+					angle = 270f;
 				}
-				if (mGridPos.x == 4 && num <= 340f && num >= 315f)
+				if (mGridPos.x == 4 && angle <= 340f && angle >= 315f)
 				{
-					num = 315f;
+					angle = 315f;
 				}
 			}
 			else
 			{
-				if (mGridPos.x == 0 && num >= 200f && num <= 225f)
+				if (mGridPos.x == 0 && angle >= 200f && angle <= 225f)
 				{
-					num = 225f;
+					angle = 225f;
 				}
-				if (mGridPos.x == 0 && num <= 295f && num >= 270f)
+				if (mGridPos.x == 0 && angle <= 295f && angle >= 270f)
 				{
-					num = 270f;
+					angle = 270f;
 				}
-				if (mGridPos.x == 4 && num >= 65f && num <= 90f)
+				if (mGridPos.x == 4 && angle >= 65f && angle <= 90f)
 				{
-					num = 90f;
+					angle = 90f;
 				}
-				if (mGridPos.x == 4 && num <= 160f && num >= 135f)
+				if (mGridPos.x == 4 && angle <= 160f && angle >= 135f)
 				{
-					num = 135f;
+					angle = 135f;
 				}
 			}
 			break;
@@ -262,62 +262,62 @@ public partial class PlayerScript : MonoBehaviour
 			// and 1, anything from 270 upward becomes 0 before the narrower bands are tested.
 			if (PlayerTm == 0)
 			{
-				if ((mGridPos.x == 0 || mGridPos.x == 1) && num >= 270f)
+				if ((mGridPos.x == 0 || mGridPos.x == 1) && angle >= 270f)
 				{
-					num = 0f;
+					angle = 0f;
 				}
-				else if ((mGridPos.x == 0 || mGridPos.x == 1) && num >= 5f && num <= 30f)
+				else if ((mGridPos.x == 0 || mGridPos.x == 1) && angle >= 5f && angle <= 30f)
 				{
-					num = 30f;
+					angle = 30f;
 				}
-				else if ((mGridPos.x == 0 || mGridPos.x == 1) && num <= 85f && num >= 60f)
+				else if ((mGridPos.x == 0 || mGridPos.x == 1) && angle <= 85f && angle >= 60f)
 				{
-					num = 60f;
+					angle = 60f;
 				}
-				else if ((mGridPos.x == 3 || mGridPos.x == 4) && num <= 90f)
+				else if ((mGridPos.x == 3 || mGridPos.x == 4) && angle <= 90f)
 				{
-					num = 0f;
+					angle = 0f;
 				}
-				else if ((mGridPos.x == 3 || mGridPos.x == 4) && num <= 355f && num >= 330f)
+				else if ((mGridPos.x == 3 || mGridPos.x == 4) && angle <= 355f && angle >= 330f)
 				{
-					num = 330f;
+					angle = 330f;
 				}
-				else if ((mGridPos.x == 3 || mGridPos.x == 4) && num >= 275f && num <= 300f)
+				else if ((mGridPos.x == 3 || mGridPos.x == 4) && angle >= 275f && angle <= 300f)
 				{
-					num = 300f;
+					angle = 300f;
 				}
-				else if (mGridPos.x == 2 && num >= 320f && num <= 345f)
+				else if (mGridPos.x == 2 && angle >= 320f && angle <= 345f)
 				{
-					num = 345f;
+					angle = 345f;
 				}
-				else if (mGridPos.x == 2 && num <= 40f && num >= 15f)
+				else if (mGridPos.x == 2 && angle <= 40f && angle >= 15f)
 				{
-					num = 15f;
+					angle = 15f;
 				}
 			}
-			else if ((mGridPos.x == 0 || mGridPos.x == 1) && num >= 95f && num <= 120f)
+			else if ((mGridPos.x == 0 || mGridPos.x == 1) && angle >= 95f && angle <= 120f)
 			{
-				num = 120f;
+				angle = 120f;
 			}
-			else if ((mGridPos.x == 0 || mGridPos.x == 1) && num <= 175f && num >= 150f)
+			else if ((mGridPos.x == 0 || mGridPos.x == 1) && angle <= 175f && angle >= 150f)
 			{
-				num = 150f;
+				angle = 150f;
 			}
-			else if ((mGridPos.x == 3 || mGridPos.x == 4) && num <= 265f && num >= 240f)
+			else if ((mGridPos.x == 3 || mGridPos.x == 4) && angle <= 265f && angle >= 240f)
 			{
-				num = 240f;
+				angle = 240f;
 			}
-			else if ((mGridPos.x == 3 || mGridPos.x == 4) && num >= 185f && num <= 210f)
+			else if ((mGridPos.x == 3 || mGridPos.x == 4) && angle >= 185f && angle <= 210f)
 			{
-				num = 210f;
+				angle = 210f;
 			}
-			else if (mGridPos.x == 2 && num >= 140f && num <= 165f)
+			else if (mGridPos.x == 2 && angle >= 140f && angle <= 165f)
 			{
-				num = 165f;
+				angle = 165f;
 			}
-			else if (mGridPos.x == 2 && num <= 220f && num >= 195f)
+			else if (mGridPos.x == 2 && angle <= 220f && angle >= 195f)
 			{
-				num = 195f;
+				angle = 195f;
 			}
 			break;
 		case 8:
@@ -325,32 +325,32 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				// The two ranges share 0 and 360 only at the boundary. Because the angle is below
 				// 360 after the modulo, 0 matches only the second check and goes to 15.
-				if (num >= 270f && num <= 360f)
+				if (angle >= 270f && angle <= 360f)
 				{
-					num = 345f;
+					angle = 345f;
 				}
-				if (num <= 90f && num >= 0f)
+				if (angle <= 90f && angle >= 0f)
 				{
-					num = 15f;
+					angle = 15f;
 				}
 			}
 			else
 			{
 				// 180 matches both checks, so it is first set to 165 and stays there because 165
 				// is outside 180..230.
-				if (num >= 130f && num <= 180f)
+				if (angle >= 130f && angle <= 180f)
 				{
-					num = 165f;
+					angle = 165f;
 				}
-				if (num <= 230f && num >= 180f)
+				if (angle <= 230f && angle >= 180f)
 				{
-					num = 195f;
+					angle = 195f;
 				}
 			}
 			break;
 		}
-		result.x = Mathf.Sin(num * ((float)Math.PI / 180f));
-		result.z = Mathf.Cos(num * ((float)Math.PI / 180f));
+		result.x = Mathf.Sin(angle * ((float)Math.PI / 180f));
+		result.z = Mathf.Cos(angle * ((float)Math.PI / 180f));
 		return result;
 	}
 
@@ -366,23 +366,23 @@ public partial class PlayerScript : MonoBehaviour
 			return true;
 		}
 		bool result = false;
-		float num = Mathf.Atan2(dirXZNml.x, dirXZNml.z) * 57.29578f;
-		if (num < 0f)
+		float angle = Mathf.Atan2(dirXZNml.x, dirXZNml.z) * 57.29578f;
+		if (angle < 0f)
 		{
-			num += 360f;
+			angle += 360f;
 		}
-		num %= 360f;
+		angle %= 360f;
 		switch (type)
 		{
 		case 1:
 			if (PlayerTm == 0)
 			{
-				if (num > 320f || num < 40f)
+				if (angle > 320f || angle < 40f)
 				{
 					result = true;
 				}
 			}
-			else if (num > 140f && num < 220f)
+			else if (angle > 140f && angle < 220f)
 			{
 				result = true;
 			}
@@ -390,22 +390,22 @@ public partial class PlayerScript : MonoBehaviour
 		case 2:
 			if (PlayerTm == 0)
 			{
-				if (num > 50f && num < 130f && mGridPos.x == 0)
+				if (angle > 50f && angle < 130f && mGridPos.x == 0)
 				{
 					result = true;
 				}
-				if (num > 230f && num < 310f && mGridPos.x == 4)
+				if (angle > 230f && angle < 310f && mGridPos.x == 4)
 				{
 					result = true;
 				}
 			}
 			else
 			{
-				if (num > 50f && num < 130f && mGridPos.x == 4)
+				if (angle > 50f && angle < 130f && mGridPos.x == 4)
 				{
 					result = true;
 				}
-				if (num > 230f && num < 310f && mGridPos.x == 0)
+				if (angle > 230f && angle < 310f && mGridPos.x == 0)
 				{
 					result = true;
 				}
@@ -414,22 +414,22 @@ public partial class PlayerScript : MonoBehaviour
 		case 3:
 			if (PlayerTm == 0)
 			{
-				if ((num > 345f || num < 85f) && (mGridPos.x == 0 || mGridPos.x == 1))
+				if ((angle > 345f || angle < 85f) && (mGridPos.x == 0 || mGridPos.x == 1))
 				{
 					result = true;
 				}
-				if ((num > 275f || num < 15f) && (mGridPos.x == 3 || mGridPos.x == 4))
+				if ((angle > 275f || angle < 15f) && (mGridPos.x == 3 || mGridPos.x == 4))
 				{
 					result = true;
 				}
 			}
 			else
 			{
-				if (num > 185f && num < 265f && (mGridPos.x == 0 || mGridPos.x == 1))
+				if (angle > 185f && angle < 265f && (mGridPos.x == 0 || mGridPos.x == 1))
 				{
 					result = true;
 				}
-				if (num > 95f && num < 175f && (mGridPos.x == 3 || mGridPos.x == 4))
+				if (angle > 95f && angle < 175f && (mGridPos.x == 3 || mGridPos.x == 4))
 				{
 					result = true;
 				}
@@ -438,22 +438,22 @@ public partial class PlayerScript : MonoBehaviour
 		case 4:
 			if (PlayerTm == 0)
 			{
-				if (num > 20f && num < 115f && mGridPos.x == 0)
+				if (angle > 20f && angle < 115f && mGridPos.x == 0)
 				{
 					result = true;
 				}
-				if (num > 245f && num < 340f && mGridPos.x == 4)
+				if (angle > 245f && angle < 340f && mGridPos.x == 4)
 				{
 					result = true;
 				}
 			}
 			else
 			{
-				if (num > 200f && num < 295f && mGridPos.x == 0)
+				if (angle > 200f && angle < 295f && mGridPos.x == 0)
 				{
 					result = true;
 				}
-				if (num > 65f && num < 160f && mGridPos.x == 4)
+				if (angle > 65f && angle < 160f && mGridPos.x == 4)
 				{
 					result = true;
 				}
@@ -462,12 +462,12 @@ public partial class PlayerScript : MonoBehaviour
 		case 5:
 			if (PlayerTm == 0)
 			{
-				if (num > 305f || num < 55f)
+				if (angle > 305f || angle < 55f)
 				{
 					result = true;
 				}
 			}
-			else if (num > 125f && num < 235f)
+			else if (angle > 125f && angle < 235f)
 			{
 				result = true;
 			}
@@ -476,30 +476,30 @@ public partial class PlayerScript : MonoBehaviour
 		case 6:
 			if (PlayerTm == 0)
 			{
-				if (num > 320f || num < 40f)
+				if (angle > 320f || angle < 40f)
 				{
 					result = true;
 				}
-				if ((num > 345f || num < 85f) && (mGridPos.x == 0 || mGridPos.x == 1))
+				if ((angle > 345f || angle < 85f) && (mGridPos.x == 0 || mGridPos.x == 1))
 				{
 					result = true;
 				}
-				if ((num > 275f || num < 15f) && (mGridPos.x == 3 || mGridPos.x == 4))
+				if ((angle > 275f || angle < 15f) && (mGridPos.x == 3 || mGridPos.x == 4))
 				{
 					result = true;
 				}
 			}
 			else
 			{
-				if (num > 140f && num < 220f)
+				if (angle > 140f && angle < 220f)
 				{
 					result = true;
 				}
-				if (num > 185f && num < 265f && (mGridPos.x == 0 || mGridPos.x == 1))
+				if (angle > 185f && angle < 265f && (mGridPos.x == 0 || mGridPos.x == 1))
 				{
 					result = true;
 				}
-				if (num > 95f && num < 175f && (mGridPos.x == 3 || mGridPos.x == 4))
+				if (angle > 95f && angle < 175f && (mGridPos.x == 3 || mGridPos.x == 4))
 				{
 					result = true;
 				}
@@ -519,22 +519,22 @@ public partial class PlayerScript : MonoBehaviour
 	private Vector3 actionSkillPassAIDirSet(int type)
 	{
 		Vector3 result = VECTOR3_ZERO;
-		float num = 0f;
+		float angle = 0f;
 		switch (type)
 		{
 		case 1:
 			if (PlayerTm == 0)
 			{
-				num = UnityEngine.Random.Range(-15f, 15f);
-				if (num < 0f)
+				angle = UnityEngine.Random.Range(-15f, 15f);
+				if (angle < 0f)
 				{
-					num += 360f;
+					angle += 360f;
 				}
-				num %= 360f;
+				angle %= 360f;
 			}
 			else
 			{
-				num = UnityEngine.Random.Range(165f, 195f);
+				angle = UnityEngine.Random.Range(165f, 195f);
 			}
 			break;
 		case 2:
@@ -543,35 +543,35 @@ public partial class PlayerScript : MonoBehaviour
 				// Any lane other than 0 takes the right-side cone, including the middle lanes.
 				if (mGridPos.x == 0)
 				{
-					num = UnityEngine.Random.Range(75f, 105f);
+					angle = UnityEngine.Random.Range(75f, 105f);
 				}
 				else
 				{
-					num = UnityEngine.Random.Range(255f, 285f);
+					angle = UnityEngine.Random.Range(255f, 285f);
 				}
 			}
 			else if (mGridPos.x == 0)
 			{
-				num = UnityEngine.Random.Range(255f, 285f);
+				angle = UnityEngine.Random.Range(255f, 285f);
 			}
 			else
 			{
-				num = UnityEngine.Random.Range(75f, 105f);
+				angle = UnityEngine.Random.Range(75f, 105f);
 			}
 			break;
 		case 3:
 			if (PlayerTm == 0)
 			{
-				num = UnityEngine.Random.Range(-15f, 15f);
-				if (num < 0f)
+				angle = UnityEngine.Random.Range(-15f, 15f);
+				if (angle < 0f)
 				{
-					num += 360f;
+					angle += 360f;
 				}
-				num %= 360f;
+				angle %= 360f;
 			}
 			else
 			{
-				num = UnityEngine.Random.Range(165f, 195f);
+				angle = UnityEngine.Random.Range(165f, 195f);
 			}
 			break;
 		case 4:
@@ -579,20 +579,20 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				if (mGridPos.x == 0)
 				{
-					num = UnityEngine.Random.Range(30f, 60f);
+					angle = UnityEngine.Random.Range(30f, 60f);
 				}
 				else
 				{
-					num = UnityEngine.Random.Range(300f, 330f);
+					angle = UnityEngine.Random.Range(300f, 330f);
 				}
 			}
 			else if (mGridPos.x == 0)
 			{
-				num = UnityEngine.Random.Range(210f, 240f);
+				angle = UnityEngine.Random.Range(210f, 240f);
 			}
 			else
 			{
-				num = UnityEngine.Random.Range(120f, 150f);
+				angle = UnityEngine.Random.Range(120f, 150f);
 			}
 			break;
 		case 5:
@@ -600,20 +600,20 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				if (mGridPos.x == 0)
 				{
-					num = UnityEngine.Random.Range(75f, 105f);
+					angle = UnityEngine.Random.Range(75f, 105f);
 				}
 				else
 				{
-					num = UnityEngine.Random.Range(255f, 285f);
+					angle = UnityEngine.Random.Range(255f, 285f);
 				}
 			}
 			else if (mGridPos.x == 0)
 			{
-				num = UnityEngine.Random.Range(255f, 285f);
+				angle = UnityEngine.Random.Range(255f, 285f);
 			}
 			else
 			{
-				num = UnityEngine.Random.Range(75f, 105f);
+				angle = UnityEngine.Random.Range(75f, 105f);
 			}
 			break;
 		case 6:
@@ -621,20 +621,20 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				if (mGridPos.x == 0)
 				{
-					num = UnityEngine.Random.Range(45f, 90f);
+					angle = UnityEngine.Random.Range(45f, 90f);
 				}
 				else
 				{
-					num = UnityEngine.Random.Range(270f, 315f);
+					angle = UnityEngine.Random.Range(270f, 315f);
 				}
 			}
 			else if (mGridPos.x == 0)
 			{
-				num = UnityEngine.Random.Range(225f, 270f);
+				angle = UnityEngine.Random.Range(225f, 270f);
 			}
 			else
 			{
-				num = UnityEngine.Random.Range(90f, 135f);
+				angle = UnityEngine.Random.Range(90f, 135f);
 			}
 			break;
 		case 7:
@@ -644,36 +644,36 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				if (PlayerTm == 0)
 				{
-					num = UnityEngine.Random.Range(-15f, 15f);
-					if (num < 0f)
+					angle = UnityEngine.Random.Range(-15f, 15f);
+					if (angle < 0f)
 					{
-						num += 360f;
+						angle += 360f;
 					}
-					num %= 360f;
+					angle %= 360f;
 				}
 				else
 				{
-					num = UnityEngine.Random.Range(165f, 195f);
+					angle = UnityEngine.Random.Range(165f, 195f);
 				}
 			}
 			else if (PlayerTm == 0)
 			{
 				if (mGridPos.x == 0)
 				{
-					num = UnityEngine.Random.Range(45f, 90f);
+					angle = UnityEngine.Random.Range(45f, 90f);
 				}
 				else
 				{
-					num = UnityEngine.Random.Range(270f, 315f);
+					angle = UnityEngine.Random.Range(270f, 315f);
 				}
 			}
 			else if (mGridPos.x == 0)
 			{
-				num = UnityEngine.Random.Range(225f, 270f);
+				angle = UnityEngine.Random.Range(225f, 270f);
 			}
 			else
 			{
-				num = UnityEngine.Random.Range(90f, 135f);
+				angle = UnityEngine.Random.Range(90f, 135f);
 			}
 			break;
 		case 8:
@@ -796,16 +796,16 @@ public partial class PlayerScript : MonoBehaviour
 			};
 			// Team 1 gets the same range rotated by 180 degrees. For example, a roll of -30
 			// becomes 150, and a team 0 roll of -30 wraps to 330.
-			num = UnityEngine.Random.Range(dirRangeTbl4[gridPos.z, gridPos.x, 0], (float)dirRangeTbl4[gridPos.z, gridPos.x, 1]);
+			angle = UnityEngine.Random.Range(dirRangeTbl4[gridPos.z, gridPos.x, 0], (float)dirRangeTbl4[gridPos.z, gridPos.x, 1]);
 			if (PlayerTm == 1)
 			{
-				num += 180f;
+				angle += 180f;
 			}
-			if (num < 0f)
+			if (angle < 0f)
 			{
-				num += 360f;
+				angle += 360f;
 			}
-			num %= 360f;
+			angle %= 360f;
 			break;
 		}
 		default:
@@ -926,16 +926,16 @@ public partial class PlayerScript : MonoBehaviour
 			// Unlike case 8, row z=0 lane 2 here spans 120..240 instead of -5..5. For team 0 that
 			// aims back toward its own side; after the team 1 flip it becomes 300..420, which
 			// wraps to 300..60.
-			num = UnityEngine.Random.Range(dirRangeTbl3[gridPos.z, gridPos.x, 0], (float)dirRangeTbl3[gridPos.z, gridPos.x, 1]);
+			angle = UnityEngine.Random.Range(dirRangeTbl3[gridPos.z, gridPos.x, 0], (float)dirRangeTbl3[gridPos.z, gridPos.x, 1]);
 			if (PlayerTm == 1)
 			{
-				num += 180f;
+				angle += 180f;
 			}
-			if (num < 0f)
+			if (angle < 0f)
 			{
-				num += 360f;
+				angle += 360f;
 			}
-			num %= 360f;
+			angle %= 360f;
 			break;
 		}
 		case 10:
@@ -1055,21 +1055,21 @@ public partial class PlayerScript : MonoBehaviour
 			};
 			// The ten-range rows here are identical for every gridPos.z, so only gridPos.x (lane
 			// 0..4) changes the result, from 0..45 in lane 0 to -45..0 in lane 4.
-			num = UnityEngine.Random.Range(dirRangeTbl[gridPos.z, gridPos.x, 0], (float)dirRangeTbl[gridPos.z, gridPos.x, 1]);
+			angle = UnityEngine.Random.Range(dirRangeTbl[gridPos.z, gridPos.x, 0], (float)dirRangeTbl[gridPos.z, gridPos.x, 1]);
 			if (PlayerTm == 1)
 			{
-				num += 180f;
+				angle += 180f;
 			}
-			if (num < 0f)
+			if (angle < 0f)
 			{
-				num += 360f;
+				angle += 360f;
 			}
-			num %= 360f;
+			angle %= 360f;
 			break;
 		}
 		}
-		result.x = Mathf.Sin(num * ((float)Math.PI / 180f));
-		result.z = Mathf.Cos(num * ((float)Math.PI / 180f));
+		result.x = Mathf.Sin(angle * ((float)Math.PI / 180f));
+		result.z = Mathf.Cos(angle * ((float)Math.PI / 180f));
 		// Sin and cos of the same angle already give unit length, so normalizing only guards
 		// against float drift. Y stays zero from VECTOR3_ZERO.
 		return result.normalized;
@@ -1091,44 +1091,44 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			return false;
 		}
-		Vector3 normalized = (tBallDistXZRankPlScr._transform.position - _transform.position).normalized;
-		float num = Mathf.Atan2(normalized.x, normalized.z) * 57.29578f;
+		Vector3 toTargetDir = (tBallDistXZRankPlScr._transform.position - _transform.position).normalized;
+		float angle = Mathf.Atan2(toTargetDir.x, toTargetDir.z) * 57.29578f;
 		if (feintSkill.UsePlayerDirection == 1)
 		{
 			// Subtracting the facing makes the angle relative to the body. For example, a target
 			// at 100 with facing 90 gives 10, which counts as ahead.
-			num = Mathf.Repeat(num - plChrDirAngYD, 360f);
-			if (num < 0f)
+			angle = Mathf.Repeat(angle - plChrDirAngYD, 360f);
+			if (angle < 0f)
 			{
-				num += 360f;
+				angle += 360f;
 			}
-			num %= 360f;
-			if (num <= 345f && num >= 15f)
+			angle %= 360f;
+			if (angle <= 345f && angle >= 15f)
 			{
 				return false;
 			}
 		}
 		else
 		{
-			if (num < 0f)
+			if (angle < 0f)
 			{
-				num += 360f;
+				angle += 360f;
 			}
-			num %= 360f;
+			angle %= 360f;
 			if (PlayerTm == 0)
 			{
-				if (num <= 345f && num >= 15f)
+				if (angle <= 345f && angle >= 15f)
 				{
 					return false;
 				}
 			}
-			else if (num <= 165f || num >= 195f)
+			else if (angle <= 165f || angle >= 195f)
 			{
 				return false;
 			}
 		}
-		float magnitude = (tBallDistXZRankPlScr._transform.position - _transform.position).magnitude;
-		if (magnitude > 1.7f)
+		float targetDist = (tBallDistXZRankPlScr._transform.position - _transform.position).magnitude;
+		if (targetDist > 1.7f)
 		{
 			return false;
 		}

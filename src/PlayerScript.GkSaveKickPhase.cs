@@ -13,15 +13,15 @@ public partial class PlayerScript : MonoBehaviour
 		switch (mPhase1) {
 		case 0:
 			BallScript plBallScr = PlMgrScr.GetPlBallScr ();
-			Vector3 vector;
-			float num;
+			Vector3 hitPos;
+			float passTime;
 			// The ball's crossing point on the keeper's own z line is recomputed every frame. When
 			// the ball is heading into goal, the goal's x takes its place.
-			plBallScr.CheckBallGoalLine (out vector, out num, _transform.position.z, false);
-			float b;
+			plBallScr.CheckBallGoalLine (out hitPos, out passTime, _transform.position.z, false);
+			float goalX;
 			float x;
-			if (FieldScr.CheckBallGoal (PlayerTm, _transform.position.z, out b)) {
-				vector.x = b;
+			if (FieldScr.CheckBallGoal (PlayerTm, _transform.position.z, out goalX)) {
+				hitPos.x = goalX;
 			}
 
 			switch (mPhase2) {
@@ -32,7 +32,7 @@ public partial class PlayerScript : MonoBehaviour
 				Vector3 dir = (PlayerTm == 0) ? VECTOR3_FORWARD : VECTOR3_BACK;
 				DirRotByNmlVec (dir, 1f);
 				parablicRate2 = new Vector3 (0f, GKJUMP_GRAVITY, 0f);
-				x = vector.x - _transform.position.x;
+				x = hitPos.x - _transform.position.x;
 				Vector3 position = _transform.position;
 				// The keeper nudges toward the ball's x in two frames, 0.5 now and 0.6 next. With
 				// the target 2 to the left, he ends up 1.1 closer; within ±0.5 he does not move.
@@ -57,7 +57,7 @@ public partial class PlayerScript : MonoBehaviour
 				break;
 			case 1:
 				mPhase2++;
-				x = vector.x - _transform.position.x;
+				x = hitPos.x - _transform.position.x;
 				position = _transform.position;
 				if (x < -0.6f) {
 					position.x -= 0.6f;
@@ -72,53 +72,53 @@ public partial class PlayerScript : MonoBehaviour
 					// A straight-up jump still drifts 2 units sideways when the ball is more than
 					// 0.3 off centre. The local x sign is inverted because the rotation faces the
 					// keeper down the field.
-					float num2 = 0f;
-					float num3 = 18f;
-					Vector3 a = new Vector3 (0f, num3, num2);
-					x = vector.x - _transform.position.x;
+					float jumpForward = 0f;
+					float jumpUp = 18f;
+					Vector3 jumpVec = new Vector3 (0f, jumpUp, jumpForward);
+					x = hitPos.x - _transform.position.x;
 					if (x < -0.3f) {
-						a = new Vector3 (2f, num3, num2);
+						jumpVec = new Vector3 (2f, jumpUp, jumpForward);
 					}
 					if (x > 0.3f) {
-						a = new Vector3 (-2f, num3, num2);
+						jumpVec = new Vector3 (-2f, jumpUp, jumpForward);
 					}
-					mVec2 = _transform.rotation * a;
-					parablicRate1 = _transform.rotation * a;
+					mVec2 = _transform.rotation * jumpVec;
+					parablicRate1 = _transform.rotation * jumpVec;
 					SetAnimNo (ChrAnimNo.GkJumpAir, 1f);
 					break;
 				}
 				case GK_JMP_TYPE.GK_JUMP_LEFT:
 				case GK_JMP_TYPE.GK_JUMP_RIGHT:
 				{
-					Vector3 vector2 = (PlayerTm == 0) ? VECTOR3_FORWARD : VECTOR3_BACK;
-					// num4 gives the sign of the side: -1 dives left, +1 dives right. The 1 degree
+					Vector3 faceDir = (PlayerTm == 0) ? VECTOR3_FORWARD : VECTOR3_BACK;
+					// sideSign gives the sign of the side: -1 dives left, +1 dives right. The 1 degree
 					// yaw keeps the dive from lining up exactly with the field axis.
-					float num4 = -1f;
+					float sideSign = -1f;
 					if (GkAsSaveJmpType == GK_JMP_TYPE.GK_JUMP_LEFT) {
-						num4 = -1f;
-						vector2 = Quaternion.Euler (0f, -1f, 0f) * vector2;
+						sideSign = -1f;
+						faceDir = Quaternion.Euler (0f, -1f, 0f) * faceDir;
 					} else {
-						num4 = 1f;
-						vector2 = Quaternion.Euler (0f, 1f, 0f) * vector2;
+						sideSign = 1f;
+						faceDir = Quaternion.Euler (0f, 1f, 0f) * faceDir;
 					}
-					DirRotByNmlVec (vector2, 1f);
+					DirRotByNmlVec (faceDir, 1f);
 					ChrAnimNo target_num = (GkAsSaveJmpType == GK_JMP_TYPE.GK_JUMP_LEFT) ? ChrAnimNo.GkJumpLAir : ChrAnimNo.GkJumpRAir;
-					Vector3 a;
+					Vector3 jumpVec;
 					// A ball above 1.8 gets a high, steep dive (18 up). A lower ball gets a flat
 					// dive (10 up), which reaches wider (15 instead of 13) when it is more than 3
 					// units away.
-					if (vector.y > 1.8f) {
-						a = new Vector3 (12f * num4, 18f, 0f);
+					if (hitPos.y > 1.8f) {
+						jumpVec = new Vector3 (12f * sideSign, 18f, 0f);
 					} else {
-						x = Mathf.Abs (vector.x - _transform.position.x);
+						x = Mathf.Abs (hitPos.x - _transform.position.x);
 						if (x > 3f) {
-							a = new Vector3 (15f * num4, 10f, 0f);
+							jumpVec = new Vector3 (15f * sideSign, 10f, 0f);
 						} else {
-							a = new Vector3 (13f * num4, 10f, 0f);
+							jumpVec = new Vector3 (13f * sideSign, 10f, 0f);
 						}
 					}
-					mVec2 = _transform.rotation * a;
-					parablicRate1 = _transform.rotation * a;
+					mVec2 = _transform.rotation * jumpVec;
+					parablicRate1 = _transform.rotation * jumpVec;
 					SetAnimNo (target_num, GK_JUMP_LINE_Y);
 					break;
 				}
@@ -246,13 +246,13 @@ public partial class PlayerScript : MonoBehaviour
 	private void GkAsSaveJmpStart()
 	{
 		BallScript plBallScr = PlMgrScr.GetPlBallScr ();
-		Vector3 vector;
-		float num;
-		plBallScr.CheckBallGoalLine (out vector, out num, _transform.position.z, false);
-		float b;
+		Vector3 hitPos;
+		float passTime;
+		plBallScr.CheckBallGoalLine (out hitPos, out passTime, _transform.position.z, false);
+		float goalX;
 		float x;
-		if (FieldScr.CheckBallGoal (PlayerTm, _transform.position.z, out b)) {
-			vector.x = b;
+		if (FieldScr.CheckBallGoal (PlayerTm, _transform.position.z, out goalX)) {
+			hitPos.x = goalX;
 		}
 		switch (mPhase2) {
 		case 0:
@@ -275,7 +275,7 @@ public partial class PlayerScript : MonoBehaviour
 				DirRotByTargetPos (plBallScr._transform.position, 1f);
 			}
 			parablicRate2 = new Vector3 (0f, GKJUMP_GRAVITY, 0f);
-			x = vector.x - _transform.position.x;
+			x = hitPos.x - _transform.position.x;
 			Vector3 position = _transform.position;
 			if (x < -0.5f) {
 				position.x -= 0.5f;
@@ -307,7 +307,7 @@ public partial class PlayerScript : MonoBehaviour
 			// here also makes step 2 finish on its first frame.
 			if (mTimer2 > 0f) {
 				mTimer2 = -1f;
-				x = vector.x - _transform.position.x;
+				x = hitPos.x - _transform.position.x;
 				position = _transform.position;
 				if (x < -0.6f) {
 					position.x -= 0.6f;
@@ -321,18 +321,18 @@ public partial class PlayerScript : MonoBehaviour
 			switch (GKJumpDir) {
 			case 0:
 			{
-				float num2 = 0f;
-				float num3 = 18f;
-				Vector3 a = new Vector3 (0f, num3, num2);
-				x = vector.x - _transform.position.x;
+				float jumpForward = 0f;
+				float jumpUp = 18f;
+				Vector3 jumpVec = new Vector3 (0f, jumpUp, jumpForward);
+				x = hitPos.x - _transform.position.x;
 				if (x < -0.3f) {
-					a = new Vector3 (2f, num3, num2);
+					jumpVec = new Vector3 (2f, jumpUp, jumpForward);
 				}
 				if (x > 0.3f) {
-					a = new Vector3 (-2f, num3, num2);
+					jumpVec = new Vector3 (-2f, jumpUp, jumpForward);
 				}
-				mVec2 = _transform.rotation * a;
-				parablicRate1 = _transform.rotation * a;
+				mVec2 = _transform.rotation * jumpVec;
+				parablicRate1 = _transform.rotation * jumpVec;
 				SetAnimNo (ChrAnimNo.GkJumpAir, 1f);
 				break;
 			}
@@ -341,19 +341,19 @@ public partial class PlayerScript : MonoBehaviour
 				// Dive directions use JumpKindSet to choose between a plain dive and an eject
 				// dive. gkJumpLowCheck picks the flat or the high launch vector.
 				GKJumpKind = JumpKindSet ();
-				Vector3 a = Vector3.zero;
+				Vector3 jumpVec = Vector3.zero;
 				if (!gkJumpLowCheck()) {
-					a = new Vector3 (-12f, 18f, 0f);
+					jumpVec = new Vector3 (-12f, 18f, 0f);
 				} else {
-					x = Mathf.Abs (vector.x - _transform.position.x);
+					x = Mathf.Abs (hitPos.x - _transform.position.x);
 					if (x > 3f) {
-						a = new Vector3 (-15f, 10f, 0f);
+						jumpVec = new Vector3 (-15f, 10f, 0f);
 					} else {
-						a = new Vector3 (-13f, 10f, 0f);
+						jumpVec = new Vector3 (-13f, 10f, 0f);
 					}
 				}
-				mVec2 = _transform.rotation * a;
-				parablicRate1 = _transform.rotation * a;
+				mVec2 = _transform.rotation * jumpVec;
+				parablicRate1 = _transform.rotation * jumpVec;
 				if (GKJumpKind == 0) {
 					SetAnimNo (ChrAnimNo.GkJumpLAir, 1f);
 				} else {
@@ -364,19 +364,19 @@ public partial class PlayerScript : MonoBehaviour
 			case 2:
 			{
 				GKJumpKind = JumpKindSet ();
-				Vector3 a = Vector3.zero;
+				Vector3 jumpVec = Vector3.zero;
 				if (!gkJumpLowCheck()) {
-					a = new Vector3 (12f, 18f, 0f);
+					jumpVec = new Vector3 (12f, 18f, 0f);
 				} else {
-					x = Mathf.Abs (vector.x - _transform.position.x);
+					x = Mathf.Abs (hitPos.x - _transform.position.x);
 					if (x > 3f) {
-						a = new Vector3 (15f, 10f, 0f);
+						jumpVec = new Vector3 (15f, 10f, 0f);
 					} else {
-						a = new Vector3 (13f, 10f, 0f);
+						jumpVec = new Vector3 (13f, 10f, 0f);
 					}
 				}
-				mVec2 = _transform.rotation * a;
-				parablicRate1 = _transform.rotation * a;
+				mVec2 = _transform.rotation * jumpVec;
+				parablicRate1 = _transform.rotation * jumpVec;
 				if (GKJumpKind == 0) {
 					SetAnimNo (ChrAnimNo.GkJumpRAir, 1f);
 				} else {
@@ -453,12 +453,12 @@ public partial class PlayerScript : MonoBehaviour
 				mTimer2 = 0f;
 				// The launch goes forward as well as up. A ball above 5 gets a stronger launch (18
 				// up, 7 forward instead of 16 and 6).
-				Vector3 a = new Vector3 (0f, 16f, 6f);
+				Vector3 jumpVec = new Vector3 (0f, 16f, 6f);
 				if (plBallScr._transform.position.y > 5f) {
-					a = new Vector3 (0f, 18f, 7f);
+					jumpVec = new Vector3 (0f, 18f, 7f);
 				}
-				mVec2 = _transform.rotation * a;
-				parablicRate1 = _transform.rotation * a;
+				mVec2 = _transform.rotation * jumpVec;
+				parablicRate1 = _transform.rotation * jumpVec;
 				break;
 			}
 			break;
@@ -476,18 +476,18 @@ public partial class PlayerScript : MonoBehaviour
 				if (!PlMgrScr.IsBallKeepPlayer() && mTimer2 >= 0f) {
 					BallKickInfoData ballKickInfo = PlMgrScr.GetBallKickInfo();
 					Vector3 position = _transform.position;
-					Vector3 position2 = plBallScr._transform.position;
+					Vector3 ballPos = plBallScr._transform.position;
 					// The reach point is raised by GK_JUMP_LINE_Y and sits 0.5 in front of the
 					// keeper, in his own facing direction.
 					position.y += GK_JUMP_LINE_Y;
 					position.z += ((PlayerTm == 0) ? 0.5f : -0.5f);
-					float num = Mathf.Abs(position.y - position2.y);
-					position2.y = position.y;
-					float x = (position2 - position).magnitude;
+					float heightDiff = Mathf.Abs(position.y - ballPos.y);
+					ballPos.y = position.y;
+					float reachDist = (ballPos - position).magnitude;
 					// The punch fires when the ball is within 3 vertically and within 3 in
 					// distance of the reach point, or when the collision trigger has already
 					// registered a hit.
-					if (num < 3f && x < 3f || mIsBallHitCollTrig) {
+					if (heightDiff < 3f && reachDist < 3f || mIsBallHitCollTrig) {
 						switch (invocationActionSkillId) {
 						case 213:
 							GkAsGiantPunchKick ();
@@ -536,8 +536,8 @@ public partial class PlayerScript : MonoBehaviour
 		// The giant punch sends the ball forward with a random lateral spread. An x of ±5 against
 		// a z of 10 gives about ±27 degrees.
 		float x = UnityEngine.Random.Range(-5f, 5f);
-		float num = (PlayerTm == 0) ? 10f : -10f;
-		Vector3 serchDir = new Vector3(x, 0f, num).normalized;
+		float forwardZ = (PlayerTm == 0) ? 10f : -10f;
+		Vector3 serchDir = new Vector3(x, 0f, forwardZ).normalized;
 		KickGkGiantPunchBall(serchDir, 30f, 10f);
 		PlMgrScr.BkInfo_OffCentering();
 		Vector3 position = _transform.position;
@@ -574,25 +574,25 @@ public partial class PlayerScript : MonoBehaviour
 		if (this.KickPhaseSub ()) {
 			KickPhaseUtil_SetRobTime ();
 			PlSetPhase (PlMovePhase.PLM_WAIT, 0, 0);
-			Vector3 vector;
-			bool flag = true;
+			Vector3 offsideLine;
+			bool isLineAhead = true;
 			if (PlayerTm == 0) {
-				vector = PlMgrScr.GetOffsideLineTeam1 ();
+				offsideLine = PlMgrScr.GetOffsideLineTeam1 ();
 			} else {
-				vector = PlMgrScr.GetOffsideLineTeam0 ();
+				offsideLine = PlMgrScr.GetOffsideLineTeam0 ();
 			}
 			// This is the distance from the kicker to the opposing offside line along his
 			// attacking direction. A run is only considered when the line is at least 7 ahead.
-			vector.z -= base.transform.position.z;
+			offsideLine.z -= base.transform.position.z;
 			if (PlayerTm == 0) {
-				if (vector.z < 7f) {
-					flag = false;
+				if (offsideLine.z < 7f) {
+					isLineAhead = false;
 				}
-			} else if (vector.z > -7f) {
-				flag = false;
+			} else if (offsideLine.z > -7f) {
+				isLineAhead = false;
 			}
 			BallScript plBallScr = PlMgrScr.GetPlBallScr ();
-			if (GameMgrScr.IsMatchGame () && flag && !IsBallKeep ()) {
+			if (GameMgrScr.IsMatchGame () && isLineAhead && !IsBallKeep ()) {
 				// Runs are only made between z -33 and 33, after a ground kick, when the ball is
 				// more than 3 away, and for players who are not user-controlled and not number 0.
 				if (base.transform.position.z > -33f) {
@@ -605,14 +605,14 @@ public partial class PlayerScript : MonoBehaviour
 									// It is then offset 5±2 sideways toward the ball's side.
 									pos.z += ((PlayerTm == 0) ? 20f : (-20f));
 									if (PlayerTm == 0) {
-										vector = PlMgrScr.GetOffsideLineTeam1 ();
-										if (pos.z > vector.z) {
-											pos.z = vector.z;
+										offsideLine = PlMgrScr.GetOffsideLineTeam1 ();
+										if (pos.z > offsideLine.z) {
+											pos.z = offsideLine.z;
 										}
 									} else {
-										vector = PlMgrScr.GetOffsideLineTeam0 ();
-										if (pos.z < vector.z) {
-											pos.z = vector.z;
+										offsideLine = PlMgrScr.GetOffsideLineTeam0 ();
+										if (pos.z < offsideLine.z) {
+											pos.z = offsideLine.z;
 										}
 									}
 									if (plBallScr.transform.position.x - base.transform.position.x < 0f) {

@@ -3,23 +3,23 @@ public partial class PlayerScript : MonoBehaviour
 {
     private bool passiveJpDriCheck()
     {
-        bool flag = false;
-        bool flag2 = false;
+        bool canJump = false;
+        bool isRunning = false;
         if (this.mPhase0 == PlMovePhase.PLM_RUN)
         {
-            flag2 = true;
+            isRunning = true;
         }
         if (this.mPhase0 == PlMovePhase.PLM_CONTROL && this.RunInertiaPow > 0f)
         {
-            flag2 = true;
+            isRunning = true;
         }
         // Returns true only when passiveJpDriCount is at least 1 and the player is running, or is
         // in control while RunInertiaPow is still positive.
-        if (this.passiveJpDriCount >= 1 && flag2)
+        if (this.passiveJpDriCount >= 1 && isRunning)
         {
-            flag = true;
+            canJump = true;
         }
-        return flag;
+        return canJump;
     }
 
     private void passiveJpDriSet()
@@ -30,56 +30,56 @@ public partial class PlayerScript : MonoBehaviour
 
     private Vector3 passiveChanceMaker()
     {
-        Vector3 vector = PlayerScript.VECTOR3_ZERO;
-        float num = 999f;
-        int num2 = -1;
+        Vector3 dir = PlayerScript.VECTOR3_ZERO;
+        float nearestDist = 999f;
+        int nearestNo = -1;
         // Index 0 is skipped, so the closest entry is searched only among indices 1 to 10 other
-        // than this player's own number; if every distance is 999 or more, num2 stays -1.
+        // than this player's own number; if every distance is 999 or more, nearestNo stays -1.
         for (int i = 1; i < 11; i++)
         {
             if (i != this.PlayerNo)
             {
-                if (num > this.ToOPlDistXZ[this.PlayerTm, i])
+                if (nearestDist > this.ToOPlDistXZ[this.PlayerTm, i])
                 {
-                    num = this.ToOPlDistXZ[this.PlayerTm, i];
-                    num2 = i;
+                    nearestDist = this.ToOPlDistXZ[this.PlayerTm, i];
+                    nearestNo = i;
                 }
             }
         }
-        float num3;
+        float heading;
         if (this.PlayerTm == 0)
         {
-            num3 = 40f;
+            heading = 40f;
         }
         else
         {
-            num3 = 140f;
+            heading = 140f;
         }
         // With no closest entry found, team 0 keeps 40 and the other team keeps 140. Otherwise the
         // sign of x toward that entry chooses the mirrored heading, 320 or 220.
-        if (num2 != -1)
+        if (nearestNo != -1)
         {
             if (this.PlayerTm == 0)
             {
-                if (this.ToOPlDirXZNml[this.PlayerTm, num2].x < 0f)
+                if (this.ToOPlDirXZNml[this.PlayerTm, nearestNo].x < 0f)
                 {
-                    num3 = 320f;
+                    heading = 320f;
                 }
             }
             else
             {
-                num3 = 140f;
-                if (this.ToOPlDirXZNml[this.PlayerTm, num2].x < 0f)
+                heading = 140f;
+                if (this.ToOPlDirXZNml[this.PlayerTm, nearestNo].x < 0f)
                 {
-                    num3 = 220f;
+                    heading = 220f;
                 }
             }
         }
-        // num3 is a heading in degrees, with 0 along +z and 90 along +x. Example: 320 gives x =
+        // heading is in degrees, with 0 along +z and 90 along +x. Example: 320 gives x =
         // sin 320° ≈ -0.64, z = cos 320° ≈ 0.77, a unit vector.
-        vector.x = Mathf.Sin(num3 * 0.0174532924f);
-        vector.z = Mathf.Cos(num3 * 0.0174532924f);
-        return vector;
+        dir.x = Mathf.Sin(heading * 0.0174532924f);
+        dir.z = Mathf.Cos(heading * 0.0174532924f);
+        return dir;
     }
 
     private bool passiveSweeperCheck()
@@ -110,16 +110,16 @@ public partial class PlayerScript : MonoBehaviour
     private void passivePasserSub()
     {
         PlayerScript playerScript = null;
-        float num;
+        float frontZ;
         // The starting value lies beyond any position, so the first teammate checked always
         // replaces it. Team 0 keeps the largest z and the other team keeps the smallest.
         if (this.PlayerTm == 0)
         {
-            num = -999f;
+            frontZ = -999f;
         }
         else
         {
-            num = 999f;
+            frontZ = 999f;
         }
         if (!this.PlEnemyFlag)
         {
@@ -130,21 +130,21 @@ public partial class PlayerScript : MonoBehaviour
                 {
                     if (this.PlayerTm == 0)
                     {
-                        if (playerScr._transform.position.z > num)
+                        if (playerScr._transform.position.z > frontZ)
                         {
                             if (i != this.PlayerNo)
                             {
                                 playerScript = playerScr;
-                                num = playerScr._transform.position.z;
+                                frontZ = playerScr._transform.position.z;
                             }
                         }
                     }
-                    else if (playerScr._transform.position.z < num)
+                    else if (playerScr._transform.position.z < frontZ)
                     {
                         if (i != this.PlayerNo)
                         {
                             playerScript = playerScr;
-                            num = playerScr._transform.position.z;
+                            frontZ = playerScr._transform.position.z;
                         }
                     }
                 }

@@ -7,7 +7,7 @@ public partial class PlayerScript : MonoBehaviour
 {
 	private bool actionSkillPKTapCheck(UnityEngine.Vector3 dirXZNml)
 	{
-		bool flag = false;
+		bool isKnownSkill = false;
 		KICKID baseSkillKick = KICKID.K_NONE;
 		// The invocation gate runs before the skill id is read, so a failed gate starts nothing.
 		if (!this.ActionSkillInvocationCheck(PlayerScript.ACT_SKILL_TYPE.PK, false))
@@ -17,39 +17,39 @@ public partial class PlayerScript : MonoBehaviour
 		switch (this.Param.actionSkill)
 		{
 		case 129:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 130:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 131:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 320:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 321:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 322:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		}
 		// Every listed skill sets the kick id to K_NONE. The kick parameters come from the skill
 		// id and level passed to KickParamSetActSkl.
-		if (flag)
+		if (isKnownSkill)
 		{
 			this.tKickId = baseSkillKick;
 			this.KickParamSetActSkl(dirXZNml, -1f, PlMovePhase.PLM_INVALID, false, false, this.Param.actionSkill, this.Param.actionSkillLevel, true);
 			this.commoninvocationActionSkill();
 		}
-		return flag;
+		return isKnownSkill;
 	}
 
 	public bool actionSkillPKCheck2(int teamNo, int plNo, UnityEngine.Vector3 ballPos)
@@ -58,7 +58,7 @@ public partial class PlayerScript : MonoBehaviour
 		PlayerScript playerScr = this.PlMgrScr.GetPlayerScr(teamNo, plNo);
 		if (playerScr != null)
 		{
-			bool flag = true;
+			bool hasStamina = true;
 			if (!this.actionSkillPenaltyKickSet())
 			{
 				return false;
@@ -72,15 +72,15 @@ public partial class PlayerScript : MonoBehaviour
 				// Outside a replay, the kicker must hold at least this level's stamina cost. In a
 				// replay only the grid and skill-id checks apply.
 				ActionSkillModel.Param param = this.GameMgrScr.GameMatchModel.actionSkills[playerScr.Param.actionSkill];
-				float num = param.SubStaminaByLevel[playerScr.Param.actionSkillLevel];
-				if (playerScr.mStamina.CurrStamina < num)
+				float subStamina = param.SubStaminaByLevel[playerScr.Param.actionSkillLevel];
+				if (playerScr.mStamina.CurrStamina < subStamina)
 				{
-					flag = false;
+					hasStamina = false;
 				}
 			}
 			GridPoint gridPoint = playerScr.ownTmBallGrid;
 			// Only grid cell x 2, z 0 of the kicker's own-team ball grid qualifies.
-			if (gridPoint.z == 0 && gridPoint.x == 2 && flag)
+			if (gridPoint.z == 0 && gridPoint.x == 2 && hasStamina)
 			{
 				// The skill ids are read from this player, while the stamina and actionSkill
 				// checks above read the player looked up from teamNo and plNo.
@@ -107,7 +107,7 @@ public partial class PlayerScript : MonoBehaviour
 	/// </summary>
 	private bool actionSkillPKCheck(UnityEngine.Vector3 dirXZNml)
 	{
-		bool flag = false;
+		bool isKnownSkill = false;
 		KICKID baseSkillKick = KICKID.K_NONE;
 		if (!this.ActionSkillInvocationCheck(PlayerScript.ACT_SKILL_TYPE.PK, false))
 		{
@@ -116,45 +116,45 @@ public partial class PlayerScript : MonoBehaviour
 		switch (this.Param.actionSkill)
 		{
 		case 132:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 133:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 134:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 135:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 136:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 317:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 318:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 319:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		}
-		if (flag)
+		if (isKnownSkill)
 		{
 			this.tKickId = baseSkillKick;
 			this.KickParamSetActSkl(dirXZNml, -1f, PlMovePhase.PLM_INVALID, false, false, this.Param.actionSkill, this.Param.actionSkillLevel, true);
 			this.commoninvocationActionSkill();
 		}
-		return flag;
+		return isKnownSkill;
 	}
 
 	/// <summary>
@@ -163,7 +163,7 @@ public partial class PlayerScript : MonoBehaviour
 	/// </summary>
 	private bool actionSkillThrowCheck(UnityEngine.Vector3 dirXZNml, float flagDst)
 	{
-		bool flag = false;
+		bool isKnownSkill = false;
 		KICKID baseSkillKick = KICKID.K_NONE;
 		if (!this.ActionSkillInvocationCheck(PlayerScript.ACT_SKILL_TYPE.THROW_IN, false))
 		{
@@ -172,19 +172,19 @@ public partial class PlayerScript : MonoBehaviour
 		switch (this.Param.actionSkill)
 		{
 		case 137:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 138:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		case 268:
-			flag = true;
+			isKnownSkill = true;
 			baseSkillKick = KICKID.K_NONE;
 			break;
 		}
-		if (flag)
+		if (isKnownSkill)
 		{
 			// The turn happens before the kick parameters are set, so the throw direction and
 			// facing agree.
@@ -193,7 +193,7 @@ public partial class PlayerScript : MonoBehaviour
 			this.KickParamSetActSkl(dirXZNml, flagDst, PlMovePhase.PLM_INVALID, false, true, this.Param.actionSkill, this.Param.actionSkillLevel, true);
 			this.commoninvocationActionSkill();
 		}
-		return flag;
+		return isKnownSkill;
 	}
 
 	private void actionSkillEffectSet()
@@ -274,10 +274,10 @@ public partial class PlayerScript : MonoBehaviour
 		// Both ball-distance checks below share this one magnitude, so it is measured once, in
 		// world space and including height.
 		BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
-		float magnitude = (plBallScr._transform.position - this._transform.position).magnitude;
+		float ballDist = (plBallScr._transform.position - this._transform.position).magnitude;
 		this.skillOnCheck_ballHigh(ballHigh, plBallScr, ref checkCount, ref successCount);
-		this.skillOnCheck_ballDistOrMore(ballDistOrMore, magnitude, ref checkCount, ref successCount);
-		this.skillOnCheck_ballDistLessThan(ballDistLessThan, magnitude, ref checkCount, ref successCount);
+		this.skillOnCheck_ballDistOrMore(ballDistOrMore, ballDist, ref checkCount, ref successCount);
+		this.skillOnCheck_ballDistLessThan(ballDistLessThan, ballDist, ref checkCount, ref successCount);
 		this.skillOnCheck_ballGridArea(ballGridArea, plBallScr, ref checkCount, ref successCount);
 		this.skillOnCheck_positionSetting(positionSetting, ref checkCount, ref successCount);
 		this.skillOnCheck_staminaPercentOrMore(staminaPercentOrMore, ref checkCount, ref successCount);
@@ -304,16 +304,16 @@ public partial class PlayerScript : MonoBehaviour
 			return true;
 		}
 		checkCount++;
-		int num;
+		int teamId;
 		if (this.PlayerTm == 0)
 		{
-			num = this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.teamId;
+			teamId = this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.teamId;
 		}
 		else
 		{
-			num = this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.teamId;
+			teamId = this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.teamId;
 		}
-		if (playerTeamId == num)
+		if (playerTeamId == teamId)
 		{
 			successCount++;
 			return true;
@@ -328,16 +328,16 @@ public partial class PlayerScript : MonoBehaviour
 			return true;
 		}
 		checkCount++;
-		int num;
+		int teamId;
 		if (this.TargetTm == 0)
 		{
-			num = this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.teamId;
+			teamId = this.GameMgrScr.GameMatchModel.matchInfo.playerTeamInfo.teamId;
 		}
 		else
 		{
-			num = this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.teamId;
+			teamId = this.GameMgrScr.GameMatchModel.matchInfo.enemyTeamInfo.teamId;
 		}
-		if (enemyTeamId == num)
+		if (enemyTeamId == teamId)
 		{
 			successCount++;
 			return true;
@@ -367,13 +367,13 @@ public partial class PlayerScript : MonoBehaviour
 			return true;
 		}
 		checkCount++;
-		bool flag = false;
+		bool isMet = false;
 		switch (pointDifference)
 		{
 		case 1:
 			if (this.GameMgrScr.MtcGetScore(this.PlayerTm) > this.GameMgrScr.MtcGetScore(this.TargetTm))
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		// Case 2 means leading by 3 or more, case 3 by exactly 2 and case 4 by exactly 1. Cases 6
@@ -381,58 +381,58 @@ public partial class PlayerScript : MonoBehaviour
 		case 2:
 			if (this.GameMgrScr.MtcGetScore(this.PlayerTm) - this.GameMgrScr.MtcGetScore(this.TargetTm) >= 3)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 3:
 			if (this.GameMgrScr.MtcGetScore(this.PlayerTm) - this.GameMgrScr.MtcGetScore(this.TargetTm) == 2)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 4:
 			if (this.GameMgrScr.MtcGetScore(this.PlayerTm) - this.GameMgrScr.MtcGetScore(this.TargetTm) == 1)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		// Only a 0-0 score counts. Any other level score fails.
 		case 5:
 			if (this.GameMgrScr.MtcGetScore(this.PlayerTm) == 0 && this.GameMgrScr.MtcGetScore(this.TargetTm) == 0)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 6:
 			if (this.GameMgrScr.MtcGetScore(this.TargetTm) - this.GameMgrScr.MtcGetScore(this.PlayerTm) == 1)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 7:
 			if (this.GameMgrScr.MtcGetScore(this.TargetTm) - this.GameMgrScr.MtcGetScore(this.PlayerTm) == 2)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 8:
 			if (this.GameMgrScr.MtcGetScore(this.TargetTm) - this.GameMgrScr.MtcGetScore(this.PlayerTm) >= 3)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 9:
 			if (this.GameMgrScr.MtcGetScore(this.PlayerTm) < this.GameMgrScr.MtcGetScore(this.TargetTm))
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		}
-		if (flag)
+		if (isMet)
 		{
 			successCount++;
 		}
-		return flag;
+		return isMet;
 	}
 
 	private bool skillOnCheck_timeZone(int timeZone, ref int checkCount, ref int successCount)
@@ -444,99 +444,99 @@ public partial class PlayerScript : MonoBehaviour
 		checkCount++;
 		int mtcRound = this.GameMgrScr.mtcRound;
 		// Whole minutes, truncated, so 299 seconds gives 4.
-		int num = this.GameMgrScr.matchTimeSecInt / 60;
-		int num2 = (int)this.GameMgrScr.mtcCfgHalfMin;
-		bool flag = false;
+		int minutes = this.GameMgrScr.matchTimeSecInt / 60;
+		int halfMinutes = (int)this.GameMgrScr.mtcCfgHalfMin;
+		bool isMet = false;
 		switch (timeZone)
 		{
 		case 1:
 			if (mtcRound == 0)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 2:
-			if (mtcRound == 0 && num < 5)
+			if (mtcRound == 0 && minutes < 5)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 3:
-			if (mtcRound == 0 && num < 15)
+			if (mtcRound == 0 && minutes < 15)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		// The bounds are strict, so minutes 15 and 30 match none of cases 3, 4 and 5. Minute 45
 		// falls outside case 5 as well.
 		case 4:
-			if (mtcRound == 0 && num > 15 && num < 30)
+			if (mtcRound == 0 && minutes > 15 && minutes < 30)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 5:
-			if (mtcRound == 0 && num > 30 && num < 45)
+			if (mtcRound == 0 && minutes > 30 && minutes < 45)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
-		// num2 is the configured half length in whole minutes. Cases 6 and 12 need time past it,
+		// halfMinutes is the configured half length in whole minutes. Cases 6 and 12 need time past it,
 		// and case 13 needs time before it.
 		case 6:
-			if (mtcRound == 0 && num > num2)
+			if (mtcRound == 0 && minutes > halfMinutes)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 7:
 			if (mtcRound != 0)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 8:
-			if (mtcRound != 0 && num < 5)
+			if (mtcRound != 0 && minutes < 5)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 9:
-			if (mtcRound != 0 && num < 15)
+			if (mtcRound != 0 && minutes < 15)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 10:
-			if (mtcRound != 0 && num > 15 && num < 30)
+			if (mtcRound != 0 && minutes > 15 && minutes < 30)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 11:
-			if (mtcRound != 0 && num > 30 && num < 45)
+			if (mtcRound != 0 && minutes > 30 && minutes < 45)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 12:
-			if (mtcRound != 0 && num > num2)
+			if (mtcRound != 0 && minutes > halfMinutes)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 13:
-			if (mtcRound != 0 && num < num2)
+			if (mtcRound != 0 && minutes < halfMinutes)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		}
-		if (flag)
+		if (isMet)
 		{
 			successCount++;
 		}
-		return flag;
+		return isMet;
 	}
 
 	private bool skillOnCheck_formCenter(int formCenter, ref int checkCount, ref int successCount)
@@ -546,12 +546,12 @@ public partial class PlayerScript : MonoBehaviour
 			return true;
 		}
 		checkCount++;
-		UnityEngine.Vector3 formCenter2 = Singleton<FormManager>.I.GetFormCenter(this.PlayerTm);
-		formCenter2 = Singleton<FormManager>.I.GetMapPos(formCenter2);
+		UnityEngine.Vector3 centerPos = Singleton<FormManager>.I.GetFormCenter(this.PlayerTm);
+		centerPos = Singleton<FormManager>.I.GetMapPos(centerPos);
 		// The formation center is mapped to field space first, so its grid cell is read from this
 		// team's side.
-		GridPoint gridPoint = this.FieldScr.GetGridPoint(this.PlayerTm, ref formCenter2);
-		int num = formCenter;
+		GridPoint gridPoint = this.FieldScr.GetGridPoint(this.PlayerTm, ref centerPos);
+		int mask = formCenter;
 		// Unpacks the mask into a 5x5 grid, lowest bit first. Bit (i*5 + j) goes to grid[j, i], so
 		// x is the inner index. For example, a mask of 1 sets only grid[0,0], and a mask of 32
 		// sets only grid[0,1]. Bits above 25 are ignored.
@@ -559,8 +559,8 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			for (int j = 0; j < 5; j++)
 			{
-				this.grid[j, i] = num % 2;
-				num /= 2;
+				this.grid[j, i] = mask % 2;
+				mask /= 2;
 			}
 		}
 		// The shared grid is overwritten on every call, so it holds only the mask for this check.
@@ -579,25 +579,25 @@ public partial class PlayerScript : MonoBehaviour
 			return true;
 		}
 		checkCount++;
-		bool flag = false;
+		bool isMet = false;
 		switch (setPlay)
 		{
 		case 1:
 			if (this.mPhase0 == PlMovePhase.PLM_THROWIN)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 2:
 			if (this.mPhase0 == PlMovePhase.PLM_GOAL_KICK)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 3:
 			if (this.mPhase0 == PlMovePhase.PLM_CORNER_KICK)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		// Cases 4 to 6 also pass outside the named set piece while the skip flag is OFF. Cases 4
@@ -605,39 +605,39 @@ public partial class PlayerScript : MonoBehaviour
 		case 4:
 			if (this.mPhase0 == PlMovePhase.PLM_FREE_KICK)
 			{
-				flag = true;
+				isMet = true;
 			}
 			else if (this.skipSkillOnCheckSetPlayFlag == PlayerScript.SKIP_SKILL_ON_CHECK_TYPE.OFF)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 5:
 			if (this.mPhase0 == PlMovePhase.PLM_FREE_KICK)
 			{
-				flag = true;
+				isMet = true;
 			}
 			else if (this.skipSkillOnCheckSetPlayFlag == PlayerScript.SKIP_SKILL_ON_CHECK_TYPE.OFF)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 6:
 			if (this.mPhase0 == PlMovePhase.PLM_PENALTY_KICK)
 			{
-				flag = true;
+				isMet = true;
 			}
 			else if (this.skipSkillOnCheckSetPlayFlag == PlayerScript.SKIP_SKILL_ON_CHECK_TYPE.OFF)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		}
-		if (flag)
+		if (isMet)
 		{
 			successCount++;
 		}
-		return flag;
+		return isMet;
 	}
 
 	private bool skillOnCheck_gameScene(int gameScene, ref int checkCount, ref int successCount)
@@ -688,53 +688,53 @@ public partial class PlayerScript : MonoBehaviour
 			return true;
 		}
 		checkCount++;
-		bool flag = false;
+		bool isMet = false;
 		switch (ballPossession)
 		{
 		case 1:
 			if (this.IsBallKeep())
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 2:
 			if (this.PlMgrScr.GetOffenceTeamNo() == this.PlayerTm && this.PlMgrScr.IsBallKeepPlayer() && !this.IsBallKeep())
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 3:
 			if (this.PlMgrScr.GetOffenceTeamNo() == this.TargetTm && this.PlMgrScr.IsBallKeepPlayer())
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 4:
 			if (!this.PlMgrScr.IsBallKeepPlayer())
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 5:
 			// Passes if the target team holds the ball or if no one holds it.
 			if ((this.PlMgrScr.GetOffenceTeamNo() == this.TargetTm && this.PlMgrScr.IsBallKeepPlayer()) || !this.PlMgrScr.IsBallKeepPlayer())
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 6:
 			// Passes if this player holds the ball or if no one does.
 			if (this.IsBallKeep() || !this.PlMgrScr.IsBallKeepPlayer())
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		}
-		if (flag)
+		if (isMet)
 		{
 			successCount++;
 		}
-		return flag;
+		return isMet;
 	}
 
 	private bool skillOnCheck_ballHigh(int ballHigh, BallScript ballScr, ref int checkCount, ref int successCount)
@@ -744,39 +744,39 @@ public partial class PlayerScript : MonoBehaviour
 			return true;
 		}
 		checkCount++;
-		bool flag = false;
+		bool isMet = false;
 		switch (ballHigh)
 		{
 		case 1:
 			if (ballScr.IsBallHgt_Foot())
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 2:
 			if (ballScr.IsBallHgt_Brest())
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 3:
 			if (ballScr.IsBallHgt_Head())
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 4:
 			if (ballScr.IsBallHgt_OvHead())
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		}
-		if (flag)
+		if (isMet)
 		{
 			successCount++;
 		}
-		return flag;
+		return isMet;
 	}
 
 	private bool skillOnCheck_ballDistOrMore(float ballDistOrMore, float ballDist, ref int checkCount, ref int successCount)
@@ -826,13 +826,13 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			// Uses this team's ball grid point, not the raw ball position.
 			GridPoint gridPoint = this.mOwnTmBallGrid;
-			int num = ballGridArea;
+			int mask = ballGridArea;
 			for (int i = 0; i < 5; i++)
 			{
 				for (int j = 0; j < 5; j++)
 				{
-					this.grid[j, i] = num % 2;
-					num /= 2;
+					this.grid[j, i] = mask % 2;
+					mask /= 2;
 				}
 			}
 			if (this.grid[gridPoint.x, gridPoint.z] != 0)
@@ -851,141 +851,141 @@ public partial class PlayerScript : MonoBehaviour
 			return true;
 		}
 		checkCount++;
-		bool flag = false;
+		bool isMet = false;
 		switch (positionSetting)
 		{
 		case 1:
 			if (this.captainInCharge)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 2:
 			if (this.PKInCharge)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 3:
 			if (this.CKInCharge)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 4:
 			if (this.FKInCharge)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 5:
 			if (this.PlayerCt == PlayerScript.CATEGORY.GK)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 6:
 			if (this.PlayerCt == PlayerScript.CATEGORY.LB || this.PlayerCt == PlayerScript.CATEGORY.RB || this.PlayerCt == PlayerScript.CATEGORY.CB)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 7:
 			if (this.PlayerCt == PlayerScript.CATEGORY.OMF || this.PlayerCt == PlayerScript.CATEGORY.LMF || this.PlayerCt == PlayerScript.CATEGORY.RMF || this.PlayerCt == PlayerScript.CATEGORY.LWB || this.PlayerCt == PlayerScript.CATEGORY.RWB || this.PlayerCt == PlayerScript.CATEGORY.DMF)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 8:
 			if (this.PlayerCt == PlayerScript.CATEGORY.LW || this.PlayerCt == PlayerScript.CATEGORY.RW || this.PlayerCt == PlayerScript.CATEGORY.CF)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 9:
 			if (this.PlayerCt == PlayerScript.CATEGORY.LB)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 10:
 			if (this.PlayerCt == PlayerScript.CATEGORY.CB)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 11:
 			if (this.PlayerCt == PlayerScript.CATEGORY.RB)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 12:
 			if (this.PlayerCt == PlayerScript.CATEGORY.LWB)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 13:
 			if (this.PlayerCt == PlayerScript.CATEGORY.DMF)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 14:
 			if (this.PlayerCt == PlayerScript.CATEGORY.RWB)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 15:
 			if (this.PlayerCt == PlayerScript.CATEGORY.LMF)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 16:
 			if (this.PlayerCt == PlayerScript.CATEGORY.OMF)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 17:
 			if (this.PlayerCt == PlayerScript.CATEGORY.RMF)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 18:
 			if (this.PlayerCt == PlayerScript.CATEGORY.LW)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 19:
 			if (this.PlayerCt == PlayerScript.CATEGORY.CF)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 20:
 			if (this.PlayerCt == PlayerScript.CATEGORY.RW)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		case 21:
 			if (this.PlayerCt != PlayerScript.CATEGORY.GK)
 			{
-				flag = true;
+				isMet = true;
 			}
 			break;
 		}
-		if (flag)
+		if (isMet)
 		{
 			successCount++;
 		}
-		return flag;
+		return isMet;
 	}
 
 	private bool skillOnCheck_staminaPercentOrMore(float staminaPercentOrMore, ref int checkCount, ref int successCount)
@@ -1117,13 +1117,13 @@ public partial class PlayerScript : MonoBehaviour
 			if (this.FieldScr.checkLine(this._transform.position))
 			{
 				GridPoint gridPoint = this.gridPos;
-				int num = playerGridArea;
+				int mask = playerGridArea;
 				for (int i = 0; i < 5; i++)
 				{
 					for (int j = 0; j < 5; j++)
 					{
-						this.grid[j, i] = num % 2;
-						num /= 2;
+						this.grid[j, i] = mask % 2;
+						mask /= 2;
 					}
 				}
 				if (this.grid[gridPoint.x, gridPoint.z] != 0)
@@ -1195,19 +1195,19 @@ public partial class PlayerScript : MonoBehaviour
 			// Picks the nearest teammate by the stored XZ distances, skipping index 0 and this
 			// player. If every distance is 9999.9 or more, no target is set and the result is
 			// null.
-			float num = 9999.9f;
-			int num2 = -1;
+			float nearestDist = 9999.9f;
+			int nearestNo = -1;
 			for (int i = 1; i < 11; i++)
 			{
-				if (i != this.PlayerNo && num > this.ToOPlDistXZ[this.PlayerTm, i])
+				if (i != this.PlayerNo && nearestDist > this.ToOPlDistXZ[this.PlayerTm, i])
 				{
-					num2 = i;
-					num = this.ToOPlDistXZ[this.PlayerTm, i];
+					nearestNo = i;
+					nearestDist = this.ToOPlDistXZ[this.PlayerTm, i];
 				}
 			}
-			if (num2 != -1)
+			if (nearestNo != -1)
 			{
-				result = this.PlMgrScr.GetPlayerScr(this.PlayerTm, num2);
+				result = this.PlMgrScr.GetPlayerScr(this.PlayerTm, nearestNo);
 			}
 			else
 			{
