@@ -268,8 +268,7 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		int checkCount = 0;
 		int successCount = 0;
-		bool skillOnCheckFlag = skillOnCheck_playerGridArea(playerGridArea, 0, ref checkCount, ref successCount);
-		return skillOnCheckFlag;
+		return skillOnCheck_playerGridArea(playerGridArea, 0, ref checkCount, ref successCount);
 	}
 
 	// アクションスキルの自動発動無効化
@@ -379,8 +378,7 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			ActionSkillModel.Param value = GameMgrScr.GameMatchModel.actionSkills[skillId];
 			List<GameKickDataModelAbstract.Param> tlist = value.gamekickDatas;
-			GameKickDataModelAbstract.Param tkickData = tlist[kidkId];
-			return tkickData;
+			return tlist[kidkId];
 		}
 		return null;
 	}
@@ -390,8 +388,7 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		if (GameMgrScr.RequiredGameKickDatas.ContainsKey(kidkId))
 		{
-			GameKickDataModelAbstract.Param temp = GameMgrScr.RequiredGameKickDatas[kidkId];
-			return temp;
+			return GameMgrScr.RequiredGameKickDatas[kidkId];
 		}
 		return null;
 	}

@@ -14,8 +14,7 @@ public partial class PlayerScript : MonoBehaviour
 		bool flg = false;
 		// A giant punch jump takes priority over the rob, so nothing else is evaluated on a frame
 		// where it fires.
-		bool res = IACmdCheckGiantPunchJump();
-		if( res )
+		if( IACmdCheckGiantPunchJump() )
 		{
 			return false;
 		}
@@ -439,8 +438,7 @@ public partial class PlayerScript : MonoBehaviour
             return false;
         }
 
-        bool is_rp = GameMgrScr.IsMtcInReplay();
-        if(is_rp == true)
+        if(GameMgrScr.IsMtcInReplay() == true)
         {
             return false;
         }
@@ -982,8 +980,7 @@ public partial class PlayerScript : MonoBehaviour
 	/// </summary>
 	private bool AICmdGkGuard()
 	{
-        bool res = IACmdCheckGiantPunchJump();
-        if (res)
+        if (IACmdCheckGiantPunchJump())
         {
             return false;
         }

@@ -25,8 +25,7 @@ public partial class PlayerScript : MonoBehaviour {
                 ctrst = true;
                 // Team 0 attacks toward +Z, so the far-side point is mirrored in z for team 1.
                 Vector3 dstPos00 = new Vector3(-10,0,PlayerTm==0 ? 38 : -38);
-                bool bl00 = PlMgrScr.distribution.IsProfitableArea(dstPos00);
-                if(bl00) {
+                if(PlMgrScr.distribution.IsProfitableArea(dstPos00)) {
                     // When the far area is favourable, half the time the kick becomes a normal
                     // pass instead of a long one.
                     if(UnityEngine.Random.Range(0f,1f)<0.5f) ctrst = false;
@@ -38,8 +37,7 @@ public partial class PlayerScript : MonoBehaviour {
                 rc = true;
                 ctrst = true;
                 Vector3 dstPos04 = new Vector3(10,0,PlayerTm==0 ? 38 : -38);
-                bool bl04 = PlMgrScr.distribution.IsProfitableArea(dstPos04);
-                if(bl04) {
+                if(PlMgrScr.distribution.IsProfitableArea(dstPos04)) {
                     if(UnityEngine.Random.Range(0f,1f)<0.5f) ctrst = false;
                 }
                 dx = PlayerTm==0 ? -10 : 10;
@@ -114,8 +112,7 @@ public partial class PlayerScript : MonoBehaviour {
             // A blocked direction cancels the result, but resContrast and resDirXZNml have already
             // been written.
             if(isBlkCk) {
-                bool blk = AIShotVecBlkCheck(resDirXZNml);
-                if(blk) rc = false;
+                if(AIShotVecBlkCheck(resDirXZNml)) rc = false;
             }
         }
         return rc;
@@ -299,8 +296,7 @@ public partial class PlayerScript : MonoBehaviour {
             Vector3 trgPos;
             // PassEnable may move the point around obstacles; the adjusted point replaces the raw
             // target position.
-            bool ret = PlMgrScr.distribution.PassEnable(PlayerTm,pScr.Param.rarity,_transform.position,pScr.PassTargetPos(),out trgPos,false);
-            if(!ret) continue;
+            if(!PlMgrScr.distribution.PassEnable(PlayerTm,pScr.Param.rarity,_transform.position,pScr.PassTargetPos(),out trgPos,false)) continue;
 
             AIPassTargets[i].trgtPos = trgPos;
 
@@ -819,8 +815,7 @@ public partial class PlayerScript : MonoBehaviour {
             Vector3 vStart = Camera.main.WorldToScreenPoint(mHomebasePosition);
             // The flick vector runs from the touch point toward the home base's screen position.
             Vector2 vec = new Vector2(vStart.x - stData.FlkTchPos.x, vStart.y - stData.FlkTchPos.y);
-            bool ret = GetRayFlkVector(stData,out dirXZNml,vec);
-            if(ret) {
+            if(GetRayFlkVector(stData,out dirXZNml,vec)) {
                 // Any nonzero flick distance level selects the long kick id.
                 bool l = stData.FlkDstLv==0 ? false : true;
                 rc = PlBaseBallKickON(dirXZNml, l);
@@ -843,8 +838,7 @@ public partial class PlayerScript : MonoBehaviour {
 
 		// Only kicks within 65 degrees of forward are accepted; others return false and no kick
 		// parameters are set.
-		bool limXz = LimDirXzNmlCheck(Vector3.forward,-65f,65f,dirXZNml);
-		if(limXz) {
+		if(LimDirXzNmlCheck(Vector3.forward,-65f,65f,dirXZNml)) {
 			KickParamSet(dirXZNml,-1,contrast0,false,false,true,PlMovePhase.PLM_INVALID, true);
 			rc = true;
 		}

@@ -918,8 +918,7 @@ public partial class PlayerScript : MonoBehaviour {
 		BallScript pBlScr = PlMgrScr.GetPlBallScr();
 		// Before any skill is tested, a shot must be ready from the ball position toward dirXZNml
 		// with the 60 value passed to IsShootReady.
-		var result9 = FieldScr.IsShootReady(PlayerTm, pBlScr._transform.position, dirXZNml, 60.0f);
-		if(result9 == false) {
+		if(FieldScr.IsShootReady(PlayerTm, pBlScr._transform.position, dirXZNml, 60.0f) == false) {
 			return false;
 		}
 

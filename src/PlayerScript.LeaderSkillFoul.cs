@@ -899,8 +899,7 @@ public partial class PlayerScript : MonoBehaviour {
 		}
 		
 		// ダメージ値算出(ダメージ判定を反対方向にしたら正の値で)
-		float culcedDamage = getTotal - atkTotal;
-		return culcedDamage;
+		return getTotal - atkTotal;
 	}
 	
 	//----------------------------------------------------------------------

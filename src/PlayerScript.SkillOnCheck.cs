@@ -242,8 +242,7 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		// GameScene, PlayingTime and TargetFrendly are passed through but never checked by the
 		// overload it calls.
-		bool flag = this.skillOnCheck(actionSkill.PlayerTeamId, actionSkill.EnemyTeamId, actionSkill.PlAffiliation, actionSkill.PointDifference, actionSkill.TimeZone, actionSkill.FormCenter, actionSkill.SetPlay, actionSkill.GameScene, actionSkill.PlayerSupervisionOrderId, actionSkill.EnemySupervisionOrderId, actionSkill.BallPossession, actionSkill.BallHigh, actionSkill.BallDistOrMore, actionSkill.BallDistLessThan, actionSkill.BallGridArea, actionSkill.PositionSetting, actionSkill.StaminaPercentOrMore, actionSkill.StaminaPercentLessThan, actionSkill.StaminaOrMore, actionSkill.StaminaLessThan, actionSkill.TensionOrMore, actionSkill.TensionLessThan, actionSkill.PlayerGridArea, actionSkill.PlayingTime, actionSkill.TargetType, actionSkill.TargetFrendly, actionSkill.TargetDistOrMore, actionSkill.TargetDistLessThan, actionSkill.TargetAction, actionSkill.TargetGridArea);
-		if (!flag)
+		if (!this.skillOnCheck(actionSkill.PlayerTeamId, actionSkill.EnemyTeamId, actionSkill.PlAffiliation, actionSkill.PointDifference, actionSkill.TimeZone, actionSkill.FormCenter, actionSkill.SetPlay, actionSkill.GameScene, actionSkill.PlayerSupervisionOrderId, actionSkill.EnemySupervisionOrderId, actionSkill.BallPossession, actionSkill.BallHigh, actionSkill.BallDistOrMore, actionSkill.BallDistLessThan, actionSkill.BallGridArea, actionSkill.PositionSetting, actionSkill.StaminaPercentOrMore, actionSkill.StaminaPercentLessThan, actionSkill.StaminaOrMore, actionSkill.StaminaLessThan, actionSkill.TensionOrMore, actionSkill.TensionLessThan, actionSkill.PlayerGridArea, actionSkill.PlayingTime, actionSkill.TargetType, actionSkill.TargetFrendly, actionSkill.TargetDistOrMore, actionSkill.TargetDistLessThan, actionSkill.TargetAction, actionSkill.TargetGridArea))
 		{
 			return false;
 		}

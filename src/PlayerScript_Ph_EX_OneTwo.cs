@@ -441,8 +441,7 @@ public partial class PlayerScript : MonoBehaviour {
 		float sklAngXZ = Mathf.Atan2(fltNml_base.x, fltNml_base.z) * Mathf.Rad2Deg;
 		float sklDist;
 
-		bool ret = PlOneTwoSendInvCheck(0f, out sklDist);
-		if (!ret) {
+		if (!PlOneTwoSendInvCheck(0f, out sklDist)) {
 			return false;
 		}
 
@@ -615,8 +614,7 @@ public partial class PlayerScript : MonoBehaviour {
 		// Turns the distance the receiver must cover into a run speed that scales with the pass
 		// length. Example: a receiver 6 away on a pass length of 10 gives 6 / 10 * 0.55 = 0.33.
 		OneTwoRcvRunSpd = OneTwoRcvRunSpd / sklDist * 0.55f;
-		bool sndJudge = recScr.PlOneTwoRevInvCheck();
-		if (!sndJudge) {
+		if (!recScr.PlOneTwoRevInvCheck()) {
 			return false;
 		}
 
