@@ -333,7 +333,7 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			int skillID = zzActionSkill[xzC];
 			int plASType = GetActionSkillType(skillID);
-			if ((plASType & 1024) == 0)
+			if ((plASType & (int)ACT_SKILL_TYPE.THROW_IN) == 0)
 			{
 				continue;
 			}

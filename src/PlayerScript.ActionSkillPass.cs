@@ -21,7 +21,7 @@ public partial class PlayerScript : MonoBehaviour
 		Vector3 result = dirXZNml;
 		// The angle is measured from +Z toward +X in degrees and wrapped to 0..360. For example,
 		// x=1, z=0 gives 90 and x=-1, z=0 gives 270.
-		float angle = Mathf.Atan2(dirXZNml.x, dirXZNml.z) * 57.29578f;
+		float angle = Mathf.Atan2(dirXZNml.x, dirXZNml.z) * Mathf.Rad2Deg;
 		if (angle < 0f)
 		{
 			angle += 360f;
@@ -366,7 +366,7 @@ public partial class PlayerScript : MonoBehaviour
 			return true;
 		}
 		bool result = false;
-		float angle = Mathf.Atan2(dirXZNml.x, dirXZNml.z) * 57.29578f;
+		float angle = Mathf.Atan2(dirXZNml.x, dirXZNml.z) * Mathf.Rad2Deg;
 		if (angle < 0f)
 		{
 			angle += 360f;
@@ -1092,7 +1092,7 @@ public partial class PlayerScript : MonoBehaviour
 			return false;
 		}
 		Vector3 toTargetDir = (tBallDistXZRankPlScr._transform.position - _transform.position).normalized;
-		float angle = Mathf.Atan2(toTargetDir.x, toTargetDir.z) * 57.29578f;
+		float angle = Mathf.Atan2(toTargetDir.x, toTargetDir.z) * Mathf.Rad2Deg;
 		if (feintSkill.UsePlayerDirection == 1)
 		{
 			// Subtracting the facing makes the angle relative to the body. For example, a target

@@ -77,8 +77,8 @@ public partial class PlayerScript : MonoBehaviour
         }
         // heading is in degrees, with 0 along +z and 90 along +x. Example: 320 gives x =
         // sin 320° ≈ -0.64, z = cos 320° ≈ 0.77, a unit vector.
-        dir.x = Mathf.Sin(heading * 0.0174532924f);
-        dir.z = Mathf.Cos(heading * 0.0174532924f);
+        dir.x = Mathf.Sin(heading * Mathf.Deg2Rad);
+        dir.z = Mathf.Cos(heading * Mathf.Deg2Rad);
         return dir;
     }
 

@@ -587,13 +587,13 @@ public partial class PlayerScript : MonoBehaviour
 				isMet = true;
 			}
 			break;
-		case 2:
+		case SKILL_SETPLAY_GOAL_KICK:
 			if (this.mPhase0 == PlMovePhase.PLM_GOAL_KICK)
 			{
 				isMet = true;
 			}
 			break;
-		case 3:
+		case SKILL_SETPLAY_CORNER:
 			if (this.mPhase0 == PlMovePhase.PLM_CORNER_KICK)
 			{
 				isMet = true;
@@ -601,7 +601,7 @@ public partial class PlayerScript : MonoBehaviour
 			break;
 		// Cases 4 to 6 also pass outside the named set piece while the skip flag is OFF. Cases 4
 		// and 5 test the same phase.
-		case 4:
+		case SKILL_SETPLAY_FREE_KICK0:
 			if (this.mPhase0 == PlMovePhase.PLM_FREE_KICK)
 			{
 				isMet = true;
@@ -611,7 +611,7 @@ public partial class PlayerScript : MonoBehaviour
 				isMet = true;
 			}
 			break;
-		case 5:
+		case SKILL_SETPLAY_FREE_KICK1:
 			if (this.mPhase0 == PlMovePhase.PLM_FREE_KICK)
 			{
 				isMet = true;
@@ -621,7 +621,7 @@ public partial class PlayerScript : MonoBehaviour
 				isMet = true;
 			}
 			break;
-		case 6:
+		case SKILL_SETPLAY_PENALTY:
 			if (this.mPhase0 == PlMovePhase.PLM_PENALTY_KICK)
 			{
 				isMet = true;
