@@ -85,13 +85,13 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			// The mask is read low bit first into a 5x5 grid, x varying fastest: bit n maps to x =
 			// n % 5, z = n / 5. For example, 33 = 1 + 32 sets cells (0,0) and (1,1).
-			int w = targetGridArea;
+			int mask = targetGridArea;
 			for (int zC = 0; zC < 5; zC++)
 			{
 				for (int xC = 0; xC < 5; xC++)
 				{
-					grid[xC, zC] = w % 2;
-					w = w / 2;
+					grid[xC, zC] = mask % 2;
+					mask = mask / 2;
 				}
 			}
 			// Type 5 checks whether any teammate other than this player stands in a marked cell,
@@ -308,17 +308,17 @@ public partial class PlayerScript : MonoBehaviour
 	}
 
 	// 両チームのアクションスキルの自動発動無効化
-	public void SetAllAutoActionSKillDisable(bool flag)
+	public void SetAllAutoActionSKillDisable(bool disable)
 	{
-		PlMgrScr.allAutoActionSKillDisable = flag;
+		PlMgrScr.allAutoActionSKillDisable = disable;
 	}
 
 	// アクションスキル使用時の消費スタミナ値を取得
 	public float GetinvocationActionSkillStamina()
 	{
-		ActionSkillModel.Param d = GameMgrScr.ActionSkills.GetValueOrNull(invocationActionSkillId);
-		// Assumes the invoked skill exists in the master data. A missing entry makes d null here.
-		return d.SubStaminaByLevel[invocationActionSkillLv];
+		ActionSkillModel.Param skill = GameMgrScr.ActionSkills.GetValueOrNull(invocationActionSkillId);
+		// Assumes the invoked skill exists in the master data. A missing entry makes skill null here.
+		return skill.SubStaminaByLevel[invocationActionSkillLv];
 	}
 
 	// スローイン時のアクションスキル発動判断
@@ -684,14 +684,14 @@ public partial class PlayerScript : MonoBehaviour
 
 	private bool offsideFormCheck()
 	{
-		bool r = false;
+		bool isOffside = false;
 		Vector3 zLine;
 		if (PlayerTm == 0)
 		{
 			zLine = PlMgrScr.GetOffsideLineTeam1();
 			if (zLine.z < _transform.position.z)
 			{
-				r = true;
+				isOffside = true;
 			}
 		}
 		else
@@ -699,10 +699,10 @@ public partial class PlayerScript : MonoBehaviour
 			zLine = PlMgrScr.GetOffsideLineTeam0();
 			if (zLine.z > _transform.position.z)
 			{
-				r = true;
+				isOffside = true;
 			}
 		}
-		return r;
+		return isOffside;
 	}
 
 	private void AIKeepFormSub()

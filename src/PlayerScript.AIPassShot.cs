@@ -817,8 +817,8 @@ public partial class PlayerScript : MonoBehaviour {
             Vector2 vec = new Vector2(vStart.x - stData.FlkTchPos.x, vStart.y - stData.FlkTchPos.y);
             if(GetRayFlkVector(stData,out dirXZNml,vec)) {
                 // Any nonzero flick distance level selects the long kick id.
-                bool l = stData.FlkDstLv==0 ? false : true;
-                rc = PlBaseBallKickON(dirXZNml, l);
+                bool isLong = stData.FlkDstLv==0 ? false : true;
+                rc = PlBaseBallKickON(dirXZNml, isLong);
             }
         }
         
