@@ -122,7 +122,7 @@ public partial class PlayerScript : MonoBehaviour
     {
         // Returns false only when the keeper is more than 6 units off centre and is trying to dive
         // further outward. Team 1 faces the other way, so left and right are swapped for it.
-        bool flag = true;
+        bool canJump = true;
         if (PlayerTm == 0)
         {// 左
             if (this._transform.position.x < -6f)
@@ -130,7 +130,7 @@ public partial class PlayerScript : MonoBehaviour
                 // 左ジャンプだけNoGKJump
                 if (mPhase0 == PlMovePhase.PLM_GK_JUMP_L)
                 {
-                    flag = false;
+                    canJump = false;
                 }
             }
             else if (this._transform.position.x > 6f)
@@ -138,7 +138,7 @@ public partial class PlayerScript : MonoBehaviour
                 // 右ジャンプだけNoGKJump
                 if (mPhase0 == PlMovePhase.PLM_GK_JUMP_R)
                 {
-                    flag = false;
+                    canJump = false;
                 }
             }
         }
@@ -149,7 +149,7 @@ public partial class PlayerScript : MonoBehaviour
                 // 左ジャンプだけNoGKJump
                 if (mPhase0 == PlMovePhase.PLM_GK_JUMP_R)
                 {
-                    flag = false;
+                    canJump = false;
                 }
             }
             else if (this._transform.position.x > 6f)
@@ -157,12 +157,12 @@ public partial class PlayerScript : MonoBehaviour
                 // 右ジャンプだけNoGKJump
                 if (mPhase0 == PlMovePhase.PLM_GK_JUMP_L)
                 {
-                    flag = false;
+                    canJump = false;
                 }
             }
         }
 
-        return flag;
+        return canJump;
     }
 
     /// <summary>
@@ -174,19 +174,19 @@ public partial class PlayerScript : MonoBehaviour
     {
         // A rarity of 2 or more allows the side dive. A team-0 player with PlEnemyFlag set is
         // always allowed.
-        bool flag = false;
+        bool isAllowed = false;
 
         if (Param.rarity >= 2)
         {
-            flag = true;
+            isAllowed = true;
         }
 
         if (PlayerTm == 0 && PlEnemyFlag)
         {
-            flag = true;
+            isAllowed = true;
         }
 
-        return flag;
+        return isAllowed;
     }
 
     int JumpKindSet()
@@ -549,16 +549,16 @@ public partial class PlayerScript : MonoBehaviour
 
     private bool gkJumpLowCheck()
     {
-        bool flag = false;
+        bool isLow = false;
 
         BallKickInfoData ballInfo = PlMgrScr.GetBallKickInfo();
         // targetAng under 10 counts as a low shot. The value is read from the current kick info.
         if (ballInfo.targetAng < 10)
         {
-            flag = true;
+            isLow = true;
         }
 
-        return flag;
+        return isLow;
     }
 
 
@@ -637,18 +637,18 @@ public partial class PlayerScript : MonoBehaviour
             parablicRate1.y = 0;
         }
 
-        bool flag = true;
+        bool isInAir = true;
         // Touching the ground ends the flight. y is clamped to 0 and false is returned, which
         // callers use to move on to the landing phase.
         if (currPos.y < 0)
         {
             currPos.y = 0.0f;
-            flag = false;
+            isInAir = false;
         }
 
         _transform.position = currPos;
 
-        return flag;
+        return isInAir;
     }
     private void GkJumpLand()
     {

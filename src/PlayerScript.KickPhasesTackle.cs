@@ -13,8 +13,8 @@ public partial class PlayerScript : MonoBehaviour
     {
         bool result = false;
         // 999 works as "no candidate yet" and is larger than the 14 unit limit.
-        float num = 999f;
-        int num2 = -1;
+        float nearestDist = 999f;
+        int targetNo = -1;
         if (this.mOwnTmBallGrid.z == 2)
         {
             // Slot 0 is never a short free kick target.
@@ -31,29 +31,29 @@ public partial class PlayerScript : MonoBehaviour
                         {
                             if (plScr._transform.position.z > this._transform.position.z)
                             {
-                                float num3 = this.toOPlDistXZ[this.PlayerTm, i];
-                                if (num3 > 6f && num3 < 14f && num > num3)
+                                float dist = this.toOPlDistXZ[this.PlayerTm, i];
+                                if (dist > 6f && dist < 14f && nearestDist > dist)
                                 {
-                                    num = num3;
-                                    num2 = i;
+                                    nearestDist = dist;
+                                    targetNo = i;
                                 }
                             }
                         }
                         else if (plScr._transform.position.z < this._transform.position.z)
                         {
-                            float num3 = this.toOPlDistXZ[this.PlayerTm, i];
-                            if (num3 > 6f && num3 < 14f && num > num3)
+                            float dist = this.toOPlDistXZ[this.PlayerTm, i];
+                            if (dist > 6f && dist < 14f && nearestDist > dist)
                             {
-                                num = num3;
-                                num2 = i;
+                                nearestDist = dist;
+                                targetNo = i;
                             }
                         }
                     }
                 }
             }
-            if (num2 != -1)
+            if (targetNo != -1)
             {
-                this.FreeKickON(this.toOPlDirXZNml[this.PlayerTm, num2], false, false, -1f, false, false);
+                this.FreeKickON(this.toOPlDirXZNml[this.PlayerTm, targetNo], false, false, -1f, false, false);
                 result = true;
             }
         }
@@ -64,7 +64,7 @@ public partial class PlayerScript : MonoBehaviour
     {
         // Base aim is the opposing goal line on the z axis. Line 116 turns it by ±ROT_RATE about
         // the world origin, so the kick curls toward one side chosen by the strong foot.
-        Vector3 vector = (this.PlayerTm == 0) ? new Vector3(0f, 0f, GOAL_LINE) : new Vector3(0f, 0f, -47.25f);
+        Vector3 aimPos = (this.PlayerTm == 0) ? new Vector3(0f, 0f, GOAL_LINE) : new Vector3(0f, 0f, -47.25f);
         float y = 0f;
         this.actionSkillFreeKickSet();
         int actionSkill = this.Param.actionSkill;
@@ -120,8 +120,8 @@ public partial class PlayerScript : MonoBehaviour
             }
             this.SetAnimNo(ChrAnimNo.Plb0557, 1f);
         }
-        vector = Quaternion.Euler(0f, y, 0f) * vector;
-        this.DirRotByTargetPos(vector, 1f);
+        aimPos = Quaternion.Euler(0f, y, 0f) * aimPos;
+        this.DirRotByTargetPos(aimPos, 1f);
         // Kick-taker ownership is set only after the facing has been applied.
         this.PlMgrScr.SetBallKeepPlayer(this.PlayerTm, this.PlayerNo, 1f, false);
     }
@@ -166,29 +166,29 @@ public partial class PlayerScript : MonoBehaviour
                                 BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
                                 float x = plBallScr._transform.position.x;
                                 float z = plBallScr._transform.position.z;
-                                Vector3 vector = Vector3.zero;
+                                Vector3 cornerDir = Vector3.zero;
                                 // The ball's quadrant tells which corner it is in. The base
                                 // direction is the diagonal pointing from that corner into the
                                 // pitch.
                                 if (x < 0f && z > 0f)
                                 {
-                                    vector = new Vector3(1f, 0f, -1f);
+                                    cornerDir = new Vector3(1f, 0f, -1f);
                                 }
                                 else if (x > 0f && z > 0f)
                                 {
-                                    vector = new Vector3(-1f, 0f, -1f);
+                                    cornerDir = new Vector3(-1f, 0f, -1f);
                                 }
                                 else if (x < 0f && z < 0f)
                                 {
-                                    vector = new Vector3(1f, 0f, 1f);
+                                    cornerDir = new Vector3(1f, 0f, 1f);
                                 }
                                 else
                                 {
-                                    vector = new Vector3(-1f, 0f, 1f);
+                                    cornerDir = new Vector3(-1f, 0f, 1f);
                                 }
                                 // Touch aiming is clamped to ±40 degrees around that diagonal, so
                                 // a corner cannot be aimed out of play.
-                                nml = this.LimDirXzNml(vector, -40f, 40f, nml);
+                                nml = this.LimDirXzNml(cornerDir, -40f, 40f, nml);
                                 this.DirRotByNmlVec(nml, 0.5f);
                             }
                         }
@@ -205,33 +205,33 @@ public partial class PlayerScript : MonoBehaviour
                                 // Random CPU corner target. x is within ±60% of half the penalty
                                 // area width. z steps in from the far end by 1, 2 or 3 thirds of
                                 // the penalty area height, so 3 lands on the area's edge.
-                                float num = FieldScr.ptcPENALTY_AREA_WIDTH * 1.2f / 2f;
-                                num = UnityEngine.Random.Range(-num, num);
-                                int num2 = UnityEngine.Random.Range(1, 4);
-                                float num3 = FieldScr.ptcHEIGHT_H - FieldScr.ptcPENALTY_AREA_HEIGHT / 3f * num2;
+                                float targetX = FieldScr.ptcPENALTY_AREA_WIDTH * 1.2f / 2f;
+                                targetX = UnityEngine.Random.Range(-targetX, targetX);
+                                int depthSteps = UnityEngine.Random.Range(1, 4);
+                                float targetZ = FieldScr.ptcHEIGHT_H - FieldScr.ptcPENALTY_AREA_HEIGHT / 3f * depthSteps;
                                 // Team 1 attacks toward negative z, so the target depth is
                                 // mirrored.
                                 if (this.PlayerTm != 0)
                                 {
-                                    num3 *= -1f;
+                                    targetZ *= -1f;
                                 }
-                                Vector3 a = new Vector3(num, 0f, num3) - this._transform.position;
-                                a.y = 0f;
-                                a.Normalize();
-                                float num4 = UnityEngine.Random.Range(0f, 1f);
+                                Vector3 kickDir = new Vector3(targetX, 0f, targetZ) - this._transform.position;
+                                kickDir.y = 0f;
+                                kickDir.Normalize();
+                                float rand = UnityEngine.Random.Range(0f, 1f);
                                 bool useThrowFlag = false;
                                 // About 80% of CPU corner kicks use the throw flag.
-                                if (num4 > 0.2f)
+                                if (rand > 0.2f)
                                 {
                                     useThrowFlag = true;
                                 }
                                 if (this.IsActionSkillCornerKick())
                                 {
-                                    this.CornerKickON(a, useThrowFlag, true, -1f);
+                                    this.CornerKickON(kickDir, useThrowFlag, true, -1f);
                                 }
                                 else
                                 {
-                                    this.CornerKickON(a, useThrowFlag, false, -1f);
+                                    this.CornerKickON(kickDir, useThrowFlag, false, -1f);
                                 }
                             }
                         }
@@ -293,18 +293,18 @@ public partial class PlayerScript : MonoBehaviour
                             if (puniStatus.IsTchOn && puniStatus.TchNmlPow > RUN_POW_MIN)
                             {
                                 Vector3 nml = new Vector3(puniStatus.TchNmlVec.x, 0f, puniStatus.TchNmlVec.y);
-                                float num = 0f;
+                                float flipAng = 0f;
                                 BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
                                 if (plBallScr._transform.position.z < 0f)
                                 {
-                                    num = 180f;
+                                    flipAng = 180f;
                                 }
                                 // The input is rotated 180 degrees when the ball is at negative z.
                                 // Clamping is then done to ±85 degrees of Vector3.back, and the
                                 // result is rotated back. One clamp therefore serves both ends.
-                                nml = Quaternion.Euler(0f, num, 0f) * nml;
+                                nml = Quaternion.Euler(0f, flipAng, 0f) * nml;
                                 nml = this.LimDirXzNml(Vector3.back, -85f, 85f, nml);
-                                nml = Quaternion.Euler(0f, num, 0f) * nml;
+                                nml = Quaternion.Euler(0f, flipAng, 0f) * nml;
                                 this.DirRotByNmlVec(nml, 0.5f);
                             }
                         }
@@ -312,14 +312,14 @@ public partial class PlayerScript : MonoBehaviour
                     else if (this.PlInGame)
                     {
                         this.mPhase1++;
-                        Vector3 a = (this.PlayerTm == 0) ? new Vector3(0f, 0f, 1f) : new Vector3(0f, 0f, -1f);
+                        Vector3 kickDir = (this.PlayerTm == 0) ? new Vector3(0f, 0f, 1f) : new Vector3(0f, 0f, -1f);
                         // Aims at the centre spot, jittered by up to 5 units in x. The result is
                         // normalised after the jitter, so the jitter changes the angle, not the
                         // length.
-                        a = new Vector3(0f, 0f, 0f) - this._transform.position;
-                        a.x += UnityEngine.Random.Range(-5f, 5f);
-                        a = a.normalized;
-                        this.GoalKickON(a, true, false, -1f);
+                        kickDir = new Vector3(0f, 0f, 0f) - this._transform.position;
+                        kickDir.x += UnityEngine.Random.Range(-5f, 5f);
+                        kickDir = kickDir.normalized;
+                        this.GoalKickON(kickDir, true, false, -1f);
                     }
                     return;
                 }
@@ -430,16 +430,16 @@ public partial class PlayerScript : MonoBehaviour
         // A block is only possible when the player is between the ball and the goal along z.
         if (Mathf.Abs(ballPos.z - goalPos.z) > Mathf.Abs(this._transform.position.z - goalPos.z))
         {
-            float num = Mathf.Abs(this._transform.position.z - ballPos.z);
-            float num2 = Mathf.Abs(this._transform.position.x - ballPos.x);
+            float distZ = Mathf.Abs(this._transform.position.z - ballPos.z);
+            float distX = Mathf.Abs(this._transform.position.x - ballPos.x);
             if (FieldScr.IsGoalFront(ballPos))
             {
-                if (num2 < 4f && num > num2)
+                if (distX < 4f && distZ > distX)
                 {
                     return true;
                 }
             }
-            else if (ballPos.x * this._transform.position.x > 0f && Mathf.Abs(goalPos.x - ballPos.x) > num2)
+            else if (ballPos.x * this._transform.position.x > 0f && Mathf.Abs(goalPos.x - ballPos.x) > distX)
             {
                 return true;
             }
@@ -461,16 +461,16 @@ public partial class PlayerScript : MonoBehaviour
             return this._transform.position;
         }
         ballPos.y = 0f;
-        // rarity 4 or higher clamps num to 0. For example, rarity 1 gives num 3, a standoff of 2 +
+        // rarity 4 or higher clamps rarityGap to 0. For example, rarity 1 gives rarityGap 3, a standoff of 2 +
         // 3 × 0.5 = 3.5, and a deep fraction of 1 / (8 - 3) = 1/5. Rarity 4 gives 2.0 and 1/8.
-        int num = 4 - this.Param.rarity;
-        if (num < 0)
+        int rarityGap = 4 - this.Param.rarity;
+        if (rarityGap < 0)
         {
-            num = 0;
+            rarityGap = 0;
         }
-        float num2 = 2f + num * 0.5f;
+        float standoff = 2f + rarityGap * 0.5f;
         Vector3 goalPos = FieldScr.GetGoalPos(this.PlayerTm, ballPos);
-        Vector3 b = ballPos;
+        Vector3 offset = ballPos;
         if (this.RankDefDistXZ == 0)
         {
             // Away from the deep zone the defender stands a fixed distance goalward of the ball.
@@ -478,25 +478,25 @@ public partial class PlayerScript : MonoBehaviour
             // never passes the goal.
             if (!FieldScr.IsHomeDeep(this.PlayerTm, ballPos))
             {
-                b = (goalPos - ballPos).normalized * num2;
+                offset = (goalPos - ballPos).normalized * standoff;
             }
             else
             {
-                b = (goalPos - ballPos) * (1f / (8f - num));
+                offset = (goalPos - ballPos) * (1f / (8f - rarityGap));
             }
         }
         else if (this.RankDefDistXZ == 1)
         {
             if (!FieldScr.IsHomeDeep(this.PlayerTm, ballPos))
             {
-                b = (goalPos - ballPos).normalized * 10f;
+                offset = (goalPos - ballPos).normalized * 10f;
             }
             else
             {
-                b = (goalPos - ballPos) * 0.5f;
+                offset = (goalPos - ballPos) * 0.5f;
             }
         }
-        return ballPos + b;
+        return ballPos + offset;
     }
 
     public bool PosMove(Vector3 targetPos, float spd, float hitDist = -1f)
@@ -504,11 +504,11 @@ public partial class PlayerScript : MonoBehaviour
         Vector3 nml = (targetPos - this._transform.position).normalized;
         this.DirRotByNmlVec(nml, 1f);
         float num = spd;
-        float num2 = this.GetMaxSpeed() * num;
-        float num3 = num2 * this.timeManager.DeltaTime3D;
+        float speed = this.GetMaxSpeed() * num;
+        float moveDist = speed * this.timeManager.DeltaTime3D;
         Vector3 position = this._transform.position;
-        position.x += nml.x * num3;
-        position.z += nml.z * num3;
+        position.x += nml.x * moveDist;
+        position.z += nml.z * moveDist;
         this._transform.position = position;
         // A negative hitDist means no arrival test, and the method always returns true.
         return hitDist < 0f || (targetPos - this._transform.position).magnitude <= hitDist;
@@ -534,22 +534,22 @@ public partial class PlayerScript : MonoBehaviour
         // then drops just in front of the winner.
         tracePos -= ballVelocity * 1f;
         tracePos.y = 0f;
-        float magnitude = (this._transform.position - tracePos).magnitude;
+        float targetDist = (this._transform.position - tracePos).magnitude;
         // The winner only drifts when the target is between 0.3 and 3 units away. The step is 5
         // units per second, and only if waitVSMoveDistCheck accepts the new spot.
-        if (magnitude < 0.3f)
+        if (targetDist < 0.3f)
         {
             return;
         }
-        if (magnitude > 3f)
+        if (targetDist > 3f)
         {
             return;
         }
         Vector3 pos = (tracePos - this._transform.position).normalized;
-        Vector3 vector = this._transform.position + pos * Singleton<TimeManager>.I.DeltaTime3D * 5f;
-        if (this.waitVSMoveDistCheck(vector))
+        Vector3 nextPos = this._transform.position + pos * Singleton<TimeManager>.I.DeltaTime3D * 5f;
+        if (this.waitVSMoveDistCheck(nextPos))
         {
-            this._transform.position = vector;
+            this._transform.position = nextPos;
         }
     }
 
@@ -664,24 +664,24 @@ public partial class PlayerScript : MonoBehaviour
                 }
                 else
                 {
-                    Vector3 zero = Vector3.zero;
-                    float num = plScr.PlChrDirAngYD;
+                    Vector3 turnDir = Vector3.zero;
+                    float turnAng = plScr.PlChrDirAngYD;
                     // With probability feintDamageKindRate the tackler turns to the holder's
                     // facing plus 180 degrees, i.e. toward the holder. The miss-step side is
                     // mirrored for team 1.
                     if (UnityEngine.Random.Range(0f, 1f) <= plScr.feintDamageKindRate)
                     {
-                        num += 180f;
+                        turnAng += 180f;
                         // Wraps the angle into [0, 360). For example 270 + 180 = 450, and 450 %
                         // 360 = 90.
-                        if (num < 0f)
+                        if (turnAng < 0f)
                         {
-                            num += 360f;
+                            turnAng += 360f;
                         }
-                        num %= 360f;
-                        zero.x = Mathf.Sin(num * Mathf.Deg2Rad);
-                        zero.z = Mathf.Cos(num * Mathf.Deg2Rad);
-                        this.DirRotByNmlVec(zero, 1f);
+                        turnAng %= 360f;
+                        turnDir.x = Mathf.Sin(turnAng * Mathf.Deg2Rad);
+                        turnDir.z = Mathf.Cos(turnAng * Mathf.Deg2Rad);
+                        this.DirRotByNmlVec(turnDir, 1f);
                         if (this.PlayerTm == 0)
                         {
                             if (this._transform.position.x < 0f)
@@ -711,49 +711,49 @@ public partial class PlayerScript : MonoBehaviour
                         {
                             if (this._transform.position.x < 0f)
                             {
-                                num += 90f;
+                                turnAng += 90f;
                             }
                             else
                             {
-                                num -= 90f;
+                                turnAng -= 90f;
                             }
                         }
                         else if (this._transform.position.x < 0f)
                         {
-                            num -= 90f;
+                            turnAng -= 90f;
                         }
                         else
                         {
-                            num += 90f;
+                            turnAng += 90f;
                         }
-                        if (num < 0f)
+                        if (turnAng < 0f)
                         {
-                            num += 360f;
+                            turnAng += 360f;
                         }
-                        num %= 360f;
-                        zero.x = Mathf.Sin(num * Mathf.Deg2Rad);
-                        zero.z = Mathf.Cos(num * Mathf.Deg2Rad);
-                        this.DirRotByNmlVec(zero, 1f);
+                        turnAng %= 360f;
+                        turnDir.x = Mathf.Sin(turnAng * Mathf.Deg2Rad);
+                        turnDir.z = Mathf.Cos(turnAng * Mathf.Deg2Rad);
+                        this.DirRotByNmlVec(turnDir, 1f);
                         this.PlToDamage(PlayerScript.PL_DMG_TYPE.SLD_KOKE);
                     }
                 }
             }
             else
             {
-                float num2 = UnityEngine.Random.Range(0f, 1f);
-                if (num2 < 0.5f)
+                float rand = UnityEngine.Random.Range(0f, 1f);
+                if (rand < 0.5f)
                 {
                     this.PlSetPhase(PlMovePhase.PLM_TIME_WAIT, 0, 0);
                 }
                 else
                 {
-                    num2 = UnityEngine.Random.Range(0f, 1f);
+                    rand = UnityEngine.Random.Range(0f, 1f);
                     // This splits a second roll. Below 0.6 gives SORIKAERI. From 0.6 up to
                     // RUN_INT_OFF_SPD_A gives YOROMEKI. At or above it gives BUTTOBI. If the
                     // constant is 0.6 or less, YOROMEKI cannot occur.
-                    if (num2 < PlayerScript.RUN_INT_OFF_SPD_A)
+                    if (rand < PlayerScript.RUN_INT_OFF_SPD_A)
                     {
-                        if (num2 < 0.6f)
+                        if (rand < 0.6f)
                         {
                             this.PlToDamage(PlayerScript.PL_DMG_TYPE.SORIKAERI);
                         }
@@ -774,20 +774,20 @@ public partial class PlayerScript : MonoBehaviour
             return false;
         }
         bool isMyTeam = (this.PlayerTm != 0) ? false : true;
-        Vector3 vector = (this.PlMgrScr.GetPlBallScr()._transform.position - this._transform.position).normalized;
-        float num3 = Vector3.Dot(vector, this.PlChrDirXZNml);
-        float num4 = Mathf.Acos(num3) * Mathf.Rad2Deg;
+        Vector3 toBallDir = (this.PlMgrScr.GetPlBallScr()._transform.position - this._transform.position).normalized;
+        float dot = Vector3.Dot(toBallDir, this.PlChrDirXZNml);
+        float ang = Mathf.Acos(dot) * Mathf.Rad2Deg;
         // First gate: the ball must lie within 60 degrees of this player's facing. Otherwise no
         // tackle is started and the method returns false.
-        if (num4 < 60f)
+        if (ang < 60f)
         {
             // Negating both vectors leaves the dot product unchanged. This is therefore the angle
             // between the ball holder's facing and the direction from this player to the holder. A
             // normal tackle needs at least 45 degrees, and the holder must not be in a pass or
             // shoot kick.
-            num3 = Vector3.Dot(plScr.PlChrDirXZNml * -1f, this.ToOPlDirXZNml[this.TargetTm, plScr.PlayerNo] * -1f);
-            num4 = Mathf.Acos(num3) * Mathf.Rad2Deg;
-            if (num4 >= 45f && plScr.mPhase0 != PlMovePhase.PLM_PASS_KICK && plScr.mPhase0 != PlMovePhase.PLM_SHOOT_KICK)
+            dot = Vector3.Dot(plScr.PlChrDirXZNml * -1f, this.ToOPlDirXZNml[this.TargetTm, plScr.PlayerNo] * -1f);
+            ang = Mathf.Acos(dot) * Mathf.Rad2Deg;
+            if (ang >= 45f && plScr.mPhase0 != PlMovePhase.PLM_PASS_KICK && plScr.mPhase0 != PlMovePhase.PLM_SHOOT_KICK)
             {
                 // Players without PlEnemyFlag first try a charged special skill. The first skill
                 // check also sets the cooldown and fires the crowd event. The second returns at
@@ -904,12 +904,12 @@ public partial class PlayerScript : MonoBehaviour
                     // Relative yaw of the target to this player, wrapped into [0, 360). Over 180
                     // plays the right cut, otherwise the left. For example, target 30 and self 300
                     // gives -270 + 360 = 90, so the left cut plays.
-                    float num = this.TklTargetPlScr.plChrDirAngYD - this.plChrDirAngYD;
-                    if (num < 0f)
+                    float relAng = this.TklTargetPlScr.plChrDirAngYD - this.plChrDirAngYD;
+                    if (relAng < 0f)
                     {
-                        num += 360f;
+                        relAng += 360f;
                     }
-                    if (num > 180f)
+                    if (relAng > 180f)
                     {
                         this.SetAnimNo(ChrAnimNo.PlPassCutR, 1f);
                         return;
@@ -953,15 +953,15 @@ public partial class PlayerScript : MonoBehaviour
         PuniStatusData puniStatus = this.PlMgrScr.GetPuniStatus();
         if (puniStatus.IsFlkOn)
         {
-            Vector3 vector = new Vector3(puniStatus.FlkNmlVec.x, 0f, puniStatus.FlkNmlVec.y);
-            vector.Normalize();
+            Vector3 flickDir = new Vector3(puniStatus.FlkNmlVec.x, 0f, puniStatus.FlkNmlVec.y);
+            flickDir.Normalize();
             // A slide needs a flick, a ball holder, a ball distance strictly between
             // SLIDING_MIN_DIST and SLIDING_MAX_DIST, and a flick within SLIDING_MIN_ANG of the
             // ball direction.
             if (this.PlMgrScr.IsBallKeepPlayer() && this.ToIBallDistXZ > PlayerScript.SLIDING_MIN_DIST && this.ToIBallDistXZ < PlayerScript.SLIDING_MAX_DIST)
             {
-                float f = Vector3.Dot(this.ToIBallDirXZNml, vector);
-                if (f > Mathf.Cos(PlayerScript.SLIDING_MIN_ANG * Mathf.Deg2Rad))
+                float dot = Vector3.Dot(this.ToIBallDirXZNml, flickDir);
+                if (dot > Mathf.Cos(PlayerScript.SLIDING_MIN_ANG * Mathf.Deg2Rad))
                 {
                     BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
                     this.PlSldDirXZNml = (plBallScr._transform.position - this._transform.position).normalized;
@@ -994,19 +994,19 @@ public partial class PlayerScript : MonoBehaviour
         {
             // The skill variant ignores the flick. It measures the angle toward the holder instead
             // and uses a fixed 15 unit reach in place of SLIDING_MAX_DIST.
-            float num = 15f;
+            float reach = 15f;
             PlayerScript ballKeepPlayerScr = this.PlMgrScr.GetBallKeepPlayerScr();
             if (ballKeepPlayerScr == null)
             {
                 return false;
             }
-            Vector3 vector = ballKeepPlayerScr._transform.position - this._transform.position;
-            vector.Normalize();
-            float num2 = num;
+            Vector3 toHolderDir = ballKeepPlayerScr._transform.position - this._transform.position;
+            toHolderDir.Normalize();
+            float num2 = reach;
             if (this.ToIBallDistXZ > PlayerScript.SLIDING_MIN_DIST && this.ToIBallDistXZ < num2)
             {
-                float f = Vector3.Dot(this.ToIBallDirXZNml, vector);
-                if (f > Mathf.Cos(PlayerScript.SLIDING_MIN_ANG * Mathf.Deg2Rad))
+                float dot = Vector3.Dot(this.ToIBallDirXZNml, toHolderDir);
+                if (dot > Mathf.Cos(PlayerScript.SLIDING_MIN_ANG * Mathf.Deg2Rad))
                 {
                     BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
                     this.PlSldDirXZNml = (plBallScr._transform.position - this._transform.position).normalized;

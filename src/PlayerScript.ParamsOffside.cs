@@ -66,10 +66,10 @@ public partial class PlayerScript : MonoBehaviour
 
 	void myCategoryCalc()
 	{
-		int num = 0;
+		int cellNo = 0;
 
 		if (IsKeeper) {
-			num = 12;
+			cellNo = 12;
 		} else {
 			int x = 0;
 			int z = 0;
@@ -105,10 +105,10 @@ public partial class PlayerScript : MonoBehaviour
 			
 			// Row z (0..3) times 3 plus column x (0..2) gives 0..11, one cell per field role;
 			// keepers skip the grid and take 12. Example: x=1, z=2 gives 7, which maps to OMF.
-			num = z * 3 + x;
+			cellNo = z * 3 + x;
 		}
 
-		switch( num ) {
+		switch( cellNo ) {
 		case 0: PlayerCt = CATEGORY.LB; break;
 		case 1: PlayerCt = CATEGORY.CB; break;
 		case 2: PlayerCt = CATEGORY.RB; break;
@@ -547,13 +547,13 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		bool offsideEnable = false;
 		if( OffsideEnable ) {
-			Vector3 v0 = position;
-			v0.y = 0;
+			Vector3 posXZ = position;
+			posXZ.y = 0;
 
-			Vector3 v1 = _transform.position;
-			v1.y = 0;
+			Vector3 myPosXZ = _transform.position;
+			myPosXZ.y = 0;
 
-			float dist = Vector3.Distance(v0, v1);
+			float dist = Vector3.Distance(posXZ, myPosXZ);
 			// The distance is never negative, so only the upper bound has any effect. The ball
 			// also has to be below a height of 2 to count as offside.
 			if( -OffsideArea < dist && dist < OffsideArea   &&  position.y < 2.0f )

@@ -208,7 +208,7 @@ public partial class PlayerScript : MonoBehaviour
 	public bool passiveCkAtkEntry()
 	{
 		int passive_id = 0;
-		bool flag = false;
+		bool hasSkill = false;
 
 		// Scans in list order and stops at the first hit, so passive_id keeps that ID; if none
 		// matches, passive_id ends as the last entry and the flag check below returns false.
@@ -221,17 +221,17 @@ public partial class PlayerScript : MonoBehaviour
 			case 213:
 			case 214:
 
-				flag = true; //該当スキル(パッシブスキルID211 〜 214)持ち選手である
+				hasSkill = true; //該当スキル(パッシブスキルID211 〜 214)持ち選手である
 				break;
 			}
 
-			if( flag == true )
+			if( hasSkill == true )
 			{
 				break;
 			}
 		}
 
-		if( flag == false ) //強化型の「ハットトリック」２指定パッシブスキルを一つも持っていないので、このスキルは発動しない
+		if( hasSkill == false ) //強化型の「ハットトリック」２指定パッシブスキルを一つも持っていないので、このスキルは発動しない
 		{
 			return false;
 		}
@@ -242,8 +242,8 @@ public partial class PlayerScript : MonoBehaviour
 			return false;
 		}
 
-		flag = skillOnCheck( param );
-		if( flag == false ) //このままだと発動しない
+		hasSkill = skillOnCheck( param );
+		if( hasSkill == false ) //このままだと発動しない
 		{
 			return false;
 		}
@@ -257,7 +257,7 @@ public partial class PlayerScript : MonoBehaviour
 	public bool passivePkMaster()
 	{
 		int passive_id = 0;
-		bool flag = false;
+		bool hasSkill = false;
 
 		for(int i=0; i<Param.passiveSkill.Length; i++)
 		{
@@ -270,17 +270,17 @@ public partial class PlayerScript : MonoBehaviour
 				// Records which slot held the skill, set only when one of 223–226 is found; the
 				// value survives even if the master lookup or condition check below fails.
 				PlPkPsvSklIndex = i;
-				flag = true; //該当スキル(パッシブスキルID223 〜 226)持ち選手である
+				hasSkill = true; //該当スキル(パッシブスキルID223 〜 226)持ち選手である
 				break;
 			}
 
-			if( flag == true )
+			if( hasSkill == true )
 			{
 				break;
 			}
 		}
 
-		if( flag == false ) //ビデオ判定スキルを一つも持っていないので、このスキルは発動しない
+		if( hasSkill == false ) //ビデオ判定スキルを一つも持っていないので、このスキルは発動しない
 		{
 			return false;
 		}
@@ -291,8 +291,8 @@ public partial class PlayerScript : MonoBehaviour
 			return false;
 		}
 
-		flag = skillOnCheck( param );
-		if( flag == false ) //このままだと発動しない
+		hasSkill = skillOnCheck( param );
+		if( hasSkill == false ) //このままだと発動しない
 		{
 			return false;
 		}
@@ -308,23 +308,23 @@ public partial class PlayerScript : MonoBehaviour
 
 	public void PassivePassKickON( Vector3 dirNml, int contrastVal = -1 )
 	{
-		bool flag = true;	// ゴロパス
+		bool contrast = true;	// ゴロパス
 
 		// contrastVal 0:必ず一定の割合でロング pass 1:必ず一定の割合でゴロ pass
 		if( contrastVal == 0 ) {
-			flag = false;
+			contrast = false;
 		}
 		else if( contrastVal == 1 ) {
-			flag = true;
+			contrast = true;
 		}
 		else {
 			// 自分の先方にプレー可能なエリアがある場合は、ゴロパス
 			if( CheckPassiveGrounderPassEnable( dirNml, 0.5f ) ) {
-				flag = false;
+				contrast = false;
 			}
 		}
 
-		PassKickON( dirNml, flag );
+		PassKickON( dirNml, contrast );
 	}
 
 	private bool CheckPassiveGrounderPassEnable( Vector3 dirXZNml, float rand = 1.0f, float distance = 10.0f )
@@ -829,7 +829,7 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		float demoDrSp = 3.0f;
 
-		bool flag = false;
+		bool isChainKick = false;
 
 		switch( mPhase1 ) {
 		case 0:
@@ -939,7 +939,7 @@ public partial class PlayerScript : MonoBehaviour
 					if( scrB.GetBallActStatusFlags().IsOn( BallActStatusFlag.ON_KICK_STATUS ) 
 						&& ToIBallDistXZ < 3.0f) {
 						// チェイン開始
-						flag = true;
+						isChainKick = true;
 						mPhase1 += 2;
 					}
 
@@ -980,7 +980,7 @@ public partial class PlayerScript : MonoBehaviour
 					if( scrB.GetBallActStatusFlags().IsOn( BallActStatusFlag.ON_KICK_STATUS ) 
 						&& ToIBallDistXZ < 3.0f) {
 						// チェイン終了
-						flag = true;
+						isChainKick = true;
 						mPhase1 += 1;
 					}
 				}
@@ -995,7 +995,7 @@ public partial class PlayerScript : MonoBehaviour
 		}
 		//-------------------------
 		// ここで、ボールチェインする
-		if( flag ) {
+		if( isChainKick ) {
 			SetShootReplayNo( 1 );
 
 			tKickId = KICKID.K_NONE;

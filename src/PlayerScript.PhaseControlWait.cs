@@ -11,7 +11,7 @@ public partial class PlayerScript : MonoBehaviour
 	// プレイヤーとタップされた場所での処理関数.
 	private bool GetTapDirXZNmlDstForGk(Vector2 tapRawPos, out Vector3 dirXZNml, out float dst)
 	{
-		bool flag = false;
+		bool hasDir = false;
 		dst = 0f;
 		dirXZNml = Vector3.zero;
 		if (!PlMgrScr.CheckUIRaycast(tapRawPos, 1)) {
@@ -30,11 +30,11 @@ public partial class PlayerScript : MonoBehaviour
 				if (dst > 2.1f)
 				{
 					dirXZNml.Normalize();
-					flag = true;
+					hasDir = true;
 				}
 			}
 		}
-		return flag;
+		return hasDir;
 	}
 
 	private void GetAheadDirXZNmlDst(Vector3 hitPos, out Vector3 dirXZNml, out float dst)
@@ -123,7 +123,7 @@ public partial class PlayerScript : MonoBehaviour
 	// Controlに入っているかの判定.
 	private bool CtrlPlCheck()
 	{
-		bool flag = false;
+		bool isControlled = false;
 		if (this.PlEnemyFlag && this.PlInGame && IsControlPlayer())
 		{
 			PuniStatusData punieStat = PlMgrScr.GetPuniStatus ();
@@ -134,12 +134,12 @@ public partial class PlayerScript : MonoBehaviour
 			// Field players take control right away; the keeper takes it only while the stick is
 			// held beyond 0.02.
 			if (this.PlayerNo != 0 || setInput) {
-				flag = true;
+				isControlled = true;
 				this.PlSetPhase (PlMovePhase.PLM_CONTROL, 0, 0);
 				this.AICommanderEnd();
 			}
 		}
-		return flag;
+		return isControlled;
 	}
 
 	// ボールを持っているかどうかを確認する関数.
@@ -147,9 +147,9 @@ public partial class PlayerScript : MonoBehaviour
     {
 		// Reading clears the trigger, so each touch is handled only once even if the method
 		// returns early below.
-		bool flag = this.mIsBallHitCollTrig;
+		bool isBallHit = this.mIsBallHitCollTrig;
 		this.mIsBallHitCollTrig = false;
-		if ( !flag )
+		if ( !isBallHit )
 		{
 			catchSoundFlag = false;
 		}
@@ -202,7 +202,7 @@ public partial class PlayerScript : MonoBehaviour
 			}
 		}
 
-		if (!flag) {
+		if (!isBallHit) {
 			return false;
 		}
 		// Outside a kick-off, a ball still inside its post-kick timer cannot be trapped, so the
@@ -342,9 +342,9 @@ public partial class PlayerScript : MonoBehaviour
 			}
 			if (!stateBridge)
 			{
-				float num = plBallScr._transform.position.x - this._transform.position.x;
-				num = Mathf.Abs(num);
-				if (num >= this.Param.gkCatchRange)
+				float ballDistX = plBallScr._transform.position.x - this._transform.position.x;
+				ballDistX = Mathf.Abs(ballDistX);
+				if (ballDistX >= this.Param.gkCatchRange)
 				{
 					stateBridge = true;
 				}
@@ -650,45 +650,45 @@ public partial class PlayerScript : MonoBehaviour
 			BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
 			float rad = plBallScr.GetBallCollRadius();
 			Vector3 pos = this._transform.position;
-			float num = (pos.z > 0f) ? 1f : -1f;
-			float num2 = FieldScr.ptcHEIGHT_H;
-			// num3 is how far the player is past the goal line, minus one ball radius, on
+			float zSign = (pos.z > 0f) ? 1f : -1f;
+			float goalLineZ = FieldScr.ptcHEIGHT_H;
+			// overLine is how far the player is past the goal line, minus one ball radius, on
 			// whichever end the player is nearer.
-			float num3 = pos.z * num - (num2 - rad);
-			if (num3 > 0f)
+			float overLine = pos.z * zSign - (goalLineZ - rad);
+			if (overLine > 0f)
 			{
-				float num4 = 0f;
-				float num5 = 0f;
-				float num6 = 1000f;
-				// GetPostWidth returns the inner and outer post offsets in num5 and num4; only a
+				float postOuter = 0f;
+				float postInner = 0f;
+				float pushX = 1000f;
+				// GetPostWidth returns the inner and outer post offsets in postInner and postOuter; only a
 				// player between them is pushed out.
-				this.FieldScr.GetPostWidth(out num5, out num4);
+				this.FieldScr.GetPostWidth(out postInner, out postOuter);
 				if (pos.x < 0f)
 				{
-					if (pos.x > -num4 && pos.x < -num5)
+					if (pos.x > -postOuter && pos.x < -postInner)
 					{
-						float num7 = -num4 - pos.x;
-						float num8 = -num5 - pos.x;
+						float toOuter = -postOuter - pos.x;
+						float toInner = -postInner - pos.x;
 						// より近いポストを探して、行けないところは除外する
-						num6 = ((num7 * -1) > num8) ? num8 : num7;
+						pushX = ((toOuter * -1) > toInner) ? toInner : toOuter;
 					}
 				}
-				else if (pos.x < num4 && pos.x > num5)
+				else if (pos.x < postOuter && pos.x > postInner)
 				{
-					float num9 = num4 - pos.x;
-					float num10 = num5 - pos.x;
-					num6 = (num9 > (num10 * -1)) ? num10 : num9;
+					float toOuter = postOuter - pos.x;
+					float toInner = postInner - pos.x;
+					pushX = (toOuter > (toInner * -1)) ? toInner : toOuter;
 				}
-				if (num6 < 1000f)
+				if (pushX < 1000f)
 				{
 					// When still within one ball radius of the line the player is pushed back onto
 					// it, otherwise pushed sideways clear of the post.
-					if (num3 < rad)
+					if (overLine < rad)
 					{
-						pos.z = (num2 - rad) * num;
+						pos.z = (goalLineZ - rad) * zSign;
 					}
 					else{
-						pos.x += num6;
+						pos.x += pushX;
 					}
 					this._transform.position = pos;
 				}
@@ -830,7 +830,7 @@ public partial class PlayerScript : MonoBehaviour
 	// 対決になっているか
 	private bool waitVSDistCheck()
 	{
-		bool flag = false;
+		bool isVs = false;
 		if (this.IsDogFightVs ())
 		{
 			// Index 0 is skipped, so the opposing keeper never counts as a duel partner.
@@ -844,17 +844,17 @@ public partial class PlayerScript : MonoBehaviour
 						continue;
 					}
 					if ( this.ToOPlDistXZ[this.TargetTm, i] < GK_JUMP_LINE_Y ){
-						flag = true;
+						isVs = true;
 					}
 				}
 			}
 		}
-		return flag;
+		return isVs;
 	}
 	// 対決になっているか
 	private bool waitVSMoveDistCheck(Vector3 pos)
 	{
-		bool flag = false;
+		bool isVs = false;
 		if (this.IsDogFightVs ())
 		{
 			for ( int i = 1; i < 11; i ++ )
@@ -868,24 +868,24 @@ public partial class PlayerScript : MonoBehaviour
 					}
 					float len = (plScr._transform.position - pos).magnitude;
 					if ( len < GK_JUMP_LINE_Y ){
-						flag = true;
+						isVs = true;
 					}
 				}
 			}
 		}
-		return flag;
+		return isVs;
 	}
 
 	// オフサイドラインを越えているかの判定
 	private bool plOffsideCheck()
 	{
-		bool flag = false;
+		bool isOffside = false;
 		if (this.PlayerTm == 0)
 		{
 			Vector3 offsideLineTeam = this.PlMgrScr.GetOffsideLineTeam1();
 			if (this._transform.position.z > offsideLineTeam.z)
 			{
-				flag = true;
+				isOffside = true;
 			}
 		}
 		else
@@ -893,10 +893,10 @@ public partial class PlayerScript : MonoBehaviour
 			Vector3 offsideLineTeam2 = this.PlMgrScr.GetOffsideLineTeam0();
 			if (this._transform.position.z < offsideLineTeam2.z)
 			{
-				flag = true;
+				isOffside = true;
 			}
 		}
-		return flag;
+		return isOffside;
 	}
 
 	// Waitループ処理.
@@ -961,7 +961,7 @@ public partial class PlayerScript : MonoBehaviour
 
 	private bool waitInGameSub()
 	{
-		bool flag = false;
+		bool isThrowInWait = false;
 
 		// キーパーのときの立ち位置は別の所でやる.
 		if (this.PlayerNo == 0) {
@@ -977,7 +977,7 @@ public partial class PlayerScript : MonoBehaviour
 				// A throwInRunKind of -1 turns off the throw-in run; Ph0_Wait resets it to 0.
 				if (throwInRunKind != -1) {
 					waitTrowIn ();
-					flag = true;
+					isThrowInWait = true;
 				}
 				break;
 			}
@@ -985,12 +985,12 @@ public partial class PlayerScript : MonoBehaviour
 		case GameManagerScript.GAME_KIND.GAME_TRN_06:
 			if (GameMgrScr.GetFormAllMode () && throwInRunKind != -1) {
 				waitTrowIn ();
-				flag = true;
+				isThrowInWait = true;
 			}
 			break;
 		default:
 			break;
 		}
-		return flag;
+		return isThrowInWait;
 	}
 }

@@ -54,8 +54,8 @@ public partial class PlayerScript : MonoBehaviour
 			// thrower, whichever comes first, so the player never crowds the thrower.
 			if (this.mTimer1 >= 0f && (this.RunTargetPos - this._transform.position).magnitude >= 6f)
 			{
-				Vector3 normalized = (this.RunTargetPos - this._transform.position).normalized;
-				this.MoveRun(normalized, 0.7f, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
+				Vector3 runDir = (this.RunTargetPos - this._transform.position).normalized;
+				this.MoveRun(runDir, 0.7f, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
 			}
 			else
 			{
@@ -103,14 +103,14 @@ public partial class PlayerScript : MonoBehaviour
 		moveVec.y = 0f;
 		moveVec = moveVec.normalized;
 		this.DirRotByNmlVec(-moveVec, 1f);
-		Vector3 normalized = (plBallScr._transform.position - this._transform.position).normalized;
+		Vector3 toBallDir = (plBallScr._transform.position - this._transform.position).normalized;
 		// Bearing in degrees from the ball back toward this player, measured from +z. Sin and cos
 		// of it give the x and z offsets. For a ball straight ahead along +z the bearing is 180,
 		// so the player is placed 0.7 behind it on z.
-		float num = Mathf.Atan2(-normalized.x, -normalized.z) * 57.29578f;
+		float bearing = Mathf.Atan2(-toBallDir.x, -toBallDir.z) * 57.29578f;
 		Vector3 position = this._transform.position;
-		position.x = Mathf.Sin(num * 0.0174532924f) * 0.7f + plBallScr._transform.position.x;
-		position.z = Mathf.Cos(num * 0.0174532924f) * 0.7f + plBallScr._transform.position.z;
+		position.x = Mathf.Sin(bearing * 0.0174532924f) * 0.7f + plBallScr._transform.position.x;
+		position.z = Mathf.Cos(bearing * 0.0174532924f) * 0.7f + plBallScr._transform.position.z;
 		this._transform.position = position;
 		this.PlMgrScr.SetBallKeepPlayer(this.PlayerTm, this.PlayerNo, 1f, false);
 		Singleton<SoundUtil>.I.CallSysSE_Trap();
@@ -124,14 +124,14 @@ public partial class PlayerScript : MonoBehaviour
 	/// </summary>
 	private float powerChargeParamCheck(PlayerScript emScr)
 	{
-		float num = this.GetPowerChargePower() * this.CalcFightStaminaRate(emScr, false, false);
+		float myPower = this.GetPowerChargePower() * this.CalcFightStaminaRate(emScr, false, false);
 		float power = emScr.GetPowerChargePower();
-		float num2 = power * emScr.CalcFightStaminaRate(this, false, false);
-		if (num == num2)
+		float emPower = power * emScr.CalcFightStaminaRate(this, false, false);
+		if (myPower == emPower)
 		{
 			return (this.PlMgrScr.GetOffenceTeamNo() != this.PlayerTm) ? 1 : -1;
 		}
-		return num - num2;
+		return myPower - emPower;
 	}
 	/// <summary>
 	/// Same scoring as powerChargeParamCheck, using dog-fight power instead. An exact tie still
@@ -139,14 +139,14 @@ public partial class PlayerScript : MonoBehaviour
 	/// </summary>
 	private float dogFightParamCheck(PlayerScript emScr)
 	{
-		float num = this.GetDogFightPower() * this.CalcFightStaminaRate(emScr, false, false);
+		float myPower = this.GetDogFightPower() * this.CalcFightStaminaRate(emScr, false, false);
 		float dogFightPower = emScr.GetDogFightPower();
-		float num2 = dogFightPower * emScr.CalcFightStaminaRate(this, false, false);
-		if (num == num2)
+		float emPower = dogFightPower * emScr.CalcFightStaminaRate(this, false, false);
+		if (myPower == emPower)
 		{
 			return (this.PlMgrScr.GetOffenceTeamNo() != this.PlayerTm) ? 1 : -1;
 		}
-		return num - num2;
+		return myPower - emPower;
 	}
 	/// <summary>
 	/// Per-frame AI run. It picks RunTargetPos according to RunType, moving between the
@@ -156,9 +156,9 @@ public partial class PlayerScript : MonoBehaviour
 	/// </summary>
 	private void Ph0_Run()
 	{
-		PlayerScript.MVRUN_ATYPE mVRUN_ATYPE = PlayerScript.MVRUN_ATYPE.NORMAL;
-		PlayerScript.MVRUN_DTYPE mVRUN_DTYPE = PlayerScript.MVRUN_DTYPE.NORMAL;
-		float num = 0.7f;
+		PlayerScript.MVRUN_ATYPE aType = PlayerScript.MVRUN_ATYPE.NORMAL;
+		PlayerScript.MVRUN_DTYPE dType = PlayerScript.MVRUN_DTYPE.NORMAL;
+		float runPow = 0.7f;
 		BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
 		if (this.markGiveUpCheck() && GameMgrScr.IsMatchGame())
 		{
@@ -244,73 +244,73 @@ public partial class PlayerScript : MonoBehaviour
 					this.chargeWaitTimer = this.plRandomTimerSet();
 				}
 			}
-			bool flag = this.IsRarityMarkWait();
-			if (flag)
+			bool isMarkWait = this.IsRarityMarkWait();
+			if (isMarkWait)
 			{
 				// The goal centre at z = ±ptcHEIGHT_H, chosen by team. The angle from the ball
 				// toward it, kept in 0–360, places the marker goal-side of the ball.
-				Vector3 vector = new Vector3(0f, 0f, (float)((this.PlayerTm != 0) ? FieldScr.ptcHEIGHT_H : (-FieldScr.ptcHEIGHT_H)));
-				Vector3 vector2 = vector - plBallScr.GetTracePos();
-				float num2 = Mathf.Atan2(vector2.x, vector2.z) * 57.29578f;
-				if (num2 < 0f)
+				Vector3 goalPos = new Vector3(0f, 0f, (float)((this.PlayerTm != 0) ? FieldScr.ptcHEIGHT_H : (-FieldScr.ptcHEIGHT_H)));
+				Vector3 ballToGoal = goalPos - plBallScr.GetTracePos();
+				float markAng = Mathf.Atan2(ballToGoal.x, ballToGoal.z) * 57.29578f;
+				if (markAng < 0f)
 				{
-					num2 += 360f;
+					markAng += 360f;
 				}
 				this.RunTargetPos = plBallScr.GetTracePos();
 				this.RunTargetPos.y = 0f;
-				float num3 = 0f;
+				float extraDist = 0f;
 				// After 2.5 s of marking, the marker stands straight along the z axis, 1.8 units
 				// farther out than the rarity distance.
 				if (this.markTimer > 2.5f)
 				{
-					num3 = 1.8f;
-					num2 = ((this.PlayerTm != 0) ? 0f : 180f);
+					extraDist = 1.8f;
+					markAng = ((this.PlayerTm != 0) ? 0f : 180f);
 				}
-				Vector3 vector3 = plBallScr.GetTracePos() - this._transform.position;
-				float num4 = Mathf.Atan2(vector3.x, vector3.z) * 57.29578f;
-				if (num4 < 0f)
+				Vector3 toBall = plBallScr.GetTracePos() - this._transform.position;
+				float toBallAng = Mathf.Atan2(toBall.x, toBall.z) * 57.29578f;
+				if (toBallAng < 0f)
 				{
-					num4 += 360f;
+					toBallAng += 360f;
 				}
 				// When the player's bearing to the ball is within 30° of the marking bearing, the
 				// target is swung 45° away on the opposite side. Otherwise the run would pass
 				// through the ball carrier.
-				num4 = Mathf.DeltaAngle(num2, num4);
-				if (num4 > -30f && num4 < 30f)
+				toBallAng = Mathf.DeltaAngle(markAng, toBallAng);
+				if (toBallAng > -30f && toBallAng < 30f)
 				{
-					if (num4 > 0f)
+					if (toBallAng > 0f)
 					{
-						num2 -= 45f;
+						markAng -= 45f;
 					}
 					else
 					{
-						num2 += 45f;
+						markAng += 45f;
 					}
 				}
-				float num5 = Mathf.Sin(num2 * 0.0174532924f);
-				float num6 = Mathf.Cos(num2 * 0.0174532924f);
-				float num7 = this.rarityDistanceSet();
-				this.RunTargetPos.x = this.RunTargetPos.x + num5 * (num7 + num3);
-				this.RunTargetPos.z = this.RunTargetPos.z + num6 * (num7 + num3);
+				float offsetX = Mathf.Sin(markAng * 0.0174532924f);
+				float offsetZ = Mathf.Cos(markAng * 0.0174532924f);
+				float markDist = this.rarityDistanceSet();
+				this.RunTargetPos.x = this.RunTargetPos.x + offsetX * (markDist + extraDist);
+				this.RunTargetPos.z = this.RunTargetPos.z + offsetZ * (markDist + extraDist);
 			}
-			float magnitude = (this.RunTargetPos - this._transform.position).magnitude;
+			float targetDist = (this.RunTargetPos - this._transform.position).magnitude;
 			if (this.RankDefDistXZ < 2)
 			{
-				if (flag)
+				if (isMarkWait)
 				{
 					this.RunTargetPos = this.GetDefenseRunPos(plBallScr._transform.position);
 				}
-				magnitude = (this.RunTargetPos - this._transform.position).magnitude;
+				targetDist = (this.RunTargetPos - this._transform.position).magnitude;
 			}
 			// A backstep is allowed only when the cancel timer has run out and the player is
 			// already near the target or still in a backstep. Near the blocking position it
 			// backsteps facing the ball. Otherwise backsteps are blocked for 1.2 s.
-			if (this.backStepCancelTimer < 0f && (magnitude < 0.6f || this.backStepTimer > 0f))
+			if (this.backStepCancelTimer < 0f && (targetDist < 0.6f || this.backStepTimer > 0f))
 			{
-				if (magnitude < 2f && this.IsBlockPos(plBallScr._transform.position))
+				if (targetDist < 2f && this.IsBlockPos(plBallScr._transform.position))
 				{
-					mVRUN_ATYPE = PlayerScript.MVRUN_ATYPE.BACKSTEP;
-					mVRUN_DTYPE = PlayerScript.MVRUN_DTYPE.INST_BALL;
+					aType = PlayerScript.MVRUN_ATYPE.BACKSTEP;
+					dType = PlayerScript.MVRUN_DTYPE.INST_BALL;
 					this.backStepTimer = 0.5f;
 					if (this.RankTBallDistXZ == 0)
 					{
@@ -360,8 +360,8 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			if (this.AiCmdKind == PlayerScript.AI_CMD.GK_CATCH && GameMgrScr.IsMatchGame())
 			{
-				mVRUN_ATYPE = PlayerScript.MVRUN_ATYPE.KEEPER;
-				mVRUN_DTYPE = PlayerScript.MVRUN_DTYPE.INST_BALL;
+				aType = PlayerScript.MVRUN_ATYPE.KEEPER;
+				dType = PlayerScript.MVRUN_DTYPE.INST_BALL;
 			}
 		}
 		this.runPlHitCheck();
@@ -375,20 +375,20 @@ public partial class PlayerScript : MonoBehaviour
 		}
 		else
 		{
-			float magnitude = (runTargetPos - this._transform.position).magnitude;
-			if (mVRUN_ATYPE == PlayerScript.MVRUN_ATYPE.BACKSTEP)
+			float targetDist = (runTargetPos - this._transform.position).magnitude;
+			if (aType == PlayerScript.MVRUN_ATYPE.BACKSTEP)
 			{
-				this.MoveRun((plBallScr._transform.position - this._transform.position).normalized, PlayerScript.RUN_POW_MIN, mVRUN_ATYPE, mVRUN_DTYPE);
+				this.MoveRun((plBallScr._transform.position - this._transform.position).normalized, PlayerScript.RUN_POW_MIN, aType, dType);
 			}
-			else if (magnitude < 0.6f || this.offenceChangeFlag || this.PlMgrScr.PressingCount(this.PlayerTm) > 2)
+			else if (targetDist < 0.6f || this.offenceChangeFlag || this.PlMgrScr.PressingCount(this.PlayerTm) > 2)
 			{
 				this.PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
 				this.AICommanderEnd();
 			}
 			else
 			{
-				Vector3 normalized = (this.RunTargetPos - this._transform.position).normalized;
-				this.MoveRun(normalized, num, mVRUN_ATYPE, mVRUN_DTYPE);
+				Vector3 runDir = (this.RunTargetPos - this._transform.position).normalized;
+				this.MoveRun(runDir, runPow, aType, dType);
 			}
 		}
 	}
@@ -406,9 +406,9 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = (this.ToTBallDistXZ >= 2f) ? false : true;
-		bool flag2 = (this.PlMgrScr.GetBallKeepPlayer() == -1) ? false : true;
-		if (flag && !flag2)
+		bool isBallNear = (this.ToTBallDistXZ >= 2f) ? false : true;
+		bool isBallKept = (this.PlMgrScr.GetBallKeepPlayer() == -1) ? false : true;
+		if (isBallNear && !isBallKept)
 		{
 			// Returns early when there is no player-to-player hit and the target passes the
 			// pitch-line check, so free runs do no contest.
@@ -416,12 +416,12 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				return;
 			}
-			float num = this.mostNearDist;
-			int num2 = this.mostNearPlNo;
-			int num3 = this.mostNearTmNo;
-			if (num2 != -1 && num < PlayerScript.RUM_TOP_TIME)
+			float nearDist = this.mostNearDist;
+			int nearPlNo = this.mostNearPlNo;
+			int nearTmNo = this.mostNearTmNo;
+			if (nearPlNo != -1 && nearDist < PlayerScript.RUM_TOP_TIME)
 			{
-				if (num3 == this.PlayerTm)
+				if (nearTmNo == this.PlayerTm)
 				{
 					if (this.PlayerNo != 0)
 					{
@@ -438,18 +438,18 @@ public partial class PlayerScript : MonoBehaviour
 				}
 				else if (this.ToIBallDistXZ < 5f)
 				{
-					PlayerScript playerScr = this.PlMgrScr.GetPlayerScr(num3, num2);
-					float num4 = this.powerChargeParamCheck(playerScr);
-					if (num4 < 0f)
+					PlayerScript playerScr = this.PlMgrScr.GetPlayerScr(nearTmNo, nearPlNo);
+					float chargeResult = this.powerChargeParamCheck(playerScr);
+					if (chargeResult < 0f)
 					{
-						float num5 = UnityEngine.Random.Range(0f, 1f);
+						float rand = UnityEngine.Random.Range(0f, 1f);
 						// The damage is chosen by one random draw. Below RUN_INT_OFF_SPD_A and
 						// under 0.6 gives SORIKAERI, below RUN_INT_OFF_SPD_A otherwise gives
 						// YOROMEKI, and anything else gives BUTTOBI. The split depends on that
 						// constant lying above 0.6.
-						if (num5 < PlayerScript.RUN_INT_OFF_SPD_A)
+						if (rand < PlayerScript.RUN_INT_OFF_SPD_A)
 						{
-							if (num5 < 0.6f)
+							if (rand < 0.6f)
 							{
 								this.PlToDamage(PlayerScript.PL_DMG_TYPE.SORIKAERI);
 								this.AICommanderEnd();
@@ -471,8 +471,8 @@ public partial class PlayerScript : MonoBehaviour
 						// Both players are given opposite results so the duel outcome stays
 						// consistent on each side. A tie follows the parameter check's offence
 						// rule.
-						float num6 = this.dogFightParamCheckDelegate(playerScr);
-						if (num6 < 0f)
+						float fightResult = this.dogFightParamCheckDelegate(playerScr);
+						if (fightResult < 0f)
 						{
 							this.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.LOST, false);
 							playerScr.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.WIN, true);
@@ -493,17 +493,17 @@ public partial class PlayerScript : MonoBehaviour
 				}
 				else if (this.PlayerNo != 0)
 				{
-					PlayerScript playerScr2 = this.PlMgrScr.GetPlayerScr(num3, num2);
-					float num7 = this.dogFightParamCheckDelegate(playerScr2);
-					if (num7 < 0f)
+					PlayerScript playerScr = this.PlMgrScr.GetPlayerScr(nearTmNo, nearPlNo);
+					float fightResult = this.dogFightParamCheckDelegate(playerScr);
+					if (fightResult < 0f)
 					{
 						this.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.LOST, false);
-						playerScr2.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.WIN, true);
+						playerScr.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.WIN, true);
 					}
 					else
 					{
 						this.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.WIN, false);
-						playerScr2.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.LOST, true);
+						playerScr.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.LOST, true);
 					}
 					if (this.mPhase0 != PlMovePhase.PLM_CONTROL)
 					{
@@ -567,28 +567,28 @@ public partial class PlayerScript : MonoBehaviour
 			this.markTimer += Singleton<TimeManager>.I.DeltaTime3D;
 			if (this.markTimer > 1f)
 			{
-				float num = 0f;
+				float giveUpRate = 0f;
 				switch (this.markCount)
 				{
 				case 0:
-					num = 0f;
+					giveUpRate = 0f;
 					break;
 				case 1:
-					num = 0.25f;
+					giveUpRate = 0.25f;
 					break;
 				case 2:
-					num = 0.5f;
+					giveUpRate = 0.5f;
 					break;
 				case 3:
-					num = 0.75f;
+					giveUpRate = 0.75f;
 					break;
 				default:
-					num = 1f;
+					giveUpRate = 1f;
 					break;
 				}
 				this.markCount++;
 				this.markTimer = 0f;
-				if (UnityEngine.Random.Range(0f, 1f) < num)
+				if (UnityEngine.Random.Range(0f, 1f) < giveUpRate)
 				{
 					result = true;
 				}
@@ -607,7 +607,7 @@ public partial class PlayerScript : MonoBehaviour
 	/// </summary>
 	private bool RunBallRobCheck()
 	{
-		bool flag = false;
+		bool canRob = false;
 		if (this.Param.rarity >= 2)
 		{
 			return true;
@@ -624,7 +624,7 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			return true;
 		}
-		return flag;
+		return canRob;
 	}
 	private void GkCatchSoundSub()
 	{
@@ -812,25 +812,25 @@ public partial class PlayerScript : MonoBehaviour
 			return;
 		}
 		PuniStatusData puniStatus = this.PlMgrScr.GetPuniStatus();
-		bool flag = false;
+		bool hasRunInput = false;
 		float runPow = -1f;
-		Vector3 vector = Vector3.zero;
+		Vector3 runDir = Vector3.zero;
 		// A single flick cancels touch-running for this frame, so a flick reads as a kick and not
 		// as a run input.
-		bool flag2 = puniStatus.IsTchOn;
+		bool isTouchRun = puniStatus.IsTchOn;
 		if (puniStatus.IsFlkOn && puniStatus.FlkIsOne)
 		{
-			flag2 = false;
+			isTouchRun = false;
 		}
 		if (this.PlPuniRunDisable)
 		{
-			flag2 = false;
+			isTouchRun = false;
 		}
-		if (flag2 && puniStatus.TchNmlPow > PlayerScript.RUN_POW_MIN)
+		if (isTouchRun && puniStatus.TchNmlPow > PlayerScript.RUN_POW_MIN)
 		{
-			flag = true;
+			hasRunInput = true;
 			runPow = puniStatus.TchNmlPow;
-			vector = new Vector3(puniStatus.TchNmlVec.x, 0f, puniStatus.TchNmlVec.y);
+			runDir = new Vector3(puniStatus.TchNmlVec.x, 0f, puniStatus.TchNmlVec.y);
 		}
 		BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
 		if (!this.IsBallKeep())
@@ -838,33 +838,33 @@ public partial class PlayerScript : MonoBehaviour
 			this.runPlHitCheck();
 			this.PlRCDrbTimer = 0f;
 			this.PlTechDrbDist = 0f;
-			bool flag3 = false;
+			bool isActed = false;
 			if (this.PlSlidinCheck())
 			{
-				flag3 = true;
+				isActed = true;
 			}
-			if (!flag3 && !this.KickDisable && !this.PlVKickDisable)
+			if (!isActed && !this.KickDisable && !this.PlVKickDisable)
 			{
 				if (!this.PlShootDisable && this.PlShootSldDivCheck())
 				{
-					flag3 = true;
+					isActed = true;
 				}
-				if (!flag3 && !this.PlPassDisable && this.PlKickSldDivCheck())
+				if (!isActed && !this.PlPassDisable && this.PlKickSldDivCheck())
 				{
-					flag3 = true;
+					isActed = true;
 				}
-				if (!flag3 && !this.PlShootDisable && this.PlShootVolleyCheck(false))
+				if (!isActed && !this.PlShootDisable && this.PlShootVolleyCheck(false))
 				{
-					flag3 = true;
+					isActed = true;
 				}
-				if (!flag3 && !this.PlPassDisable && this.PlKickVolleyCheck(false))
+				if (!isActed && !this.PlPassDisable && this.PlKickVolleyCheck(false))
 				{
-					flag3 = true;
+					isActed = true;
 				}
 			}
-			if (flag3)
+			if (isActed)
 			{
-				this.MoveRun(vector, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
+				this.MoveRun(runDir, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
 				return;
 			}
 			if (this.PlCtrlTrDisable)
@@ -873,16 +873,16 @@ public partial class PlayerScript : MonoBehaviour
 				{
 					this.SetAnimNo(ChrAnimNo.PlIdle, 1f);
 				}
-				this.MoveRun(vector, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
+				this.MoveRun(runDir, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
 				return;
 			}
-			if (flag2 && !flag)
+			if (isTouchRun && !hasRunInput)
 			{
 				if (this.RunInertiaPow < 0f)
 				{
 					this.SetAnimNo(ChrAnimNo.PlIdle, 1f);
 				}
-				this.MoveRun(vector, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
+				this.MoveRun(runDir, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
 				return;
 			}
 			if (GameMgrScr.IsMatchGame() && !GameMgrScr.MtcIsInPlay())
@@ -891,61 +891,61 @@ public partial class PlayerScript : MonoBehaviour
 				{
 					this.SetAnimNo(ChrAnimNo.PlIdle, 1f);
 				}
-				this.MoveRun(vector, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
+				this.MoveRun(runDir, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
 				return;
 			}
 			// With no strong touch input, or while the opposing keeper holds the ball in a match,
 			// the player auto-runs. When the keeper holds it, the player runs to its base position
 			// clamped to |z| ≤ 15. When a carrier has the ball, it runs to 4 units goal-side
 			// toward -z. Otherwise it runs to the ball.
-			if (!flag || (this.PlMgrScr.IsKeeperKeepBall(this.TargetTm) && GameMgrScr.IsMatchGame()))
+			if (!hasRunInput || (this.PlMgrScr.IsKeeperKeepBall(this.TargetTm) && GameMgrScr.IsMatchGame()))
 			{
 				if (this.PlMgrScr.IsKeeperKeepBall(this.TargetTm))
 				{
-					Vector3 vector2 = this.mBasePostion;
+					Vector3 basePos = this.mBasePostion;
 					if (this.PlayerTm == 0)
 					{
-						if (vector2.z > 15f)
+						if (basePos.z > 15f)
 						{
-							vector2.z = 15f;
+							basePos.z = 15f;
 						}
 					}
-					else if (vector2.z < -15f)
+					else if (basePos.z < -15f)
 					{
-						vector2.z = -15f;
+						basePos.z = -15f;
 					}
-					vector = vector2 - this._transform.position;
+					runDir = basePos - this._transform.position;
 				}
 				else
 				{
 					Vector3 tracePos = plBallScr.GetTracePos();
-					vector = tracePos - this._transform.position;
+					runDir = tracePos - this._transform.position;
 					if (this.PlMgrScr.IsBallKeepPlayer())
 					{
-						Vector3 vector3 = new Vector3(0f, 0f, (float)(-FieldScr.ptcHEIGHT_H)) - tracePos;
-						float num = Mathf.Atan2(vector3.x, vector3.z) * 57.29578f;
-						Vector3 vector4;
-						vector4.x = Mathf.Sin(num * 0.0174532924f) * 4f + tracePos.x;
-						vector4.z = Mathf.Cos(num * 0.0174532924f) * 4f + tracePos.z;
-						vector4.y = 0f;
-						vector = vector4 - this._transform.position;
+						Vector3 toGoal = new Vector3(0f, 0f, (float)(-FieldScr.ptcHEIGHT_H)) - tracePos;
+						float goalAng = Mathf.Atan2(toGoal.x, toGoal.z) * 57.29578f;
+						Vector3 markPos;
+						markPos.x = Mathf.Sin(goalAng * 0.0174532924f) * 4f + tracePos.x;
+						markPos.z = Mathf.Cos(goalAng * 0.0174532924f) * 4f + tracePos.z;
+						markPos.y = 0f;
+						runDir = markPos - this._transform.position;
 					}
 				}
 				// The own keeper goes straight for the ball whenever the ball is inside its
 				// penalty area.
 				if (this.PlayerNo == 0 && FieldScr.IsPenaltyArea(this.PlayerTm, plBallScr._transform.position))
 				{
-					vector = plBallScr._transform.position - this._transform.position;
+					runDir = plBallScr._transform.position - this._transform.position;
 				}
-				vector.y = 0f;
-				float magnitude = vector.magnitude;
-				vector.Normalize();
+				runDir.y = 0f;
+				float targetDist = runDir.magnitude;
+				runDir.Normalize();
 				if (this.waitVSDistCheck() && (plBallScr.IsBallHgt_Head_or_OVHead() || plBallScr.IsBallHgt_FlyOv()) && this.PlDogFightSts == PlayerScript.PL_DOGFIGHT_STS.WIN)
 				{
 					this.SetAnimNo(ChrAnimNo.Pla0700, 1f);
 					this.DogFightWinMove();
 				}
-				else if (magnitude < 0.7f)
+				else if (targetDist < 0.7f)
 				{
 					this.MvRun_ForceStop();
 					if (!this.waitVSDistCheck())
@@ -968,11 +968,11 @@ public partial class PlayerScript : MonoBehaviour
 					runPow = PlayerScript.ACTION_SKILL_AI_TIME;
 				}
 			}
-			this.MoveRun(vector, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
+			this.MoveRun(runDir, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
 		}
 		else
 		{
-			bool flag4 = false;
+			bool isKicked = false;
 			if (!this.KickDisable)
 			{
 				if (!this.PlShootDisable)
@@ -981,21 +981,21 @@ public partial class PlayerScript : MonoBehaviour
 					{
 						if (!this.GKHandBall && this.PlShootKickCheck())
 						{
-							flag4 = true;
+							isKicked = true;
 						}
 					}
 					else if (this.PlShootKickCheck())
 					{
-						flag4 = true;
+						isKicked = true;
 					}
 				}
-				if (!flag4 && !this.PlPassDisable)
+				if (!isKicked && !this.PlPassDisable)
 				{
 					if (this.PlayerNo != 0)
 					{
 						if (this.PlPassKickCheck())
 						{
-							flag4 = true;
+							isKicked = true;
 						}
 					}
 					else if (this.GKKickRequest)
@@ -1003,27 +1003,27 @@ public partial class PlayerScript : MonoBehaviour
 						this.GKKickRequest = false;
 						// The keeper's kick goes mostly down-field: z = ±10 with x in -2 to 2, so
 						// up to about 11° off straight.
-						Vector3 vector5 = new Vector3(UnityEngine.Random.Range(-2f, 2f), 0f, (this.PlayerTm != 0) ? -10f : 10f).normalized;
-						this.KeeperKickON(vector5, true, false, -1f, false);
+						Vector3 kickDir = new Vector3(UnityEngine.Random.Range(-2f, 2f), 0f, (this.PlayerTm != 0) ? -10f : 10f).normalized;
+						this.KeeperKickON(kickDir, true, false, -1f, false);
 					}
 					else if (FieldScr.IsKprOwnKichArea(this.PlayerTm, base.transform.position))
 					{
 						if (this.PlKeeperKickCheck(this.GKHandBall))
 						{
-							flag4 = true;
+							isKicked = true;
 						}
 					}
 					else if (this.PlPassKickCheck())
 					{
-						flag4 = true;
+						isKicked = true;
 					}
 				}
 			}
-			if (flag4)
+			if (isKicked)
 			{
 				this.PlRCDrbTimer = 0f;
 				this.PlTechDrbDist = 0f;
-				this.MoveRun(vector, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
+				this.MoveRun(runDir, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
 				return;
 			}
 			// Hand-ball permission is lost as soon as the ball leaves the keeper's penalty area.
@@ -1051,7 +1051,7 @@ public partial class PlayerScript : MonoBehaviour
 			// positive z. The timer is then parked at -1 so the event fires only once.
 			if (this.PlRCDrbTimer >= 0f)
 			{
-				if (runPow >= PlayerScript.ACTION_SKILL_AI_TIME && vector.z > 0f)
+				if (runPow >= PlayerScript.ACTION_SKILL_AI_TIME && runDir.z > 0f)
 				{
 					this.PlRCDrbTimer += Time.deltaTime;
 					if (this.PlRCDrbTimer >= 1f)
@@ -1066,7 +1066,7 @@ public partial class PlayerScript : MonoBehaviour
 				}
 			}
 			Vector3 position = this._transform.position;
-			this.MoveRun(vector, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
+			this.MoveRun(runDir, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
 			// Adds up the distance moved in this frame's MoveRun while running at power 0.3 or
 			// more. At 27 units of continuous dribbling it awards one long-dribble tech point,
 			// once, then parks at -1. Weaker running resets the total.

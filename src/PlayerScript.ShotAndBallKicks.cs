@@ -197,20 +197,20 @@ public partial class PlayerScript : MonoBehaviour
                 // A negative actSklNo means no action skill is attached. Skill kicks get no
                 // set-play or ordinary shot points here.
                 if( KickParamMv.actSklNo < 0 ){		// アクションスキル
-					bool	flag = false;
+					bool	isSetPlay = false;
 					switch( KickParamMv.setplayType )
 					{
 					case SET_KICK_TYPE.NONE:    break;
 					case SET_KICK_TYPE.KICKOFF: break;
-					case SET_KICK_TYPE.THROW:	flag=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_THROWIN, 1, adjPtsPlIndexNo );       break;
-					case SET_KICK_TYPE.PENALTY:	flag=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_PENALTY,  1, adjPtsPlIndexNo );      break;
-					case SET_KICK_TYPE.FREE:	flag=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_FREE_KICK,  1, adjPtsPlIndexNo );      break;
-					case SET_KICK_TYPE.CORNER:	flag=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_CORNER_KICK, 1, adjPtsPlIndexNo );     break;
-					case SET_KICK_TYPE.GOAL:	flag=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_GOAL_KICK,   1, adjPtsPlIndexNo );      break;
+					case SET_KICK_TYPE.THROW:	isSetPlay=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_THROWIN, 1, adjPtsPlIndexNo );       break;
+					case SET_KICK_TYPE.PENALTY:	isSetPlay=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_PENALTY,  1, adjPtsPlIndexNo );      break;
+					case SET_KICK_TYPE.FREE:	isSetPlay=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_FREE_KICK,  1, adjPtsPlIndexNo );      break;
+					case SET_KICK_TYPE.CORNER:	isSetPlay=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_CORNER_KICK, 1, adjPtsPlIndexNo );     break;
+					case SET_KICK_TYPE.GOAL:	isSetPlay=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_GOAL_KICK,   1, adjPtsPlIndexNo );      break;
 					}
 					// The actSklNo test repeats the outer condition and always passes here; only
 					// flag and techPtsCalcActive decide it.
-					if(  flag==false && KickParamMv.actSklNo < 0 && techPtsCalcActive )
+					if(  isSetPlay==false && KickParamMv.actSklNo < 0 && techPtsCalcActive )
 					{
 						GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_SHOOT, 1, adjPtsPlIndexNo );	// 一般シュートはゲーム中
 					}
@@ -251,20 +251,20 @@ public partial class PlayerScript : MonoBehaviour
                 }
 
                 if( KickParamMv.actSklNo < 0 ){		// アクションスキル
-					bool	flag = false;
+					bool	isSetPlay = false;
 					switch( KickParamMv.setplayType )
 					{
 					case SET_KICK_TYPE.NONE:    break;
 					case SET_KICK_TYPE.KICKOFF: break;
-					case SET_KICK_TYPE.THROW:	flag = true; GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_THROWIN,     1, adjPtsPlIndexNo );	break;
-					case SET_KICK_TYPE.PENALTY:	flag = true; GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_PENALTY,      1, adjPtsPlIndexNo );    break;
-					case SET_KICK_TYPE.FREE:	flag = true; GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_FREE_KICK,      1, adjPtsPlIndexNo );	break;
-					case SET_KICK_TYPE.CORNER:	flag = true; GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_CORNER_KICK,     1, adjPtsPlIndexNo );	break;
-					case SET_KICK_TYPE.GOAL:	flag = true; GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_GOAL_KICK,       1, adjPtsPlIndexNo );    break;
+					case SET_KICK_TYPE.THROW:	isSetPlay = true; GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_THROWIN,     1, adjPtsPlIndexNo );	break;
+					case SET_KICK_TYPE.PENALTY:	isSetPlay = true; GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_PENALTY,      1, adjPtsPlIndexNo );    break;
+					case SET_KICK_TYPE.FREE:	isSetPlay = true; GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_FREE_KICK,      1, adjPtsPlIndexNo );	break;
+					case SET_KICK_TYPE.CORNER:	isSetPlay = true; GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_CORNER_KICK,     1, adjPtsPlIndexNo );	break;
+					case SET_KICK_TYPE.GOAL:	isSetPlay = true; GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_GOAL_KICK,       1, adjPtsPlIndexNo );    break;
 					}
 					// Only one ordinary-pass point type applies, in this order of priority:
 					// centering, then direct, then plain pass.
-					if( flag==false && techPtsCalcActive )
+					if( isSetPlay==false && techPtsCalcActive )
 					{	// 一般パスはゲーム中
 						if( KickParamMv.atrbTechPtsCent )
 						{
@@ -756,14 +756,14 @@ public partial class PlayerScript : MonoBehaviour
 	//-------------------------------------------------
 	// ターゲットがシュートしてるフラグ設定
 	//-------------------------------------------------
-	private void SetTargetGkShooting( bool flag )
+	private void SetTargetGkShooting( bool isShooting )
 	{
 		if( GameMgrScr.IsMatchGame() )
 		{
 			PlayerScript	gkPlScr = PlMgrScr.GetPlayerScr( TargetTm, 0 );
 			if( gkPlScr != null )
 			{
-				gkPlScr.GkIsTargetShooting = flag;
+				gkPlScr.GkIsTargetShooting = isShooting;
 			}
 		}
 	}

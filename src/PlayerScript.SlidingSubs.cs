@@ -611,8 +611,8 @@ public partial class PlayerScript : MonoBehaviour
                             PlayerScript plr = PlMgrScr.GetPlayerScr(TargetTm, i);
                             if (plr != null)
                             {
-                                float magnitude = (plr._transform.position - _transform.position).magnitude;
-                                if (magnitude <= 5f)
+                                float dist = (plr._transform.position - _transform.position).magnitude;
+                                if (dist <= 5f)
                                 {
                                     plr.PlToDamage(PlayerScript.PL_DMG_TYPE.YOROMEKI);
                                     // Ending the AI command of a staggered opponent stops it from

@@ -7,20 +7,20 @@ public partial class PlayerScript : MonoBehaviour
 {
     protected Vector3 GetAIEnemyBallCheckPos()
     {
-        bool flag;
+        bool hasTrace;
         BallScript plBallScr = PlMgrScr.GetPlBallScr();
-        Vector3 vector3 = plBallScr.GetIsTracePos(out flag);
-        if (flag)
+        Vector3 checkPos = plBallScr.GetIsTracePos(out hasTrace);
+        if (hasTrace)
         {
             // The trace position is used only while it lies within 13 units of the ball. A point
             // farther away falls back to the ball's real position, so AI checks never chase a
             // stale predicted point.
-            if ((double) (plBallScr._transform.position - vector3).magnitude > 13.0)
-                vector3 = plBallScr._transform.position;
+            if ((double) (plBallScr._transform.position - checkPos).magnitude > 13.0)
+                checkPos = plBallScr._transform.position;
         }
         else
-            vector3 = plBallScr._transform.position;
-        return vector3;
+            checkPos = plBallScr._transform.position;
+        return checkPos;
     }
 
     /// <summary>
@@ -30,29 +30,29 @@ public partial class PlayerScript : MonoBehaviour
     /// </summary>
     private void SwitchPlBallCollider()
     {
-        bool enabled1 = this.mBodyColl.enabled;
-        bool enabled2 = this.mWallJmpColl.enabled;
-        bool enabled3 = this.mGkSaveColl.enabled;
-        bool enabled4 = this.mGkSvBoxColl.enabled;
-        bool flag1 = false;
+        bool bodyEnabled = this.mBodyColl.enabled;
+        bool wallJmpEnabled = this.mWallJmpColl.enabled;
+        bool gkSaveEnabled = this.mGkSaveColl.enabled;
+        bool gkSvBoxEnabled = this.mGkSvBoxColl.enabled;
+        bool isCollOff = false;
         if (this.ReplayCollOff)
-            flag1 = true;
+            isCollOff = true;
         if (this.BaseballCollOff)
-            flag1 = true;
+            isCollOff = true;
         // A timer counts as running while it is zero or above, and the Update_Move countdown runs
         // it below zero to end it. Any running collider-off timer, or either flag, disables every
         // ball collider.
         if (this.CollOffTimeFlag >= 0.0 || this.CollOffPaneTmFlag >= 0.0 || (this.CollOffSpPnTmFlag >= 0.0 || this.CollOffOneTwoFlag) || this.KickCollOffFlag)
-            flag1 = true;
-        if (flag1)
+            isCollOff = true;
+        if (isCollOff)
         {
-            if (enabled1)
+            if (bodyEnabled)
                 this.mBodyColl.enabled = false;
-            if (enabled2)
+            if (wallJmpEnabled)
                 this.mWallJmpColl.enabled = false;
-            if (enabled3)
+            if (gkSaveEnabled)
                 this.mGkSaveColl.enabled = false;
-            if (!enabled4)
+            if (!gkSvBoxEnabled)
                 return;
             this.mGkSvBoxColl.enabled = false;
         }
@@ -60,66 +60,66 @@ public partial class PlayerScript : MonoBehaviour
         {
             // The keeper (PlayerNo 0) gets its own reach distance. At or beyond that XZ distance
             // from the ball, every collider stays off.
-            float num = PL_BALL_COLL_ON_DIST;
+            float collOnDist = PL_BALL_COLL_ON_DIST;
             if (this.PlayerNo == 0)
-                num = KP_BALL_COLL_ON_DIST;
-            if (this.ToIBallDistXZ >= (double) num)
+                collOnDist = KP_BALL_COLL_ON_DIST;
+            if (this.ToIBallDistXZ >= (double) collOnDist)
             {
-                if (enabled1)
+                if (bodyEnabled)
                     this.mBodyColl.enabled = false;
-                if (enabled2)
+                if (wallJmpEnabled)
                     this.mWallJmpColl.enabled = false;
-                if (enabled3)
+                if (gkSaveEnabled)
                     this.mGkSaveColl.enabled = false;
-                if (!enabled4)
+                if (!gkSvBoxEnabled)
                     return;
                 this.mGkSvBoxColl.enabled = false;
             }
             else if (this.mIsGkSaveColl)
             {
-                if (enabled1)
+                if (bodyEnabled)
                     this.mBodyColl.enabled = false;
-                if (enabled2)
+                if (wallJmpEnabled)
                     this.mWallJmpColl.enabled = false;
-                if (!enabled3)
+                if (!gkSaveEnabled)
                     this.mGkSaveColl.enabled = true;
-                if (!enabled4)
+                if (!gkSvBoxEnabled)
                     return;
                 this.mGkSvBoxColl.enabled = false;
             }
             else if (this.mIsGkSvBoxColl)
             {
-                if (enabled1)
+                if (bodyEnabled)
                     this.mBodyColl.enabled = false;
-                if (enabled2)
+                if (wallJmpEnabled)
                     this.mWallJmpColl.enabled = false;
-                if (enabled3)
+                if (gkSaveEnabled)
                     this.mGkSaveColl.enabled = false;
-                if (enabled4)
+                if (gkSvBoxEnabled)
                     return;
                 this.mGkSvBoxColl.enabled = true;
             }
             else if (!this.mIsWallJmpColl)
             {
-                if (!enabled1)
+                if (!bodyEnabled)
                     this.mBodyColl.enabled = true;
-                if (enabled2)
+                if (wallJmpEnabled)
                     this.mWallJmpColl.enabled = false;
-                if (enabled3)
+                if (gkSaveEnabled)
                     this.mGkSaveColl.enabled = false;
-                if (!enabled4)
+                if (!gkSvBoxEnabled)
                     return;
                 this.mGkSvBoxColl.enabled = false;
             }
             else
             {
-                if (enabled1)
+                if (bodyEnabled)
                     this.mBodyColl.enabled = false;
-                if (!enabled2)
+                if (!wallJmpEnabled)
                     this.mWallJmpColl.enabled = true;
-                if (enabled3)
+                if (gkSaveEnabled)
                     this.mGkSaveColl.enabled = false;
-                if (!enabled4)
+                if (!gkSvBoxEnabled)
                     return;
                 this.mGkSvBoxColl.enabled = false;
             }
@@ -189,12 +189,12 @@ public partial class PlayerScript : MonoBehaviour
         // the field, manager and game singletons are taken from here.
         if (this.GameMgrScr == null)
         {
-            GameObject gameObject = GameObject.Find("Supervision");
-            if (gameObject != null)
-                this.mSuperVisionScr = gameObject.GetComponent<global::Soccer.InGame.SupervisionUIScript>();
-            GameObject gameObject1 = GameObject.Find("SupervisionPrefab");
-            if (gameObject1 != null)
-                this.supervisionScr = gameObject1.GetComponent<supervisionScript>();
+            GameObject supervisionGo = GameObject.Find("Supervision");
+            if (supervisionGo != null)
+                this.mSuperVisionScr = supervisionGo.GetComponent<global::Soccer.InGame.SupervisionUIScript>();
+            GameObject supervisionPrefabGo = GameObject.Find("SupervisionPrefab");
+            if (supervisionPrefabGo != null)
+                this.supervisionScr = supervisionPrefabGo.GetComponent<supervisionScript>();
             else
                 this.supervisionScr = null;
             this.FieldScr = Singleton<FieldScript>.I;
@@ -376,11 +376,11 @@ public partial class PlayerScript : MonoBehaviour
             // point of team pressure. For example, pressure 50 gives a cost of 1.5.
             if (!this.GameMgrScr.IsGamePause() && this.GameMgrScr.IsMatchGame() && this.GameMgrScr.MtcIsInPlay())
                 this.mStamina.LmtPay((float) (1.0 + (double) this.PlMgrScr.GetTeamPressure(this.PlayerTm) * 0.0099999997764825821));
-            float num = deltaTime3;
+            float staminaDelta = deltaTime3;
             // With no-recovery on, Update still runs but with a zero time step.
             if (this.PlMgrScr.IsStmNoRecover())
-                num = 0.0f;
-            this.mStamina.Update(this, num);
+                staminaDelta = 0.0f;
+            this.mStamina.Update(this, staminaDelta);
         }
         float maxRemain = this.GetStamina().GetMaxRemain();
         if (!this.sweatOutDisable)
@@ -711,11 +711,11 @@ public partial class PlayerScript : MonoBehaviour
         PlayerScript.MVRUN_DTYPE dType = PlayerScript.MVRUN_DTYPE.NORMAL)
     {
         this.IsMoveRun = true;
-        float num = runPow;
+        float pow = runPow;
         // A negative runPow means no input, so the player coasts on the last run direction. Each
         // frame's step shrinks by RunInertiaOffSpd, which itself grows over time, so coasting
         // decays faster and faster until the power goes negative.
-        if ((double) num < 0.0)
+        if ((double) pow < 0.0)
         {
             if (this.RunInertiaPow < 0.0)
             {
@@ -736,18 +736,18 @@ public partial class PlayerScript : MonoBehaviour
         {
             // Input is capped at 1. Input below RUN_POW_MIN stops the player, clears inertia and
             // plays idle.
-            if ((double) num > 1.0)
-                num = 1f;
-            else if (num < RUN_POW_MIN)
+            if ((double) pow > 1.0)
+                pow = 1f;
+            else if (pow < RUN_POW_MIN)
             {
                 this.RunInertiaPow = -1f;
                 this.SetAnimNo(ChrAnimNo.PlIdle);
                 return;
             }
             this.RunInertiaOffSpd = RUN_INT_OFF_SPD;
-            this.RunInertiaPow = num;
+            this.RunInertiaPow = pow;
             this.RunInertiaVec = dirXZNml;
-            float runSprRt = this.MvRun_MvPos(dirXZNml, num, false);
+            float runSprRt = this.MvRun_MvPos(dirXZNml, pow, false);
             // With the ball-offset run type, the run animation always plays at full rate.
             if (this.RunType == PlayerScript.RUN_TYPE.BALL_OFST_POS)
                 runSprRt = 1f;
@@ -767,18 +767,18 @@ public partial class PlayerScript : MonoBehaviour
             else if (runPow < RUN_POW_LIM_MIN)
                 runPow = RUN_POW_LIM_MIN;
         }
-        float num1 = this.PlMgrScr.GetRunSpdCurve().Evaluate(runPow);
+        float spdRate = this.PlMgrScr.GetRunSpdCurve().Evaluate(runPow);
         // Distance per frame = speed curve × stamina-scaled max speed (or dribble speed while
         // keeping the ball) × acceleration curve at RunTime / RUM_TOP_TIME (capped at 1) × delta
         // time. Only x and z change.
-        float num2 = !this.IsBallKeep() ? num1 * this.GetMaxSpeed() : num1 * this.GetMaxDribbleSpeed();
-        float num3 = this.RunTime / RUM_TOP_TIME;
-        if ((double) num3 > 1.0)
-            num3 = 1f;
-        float num4 = num2 * this.PlMgrScr.GetRunTimeCurve().Evaluate(num3) * this.timeManager.DeltaTime3D;
+        float maxSpeed = !this.IsBallKeep() ? spdRate * this.GetMaxSpeed() : spdRate * this.GetMaxDribbleSpeed();
+        float accelTime = this.RunTime / RUM_TOP_TIME;
+        if ((double) accelTime > 1.0)
+            accelTime = 1f;
+        float moveDist = maxSpeed * this.PlMgrScr.GetRunTimeCurve().Evaluate(accelTime) * this.timeManager.DeltaTime3D;
         Vector3 position = this._transform.position;
-        position.x += dirXZNml.x * num4;
-        position.z += dirXZNml.z * num4;
+        position.x += dirXZNml.x * moveDist;
+        position.z += dirXZNml.z * moveDist;
         this._transform.position = position;
         // The run direction is read from the current rotation, not from dirXZNml, so it lags when
         // turning is blended.
@@ -793,7 +793,7 @@ public partial class PlayerScript : MonoBehaviour
         }
         // The value returned is the raw speed-curve value, which the caller uses as the animation
         // rate.
-        return num1;
+        return spdRate;
     }
 
     private void MvRun_AnimeSet(
@@ -865,27 +865,27 @@ public partial class PlayerScript : MonoBehaviour
     private void MvRun_DirSet(Vector3 dirXZNml, PlayerScript.MVRUN_DTYPE dType)
     {
         BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
-        Vector3 vector3 = VECTOR3_FORWARD;
+        Vector3 faceDir = VECTOR3_FORWARD;
         float lp = 0.0f;
         switch (dType)
         {
             case PlayerScript.MVRUN_DTYPE.NORMAL:
-                vector3 = dirXZNml;
+                faceDir = dirXZNml;
                 lp = 0.5f;
                 break;
             case PlayerScript.MVRUN_DTYPE.TRACE_BALL:
-                vector3 = (plBallScr.GetTracePos() - this._transform.position).normalized;
+                faceDir = (plBallScr.GetTracePos() - this._transform.position).normalized;
                 lp = 0.5f;
                 break;
             case PlayerScript.MVRUN_DTYPE.INST_BALL:
-                vector3 = (plBallScr._transform.position - this._transform.position).normalized;
+                faceDir = (plBallScr._transform.position - this._transform.position).normalized;
                 lp = 0.5f;
                 break;
             case PlayerScript.MVRUN_DTYPE.OPP_GOAL:
                 // The opposing goal is +z for team 0 and -z for the other team.
-                vector3 = this.PlayerTm != 0 ? VECTOR3_BACK : VECTOR3_FORWARD;
+                faceDir = this.PlayerTm != 0 ? VECTOR3_BACK : VECTOR3_FORWARD;
                 break;
         }
-        this.DirRotByNmlVec(vector3, lp);
+        this.DirRotByNmlVec(faceDir, lp);
     }
 }
