@@ -65,7 +65,7 @@ public partial class PlayerScript : MonoBehaviour
         // Base aim is the opposing goal line on the z axis. Line 116 turns it by ±ROT_RATE about
         // the world origin, so the kick curls toward one side chosen by the strong foot.
         Vector3 aimPos = (this.PlayerTm == 0) ? new Vector3(0f, 0f, GOAL_LINE) : new Vector3(0f, 0f, -47.25f);
-        float y = 0f;
+        float turnY = 0f;
         this.actionSkillFreeKickSet();
         int actionSkill = this.Param.actionSkill;
         // Skill 175 always uses Plb0557. Only the turn direction still follows the foot.
@@ -74,11 +74,11 @@ public partial class PlayerScript : MonoBehaviour
             switch (this.Param.dominantFoot)
             {
                 case 1:
-                    y = this.ROT_RATE;
+                    turnY = this.ROT_RATE;
                     this.SetAnimNo(ChrAnimNo.Plb0553, 1f);
                     break;
                 case 2:
-                    y = -this.ROT_RATE;
+                    turnY = -this.ROT_RATE;
                     this.SetAnimNo(ChrAnimNo.Plb0552, 1f);
                     break;
                 // With no foot preference, the side is chosen from x and mirrored for team 1, so
@@ -87,12 +87,12 @@ public partial class PlayerScript : MonoBehaviour
                     if (this._transform.position.x > 0f)
                     {
                         this.SetAnimNo((this.PlayerTm == 0) ? ChrAnimNo.Plb0552 : ChrAnimNo.Plb0553, 1f);
-                        y = ((this.PlayerTm == 0) ? (-this.ROT_RATE) : this.ROT_RATE);
+                        turnY = ((this.PlayerTm == 0) ? (-this.ROT_RATE) : this.ROT_RATE);
                     }
                     else
                     {
                         this.SetAnimNo((this.PlayerTm == 0) ? ChrAnimNo.Plb0553 : ChrAnimNo.Plb0552, 1f);
-                        y = ((this.PlayerTm == 0) ? this.ROT_RATE : (-this.ROT_RATE));
+                        turnY = ((this.PlayerTm == 0) ? this.ROT_RATE : (-this.ROT_RATE));
                     }
                     break;
             }
@@ -102,25 +102,25 @@ public partial class PlayerScript : MonoBehaviour
             switch (this.Param.dominantFoot)
             {
                 case 1:
-                    y = this.ROT_RATE;
+                    turnY = this.ROT_RATE;
                     break;
                 case 2:
-                    y = -this.ROT_RATE;
+                    turnY = -this.ROT_RATE;
                     break;
                 default:
                     if (this._transform.position.x > 0f)
                     {
-                        y = ((this.PlayerTm == 0) ? (-this.ROT_RATE) : this.ROT_RATE);
+                        turnY = ((this.PlayerTm == 0) ? (-this.ROT_RATE) : this.ROT_RATE);
                     }
                     else
                     {
-                        y = ((this.PlayerTm == 0) ? this.ROT_RATE : (-this.ROT_RATE));
+                        turnY = ((this.PlayerTm == 0) ? this.ROT_RATE : (-this.ROT_RATE));
                     }
                     break;
             }
             this.SetAnimNo(ChrAnimNo.Plb0557, 1f);
         }
-        aimPos = Quaternion.Euler(0f, y, 0f) * aimPos;
+        aimPos = Quaternion.Euler(0f, turnY, 0f) * aimPos;
         this.DirRotByTargetPos(aimPos, 1f);
         // Kick-taker ownership is set only after the facing has been applied.
         this.PlMgrScr.SetBallKeepPlayer(this.PlayerTm, this.PlayerNo, 1f, false);

@@ -890,8 +890,8 @@ public partial class PlayerScript : MonoBehaviour
 		}
 		else
 		{
-			Vector3 offsideLineTeam2 = this.PlMgrScr.GetOffsideLineTeam0();
-			if (this._transform.position.z < offsideLineTeam2.z)
+			Vector3 offsideLineTeam = this.PlMgrScr.GetOffsideLineTeam0();
+			if (this._transform.position.z < offsideLineTeam.z)
 			{
 				isOffside = true;
 			}

@@ -80,8 +80,8 @@ public partial class PlayerScript : MonoBehaviour
 			// settles on its base position before idling.
 			if (this.mTimer1 >= 0f && (this.RunTargetPos - this._transform.position).magnitude >= 0.6f)
 			{
-				Vector3 normalized2 = (this.RunTargetPos - this._transform.position).normalized;
-				this.MoveRun(normalized2, 0.7f, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
+				Vector3 runDir = (this.RunTargetPos - this._transform.position).normalized;
+				this.MoveRun(runDir, 0.7f, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
 			}
 			else
 			{
@@ -334,10 +334,10 @@ public partial class PlayerScript : MonoBehaviour
 		{
 			this.PlMgrScr.PressingCountUp(this.PlayerTm);
 			this.RunTargetPos = plBallScr._transform.position;
-			PlayerScript ballKeepPlayerScr2 = this.PlMgrScr.GetBallKeepPlayerScr();
-			if (ballKeepPlayerScr2 != null)
+			PlayerScript ballKeepPlayerScr = this.PlMgrScr.GetBallKeepPlayerScr();
+			if (ballKeepPlayerScr != null)
 			{
-				if (ballKeepPlayerScr2.PlayerTm == this.PlayerTm)
+				if (ballKeepPlayerScr.PlayerTm == this.PlayerTm)
 				{
 					this.RunType = PlayerScript.RUN_TYPE.BASE_POS;
 					this.RunTargetPos = this.mBasePostion;
@@ -1074,8 +1074,8 @@ public partial class PlayerScript : MonoBehaviour
 			{
 				if (runPow >= 0.3f)
 				{
-					float magnitude2 = (this._transform.position - position).magnitude;
-					this.PlTechDrbDist += magnitude2;
+					float moveDist = (this._transform.position - position).magnitude;
+					this.PlTechDrbDist += moveDist;
 					if (this.PlTechDrbDist >= 27f)
 					{
 						this.PlTechDrbDist = -1f;

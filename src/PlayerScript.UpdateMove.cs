@@ -330,7 +330,7 @@ public partial class PlayerScript : MonoBehaviour
 
     public void Update_Move()
     {
-        float deltaTime3 = this.timeManager.DeltaTime3D;
+        float deltaTime = this.timeManager.DeltaTime3D;
         // The kick line is shown from the frame after kickLineOn is first seen. KickLineOff is
         // sent once, when the flag drops while the line is showing.
         if (!this.kickLinePhase)
@@ -359,7 +359,7 @@ public partial class PlayerScript : MonoBehaviour
             }
             if (this.offenceChangeTimer > 0.0)
             {
-                this.offenceChangeTimer -= deltaTime3;
+                this.offenceChangeTimer -= deltaTime;
                 // offenceChangeFlag is true only on the single frame where the timer crosses below
                 // zero. On the next frame the timer is no longer positive, so the else branch
                 // clears it.
@@ -376,7 +376,7 @@ public partial class PlayerScript : MonoBehaviour
             // point of team pressure. For example, pressure 50 gives a cost of 1.5.
             if (!this.GameMgrScr.IsGamePause() && this.GameMgrScr.IsMatchGame() && this.GameMgrScr.MtcIsInPlay())
                 this.mStamina.LmtPay((float) (1.0 + (double) this.PlMgrScr.GetTeamPressure(this.PlayerTm) * 0.0099999997764825821));
-            float staminaDelta = deltaTime3;
+            float staminaDelta = deltaTime;
             // With no-recovery on, Update still runs but with a zero time step.
             if (this.PlMgrScr.IsStmNoRecover())
                 staminaDelta = 0.0f;
@@ -399,33 +399,33 @@ public partial class PlayerScript : MonoBehaviour
         else if (this.sweatGo != null)
             this.sweatGo.SetActive(false);
         if (this.cursorNoCheckTime > 0.0)
-            this.cursorNoCheckTime -= deltaTime3;
+            this.cursorNoCheckTime -= deltaTime;
         if (this.TklNoCkTimer >= 0.0)
-            this.TklNoCkTimer -= deltaTime3;
+            this.TklNoCkTimer -= deltaTime;
         if (this.backStepTimer >= 0.0)
-            this.backStepTimer -= deltaTime3;
+            this.backStepTimer -= deltaTime;
         if (this.backStepCancelTimer >= 0.0)
-            this.backStepCancelTimer -= deltaTime3;
+            this.backStepCancelTimer -= deltaTime;
         if (this.aiGkNoReactionTImer >= 0.0)
-            this.aiGkNoReactionTImer -= deltaTime3;
+            this.aiGkNoReactionTImer -= deltaTime;
         if (this.aiGkNoReactionTImer2 >= 0.0)
-            this.aiGkNoReactionTImer2 -= deltaTime3;
+            this.aiGkNoReactionTImer2 -= deltaTime;
         if (this.chargeWaitTimer >= 0.0)
         {
-            this.chargeWaitTimer -= deltaTime3;
+            this.chargeWaitTimer -= deltaTime;
             // When the charge wait runs out, charge becomes available, except for rarity-1
             // players.
             if (this.chargeWaitTimer < 0.0 && this.Param.rarity != 1)
                 this.chargeSetFlag = true;
         }
         if (this.IsBallKeep())
-            this.ballKeepTimer += deltaTime3;
+            this.ballKeepTimer += deltaTime;
         else
             this.ballKeepTimer = 0.0f;
         // When the defence buff timer has expired, its multipliers are reset to 1 every frame. Its
         // effect object is destroyed once.
         if (this.actionDEFUpTimer >= 0.0)
-            this.actionDEFUpTimer -= deltaTime3;
+            this.actionDEFUpTimer -= deltaTime;
         else
         {
             this.actionDEFDogFightPower = 1f;
@@ -438,30 +438,30 @@ public partial class PlayerScript : MonoBehaviour
             }
         }
         if (this.AIShootNoCheckTimer >= 0.0)
-            this.AIShootNoCheckTimer -= deltaTime3;
+            this.AIShootNoCheckTimer -= deltaTime;
         if (this.AIActionSkillWaitTimer >= 0.0)
-            this.AIActionSkillWaitTimer -= deltaTime3;
+            this.AIActionSkillWaitTimer -= deltaTime;
         if (this.trapNoMissTimer >= 0.0)
-            this.trapNoMissTimer -= deltaTime3;
+            this.trapNoMissTimer -= deltaTime;
         if (this.gkVsJumpTImer >= 0.0)
-            this.gkVsJumpTImer -= deltaTime3;
+            this.gkVsJumpTImer -= deltaTime;
         if (this.runUpTimer >= 0.0)
-            this.runUpTimer -= deltaTime3;
+            this.runUpTimer -= deltaTime;
         else
             this.runUpRate = 1f;
         if (this.dogFightPowerUpTimer >= 0.0)
-            this.dogFightPowerUpTimer -= deltaTime3;
+            this.dogFightPowerUpTimer -= deltaTime;
         else
             this.dogFightPowerUpRate = 1f;
         if (this.feintDamageTimer >= 0.0)
-            this.feintDamageTimer -= deltaTime3;
+            this.feintDamageTimer -= deltaTime;
         if (this.PlAiRobSldDivTime >= 0.0)
-            this.PlAiRobSldDivTime -= deltaTime3;
+            this.PlAiRobSldDivTime -= deltaTime;
         // A keeper holding the ball in hand for 6 seconds drops the hand-ball state and requests a
         // kick.
         if (this.GKHandBall)
         {
-            this.gkHandBallTimer += deltaTime3;
+            this.gkHandBallTimer += deltaTime;
             if (this.gkHandBallTimer >= 6.0)
             {
                 this.GKHandBall = false;
@@ -472,7 +472,7 @@ public partial class PlayerScript : MonoBehaviour
             this.gkHandBallTimer = 0.0f;
         if (this.ballRobCancelTimer >= 0.0)
         {
-            this.ballRobCancelTimer -= deltaTime3;
+            this.ballRobCancelTimer -= deltaTime;
             BallKickInfoData ballKickInfo = this.PlMgrScr.GetBallKickInfo();
             // The rob-cancel window ends early once a kick has hit a player or either team keeps
             // the ball.
@@ -483,27 +483,27 @@ public partial class PlayerScript : MonoBehaviour
         }
         if (this.noMarkTimer >= 0.0)
         {
-            this.noMarkTimer -= deltaTime3;
+            this.noMarkTimer -= deltaTime;
             if (this.noMarkTimer < 0.0)
                 this.noMarkFlag = false;
         }
         if (this.PlOneTwoPassDisTimer >= 0.0)
-            this.PlOneTwoPassDisTimer -= deltaTime3;
+            this.PlOneTwoPassDisTimer -= deltaTime;
         if (this.plAdvantageTimer >= 0.0)
-            this.plAdvantageTimer -= deltaTime3;
+            this.plAdvantageTimer -= deltaTime;
         if (this.mPlVlyFlagTimer >= 0.0)
-            this.mPlVlyFlagTimer -= deltaTime3;
+            this.mPlVlyFlagTimer -= deltaTime;
         if (this.gkNoReactionTimer >= 0.0)
-            this.gkNoReactionTimer -= deltaTime3;
+            this.gkNoReactionTimer -= deltaTime;
         if (this.foulPointUpTimer >= 0.0)
         {
-            this.foulPointUpTimer -= deltaTime3;
+            this.foulPointUpTimer -= deltaTime;
             if (this.foulPointUpTimer < 0.0)
                 this.foulPointUpPoint = 0;
         }
         if (this.foulPointUpActTimer >= 0.0)
         {
-            this.foulPointUpActTimer -= deltaTime3;
+            this.foulPointUpActTimer -= deltaTime;
             if (this.foulPointUpActTimer < 0.0)
                 this.foulPointUpActPoint = 0;
         }
@@ -530,33 +530,33 @@ public partial class PlayerScript : MonoBehaviour
                         this.gkBallKeepTimer = 0.0f;
                     }
                     else
-                        this.gkBallKeepTimer += deltaTime3;
+                        this.gkBallKeepTimer += deltaTime;
                 }
                 else
-                    this.gkBallKeepTimer += deltaTime3;
+                    this.gkBallKeepTimer += deltaTime;
             }
         }
         if (this.gkFlyOutCheckTimer > 0.0)
-            this.gkFlyOutCheckTimer -= deltaTime3;
+            this.gkFlyOutCheckTimer -= deltaTime;
         if (this.CollOffTimeFlag >= 0.0)
-            this.CollOffTimeFlag -= deltaTime3;
+            this.CollOffTimeFlag -= deltaTime;
         if (this.CollOffPaneTmFlag >= 0.0)
-            this.CollOffPaneTmFlag -= deltaTime3;
+            this.CollOffPaneTmFlag -= deltaTime;
         if (this.CollOffSpPnTmFlag >= 0.0)
-            this.CollOffSpPnTmFlag -= deltaTime3;
+            this.CollOffSpPnTmFlag -= deltaTime;
         if (this.actionDefeStmTiemr >= 0.0)
         {
-            this.actionDefeStmTiemr -= deltaTime3;
+            this.actionDefeStmTiemr -= deltaTime;
             if (this.actionDefeStmTiemr < 0.0)
                 this.actionDefeStm = 0.0f;
         }
         if (this.PlBHitAddTimer >= 0.0)
-            this.PlBHitAddTimer -= deltaTime3;
+            this.PlBHitAddTimer -= deltaTime;
         // This passive-skill timer counts only while a match game is in play. When it expires, the
         // buff in that slot ends.
         if (this.GameMgrScr.IsMatchGame() && this.GameMgrScr.MtcIsInPlay() && this.PlPkPsvSklTimer >= 0.0)
         {
-            this.PlPkPsvSklTimer -= deltaTime3;
+            this.PlPkPsvSklTimer -= deltaTime;
             if (this.PlPkPsvSklTimer < 0.0)
                 this.EndPassiveParamBufData(this.PlPkPsvSklIndex, 0);
         }
