@@ -671,7 +671,7 @@ public partial class PlayerScript : MonoBehaviour
 		//////////////////////////////////////////////
 		//相手チームのメンバーを取得.
 		int dcnt=0;
-		for(int i=1;i<11;i++)
+		for(int i=1;i<PlayerManagerScript.TEAM_PLAYER_NUM;i++)
 		{
 			PlayerScript plScr=PlMgrScr.GetPlayerScr(TargetTm,i);
 			if(plScr!=null)
@@ -687,7 +687,7 @@ public partial class PlayerScript : MonoBehaviour
 		// The first teammate found other than this player becomes chPlSaki, and the last one found
 		// becomes chPlGole. Both are dereferenced later without null checks, so at least two
 		// teammates must exist.
-		for( int i=1; i<11;i++ )
+		for( int i=1; i<PlayerManagerScript.TEAM_PLAYER_NUM;i++ )
 		{
 			PlayerScript plScr=PlMgrScr.GetPlayerScr(PlayerTm,i);
 			if(plScr !=null)
@@ -1018,7 +1018,7 @@ public partial class PlayerScript : MonoBehaviour
 		
 		//ディフェンダー吸いだし.
 		int pcnt=0;
-		for(int i=1;i<11;i++)
+		for(int i=1;i<PlayerManagerScript.TEAM_PLAYER_NUM;i++)
 		{
 			PlayerScript plScr=PlMgrScr.GetPlayerScr(PlayerTm,i);
 			if(plScr!=null)
@@ -1030,7 +1030,7 @@ public partial class PlayerScript : MonoBehaviour
 		
 		pcnt=0;
 		int targtRnk2=0;
-		for(int i=1;i<11;i++)
+		for(int i=1;i<PlayerManagerScript.TEAM_PLAYER_NUM;i++)
 		{
 			PlayerScript plScr=PlMgrScr.GetPlayerScr(TargetTm,i);
 			if(plScr!=null)

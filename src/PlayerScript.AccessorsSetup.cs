@@ -711,7 +711,7 @@ public partial class PlayerScript : MonoBehaviour
 
 		// Eleven pass-target slots are filled, one for each player number from 0 to 10. Each
 		// starts inactive and holds its own index as its target.
-		for ( int i = 0; i < 11; ++i )
+		for ( int i = 0; i < PlayerManagerScript.TEAM_PLAYER_NUM; ++i )
 		{
 			AIPassTargets[i] = new AIPassTargetClass();
 			AIPassTargets[i].activeFlag = false;

@@ -49,7 +49,7 @@ public partial class PlayerScript : MonoBehaviour {
 				}
 				if(feintSkill.IgnoreEnemyCollider > 0f){
 					//近くにいる敵側プレイヤーとの接触を無効にする
-					for(int k=1;k<11;k++){
+					for(int k=1;k<PlayerManagerScript.TEAM_PLAYER_NUM;k++){
 						// A distance of 0 is excluded along with anything 8 or farther, so only
 						// opponents strictly inside (0, 8) get the collision-off time. The loop
 						// starts at 1 and skips index 0.
@@ -380,7 +380,7 @@ public partial class PlayerScript : MonoBehaviour {
 		// Only opponents that are waiting, running or controlling the ball can be hit; those
 		// already in other phases, such as damaged ones, are skipped. Index 0 is never checked.
 		if(feintDamageTimer > 0f){
-			for(int i=1;i<11;i++){
+			for(int i=1;i<PlayerManagerScript.TEAM_PLAYER_NUM;i++){
 				PlayerScript oppplscr = PlMgrScr.GetPlayerScr(TargetTm , i);
 				if(oppplscr != null){
 					if(oppplscr.mPhase0 == PlMovePhase.PLM_WAIT || oppplscr.mPhase0 == PlMovePhase.PLM_TIME_WAIT || oppplscr.mPhase0 == PlMovePhase.PLM_RUN || oppplscr.mPhase0 == PlMovePhase.PLM_CONTROL ){

@@ -18,7 +18,7 @@ public partial class PlayerScript : MonoBehaviour
         if (this.mOwnTmBallGrid.z == 2)
         {
             // Slot 0 is never a short free kick target.
-            for (int i = 1; i < 11; i++)
+            for (int i = 1; i < PlayerManagerScript.TEAM_PLAYER_NUM; i++)
             {
                 if (i != this.PlayerNo)
                 {
@@ -64,7 +64,7 @@ public partial class PlayerScript : MonoBehaviour
     {
         // Base aim is the opposing goal line on the z axis. Line 116 turns it by ±ROT_RATE about
         // the world origin, so the kick curls toward one side chosen by the strong foot.
-        Vector3 aimPos = (this.PlayerTm == 0) ? new Vector3(0f, 0f, GOAL_LINE) : new Vector3(0f, 0f, -47.25f);
+        Vector3 aimPos = (this.PlayerTm == 0) ? new Vector3(0f, 0f, GOAL_LINE) : new Vector3(0f, 0f, -GOAL_LINE);
         float turnY = 0f;
         this.actionSkillFreeKickSet();
         int actionSkill = this.Param.actionSkill;

@@ -265,7 +265,7 @@ public partial class PlayerScript : MonoBehaviour
 				// Atan2(x, top) puts 0 degrees straight up and increases clockwise, with x
 				// mirrored for team 0 so both keepers share one frame; the ball height is taken 1
 				// unit above the keeper's origin.
-				float y = Mathf.Atan2( x, top) * 57.29578f;
+				float y = Mathf.Atan2( x, top) * Mathf.Rad2Deg;
 				if ( y < 0)
 				{
 					y += 360;
@@ -437,14 +437,14 @@ public partial class PlayerScript : MonoBehaviour
 		}
 		if( this.PlayerTm == 0 )
 		{
-			if( this._transform.position.z < -47.25 || this._transform.position.z > -33f )
+			if( this._transform.position.z < -GOAL_LINE || this._transform.position.z > -33f )
 			{
 				return false;
 			}
 		}
 		else
 		{
-			if( this._transform.position.z > 47.25f || this._transform.position.z < 33 )
+			if( this._transform.position.z > GOAL_LINE || this._transform.position.z < 33 )
 			{
 				return false;
 			}
@@ -834,7 +834,7 @@ public partial class PlayerScript : MonoBehaviour
 		if (this.IsDogFightVs ())
 		{
 			// Index 0 is skipped, so the opposing keeper never counts as a duel partner.
-			for ( int i = 1; i < 11; i ++ )
+			for ( int i = 1; i < PlayerManagerScript.TEAM_PLAYER_NUM; i ++ )
 			{
 				PlayerScript plScr = this.PlMgrScr.GetPlayerScr(this.TargetTm, i);
 				if (plScr != null)
@@ -857,7 +857,7 @@ public partial class PlayerScript : MonoBehaviour
 		bool isVs = false;
 		if (this.IsDogFightVs ())
 		{
-			for ( int i = 1; i < 11; i ++ )
+			for ( int i = 1; i < PlayerManagerScript.TEAM_PLAYER_NUM; i ++ )
 			{
 				PlayerScript plScr = this.PlMgrScr.GetPlayerScr(this.TargetTm, i);
 				if (plScr != null)

@@ -107,10 +107,10 @@ public partial class PlayerScript : MonoBehaviour
 		// Bearing in degrees from the ball back toward this player, measured from +z. Sin and cos
 		// of it give the x and z offsets. For a ball straight ahead along +z the bearing is 180,
 		// so the player is placed 0.7 behind it on z.
-		float bearing = Mathf.Atan2(-toBallDir.x, -toBallDir.z) * 57.29578f;
+		float bearing = Mathf.Atan2(-toBallDir.x, -toBallDir.z) * Mathf.Rad2Deg;
 		Vector3 position = this._transform.position;
-		position.x = Mathf.Sin(bearing * 0.0174532924f) * 0.7f + plBallScr._transform.position.x;
-		position.z = Mathf.Cos(bearing * 0.0174532924f) * 0.7f + plBallScr._transform.position.z;
+		position.x = Mathf.Sin(bearing * Mathf.Deg2Rad) * 0.7f + plBallScr._transform.position.x;
+		position.z = Mathf.Cos(bearing * Mathf.Deg2Rad) * 0.7f + plBallScr._transform.position.z;
 		this._transform.position = position;
 		this.PlMgrScr.SetBallKeepPlayer(this.PlayerTm, this.PlayerNo, 1f, false);
 		Singleton<SoundUtil>.I.CallSysSE_Trap();
@@ -251,7 +251,7 @@ public partial class PlayerScript : MonoBehaviour
 				// toward it, kept in 0–360, places the marker goal-side of the ball.
 				Vector3 goalPos = new Vector3(0f, 0f, (float)((this.PlayerTm != 0) ? FieldScr.ptcHEIGHT_H : (-FieldScr.ptcHEIGHT_H)));
 				Vector3 ballToGoal = goalPos - plBallScr.GetTracePos();
-				float markAng = Mathf.Atan2(ballToGoal.x, ballToGoal.z) * 57.29578f;
+				float markAng = Mathf.Atan2(ballToGoal.x, ballToGoal.z) * Mathf.Rad2Deg;
 				if (markAng < 0f)
 				{
 					markAng += 360f;
@@ -267,7 +267,7 @@ public partial class PlayerScript : MonoBehaviour
 					markAng = ((this.PlayerTm != 0) ? 0f : 180f);
 				}
 				Vector3 toBall = plBallScr.GetTracePos() - this._transform.position;
-				float toBallAng = Mathf.Atan2(toBall.x, toBall.z) * 57.29578f;
+				float toBallAng = Mathf.Atan2(toBall.x, toBall.z) * Mathf.Rad2Deg;
 				if (toBallAng < 0f)
 				{
 					toBallAng += 360f;
@@ -287,8 +287,8 @@ public partial class PlayerScript : MonoBehaviour
 						markAng += 45f;
 					}
 				}
-				float offsetX = Mathf.Sin(markAng * 0.0174532924f);
-				float offsetZ = Mathf.Cos(markAng * 0.0174532924f);
+				float offsetX = Mathf.Sin(markAng * Mathf.Deg2Rad);
+				float offsetZ = Mathf.Cos(markAng * Mathf.Deg2Rad);
 				float markDist = this.rarityDistanceSet();
 				this.RunTargetPos.x = this.RunTargetPos.x + offsetX * (markDist + extraDist);
 				this.RunTargetPos.z = this.RunTargetPos.z + offsetZ * (markDist + extraDist);
@@ -923,10 +923,10 @@ public partial class PlayerScript : MonoBehaviour
 					if (this.PlMgrScr.IsBallKeepPlayer())
 					{
 						Vector3 toGoal = new Vector3(0f, 0f, (float)(-FieldScr.ptcHEIGHT_H)) - tracePos;
-						float goalAng = Mathf.Atan2(toGoal.x, toGoal.z) * 57.29578f;
+						float goalAng = Mathf.Atan2(toGoal.x, toGoal.z) * Mathf.Rad2Deg;
 						Vector3 markPos;
-						markPos.x = Mathf.Sin(goalAng * 0.0174532924f) * 4f + tracePos.x;
-						markPos.z = Mathf.Cos(goalAng * 0.0174532924f) * 4f + tracePos.z;
+						markPos.x = Mathf.Sin(goalAng * Mathf.Deg2Rad) * 4f + tracePos.x;
+						markPos.z = Mathf.Cos(goalAng * Mathf.Deg2Rad) * 4f + tracePos.z;
 						markPos.y = 0f;
 						runDir = markPos - this._transform.position;
 					}

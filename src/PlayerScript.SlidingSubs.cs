@@ -120,7 +120,7 @@ public partial class PlayerScript : MonoBehaviour
                 {
                     BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
                     // Team 0 checks the line at x = -47.25. Any other team checks GOAL_LINE.
-                    float targetLineX = (this.PlayerTm == 0) ? -47.25f : GOAL_LINE;
+                    float targetLineX = (this.PlayerTm == 0) ? -GOAL_LINE : GOAL_LINE;
                     Vector3 crossPos = Vector3.zero;
                     float crossParam = 0f;
                     float goalX = 0f;
@@ -606,7 +606,7 @@ public partial class PlayerScript : MonoBehaviour
                         // Indexes 1 to 10 of the target team are checked, so player 0 is never
                         // staggered. Distance is the full 3D length, and a player exactly at 5
                         // units is still hit.
-                        for (int i = 1; i < 11; i++)
+                        for (int i = 1; i < PlayerManagerScript.TEAM_PLAYER_NUM; i++)
                         {
                             PlayerScript plr = PlMgrScr.GetPlayerScr(TargetTm, i);
                             if (plr != null)
@@ -714,8 +714,8 @@ public partial class PlayerScript : MonoBehaviour
 
                 Vector3 toTarget = targetPos - _transform.position;
 
-                float dirAngle = Mathf.Atan2(PlSldDirXZNml.x, PlSldDirXZNml.z) * 57.29578f;
-                float targetAngle = Mathf.Atan2(toTarget.x, toTarget.z) * 57.29578f;
+                float dirAngle = Mathf.Atan2(PlSldDirXZNml.x, PlSldDirXZNml.z) * Mathf.Rad2Deg;
+                float targetAngle = Mathf.Atan2(toTarget.x, toTarget.z) * Mathf.Rad2Deg;
 
                 if (0f < dirAngle - targetAngle)
                 {
@@ -932,8 +932,8 @@ public partial class PlayerScript : MonoBehaviour
 
                 Vector3 toTarget = targetPos - _transform.position;
 
-                float dirAngle = Mathf.Atan2(PlSldDirXZNml.x, PlSldDirXZNml.z) * 57.29578f;
-                float targetAngle = Mathf.Atan2(toTarget.x, toTarget.z) * 57.29578f;
+                float dirAngle = Mathf.Atan2(PlSldDirXZNml.x, PlSldDirXZNml.z) * Mathf.Rad2Deg;
+                float targetAngle = Mathf.Atan2(toTarget.x, toTarget.z) * Mathf.Rad2Deg;
 
                 if (0f < dirAngle - targetAngle)
                 {

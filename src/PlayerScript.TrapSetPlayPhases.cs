@@ -859,10 +859,10 @@ public partial class PlayerScript : MonoBehaviour {
         Vector3 PlChrDirXZNml = Vector3.zero;
         bool infiniteComboFlag = false;
         // スローインをする方向をむく味方がいる場所を探す
-        bool[] check_flag  = new bool[11];
-        int[] check_point  = new int[11];
+        bool[] check_flag  = new bool[PlayerManagerScript.TEAM_PLAYER_NUM];
+        int[] check_point  = new int[PlayerManagerScript.TEAM_PLAYER_NUM];
 
-        for (int plno = 1; plno < 11; ++plno) {// キーパーは除く
+        for (int plno = 1; plno < PlayerManagerScript.TEAM_PLAYER_NUM; ++plno) {// キーパーは除く
             check_flag[plno] = false;
             check_point[plno] = 0;
             if (PlayerNo != plno) { //自分以外でポイントを考える
@@ -882,10 +882,10 @@ public partial class PlayerScript : MonoBehaviour {
         }
 
         // 気になる味方の周囲に他の味方がいるかを判定
-        for (int plno = 1; plno < 11; ++plno) {
+        for (int plno = 1; plno < PlayerManagerScript.TEAM_PLAYER_NUM; ++plno) {
             if (check_flag[plno]) {
                 PlayerScript CheckPlScr = PlMgrScr.GetPlayerScr(PlayerTm, plno);
-                for (int other_plno = 1; other_plno < 11; ++other_plno) {
+                for (int other_plno = 1; other_plno < PlayerManagerScript.TEAM_PLAYER_NUM; ++other_plno) {
                     if (CheckPlScr.ToOPlDistXZ[TargetTm, other_plno] < 3.0f) {
                         --check_point[plno];// 近くに相手がいると減点
                     }

@@ -687,13 +687,13 @@ public partial class PlayerScript : MonoBehaviour
             return;
         // Only yaw is set, from the XZ direction. An lp below 1 blends from the current rotation
         // instead of snapping to the new one.
-        Quaternion quaternion = Quaternion.Euler(0.0f, Mathf.Atan2(dirXZNml.x, dirXZNml.z) * 57.29578f, 0.0f);
+        Quaternion quaternion = Quaternion.Euler(0.0f, Mathf.Atan2(dirXZNml.x, dirXZNml.z) * Mathf.Rad2Deg, 0.0f);
         if ((double) lp < 1.0)
             quaternion = Quaternion.Lerp(this._transform.rotation, quaternion, lp);
         this._transform.rotation = quaternion;
         this.PlChrDirXZNml = (quaternion * VECTOR3_FORWARD).normalized;
         this.PlChrDirAngY = Mathf.Atan2(this.PlChrDirXZNml.x, this.PlChrDirXZNml.z);
-        this.PlChrDirAngYD = this.PlChrDirAngY * 57.29578f;
+        this.PlChrDirAngYD = this.PlChrDirAngY * Mathf.Rad2Deg;
         // The facing angle is kept in degrees in the range 0 to 360. For example, facing -x gives
         // -90°, which is stored as 270°.
         if (this.PlChrDirAngYD >= 0.0)
@@ -784,7 +784,7 @@ public partial class PlayerScript : MonoBehaviour
         // turning is blended.
         this.PlRunDirXZNml = (this._transform.rotation * VECTOR3_FORWARD).normalized;
         this.PlRunDirAngY = Mathf.Atan2(this.PlRunDirXZNml.x, this.PlRunDirXZNml.z);
-        this.PlRunDirAngYD = this.PlRunDirAngY * 57.29578f;
+        this.PlRunDirAngYD = this.PlRunDirAngY * Mathf.Rad2Deg;
         if (this.PlRunDirAngYD < 0.0)
         {
             this.PlRunDirAngYD += 360f;
