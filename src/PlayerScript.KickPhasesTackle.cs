@@ -503,8 +503,7 @@ public partial class PlayerScript : MonoBehaviour
     {
         Vector3 nml = (targetPos - this._transform.position).normalized;
         this.DirRotByNmlVec(nml, 1f);
-        float num = spd;
-        float speed = this.GetMaxSpeed() * num;
+        float speed = this.GetMaxSpeed() * spd;
         float moveDist = speed * this.timeManager.DeltaTime3D;
         Vector3 position = this._transform.position;
         position.x += nml.x * moveDist;
@@ -1002,8 +1001,7 @@ public partial class PlayerScript : MonoBehaviour
             }
             Vector3 toHolderDir = ballKeepPlayerScr._transform.position - this._transform.position;
             toHolderDir.Normalize();
-            float num2 = reach;
-            if (this.ToIBallDistXZ > PlayerScript.SLIDING_MIN_DIST && this.ToIBallDistXZ < num2)
+            if (this.ToIBallDistXZ > PlayerScript.SLIDING_MIN_DIST && this.ToIBallDistXZ < reach)
             {
                 float dot = Vector3.Dot(this.ToIBallDirXZNml, toHolderDir);
                 if (dot > Mathf.Cos(PlayerScript.SLIDING_MIN_ANG * Mathf.Deg2Rad))

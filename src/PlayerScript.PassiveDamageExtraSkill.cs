@@ -242,8 +242,7 @@ public partial class PlayerScript : MonoBehaviour
 			return false;
 		}
 
-		hasSkill = skillOnCheck( param );
-		if( hasSkill == false ) //このままだと発動しない
+		if( skillOnCheck( param ) == false ) //このままだと発動しない
 		{
 			return false;
 		}
@@ -291,8 +290,7 @@ public partial class PlayerScript : MonoBehaviour
 			return false;
 		}
 
-		hasSkill = skillOnCheck( param );
-		if( hasSkill == false ) //このままだと発動しない
+		if( skillOnCheck( param ) == false ) //このままだと発動しない
 		{
 			return false;
 		}

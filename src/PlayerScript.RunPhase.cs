@@ -125,8 +125,7 @@ public partial class PlayerScript : MonoBehaviour
 	private float powerChargeParamCheck(PlayerScript emScr)
 	{
 		float myPower = this.GetPowerChargePower() * this.CalcFightStaminaRate(emScr, false, false);
-		float power = emScr.GetPowerChargePower();
-		float emPower = power * emScr.CalcFightStaminaRate(this, false, false);
+		float emPower = emScr.GetPowerChargePower() * emScr.CalcFightStaminaRate(this, false, false);
 		if (myPower == emPower)
 		{
 			return (this.PlMgrScr.GetOffenceTeamNo() != this.PlayerTm) ? 1 : -1;
@@ -140,8 +139,7 @@ public partial class PlayerScript : MonoBehaviour
 	private float dogFightParamCheck(PlayerScript emScr)
 	{
 		float myPower = this.GetDogFightPower() * this.CalcFightStaminaRate(emScr, false, false);
-		float dogFightPower = emScr.GetDogFightPower();
-		float emPower = dogFightPower * emScr.CalcFightStaminaRate(this, false, false);
+		float emPower = emScr.GetDogFightPower() * emScr.CalcFightStaminaRate(this, false, false);
 		if (myPower == emPower)
 		{
 			return (this.PlMgrScr.GetOffenceTeamNo() != this.PlayerTm) ? 1 : -1;
@@ -439,8 +437,7 @@ public partial class PlayerScript : MonoBehaviour
 				else if (this.ToIBallDistXZ < 5f)
 				{
 					PlayerScript playerScr = this.PlMgrScr.GetPlayerScr(nearTmNo, nearPlNo);
-					float chargeResult = this.powerChargeParamCheck(playerScr);
-					if (chargeResult < 0f)
+					if (this.powerChargeParamCheck(playerScr) < 0f)
 					{
 						float rand = UnityEngine.Random.Range(0f, 1f);
 						// The damage is chosen by one random draw. Below RUN_INT_OFF_SPD_A and
@@ -471,8 +468,7 @@ public partial class PlayerScript : MonoBehaviour
 						// Both players are given opposite results so the duel outcome stays
 						// consistent on each side. A tie follows the parameter check's offence
 						// rule.
-						float fightResult = this.dogFightParamCheckDelegate(playerScr);
-						if (fightResult < 0f)
+						if (this.dogFightParamCheckDelegate(playerScr) < 0f)
 						{
 							this.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.LOST, false);
 							playerScr.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.WIN, true);
@@ -494,8 +490,7 @@ public partial class PlayerScript : MonoBehaviour
 				else if (this.PlayerNo != 0)
 				{
 					PlayerScript playerScr = this.PlMgrScr.GetPlayerScr(nearTmNo, nearPlNo);
-					float fightResult = this.dogFightParamCheckDelegate(playerScr);
-					if (fightResult < 0f)
+					if (this.dogFightParamCheckDelegate(playerScr) < 0f)
 					{
 						this.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.LOST, false);
 						playerScr.JudgeDogFightSts(PlayerScript.PL_DOGFIGHT_STS.WIN, true);
