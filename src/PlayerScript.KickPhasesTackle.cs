@@ -62,7 +62,7 @@ public partial class PlayerScript : MonoBehaviour
 
     private void specialFKMotionSet()
     {
-        // Base aim is the opposing goal line on the z axis. Line 116 turns it by ±ROT_RATE about
+        // Base aim is the opposing goal line on the z axis. The turn at the end rotates it by ±ROT_RATE about
         // the world origin, so the kick curls toward one side chosen by the strong foot.
         Vector3 aimPos = (this.PlayerTm == 0) ? new Vector3(0f, 0f, GOAL_LINE) : new Vector3(0f, 0f, -GOAL_LINE);
         float turnY = 0f;

@@ -209,7 +209,7 @@ public partial class PlayerScript : MonoBehaviour
 					case SET_KICK_TYPE.GOAL:	isSetPlay=true;   GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_GOAL_KICK,   1, adjPtsPlIndexNo );      break;
 					}
 					// The actSklNo test repeats the outer condition and always passes here; only
-					// flag and techPtsCalcActive decide it.
+					// isSetPlay and techPtsCalcActive decide it.
 					if(  isSetPlay==false && KickParamMv.actSklNo < 0 && techPtsCalcActive )
 					{
 						GameMgrScr.AddEventTechPts( PlayerTm, PLPTS.PTS_SHOOT, 1, adjPtsPlIndexNo );	// 一般シュートはゲーム中
