@@ -131,9 +131,9 @@ namespace Training
 			/// </summary>
 			public bool IsBonusType()
 			{
-				int flag = pointType & (1 << (int)PointType.Bonus);
+				int bonusBit = pointType & (1 << (int)PointType.Bonus);
 
-				return (flag > 0) ? true : false;
+				return (bonusBit > 0) ? true : false;
 			}
 
 			/// <summary>
@@ -141,9 +141,9 @@ namespace Training
 			/// </summary>
 			public bool IsComboType()
 			{
-				int flag = pointType & (1 << (int)PointType.Combo);
+				int comboBit = pointType & (1 << (int)PointType.Combo);
 
-				return (flag > 0) ? true : false;
+				return (comboBit > 0) ? true : false;
 			}
 		}
 

@@ -189,12 +189,12 @@ public class TackleDiffSettings : MonoBehaviour
     /// </summary>
     public bool IsMovePlayer(int id)
     {
-        bool flag = false;
+        bool isMove = false;
         if (mSelEnemyMove == id)
         {
-            flag = true;
+            isMove = true;
         }
-        return flag;
+        return isMove;
     }
 
     /// <summary>
@@ -202,16 +202,16 @@ public class TackleDiffSettings : MonoBehaviour
     /// </summary>
     public bool IsPlacePlayer(int id)
     {
-        bool flag = false;
+        bool isPlace = false;
         for (int i = 0; i < mSelEnemyPlace.Length; i++)
         {
             if (mSelEnemyPlace[i] == id)
             {
-                flag = true;
+                isPlace = true;
                 break;
             }
         }
-        return flag;
+        return isPlace;
     }
 
     /// <summary>
@@ -237,24 +237,24 @@ public class TackleDiffSettings : MonoBehaviour
     /// <returns>配置できる数</returns>
     private int GetPlaceSpaceNum()
     {
-        int num = 0;
+        int spaceNum = 0;
         for (int i = 0; i < mSelEnemyPlace.Length; i++)
         {
             if (mSelEnemyPlace[i] == PLACE_NONE)
             {
-                num++;
+                spaceNum++;
             }
         }
-        return num;
+        return spaceNum;
     }
 
     /// <summary>
     /// The random pick falls back to the first empty slot when it lands on a taken one. If every
     /// slot is full, it returns a taken slot.
     /// </summary>
-    private int GetRandomSpaceIndex(int num)
+    private int GetRandomSpaceIndex(int placeCount)
     {
-        int randomPlace = UnityEngine.Random.Range(0, num);
+        int randomPlace = UnityEngine.Random.Range(0, placeCount);
         if (mSelEnemyPlace[randomPlace] != PLACE_NONE)
         {
             for (int i = 0; i < mSelEnemyPlace.Length; i++)

@@ -252,10 +252,10 @@ namespace Training.UI
             // do/while so a value of 0 still draws one "0" digit.
             do
             {
-                int num = value % 10;             
+                int digitValue = value % 10;             
                 Image imgSprite = spriteList[index];
                 imgSprite.enabled = true;
-				imgSprite.sprite = sprites[num];
+				imgSprite.sprite = sprites[digitValue];
 				imgSprite.SetNativeSize();
 				
                 width -= fixedWidth > 0? fixedWidth : Mathf.FloorToInt(imgSprite.sprite.rect.width);

@@ -233,7 +233,7 @@ namespace Training.UI
             return false;
         }
 
-        public void SetBallNum(int num, bool is_anm = true)
+        public void SetBallNum(int ballNum, bool is_anm = true)
         {
         }
         public void SetTimeLimit(float time)
@@ -797,25 +797,25 @@ namespace Training.UI
                 {
                     end_flag = true;
                     // Time is clamped so the last frame lands exactly on the end position. Without
-                    // this, rate2 could go past 1 and overshoot.
+                    // this, progress could go past 1 and overshoot.
                     time = MOVE_TIME;
 
                     //カウントSE再生
                     SoundUtil.I.CallSysSE_TrainingDispTime();
                 }
-                float rate2 = time / MOVE_TIME;
+                float progress = time / MOVE_TIME;
                 Vector2 vec2;
 
                 vec2 = mRoundBonus.anchorMin;
                 // During slide-in, the anchor moves from x = 1 to 0.5 while the pivot moves from 0
-                // to 0.5. The banner starts just off the right edge and ends centred. At rate2 =
+                // to 0.5. The banner starts just off the right edge and ends centred. At progress =
                 // 0.5, the anchor is 0.75 and the pivot is 0.25.
-                vec2.x = 0.5f + (1f - rate2) * 0.5f;
+                vec2.x = 0.5f + (1f - progress) * 0.5f;
                 mRoundBonus.anchorMin = vec2;
                 mRoundBonus.anchorMax = vec2;
 
                 vec2 = mRoundBonus.pivot;
-                vec2.x = rate2 * 0.5f;
+                vec2.x = progress * 0.5f;
                 mRoundBonus.pivot = vec2;
                 yield return null;
             }
@@ -842,18 +842,18 @@ namespace Training.UI
                     end_flag = true;
                     time = MOVE_TIME;
                 }
-                float rate2 = time / MOVE_TIME;
+                float progress = time / MOVE_TIME;
                 Vector2 vec2;
 
                 vec2 = mRoundBonus.anchorMin;
                 // During slide-out, the anchor moves from x = 0.5 to 0 while the pivot moves from
                 // 0.5 to 1. The banner leaves past the left edge.
-                vec2.x = (1f - rate2) * 0.5f;
+                vec2.x = (1f - progress) * 0.5f;
                 mRoundBonus.anchorMin = vec2;
                 mRoundBonus.anchorMax = vec2;
 
                 vec2 = mRoundBonus.pivot;
-                vec2.x = 0.5f + rate2 * 0.5f;
+                vec2.x = 0.5f + progress * 0.5f;
                 mRoundBonus.pivot = vec2;
                 yield return null;
             }
