@@ -790,15 +790,15 @@ public class DataManager : Singleton<DataManager>, Soccer.Common.IModelEventLisi
         string s = SaveData.GetString(SaveData.UniformVersionSaveDataKey, "value", string.Empty);
         // SetExtParams runs on each entry because the extended fields are decoded from the stored
         // data after deserialization.
-        Dictionary<int, UniformModel.Param> o = JSONSerializer.Deserialize<DummyModel<Dictionary<int, UniformModel.Param>>>(s).val;
+        Dictionary<int, UniformModel.Param> uniforms = JSONSerializer.Deserialize<DummyModel<Dictionary<int, UniformModel.Param>>>(s).val;
         
         // 拡張データのデコード
-        foreach( KeyValuePair<int, UniformModel.Param> item in o )
+        foreach( KeyValuePair<int, UniformModel.Param> item in uniforms )
         {
             item.Value.SetExtParams();
         }
 
-        return o;
+        return uniforms;
     }
 
     public void SaveTownMasterVersion(int version, string townJson)

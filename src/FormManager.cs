@@ -1501,7 +1501,7 @@ public partial class FormManager : Singleton<FormManager>
 		}
 
 
-		Bounds b1;
+		Bounds keepArea;
 		Vector3 vFrom = Vector3.zero;
 		Vector3 vTo = Vector3.zero;
 		vFrom.y = 0.3f;
@@ -1509,29 +1509,29 @@ public partial class FormManager : Singleton<FormManager>
 		for ( int i = 0; i < 2; i++ ) 
 		{
 			Gizmos.color = gsc[i];
-			b1 = mFormKeepAreaNrm[i];
-			vFrom.x = (b1.center.x - b1.size.x / 2) * FieldScr.ptcWIDTH_H;
-			vFrom.z = (b1.center.z - b1.size.z / 2) * FieldScr.ptcHEIGHT_H;
-			vTo.x = (b1.center.x - b1.size.x / 2) * FieldScr.ptcWIDTH_H;
-			vTo.z = (b1.center.z + b1.size.z / 2) * FieldScr.ptcHEIGHT_H;
+			keepArea = mFormKeepAreaNrm[i];
+			vFrom.x = (keepArea.center.x - keepArea.size.x / 2) * FieldScr.ptcWIDTH_H;
+			vFrom.z = (keepArea.center.z - keepArea.size.z / 2) * FieldScr.ptcHEIGHT_H;
+			vTo.x = (keepArea.center.x - keepArea.size.x / 2) * FieldScr.ptcWIDTH_H;
+			vTo.z = (keepArea.center.z + keepArea.size.z / 2) * FieldScr.ptcHEIGHT_H;
 			Gizmos.DrawLine( GetMapPos( vFrom ), GetMapPos( vTo) );
 
-			vFrom.x = (b1.center.x - b1.size.x / 2) * FieldScr.ptcWIDTH_H;
-			vFrom.z = (b1.center.z + b1.size.z / 2) * FieldScr.ptcHEIGHT_H;
-			vTo.x = (b1.center.x + b1.size.x / 2) * FieldScr.ptcWIDTH_H;
-			vTo.z = (b1.center.z + b1.size.z / 2) * FieldScr.ptcHEIGHT_H;
+			vFrom.x = (keepArea.center.x - keepArea.size.x / 2) * FieldScr.ptcWIDTH_H;
+			vFrom.z = (keepArea.center.z + keepArea.size.z / 2) * FieldScr.ptcHEIGHT_H;
+			vTo.x = (keepArea.center.x + keepArea.size.x / 2) * FieldScr.ptcWIDTH_H;
+			vTo.z = (keepArea.center.z + keepArea.size.z / 2) * FieldScr.ptcHEIGHT_H;
 			Gizmos.DrawLine( GetMapPos( vFrom ), GetMapPos( vTo) );
 
-			vFrom.x = (b1.center.x + b1.size.x / 2) * FieldScr.ptcWIDTH_H;
-			vFrom.z = (b1.center.z + b1.size.z / 2) * FieldScr.ptcHEIGHT_H;
-			vTo.x = (b1.center.x + b1.size.x / 2) * FieldScr.ptcWIDTH_H;
-			vTo.z = (b1.center.z - b1.size.z / 2) * FieldScr.ptcHEIGHT_H;
+			vFrom.x = (keepArea.center.x + keepArea.size.x / 2) * FieldScr.ptcWIDTH_H;
+			vFrom.z = (keepArea.center.z + keepArea.size.z / 2) * FieldScr.ptcHEIGHT_H;
+			vTo.x = (keepArea.center.x + keepArea.size.x / 2) * FieldScr.ptcWIDTH_H;
+			vTo.z = (keepArea.center.z - keepArea.size.z / 2) * FieldScr.ptcHEIGHT_H;
 			Gizmos.DrawLine( GetMapPos( vFrom ), GetMapPos( vTo) );
 
-			vFrom.x = (b1.center.x + b1.size.x / 2) * FieldScr.ptcWIDTH_H;
-			vFrom.z = (b1.center.z - b1.size.z / 2) * FieldScr.ptcHEIGHT_H;
-			vTo.x = (b1.center.x - b1.size.x / 2) * FieldScr.ptcWIDTH_H;
-			vTo.z = (b1.center.z - b1.size.z / 2) * FieldScr.ptcHEIGHT_H;
+			vFrom.x = (keepArea.center.x + keepArea.size.x / 2) * FieldScr.ptcWIDTH_H;
+			vFrom.z = (keepArea.center.z - keepArea.size.z / 2) * FieldScr.ptcHEIGHT_H;
+			vTo.x = (keepArea.center.x - keepArea.size.x / 2) * FieldScr.ptcWIDTH_H;
+			vTo.z = (keepArea.center.z - keepArea.size.z / 2) * FieldScr.ptcHEIGHT_H;
 			Gizmos.DrawLine( GetMapPos( vFrom ), GetMapPos( vTo) );
 		}
 

@@ -333,13 +333,13 @@ public class GachaBox : MonoBehaviour
             }, false);
 	}
 
-    public void OnClickButton( UnityEngine.Object obj )
+    public void OnClickButton( UnityEngine.Object button )
     {
         if(mGachaButtonStop)
         {
             return;
         }
-        switch( obj.name )
+        switch( button.name )
         {
             case "Btn_GachaTicket":
                 if( mCabinet != null )

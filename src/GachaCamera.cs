@@ -91,8 +91,8 @@ public class GachaCamera : CameraBase
 
         foreach( string cname in clip_names )
         {
-            AnimationClip tmp = UnityEngine.Resources.Load<AnimationClip>(cname);
-            mAnim.AddClip(tmp,  string.Format("{0:00}", no) );
+            AnimationClip clip = UnityEngine.Resources.Load<AnimationClip>(cname);
+            mAnim.AddClip(clip,  string.Format("{0:00}", no) );
             no ++;
         }
     }
@@ -165,12 +165,12 @@ public class GachaCamera : CameraBase
                 float cos_bairitsu = UnityEngine.Mathf.Cos(rad);
                 float sin_bairitsu = UnityEngine.Mathf.Sin(rad);
 
-                Vector3 tmp = Vector3.zero;
-                tmp.Set(sin_bairitsu * 0.04f, cos_bairitsu * 0.01f, 0);
+                Vector3 offset = Vector3.zero;
+                offset.Set(sin_bairitsu * 0.04f, cos_bairitsu * 0.01f, 0);
                 // Adds a small per-frame sine/cosine offset to the position and look target, so
                 // the camera drifts continuously without resetting.
-                mMoveTar += tmp;
-                mLookAtTar += tmp;
+                mMoveTar += offset;
+                mLookAtTar += offset;
                 // A delta of 1 makes the camera follow its target immediately each frame.
                 mCamDelta = 1f;
                 break;
@@ -194,9 +194,9 @@ public class GachaCamera : CameraBase
                 float rad = 0.017453292f * (mCamLoop1Count % 360);
                 float sin_bairitsu = UnityEngine.Mathf.Sin(rad);
 
-                Vector3 tmp = Vector3.zero;
-                tmp.Set(sin_bairitsu * 0.04f, 0, 0);
-                mLookAtTar += tmp;
+                Vector3 offset = Vector3.zero;
+                offset.Set(sin_bairitsu * 0.04f, 0, 0);
+                mLookAtTar += offset;
                 mCamDelta = 1f;
                 break;
             case 2:

@@ -300,8 +300,8 @@ public partial class Gacha : MonoBehaviour
 
                 // Assumes the batch returned every requested path; a missing entry would throw
                 // here.
-                var obj = result.results[url].LoadAll();
-                var go = (GameObject)obj[0];
+                var assets = result.results[url].LoadAll();
+                var go = (GameObject)assets[0];
 
                 res.Add(card.Id, go);
             }
@@ -354,8 +354,8 @@ public partial class Gacha : MonoBehaviour
 
                 if (res.ContainsKey(card.Id)) { continue; }
 
-                var obj = result.results[url].LoadAll();
-                var go = (GameObject)obj[0];
+                var assets = result.results[url].LoadAll();
+                var go = (GameObject)assets[0];
 
                 res.Add(card.Id, go);
             }
@@ -400,8 +400,8 @@ public partial class Gacha : MonoBehaviour
                     if (res.ContainsKey(card.Id)) { continue; }
 
 
-                    var obj = result.results[url].LoadAll();
-                    var go = (GameObject)obj[0];
+                    var assets = result.results[url].LoadAll();
+                    var go = (GameObject)assets[0];
 
                     res.Add(card.Id, go);
                 }
@@ -663,8 +663,8 @@ public partial class Gacha : MonoBehaviour
 
                 if (res.ContainsKey(card.Id)) { continue; }
 
-                var obj = result.results[url].LoadAll();
-                var tex = (Texture2D)obj[0];
+                var assets = result.results[url].LoadAll();
+                var tex = (Texture2D)assets[0];
 
                 res.Add(card.Id, tex);
             }
@@ -686,11 +686,11 @@ public partial class Gacha : MonoBehaviour
         {
             var card = cards[i];
 
-            var url1 = AssetBundleManager.I.GetBundleInfoModel_CardSmall(card.Id);
-            if (!urls.Contains(url1)) urls.Add(url1);
+            var smallUrl = AssetBundleManager.I.GetBundleInfoModel_CardSmall(card.Id);
+            if (!urls.Contains(smallUrl)) urls.Add(smallUrl);
 
-            var url2 = AssetBundleManager.I.GetBundleInfoModel_CardLarge(card.Id);
-            if (!urls.Contains(url2)) urls.Add(url2);
+            var largeUrl = AssetBundleManager.I.GetBundleInfoModel_CardLarge(card.Id);
+            if (!urls.Contains(largeUrl)) urls.Add(largeUrl);
         }
         for (int i = 0; i < urls.Count; i++)
         {
@@ -781,11 +781,11 @@ public partial class Gacha : MonoBehaviour
 
     private void LoadGachaBallAB(int ballNo, System.Action onResult)
     {
-        var loadList2 = new List<BundleInfoModel.Param>();
+        var loadList = new List<BundleInfoModel.Param>();
         string url = "Ball/ball" + ballNo;
-        loadList2.Add(AssetBundleManager.I.GetBundleInfo(url));
+        loadList.Add(AssetBundleManager.I.GetBundleInfo(url));
 
-        AssetBundleManager.I.LoadCollectAppend(loadList2, (ptrs) =>
+        AssetBundleManager.I.LoadCollectAppend(loadList, (ptrs) =>
         {
             mBallPr = (GameObject) ptrs.results[url].LoadAll()[0];
             mBallGo = Instantiate(mBallPr);

@@ -96,11 +96,11 @@ public class GalleryWord : MonoBehaviour {
 				isActive = true;
 			}
 
-			GameObject obj = mFukidasi[i].gameObject;
+			GameObject fukidasiGo = mFukidasi[i].gameObject;
 			// 違うならアクティブ状態をセット
-			if(obj.activeInHierarchy != isActive)
+			if(fukidasiGo.activeInHierarchy != isActive)
 			{
-				obj.SetActive(isActive);
+				fukidasiGo.SetActive(isActive);
 			}
 		}
 
@@ -330,11 +330,11 @@ public class GalleryWord : MonoBehaviour {
 		myPos.z += 2.0f;
 
 		// ボールオブジェクトを取得
-		GameObject obj = mGameManager.GetBallGo();
+		GameObject ballGo = mGameManager.GetBallGo();
 
 		// Starts just above the fade range so that with nothing close the bubble stays opaque.
 		float minDistance = AlphaRange + 1.0f;		// 判定より大きな値にする
-		float distance = Vector3.Distance(obj.transform.position, myPos);	// ボールからの距離を測る
+		float distance = Vector3.Distance(ballGo.transform.position, myPos);	// ボールからの距離を測る
 		minDistance = Mathf.Min(minDistance, distance);		// 最小距離を使用
 
 		// プレイヤーからの距離も測る

@@ -527,19 +527,19 @@ public class GameUIScript : Singleton<GameUIScript>
 		// Caps the clock at the configured half length in minutes, so added time holds the display
 		// at that value (45:00 with hlTim 45) instead of counting past it.
 		realTim = Mathf.Min(realTim, MIN_SCE * hlTim);
-		int tim0 = (int)(realTim / MIN_SCE);
-		float tim1 = realTim - tim0 * MIN_SCE;
+		int minutes = (int)(realTim / MIN_SCE);
+		float restSec = realTim - minutes * MIN_SCE;
 		// The seconds digits move in 12-second steps: the remainder is cut into fifths of a
 		// minute, so 37 s gives (int)(37 / 60 * 5) = 3, shown as 36. The result is always 0, 12,
 		// 24, 36 or 48.
-		int tim2 = (int)(tim1 / MIN_SCE * 5.0f) * TIME_STEP_SEC;
+		int shownSec = (int)(restSec / MIN_SCE * 5.0f) * TIME_STEP_SEC;
 
 		// TmSprNum is indexed by single digits, so minutes must stay below 100; the cap on realTim
 		// keeps this true only while hlTim is below 100.
-		ImgTim0.sprite = TmSprNum[tim0/10];
-		ImgTim1.sprite = TmSprNum[tim0%10];
-		ImgTim2.sprite = TmSprNum[tim2/10];
-		ImgTim3.sprite = TmSprNum[tim2%10];
+		ImgTim0.sprite = TmSprNum[minutes/10];
+		ImgTim1.sprite = TmSprNum[minutes%10];
+		ImgTim2.sprite = TmSprNum[shownSec/10];
+		ImgTim3.sprite = TmSprNum[shownSec%10];
 
 		//AddTime
 		if (!AddiPhase) {

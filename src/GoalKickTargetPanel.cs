@@ -29,11 +29,11 @@ public class GoalKickTargetPanel : MonoBehaviour
         // panels needs at least point entries, one per point value starting at 1.
         Object panelPrefab = panels [point - 1].panelPrefab;
         if (panelPrefab) {
-            GameObject obj = Instantiate (panelPrefab) as GameObject;
-            obj.transform.SetParent (transform);
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localScale = Vector3.one;
-            obj.transform.localRotation = Quaternion.identity;
+            GameObject panel = Instantiate (panelPrefab) as GameObject;
+            panel.transform.SetParent (transform);
+            panel.transform.localPosition = Vector3.zero;
+            panel.transform.localScale = Vector3.one;
+            panel.transform.localRotation = Quaternion.identity;
         }
         mHitEffectPrefabB = panels [point - 1].hitEffectPrefab;
     }
@@ -57,21 +57,21 @@ public class GoalKickTargetPanel : MonoBehaviour
     public void GenerateParticle ()
     {
         if (hitEffectPrefabA) {
-            GameObject obj = Instantiate (hitEffectPrefabA) as GameObject;
-            obj.transform.SetParent (transform);
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localScale = Vector3.one;
-            obj.transform.localRotation = Quaternion.identity;
+            GameObject hitEffect = Instantiate (hitEffectPrefabA) as GameObject;
+            hitEffect.transform.SetParent (transform);
+            hitEffect.transform.localPosition = Vector3.zero;
+            hitEffect.transform.localScale = Vector3.one;
+            hitEffect.transform.localRotation = Quaternion.identity;
             // Both effects are parented to the panel and removed after 2 seconds.
-            Destroy (obj, 2f);
+            Destroy (hitEffect, 2f);
         }
         if (mHitEffectPrefabB) {
-            GameObject obj = Instantiate (mHitEffectPrefabB) as GameObject;
-            obj.transform.SetParent (transform);
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localScale = Vector3.one;
-            obj.transform.localRotation = Quaternion.identity;
-            Destroy (obj, 2f);
+            GameObject hitEffect = Instantiate (mHitEffectPrefabB) as GameObject;
+            hitEffect.transform.SetParent (transform);
+            hitEffect.transform.localPosition = Vector3.zero;
+            hitEffect.transform.localScale = Vector3.one;
+            hitEffect.transform.localRotation = Quaternion.identity;
+            Destroy (hitEffect, 2f);
         }
     }
     //====================================

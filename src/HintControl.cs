@@ -142,13 +142,13 @@ public class HintControl : MonoBehaviour {
   /// <summary>
   /// Set panel parent
   /// </summary>
-  public void SetPanelParent(int id, GameObject obj) {
+  public void SetPanelParent(int id, GameObject target) {
 
     //  Error Check
     if (id < 0 || id >= hints.Count) return;
 
     // An out-of-range id is ignored silently.
-    hints[id].target = obj;
+    hints[id].target = target;
   }
 
   /// <summary>

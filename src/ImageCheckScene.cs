@@ -22,8 +22,8 @@ public class ImageCheckScene : MonoBehaviour {
 		m_Image.enabled = false;
 		// The input is the asset path, and the asset name is its file-name part: "a/b/c.png" gives
 		// "c.png". The image stays hidden until the load callback runs.
-		AssetBundleManager.I.LoadAsset (m_Input.text, Path.GetFileName (m_Input.text), (obj) => {
-			Sprite sprite = ImageExtensions.CreateSpriteFromTexture2d(obj);
+		AssetBundleManager.I.LoadAsset (m_Input.text, Path.GetFileName (m_Input.text), (texture) => {
+			Sprite sprite = ImageExtensions.CreateSpriteFromTexture2d(texture);
 			m_Image.sprite = sprite;
 			// Shows the sprite at its own pixel size.
 			m_Image.gameObject.GetComponent<RectTransform>().sizeDelta = sprite.rect.size;

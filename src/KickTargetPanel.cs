@@ -22,7 +22,7 @@ public class KickTargetPanel : MonoBehaviour
 	{ get { return mPanels.Length; } }
 
 	public bool isComplete
-	{ get { bool isComplete = true; foreach (bool flag in mHitPanelFlags) if (!flag) { isComplete = false; break; } return isComplete; } }
+	{ get { bool isComplete = true; foreach (bool isHit in mHitPanelFlags) if (!isHit) { isComplete = false; break; } return isComplete; } }
 	
 	/// <summary>
 	/// Gets the count of the panel.

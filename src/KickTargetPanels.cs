@@ -260,11 +260,11 @@ public class KickTargetPanels : MonoBehaviour
 		}
 	}
 	
-	public void SetPanels( int num, int[] points )
+	public void SetPanels( int count, int[] points )
 	{
 		PanelType type = PanelType.Num2;
 		// Counts other than 3, 4, 6, 9 or 12 fall back to the two-panel layout.
-		switch( num )
+		switch( count )
 		{
 		case 3:	type = PanelType.Num3; break;
 		case 4: type = PanelType.Num4; break;
@@ -273,10 +273,10 @@ public class KickTargetPanels : MonoBehaviour
 		case 12: type = PanelType.Num12; break;
 		}
 
-		SetPanels (type, num, points);
+		SetPanels (type, count, points);
 	}
 
-	public virtual void SetPanels( PanelType panelType, int num, int[] points )
+	public virtual void SetPanels( PanelType panelType, int count, int[] points )
 	{
 		int pt = (int)panelType;
 
@@ -328,7 +328,7 @@ public class KickTargetPanels : MonoBehaviour
 		int panelIdx = 1;
 		int[] scoreSetCounters = new int[6];
 
-		for( int i=0; i<num; ++i ) 
+		for( int i=0; i<count; ++i ) 
 		{
 			Transform panel;
 			// The first pool panel of the type always goes to the highest-scoring slot, the rest

@@ -54,12 +54,12 @@ public class LoadingHintManager : Singleton<LoadingHintManager>
             count = 0;
         } 
         var model = infoModels[count];
-        AssetBundleManager.I.LoadAsset<Object>(model, Path.GetFileName(model.Path), (obj) =>
+        AssetBundleManager.I.LoadAsset<Object>(model, Path.GetFileName(model.Path), (asset) =>
         {
-            if (obj != null)
+            if (asset != null)
             {
                 // The hard cast throws if the loaded asset is not a LoadingSO.
-                var lso = (LoadingSO)obj;
+                var lso = (LoadingSO)asset;
                 Soccer.Common.Util.Action.Call<LoadingSO>(callback, lso);
             }
             // Advances and saves even when loading failed, so a broken hint is skipped next time.

@@ -192,27 +192,27 @@ public class Logbo : MonoBehaviour
             }, tmp, listChrs, 0);
         });
 
-        List<BundleInfoModel.Param> list = new List<BundleInfoModel.Param>(3);
+        List<BundleInfoModel.Param> iconBundles = new List<BundleInfoModel.Param>(3);
         string pathGold = AssetBundleManager.Icon.Gold(true);
         string pathDiamond = AssetBundleManager.Icon.Diamond(1, true);
         string pathSpirit = AssetBundleManager.Icon.Spirit(true);
-        list.Add(abm.GetBundleInfo(pathGold));
-        list.Add(abm.GetBundleInfo(pathDiamond));
-        list.Add(abm.GetBundleInfo(pathSpirit));
+        iconBundles.Add(abm.GetBundleInfo(pathGold));
+        iconBundles.Add(abm.GetBundleInfo(pathDiamond));
+        iconBundles.Add(abm.GetBundleInfo(pathSpirit));
 
         mDicIcon.Clear();
         // Each bundle is assumed to hold its texture as the first asset. The keys 1 to 3 must
         // match the item Type values read by LogboWeeks.
-        abm.LoadCollectAppend(list, (ptrs) =>
+        abm.LoadCollectAppend(iconBundles, (ptrs) =>
         {
             mDicIcon.Add(1, ptrs.results[pathGold].LoadAll()[0] as Texture2D);
             mDicIcon.Add(2, ptrs.results[pathDiamond].LoadAll()[0] as Texture2D);
             mDicIcon.Add(3, ptrs.results[pathSpirit].LoadAll()[0] as Texture2D);
         });
-        List<BundleInfoModel.Param> list2 = new List<BundleInfoModel.Param>(1);
+        List<BundleInfoModel.Param> panelBundles = new List<BundleInfoModel.Param>(1);
         BundleInfoModel.Param ppath = AssetBundleManager.LoginBonus.PanelTex(data.loginBonusDailyParam.Type);
-        list2.Add(ppath);
-        abm.LoadCollectAppend(list2, (ptrs) =>
+        panelBundles.Add(ppath);
+        abm.LoadCollectAppend(panelBundles, (ptrs) =>
         {
             mPanelTex = (Texture2D)ptrs.results[ppath.Path].LoadAll()[0];
         });

@@ -44,8 +44,8 @@ public class LogboCamera : CameraBase
         };
         foreach (string name in animNames)
         {
-            AnimationClip obj = Resources.Load<AnimationClip>(name);
-            mAnim.AddClip(obj, string.Format("{0:00}", cntAnim));
+            AnimationClip clip = Resources.Load<AnimationClip>(name);
+            mAnim.AddClip(clip, string.Format("{0:00}", cntAnim));
             cntAnim++;
         }
     }

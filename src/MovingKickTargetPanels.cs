@@ -46,9 +46,9 @@ public class MovingKickTargetPanels : KickTargetPanels {
 	/// Unlisted counts fall back to Num2. With fewer than two visible panels it ends after one frame
 	/// without moving anything.
 	/// </summary>
-	public IEnumerator SwitchPanels(int num) {
+	public IEnumerator SwitchPanels(int count) {
 		PanelType panelType = PanelType.Num2;
-		switch (num) {
+		switch (count) {
 			case 3: {
 				panelType =  PanelType.Num3;
 				break;
