@@ -1854,8 +1854,7 @@ public class ChrModelManager : Singleton<ChrModelManager>
             return 0;
         }
 
-        float offset = 1 - 0.25f * ((plNum / 4) + 1);
-        return offset;
+        return 1 - 0.25f * ((plNum / 4) + 1);
     }
 
     /// <summary>
@@ -1999,8 +1998,7 @@ public class ChrModelManager : Singleton<ChrModelManager>
         float offsetV = 1 - 0.25f * ((matPos / 4) + 1);
 
         // 頭-以外-　ユニフォーム領域
-        Texture2D tex = texAll;
-        texPacker.AddTex(tex, 0 + offsetU, 0.25f + offsetV, 0.25f + offsetU, 0 + offsetV);
+        texPacker.AddTex(texAll, 0 + offsetU, 0.25f + offsetV, 0.25f + offsetU, 0 + offsetV);
     }
 
     /// <summary>

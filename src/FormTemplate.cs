@@ -431,7 +431,6 @@ public class FormTemplate{
 	public static FormData GetForm(Type type, int team){
 		FormData fd = LoadOne (type);
 		// Only the exact value 1 flips; adding a third team value would leave it unmirrored.
-		bool b = (team == 1) ? true : false;
-		return fd.Copy (b);
+		return fd.Copy (team == 1);
 	}
 }

@@ -50,8 +50,7 @@ public class GalleryScript : MonoBehaviour {
 			mPhase1 = Phase1.Move;
 			break;
 		case Phase1.Move:
-			bool bRun = UpdateRun();
-			if(!bRun)
+			if(!UpdateRun())
 			{
 				mNpcScript.SetAnim(ChrAnimNo.PlWalk);
 				// The remaining horizontal gap is under one frame's step, so snap exactly onto the target.
@@ -60,8 +59,7 @@ public class GalleryScript : MonoBehaviour {
 			}
 			break;
 		case Phase1.Rotation:
-			bool bRotation = UpdateRotation();
-			if(!bRotation)
+			if(!UpdateRotation())
 			{
 				mNpcScript.SetAnim(ChrAnimNo.PlIdle);
 				// Snaps the residual error left by the last frame's step.

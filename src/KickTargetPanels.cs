@@ -308,8 +308,7 @@ public class KickTargetPanels : MonoBehaviour
 
 		for( int i = 0; i < mFrames.Length; ++i )
 		{
-			bool flag = i==pt ? true : false;
-			mFrames[i].gameObject.SetActive( flag );
+			mFrames[i].gameObject.SetActive( i==pt );
 		}
 		
 		mMaxPointIndex = 0;

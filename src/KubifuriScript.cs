@@ -427,9 +427,7 @@ public class KubifuriScript : MonoBehaviour
 
 	public override string ToString()
 	{
-		string msg = mStep0.ToString() +" "+ mStep1;
-
-		return msg;
+		return mStep0.ToString() +" "+ mStep1;
 	}
 
 }

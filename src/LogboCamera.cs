@@ -79,8 +79,7 @@ public class LogboCamera : CameraBase
         // A depth of 1 places the point one unit in front of the UI camera. mUICamScr is never
         // assigned here, so this needs it set elsewhere.
         v.z = 1;
-        Vector3 vb = mUICamScr.ScreenToWorldPoint(v);
-        return vb;
+        return mUICamScr.ScreenToWorldPoint(v);
     }
 
     void StepMove()

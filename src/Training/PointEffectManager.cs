@@ -262,8 +262,7 @@ namespace Training
 			{
 				// A combo cheers only when mul is a multiple of mMulSeCount. With a count of 5,
 				// multipliers 5, 10 and 15 cheer. The guard above prevents a modulo by zero.
-				int num = data.mul % mMulSeCount;
-				if ( num == 0 )
+				if ( data.mul % mMulSeCount == 0 )
 				{
 					PlayShoutCombo();
 				}
@@ -313,9 +312,7 @@ namespace Training
 			};
 
 			// A coin flip chooses between a voice cheer and a stock sound effect.
-			bool	mIsVoice = (UnityEngine.Random.Range( 0,2) == 0) ? true : false;
-
-			if ( mIsVoice )
+			if ( UnityEngine.Random.Range( 0,2) == 0 )
 			{
 				// 歓声
 				int	id = UnityEngine.Random.Range(0,shutSeVoice.Length);
