@@ -310,7 +310,7 @@ public partial class FormManager : Singleton<FormManager>
 
 	public void BackUpUserDeck()
 	{
-		for ( int i = 0; i < 2; i++ )
+		for ( int i = 0; i < TEAM_NUM; i++ )
 		{
 			mFormInFUserDeckBk[i] = new FormData();
 			mFormInFUserDeckBk[i].id   = mFormInFiledUserDeck[i].id;
@@ -348,7 +348,7 @@ public partial class FormManager : Singleton<FormManager>
 
 	public void RestoreUserDeck()
 	{
-		for ( int i = 0; i < 2; i++ )
+		for ( int i = 0; i < TEAM_NUM; i++ )
 		{
 			mFormInFiledUserDeck[i].id   = mFormInFUserDeckBk[i].id;
 			mFormInFiledUserDeck[i].name = mFormInFUserDeckBk[i].name;
@@ -1045,7 +1045,7 @@ public partial class FormManager : Singleton<FormManager>
 		float xDir = ( atkTeamNo == TEAM0 ? 1.0f : -1.0f ); // 攻撃方向が-1.0だと突き抜けに向かっているラインを探す
 
 		// 縦軸の頂点系
-		float[] maxZ = new float[2];
+		float[] maxZ = new float[TEAM_NUM];
 
 		// ↑の先頭同士で値を決める下げ配置の開始位置を決める
 		for ( int i = 0; i < maxZ.Length; i++ ) 
@@ -1054,7 +1054,7 @@ public partial class FormManager : Singleton<FormManager>
 		}
 
 		// 姿勢軸ごとの妥当性を求めに行く
-		for ( int teamNo = 0; teamNo < TEAM_NUM; teamNo++ ) 
+		for ( int teamNo = TEAM0; teamNo < TEAM_NUM; teamNo++ ) 
 		{
 			List<FormPos> data = mFormCurrent[teamNo].form_pos;
 			for ( int i = 0, max = data.Count; i < max; i++ ) 
@@ -1452,7 +1452,7 @@ public partial class FormManager : Singleton<FormManager>
 		new Color( 1.0f, 1.0f, 1.0f, 0.7f ),
 		};
 
-		for ( int i = 0; i < 2; i++ ) 
+		for ( int i = 0; i < TEAM_NUM; i++ ) 
 		{
 			Gizmos.color = gsc[i];
 			Gizmos.DrawWireCube( GetMapPos( mBasePos[i] ), new Vector3( 0.3f, 0.3f, 0.3f ) );
@@ -1485,7 +1485,7 @@ public partial class FormManager : Singleton<FormManager>
 
 		Vector3 base_pos = Vector3.zero;
 		base_pos.y = 1.0f;
-		for ( int i = 0; i < 2; i++ ) 
+		for ( int i = 0; i < TEAM_NUM; i++ ) 
 		{
 			Gizmos.color = gsc[i];
 			base_pos = GetMapPos( mBasePosReduce[i] );
@@ -1506,7 +1506,7 @@ public partial class FormManager : Singleton<FormManager>
 		Vector3 vTo = Vector3.zero;
 		vFrom.y = 0.3f;
 		vTo.y = 0.3f;
-		for ( int i = 0; i < 2; i++ ) 
+		for ( int i = 0; i < TEAM_NUM; i++ ) 
 		{
 			Gizmos.color = gsc[i];
 			keepArea = mFormKeepAreaNrm[i];

@@ -221,21 +221,21 @@ public class KickTargetPanels : MonoBehaviour
 
 		// Frame order must match PanelType order, since SetPanels shows only the frame whose index
 		// equals the type.
-		mFrames = new Transform[6];
+		mFrames = new Transform[(int)PanelType.Num];
 		Transform go = transform.FindChild ("KickTargetPanel/PracticeObject_kframe/kicktarget_frame");
-		mFrames[0] = go.FindChild ("Frame_2");
-		mFrames[1] = go.FindChild ("Frame_3");
-		mFrames[2] = go.FindChild ("Frame_4");
-		mFrames[3] = go.FindChild ("Frame_6");
-		mFrames[4] = go.FindChild ("Frame_9");
-		mFrames[5] = go.FindChild ("Frame_12");
+		mFrames[(int)PanelType.Num2] = go.FindChild ("Frame_2");
+		mFrames[(int)PanelType.Num3] = go.FindChild ("Frame_3");
+		mFrames[(int)PanelType.Num4] = go.FindChild ("Frame_4");
+		mFrames[(int)PanelType.Num6] = go.FindChild ("Frame_6");
+		mFrames[(int)PanelType.Num9] = go.FindChild ("Frame_9");
+		mFrames[(int)PanelType.Num12] = go.FindChild ("Frame_12");
 
-		mPanels = new Transform[ 6, PanelMaxNum ];
-		mOnePanels = new KickTargetOnePanel[ 6, PanelMaxNum ];
+		mPanels = new Transform[ (int)PanelType.Num, PanelMaxNum ];
+		mOnePanels = new KickTargetOnePanel[ (int)PanelType.Num, PanelMaxNum ];
 		go = transform.FindChild ("KickTargetPanel/kicktarget_panels");
 		AttachPanel( go );
 
-		mPanelPositions = new Transform[ 6, PanelMaxNum ];
+		mPanelPositions = new Transform[ (int)PanelType.Num, PanelMaxNum ];
 		go = transform.FindChild ("KickTargetPanel/PracticeObject_kframe/kicktarget_frame");
 		AttachPanelPosition (PanelType.Num2, go.FindChild ("Frame_2"));
 		AttachPanelPosition (PanelType.Num3, go.FindChild ("Frame_3"));
@@ -246,7 +246,7 @@ public class KickTargetPanels : MonoBehaviour
 
 		// Every cell of this table is dereferenced in SetPanels, so all 24 label children must
 		// exist.
-		mScores = new Transform[ 6, ScoreMaxNum ];
+		mScores = new Transform[ (int)ScoreType.Num, ScoreMaxNum ];
 		go = transform.FindChild ("KickTargetPanel/kicktarget_scores");
 		AttachScore (go);
 	}
@@ -266,11 +266,11 @@ public class KickTargetPanels : MonoBehaviour
 		// Counts other than 3, 4, 6, 9 or 12 fall back to the two-panel layout.
 		switch( count )
 		{
-		case 3:	type = PanelType.Num3; break;
-		case 4: type = PanelType.Num4; break;
-		case 6: type = PanelType.Num6; break;
-		case 9: type = PanelType.Num9; break;
-		case 12: type = PanelType.Num12; break;
+		case PanelNum3:	type = PanelType.Num3; break;
+		case PanelNum4: type = PanelType.Num4; break;
+		case PanelNum6: type = PanelType.Num6; break;
+		case PanelNum9: type = PanelType.Num9; break;
+		case PanelNum12: type = PanelType.Num12; break;
 		}
 
 		SetPanels (type, count, points);
@@ -325,7 +325,7 @@ public class KickTargetPanels : MonoBehaviour
 		
 		// Panelとスコアを配置する
 		int panelIdx = 1;
-		int[] scoreSetCounters = new int[6];
+		int[] scoreSetCounters = new int[(int)ScoreType.Num];
 
 		for( int i=0; i<count; ++i ) 
 		{
@@ -356,11 +356,11 @@ public class KickTargetPanels : MonoBehaviour
 			// overflow the label table.
 			switch( points[i] )
 			{
-			case 100:	sidx = 0; break;
-			case 300:	sidx = 1; break;
-			case 500:	sidx = 2; break;
-			case 1000:	sidx = 3; break;
-			case 2000:	sidx = 4; break;
+			case 100:	sidx = (int)ScoreType.Val100; break;
+			case 300:	sidx = (int)ScoreType.Val300; break;
+			case 500:	sidx = (int)ScoreType.Val500; break;
+			case 1000:	sidx = (int)ScoreType.Val1000; break;
+			case 2000:	sidx = (int)ScoreType.Val2000; break;
 			}
 
 			mScores[sidx,scoreSetCounters[sidx]].SetParent( panel );

@@ -49,23 +49,23 @@ public class MovingKickTargetPanels : KickTargetPanels {
 	public IEnumerator SwitchPanels(int count) {
 		PanelType panelType = PanelType.Num2;
 		switch (count) {
-			case 3: {
+			case PanelNum3: {
 				panelType =  PanelType.Num3;
 				break;
 			}
-			case 4: {
+			case PanelNum4: {
 				panelType =  PanelType.Num4;
 				break;
 			}
-			case 6: {
+			case PanelNum6: {
 				panelType =  PanelType.Num6;
 				break;
 			}
-			case 9: {
+			case PanelNum9: {
 				panelType =  PanelType.Num9;
 				break;
 			}
-			case 12: {
+			case PanelNum12: {
 				panelType =  PanelType.Num12;
 				break;
 			}

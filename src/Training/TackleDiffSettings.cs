@@ -109,7 +109,7 @@ public class TackleDiffSettings : MonoBehaviour
     {
         // If the random slot is empty, this falls back to the first occupied slot. When every slot
         // is empty, the chosen slot stays and mSelEnemyMove becomes PLACE_NONE.
-        int randomPlace = UnityEngine.Random.Range(0, 3);       // ボールを投げる配置のランダム
+        int randomPlace = UnityEngine.Random.Range(0, PLACE_NUM);       // ボールを投げる配置のランダム
         if (mSelEnemyPlace[randomPlace] == PLACE_NONE)          // 選択を解除していれば、
         {
             for (int i = 0; i < mSelEnemyPlace.Length; i++)     // 配置されている内容で更新
