@@ -488,10 +488,10 @@ public class GachaBox : MonoBehaviour
             cardGo.transform.GetChild(i).gameObject.SetActive(false);
         }
 
-        Transform ptr = cardGo.transform.FindChild(chrScr.cardParam.Id.ToString());
-        if(ptr != null)
+        Transform cardTr = cardGo.transform.FindChild(chrScr.cardParam.Id.ToString());
+        if(cardTr != null)
         {
-            GameObject go = ptr.gameObject;
+            GameObject go = cardTr.gameObject;
             // Expects a GachaLegendCard under the named child and takes the first, including
             // inactive ones.
             GachaLegendCard card = go.GetComponentsInChildren<GachaLegendCard>(true)[0];
