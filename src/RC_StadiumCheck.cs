@@ -218,60 +218,60 @@ public class RC_StadiumCheck : RC_Check
         if(mAdAnim == null)
         {
             var adAnimCtrlInfo = AssetBundleManager.Stadium.Animation("adctrl");
-            LoadCollectAppend(adAnimCtrlInfo, (RuntimeAnimatorController obj) =>
+            LoadCollectAppend(adAnimCtrlInfo, (RuntimeAnimatorController loaded) =>
             {
-                mAdAnim = obj;
+                mAdAnim = loaded;
             });
         }
 
         var supporterAnimCtrlInfo = AssetBundleManager.Stadium.Animation("supportersetctrl");
-        LoadCollectAppend(supporterAnimCtrlInfo, (RuntimeAnimatorController obj) =>
+        LoadCollectAppend(supporterAnimCtrlInfo, (RuntimeAnimatorController loaded) =>
         {
-            mSupporterSetAnim = obj;
+            mSupporterSetAnim = loaded;
         });
 
         var supporterBaseTexInfo = AssetBundleManager.Stadium.SuppoterSetBase();
-        LoadCollectAppend(supporterBaseTexInfo, new Action<Texture2D>((obj) =>
+        LoadCollectAppend(supporterBaseTexInfo, new Action<Texture2D>((loaded) =>
         {
-            mSupporterSetBaseTex = obj;
+            mSupporterSetBaseTex = loaded;
         }));
 
         var homeSupporterTexInfo = AssetBundleManager.Stadium.SuppoterSet(teamId);
-        LoadCollectAppend(homeSupporterTexInfo, new Action<Texture2D>((obj) =>
+        LoadCollectAppend(homeSupporterTexInfo, new Action<Texture2D>((loaded) =>
         {
-            mSupporterSetTex = obj;
-            ChangeImage("image_sup", obj);
-            ChangeImage("image_sup_2", obj);
-            ChangeImage("image_sup_4_1", obj);
-            ChangeImage("image_sup_4_2", obj);
-            ChangeImage("image_sup_8", obj);
+            mSupporterSetTex = loaded;
+            ChangeImage("image_sup", loaded);
+            ChangeImage("image_sup_2", loaded);
+            ChangeImage("image_sup_4_1", loaded);
+            ChangeImage("image_sup_4_2", loaded);
+            ChangeImage("image_sup_8", loaded);
             ChangeText("text_sup", GetAbPath(homeSupporterTexInfo), true);
         }));
 
         string vsbgResourceName = AssetBundleManager.Quest.VS_BG(stadiumId, level);
         var vsbgBi = Singleton<AssetBundleManager>.I.GetBundleInfo(vsbgResourceName);
-        LoadCollectAppend(vsbgBi, new Action<Texture2D>((obj) =>
+        LoadCollectAppend(vsbgBi, new Action<Texture2D>((loaded) =>
         {
-            ChangeImage("image_vsbg", obj);
+            ChangeImage("image_vsbg", loaded);
             ChangeText("text_sup", GetAbPath(homeSupporterTexInfo) + "\n" + GetAbPath(vsbgBi), true);
         }));
 
         var flagAnimCtrlInfo = AssetBundleManager.Stadium.Animation("flagctrl");
-        LoadCollectAppend(flagAnimCtrlInfo, (RuntimeAnimatorController obj) =>
+        LoadCollectAppend(flagAnimCtrlInfo, (RuntimeAnimatorController loaded) =>
         {
-            mFlagAnim = obj;
+            mFlagAnim = loaded;
         });
 
         var adAssetInfo = AssetBundleManager.Stadium.Ad.AdSet();
-        LoadCollectAppend(adAssetInfo, (GameObject obj) =>
+        LoadCollectAppend(adAssetInfo, (GameObject loaded) =>
         {
-            mAdObjGo = obj;
+            mAdObjGo = loaded;
         });
 
         var stadiumModelInfo = AssetBundleManager.Stadium.Model(stadiumId, level);
-        LoadCollectAppend(stadiumModelInfo, (GameObject obj) =>
+        LoadCollectAppend(stadiumModelInfo, (GameObject loaded) =>
         {
-            mStadiumModelGo = obj;
+            mStadiumModelGo = loaded;
             ChangeText("text_stad_model", GetAbPath(stadiumModelInfo), true);
         });
 
@@ -285,9 +285,9 @@ public class RC_StadiumCheck : RC_Check
         var bgLargeModelInfo = AssetBundleManager.Stadium.BGLong(mTarBgLarge);
         if (bgLargeModelInfo != null)
         {
-            LoadCollectAppend(bgLargeModelInfo, (Texture2D obj) =>
+            LoadCollectAppend(bgLargeModelInfo, (Texture2D loaded) =>
             {
-                mBgLargeTex = obj;
+                mBgLargeTex = loaded;
                 ChangeText("text_bg_long", GetAbPath(homeSupporterTexInfo), true);
             });
         }

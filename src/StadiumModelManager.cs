@@ -66,98 +66,98 @@ public class StadiumModelManager : MonoBehaviour
 	{
 		{
 			Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.Animation("adctrl");
-			LoadCollectAppend(info, delegate(RuntimeAnimatorController obj)
+			LoadCollectAppend(info, delegate(RuntimeAnimatorController loaded)
 			{
-				adAnim = obj;
+				adAnim = loaded;
 			});
 		}
 		{
-			Soccer.Common.BundleInfoModel.Param info2 = Soccer.Common.AssetBundleManager.Stadium.Animation("flagctrl");
-			LoadCollectAppend(info2, delegate(RuntimeAnimatorController obj)
+			Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.Animation("flagctrl");
+			LoadCollectAppend(info, delegate(RuntimeAnimatorController loaded)
 			{
-				flagAnim = obj;
+				flagAnim = loaded;
 			});
 		}
 		{
-			Soccer.Common.BundleInfoModel.Param info3 = Soccer.Common.AssetBundleManager.Stadium.Animation("supportersetctrl");
-			LoadCollectAppend(info3, delegate(RuntimeAnimatorController obj)
+			Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.Animation("supportersetctrl");
+			LoadCollectAppend(info, delegate(RuntimeAnimatorController loaded)
 			{
-				supportersetAnim = obj;
+				supportersetAnim = loaded;
 			});
 		}
 		if (typeModel.UseSupporterTexture)
 		{
 			{
-				Soccer.Common.BundleInfoModel.Param info4 = Soccer.Common.AssetBundleManager.Stadium.SuppoterSetBase();
-				LoadCollectAppend(info4, delegate(Texture2D obj)
+				Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.SuppoterSetBase();
+				LoadCollectAppend(info, delegate(Texture2D loaded)
 				{
-					suppoterSetBaseTexture = obj;
+					suppoterSetBaseTexture = loaded;
 				});
 			}
 			if (typeModel.UseHomeSupporterTexture)
 			{
-				Soccer.Common.BundleInfoModel.Param info5 = Soccer.Common.AssetBundleManager.Stadium.SuppoterSet(model.HomeSupporterTextureId);
-				LoadCollectAppend(info5, delegate(Texture2D obj)
+				Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.SuppoterSet(model.HomeSupporterTextureId);
+				LoadCollectAppend(info, delegate(Texture2D loaded)
 				{
-					homeSupporterTexture = obj;
+					homeSupporterTexture = loaded;
 				});
 			}
 			if (typeModel.UseAwaySupporterTexture)
 			{
-				Soccer.Common.BundleInfoModel.Param info6 = Soccer.Common.AssetBundleManager.Stadium.SuppoterSet(model.AwaySupporterTextureId);
-				LoadCollectAppend(info6, delegate(Texture2D obj)
+				Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.SuppoterSet(model.AwaySupporterTextureId);
+				LoadCollectAppend(info, delegate(Texture2D loaded)
 				{
-					awaySupporterTexture = obj;
+					awaySupporterTexture = loaded;
 				});
 			}
 		}
 		if (typeModel.UseAd)
 		{
 			{
-				Soccer.Common.BundleInfoModel.Param info7 = Soccer.Common.AssetBundleManager.Stadium.Ad.AdSet();
-				LoadCollectAppend(info7, delegate(GameObject obj)
+				Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.Ad.AdSet();
+				LoadCollectAppend(info, delegate(GameObject loaded)
 				{
-					adSetObject = obj;
+					adSetObject = loaded;
 				});
 			}
 		}
 		{
-			Soccer.Common.BundleInfoModel.Param info8 = Soccer.Common.AssetBundleManager.Stadium.Model(model.Id, model.ModelId);
-			LoadCollectAppend(info8, delegate(GameObject obj)
+			Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.Model(model.Id, model.ModelId);
+			LoadCollectAppend(info, delegate(GameObject loaded)
 			{
-				mainModel = obj;
+				mainModel = loaded;
 			});
 		}
 		{
-			Soccer.Common.BundleInfoModel.Param info9 = Soccer.Common.AssetBundleManager.Stadium.Goal(model.GoalId);
-			LoadCollectAppend(info9, delegate(GameObject obj)
+			Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.Goal(model.GoalId);
+			LoadCollectAppend(info, delegate(GameObject loaded)
 			{
-				goalModel = obj;
+				goalModel = loaded;
 			});
 		}
 		if (typeModel.UseBgMiddle)
 		{
 			{
-				Soccer.Common.BundleInfoModel.Param info10 = Soccer.Common.AssetBundleManager.Stadium.BGMiddle.Model();
-				LoadCollectAppend(info10, delegate(GameObject obj)
+				Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.BGMiddle.Model();
+				LoadCollectAppend(info, delegate(GameObject loaded)
 				{
-					backgroundMiddleBase = obj;
+					backgroundMiddleBase = loaded;
 				});
 			}
 			if (typeModel.UseBgMiddleLarge)
 			{
-				Soccer.Common.BundleInfoModel.Param info11 = Soccer.Common.AssetBundleManager.Stadium.BGMiddle.Large00(model.BackgroundMiddleLarge0);
-				LoadCollectAppend(info11, delegate(Texture2D obj)
+				Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.BGMiddle.Large00(model.BackgroundMiddleLarge0);
+				LoadCollectAppend(info, delegate(Texture2D loaded)
 				{
-					backgroundMiddleLarge0 = obj;
+					backgroundMiddleLarge0 = loaded;
 				});
 			}
 			if (typeModel.UseBgMiddleSmall)
 			{
-				Soccer.Common.BundleInfoModel.Param info12 = Soccer.Common.AssetBundleManager.Stadium.BGMiddle.Small00(model.BackgroundMiddleSmall0);
-				LoadCollectAppend(info12, delegate(Texture2D obj)
+				Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.BGMiddle.Small00(model.BackgroundMiddleSmall0);
+				LoadCollectAppend(info, delegate(Texture2D loaded)
 				{
-					backgroundMiddleSmall0 = obj;
+					backgroundMiddleSmall0 = loaded;
 				});
 			}
 		}
@@ -165,12 +165,12 @@ public class StadiumModelManager : MonoBehaviour
 		// the other branches dereference model directly.
 		if (typeModel.UseBgLong && model != null)
 		{
-			Soccer.Common.BundleInfoModel.Param info13 = Soccer.Common.AssetBundleManager.Stadium.BGLong(model.BackgroundLarge);
-			if (info13 != null)
+			Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.BGLong(model.BackgroundLarge);
+			if (info != null)
 			{
-				LoadCollectAppend(info13, delegate(Texture2D obj)
+				LoadCollectAppend(info, delegate(Texture2D loaded)
 				{
-					backgroundLarge = obj;
+					backgroundLarge = loaded;
 				});
 			}
 		}
@@ -178,10 +178,10 @@ public class StadiumModelManager : MonoBehaviour
 		// null and CreatePresentBoard does nothing.
 		if (!string.IsNullOrEmpty(mPresentBoardURL))
 		{
-			Soccer.Common.BundleInfoModel.Param info14 = Soccer.Common.AssetBundleManager.Stadium.Board.Model(1);
-			LoadCollectAppend(info14, delegate(GameObject obj)
+			Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.Board.Model(1);
+			LoadCollectAppend(info, delegate(GameObject loaded)
 			{
-				mPresentBoardGo = obj;
+				mPresentBoardGo = loaded;
 			});
 		}
 	}
@@ -273,33 +273,33 @@ public class StadiumModelManager : MonoBehaviour
 	}
 	private void SetupCloth(GameObject parentGo)
 	{
-		NetHitObjScript componentInChildren = parentGo.GetComponentInChildren<NetHitObjScript>();
-		if (!(componentInChildren != null))
+		NetHitObjScript netHitScr = parentGo.GetComponentInChildren<NetHitObjScript>();
+		if (!(netHitScr != null))
 		{
 			return;
 		}
 		// GoalScrs is sized to the goal count before the empty check, so with no goals it stays an
 		// empty array and never null.
-		componentInChildren.GoalScrs = new GoalScript[mListGoal.Count];
+		netHitScr.GoalScrs = new GoalScript[mListGoal.Count];
 		if (0 >= mListGoal.Count)
 		{
 			return;
 		}
-		SphereCollider componentInChildren2 = componentInChildren.gameObject.GetComponentInChildren<SphereCollider>();
-		List<ClothSphereColliderPair> list = new List<ClothSphereColliderPair>();
+		SphereCollider netSphere = netHitScr.gameObject.GetComponentInChildren<SphereCollider>();
+		List<ClothSphereColliderPair> sphereColliderPairs = new List<ClothSphereColliderPair>();
 		// All goal nets share one list holding a single sphere collider, so each Cloth collides
 		// with that same sphere.
-		ClothSphereColliderPair item = new ClothSphereColliderPair(componentInChildren2);
-		list.Add(item);
+		ClothSphereColliderPair item = new ClothSphereColliderPair(netSphere);
+		sphereColliderPairs.Add(item);
 		int i = 0;
 		for (int count = mListGoal.Count; i < count; i++)
 		{
-			GameObject gameObject = mListGoal[i];
-			Cloth componentInChildren3 = gameObject.GetComponentInChildren<Cloth>();
+			GameObject goalGo = mListGoal[i];
+			Cloth cloth = goalGo.GetComponentInChildren<Cloth>();
 			// Each Cloth gets its own array copy from ToArray, built from the same one-element
 			// list.
-			componentInChildren3.sphereColliders = list.ToArray();
-			componentInChildren.GoalScrs[i] = gameObject.GetComponentInChildren<GoalScript>();
+			cloth.sphereColliders = sphereColliderPairs.ToArray();
+			netHitScr.GoalScrs[i] = goalGo.GetComponentInChildren<GoalScript>();
 		}
 	}
 	private void ChangeBgLong(GameObject stdMdlGo)
@@ -326,10 +326,10 @@ public class StadiumModelManager : MonoBehaviour
 					// Replaces the loaded asset reference with a new instance, so later code sees
 					// the instance, not the source model.
 					mPresentBoardGo = UnityEngine.Object.Instantiate(mPresentBoardGo);
-					Renderer componentInChildren = mPresentBoardGo.transform.GetComponentInChildren<Renderer>();
-					if (componentInChildren != null)
+					Renderer boardRenderer = mPresentBoardGo.transform.GetComponentInChildren<Renderer>();
+					if (boardRenderer != null)
 					{
-						componentInChildren.material.mainTexture = tex;
+						boardRenderer.material.mainTexture = tex;
 						stdMdlGo.SetChild(mPresentBoardGo, false);
 						// The board sits 7 units past the half pitch length on the positive Z
 						// side, where goal 1 stands; PRESENT_BOARD_OFFSET holds the same 7.
@@ -412,41 +412,41 @@ public class StadiumModelManager : MonoBehaviour
 	private GameObject CreateGoal(int buildTeamNo, bool modelOnly = false)
 	{
 		GameObject gameObject = goalModel;
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject);
+		GameObject goal = UnityEngine.Object.Instantiate(gameObject);
 		// Adds GoalScript only when the prefab lacks one, so it is never added twice.
-		if (gameObject2.GetComponentInChildren<GoalScript>() == null)
+		if (goal.GetComponentInChildren<GoalScript>() == null)
 		{
-			GoalScript.AddScript(gameObject2);
+			GoalScript.AddScript(goal);
 		}
 		// The goal prefab is built for team 0. For team 1 the check colliders are renamed to the 1
 		// form and moved to their own layers (21 and 18), so hits can be told apart by team.
 		if (buildTeamNo == 1)
 		{
-			Transform transform = gameObject2.transform.Find("ShootCheck0Coll");
-			if (transform != null)
+			Transform shootCheckColl = goal.transform.Find("ShootCheck0Coll");
+			if (shootCheckColl != null)
 			{
-				transform.name = "ShootCheck1Coll";
-				transform.gameObject.layer = 21;
+				shootCheckColl.name = "ShootCheck1Coll";
+				shootCheckColl.gameObject.layer = 21;
 			}
-			Transform transform2 = gameObject2.transform.Find("TapCheck0Coll");
-			if (transform2 != null)
+			Transform tapCheckColl = goal.transform.Find("TapCheck0Coll");
+			if (tapCheckColl != null)
 			{
-				transform2.name = "TapCheck1Coll";
-				transform2.gameObject.layer = 18;
+				tapCheckColl.name = "TapCheck1Coll";
+				tapCheckColl.gameObject.layer = 18;
 			}
 		}
-		gameObject2.name = "GoalTeam" + buildTeamNo;
+		goal.name = "GoalTeam" + buildTeamNo;
 		// Goal 0 sits at -PTC_HEIGHT_H and goal 1 at +PTC_HEIGHT_H, turned 180 degrees to face
 		// back across the pitch.
-		gameObject2.transform.position = new Vector3(0f, 0f, FieldScript.PTC_HEIGHT_H * ((buildTeamNo == 0) ? (-1) : 1));
-		gameObject2.transform.rotation = Quaternion.Euler(0f, (buildTeamNo == 0) ? 0f : 180f, 0f);
-		Transform targetTransformEq = gameObject2.transform.GetTargetTransformEq("GoalCheckColl", false, false);
+		goal.transform.position = new Vector3(0f, 0f, FieldScript.PTC_HEIGHT_H * ((buildTeamNo == 0) ? (-1) : 1));
+		goal.transform.rotation = Quaternion.Euler(0f, (buildTeamNo == 0) ? 0f : 180f, 0f);
+		Transform targetTransformEq = goal.transform.GetTargetTransformEq("GoalCheckColl", false, false);
 		TransformTool.SetLayerNo(targetTransformEq, 12);
 		if (modelOnly && targetTransformEq != null)
 		{
 			UnityEngine.Object.Destroy(targetTransformEq.gameObject);
 		}
-		return gameObject2;
+		return goal;
 	}
 	/// <summary>
 	/// Also run from OnDestroy and before each load. It destroys instances and releases temporary
@@ -539,27 +539,27 @@ public class StadiumModelManager : MonoBehaviour
 	{
 		GameObject go = UnityEngine.Object.Instantiate(adSetObject);
 		go.SetActive(false);
-		List<Renderer> list = new List<Renderer>();
+		List<Renderer> adRenderers = new List<Renderer>();
 		int i = 0;
 		for (int childCount = go.transform.childCount; i < childCount; i++)
 		{
-			list.Add(go.transform.GetChild(i).GetComponent<Renderer>());
+			adRenderers.Add(go.transform.GetChild(i).GetComponent<Renderer>());
 		}
 		// A random start index with wraparound picks four neighbouring ad textures. With 3
 		// children and idx 2 the order is 2, 0, 1, 2, so repeats happen when there are fewer than
 		// four. A zero child count would make Range return 0 and the modulo divide by zero.
-		int idx = UnityEngine.Random.Range(0, list.Count);
-		List<Texture2D> list2 = new List<Texture2D>(4);
-		for (int num = 0; num < 4; num++)
+		int idx = UnityEngine.Random.Range(0, adRenderers.Count);
+		List<Texture2D> adTexs = new List<Texture2D>(4);
+		for (int offset = 0; offset < 4; offset++)
 		{
-			list2.Add(list[(idx + num) % list.Count].sharedMaterial.mainTexture as Texture2D);
+			adTexs.Add(adRenderers[(idx + offset) % adRenderers.Count].sharedMaterial.mainTexture as Texture2D);
 		}
 		TexturePacker texturePacker = new TexturePacker();
 		// Four ads are stacked as full-width quarter strips, top to bottom, into a 256 texture.
-		texturePacker.AddTex(list2[0], 0f, 1f, 1f, 0.75f);
-		texturePacker.AddTex(list2[1], 0f, 0.75f, 1f, 0.5f);
-		texturePacker.AddTex(list2[2], 0f, 0.5f, 1f, 0.25f);
-		texturePacker.AddTex(list2[3], 0f, 0.25f, 1f, 0f);
+		texturePacker.AddTex(adTexs[0], 0f, 1f, 1f, 0.75f);
+		texturePacker.AddTex(adTexs[1], 0f, 0.75f, 1f, 0.5f);
+		texturePacker.AddTex(adTexs[2], 0f, 0.5f, 1f, 0.25f);
+		texturePacker.AddTex(adTexs[3], 0f, 0.25f, 1f, 0f);
 		texturePacker.Make(delegate(Texture2D tex)
 		{
 			// The hidden ad set copy exists only to read textures and is destroyed once the bake
@@ -573,8 +573,8 @@ public class StadiumModelManager : MonoBehaviour
 		GameObject modelSrcGo = mainModel;
 		Action loadStadiumModelAction = delegate
 		{
-			GameObject obj = UnityEngine.Object.Instantiate(modelSrcGo);
-			Renderer[] componentsInChildren = obj.transform.GetComponentsInChildren<Renderer>();
+			GameObject stadiumGo = UnityEngine.Object.Instantiate(modelSrcGo);
+			Renderer[] componentsInChildren = stadiumGo.transform.GetComponentsInChildren<Renderer>();
 			Renderer[] array = componentsInChildren;
 			foreach (Renderer renderer in array)
 			{
@@ -608,7 +608,7 @@ public class StadiumModelManager : MonoBehaviour
 					renderer.sharedMaterial = mMatAd;
 				}
 			}
-			onComplete(obj);
+			onComplete(stadiumGo);
 		};
 		if (adSetObject != null)
 		{
@@ -640,61 +640,61 @@ public class StadiumModelManager : MonoBehaviour
 	}
 	private void SetupAnimation(GameObject go)
 	{
-		List<Transform> list = new List<Transform>();
-		List<Transform> list2 = new List<Transform>();
-		List<Transform> list3 = new List<Transform>();
+		List<Transform> adPolys = new List<Transform>();
+		List<Transform> flagPolys = new List<Transform>();
+		List<Transform> supporterPolys = new List<Transform>();
 		// Only direct children are checked. The name tests run in order, so a name holding both
 		// AdPoly_ and FlagPoly_ goes to ads.
-		foreach (Transform item2 in go.transform)
+		foreach (Transform child in go.transform)
 		{
-			if (item2.name.Contains("AdPoly_"))
+			if (child.name.Contains("AdPoly_"))
 			{
-				list.Add(item2);
+				adPolys.Add(child);
 			}
-			else if (item2.name.Contains("FlagPoly_"))
+			else if (child.name.Contains("FlagPoly_"))
 			{
-				list2.Add(item2);
+				flagPolys.Add(child);
 			}
-			else if (item2.name.Contains("SupporterSetPoly_"))
+			else if (child.name.Contains("SupporterSetPoly_"))
 			{
-				list3.Add(item2);
+				supporterPolys.Add(child);
 			}
 		}
-		if (0 < list.Count && adAnim != null)
+		if (0 < adPolys.Count && adAnim != null)
 		{
-			GameObject gameObject = new GameObject("AdPoly_");
-			gameObject.transform.SetParent(go.transform);
-			foreach (Transform item3 in list)
+			GameObject adGroup = new GameObject("AdPoly_");
+			adGroup.transform.SetParent(go.transform);
+			foreach (Transform poly in adPolys)
 			{
 				// Reparenting with world position kept gathers matching polys under one new node,
 				// so a single Animator drives the whole group.
-				item3.SetParent(gameObject.transform, true);
+				poly.SetParent(adGroup.transform, true);
 			}
-			ApplyAnimCtrl(gameObject, adAnim);
+			ApplyAnimCtrl(adGroup, adAnim);
 		}
-		if (0 < list2.Count && flagAnim != null)
+		if (0 < flagPolys.Count && flagAnim != null)
 		{
-			GameObject gameObject2 = new GameObject("FlagPoly_");
-			gameObject2.transform.SetParent(go.transform);
-			foreach (Transform item4 in list2)
+			GameObject flagGroup = new GameObject("FlagPoly_");
+			flagGroup.transform.SetParent(go.transform);
+			foreach (Transform poly in flagPolys)
 			{
-				item4.SetParent(gameObject2.transform, true);
+				poly.SetParent(flagGroup.transform, true);
 			}
-			ApplyAnimCtrl(gameObject2, flagAnim);
+			ApplyAnimCtrl(flagGroup, flagAnim);
 		}
 		// The supporter group is made only when both polys and a controller exist, as for ads and
 		// flags.
-		if (0 >= list3.Count || !(supportersetAnim != null))
+		if (0 >= supporterPolys.Count || !(supportersetAnim != null))
 		{
 			return;
 		}
-		GameObject gameObject3 = new GameObject("SupporterSetPoly_");
-		gameObject3.transform.SetParent(go.transform);
-		foreach (Transform item5 in list3)
+		GameObject supporterGroup = new GameObject("SupporterSetPoly_");
+		supporterGroup.transform.SetParent(go.transform);
+		foreach (Transform poly in supporterPolys)
 		{
-			item5.SetParent(gameObject3.transform, true);
+			poly.SetParent(supporterGroup.transform, true);
 		}
-		ApplyAnimCtrl(gameObject3, supportersetAnim);
+		ApplyAnimCtrl(supporterGroup, supportersetAnim);
 	}
 	private void ApplyAnimCtrl(GameObject tarGo, RuntimeAnimatorController animatorController)
 	{
