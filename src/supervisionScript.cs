@@ -338,10 +338,10 @@ public class supervisionScript : Singleton<supervisionScript>
 	}
 
 	//監督指示
-	public void SupervisionOrder( int index , bool flag , int teamNO = 0 )
+	public void SupervisionOrder( int index , bool apply , int teamNO = 0 )
 	{
 		// 実行ログを残す
-		if( flag )
+		if( apply )
 		{
 			// Only applies are logged. Clears are not recorded as match events.
 			GameMgrScr.MtcAddEventSVOrder( teamNO , index);
@@ -350,7 +350,7 @@ public class supervisionScript : Singleton<supervisionScript>
 		switch( index )
 		{
 		case 1:
-			if(flag) {
+			if(apply) {
 				supervisionOrder0[index,teamNO] = true;
 				// Sets a fixed tactics value. On clear it goes back to the team's own tactics[0],
 				// not to whatever value was there before the apply. If another instruction set the
@@ -375,7 +375,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 2:
-			if(flag) {
+			if(apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffDefBalance[teamNO] = 4;
 				if( supervisionOrder0[1,teamNO] ) {
@@ -401,7 +401,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 3:
-			if(flag) {
+			if(apply) {
 				supervisionOrder0[index,teamNO] = true;
 				// supervisionOrder holds one value per team, so the last instruction applied wins.
 				// Clearing any instruction that sets it resets it to NONE, even while another
@@ -433,7 +433,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 4:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.FORMATION_CENTER;
 				// The two penalty tiers are checked separately. When both conditions hold, the
@@ -461,7 +461,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 5:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffBalance[teamNO] = 3;
 				if( supervisionOrder0[6,teamNO] ) {
@@ -489,7 +489,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 6:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffBalance[teamNO] = 4;
 				if( supervisionOrder0[5,teamNO] ) {
@@ -523,7 +523,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 7:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffBalance[teamNO] = 1;
 				if( supervisionOrder0[8,teamNO] ) {
@@ -549,7 +549,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 8:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffBalance[teamNO] = 0;
 				if( supervisionOrder0[7,teamNO] ) {
@@ -585,7 +585,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 9:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.FORMATION_WIDE;
 				if( supervisionOrder0[13,1-teamNO] ) {
@@ -603,7 +603,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 10:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffDefBalance[teamNO] = 1;
 				// This id pair (10 and 11) raises the defence rate instead of the offence rate.
@@ -622,7 +622,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 11:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffDefBalance[teamNO] = 0;
 				if( supervisionOrder0[10,teamNO] ) {
@@ -650,7 +650,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 12:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.FORMATION_BACK;
 				if( supervisionOrder0[11,teamNO] ) {
@@ -677,7 +677,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 13:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.FORMATION_CENTER;
 				if( supervisionOrder0[4,1-teamNO] ) {
@@ -695,7 +695,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 14:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffBalance[teamNO] = 3;
 				if( supervisionOrder0[15,teamNO] ) {
@@ -722,7 +722,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 15:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffBalance[teamNO] = 4;
 				if( supervisionOrder0[14,teamNO] ) {
@@ -756,7 +756,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 16:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffBalance[teamNO] = 1;
 				if( supervisionOrder0[17,teamNO] ) {
@@ -782,7 +782,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 17:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffBalance[teamNO] = 0;
 				if( supervisionOrder0[16,teamNO] ) {
@@ -816,7 +816,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 18:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.FORMATION_WIDE;
 				// Checks the opponent's id 43 for the -0.05 tier and id 9 for the -0.1 tier.
@@ -843,7 +843,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 19:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffStyle[teamNO] = 1;
 				if( supervisionOrder0[20,teamNO] ) {
@@ -871,7 +871,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 20:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffStyle[teamNO] = 0;
 				if( supervisionOrder0[19,teamNO] ) {
@@ -914,7 +914,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 21:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffStyle[teamNO] = 3;
 				if( supervisionOrder0[22,teamNO] ) {
@@ -940,7 +940,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 22:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.OffStyle[teamNO] = 4;
 				if( supervisionOrder0[21,teamNO] ) {
@@ -974,7 +974,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 23:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.DefStyle[teamNO] = 1;
 				if( supervisionOrder0[24,teamNO] ) {
@@ -1000,7 +1000,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 24:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.DefStyle[teamNO] = 0;
 				if( supervisionOrder0[23,teamNO] ) {
@@ -1034,7 +1034,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 25:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.DefStyle[teamNO] = 3;
 				if( supervisionOrder0[26,teamNO] ) {
@@ -1060,7 +1060,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 26:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				FormMgrScr.DefStyle[teamNO] = 4;
 				if( supervisionOrder0[25,teamNO] ) {
@@ -1102,7 +1102,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 27:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.SHOOT_RATE_UP1;
 				if( supervisionOrder0[28,teamNO] ) {
@@ -1128,7 +1128,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 28:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.SHOOT_RATE_UP2;
 				if( supervisionOrder0[27,teamNO] ) {
@@ -1162,7 +1162,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 29:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.PASS_RATE_UP1;
 				if( supervisionOrder0[30,teamNO] ) {
@@ -1188,7 +1188,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 30:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.PASS_RATE_UP2;
 				if( supervisionOrder0[29,teamNO] ) {
@@ -1232,7 +1232,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 31:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.DRIBBLE_RATE_UP1;
 				if( supervisionOrder0[32,teamNO] ) {
@@ -1258,7 +1258,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 32:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.DRIBBLE_RATE_UP2;
 				if( supervisionOrder0[31,teamNO] ) {
@@ -1292,7 +1292,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 33:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.SPACE_RUN_RATE_UP1;
 				if( supervisionOrder0[34,teamNO] ) {
@@ -1318,7 +1318,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 34:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.SPACE_RUN_RATE_UP2;
 				if( supervisionOrder0[33,teamNO] ) {
@@ -1344,7 +1344,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 35:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.SHOOT_BLOCK_RATE_UP1;
 				if( supervisionOrder0[36,teamNO] ) {
@@ -1370,7 +1370,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 36:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.SHOOT_BLOCK_RATE_UP2;
 				if( supervisionOrder0[35,teamNO] ) {
@@ -1404,7 +1404,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 37:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.PASS_BLOCK_RATE_UP1;
 				if( supervisionOrder0[38,teamNO] ) {
@@ -1430,7 +1430,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 38:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.PASS_BLOCK_RATE_UP2;
 				if( supervisionOrder0[37,teamNO] ) {
@@ -1464,7 +1464,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 39:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.DRIBBLE_BLOCK_RATE_UP1;
 				if( supervisionOrder0[40,teamNO] ) {
@@ -1490,7 +1490,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 40:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.DRIBBLE_BLOCK_RATE_UP2;
 				if( supervisionOrder0[39,teamNO] ) {
@@ -1526,7 +1526,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 41:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.MARK_RATE_UP1;
 				if( supervisionOrder0[42,teamNO] ) {
@@ -1552,7 +1552,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 42:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.MARK_RATE_UP2;
 				if( supervisionOrder0[41,teamNO] ) {
@@ -1586,7 +1586,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 43:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.OVERLAP;
 				// Either id 5 or id 7 gives the +0.05 tier, and either id 6 or id 8 gives the +0.1
@@ -1622,7 +1622,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 44:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.DF_LINE_BACK;
 				if( supervisionOrder0[22,1-teamNO] ) {
@@ -1648,7 +1648,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 45:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.DF_LINE_FRONT;
 				if( supervisionOrder0[20,1-teamNO] ) {
@@ -1674,7 +1674,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 46:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.NO_PRESSING;
 				if( supervisionOrder0[23,teamNO] ) {
@@ -1702,7 +1702,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 47:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.PRESSING_ONLY;
 				if( supervisionOrder0[25,teamNO] ) {
@@ -1728,7 +1728,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 48:
-			if( flag) {
+			if( apply) {
 				// Ids 48 to 50 change no modifiers. They only set the active flag and the team's
 				// supervisionOrder, which other code reads.
 				supervisionOrder0[index,teamNO] = true;
@@ -1740,7 +1740,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 49:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.ACTION_SKILL_RATE_UP;
 			}
@@ -1750,7 +1750,7 @@ public class supervisionScript : Singleton<supervisionScript>
 			}
 			break;
 		case 50:
-			if( flag) {
+			if( apply) {
 				supervisionOrder0[index,teamNO] = true;
 				supervisionOrder[teamNO] = ORDER_TYPE.ACTION_SKILL_RATE_DOWN;
 			}
