@@ -706,7 +706,7 @@ public class Town : MonoBehaviour
         }
 
         return mListTapItemObjects.Find(
-            (obj) => { return obj.Id == tapItemMasterId; }
+            (tapItem) => { return tapItem.Id == tapItemMasterId; }
         );
     }
     private void TownIconABLoad()
@@ -1298,8 +1298,8 @@ public class Town : MonoBehaviour
                 continue;
             }
 
-            Vector3 v2 = Grid.ToWorldPosXZ(stayObj.Pos);
-            var stayRect = new Rect(v2.x, v2.z,
+            Vector3 stayPos = Grid.ToWorldPosXZ(stayObj.Pos);
+            var stayRect = new Rect(stayPos.x, stayPos.z,
                 stayObj.TownBuilding.GridX * Grid.ONE_GRID_WIDTH,
                 stayObj.TownBuilding.GridZ * Grid.ONE_GRID_HEIGHT);
 
@@ -1316,8 +1316,8 @@ public class Town : MonoBehaviour
         {
             Vacant curVacant = mListVacant[i];
 
-            Vector3 v2 = Grid.ToWorldPosXZ(curVacant.pos);
-            var stayRect = new Rect(v2.x, v2.z,
+            Vector3 vacantPos = Grid.ToWorldPosXZ(curVacant.pos);
+            var stayRect = new Rect(vacantPos.x, vacantPos.z,
                 curVacant.size.x * Grid.ONE_GRID_WIDTH,
                 curVacant.size.z * Grid.ONE_GRID_HEIGHT);
 
@@ -1546,15 +1546,15 @@ public class Town : MonoBehaviour
         }
 
         // Rectは Grid.LeftBottom 基準
-        Vector3 v = Grid.GetGridCentWPos(tmpGrid);
-        Vector2 v2 = new Vector2(v.x, v.z);
-        Vector3 v3 = Grid.ToWorldPosXZ(to.Pos);
+        Vector3 touchPos = Grid.GetGridCentWPos(tmpGrid);
+        Vector2 touchPosXZ = new Vector2(touchPos.x, touchPos.z);
+        Vector3 objPos = Grid.ToWorldPosXZ(to.Pos);
         if (new Rect(
-                v3.x,
-                v3.z,
+                objPos.x,
+                objPos.z,
                 to.TownBuilding.GridX * Grid.ONE_GRID_WIDTH,
                 to.TownBuilding.GridZ * Grid.ONE_GRID_HEIGHT
-            ).Contains(v2))
+            ).Contains(touchPosXZ))
         {
             return true;
         }
@@ -1593,18 +1593,18 @@ public class Town : MonoBehaviour
     /// </summary>
     public void UpdateLocalUserTownBuilding(UserTownBuildingModel.Param param)
     {
-        bool flag = false;
+        bool replaced = false;
         for (int i = 0, iMax = mListUserBuildParam.Count; i < iMax; i++)
         {
             if (mListUserBuildParam[i].Id == param.Id)
             {
                 mListUserBuildParam.RemoveAt(i);
                 mListUserBuildParam.Insert(i, param);
-                flag = true;
+                replaced = true;
                 break;
             }
         }
-        if (!flag)
+        if (!replaced)
         {
             mListUserBuildParam.Add(param);
         }
@@ -2589,9 +2589,9 @@ public class Town : MonoBehaviour
         {
             Vacant currVacant = mListVacant[i];
             Vector3 origin = Grid.ToWorldPosXZ(currVacant.pos);
-            Vector3 v1 = new Vector3(origin.x + currVacant.size.x * Grid.ONE_GRID_WIDTH / 2, 0, origin.z + currVacant.size.z * Grid.ONE_GRID_HEIGHT / 2);
-            Vector3 v2 = new Vector3(currVacant.size.x * Grid.ONE_GRID_WIDTH, 0.5f, currVacant.size.z * Grid.ONE_GRID_HEIGHT);
-            Gizmos.DrawWireCube(v1, v2);
+            Vector3 center = new Vector3(origin.x + currVacant.size.x * Grid.ONE_GRID_WIDTH / 2, 0, origin.z + currVacant.size.z * Grid.ONE_GRID_HEIGHT / 2);
+            Vector3 size = new Vector3(currVacant.size.x * Grid.ONE_GRID_WIDTH, 0.5f, currVacant.size.z * Grid.ONE_GRID_HEIGHT);
+            Gizmos.DrawWireCube(center, size);
         }
     }
 

@@ -162,12 +162,12 @@ public class TownCamera : CameraBase {
 		Vector3 posOrig = Vector3.zero;
 		// Both this frame's and last frame's touch must hit the ground. Otherwise the drag is
 		// ignored for this frame.
-		bool b1 = GetTouchedGround(out posOrig, tcs.posOrig[0] );
+		bool isPosHit = GetTouchedGround(out posOrig, tcs.posOrig[0] );
 
 		Vector3 oldOrig = Vector3.zero;
-		bool b2 = GetTouchedGround(out oldOrig, tcs.oldOrig[0] );
+		bool isOldHit = GetTouchedGround(out oldOrig, tcs.oldOrig[0] );
 
-		if( false == b1 || false == b2 ) {	// カメラ移動はゲーム内でドラッグの場合のみ
+		if( false == isPosHit || false == isOldHit ) {	// カメラ移動はゲーム内でドラッグの場合のみ
 			return;
 		}
 
@@ -244,17 +244,17 @@ public class TownCamera : CameraBase {
 
 	#region touch check（タッチ判定系）
 
-	public bool GetTouchedTownObj( out GameObject obj, Vector2 tchScrPos ) {
+	public bool GetTouchedTownObj( out GameObject townObjGo, Vector2 tchScrPos ) {
 		var ray = mCamScr.ScreenPointToRay(tchScrPos);
 		
 		RaycastHit hit = new RaycastHit();
 		if (true == Physics.Raycast(ray, out hit, 1000.0f, 1 << (int)LAYERNO.TOWNOBJ) )
 		{
-			obj = hit.transform.gameObject;
+			townObjGo = hit.transform.gameObject;
 			return true;
 		}
 		
-		obj = null;
+		townObjGo = null;
 		return false;
 	}
 	
@@ -469,13 +469,13 @@ public class TownCamera : CameraBase {
 			Vector2 midScreenPos = new Vector2( Screen.width/2, Screen.height/2 );
 			Vector3 tempV = Vector3.zero;
 			Vector3 tempV2 = Vector3.zero;
-			bool b1 = GetTouchedGround(out tempV, tcs.posOrig[0] );
-			bool b2 = GetTouchedGround(out tempV2, midScreenPos );
+			bool isTouchHit = GetTouchedGround(out tempV, tcs.posOrig[0] );
+			bool isMidHit = GetTouchedGround(out tempV2, midScreenPos );
 			// Speed grows with the ground distance between the touch and the screen centre, at
 			// 0.04 per unit.
 			dir = (tempV - tempV2) * 0.01f * SIDE_AUTO_MOVE_CAM_SPEED;
 
-			if( b1 && b2 ) {
+			if( isTouchHit && isMidHit ) {
 				Vector3 tarLookAt = mLookAtTar + dir;
 				Vector3 diffPos = CheckCamMove( tarLookAt );
 				dir = diffPos - mLookAtTar;

@@ -183,24 +183,24 @@ public class TownEdit : MonoBehaviour
         break;
       case GridState.VACANT:
         {
-          GameObject obj = GameObject.CreatePrimitive(PrimitiveType.Cube);
-          obj.name = "st_" + g.x + "_" + g.z;
-          obj.transform.SetLocalScaleX(Grid.ONE_GRID_WIDTH);
-          obj.transform.SetLocalScaleZ(Grid.ONE_GRID_HEIGHT);
+          GameObject cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
+          cube.name = "st_" + g.x + "_" + g.z;
+          cube.transform.SetLocalScaleX(Grid.ONE_GRID_WIDTH);
+          cube.transform.SetLocalScaleZ(Grid.ONE_GRID_HEIGHT);
           Vector3 pos = Grid.ToWorldPosXZ(g, true);
           // The cube is offset by half a cell so it sits at the cell centre, not its corner.
-          obj.transform.position = pos + new Vector3(Grid.ONE_GRID_WIDTH / 2.0F, 0.0F, -Grid.ONE_GRID_WIDTH / 2.0F);
+          cube.transform.position = pos + new Vector3(Grid.ONE_GRID_WIDTH / 2.0F, 0.0F, -Grid.ONE_GRID_WIDTH / 2.0F);
 
         }
         break;
       case GridState.NAVI_POINT:
         {
-          GameObject obj = GameObject.CreatePrimitive(PrimitiveType.Cube);
-          obj.name = "st_" + g.x + "_" + g.z;
-          obj.transform.SetLocalScaleX(Grid.ONE_GRID_WIDTH);
-          obj.transform.SetLocalScaleZ(Grid.ONE_GRID_HEIGHT);
+          GameObject cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
+          cube.name = "st_" + g.x + "_" + g.z;
+          cube.transform.SetLocalScaleX(Grid.ONE_GRID_WIDTH);
+          cube.transform.SetLocalScaleZ(Grid.ONE_GRID_HEIGHT);
           Vector3 pos = Grid.ToWorldPosXZ(g, true);
-          obj.transform.position = pos + new Vector3(Grid.ONE_GRID_WIDTH / 2.0F, 0.0F, -Grid.ONE_GRID_WIDTH / 2.0F);
+          cube.transform.position = pos + new Vector3(Grid.ONE_GRID_WIDTH / 2.0F, 0.0F, -Grid.ONE_GRID_WIDTH / 2.0F);
         }
         break;
     }
