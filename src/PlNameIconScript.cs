@@ -752,31 +752,31 @@ public class PlNameIconScript : MonoBehaviour
 	/// </summary>
 	private void CheckSklIcon()
 	{
-		bool flag = false;
+		bool showIcon = false;
 		bool rslt;
 
 		if (IsHasBall == true)
 		{
-			flag = true;
+			showIcon = true;
 			if (PlayerScr.PlIsShootArea() == false)
 			{
-				flag = false;
+				showIcon = false;
 			}
 			if (PlayerScr.IsPenaltyKick() == true)
 			{
-				flag = false;
+				showIcon = false;
 			}
 			if (PlayerScr.IsCornerKick() == true)
 			{
-				flag = false;
+				showIcon = false;
 			}
 			if (PlayerScr.isShootMark == false)
 			{
-				flag = false;
+				showIcon = false;
 			}
 		}
 
-		if (flag == true)
+		if (showIcon == true)
 		{
 			SkillImg.sprite = SkillMarkSpr[(int)ACTSKILL_MARK.EMPTY_MARK];
 		}
@@ -792,14 +792,14 @@ public class PlNameIconScript : MonoBehaviour
 				{
 				case (int)ACTSKILL_MARK.EMPTY_MARK:
 				default:
-					flag = true;
+					showIcon = true;
 					SkillImg.sprite = SkillMarkSpr[icType];
 					break;
 
 				case (int)ACTSKILL_MARK.SHOOT:
 					if (IsHasBall == false)
 					{
-						flag = true;
+						showIcon = true;
 						SkillImg.sprite = SkillMarkSpr[icType];
 					}
 					break;
@@ -814,7 +814,7 @@ public class PlNameIconScript : MonoBehaviour
 						}
 						if (rslt == true || GameMgrScr.IsTutorial())
 						{
-							flag = true;
+							showIcon = true;
 							SkillImg.sprite = SkillMarkSpr[icType];
 						}
 					}
@@ -823,7 +823,7 @@ public class PlNameIconScript : MonoBehaviour
 				case (int)ACTSKILL_MARK.SELECT_2:
 					if (PlayerScr.IsControlPlayer() == true && IsHasBall == false)
 					{
-						flag = true;
+						showIcon = true;
 						SkillImg.sprite = SkillMarkSpr[icType];
 					}
 
@@ -832,7 +832,7 @@ public class PlNameIconScript : MonoBehaviour
 			}
 		}
 
-		if (flag == true)
+		if (showIcon == true)
 		{
 			OnSklIcon();
 			UpdateSklIcon();

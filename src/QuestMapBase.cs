@@ -557,12 +557,12 @@ public partial class QuestMapBase : MonoBehaviour
                 Singleton<SoundUtil>.I.CallSysSE_Tap();
                 return;
             }
-            QuestMapTapObj component2 = gameObject.GetComponent<QuestMapTapObj>();
-            if ((bool)component2)
+            QuestMapTapObj tapObj = gameObject.GetComponent<QuestMapTapObj>();
+            if ((bool)tapObj)
             {
                 // Input stays off until the tap object reports back through InputEnable.
                 InputDisable();
-                component2.OnTap(InputEnable);
+                tapObj.OnTap(InputEnable);
                 Singleton<SoundUtil>.I.CallSysSE_Tap();
             }
         }
@@ -1097,7 +1097,7 @@ public partial class QuestMapBase : MonoBehaviour
     /// The reward string is a comma-separated list of "type:id:num" entries, for example
     /// "1:100:5,2:3:1" gives two items. A malformed entry makes int.Parse or the index throw.
     /// </summary>
-    private void ShowTapUI(GameObject obj, UserTapItemObjectModelAbstract.Param tap)
+    private void ShowTapUI(GameObject tapGo, UserTapItemObjectModelAbstract.Param tap)
     {
         string[] rewards = tap.Reward.Split(',');
         List<ItemData> list = new List<ItemData>();
@@ -1111,8 +1111,8 @@ public partial class QuestMapBase : MonoBehaviour
                 num = int.Parse(fields[2])
             });
         }
-        ShowTapOpenParticle(obj);
-        StartCoroutine(coShowTapItems(obj.transform.position, list));
+        ShowTapOpenParticle(tapGo);
+        StartCoroutine(coShowTapItems(tapGo.transform.position, list));
     }
 
     /// <summary>
@@ -1421,10 +1421,10 @@ public partial class QuestMapBase : MonoBehaviour
     /// </summary>
     public Vector2 GetModelUIPosition(Vector3 pos)
     {
-        Camera componentInChildren = mMapCamera.GetComponentInChildren<Camera>();
-        Vector2 vector = componentInChildren.WorldToViewportPoint(pos);
-        float num = (vector.y - 0.5f) * 17.3f * 2f;
-        float num2 = (vector.x - 0.5f) * 17.3f * 2f * componentInChildren.aspect;
-        return new Vector2(num2, num);
+        Camera mapCam = mMapCamera.GetComponentInChildren<Camera>();
+        Vector2 viewportPos = mapCam.WorldToViewportPoint(pos);
+        float modelY = (viewportPos.y - 0.5f) * 17.3f * 2f;
+        float modelX = (viewportPos.x - 0.5f) * 17.3f * 2f * mapCam.aspect;
+        return new Vector2(modelX, modelY);
     }
 }

@@ -198,9 +198,9 @@ public class RC_CHCheck : RC_Check
         var flagBi = Soccer.Common.AssetBundleManager.I.GetBundleInfo(key);
         // A missing bundle info is skipped inside LoadCollectAppend, so only the assets that exist
         // are loaded.
-        LoadCollectAppend(flagBi, (Texture2D obj) => {
-            mFlagTex = obj;
-            ChangeImage("image_flag", obj);
+        LoadCollectAppend(flagBi, (Texture2D loaded) => {
+            mFlagTex = loaded;
+            ChangeImage("image_flag", loaded);
             ChangeText("text_flag", GetAbPath(flagBi));
         });
 
@@ -208,8 +208,8 @@ public class RC_CHCheck : RC_Check
         key = "Town/tobjicon/clubhouse_" + mTarLevel.ToString("D2") + "_" + mTarTeamNo.ToString("D3") + "_4x5";
         // クラブハウス チーム ロゴsprite データを取得.
         var chBi = Soccer.Common.AssetBundleManager.I.GetBundleInfo(key);
-        LoadCollectAppend(chBi, (Texture2D obj) => {
-            ChangeImage("image_icon", obj);
+        LoadCollectAppend(chBi, (Texture2D loaded) => {
+            ChangeImage("image_icon", loaded);
             ChangeText("text_icon", GetAbPath(chBi));
         });
 
@@ -217,16 +217,16 @@ public class RC_CHCheck : RC_Check
         key = AssetBundleManager.Stadium.BGMiddle.Large00(teamId).Path;
         // クラブハウス用 大背景スプライトデータ.
         var bl0Bi = Soccer.Common.AssetBundleManager.I.GetBundleInfo(key);
-        LoadCollectAppend(bl0Bi, (Texture2D obj) => {
-            mL0Tex = obj;
+        LoadCollectAppend(bl0Bi, (Texture2D loaded) => {
+            mL0Tex = loaded;
         });
 
         // 小背景スプライトデータ.
         key = AssetBundleManager.Stadium.BGMiddle.Small00(teamId).Path;
         // クラブハウス用 小背景スプライトデータ.
         var bl1Bi = Soccer.Common.AssetBundleManager.I.GetBundleInfo(key);
-        LoadCollectAppend(bl1Bi, (Texture2D obj) => {
-            mS0Tex = obj;
+        LoadCollectAppend(bl1Bi, (Texture2D loaded) => {
+            mS0Tex = loaded;
         });
 
         // クラブハウスModelデータ.
@@ -234,12 +234,12 @@ public class RC_CHCheck : RC_Check
         var chMdlBi = Soccer.Common.AssetBundleManager.I.GetBundleInfo(key);
         // BindClubhouseTex uses the flag and background fields, so this callback depends on their
         // loads having filled them in first.
-        LoadCollectAppend(chMdlBi, (GameObject obj) => {
+        LoadCollectAppend(chMdlBi, (GameObject loaded) => {
             if (mModelGo != null) {
                 GameObject.Destroy(mModelGo);
             }
-            if (obj != null) {
-                mModelGo = GameObject.Instantiate(obj);
+            if (loaded != null) {
+                mModelGo = GameObject.Instantiate(loaded);
                 // The model is reset to the origin with no rotation, and Update then applies the
                 // turning angle.
                 mModelGo.transform.rotation = Quaternion.Euler(0f, 0f, 0f);

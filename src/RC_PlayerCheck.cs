@@ -134,29 +134,29 @@ public class RC_PlayerCheck : RC_Check
 				mHeadGo.transform.rotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
 			}
 			bp = AssetBundleManager.I.GetBundleInfo(ResourceInfo.Chara.TexHead(headNo).path);
-			Object obj = LoadObj(ptrs, bp);
+			Object loaded = LoadObj(ptrs, bp);
 			Texture2D tex_he = null;
-			if (obj != null)
+			if (loaded != null)
 			{
-				tex_he = obj as Texture2D;
+				tex_he = loaded as Texture2D;
 				ChangeText("text_he", GetAbPath(bp), true);
 			}
 			
 			bp = AssetBundleManager.I.GetBundleInfo(ResourceInfo.Chara.TexSkin(headNo).path);
-			obj = LoadObj(ptrs, bp);
+			loaded = LoadObj(ptrs, bp);
 			Texture2D tex_sk = null;
-			if (obj != null)
+			if (loaded != null)
 			{
-				tex_sk = obj as Texture2D;
+				tex_sk = loaded as Texture2D;
 				ChangeText("text_sk", GetAbPath(bp), true);
 			}
 			
 			bp = AssetBundleManager.I.GetBundleInfo(ResourceInfo.Chara.TexName(headNo).path);
-			obj = LoadObj(ptrs, bp);
+			loaded = LoadObj(ptrs, bp);
 			Texture2D tex_na = null;
-			if (obj != null)
+			if (loaded != null)
 			{
-				tex_na = obj as Texture2D;
+				tex_na = loaded as Texture2D;
 				ChangeText("text_na", GetAbPath(bp), true);
 			}
 			// Runs even for null textures so missing ones still update all three images.
@@ -217,12 +217,12 @@ public class RC_PlayerCheck : RC_Check
 
 	public void LoadImage(Transform imageTr, string path)
 	{
-		AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (Object obj) =>
+		AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (Object loaded) =>
 		{
 			if (imageTr != null)
 			{
 				Image img = imageTr.GetComponent<Image>();
-				img.sprite = obj.CreateSpriteFromTexture2d();
+				img.sprite = loaded.CreateSpriteFromTexture2d();
 				img.enabled = true;
 				// Image設定後にサイズを変える
 				RectTransform rt = imageTr.GetComponent<RectTransform>();

@@ -80,37 +80,37 @@ public class UI_LeagueRewardPoint : MonoBehaviour
 				st = UI_LeagueRewardItem.State.NotGet;
 			}
 			// ポイントヘッダー
-			GameObject obj;
+			GameObject node;
 			if (st == UI_LeagueRewardItem.State.NextGet)
 			{
-				obj = this.InstantiateChild(m_HeaderCurrent, m_ListParent);
-				obj.GetComponent<UI_LeagueRewardPointHeader>().SetData(param.leaguePointRewards[i].Point, param.leaguePointRewards[i].Point - point);
+				node = this.InstantiateChild(m_HeaderCurrent, m_ListParent);
+				node.GetComponent<UI_LeagueRewardPointHeader>().SetData(param.leaguePointRewards[i].Point, param.leaguePointRewards[i].Point - point);
                 // Every row of a target shares the position i / count, so culling hides or shows a
                 // target's header and its items together.
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
+                m_children.Add(new ChildObj(node.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
                 // The index of the next target is remembered so the initial scroll can be centred
                 // near it.
                 count = i;
 			}
 			else 
 			{
-				obj = this.InstantiateChild(m_HeaderNormal, m_ListParent);
-				obj.GetComponent<UI_LeagueRewardPointHeader>().SetData(param.leaguePointRewards[i].Point);
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
+				node = this.InstantiateChild(m_HeaderNormal, m_ListParent);
+				node.GetComponent<UI_LeagueRewardPointHeader>().SetData(param.leaguePointRewards[i].Point);
+                m_children.Add(new ChildObj(node.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
             }
 			// 特殊報酬
 			if (param.leaguePointRewards[i].SelectableCardType != 0)
 			{
-				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
-				obj.GetComponent<UI_LeagueRewardItem>().SetCardData((int)param.leaguePointRewards[i].SelectableCardType, param.leaguePointRewards[i].SelectableCardTypeText, st);
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
+				node = this.InstantiateChild(m_ItemPrefab, m_ListParent);
+				node.GetComponent<UI_LeagueRewardItem>().SetCardData((int)param.leaguePointRewards[i].SelectableCardType, param.leaguePointRewards[i].SelectableCardTypeText, st);
+                m_children.Add(new ChildObj(node.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
             }
 			// その他報酬
 			foreach (PresentDetailModel.Param item in param.leaguePointRewards[i].PresentDetails)
 			{
-				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
-				obj.GetComponent<UI_LeagueRewardItem>().SetData(item, st);
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
+				node = this.InstantiateChild(m_ItemPrefab, m_ListParent);
+				node.GetComponent<UI_LeagueRewardItem>().SetData(item, st);
+                m_children.Add(new ChildObj(node.GetComponent<CanvasGroup>(), i / (float)param.leaguePointRewards.Count));
             }
 		}
 		m_HeaderCurrent.SetActive(false);

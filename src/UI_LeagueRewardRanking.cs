@@ -58,29 +58,29 @@ public class UI_LeagueRewardRanking : MonoBehaviour
             // Marks the bracket that contains the player's rank. With brackets of 10 and 50, rank
             // 23 falls in 11–50.
             bool isNow = (ranking > prevMaxRank) && (ranking <= reward.Ranking);
-            GameObject obj = this.InstantiateChild(m_DividerPrefab, m_ListParent);
-			obj.GetComponent<UI_LeagueRewards_RankingDivide>().SetData(reward.Ranking, prevMaxRank + 1, isNow);
-            m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
+            GameObject node = this.InstantiateChild(m_DividerPrefab, m_ListParent);
+			node.GetComponent<UI_LeagueRewards_RankingDivide>().SetData(reward.Ranking, prevMaxRank + 1, isNow);
+            m_children.Add(new ChildObj(node.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
             if (reward.TrophyId > 0)
 			{
-				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
+				node = this.InstantiateChild(m_ItemPrefab, m_ListParent);
 				// If no trophy with that id is found, Find returns null and it is passed on as is.
-				obj.GetComponent<UI_LeagueRewardItem>().SetData(param.trophies.Find((TrophyModelAbstract.Param p) => p.Id == reward.TrophyId));
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
+				node.GetComponent<UI_LeagueRewardItem>().SetData(param.trophies.Find((TrophyModelAbstract.Param p) => p.Id == reward.TrophyId));
+                m_children.Add(new ChildObj(node.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
             }
 			if (reward.SelectableCardType != 0)
 			{
-				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
-				obj.GetComponent<UI_LeagueRewardItem>().SetCardData((int)reward.SelectableCardType, reward.SelectableCardTypeText);
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
+				node = this.InstantiateChild(m_ItemPrefab, m_ListParent);
+				node.GetComponent<UI_LeagueRewardItem>().SetCardData((int)reward.SelectableCardType, reward.SelectableCardTypeText);
+                m_children.Add(new ChildObj(node.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
             }
 			foreach (PresentDetailModel.Param item in reward.PresentDetails)
 			{
-				obj = this.InstantiateChild(m_ItemPrefab, m_ListParent);
+				node = this.InstantiateChild(m_ItemPrefab, m_ListParent);
 				// Ranking rewards are always shown as pending, since none are claimed while the
 				// list is displayed.
-				obj.GetComponent<UI_LeagueRewardItem>().SetData(item, UI_LeagueRewardItem.State.NotGet);
-                m_children.Add(new ChildObj(obj.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
+				node.GetComponent<UI_LeagueRewardItem>().SetData(item, UI_LeagueRewardItem.State.NotGet);
+                m_children.Add(new ChildObj(node.GetComponent<CanvasGroup>(), i / (float)param.leagueRankingRewards.Count));
             }
             prevMaxRank = reward.Ranking;
 		}

@@ -55,25 +55,25 @@ public class UI_RankNumber : MonoBehaviour
 		{
 			// The digits are walked from the most significant place down. A separator goes in
 			// front of each group of three, so 1234567 is drawn as 1,234,567.
-			int num = rank.ToString().Length;
-			for (int num2 = num; num2 > 0; num2--)
+			int digitCount = rank.ToString().Length;
+			for (int place = digitCount; place > 0; place--)
 			{
 				Image component;
-				if (num2 != num && num2 % 3 == 0)
+				if (place != digitCount && place % 3 == 0)
 				{
 					component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
 					component.sprite = CommmaSprite;
 				}
-				int num3 = 1;
-				for (int i = 0; i < num2 - 1; i++)
+				int placeValue = 1;
+				for (int i = 0; i < place - 1; i++)
 				{
-					num3 *= 10;
+					placeValue *= 10;
 				}
 				// Pulls out the digit at the current place, for example 1234567 / 1000 % 10 gives
 				// 4.
-				int num4 = rank / num3 % 10;
+				int digit = rank / placeValue % 10;
 				component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
-				component.sprite = NumSprite[num4];
+				component.sprite = NumSprite[digit];
 			}
 			this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = UnitSprite;
 		}
@@ -97,9 +97,9 @@ public class UI_RankNumber : MonoBehaviour
 		}
 		if (rank1 > rank2)
 		{
-			int num = rank1;
+			int temp = rank1;
 			rank1 = rank2;
-			rank2 = num;
+			rank2 = temp;
 		}
 		foreach (Transform item in base.transform)
 		{
@@ -110,23 +110,23 @@ public class UI_RankNumber : MonoBehaviour
 		}
 		if (rank1 > 0)
 		{
-			int num2 = rank1.ToString().Length;
-			for (int num3 = num2; num3 > 0; num3--)
+			int digitCount = rank1.ToString().Length;
+			for (int place = digitCount; place > 0; place--)
 			{
 				Image component;
-				if (num3 != num2 && num3 % 3 == 0)
+				if (place != digitCount && place % 3 == 0)
 				{
 					component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
 					component.sprite = CommmaSprite;
 				}
-				int num4 = 1;
-				for (int i = 0; i < num3 - 1; i++)
+				int placeValue = 1;
+				for (int i = 0; i < place - 1; i++)
 				{
-					num4 *= 10;
+					placeValue *= 10;
 				}
-				int num5 = rank1 / num4 % 10;
+				int digit = rank1 / placeValue % 10;
 				component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
-				component.sprite = NumSprite[num5];
+				component.sprite = NumSprite[digit];
 			}
 		}
 		this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = Hyphen;
@@ -134,23 +134,23 @@ public class UI_RankNumber : MonoBehaviour
 		// which reads as an open-ended range.
 		if (rank2 > 0)
 		{
-			int num6 = rank2.ToString().Length;
-			for (int num7 = num6; num7 > 0; num7--)
+			int digitCount = rank2.ToString().Length;
+			for (int place = digitCount; place > 0; place--)
 			{
 				Image component;
-				if (num7 != num6 && num7 % 3 == 0)
+				if (place != digitCount && place % 3 == 0)
 				{
 					component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
 					component.sprite = CommmaSprite;
 				}
-				int num8 = 1;
-				for (int j = 0; j < num7 - 1; j++)
+				int placeValue = 1;
+				for (int j = 0; j < place - 1; j++)
 				{
-					num8 *= 10;
+					placeValue *= 10;
 				}
-				int num9 = rank2 / num8 % 10;
+				int digit = rank2 / placeValue % 10;
 				component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
-				component.sprite = NumSprite[num9];
+				component.sprite = NumSprite[digit];
 			}
 			this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = UnitSprite;
 		}
