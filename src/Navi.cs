@@ -195,8 +195,8 @@ public class Navi : Singleton<Navi>
             else
             {
                 //未探査転送がない場合は最大の探査ポイント検索
-                int num = listNaviPoint.Count;
-                for (i = 0; i < num; i++)
+                int pointCount = listNaviPoint.Count;
+                for (i = 0; i < pointCount; i++)
                 {
                     if (workBuf[i].status == SearchWork.Status.Visit)
                     {
@@ -235,8 +235,8 @@ public class Navi : Singleton<Navi>
                     List<NaviLink> pathNow = mListNaviPoint[currpos].paths;
                     List<NaviLink> pathSrc = mListNaviPointSrc[currpos].paths;
 
-                    int num = pathNow.Count;
-                    for (j = 0; j < num; j++)
+                    int pathCount = pathNow.Count;
+                    for (j = 0; j < pathCount; j++)
                     {
                         if (pathNow[j].link == nextpos)
                         {

@@ -151,10 +151,10 @@ public partial class QuestMapBase : MonoBehaviour
     /// </summary>
     public void SetVisible(bool isShow)
     {
-        Camera[] componentsInChildren = base.gameObject.GetComponentsInChildren<Camera>(includeInactive: true);
-        if (componentsInChildren.Length > 0)
+        Camera[] cameras = base.gameObject.GetComponentsInChildren<Camera>(includeInactive: true);
+        if (cameras.Length > 0)
         {
-            componentsInChildren[0].enabled = isShow;
+            cameras[0].enabled = isShow;
         }
     }
 
@@ -441,8 +441,8 @@ public partial class QuestMapBase : MonoBehaviour
                     {
                         if (AssetBundleManager.Quest.TapObj(tapObjIds[j]) == result.Key)
                         {
-                            GameObject gameObject = (GameObject)(object)result.Value.LoadAll()[0];
-                            Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>(includeInactive: true);
+                            GameObject tapObjModel = (GameObject)(object)result.Value.LoadAll()[0];
+                            Renderer[] renderers = tapObjModel.GetComponentsInChildren<Renderer>(includeInactive: true);
                             foreach (Renderer renderer in renderers)
                             {
                                 renderer.sharedMaterial.shader = Shader.Find(renderer.sharedMaterial.shader.name);
@@ -450,7 +450,7 @@ public partial class QuestMapBase : MonoBehaviour
                                 // character (3010).
                                 renderer.sharedMaterial.renderQueue = 4000;
                             }
-                            tapObjects[tapObjIds[j]] = gameObject;
+                            tapObjects[tapObjIds[j]] = tapObjModel;
                         }
                     }
                 }
@@ -548,16 +548,16 @@ public partial class QuestMapBase : MonoBehaviour
         // receive taps.
         if (Physics.Raycast(ray, out hitInfo, 1000f, 1))
         {
-            GameObject gameObject = hitInfo.collider.gameObject;
-            QuestMapArea component = gameObject.GetComponent<QuestMapArea>();
-            if ((bool)component)
+            GameObject hitGo = hitInfo.collider.gameObject;
+            QuestMapArea area = hitGo.GetComponent<QuestMapArea>();
+            if ((bool)area)
             {
                 // A stage tap starts the run coroutine, which disables input itself.
-                StartCoroutine(RequestAreaNodeRun(component));
+                StartCoroutine(RequestAreaNodeRun(area));
                 Singleton<SoundUtil>.I.CallSysSE_Tap();
                 return;
             }
-            QuestMapTapObj tapObj = gameObject.GetComponent<QuestMapTapObj>();
+            QuestMapTapObj tapObj = hitGo.GetComponent<QuestMapTapObj>();
             if ((bool)tapObj)
             {
                 // Input stays off until the tap object reports back through InputEnable.
@@ -746,14 +746,14 @@ public partial class QuestMapBase : MonoBehaviour
     /// </summary>
     private void CreateBall(GameObject attachObject, GameObject ballModel)
     {
-        GameObject gameObject = MonoBehaviourExtensions.InstantiateChild(this, ballModel, mMapParent.gameObject);
-        RenderQueue.SetQueue(gameObject, 3010);
-        if ((bool)gameObject)
+        GameObject ballGo = MonoBehaviourExtensions.InstantiateChild(this, ballModel, mMapParent.gameObject);
+        RenderQueue.SetQueue(ballGo, 3010);
+        if ((bool)ballGo)
         {
             Transform targetTransformEquals = TransformTool.GetTargetTransformEquals(attachObject.transform, "ball");
             if ((bool)targetTransformEquals)
             {
-                gameObject.transform.SetParent(targetTransformEquals);
+                ballGo.transform.SetParent(targetTransformEquals);
             }
         }
     }
@@ -769,8 +769,8 @@ public partial class QuestMapBase : MonoBehaviour
         {
             return;
         }
-        GameObject gameObject = MonoBehaviourExtensions.InstantiateChild(this, mapPrefab, mMapParent.gameObject);
-        if (gameObject == null)
+        GameObject mapGo = MonoBehaviourExtensions.InstantiateChild(this, mapPrefab, mMapParent.gameObject);
+        if (mapGo == null)
         {
             return;
         }
@@ -853,33 +853,33 @@ public partial class QuestMapBase : MonoBehaviour
             {
                 continue;
             }
-            GameObject gameObject = null;
+            GameObject iconGo = null;
             switch (questAreaNodeData.progress)
             {
                 case QuestAreaNodeData.Progress.New:
-                    gameObject = MonoBehaviourExtensions.InstantiateChild(this, iconNew, mMapParent.gameObject);
-                    result = gameObject;
+                    iconGo = MonoBehaviourExtensions.InstantiateChild(this, iconNew, mMapParent.gameObject);
+                    result = iconGo;
                     break;
                 case QuestAreaNodeData.Progress.Clear:
-                    gameObject = MonoBehaviourExtensions.InstantiateChild(this, iconClear, mMapParent.gameObject);
+                    iconGo = MonoBehaviourExtensions.InstantiateChild(this, iconClear, mMapParent.gameObject);
                     break;
                 case QuestAreaNodeData.Progress.Complete:
-                    gameObject = MonoBehaviourExtensions.InstantiateChild(this, iconComp, mMapParent.gameObject);
+                    iconGo = MonoBehaviourExtensions.InstantiateChild(this, iconComp, mMapParent.gameObject);
                     break;
             }
-            if ((bool)gameObject)
+            if ((bool)iconGo)
             {
                 // Icons sit 0.3 left and 0.3 forward of the tile centre and turn -15 degrees, so
                 // they do not cover the tile. Node positions are 2D with y used as world z.
-                gameObject.transform.position = new Vector3(questAreaNodeData.position.x - 0.3f, 0f, questAreaNodeData.position.y + 0.3f);
-                gameObject.transform.Rotate(Vector3.up, -15f, Space.Self);
-                QuestMapIcon questMapIcon = gameObject.AddComponent<QuestMapIcon>();
+                iconGo.transform.position = new Vector3(questAreaNodeData.position.x - 0.3f, 0f, questAreaNodeData.position.y + 0.3f);
+                iconGo.transform.Rotate(Vector3.up, -15f, Space.Self);
+                QuestMapIcon questMapIcon = iconGo.AddComponent<QuestMapIcon>();
                 if ((bool)questMapIcon)
                 {
                     // The icon keeps the node index i, which SetNodeIndex uses to find it.
                     questMapIcon.Init(i, mMapCamera.transform, mItemAnimIcon);
                     mQuestMapIcons.Add(questMapIcon);
-                    RenderQueue.AddQueue(gameObject, 4);
+                    RenderQueue.AddQueue(iconGo, 4);
                 }
             }
         }
@@ -916,14 +916,14 @@ public partial class QuestMapBase : MonoBehaviour
             {
                 continue;
             }
-            GameObject gameObject = null;
+            GameObject roadGo = null;
             switch (questAreaNode.progress)
             {
                 case QuestAreaNodeData.Progress.Close:
                     // Closed secret nodes get no road at all, so their route stays hidden.
                     if (questAreaNode.areaType != 100)
                     {
-                        gameObject = MonoBehaviourExtensions.InstantiateChild(this, roadClose, mMapParent.gameObject);
+                        roadGo = MonoBehaviourExtensions.InstantiateChild(this, roadClose, mMapParent.gameObject);
                     }
                     break;
                 case QuestAreaNodeData.Progress.New:
@@ -932,17 +932,17 @@ public partial class QuestMapBase : MonoBehaviour
                 case QuestAreaNodeData.Progress.Complete:
                     if (questAreaNode.areaType != 100)
                     {
-                        gameObject = MonoBehaviourExtensions.InstantiateChild(this, roadOpen, mMapParent.gameObject);
+                        roadGo = MonoBehaviourExtensions.InstantiateChild(this, roadOpen, mMapParent.gameObject);
                     }
                     else
                     {
-                        gameObject = MonoBehaviourExtensions.InstantiateChild(this, roadSecret, mMapParent.gameObject);
+                        roadGo = MonoBehaviourExtensions.InstantiateChild(this, roadSecret, mMapParent.gameObject);
                     }
                     break;
             }
-            if ((bool)gameObject)
+            if ((bool)roadGo)
             {
-                gameObject.transform.position = new Vector3(fromNode.position.x, 0f, fromNode.position.y);
+                roadGo.transform.position = new Vector3(fromNode.position.x, 0f, fromNode.position.y);
                 float dx = fromNode.position.x - questAreaNode.position.x;
                 float dy = fromNode.position.y - questAreaNode.position.y;
                 // Atan2(dx, dy) gives the heading from the node back to its parent; adding 180
@@ -951,20 +951,20 @@ public partial class QuestMapBase : MonoBehaviour
                 // points the road along +z.
                 float angle = Mathf.Atan2(dx, dy);
                 float degree = angle * 180f / (float)Math.PI;
-                gameObject.transform.Rotate(new Vector3(0f, degree + 180f, 0f));
+                roadGo.transform.Rotate(new Vector3(0f, degree + 180f, 0f));
                 float length = Vector2.Distance(questAreaNode.position, fromNode.position);
                 // Only a newly opened secret road is returned, and only when a secret was opened
                 // this time.
                 if (newFlg && questAreaNode.progress == QuestAreaNodeData.Progress.New && questAreaNode.areaType == 100)
                 {
-                    result = gameObject;
+                    result = roadGo;
                 }
                 // The base tiling is read from the fresh road's own material before it is scaled,
                 // so each road starts from the prefab value.
-                baseRoadTileY = gameObject.GetComponent<Renderer>().material.mainTextureScale.y;
-                SetRoadLength(gameObject, length);
-                mQuestMapRoads.Add(gameObject);
-                RenderQueue.AddQueue(gameObject, 2);
+                baseRoadTileY = roadGo.GetComponent<Renderer>().material.mainTextureScale.y;
+                SetRoadLength(roadGo, length);
+                mQuestMapRoads.Add(roadGo);
+                RenderQueue.AddQueue(roadGo, 2);
             }
         }
         return result;
@@ -996,61 +996,61 @@ public partial class QuestMapBase : MonoBehaviour
         for (int i = 0; i < mQuestAreaNodes.Count; i++)
         {
             questAreaNodeData = mQuestAreaNodes[i];
-            GameObject gameObject = null;
+            GameObject tileGo = null;
             switch (questAreaNodeData.progress)
             {
                 case QuestAreaNodeData.Progress.Close:
                     if (questAreaNodeData.areaType == 100)
                     {
-                        gameObject = MonoBehaviourExtensions.InstantiateChild(this, secretClose, mMapParent.gameObject);
+                        tileGo = MonoBehaviourExtensions.InstantiateChild(this, secretClose, mMapParent.gameObject);
                     }
                     else
                     {
-                        gameObject = MonoBehaviourExtensions.InstantiateChild(this, closePrefab, mMapParent.gameObject);
+                        tileGo = MonoBehaviourExtensions.InstantiateChild(this, closePrefab, mMapParent.gameObject);
                     }
                     break;
                 default:
                     if (questAreaNodeData.areaType == 2)
                     {
-                        gameObject = MonoBehaviourExtensions.InstantiateChild(this, bossPrefab, mMapParent.gameObject);
+                        tileGo = MonoBehaviourExtensions.InstantiateChild(this, bossPrefab, mMapParent.gameObject);
                     }
                     else if (questAreaNodeData.areaType == 100)
                     {
-                        gameObject = MonoBehaviourExtensions.InstantiateChild(this, secretOpen, mMapParent.gameObject);
+                        tileGo = MonoBehaviourExtensions.InstantiateChild(this, secretOpen, mMapParent.gameObject);
                     }
                     else
                     {
-                        gameObject = MonoBehaviourExtensions.InstantiateChild(this, normalPrefab, mMapParent.gameObject);
+                        tileGo = MonoBehaviourExtensions.InstantiateChild(this, normalPrefab, mMapParent.gameObject);
                     }
                     break;
             }
-            if ((bool)gameObject)
+            if ((bool)tileGo)
             {
-                gameObject.transform.position = new Vector3(questAreaNodeData.position.x, 0f, questAreaNodeData.position.y);
-                QuestMapArea questMapArea = gameObject.AddComponent<QuestMapArea>();
+                tileGo.transform.position = new Vector3(questAreaNodeData.position.x, 0f, questAreaNodeData.position.y);
+                QuestMapArea questMapArea = tileGo.AddComponent<QuestMapArea>();
                 if ((bool)questMapArea)
                 {
                     // The area stores its index in the sorted list; taps and the run logic use
                     // this index.
                     questMapArea.Init(i, questAreaNodeData, mItemAnimArea);
                     mQuestMapAreas.Add(questMapArea);
-                    RenderQueue.AddQueue(gameObject, 3);
+                    RenderQueue.AddQueue(tileGo, 3);
                     // The returned tile is the New normal stage when no secret was opened, or the
                     // secret node whose id equals secretOpenId.
                     if (questAreaNodeData.progress == QuestAreaNodeData.Progress.New && (questAreaNodeData.areaType != 100 && secretOpenId <= 0 || secretOpenId == questAreaNodeData.id))
                     {
-                        result = gameObject;
+                        result = tileGo;
                     }
                     if (questAreaNodeData.progress != QuestAreaNodeData.Progress.Close)
                     {
                         GameObject worldUI;
                         if (questAreaNodeData.areaType == 2)
                         {
-                            worldUI = UnityEngine.Object.Instantiate(bossUIPrefab, gameObject.transform.position + m_WorldUIOffset, Quaternion.identity);
+                            worldUI = UnityEngine.Object.Instantiate(bossUIPrefab, tileGo.transform.position + m_WorldUIOffset, Quaternion.identity);
                         }
                         else
                         {
-                            worldUI = UnityEngine.Object.Instantiate(normalUIPrefab, gameObject.transform.position + m_WorldUIOffset, Quaternion.identity);
+                            worldUI = UnityEngine.Object.Instantiate(normalUIPrefab, tileGo.transform.position + m_WorldUIOffset, Quaternion.identity);
                         }
                         // The world UI keeps its world position under the world canvas, then
                         // resets scale so the canvas scale does not change it.
@@ -1080,14 +1080,14 @@ public partial class QuestMapBase : MonoBehaviour
             TapItemObjectModelAbstract.Param param = tapObjs.Find((TapItemObjectModelAbstract.Param p) => p.Id == userTapObjs[i].TapItemObjectId);
             if (param != null && param.WorldId == worldId && (param.TapType != 1 || userTapObjs[i].Status == 3) && tapObjects.ContainsKey(param.ModelId))
             {
-                GameObject gameObject = MonoBehaviourExtensions.InstantiateChild(this, tapObjects[param.ModelId], mMapParent.gameObject);
-                QuestMapTapObj questMapTapObj = gameObject.AddComponent<QuestMapTapObj>();
+                GameObject instanceGo = MonoBehaviourExtensions.InstantiateChild(this, tapObjects[param.ModelId], mMapParent.gameObject);
+                QuestMapTapObj questMapTapObj = instanceGo.AddComponent<QuestMapTapObj>();
                 questMapTapObj.SetData(param, userTapObjs[i], ShowTapUI);
                 if (userTapObjs[i].Status == 3)
                 {
-                    gameObject = MonoBehaviourExtensions.InstantiateChild(this, m_TapObjEffectPrefab, mMapParent.gameObject);
-                    gameObject.transform.position = questMapTapObj.transform.position;
-                    questMapTapObj.SetEffect(gameObject);
+                    instanceGo = MonoBehaviourExtensions.InstantiateChild(this, m_TapObjEffectPrefab, mMapParent.gameObject);
+                    instanceGo.transform.position = questMapTapObj.transform.position;
+                    questMapTapObj.SetEffect(instanceGo);
                 }
             }
         }
@@ -1121,22 +1121,22 @@ public partial class QuestMapBase : MonoBehaviour
     /// </summary>
     private void ShowTapOpenParticle(GameObject parent)
     {
-        GameObject gameObject = MonoBehaviourExtensions.InstantiateChild(this, m_TapOpenEffect, parent);
-        gameObject.SetActive(value: true);
-        gameObject.transform.localPosition = Vector3.zero;
-        Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>();
+        GameObject effectGo = MonoBehaviourExtensions.InstantiateChild(this, m_TapOpenEffect, parent);
+        effectGo.SetActive(value: true);
+        effectGo.transform.localPosition = Vector3.zero;
+        Renderer[] renderers = effectGo.GetComponentsInChildren<Renderer>();
         for (int i = 0; i < renderers.Length; i++)
         {
             // Queue 4001 draws the burst above tap objects (4000).
             renderers[i].material.renderQueue = 4001;
         }
         float duration = 0f;
-        ParticleSystem[] particles = gameObject.GetComponentsInChildren<ParticleSystem>();
+        ParticleSystem[] particles = effectGo.GetComponentsInChildren<ParticleSystem>();
         for (int j = 0; j < particles.Length; j++)
         {
             duration = Mathf.Max(duration, particles[j].duration);
         }
-        UnityEngine.Object.Destroy(gameObject, duration);
+        UnityEngine.Object.Destroy(effectGo, duration);
         Singleton<SoundUtil>.I.CallSE(110);
     }
 
@@ -1208,13 +1208,13 @@ public partial class QuestMapBase : MonoBehaviour
     private void CreateTapUI(Vector3 pos, int type, int id, int num)
     {
         // New popups go under the template's own parent, so the template must have one.
-        GameObject gameObject = MonoBehaviourExtensions.InstantiateChild(this, m_TapUIPrefab, m_TapUIPrefab.transform.parent.gameObject);
-        gameObject.SetActive(value: true);
-        gameObject.transform.position = pos + new Vector3(0f, 1f, 0f);
-        gameObject.GetComponent<QuestMapUIBillboard>().SetLook(mMapCamera.transform, 0f);
-        QuestMapTapObjUI component = gameObject.GetComponent<QuestMapTapObjUI>();
-        component.SetItem(type, id, num);
-        component.Move();
+        GameObject popupGo = MonoBehaviourExtensions.InstantiateChild(this, m_TapUIPrefab, m_TapUIPrefab.transform.parent.gameObject);
+        popupGo.SetActive(value: true);
+        popupGo.transform.position = pos + new Vector3(0f, 1f, 0f);
+        popupGo.GetComponent<QuestMapUIBillboard>().SetLook(mMapCamera.transform, 0f);
+        QuestMapTapObjUI tapObjUI = popupGo.GetComponent<QuestMapTapObjUI>();
+        tapObjUI.SetItem(type, id, num);
+        tapObjUI.Move();
     }
 
     /// <summary>

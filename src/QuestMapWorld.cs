@@ -864,12 +864,12 @@ public class QuestMapWorld : MonoBehaviour
 			string path = ResourceInfo.QuestMap.CreateEmblem(node.teamId).path;
 			
 			string fileName = Path.GetFileName(path);
-			Singleton<AssetBundleManager>.I.LoadAsset(path, fileName, (obj) =>
+			Singleton<AssetBundleManager>.I.LoadAsset(path, fileName, (loaded) =>
 			{
 				// The emblem loads asynchronously; the holder or this map may already be gone by
 				// then.
 				if(this == null || go == null) return;
-				GameObject emblem = this.InstantiateChild((GameObject)obj, go);
+				GameObject emblem = this.InstantiateChild((GameObject)loaded, go);
 				if(emblem){
 					Shader shader = emblem.GetComponent<MeshRenderer>().material.shader;
 					emblem.GetComponent<MeshRenderer>().material.shader = Shader.Find(shader.name);	

@@ -348,18 +348,18 @@ public class StadiumModelManager : MonoBehaviour
 	/// </summary>
 	private void CreateBgMiddle(Action<GameObject> onComplete)
 	{
-		GameObject gameObject = backgroundMiddleBase;
-		if (gameObject != null)
+		GameObject bgMiddleSrcGo = backgroundMiddleBase;
+		if (bgMiddleSrcGo != null)
 		{
-			GameObject mdlBgMGo = UnityEngine.Object.Instantiate(gameObject);
+			GameObject mdlBgMGo = UnityEngine.Object.Instantiate(bgMiddleSrcGo);
 			mdlBgMGo.name = "BGMiddle_";
-			Texture2D texture2D = mdlBgMGo.GetComponent<Renderer>().material.mainTexture as Texture2D;
+			Texture2D baseTex = mdlBgMGo.GetComponent<Renderer>().material.mainTexture as Texture2D;
 			Texture2D texture2D2 = backgroundMiddleLarge0;
 			Texture2D texture2D3 = backgroundMiddleLarge1;
 			Texture2D texture2D4 = backgroundMiddleSmall0;
 			Texture2D texture2D5 = backgroundMiddleSmall1;
 			TexturePacker texturePacker = new TexturePacker();
-			MakeBillboard(texturePacker, texture2D, texture2D2, texture2D3, texture2D4, texture2D5);
+			MakeBillboard(texturePacker, baseTex, texture2D2, texture2D3, texture2D4, texture2D5);
 			Transform transform = mdlBgMGo.transform;
 			Renderer rndr = transform.GetComponent<Renderer>();
 			if (mBgMiddleTex != null)
@@ -465,7 +465,7 @@ public class StadiumModelManager : MonoBehaviour
 			}
 			if (matchStadiumType.UseAwaySupporterTexture)
 			{
-				Soccer.Common.BundleInfoModel.Param info2 = Soccer.Common.AssetBundleManager.Stadium.SuppoterSet(matchStadium.AwaySupporterTextureId);
+				Soccer.Common.BundleInfoModel.Param info = Soccer.Common.AssetBundleManager.Stadium.SuppoterSet(matchStadium.AwaySupporterTextureId);
 			}
 		}
 		if (mTexSupSet != null)
@@ -625,16 +625,16 @@ public class StadiumModelManager : MonoBehaviour
 	}
 	private void ResetShader(GameObject ownerGo, string tarTransName, string tarShader)
 	{
-		Transform transform = null;
-		transform = ((!ownerGo.name.Equals(tarTransName, StringComparison.OrdinalIgnoreCase)) ? TransformTool.GetTargetTransformEquals(ownerGo.transform, tarTransName, true, false) : ownerGo.transform);
-		if (!(transform != null))
+		Transform target = null;
+		target = ((!ownerGo.name.Equals(tarTransName, StringComparison.OrdinalIgnoreCase)) ? TransformTool.GetTargetTransformEquals(ownerGo.transform, tarTransName, true, false) : ownerGo.transform);
+		if (!(target != null))
 		{
 			return;
 		}
-		Renderer component = transform.GetComponent<Renderer>();
-		if (component != null)
+		Renderer targetRenderer = target.GetComponent<Renderer>();
+		if (targetRenderer != null)
 		{
-			Material sharedMaterial = component.sharedMaterial;
+			Material sharedMaterial = targetRenderer.sharedMaterial;
 			sharedMaterial.shader = Shader.Find(tarShader);
 		}
 	}

@@ -46,12 +46,12 @@ public class TeamChrCard : MonoBehaviour {
 		
 		// Child that shows the card's reverse side; it is given layer 10 and placed just in front
 		// at world z -0.001.
-		GameObject obj = new GameObject();
-		obj.transform.SetParent(_transform);
-		obj.transform.localScale = Vector3.one;
-		obj.transform.position = new Vector3(-1.28f,0f,-0.001f);
-		TransformTool.SetLayerNo(obj.transform, 10);
-		mReverseCard = obj;
+		GameObject reverseCardGo = new GameObject();
+		reverseCardGo.transform.SetParent(_transform);
+		reverseCardGo.transform.localScale = Vector3.one;
+		reverseCardGo.transform.position = new Vector3(-1.28f,0f,-0.001f);
+		TransformTool.SetLayerNo(reverseCardGo.transform, 10);
+		mReverseCard = reverseCardGo;
 	}
 	
 	DG.Tweening.Sequence mTweenSequence;

@@ -117,19 +117,19 @@ public class Tex2DCache : Singleton<Tex2DCache>
 			(BundlePointers ptrs)=>{
 				BundleInfoModel.Param bundleInfo = Singleton<AssetBundleManager>.I.GetBundleInfo( path );
 				Object[] objs = ptrs.results[ bundleInfo.Path ].LoadAll();
-				Texture2D obj = ( Texture2D )objs[ 0 ];
+				Texture2D loadedTex = ( Texture2D )objs[ 0 ];
 		
-				if( obj != null )
+				if( loadedTex != null )
 				{
 					// Checked again because the path may have been cached while the load was
 					// running.
 					if( !mDicCache.ContainsKey( path ) )
 					{
-						mDicCache.Add( path, obj );
+						mDicCache.Add( path, loadedTex );
 					}
 				}
 
-				onResult( obj );
+				onResult( loadedTex );
 			}
 		);
 	}

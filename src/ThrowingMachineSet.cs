@@ -268,8 +268,8 @@ public class ThrowingMachineSet : MonoBehaviour
 
 	int GetThrowingMachine(int dir_idx)
 	{
-		ThrowingMachine[] array = mMachines[dir_idx];
-		int idx = Random.Range(0, array.Length);
+		ThrowingMachine[] machines = mMachines[dir_idx];
+		int idx = Random.Range(0, machines.Length);
 		return idx;
 	}
 

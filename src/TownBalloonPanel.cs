@@ -227,18 +227,18 @@ public class TownBalloonPanel : MonoBehaviour
             mBlnPanelGo = TransformTool.GetTargetTransformEquals(mSpUIGo.transform, "BalloonPanel").gameObject;
             mCoinPanelGo = TransformTool.GetTargetTransformEquals(mSpUIGo.transform, "BalloonCoinPanel").gameObject;
         }
-        GameObject obj = null;
+        GameObject panelSrcGo = null;
         switch (type)
         {
             case Type.BALLOON:
-                obj = mBlnPanelGo;
+                panelSrcGo = mBlnPanelGo;
                 break;
             case Type.COIN:
-                obj = mCoinPanelGo;
+                panelSrcGo = mCoinPanelGo;
                 break;
         }
 
-        GameObject cloneGo = Instantiate(obj);
+        GameObject cloneGo = Instantiate(panelSrcGo);
         // Clones go on layer 28.
         cloneGo.layer = 28;
 

@@ -13,9 +13,9 @@ public class TownCupIcon : Singleton<TownCupIcon>
 	public void LoadCup(int iconId)
 	{
 		string path = AssetBundleManager.Trophy.Modle(iconId);
-		Singleton<AssetBundleManager>.I.LoadAsset(path, Path.GetFileName(path), obj =>
+		Singleton<AssetBundleManager>.I.LoadAsset(path, Path.GetFileName(path), loaded =>
 		{
-			if (this == null || obj == null)
+			if (this == null || loaded == null)
 			{
 				return;
 			}
@@ -23,7 +23,7 @@ public class TownCupIcon : Singleton<TownCupIcon>
 			{
 				Destroy(mCupGo);
 			}
-			mCupGo = this.InstantiateChild((GameObject)obj, gameObject);
+			mCupGo = this.InstantiateChild((GameObject)loaded, gameObject);
 			foreach (Renderer renderer in mCupGo.GetComponentsInChildren<Renderer>())
 			{
 				renderer.material.shader = Shader.Find(renderer.material.shader.name);

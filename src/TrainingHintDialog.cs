@@ -464,7 +464,7 @@ public class TrainingHintDialog : UI_DialogAbstract
             Singleton<AssetBundleManager>.I.LoadAsset(
                 "UI/Dialog/Adv/ChrModel/advmodelchr_trainer",
                 "advmodelchr_trainer",
-                (obj) =>
+                (loaded) =>
                 {
                     // The load finishes asynchronously, so the root may already be destroyed by
                     // then; in that case nothing is built.
@@ -473,7 +473,7 @@ public class TrainingHintDialog : UI_DialogAbstract
                         return;
                     }
 
-                    var newActor = GameObject.Instantiate(obj) as GameObject;
+                    var newActor = GameObject.Instantiate(loaded) as GameObject;
                     newActor.name = "NaviCaoruObj";
 
                     UI_AdvModel.ResetAssetBundleChrShader(newActor);

@@ -27,7 +27,7 @@ public class UI_BaseballField : MonoBehaviour
 
     public void Init(List<BB_PlaceBase> places)
     {
-        GameObject obj;
+        GameObject placeGo;
         RectTransform rect;
         Color color = Color.white;
         // The prefab is enabled while cloning so the copies start active, then hidden again as a
@@ -35,8 +35,8 @@ public class UI_BaseballField : MonoBehaviour
         placePrefab.SetActive(true);
         for(int i = 0; i < places.Count; i++)
         {
-            obj = MonoBehaviourExtensions.InstantiateChild(this, placePrefab, placeParent);
-            rect = obj.GetComponent<RectTransform>();
+            placeGo = MonoBehaviourExtensions.InstantiateChild(this, placePrefab, placeParent);
+            rect = placeGo.GetComponent<RectTransform>();
             //位置調整
             rect.anchoredPosition = new Vector2(places[i].mPosition.x, places[i].mPosition.z);
             //角度調整
@@ -53,7 +53,7 @@ public class UI_BaseballField : MonoBehaviour
             // スプライトセット
             int index = GetSpriteID(places[i].mType);
             Sprite sp = m_fieldImages[index];
-            Image img = obj.GetComponent<Image>();
+            Image img = placeGo.GetComponent<Image>();
             img.sprite = sp;
             img.type = Image.Type.Sliced;
             // サイズ変更

@@ -235,7 +235,7 @@ public class UI_DeckDisplayTransfer : MonoBehaviour {
 		
 		// Only the first left element gets the completion callback, so the guard is released once,
 		// when that tween ends.
-		bool flag = false;
+		bool isCallbackSet = false;
 
 		foreach(RectTransform rt in m_move_left)
 		{
@@ -247,7 +247,7 @@ public class UI_DeckDisplayTransfer : MonoBehaviour {
 				button.enabled = false;
 			}
 
-			if(flag)
+			if(isCallbackSet)
 			{
 				// Offsets are taken from the current position, not the stored one, so calling this
 				// twice pushes elements a further 426 or 568 units out.
@@ -260,7 +260,7 @@ public class UI_DeckDisplayTransfer : MonoBehaviour {
 				rt.DOAnchorPos( new Vector2(rt.anchoredPosition.x - 426f, rt.anchoredPosition.y), m_transfer_time, false).SetEase(m_out_ease).OnComplete(()=>{
 					if(m_input_guard != null) m_input_guard.enabled = false;
 				});
-				flag = true;
+				isCallbackSet = true;
 			}
 		}
 		foreach(RectTransform rt in m_move_right)

@@ -103,7 +103,7 @@ public class UI_ItemBanner : MonoBehaviour{
 				return ;
 			}
 
-			int num = banners.Count ;
+			int bannerCount = banners.Count ;
 			changeTimeRest -- ;
 			bannerIndexPrev = bannerIndex ;
 			if (changeTimeRest <= 0) {
@@ -111,7 +111,7 @@ public class UI_ItemBanner : MonoBehaviour{
 				changeTimeRest = 5 ;
 				bannerIndex ++;
 				// Max keeps the -1 start at 0, and the modulo wraps when the list has shrunk.
-				bannerIndex =  Mathf.Max(0, bannerIndex)  %  num ;
+				bannerIndex =  Mathf.Max(0, bannerIndex)  %  bannerCount ;
 
 				ShowBanner(banners[bannerIndex], realTime) ;
 			}

@@ -61,11 +61,11 @@ public class UI_Result_SuperVisior : MonoBehaviour
       SupervisionOrderModel.Param param = datas.Find(p => p.Id == id);
       if (param != null)
       {
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.nodePreafab);
-        gameObject.SetActive(true);
-        this.nodeParent.SetChild(gameObject, false);
-        gameObject.transform.localScale = Vector3.one;
-        gameObject.GetComponent<UI_Result_SuperVisiorNode>().SetData(param.Name);
+        GameObject node = UnityEngine.Object.Instantiate<GameObject>(this.nodePreafab);
+        node.SetActive(true);
+        this.nodeParent.SetChild(node, false);
+        node.transform.localScale = Vector3.one;
+        node.GetComponent<UI_Result_SuperVisiorNode>().SetData(param.Name);
       }
     }
     // The scroll rect is optional; panels without one skip the scroll reset.
@@ -77,11 +77,11 @@ public class UI_Result_SuperVisior : MonoBehaviour
   {
     for (int index = 0; index < datas.Count; ++index)
     {
-      GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.nodePreafab);
-      gameObject.SetActive(true);
-      this.nodeParent.SetChild(gameObject, false);
-      gameObject.transform.localScale = Vector3.one;
-      gameObject.GetComponent<UI_Result_SuperVisiorNode>().SetData(datas[index].Name);
+      GameObject node = UnityEngine.Object.Instantiate<GameObject>(this.nodePreafab);
+      node.SetActive(true);
+      this.nodeParent.SetChild(node, false);
+      node.transform.localScale = Vector3.one;
+      node.GetComponent<UI_Result_SuperVisiorNode>().SetData(datas[index].Name);
     }
     if (this.mScroll != null)
       this.ResetPos();

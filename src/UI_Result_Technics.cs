@@ -58,11 +58,11 @@ public class UI_Result_Technics : MonoBehaviour
       {
         // The stripe follows the position in ids, not the count of rows shown, so a skipped id can
         // leave two rows of the same style next to each other.
-        GameObject gameObject = index % 2 != 0 ? UnityEngine.Object.Instantiate<GameObject>(this.nodePreafabOdd) : UnityEngine.Object.Instantiate<GameObject>(this.nodePreafabEven);
-        gameObject.SetActive(true);
-        this.nodeParent.SetChild(gameObject, false);
-        gameObject.transform.localScale = Vector3.one;
-        gameObject.GetComponent<UI_Result_TechnicNode>().SetData(clearEvaluationData.title, clearEvaluationData.point);
+        GameObject node = index % 2 != 0 ? UnityEngine.Object.Instantiate<GameObject>(this.nodePreafabOdd) : UnityEngine.Object.Instantiate<GameObject>(this.nodePreafabEven);
+        node.SetActive(true);
+        this.nodeParent.SetChild(node, false);
+        node.transform.localScale = Vector3.one;
+        node.GetComponent<UI_Result_TechnicNode>().SetData(clearEvaluationData.title, clearEvaluationData.point);
       }
     }
   }

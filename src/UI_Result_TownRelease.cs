@@ -52,12 +52,12 @@ public class UI_Result_TownRelease : MonoBehaviour
   {
     foreach (FacilityOpenData current in datas)
     {
-      GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.nodePreafab);
-      gameObject.SetActive(true);
-      this.nodeParent.SetChild(gameObject, false);
-      gameObject.transform.localScale = Vector3.one;
+      GameObject node = UnityEngine.Object.Instantiate<GameObject>(this.nodePreafab);
+      node.SetActive(true);
+      this.nodeParent.SetChild(node, false);
+      node.transform.localScale = Vector3.one;
       // The icon path comes from the facility id; the false flag is passed as is.
-      gameObject.GetComponent<UI_Result_TownReleaseNode>().SetData(Soccer.Common.AssetBundleManager.Icon.Town.BuildingIcon(current.facilityId, false), current.message);
+      node.GetComponent<UI_Result_TownReleaseNode>().SetData(Soccer.Common.AssetBundleManager.Icon.Town.BuildingIcon(current.facilityId, false), current.message);
     }
     if (this.mScroll != null)
       this.ResetPos();
@@ -67,11 +67,11 @@ public class UI_Result_TownRelease : MonoBehaviour
   {
     foreach (TownBuildableLevelUpModel.Param current in datas)
     {
-      GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.nodePreafab);
-      gameObject.SetActive(true);
-      this.nodeParent.SetChild(gameObject, false);
-      gameObject.transform.localScale = Vector3.one;
-      gameObject.GetComponent<UI_Result_TownReleaseNode>().SetData(Soccer.Common.AssetBundleManager.Icon.Town.BuildingIcon(current.BuildingId, false), current.Text);
+      GameObject node = UnityEngine.Object.Instantiate<GameObject>(this.nodePreafab);
+      node.SetActive(true);
+      this.nodeParent.SetChild(node, false);
+      node.transform.localScale = Vector3.one;
+      node.GetComponent<UI_Result_TownReleaseNode>().SetData(Soccer.Common.AssetBundleManager.Icon.Town.BuildingIcon(current.BuildingId, false), current.Text);
     }
     if (this.mScroll != null)
       this.ResetPos();

@@ -35,22 +35,22 @@ public class UI_TrophyRender : MonoBehaviour
 	public void SetTrophy(int trophyImageID)
 	{
 		string path = AssetBundleManager.Trophy.Modle(trophyImageID);
-		Singleton<AssetBundleManager>.I.LoadAsset(path, Path.GetFileName(path), delegate(UnityEngine.Object obj)
+		Singleton<AssetBundleManager>.I.LoadAsset(path, Path.GetFileName(path), delegate(UnityEngine.Object loaded)
 		{
 			// The load is asynchronous. The component may already be destroyed when it finishes,
 			// so the callback checks for that first.
 			if (this != null)
 			{
-				GameObject gameObject = this.InstantiateChild((GameObject)obj, this.m_TrophyParent);
+				GameObject trophyGo = this.InstantiateChild((GameObject)loaded, this.m_TrophyParent);
 				// Model and children go on the "Any1" layer, which the preview camera presumably
 				// renders. In SetTrophy only direct children are relabelled, not deeper ones.
-				gameObject.layer = LayerMask.NameToLayer("Any1");
-				foreach (Transform transform in gameObject.transform)
+				trophyGo.layer = LayerMask.NameToLayer("Any1");
+				foreach (Transform child in trophyGo.transform)
 				{
-					transform.gameObject.layer = LayerMask.NameToLayer("Any1");
+					child.gameObject.layer = LayerMask.NameToLayer("Any1");
 				}
-				Renderer[] componentsInChildren = gameObject.GetComponentsInChildren<Renderer>();
-				foreach (Renderer renderer in componentsInChildren)
+				Renderer[] renderers = trophyGo.GetComponentsInChildren<Renderer>();
+				foreach (Renderer renderer in renderers)
 				{
 					// Shaders are reassigned by name to the runtime's own shader of that name, in
 					// place of the one deserialized from the bundle.
@@ -80,18 +80,18 @@ public class UI_TrophyRender : MonoBehaviour
 				// makes no duplicate.
 				if (!this.objDict.ContainsKey(infos[j].Path))
 				{
-					GameObject gameObject = this.InstantiateChild(ptrs.results[infos[j].Path].LoadOne<GameObject>(), this.m_TrophyParent);
-					foreach (Transform transform in gameObject.GetComponentsInChildren<Transform>(true))
+					GameObject trophyGo = this.InstantiateChild(ptrs.results[infos[j].Path].LoadOne<GameObject>(), this.m_TrophyParent);
+					foreach (Transform child in trophyGo.GetComponentsInChildren<Transform>(true))
 					{
-						transform.gameObject.layer = LayerMask.NameToLayer("Any1");
+						child.gameObject.layer = LayerMask.NameToLayer("Any1");
 					}
-					Renderer[] componentsInChildren = gameObject.GetComponentsInChildren<Renderer>();
-					foreach (Renderer renderer in componentsInChildren)
+					Renderer[] renderers = trophyGo.GetComponentsInChildren<Renderer>();
+					foreach (Renderer renderer in renderers)
 					{
 						renderer.material.shader = Shader.Find(renderer.material.shader.name);
 					}
 					this.pathList.Add(infos[j].Path);
-					this.objDict.Add(infos[j].Path, gameObject);
+					this.objDict.Add(infos[j].Path, trophyGo);
 				}
 			}
 		}, false);

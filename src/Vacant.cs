@@ -49,11 +49,11 @@ public class Vacant {
 		// World corner of pos on the negative side, per ToWorldPosXZ's default adjustment.
 		Vector3 worldPos = Grid.ToWorldPosXZ(this.pos);
 
-		GameObject obj = new GameObject("VacantBar");
-		MeshRenderer render = obj.AddComponent<MeshRenderer>();
+		GameObject barGo = new GameObject("VacantBar");
+		MeshRenderer render = barGo.AddComponent<MeshRenderer>();
 		render.material = new Material(Shader.Find("Diffuse"));
 		render.material.color = Color.black;
-		MeshFilter filter = obj.AddComponent<MeshFilter>();
+		MeshFilter filter = barGo.AddComponent<MeshFilter>();
 		filter.mesh = new Mesh();
 
 		Mesh mesh = filter.sharedMesh;
@@ -78,6 +78,6 @@ public class Vacant {
 		mesh.RecalculateBounds();	// 境界範囲の計算
 		mesh.Optimize();			// 余分なバッファを削る
 
-		obj.transform.SetParent(dbgParent.transform);
+		barGo.transform.SetParent(dbgParent.transform);
 	}
 }
