@@ -132,24 +132,20 @@ public class OSPWrapper : Singleton<OSPWrapper>
     public OSPSourceWrapper PlaySound(Transform target, string key, float delay = 0, bool loop = false)
     {
         SoundKey sk = (SoundKey)System.Enum.Parse(typeof(SoundKey), key);
-        OSPSourceWrapper s = this.PlaySound_impl(target, sk, delay, loop);
-        return s;
+        return this.PlaySound_impl(target, sk, delay, loop);
     }
     public OSPSourceWrapper PlaySound(Vector3 targetPosition, string key, float delay = 0, bool loop = false)
     {
         SoundKey sk = (SoundKey)System.Enum.Parse(typeof(SoundKey), key);
-        OSPSourceWrapper s = this.PlaySound_impl(targetPosition, sk, delay, loop);
-        return s;
+        return this.PlaySound_impl(targetPosition, sk, delay, loop);
     }
     public OSPSourceWrapper PlaySound(Transform target, SoundKey key, float delay = 0, bool loop = false)
     {
-        var s = this.PlaySound_impl(target, key, delay, loop);
-        return s;
+        return this.PlaySound_impl(target, key, delay, loop);
     }
     public OSPSourceWrapper PlaySound(Vector3 targetPosition, SoundKey key, float delay = 0, bool loop = false)
     {
-        var s = this.PlaySound_impl(targetPosition, key, delay, loop);
-        return s;
+        return this.PlaySound_impl(targetPosition, key, delay, loop);
     }
 
     /// <summary>
@@ -542,8 +538,7 @@ public class OSPWrapper : Singleton<OSPWrapper>
         Vector3 J_Offset = Vector3.zero;
         Vector3 size = Vector3.zero;
 
-        Vector3 temp = J_Offset + size * 50f;
-        return temp;
+        return J_Offset + size * 50f;
     }
     #endregion
 

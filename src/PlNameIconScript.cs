@@ -485,8 +485,7 @@ public class PlNameIconScript : MonoBehaviour
 
 	private float IconZoomRate(float maxSize, float minSize, float zoomRate)
 	{
-		float resRate = (maxSize - minSize) * zoomRate + minSize;
-		return resRate;
+		return (maxSize - minSize) * zoomRate + minSize;
 	}
 
 	private void InitPassive()
@@ -1060,8 +1059,7 @@ public class PlNameIconScript : MonoBehaviour
 				}
 			}
 
-			bool flag = (MissTimer > 0f) ? true : false;
-			MissKickGo.SetActive(flag);
+			MissKickGo.SetActive((MissTimer > 0f) ? true : false);
 
 			if (AlphaLv != AlphaLvOld)
 			{

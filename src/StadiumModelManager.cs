@@ -289,8 +289,7 @@ public class StadiumModelManager : MonoBehaviour
 		List<ClothSphereColliderPair> sphereColliderPairs = new List<ClothSphereColliderPair>();
 		// All goal nets share one list holding a single sphere collider, so each Cloth collides
 		// with that same sphere.
-		ClothSphereColliderPair item = new ClothSphereColliderPair(netSphere);
-		sphereColliderPairs.Add(item);
+		sphereColliderPairs.Add(new ClothSphereColliderPair(netSphere));
 		int i = 0;
 		for (int count = mListGoal.Count; i < count; i++)
 		{
@@ -354,14 +353,9 @@ public class StadiumModelManager : MonoBehaviour
 			GameObject mdlBgMGo = UnityEngine.Object.Instantiate(bgMiddleSrcGo);
 			mdlBgMGo.name = "BGMiddle_";
 			Texture2D baseTex = mdlBgMGo.GetComponent<Renderer>().material.mainTexture as Texture2D;
-			Texture2D texture2D2 = backgroundMiddleLarge0;
-			Texture2D texture2D3 = backgroundMiddleLarge1;
-			Texture2D texture2D4 = backgroundMiddleSmall0;
-			Texture2D texture2D5 = backgroundMiddleSmall1;
 			TexturePacker texturePacker = new TexturePacker();
-			MakeBillboard(texturePacker, baseTex, texture2D2, texture2D3, texture2D4, texture2D5);
-			Transform transform = mdlBgMGo.transform;
-			Renderer rndr = transform.GetComponent<Renderer>();
+			MakeBillboard(texturePacker, baseTex, backgroundMiddleLarge0, backgroundMiddleLarge1, backgroundMiddleSmall0, backgroundMiddleSmall1);
+			Renderer rndr = mdlBgMGo.transform.GetComponent<Renderer>();
 			if (mBgMiddleTex != null)
 			{
 				RenderTexture.ReleaseTemporary(mBgMiddleTex);
@@ -411,8 +405,7 @@ public class StadiumModelManager : MonoBehaviour
 	}
 	private GameObject CreateGoal(int buildTeamNo, bool modelOnly = false)
 	{
-		GameObject gameObject = goalModel;
-		GameObject goal = UnityEngine.Object.Instantiate(gameObject);
+		GameObject goal = UnityEngine.Object.Instantiate(goalModel);
 		// Adds GoalScript only when the prefab lacks one, so it is never added twice.
 		if (goal.GetComponentInChildren<GoalScript>() == null)
 		{
@@ -574,9 +567,7 @@ public class StadiumModelManager : MonoBehaviour
 		Action loadStadiumModelAction = delegate
 		{
 			GameObject stadiumGo = UnityEngine.Object.Instantiate(modelSrcGo);
-			Renderer[] componentsInChildren = stadiumGo.transform.GetComponentsInChildren<Renderer>();
-			Renderer[] array = componentsInChildren;
-			foreach (Renderer renderer in array)
+			foreach (Renderer renderer in stadiumGo.transform.GetComponentsInChildren<Renderer>())
 			{
 				renderer.shadowCastingMode = ShadowCastingMode.Off;
 				renderer.receiveShadows = false;
@@ -634,8 +625,7 @@ public class StadiumModelManager : MonoBehaviour
 		Renderer targetRenderer = target.GetComponent<Renderer>();
 		if (targetRenderer != null)
 		{
-			Material sharedMaterial = targetRenderer.sharedMaterial;
-			sharedMaterial.shader = Shader.Find(tarShader);
+			targetRenderer.sharedMaterial.shader = Shader.Find(tarShader);
 		}
 	}
 	private void SetupAnimation(GameObject go)
