@@ -4310,8 +4310,8 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 	//2017_1007
 	public void ToAllPl_InGameOff()
 	{
-		for( int tm=0; tm<2; ++tm ) {
-			for( int pl=0; pl<11; ++pl ) {
+		for( int tm=0; tm<TEAM_NUM; ++tm ) {
+			for( int pl=0; pl<TEAM_PLAYER_NUM; ++pl ) {
 				PlayerScript pScr = PlayerScrs[tm,pl];
 				if( pScr != null ) {
 					for( int i=0; i<5; ++i ) {
@@ -4327,8 +4327,8 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 	//2017_1007
 	public void ToAllPl_InGameOn()
 	{
-		for( int tm=0; tm<2; ++tm ) {
-			for( int pl=0; pl<11; ++pl ) {
+		for( int tm=0; tm<TEAM_NUM; ++tm ) {
+			for( int pl=0; pl<TEAM_PLAYER_NUM; ++pl ) {
 				PlayerScript pScr = PlayerScrs[tm,pl];
 				if( pScr != null ) {
 					pScr.InGameOn();
@@ -4355,8 +4355,8 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 	//2017_1007
 	public void ToAllPl_AIAndPhaseReset()
 	{
-		for( int tm=0; tm<2; ++tm ) {
-			for( int pl=0; pl<11; ++pl ) {
+		for( int tm=0; tm<TEAM_NUM; ++tm ) {
+			for( int pl=0; pl<TEAM_PLAYER_NUM; ++pl ) {
 				PlayerScript pScr = PlayerScrs[tm,pl];
 				if( pScr != null ) {
 					pScr.AICommanderEnd();
@@ -4369,8 +4369,8 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 	//2017_0816
 	public void ToAllPl_AIOff()
 	{
-		for( int tm=0; tm<2; ++tm ) {
-			for( int pl=0; pl<11; ++pl ) {
+		for( int tm=0; tm<TEAM_NUM; ++tm ) {
+			for( int pl=0; pl<TEAM_PLAYER_NUM; ++pl ) {
 				PlayerScript pScr = PlayerScrs[tm,pl];
 				if( pScr != null ) {
 					pScr.AIOff_On();
@@ -4382,8 +4382,8 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 	//2017_0816
 	public void ToAllPl_AIOff_CtrlTr()
 	{
-		for( int tm=0; tm<2; ++tm ) {
-			for( int pl=0; pl<11; ++pl ) {
+		for( int tm=0; tm<TEAM_NUM; ++tm ) {
+			for( int pl=0; pl<TEAM_PLAYER_NUM; ++pl ) {
 				PlayerScript pScr = PlayerScrs[tm,pl];
 				if( pScr != null ) {
 					pScr.AIOff_CtrlTr_On();
@@ -4395,8 +4395,8 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 	//2017_0816
 	public void ToAllPl_AIOff_Off()
 	{
-		for( int tm=0; tm<2; ++tm ) {
-			for( int pl=0; pl<11; ++pl ) {
+		for( int tm=0; tm<TEAM_NUM; ++tm ) {
+			for( int pl=0; pl<TEAM_PLAYER_NUM; ++pl ) {
 				PlayerScript pScr = PlayerScrs[tm,pl];
 				if( pScr != null ) {
 					pScr.AIOff_Off();
@@ -4541,8 +4541,8 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 	//全員
 	public void ToAllPl_SetKickDisable( bool flag )
 	{
-		for( int tmNo=0; tmNo<2; ++tmNo ) {
-			for( int plNo=0; plNo<11; ++plNo ) {
+		for( int tmNo=0; tmNo<TEAM_NUM; ++tmNo ) {
+			for( int plNo=0; plNo<TEAM_PLAYER_NUM; ++plNo ) {
 				ToPl_SetKickDisable( tmNo, plNo, flag );
 			}
 		}
@@ -5158,7 +5158,7 @@ public class PlayerManagerScript : Singleton<PlayerManagerScript> {
 	public void UpdateAutoSkillInfo()
 	{
 		//自動キックスキル
-		for( int team=0; team<2; ++team ) {
+		for( int team=0; team<TEAM_NUM; ++team ) {
 			// Teams that only disable auto skills while the ball is held are skipped when nobody
 			// holds it.
 			if( teamAutoActionSkillDisableBallKeep[team] && !IsBallKeepPlayer() ) {

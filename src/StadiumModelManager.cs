@@ -330,9 +330,9 @@ public class StadiumModelManager : MonoBehaviour
 					{
 						boardRenderer.material.mainTexture = tex;
 						stdMdlGo.SetChild(mPresentBoardGo, false);
-						// The board sits 7 units past the half pitch length on the positive Z
-						// side, where goal 1 stands; PRESENT_BOARD_OFFSET holds the same 7.
-						mPresentBoardGo.transform.position = new Vector3(0f, 0f, FieldScript.PTC_HEIGHT_H + 7f);
+						// The board sits PRESENT_BOARD_OFFSET (7) units past the half pitch length
+						// on the positive Z side, where goal 1 stands.
+						mPresentBoardGo.transform.position = new Vector3(0f, 0f, FieldScript.PTC_HEIGHT_H + PRESENT_BOARD_OFFSET);
 						// A 180 degree turn on Y makes the board face back toward the pitch.
 						mPresentBoardGo.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 						MaterialBinder.ResetShader2(mPresentBoardGo, "Unlit/Texture");
