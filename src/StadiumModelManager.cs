@@ -303,13 +303,13 @@ public class StadiumModelManager : MonoBehaviour
 	}
 	private void ChangeBgLong(GameObject stdMdlGo)
 	{
-		Texture2D texture2D = backgroundLarge;
-		if (!(texture2D == null))
+		Texture2D bgLongTex = backgroundLarge;
+		if (!(bgLongTex == null))
 		{
 			Transform targetTransformEquals = TransformTool.GetTargetTransformEquals(stdMdlGo.transform, "BGLongPoly", true, false);
 			if (targetTransformEquals != null)
 			{
-				targetTransformEquals.gameObject.GetComponent<Renderer>().material.mainTexture = texture2D;
+				targetTransformEquals.gameObject.GetComponent<Renderer>().material.mainTexture = bgLongTex;
 			}
 		}
 	}

@@ -58,11 +58,11 @@ public class UI_RankNumber : MonoBehaviour
 			int digitCount = rank.ToString().Length;
 			for (int place = digitCount; place > 0; place--)
 			{
-				Image component;
+				Image image;
 				if (place != digitCount && place % 3 == 0)
 				{
-					component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
-					component.sprite = CommmaSprite;
+					image = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+					image.sprite = CommmaSprite;
 				}
 				int placeValue = 1;
 				for (int i = 0; i < place - 1; i++)
@@ -72,8 +72,8 @@ public class UI_RankNumber : MonoBehaviour
 				// Pulls out the digit at the current place, for example 1234567 / 1000 % 10 gives
 				// 4.
 				int digit = rank / placeValue % 10;
-				component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
-				component.sprite = NumSprite[digit];
+				image = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+				image.sprite = NumSprite[digit];
 			}
 			this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = UnitSprite;
 		}
@@ -113,11 +113,11 @@ public class UI_RankNumber : MonoBehaviour
 			int digitCount = rank1.ToString().Length;
 			for (int place = digitCount; place > 0; place--)
 			{
-				Image component;
+				Image image;
 				if (place != digitCount && place % 3 == 0)
 				{
-					component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
-					component.sprite = CommmaSprite;
+					image = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+					image.sprite = CommmaSprite;
 				}
 				int placeValue = 1;
 				for (int i = 0; i < place - 1; i++)
@@ -125,8 +125,8 @@ public class UI_RankNumber : MonoBehaviour
 					placeValue *= 10;
 				}
 				int digit = rank1 / placeValue % 10;
-				component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
-				component.sprite = NumSprite[digit];
+				image = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+				image.sprite = NumSprite[digit];
 			}
 		}
 		this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = Hyphen;
@@ -137,11 +137,11 @@ public class UI_RankNumber : MonoBehaviour
 			int digitCount = rank2.ToString().Length;
 			for (int place = digitCount; place > 0; place--)
 			{
-				Image component;
+				Image image;
 				if (place != digitCount && place % 3 == 0)
 				{
-					component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
-					component.sprite = CommmaSprite;
+					image = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+					image.sprite = CommmaSprite;
 				}
 				int placeValue = 1;
 				for (int j = 0; j < place - 1; j++)
@@ -149,8 +149,8 @@ public class UI_RankNumber : MonoBehaviour
 					placeValue *= 10;
 				}
 				int digit = rank2 / placeValue % 10;
-				component = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
-				component.sprite = NumSprite[digit];
+				image = this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>();
+				image.sprite = NumSprite[digit];
 			}
 			this.InstantiateChild(ImageBase, gameObject).GetComponent<Image>().sprite = UnitSprite;
 		}
