@@ -339,8 +339,7 @@ public class PlayByPlayVoiceControlScript : MonoBehaviour {
 		}
 		// Name clips get no remainder slot, so a clip is always chosen. Every name entry is loaded
 		// at 100 percent, so duplicate names share the pick evenly.
-		int pidx = PickupOnePer( ref m_PerList );
-		return pidx;
+		return PickupOnePer( ref m_PerList );
 	}
 
 	// リストに入った％からサイコロを振る

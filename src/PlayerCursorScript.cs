@@ -86,8 +86,7 @@ public class PlayerCursorScript : MonoBehaviour {
 		}
 		// Only the player's yaw is copied, so the cursor stays flat on the ground.
 		float yawAng = this.plScr.plChrDirAngYD;
-		Quaternion quaternion = Quaternion.Euler(new Vector3(0f, yawAng, 0f));
-		this.myTrans.rotation = quaternion;
+		this.myTrans.rotation = Quaternion.Euler(new Vector3(0f, yawAng, 0f));
 	}
 
 	private void dispOff()

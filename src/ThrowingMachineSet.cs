@@ -269,14 +269,12 @@ public class ThrowingMachineSet : MonoBehaviour
 	int GetThrowingMachine(int dir_idx)
 	{
 		ThrowingMachine[] machines = mMachines[dir_idx];
-		int idx = Random.Range(0, machines.Length);
-		return idx;
+		return Random.Range(0, machines.Length);
 	}
 
 	int GetThrowPoint(int dir_idx, int machine_idx)
 	{
 		int length = mThrowPoints[dir_idx][machine_idx].Length;
-		int idx = Random.Range(0, length);
-		return idx;
+		return Random.Range(0, length);
 	}
 }

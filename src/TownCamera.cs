@@ -297,16 +297,14 @@ public class TownCamera : CameraBase {
 	#region screenPos get
 	//	ワールドスペースUIに必要なスクリーン座標取得(主にスペルの発生位置とスペルのスクリーン位置合わせられないの為のやむをえない処理…)
 	public Vector3 GetScreenPos( Vector3 wPos ) {
-		Vector3 tempScreenPos = mCamScr.WorldToScreenPoint( wPos );
-		return tempScreenPos;
+		return mCamScr.WorldToScreenPoint( wPos );
 	}
 	
 	//	SpriteUI用。スクリーンからワールドではなく、スクリーンからUICamのspriteUI空間に直接移動
 	public Vector3 GetSPUIScreenPos( Vector3 wPos ) {
 		Vector3 tempScreenPos = mCamScr.WorldToScreenPoint( wPos );
 		tempScreenPos.z = 1;
-		Vector3 tmpUIPos = mUICamScr.ScreenToWorldPoint(tempScreenPos);
-		return tmpUIPos;
+		return mUICamScr.ScreenToWorldPoint(tempScreenPos);
 	}
 	#endregion
 
@@ -623,8 +621,7 @@ public class TownCamera : CameraBase {
 	#endregion	// フォーカス系処理
 
 	public Grid GetLookAtGrid() {
-		Grid g = Grid.ToGridPosXZ(mLookAtTar);
-		return g;
+		return Grid.ToGridPosXZ(mLookAtTar);
 	}
 
 	public GameObject GetTouchGameObject( Vector2 tchScrPos, LAYERNO layer, bool check2d = false )
@@ -641,8 +638,7 @@ public class TownCamera : CameraBase {
 	}
 
 	public Vector3 GetPosToAt() {
-		Vector3 camToAtDir = (mLookAtNow - transform.position).normalized;
-		return camToAtDir;
+		return (mLookAtNow - transform.position).normalized;
 	}
 
 	public GameObject GetTouchGameObjectInSpUI( Vector2 tchScrPos, LAYERNO layer ) {
