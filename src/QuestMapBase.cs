@@ -750,10 +750,10 @@ public partial class QuestMapBase : MonoBehaviour
         RenderQueue.SetQueue(ballGo, 3010);
         if ((bool)ballGo)
         {
-            Transform targetTransformEquals = TransformTool.GetTargetTransformEquals(attachObject.transform, "ball");
-            if ((bool)targetTransformEquals)
+            Transform ballAttach = TransformTool.GetTargetTransformEquals(attachObject.transform, "ball");
+            if ((bool)ballAttach)
             {
-                ballGo.transform.SetParent(targetTransformEquals);
+                ballGo.transform.SetParent(ballAttach);
             }
         }
     }

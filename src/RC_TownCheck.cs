@@ -329,21 +329,21 @@ public class RC_TownCheck : RC_Check
 	public void LoadAsset2(int iconNo)
 	{
 		string path = AssetBundleManager.Icon.Town.BuildingIcon(iconNo, false);
-		var bio = AssetBundleManager.I.GetBundleInfo(path);
-		if (bio != null)
+		var smallIconBi = AssetBundleManager.I.GetBundleInfo(path);
+		if (smallIconBi != null)
 		{
 			var trans = transform.FindChild("Canvas/image2");
 			trans.GetComponent<Image>().SetAssetBundleSprite(path);
-			ChangeText("text_icon_s", GetAbPath(bio), true);
+			ChangeText("text_icon_s", GetAbPath(smallIconBi), true);
 		}
 		
 		path = AssetBundleManager.Icon.Town.BuildingIcon(iconNo, true);
-		var bio2 = AssetBundleManager.I.GetBundleInfo(path);
-		if (bio2 != null)
+		var largeIconBi = AssetBundleManager.I.GetBundleInfo(path);
+		if (largeIconBi != null)
 		{
 			var trans = transform.FindChild("Canvas/image3");
 			trans.GetComponent<Image>().SetAssetBundleSprite(path);
-			ChangeText("text_icon_l", GetAbPath(bio2), true);
+			ChangeText("text_icon_l", GetAbPath(largeIconBi), true);
 		}
 	}
 	

@@ -306,10 +306,10 @@ public class StadiumModelManager : MonoBehaviour
 		Texture2D bgLongTex = backgroundLarge;
 		if (!(bgLongTex == null))
 		{
-			Transform targetTransformEquals = TransformTool.GetTargetTransformEquals(stdMdlGo.transform, "BGLongPoly", true, false);
-			if (targetTransformEquals != null)
+			Transform bgLongPoly = TransformTool.GetTargetTransformEquals(stdMdlGo.transform, "BGLongPoly", true, false);
+			if (bgLongPoly != null)
 			{
-				targetTransformEquals.gameObject.GetComponent<Renderer>().material.mainTexture = bgLongTex;
+				bgLongPoly.gameObject.GetComponent<Renderer>().material.mainTexture = bgLongTex;
 			}
 		}
 	}
@@ -433,11 +433,11 @@ public class StadiumModelManager : MonoBehaviour
 		// back across the pitch.
 		goal.transform.position = new Vector3(0f, 0f, FieldScript.PTC_HEIGHT_H * ((buildTeamNo == 0) ? (-1) : 1));
 		goal.transform.rotation = Quaternion.Euler(0f, (buildTeamNo == 0) ? 0f : 180f, 0f);
-		Transform targetTransformEq = goal.transform.GetTargetTransformEq("GoalCheckColl", false, false);
-		TransformTool.SetLayerNo(targetTransformEq, 12);
-		if (modelOnly && targetTransformEq != null)
+		Transform goalCheckColl = goal.transform.GetTargetTransformEq("GoalCheckColl", false, false);
+		TransformTool.SetLayerNo(goalCheckColl, 12);
+		if (modelOnly && goalCheckColl != null)
 		{
-			UnityEngine.Object.Destroy(targetTransformEq.gameObject);
+			UnityEngine.Object.Destroy(goalCheckColl.gameObject);
 		}
 		return goal;
 	}
