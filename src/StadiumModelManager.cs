@@ -419,7 +419,7 @@ public class StadiumModelManager : MonoBehaviour
 			if (shootCheckColl != null)
 			{
 				shootCheckColl.name = "ShootCheck1Coll";
-				shootCheckColl.gameObject.layer = 21;
+				shootCheckColl.gameObject.layer = (int)LAYERNO.ShootCheck1;
 			}
 			Transform tapCheckColl = goal.transform.Find("TapCheck0Coll");
 			if (tapCheckColl != null)
@@ -434,7 +434,7 @@ public class StadiumModelManager : MonoBehaviour
 		goal.transform.position = new Vector3(0f, 0f, FieldScript.PTC_HEIGHT_H * ((buildTeamNo == 0) ? (-1) : 1));
 		goal.transform.rotation = Quaternion.Euler(0f, (buildTeamNo == 0) ? 0f : 180f, 0f);
 		Transform goalCheckColl = goal.transform.GetTargetTransformEq("GoalCheckColl", false, false);
-		TransformTool.SetLayerNo(goalCheckColl, 12);
+		TransformTool.SetLayerNo(goalCheckColl, (int)LAYERNO.GoalCheckColl);
 		if (modelOnly && goalCheckColl != null)
 		{
 			UnityEngine.Object.Destroy(goalCheckColl.gameObject);
