@@ -229,7 +229,7 @@ public class supervisionScript : Singleton<supervisionScript>
 								
 								// The computer opponent always acts as team 1. Team 0 instructions
 								// come from outside this loop.
-								SupervisionOrder( orderType[ i ] , true , 1 );
+								SupervisionOrder( orderType[ i ] , true , TEAM1 );
 								
 							}
 							else
@@ -254,7 +254,7 @@ public class supervisionScript : Singleton<supervisionScript>
 							// Every AI apply is paired with exactly one clear of the same type.
 							// Only that pairing lets the clear branch subtract what the apply
 							// branch added.
-							SupervisionOrder( orderType[ i ] , false , 1 );
+							SupervisionOrder( orderType[ i ] , false , TEAM1 );
 						}
 					
 						break;
@@ -274,16 +274,16 @@ public class supervisionScript : Singleton<supervisionScript>
 		// Both teams are cleared for every id, including the unused row 0.
 		for( int i=0 ; i<ORDER_KIND_MAX_NUM ; ++i )
 		{
-			supervisionOrder0[i,0] = false;
-			supervisionOrder0[i,1] = false;
-			supervisionOrder1[i,0] = false;
-			supervisionOrder1[i,1] = false;
-			supervisionOrder2[i,0] = false;
-			supervisionOrder2[i,1] = false;
-			supervisionOrder3[i,0] = false;
-			supervisionOrder3[i,1] = false;
-			supervisionOrder4[i,0] = false;
-			supervisionOrder4[i,1] = false;
+			supervisionOrder0[i,TEAM0] = false;
+			supervisionOrder0[i,TEAM1] = false;
+			supervisionOrder1[i,TEAM0] = false;
+			supervisionOrder1[i,TEAM1] = false;
+			supervisionOrder2[i,TEAM0] = false;
+			supervisionOrder2[i,TEAM1] = false;
+			supervisionOrder3[i,TEAM0] = false;
+			supervisionOrder3[i,TEAM1] = false;
+			supervisionOrder4[i,TEAM0] = false;
+			supervisionOrder4[i,TEAM1] = false;
 		}
 
 		for( int i=0 ; i<ORDER_MAX_NUM ; ++i )
