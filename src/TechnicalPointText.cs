@@ -93,8 +93,8 @@ public class TechnicalPointText : MonoBehaviour
 		int Work = point ;
 		for( int i=0 ; i<maxKeta ; i++ )
 		{
-			int hoge = Work / 10;
-			if( hoge == 0 ){
+			int higherDigits = Work / 10;
+			if( higherDigits == 0 ){
 				keta = i ;
 				break ;
 			}
