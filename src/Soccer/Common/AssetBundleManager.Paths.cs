@@ -27,7 +27,7 @@ namespace Soccer.Common
 
 		static void LoadSprite(string path, Action<Sprite> onLoaded)
 		{
-			I.LoadAsset(path, System.IO.Path.GetFileName(path), obj => Util.Action.Call(onLoaded, obj.CreateSpriteFromTexture2d()));
+			I.LoadAsset(path, System.IO.Path.GetFileName(path), asset => Util.Action.Call(onLoaded, asset.CreateSpriteFromTexture2d()));
 		}
 
 		static string JinglePath(string name)

@@ -80,8 +80,8 @@ namespace Soccer.Common
 
 		private int AddKickData(int count, string[] ts, List<BB_KickData> kickDatas)
 		{
-			int num = int.Parse(ts[count++]);
-			for (int i = 0; i < num; i++)
+			int kickDataNum = int.Parse(ts[count++]);
+			for (int i = 0; i < kickDataNum; i++)
 			{
 				// Each kick entry is one field with colon-separated parts: name, two ids, type,
 				// rarity, min and max distance, then optional colour, curve scale and curve flag.
@@ -166,8 +166,8 @@ namespace Soccer.Common
 			else
 			{
 				type = int.Parse(str.Substring(0, useIndex));
-				int num = str.Length - (useIndex + 1);
-				depth = int.Parse(str.Substring(useIndex + 1, num));
+				int depthLength = str.Length - (useIndex + 1);
+				depth = int.Parse(str.Substring(useIndex + 1, depthLength));
 			}
 		}
 		private int AddPlace(int count, string[] ts, List<BB_Place> places)

@@ -133,9 +133,9 @@ namespace Soccer.Common
 			{
 				int totalPower = 0;
 				var list = GetParameterList(isGK);
-				foreach (int num in list)
+				foreach (int power in list)
 				{
-					totalPower += num;
+					totalPower += power;
 				}
 				return totalPower;
 			}

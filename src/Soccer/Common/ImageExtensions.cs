@@ -10,10 +10,10 @@ namespace Soccer.Common
 	public static class ImageExtensions
 	{
 		// テクスチャ(またはスプライト)からスプライトを作る
-		public static Sprite CreateSpriteFromTexture2d(this UnityEngine.Object obj)
+		public static Sprite CreateSpriteFromTexture2d(this UnityEngine.Object asset)
 		{
-			Sprite sprite = obj as Sprite;
-			Texture2D tex = obj as Texture2D;
+			Sprite sprite = asset as Sprite;
+			Texture2D tex = asset as Texture2D;
 			if (sprite == null && tex != null)
 			{
 				sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
@@ -29,9 +29,9 @@ namespace Soccer.Common
 		// 読み込めたら設定してonLoadedを呼ぶ
 		public static void SetAssetBundleSpriteWithCallback(this Image image, string path, Action<Sprite> onLoaded)
 		{
-			Singleton<AssetBundleManager>.I.LoadAsset(path, System.IO.Path.GetFileName(path), (UnityEngine.Object obj) =>
+			Singleton<AssetBundleManager>.I.LoadAsset(path, System.IO.Path.GetFileName(path), (UnityEngine.Object asset) =>
 			{
-				Sprite sprite = obj.CreateSpriteFromTexture2d();
+				Sprite sprite = asset.CreateSpriteFromTexture2d();
 				if (image == null || sprite == null) return;
 				image.sprite = sprite;
 				Util.Action.Call(onLoaded, sprite);
@@ -40,9 +40,9 @@ namespace Soccer.Common
 
 		public static void SetAssetBundleSprite(this SpriteRenderer renderer, string path)
 		{
-			Singleton<AssetBundleManager>.I.LoadAsset(path, System.IO.Path.GetFileName(path), (UnityEngine.Object obj) =>
+			Singleton<AssetBundleManager>.I.LoadAsset(path, System.IO.Path.GetFileName(path), (UnityEngine.Object asset) =>
 			{
-				Sprite sprite = obj.CreateSpriteFromTexture2d();
+				Sprite sprite = asset.CreateSpriteFromTexture2d();
 				if (renderer != null && sprite != null) renderer.sprite = sprite;
 			});
 		}

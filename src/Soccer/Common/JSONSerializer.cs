@@ -34,15 +34,15 @@ public static class JSONSerializer
 	/// </summary>
 	private static void Convert(JsonNode node, Dictionary<string, string> names)
 	{
-		JsonObject obj = node as JsonObject;
-		if (obj != null)
+		JsonObject jsonObject = node as JsonObject;
+		if (jsonObject != null)
 		{
-			foreach (KeyValuePair<string, JsonNode> pair in obj.ToList())
+			foreach (KeyValuePair<string, JsonNode> pair in jsonObject.ToList())
 			{
 				string name;
 				if (pair.Value == null)
 				{
-					obj.Remove(pair.Key);
+					jsonObject.Remove(pair.Key);
 					continue;
 				}
 				if (pair.Key == "error")
@@ -50,17 +50,17 @@ public static class JSONSerializer
 					continue;
 				}
 				Convert(pair.Value, names);
-				if (names.TryGetValue(pair.Key, out name) && name != pair.Key && !obj.ContainsKey(name))
+				if (names.TryGetValue(pair.Key, out name) && name != pair.Key && !jsonObject.ContainsKey(name))
 				{
-					obj.Remove(pair.Key);
-					obj[name] = pair.Value;
+					jsonObject.Remove(pair.Key);
+					jsonObject[name] = pair.Value;
 				}
 			}
 		}
-		JsonArray array = node as JsonArray;
-		if (array != null)
+		JsonArray jsonArray = node as JsonArray;
+		if (jsonArray != null)
 		{
-			foreach (JsonNode item in array)
+			foreach (JsonNode item in jsonArray)
 			{
 				Convert(item, names);
 			}

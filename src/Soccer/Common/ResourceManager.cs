@@ -97,9 +97,9 @@ namespace Soccer.Common
 			// Missing paths are skipped, so the result can be shorter than the input and its
 			// indices may not match it.
 			foreach (ResourceInfo resInfo in resourceInfos) {
-				UnityEngine.Object obj = Resources.Load(resInfo.path);
-				if (obj == null){ continue; }
-				res.Add(obj);
+				UnityEngine.Object asset = Resources.Load(resInfo.path);
+				if (asset == null){ continue; }
+				res.Add(asset);
 			}
 			onLoaded( res );
 		}
@@ -113,9 +113,9 @@ namespace Soccer.Common
 		{
 			List<T> res = new List<T>();
 			foreach (ResourceInfo resInfo in resourceInfos) {
-				T obj = Resources.Load(resInfo.path, typeof(T)) as T;
-				if (obj == null){ continue; }
-				res.Add(obj);
+				T asset = Resources.Load(resInfo.path, typeof(T)) as T;
+				if (asset == null){ continue; }
+				res.Add(asset);
 			}
 			onLoaded( res );
 		}

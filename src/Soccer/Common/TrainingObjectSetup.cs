@@ -37,22 +37,22 @@ namespace Soccer.Common
         /// </summary>
         private static void InstantiateObject(GameObject parentObj)
         {
-            GameObject obj = null;
+            GameObject prop = null;
 
-            string str = MakeNeedAssetBundleNames_GetAppendNames(parentObj);
-            UnityEngine.Object bundle = AssetBundleManager.I.LoadAssetImmediate(str);
+            string assetPath = MakeNeedAssetBundleNames_GetAppendNames(parentObj);
+            UnityEngine.Object bundle = AssetBundleManager.I.LoadAssetImmediate(assetPath);
             if (bundle != null)
             {
-                obj = (GameObject)GameObject.Instantiate(bundle);
+                prop = (GameObject)GameObject.Instantiate(bundle);
                 // Local position, rotation and scale are reset after parenting, so the
                 // placeholder's own transform alone sets where the prop sits.
-                obj.transform.SetParent(parentObj.transform);
-                obj.transform.localPosition = Vector3.zero;
-                obj.transform.localRotation = Quaternion.identity;
-                obj.transform.localScale = Vector3.one;
+                prop.transform.SetParent(parentObj.transform);
+                prop.transform.localPosition = Vector3.zero;
+                prop.transform.localRotation = Quaternion.identity;
+                prop.transform.localScale = Vector3.one;
                 // Using the asset name drops Unity's "(Clone)" suffix, so the object keeps its
                 // asset name.
-                obj.name = bundle.name;
+                prop.name = bundle.name;
             }
         }
 

@@ -477,13 +477,13 @@ namespace Soccer.InGame
         /// </summary>
         public bool IsGameMatchStop()
         {
-            bool flag = false;
+            bool isStop = false;
             GameManagerScript gameMgrInst = Singleton<GameManagerScript>.I;
             if( gameMgrInst.IsGamePause() || !gameMgrInst.MtcIsInPlay() )
             {
-                flag = true;
+                isStop = true;
             }
-            return flag;
+            return isStop;
         }
     }
 }

@@ -222,14 +222,14 @@ namespace Soccer.InGame
 			{
 				// While in Out, the instruction object and base follow the match enable flag, and
 				// are changed only when they differ.
-				bool				flag		= IsGameMatchEnable ();
-				if ( flag != mSupervisionInstruction.activeInHierarchy )
+				bool				isMatchEnable	= IsGameMatchEnable ();
+				if ( isMatchEnable != mSupervisionInstruction.activeInHierarchy )
 				{
-					mSupervisionInstruction.SetActive ( flag );
+					mSupervisionInstruction.SetActive ( isMatchEnable );
 				}
-				if ( flag != mBase.gameObject.activeInHierarchy )
+				if ( isMatchEnable != mBase.gameObject.activeInHierarchy )
 				{
-					mBase.gameObject.SetActive ( flag );
+					mBase.gameObject.SetActive ( isMatchEnable );
 				}
 			}
 		}
@@ -653,11 +653,11 @@ namespace Soccer.InGame
 
 		public bool IsGameMatchStop()
 		{
-			bool flag = false;
+			bool isStop = false;
 
-			if ( Singleton<GameManagerScript>.I.IsGamePause () ) flag = true;
+			if ( Singleton<GameManagerScript>.I.IsGamePause () ) isStop = true;
 
-			return flag;
+			return isStop;
 		}
 
 		public bool IsGameMatchEnable ()
