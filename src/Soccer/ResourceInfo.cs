@@ -1332,16 +1332,16 @@ namespace Soccer
                         return new ResourceInfo("PracticeObject/kicktarget/kicktarget_frame");
                     }
 
-                    public static ResourceInfo KicktargetPanelNormal(int num)
+                    public static ResourceInfo KicktargetPanelNormal(int panelNo)
                     {
                         // The suffix "_1" selects the normal panel and "_2" the high panel. For
-                        // example, num 3 gives "panel_3_1".
-                        return new ResourceInfo("PracticeObject/kicktarget/panel_" + num + "_1");
+                        // example, panelNo 3 gives "panel_3_1".
+                        return new ResourceInfo("PracticeObject/kicktarget/panel_" + panelNo + "_1");
                     }
 
-                    public static ResourceInfo KicktargetPanelHigh(int num)
+                    public static ResourceInfo KicktargetPanelHigh(int panelNo)
                     {
-                        return new ResourceInfo("PracticeObject/kicktarget/panel_" + num + "_2");
+                        return new ResourceInfo("PracticeObject/kicktarget/panel_" + panelNo + "_2");
                     }
 
                     public static ResourceInfo KicktargetScore(int score)

@@ -98,14 +98,14 @@ namespace Soccer
                 }
                 
                 //-------------------------------------------------------------
-                public void OnClickButton(UnityEngine.Object obj)
+                public void OnClickButton(UnityEngine.Object button)
                 {
                     if (interractable)
                     {
                         interractable = false;
                         string msg = string.Empty;
 
-                        switch (obj.name)
+                        switch (button.name)
                         {
                             case "Btn_Build"://決定
                                 // Checks use the user model and item list fetched at the moment of

@@ -31,10 +31,10 @@ namespace Soccer
 				}
 				
 				//-------------------------------------------------------------
-				public void OnClickButton(Object obj)
+				public void OnClickButton(Object button)
 				{
                     UI_TownBuildSelectDialog dia = null;
-					switch (obj.name)
+					switch (button.name)
 					{
 					case "Btn_BuildTownObj"://タウン施設
                             Singleton<SoundUtil>.I.CallSound("se_sys_001");

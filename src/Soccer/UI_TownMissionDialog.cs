@@ -214,7 +214,7 @@ namespace Soccer
 							// 報酬情報
 							int itemType = 0;
 							int itemId = 0;
-							int num = 0;
+							int rewardCount = 0;
 							// Items holds comma-separated "type:id:count" entries, and only the
 							// first entry is shown. The literal "0" means no item, and then the
 							// first positive currency among crystal, money and spirit is used,
@@ -226,24 +226,24 @@ namespace Soccer
 								var itemInfo = itemsString[0].Split( new char[] { ':' } );
 								itemType = int.Parse( itemInfo[0] );
 								itemId = int.Parse( itemInfo[1] );
-								num = int.Parse( itemInfo[2] );
+								rewardCount = int.Parse( itemInfo[2] );
 							}
 							else
 							{
 								if( 0 < mission.Crystal )
 								{
 									itemId = -1;
-									num = mission.Crystal;
+									rewardCount = mission.Crystal;
 								}
 								else if( 0 < mission.Money )
 								{
 									itemId = -2;
-									num = mission.Money;
+									rewardCount = mission.Money;
 								}
 								else if( 0 < mission.Spirit )
 								{
 									itemId = -3;
-									num = mission.Spirit;
+									rewardCount = mission.Spirit;
 								}
 							}
 
@@ -267,7 +267,7 @@ namespace Soccer
 								max_progress = ( int ) userMission.TargetValue ,
 								itemType = itemType ,
 								itemId = itemId ,
-								reward_num = num ,
+								reward_num = rewardCount ,
 								time_limit = MakeTimeLimitStr( userMission.EndAt ) ,
 								is_limit_over = ( userMission.EndAt - TownObj.GetOffsetTime() ) <= 0 ,
 								is_event = is_event,
@@ -685,9 +685,9 @@ namespace Soccer
 					Singleton<ApplicationManager>.I.OnUrlHandling( mission.Link );
 				}
 
-				public void OnClickButton( UnityEngine.Object obj )
+				public void OnClickButton( UnityEngine.Object button )
 				{
-					switch( obj.name )
+					switch( button.name )
 					{
 						case "Btn_Charange":
 							Singleton<SoundUtil>.I.CallSound( "se_sys_001" );

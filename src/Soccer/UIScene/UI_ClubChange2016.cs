@@ -136,8 +136,8 @@ namespace Soccer.UIScene
 				Singleton<AssetBundleManager>.I.LoadAsset(
                     AssetBundleManager.Tutorial.Tuto.ClubChange2016(),
                     Path.GetFileName(AssetBundleManager.Tutorial.Tuto.ClubChange2016()),
-					delegate(UnityEngine.Object obj) {
-						m_TutoAllRes = (TutorialSO)obj;
+					delegate(UnityEngine.Object asset) {
+						m_TutoAllRes = (TutorialSO)asset;
 
 						//ダイアログを出す
 						mGreetingDialog = Singleton<UIManager>.I.CreateDialog<UI_ClubChange2016GreetingDialog>(ResourceInfo.UI.RegistrationDialog.CreateClubChange2016GreetingDialog(), true);

@@ -121,10 +121,10 @@ namespace Soccer.UIScene
 			}
 
             // 結果ボタンダイアログが開かれていたらダイアログの方で戻る処理をする
-            UI_GachaResultDialog obj = FindObjectOfType<UI_GachaResultDialog>();
-            if (obj != null)
+            UI_GachaResultDialog resultDialog = FindObjectOfType<UI_GachaResultDialog>();
+            if (resultDialog != null)
             {
-                obj.OnCheckAndBack();
+                resultDialog.OnCheckAndBack();
                  return true;
             }
             

@@ -279,9 +279,9 @@ namespace Soccer.UIScene
                         }, isForce: true);
         }
 
-        private void OnSubmitItemBuyConsumeItem(int itemId, int num, Action<AjaxItemController.BuyConsumeItem.Model.Param> callback)
+        private void OnSubmitItemBuyConsumeItem(int itemId, int count, Action<AjaxItemController.BuyConsumeItem.Model.Param> callback)
         {
-           AjaxItemController.BuyConsumeItem.Action(itemId, num, result => {
+           AjaxItemController.BuyConsumeItem.Action(itemId, count, result => {
                 callback(result);
             });
         }
@@ -389,9 +389,9 @@ namespace Soccer.UIScene
             this.ChangeMailBadgeNum(user.ext.DirectionMessageNum);
         }
 
-        private void OnSubmitItemSellCrystal(int id,int num, Action<AjaxItemController.SellCrystal.Model.Param> callback)
+        private void OnSubmitItemSellCrystal(int id,int count, Action<AjaxItemController.SellCrystal.Model.Param> callback)
         {
-            AjaxItemController.SellCrystal.Action(id, num, result => {
+            AjaxItemController.SellCrystal.Action(id, count, result => {
                 callback(result);
             });
         }

@@ -41,7 +41,7 @@ namespace Soccer.UIScene
             //パラメータのセット
 
             QuestTrainingSetModelAbstract.Param parm = DataManager.I.SceneData.GameMatchModel.training.questTrainingSet;
-            QuestTrainingModelAbstract.Param   parm2 = DataManager.I.SceneData.GameMatchModel.training.questTraining;
+            QuestTrainingModelAbstract.Param   trainingParam = DataManager.I.SceneData.GameMatchModel.training.questTraining;
 
             Training.InputParam inputParam = new Training.InputParam();
             inputParam.trainingName     = parm.Name;
@@ -52,7 +52,7 @@ namespace Soccer.UIScene
             inputParam.selfPersonNum    = parm.SelfPersonNum;
             inputParam.enemyPersonNum   = parm.EnemyPersonNum;
             // Always six opponent position ids, whatever EnemyPersonNum says.
-            inputParam.enemyPosition    = new int[] { parm2.PositionId1, parm2.PositionId2, parm2.PositionId3, parm2.PositionId4, parm2.PositionId5, parm2.PositionId6 };
+            inputParam.enemyPosition    = new int[] { trainingParam.PositionId1, trainingParam.PositionId2, trainingParam.PositionId3, trainingParam.PositionId4, trainingParam.PositionId5, trainingParam.PositionId6 };
             ptrn.trainingInputParam = inputParam;
 
             // Open is called on the root's GameManagerScript, while the pattern and parameters

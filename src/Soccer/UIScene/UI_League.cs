@@ -775,8 +775,8 @@ namespace Soccer.UIScene
                         dialog.SetCallback(
                             () => {
                                 dialog.Close();
-                                var dialog2 = Singleton<UIManager>.I.CreateDialog<UI_ShopDiamondDialog>(ResourceInfo.UI.ShopDialog.CreateShopDiamondDialog(), true);
-                                dialog2.Open();
+                                var shopDialog = Singleton<UIManager>.I.CreateDialog<UI_ShopDiamondDialog>(ResourceInfo.UI.ShopDialog.CreateShopDiamondDialog(), true);
+                                shopDialog.Open();
                             }, 
                             () => {
                                 dialog.Close();

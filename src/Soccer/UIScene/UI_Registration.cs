@@ -91,8 +91,8 @@ namespace Soccer.UIScene
 						AssetBundleManager.I.LoadAsset(
 							AssetBundleManager.Tutorial.Tuto.Registration(),
 							System.IO.Path.GetFileName(AssetBundleManager.Tutorial.Tuto.Registration()),
-							obj => {
-								mTutoAllRes = (TutorialSO)obj;
+							asset => {
+								mTutoAllRes = (TutorialSO)asset;
 
 								// The greeting dialog is created only after the tutorial asset has
 								// loaded, because SetMessage and SetCallCharacter read

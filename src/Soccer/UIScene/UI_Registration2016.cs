@@ -127,12 +127,12 @@ namespace Soccer.UIScene
 			// later dialog can use them.
 			AjaxTutorialController.RegisterTop.Action (2016, model => {
 				SetData (model);
-				Singleton<AssetBundleManager>.I.LoadAsset (AssetBundleManager.Tutorial.Tuto.Registration2016 (), Path.GetFileName (AssetBundleManager.Tutorial.Tuto.Registration2016 ()), obj => {
+				Singleton<AssetBundleManager>.I.LoadAsset (AssetBundleManager.Tutorial.Tuto.Registration2016 (), Path.GetFileName (AssetBundleManager.Tutorial.Tuto.Registration2016 ()), asset => {
 					
 					
 					
 					
-					mTutoAllRes = (TutorialSO)obj;
+					mTutoAllRes = (TutorialSO)asset;
 					
 					mGreetingDialog = Singleton<UIManager>.I.CreateDialog<UI_RegistGreetingDialog> (ResourceInfo.UI.RegistrationDialog.CreateRegistGreetingDialog (), true);
 					mGreetingDialog.SetCallCharacter (mTutoAllRes.naviChrId);

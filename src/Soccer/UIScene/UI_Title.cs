@@ -108,8 +108,8 @@ namespace Soccer.UIScene
                 if (ptrs.results.ContainsKey(model.Path))
                 {
                     this.Title_BG_GO = UnityEngine.Object.Instantiate(ptrs.results[model.Path].LoadOne<GameObject>());
-                    Renderer[] array = this.Title_BG_GO.GetComponentsInChildren<Renderer>();// 子供オブジェクの中にあるRendererのComponentを探してくる
-                    foreach (Renderer renderer in array)
+                    Renderer[] renderers = this.Title_BG_GO.GetComponentsInChildren<Renderer>();// 子供オブジェクの中にあるRendererのComponentを探してくる
+                    foreach (Renderer renderer in renderers)
                     {
                         // Looks the shader up again by name for each renderer's material, so the
                         // background uses the shader of that name found in the running build.
@@ -272,7 +272,7 @@ namespace Soccer.UIScene
                 // into.
                 BundleInfoModel.CreateCacheDirectory();
 
-                TutorialProgress.CheckProgress(delegate(bool res2) {
+                TutorialProgress.CheckProgress(delegate(bool isSuccess) {
                     SceneManager.I.ChangeScene(SceneManager.Scene.OutGameTuto, false, false);
                 });
             }
@@ -288,7 +288,7 @@ namespace Soccer.UIScene
                 {
                     DataManager.I.CreateAcountData();
                     UIManager.I.UIDialog.Show("削除しました<br />ユーザーを新規作成してください", delegate {
-                        TutorialProgress.CheckProgress(delegate(bool res2) {
+                        TutorialProgress.CheckProgress(delegate(bool isSuccess) {
                             SceneManager.I.ChangeScene(SceneManager.Scene.OutGameTuto, false, false);
                         });
                     }, null);
@@ -296,7 +296,7 @@ namespace Soccer.UIScene
             }
             else
             {
-                TutorialProgress.CheckProgress(delegate(bool res2) {
+                TutorialProgress.CheckProgress(delegate(bool isSuccess) {
                     if (TutorialProgress.IsTutorial())
                     {
                         SceneManager.I.ChangeScene(SceneManager.Scene.OutGameTuto, false, false);
