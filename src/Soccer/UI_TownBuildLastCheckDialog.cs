@@ -52,9 +52,9 @@ namespace Soccer
                     // are shown.
                     UserModel.Param player = ModelCacheAbstrcat<UserModelCache, UserModel.Param>.I.GetFromLocal();
                     mTownScr.UpdateUser(player);
-                    ModelCacheAbstrcat<UserItemModelCache, AjaxItemController.Get.Model.Param>.I.Get(res2 =>
+                    ModelCacheAbstrcat<UserItemModelCache, AjaxItemController.Get.Model.Param>.I.Get(itemModel =>
                     {
-                        mTownScr.UpdateUserItem(res2.userItems);
+                        mTownScr.UpdateUserItem(itemModel.userItems);
                         // 新しく建築
                         if (buildTarget.keepUserBuildingId == -1)
                         {
