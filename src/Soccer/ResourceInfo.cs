@@ -1303,9 +1303,7 @@ namespace Soccer
                     public static ResourceInfo CreateBallRenderer(int no)
                     {
                         // For example, ball 2 gives "Ball/ball2", with no zero padding.
-                        string path = string.Format("Ball/ball{0}", no);
-
-                        return new ResourceInfo(path);
+                        return new ResourceInfo(string.Format("Ball/ball{0}", no));
                     }
 
                     //! ActionSkill溜めエフェクト
@@ -1313,9 +1311,7 @@ namespace Soccer
                     {
                         // The name is concatenated before formatting, so any braces in it are
                         // parsed as format items and can make string.Format throw FormatException.
-                        string path = string.Format("Effects/ActionSkillOmen/" + name);
-
-                        return new ResourceInfo(path);
+                        return new ResourceInfo(string.Format("Effects/ActionSkillOmen/" + name));
                     }
                 }
             }
@@ -2960,8 +2956,7 @@ namespace Soccer
                 {
                     // One id fills both "{0:D2}" slots, so id 3 gives
                     // "questmap/questmap_03/questmap_03".
-                    string path = string.Format("questmap/questmap_{0:D2}/questmap_{0:D2}", id);
-                    return new ResourceInfo(path);
+                    return new ResourceInfo(string.Format("questmap/questmap_{0:D2}/questmap_{0:D2}", id));
                 }
 
                 //グリグリ生成
@@ -3098,8 +3093,7 @@ namespace Soccer
                 {
                     // The id is padded to two digits in both the folder and the file, so 7 gives
                     // "questmap/emblem_07/emblem_07_prefab".
-                    string path = string.Format("questmap/emblem_{0:D2}/emblem_{0:D2}_prefab", id);
-                    return new ResourceInfo(path);
+                    return new ResourceInfo(string.Format("questmap/emblem_{0:D2}/emblem_{0:D2}_prefab", id));
                 }
 
                 ///////////////////////////////////////////////////////////////////////////////

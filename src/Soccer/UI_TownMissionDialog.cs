@@ -401,8 +401,7 @@ namespace Soccer
 					{
 						return string.Empty;
 					}
-					string timeLimitText = "あと" + MakeRemainText( remain );
-					return timeLimitText;
+					return "あと" + MakeRemainText( remain );
 				}
 				/// <summary>
 				/// The value is truncated to the largest whole unit. For example, 5400 gives 1 hour
@@ -416,19 +415,16 @@ namespace Soccer
 					}
 					else if( remain < 60 * 60 )
 					{
-						long tempMin = remain / 60;
-						return tempMin + "分 ";
+						return remain / 60 + "分 ";
 					}
 					else if( remain < 60 * 60 * 24 )
 					{
-						long tempHour = remain / 60 / 60;
-						return tempHour + "時間";
+						return remain / 60 / 60 + "時間";
 					}
 					else
 					{
 						var tempHour = remain / 60 / 60;
-						var tempDay = tempHour / 24;
-						return tempDay + "日 ";
+						return tempHour / 24 + "日 ";
 					}
 				}
 				#endregion

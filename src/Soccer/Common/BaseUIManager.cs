@@ -37,8 +37,7 @@ namespace Soccer.Common
                 if (info.mAutoHide)
                 {
                     //再生中か
-                    bool flg = CheckPlaying(info.mObject.transform, false,true);
-                    if (!flg)
+                    if (!CheckPlaying(info.mObject.transform, false,true))
                     {
                         //再生中でなければ、自動でHideする
                         //ActiveをFalseにした後にコールバックを呼ぶと
@@ -100,8 +99,7 @@ namespace Soccer.Common
                 // once.
                 for (int i = 0; i < t.childCount; i++)
                 {
-                    bool flg = CheckPlaying(t.GetChild(i), playing, checkParticle);
-                    if (flg)
+                    if (CheckPlaying(t.GetChild(i), playing, checkParticle))
                     {
                         playing = true;
                     }

@@ -56,8 +56,7 @@ namespace Soccer.Common
 		{
 			get
 			{
-				Environment env = m_Environment;
-				switch (env)
+				switch (m_Environment)
 				{
 					default:
 						return "app.server.example";
@@ -70,8 +69,7 @@ namespace Soccer.Common
 		{
 			get
 			{
-				Environment env = m_Environment;
-				switch (env)
+				switch (m_Environment)
 				{
 					default:
 						return AppHost;
@@ -84,8 +82,7 @@ namespace Soccer.Common
 		{
 			get
 			{
-				Environment env = m_Environment;
-				switch (env)
+				switch (m_Environment)
 				{
 					default:
 						return "img.server.example";

@@ -51,10 +51,9 @@ namespace Soccer.Common
 			// skipped without being read.
 			for (int cnt = 0; cnt < value.Length; )
 			{
-				string str = value[cnt];
 				// Tags are matched in lower case only; an unknown or upper-case tag does not
 				// advance the index and is parsed as a number under the current type.
-				switch (str)
+				switch (value[cnt])
 				{
 					case "ob" :
 						areaType = 0;

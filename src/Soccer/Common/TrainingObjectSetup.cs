@@ -68,8 +68,7 @@ namespace Soccer.Common
                 GameObject prefab = (GameObject)bundle;
                 if (prefab != null)
                 {
-                    GameObject obj = GameObject.Instantiate<GameObject>(prefab);
-                    return obj;
+                    return GameObject.Instantiate<GameObject>(prefab);
                 }
             }
 

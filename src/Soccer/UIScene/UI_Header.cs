@@ -80,8 +80,7 @@ namespace Soccer.UIScene
             mItemEffect = this.transform.FindChild("Header/UI_ItemEffect").GetComponent<UI_ItemBanner>();
 
             // The canvas is switched to camera render mode only when this object carries a Canvas.
-            Canvas c = GetComponent<Canvas>();
-            if (c != null)
+            if (GetComponent<Canvas>() != null)
             {
                 UI_CameraManager.I.ChangeRenderModeCamera(GetComponent<Canvas>(), false);
             }
@@ -313,8 +312,7 @@ namespace Soccer.UIScene
         {
             UserModelCache.I.Get(model =>
             {
-                var consumes = model.consume;
-                this.SetItemEffects(consumes);
+                this.SetItemEffects(model.consume);
             }, true);
         }
 

@@ -258,8 +258,7 @@ namespace Soccer.UIScene
 			// Moves on to the next enum value, so the order of Progress members is the order of
 			// the steps.
 			currentProgress = (Progress)(int)currentProgress + 1;
-			Progress prog = currentProgress;
-			TutorialProgress.SetProgress ( (int)prog,
+			TutorialProgress.SetProgress ( (int)currentProgress,
 				result =>
 				{
 					// Reloads this scene once the server has stored the step, and the next Open
@@ -271,8 +270,7 @@ namespace Soccer.UIScene
 		private void OnDialogEnd()
 		{
 			currentProgress = (Progress)(int)currentProgress + 1;
-			Progress prog = currentProgress;
-			TutorialProgress.SetProgress((int)prog,
+			TutorialProgress.SetProgress((int)currentProgress,
 				result =>
 			    {
 		            // mDummyDialog is set by SetDummyDialog; if that was not called first, this
