@@ -1144,7 +1144,7 @@ namespace Soccer.UIScene
 			QuestAreaNodeData.Progress progress = QuestAreaNodeData.Progress.Close;
 			List<QuestStageModel.Param> stageList = requestAreaModel.questStages.FindAll((m) => { return m.QuestAreaId == id; });
 			// Type 3 stages are story stages and are left out when deciding Complete.
-			List<QuestStageModel.Param> withoutStoryList = stageList.FindAll((m) => { return m.Type != 3; });
+			List<QuestStageModel.Param> withoutStoryList = stageList.FindAll((m) => { return m.Type != QuestStageNodeData.STAGE_TYPE_STORY; });
 			List<QuestAreaNodeData.Progress> list = new List<QuestAreaNodeData.Progress>();
 			List<QuestAreaNodeData.Progress> withoutStoryQuestAreaProgress = new List<QuestAreaNodeData.Progress>();
 			if (requestAreaModel.userQuestStages != null)
@@ -1427,9 +1427,9 @@ namespace Soccer.UIScene
 					// Type 1 ＝ 試合／Type 2 ＝ 試合+ローテ ／ type 4 ＝ 体験
 					switch (questStageModel.Type)
 					{
-						case 1:
-						case 2:
-						case 4:
+						case QuestStageNodeData.STAGE_TYPE_MATCH:
+						case QuestStageNodeData.STAGE_TYPE_TRAINING:
+						case QuestStageNodeData.STAGE_TYPE_BASEBALL:
 							QuestMatchModel.Param questMatchModel = requestAreaModel.questMatches.Find((m) => { return m.QuestStageId == questStageModel.Id; });
 							QuestEnemyDeckModel.Param questEnemyDeckModel = null;
 
@@ -1449,7 +1449,7 @@ namespace Soccer.UIScene
 								node_list.Add(node);
 							}
 							break;
-						case 3:
+						case QuestStageNodeData.STAGE_TYPE_STORY:
 							// Story stages (type 3) have no match or enemy deck, so only the user
 							// row is looked up.
 							foreach (UserQuestStageModel.Param userQuestStage in requestAreaModel.userQuestStages)
@@ -2139,7 +2139,7 @@ namespace Soccer.UIScene
 			SoundUtil.I.CallBgm("bgm_104");
 			// Type 4 stages use the baseball deck dialog; all other training types use the
 			// training deck, which needs a deck request first.
-			if (requestPhaseInfoModel.questStage.Type != 4)
+			if (requestPhaseInfoModel.questStage.Type != QuestStageNodeData.STAGE_TYPE_BASEBALL)
 			{
 				mStadiumBg.enabled = true;
 
