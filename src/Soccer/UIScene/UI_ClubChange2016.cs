@@ -460,14 +460,14 @@ namespace Soccer.UIScene
 					mIsShowClubPlayersNavi = true;
 
 					//モーダル表示
-					UI_TutorialOverlapDescription huen = SetMessageBackable( 3, 5 );
-					huen.Open();
+					UI_TutorialOverlapDescription dialog = SetMessageBackable( 3, 5 );
+					dialog.Open();
 				}
 			};
 			mClubPlayersCC2016Dialog.Open();
 
 		}
-		void CreateClubDetailDialog(Dictionary<int, PersonCustomModel.Param> p, List<CardModel.Param> c)
+		void CreateClubDetailDialog(Dictionary<int, PersonCustomModel.Param> persons, List<CardModel.Param> cards)
 		{
 			mRegistrationHeader.SetLabel(Singleton<TextManager>.I.Translate(Lang.REGIST_TITLELABEL_REGISTCLUB));
 			mRegistrationHeader.SetShow(true);
@@ -490,7 +490,7 @@ namespace Soccer.UIScene
 			}
 
 			mClubDetailCC2016Dialog = Singleton<UIManager>.I.CreateDialog<UI_ClubDetailCC2016Dialog>(ResourceInfo.UI.RegistrationDialog.CreateClubDetailCC2016Dialog(), true);
-			mClubDetailCC2016Dialog.Init(mSelectedClubData, clubName, homeId, mSelectedPlayersClubName, mHomeDatas, mSelectedPlayersId, p, c, this.masterModels);
+			mClubDetailCC2016Dialog.Init(mSelectedClubData, clubName, homeId, mSelectedPlayersClubName, mHomeDatas, mSelectedPlayersId, persons, cards, this.masterModels);
 			// Back from the details always returns to the keep-or-change question, not to the
 			// player-group step.
 			mClubDetailCC2016Dialog.onBack = () => {

@@ -457,7 +457,7 @@ namespace Soccer.UIScene
 			mClubPlayersDialog.Open();
 		}
 
-		void CreateClubDetailDialog(Dictionary<int, PersonCustomModel.Param> P, List<CardModel.Param> C)
+		void CreateClubDetailDialog(Dictionary<int, PersonCustomModel.Param> persons, List<CardModel.Param> cards)
 		{
 			mRegistrationHeader.SetLabel(TextManager.I.Translate(Lang.REGIST_TITLELABEL_REGISTCLUB));
 			mRegistrationHeader.SetShow(true);
@@ -470,7 +470,7 @@ namespace Soccer.UIScene
 				ResourceInfo.UI.RegistrationDialog.CreateClubDetailDialog(),
 				true
 			);
-			mClubDetailDialog.Init(mSelectedClubData, mSelectedPlayersClubName, mHomeDatas, P, C, masterModels);
+			mClubDetailDialog.Init(mSelectedClubData, mSelectedPlayersClubName, mHomeDatas, persons, cards, masterModels);
 			mClubDetailDialog.onBack = () =>
 			{
 				mClubDetailDialog.Close();

@@ -467,11 +467,11 @@ namespace Soccer.UIScene
 			mSelectedPlayersClubName = players_clubname;
 			
 			// Read the team data before Close, because closing the dialog may release it.
-			var dictP = mClubPlayersDialog.mPersonsForTeam;
-			var listC = mClubPlayersDialog.mCardsForTeam;
+			var persons = mClubPlayersDialog.mPersonsForTeam;
+			var cards = mClubPlayersDialog.mCardsForTeam;
 			mClubPlayersDialog.Close ();
 			mBg2D.enabled = true;
-			CreateClubDetailDialog (dictP, listC);
+			CreateClubDetailDialog (persons, cards);
 		}
 		private void OnClubSelectFirstSelectJ2Callback()
 		{
@@ -514,7 +514,7 @@ namespace Soccer.UIScene
 			
 		}
 		
-		private void CreateClubDetailDialog(Dictionary<int,PersonCustomModel.Param>p,List<CardModel.Param>c)
+		private void CreateClubDetailDialog(Dictionary<int,PersonCustomModel.Param>persons,List<CardModel.Param>cards)
 		{
 			
 			mRegistrationHeader.SetLabel(
@@ -528,7 +528,7 @@ namespace Soccer.UIScene
 			}
 			
 			mClubDetailDialog = Singleton<UIManager>.I.CreateDialog<UI_ClubDetailR2016Dialog> (ResourceInfo.UI.RegistrationDialog.CreateClubDetailR2016Dialog (), true);
-			mClubDetailDialog.Init (mSelectedClubData, mSelectedPlayersClubName, mHomeDatas, mSelectedPlayersId,p,c,masterModels);
+			mClubDetailDialog.Init (mSelectedClubData, mSelectedPlayersClubName, mHomeDatas, mSelectedPlayersId,persons,cards,masterModels);
 			mClubDetailDialog.onBack = () => {
 				mClubDetailDialog.Close ();
 				
