@@ -250,7 +250,7 @@ namespace Soccer.UIScene
 		}
 		List<ClubData> createClubDataList(int teamType)
 		{
-			List<ClubData> list = new List<ClubData>();
+			List<ClubData> clubs = new List<ClubData>();
 			var teamModelParams = masterModels.teams;
 
 			var filteredTeamParams = teamModelParams.FindAll(m => m.Type == teamType);
@@ -271,7 +271,7 @@ namespace Soccer.UIScene
                     playerListData.Add(CreatePlayerListData(teamDefaultDeckParams.PickupCardId3));
                 }
 
-				list.Add(new ClubData() {
+				clubs.Add(new ClubData() {
 					clubId = team.Id,
 					clubName = team.Name,
 					homeId = homeParam.Id,
@@ -281,7 +281,7 @@ namespace Soccer.UIScene
 					description = teamDefaultDeckParams.Description
 				});
 			}
-			return list;
+			return clubs;
 		}
 		/// <summary>
 		/// Covers types 1 to 3. Teams without a default deck still appear, with a null playerList
@@ -289,7 +289,7 @@ namespace Soccer.UIScene
 		/// </summary>
 		List<ClubData> createClubDataListAll()
 		{
-			List<ClubData> list = new List<ClubData>();
+			List<ClubData> clubs = new List<ClubData>();
 			var teamModelParams = masterModels.teams;
 
 			var filteredTeamParams = teamModelParams.FindAll(m => m.Type == 1 || m.Type == 2 || m.Type == 3);
@@ -311,7 +311,7 @@ namespace Soccer.UIScene
 	                    playerListData.Add(CreatePlayerListData(teamDefaultDeckParams.PickupCardId3));
 	                }
 
-					list.Add(new ClubData() {
+					clubs.Add(new ClubData() {
 						clubId = team.Id,
 						clubName = team.Name,
 						homeId = homeParam.Id,
@@ -323,7 +323,7 @@ namespace Soccer.UIScene
 				}
 				else
 				{
-					list.Add(new ClubData() {
+					clubs.Add(new ClubData() {
 						clubId = team.Id,
 						clubName = team.Name,
 						homeId = homeParam.Id,
@@ -334,7 +334,7 @@ namespace Soccer.UIScene
 					});
 				}
 			}
-			return list;
+			return clubs;
 		}
 
 		PlayerListData CreatePlayerListData(int cardId)

@@ -1145,7 +1145,7 @@ namespace Soccer.UIScene
 			List<QuestStageModel.Param> stageList = requestAreaModel.questStages.FindAll((m) => { return m.QuestAreaId == id; });
 			// Type 3 stages are story stages and are left out when deciding Complete.
 			List<QuestStageModel.Param> withoutStoryList = stageList.FindAll((m) => { return m.Type != QuestStageNodeData.STAGE_TYPE_STORY; });
-			List<QuestAreaNodeData.Progress> list = new List<QuestAreaNodeData.Progress>();
+			List<QuestAreaNodeData.Progress> stageProgress = new List<QuestAreaNodeData.Progress>();
 			List<QuestAreaNodeData.Progress> withoutStoryQuestAreaProgress = new List<QuestAreaNodeData.Progress>();
 			if (requestAreaModel.userQuestStages != null)
 			{
@@ -1154,7 +1154,7 @@ namespace Soccer.UIScene
 					UserQuestStageModel.Param param = requestAreaModel.userQuestStages.Find((m) => { return m.QuestStageId == stageList[i].Id; });
 					if (param != null)
 					{
-						list.Add(CalcQuestStageProgress(param));
+						stageProgress.Add(CalcQuestStageProgress(param));
 					}
 				}
 
@@ -1168,12 +1168,12 @@ namespace Soccer.UIScene
 				}
 			}
 
-			int stageNumber = list.Count;
+			int stageNumber = stageProgress.Count;
 			int withoutStoryStageNumber = withoutStoryQuestAreaProgress.Count;
-			int closeNumber = list.FindAll((m) => { return m == QuestAreaNodeData.Progress.Close; }).Count;
-			int newNumber = list.FindAll((m) => { return m == QuestAreaNodeData.Progress.New; }).Count;
-			int clearNumber = list.FindAll((m) => { return m == QuestAreaNodeData.Progress.Clear; }).Count;
-			int completeNumber = list.FindAll((m) => { return m == QuestAreaNodeData.Progress.Complete; }).Count;
+			int closeNumber = stageProgress.FindAll((m) => { return m == QuestAreaNodeData.Progress.Close; }).Count;
+			int newNumber = stageProgress.FindAll((m) => { return m == QuestAreaNodeData.Progress.New; }).Count;
+			int clearNumber = stageProgress.FindAll((m) => { return m == QuestAreaNodeData.Progress.Clear; }).Count;
+			int completeNumber = stageProgress.FindAll((m) => { return m == QuestAreaNodeData.Progress.Complete; }).Count;
 
 			// Area progress comes from the stages that have a user row. If every one is Close, the
 			// area is Close. If none have a user row, stageNumber and closeNumber are both 0, so
