@@ -158,26 +158,26 @@ namespace Soccer.UI.Dialog
         static UI_PlayerChangeInGameDialog()
         {
             List<Vector2> list = new List<Vector2>();
-            Vector2 vector = new Vector2();
-            vector.x = -170f;
-            vector.y = -392f;
-            list.Add(vector);
-            vector = new Vector2();
-            vector.x = -75f;
-            vector.y = -392f;
-            list.Add(vector);
-            vector = new Vector2();
-            vector.x = 20f;
-            vector.y = -392f;
-            list.Add(vector);
-            vector = new Vector2();
-            vector.x = 115f;
-            vector.y = -392f;
-            list.Add(vector);
-            vector = new Vector2();
-            vector.x = 210f;
-            vector.y = -392f;
-            list.Add(vector);
+            Vector2 benchPos = new Vector2();
+            benchPos.x = -170f;
+            benchPos.y = -392f;
+            list.Add(benchPos);
+            benchPos = new Vector2();
+            benchPos.x = -75f;
+            benchPos.y = -392f;
+            list.Add(benchPos);
+            benchPos = new Vector2();
+            benchPos.x = 20f;
+            benchPos.y = -392f;
+            list.Add(benchPos);
+            benchPos = new Vector2();
+            benchPos.x = 115f;
+            benchPos.y = -392f;
+            list.Add(benchPos);
+            benchPos = new Vector2();
+            benchPos.x = 210f;
+            benchPos.y = -392f;
+            list.Add(benchPos);
             cBenchPosition = list;
             VECTOR3_ZERO = new Vector3(0f, 0f, 0f);
             VECTOR3_ONE = new Vector3(1f, 1f, 1f);
@@ -209,10 +209,10 @@ namespace Soccer.UI.Dialog
             press_pos.y -= 0.5f * 1136f;
             // The width scales with the aspect ratio so units stay square. A 0.5625 aspect gives a
             // space 639 units wide, running from about -319.5 to 319.5.
-            float num2 = cam.pixelWidth / ((float) cam.pixelHeight);
-            float num3 = num2 * 1136f;
-            press_pos.x = (press_pos.x / cam.pixelWidth) * num3;
-            press_pos.x -= 0.5f * num3;
+            float aspect = cam.pixelWidth / ((float) cam.pixelHeight);
+            float canvasWidth = aspect * 1136f;
+            press_pos.x = (press_pos.x / cam.pixelWidth) * canvasWidth;
+            press_pos.x -= 0.5f * canvasWidth;
         }
 
         public void OnDestroy()
@@ -523,12 +523,12 @@ namespace Soccer.UI.Dialog
             RectTransform trans = null;
             // The loop starts at 1, so the field icon at index 0 is never a drop target when
             // dragging a field player.
-            int num = 1;
+            int i = 1;
             int count = this.mFieldPlayerListTrans.Count;
-            while (num < count)
+            while (i < count)
             {
-                trans = this.mFieldPlayerListTrans[num];
-                UI_PlayerChangeInGameIcon fieldIcon = this.mFieldPlayerListIcon[num];
+                trans = this.mFieldPlayerListTrans[i];
+                UI_PlayerChangeInGameIcon fieldIcon = this.mFieldPlayerListIcon[i];
                 // Position type 4 can only swap with type 4, and any other type only with a non-4.
                 // Icons with a negative index are skipped.
                 if ((trans != pickedTrans)
@@ -543,18 +543,18 @@ namespace Soccer.UI.Dialog
                         minDistance = distance;
                     }
                 }
-                num++;
+                i++;
             }
-            num = 0;
+            i = 0;
             count = this.mBenchPlayerListTrans.Count;
-            while (num < count)
+            while (i < count)
             {
-                UI_PlayerChangeInGameIcon benchIcon = this.mBenchPlayerListIcon[num];
+                UI_PlayerChangeInGameIcon benchIcon = this.mBenchPlayerListIcon[i];
                 if (benchIcon.IsEnabled()
                     && !(((benchIcon.GetPositionType() == 4) && (positionType != 4)) || ((benchIcon.GetPositionType() != 4) && (positionType == 4)))
                     && (benchIcon.GetIndex() >= 0))
                 {
-                    trans = this.mBenchPlayerListTrans[num];
+                    trans = this.mBenchPlayerListTrans[i];
                     distance = (trans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
                     if (distance < minDistance)
                     {
@@ -563,7 +563,7 @@ namespace Soccer.UI.Dialog
                         minDistance = distance;
                     }
                 }
-                num++;
+                i++;
             }
             // Set-piece slots are checked whatever the picked player's type is, including type 4.
             distance = (this.mCornerKickTrans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
@@ -613,14 +613,14 @@ namespace Soccer.UI.Dialog
             int positionType = this.mBenchPlayerListIcon[index].GetPositionType();
             RectTransform pickedTrans = this.mBenchPlayerListTrans[index];
             RectTransform trans = null;
-            int num = 0;
+            int i = 0;
             // A bench icon can only target field icons, including index 0, and only under the same
             // type-4 rule.
             int count = this.mFieldPosition.Count;
-            while (num < count)
+            while (i < count)
             {
-                trans = this.mFieldPlayerListTrans[num];
-                UI_PlayerChangeInGameIcon fieldIcon = this.mFieldPlayerListIcon[num];
+                trans = this.mFieldPlayerListTrans[i];
+                UI_PlayerChangeInGameIcon fieldIcon = this.mFieldPlayerListIcon[i];
                 if (!(((fieldIcon.GetPositionType() == 4) && (positionType != 4)) || ((fieldIcon.GetPositionType() != 4) && (positionType == 4))))
                 {
                     distance = (trans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
@@ -631,7 +631,7 @@ namespace Soccer.UI.Dialog
                         minDistance = distance;
                     }
                 }
-                num++;
+                i++;
             }
             if (minDistance < 40f)
             {
@@ -725,14 +725,14 @@ namespace Soccer.UI.Dialog
                 if (this.mReceiveIcon.name == "Field")
                 {
                     int index = this.GetFieldIconIndex(this.mPickedIcon);
-                    int num4 = this.GetFieldIconIndex(this.mReceiveIcon);
-                    Vector2 vector = new Vector2(this.mFieldPosition[index].x, this.mFieldPosition[index].y);
-                    this.mFieldPosition[index] = this.mFieldPosition[num4];
-                    this.mFieldPosition[num4] = vector;
+                    int receiveIndex = this.GetFieldIconIndex(this.mReceiveIcon);
+                    Vector2 pickedPos = new Vector2(this.mFieldPosition[index].x, this.mFieldPosition[index].y);
+                    this.mFieldPosition[index] = this.mFieldPosition[receiveIndex];
+                    this.mFieldPosition[receiveIndex] = pickedPos;
                     this.mFieldPlayerListTrans[index].DOKill(false);
                     this.mFieldPlayerListTrans[index].DOAnchorPos(this.mFieldPosition[index], 0.2f, false);
-                    this.mFieldPlayerListTrans[num4].DOKill(false);
-                    this.mFieldPlayerListTrans[num4].DOAnchorPos(this.mFieldPosition[num4], 0.2f, false);
+                    this.mFieldPlayerListTrans[receiveIndex].DOKill(false);
+                    this.mFieldPlayerListTrans[receiveIndex].DOAnchorPos(this.mFieldPosition[receiveIndex], 0.2f, false);
                 }
                 else if (this.mReceiveIcon.name == "Bench")
                 {
@@ -866,15 +866,15 @@ namespace Soccer.UI.Dialog
 
         private UI_PlayerChangeInGameIcon GetBenchIcon(int index)
         {
-            int num = 0;
+            int i = 0;
             int count = this.mBenchPlayerListIcon.Count;
-            while (num < count)
+            while (i < count)
             {
-                if (this.mBenchPlayerListIcon[num].GetBenchIndex() == index)
+                if (this.mBenchPlayerListIcon[i].GetBenchIndex() == index)
                 {
-                    return this.mBenchPlayerListIcon[num];
+                    return this.mBenchPlayerListIcon[i];
                 }
-                num++;
+                i++;
             }
             return null;
         }
@@ -1023,19 +1023,19 @@ namespace Soccer.UI.Dialog
             List<PlayerChangeData> source = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
                 return !x.isBench;
             });
-            List<PlayerChangeData> list2 = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
+            List<PlayerChangeData> benchList = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
                 bool isBench = true;
                 return x.isBench == isBench;
             });
             // Formation slot data comes from index 0 of the changed-deck form. A field player's
             // idx value is offset by 2 into that list.
-            List<Vector2> list3 = Singleton<FormManager>.I.GetFormFromChangedDeckData(0);
+            List<Vector2> formPositions = Singleton<FormManager>.I.GetFormFromChangedDeckData(0);
             int index = 0;
             int count = source.Count;
             while (index < count)
             {
                 UI_PlayerChangeInGameIcon item = this.mFieldPlayerListIcon[index];
-                RectTransform transform2 = this.mFieldPlayerListTrans[index];
+                RectTransform fieldTrans = this.mFieldPlayerListTrans[index];
                 // On reset, only icons whose card id no longer matches the source list are
                 // rebuilt. All positions, however, are restored.
                 if (is_first || (item.GetUserCardId() != source[index].userCardId))
@@ -1056,38 +1056,38 @@ namespace Soccer.UI.Dialog
                     item.SetStrongPoint(GameMatch.myTeam.userCardStatuses[source[index].userCardId].GoodArea);
                     item.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
                     item.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
-                    transform2.SetParent(this.mIconRoot);
+                    fieldTrans.SetParent(this.mIconRoot);
                 }
                 item.SetAllOperation();
-                Vector2 vector = new Vector2();
+                Vector2 position = new Vector2();
                 // Field index 0 gets a fixed spot just beyond the top edge (y 1.06) instead of a
                 // formation slot.
                 if (index == 0)
                 {
-                    vector.x = 0.5f;
-                    vector.y = 1.06f;
+                    position.x = 0.5f;
+                    position.y = 1.06f;
                 }
                 else
                 {
                     if (source[index].idx > 0)
                     {
-                        vector.x = list3[source[index].idx - 2].x + 0.5f;
-                        vector.y = list3[source[index].idx - 2].y + 0.5f;
+                        position.x = formPositions[source[index].idx - 2].x + 0.5f;
+                        position.y = formPositions[source[index].idx - 2].y + 0.5f;
                     }
                     else
                     {
-                        vector.x = 0f;
-                        vector.y = 0f;
+                        position.x = 0f;
+                        position.y = 0f;
                     }
                 }
                 // Converts 0 to 1 normalised coordinates, with y pointing down, into a
                 // field-centred canvas position. For example, (0.5, 0.5) becomes (0, 0), and y
                 // 1.06 becomes -0.56 times the field height.
-                vector.x = (vector.x * this.mFieldWidth) - (this.mFieldWidth / 2f);
-                vector.y = ((vector.y * this.mFieldHeight) * -1f) + (this.mFieldHeight / 2f);
-                this.mFieldPosition[index] = vector;
-                transform2.anchoredPosition = vector;
-                transform2.localScale = VECTOR3_ONE;
+                position.x = (position.x * this.mFieldWidth) - (this.mFieldWidth / 2f);
+                position.y = ((position.y * this.mFieldHeight) * -1f) + (this.mFieldHeight / 2f);
+                this.mFieldPosition[index] = position;
+                fieldTrans.anchoredPosition = position;
+                fieldTrans.localScale = VECTOR3_ONE;
                 // A field player with idx -1 has no slot and is hidden.
                 if (source[index].idx != -1)
                 {
@@ -1099,35 +1099,35 @@ namespace Soccer.UI.Dialog
                 }
                 index++;
             }
-            int num3 = list2.Count;
+            int benchCount = benchList.Count;
             // Without a helper, the last bench entry gets no icon. The same count has to be used
             // in MakePlayerIcon.
             if (!helper)
             {
-                num3--;
+                benchCount--;
             }
             index = 0;
-            while (index < num3)
+            while (index < benchCount)
             {
-                PlayerChangeData data = list2[index];
+                PlayerChangeData data = benchList[index];
                 UI_PlayerChangeInGameIcon item = this.mBenchPlayerListIcon[index];
-                RectTransform transform3 = this.mBenchPlayerListTrans[index];
-                transform3.SetParent(this.mIconRoot);
+                RectTransform benchTrans = this.mBenchPlayerListTrans[index];
+                benchTrans.SetParent(this.mIconRoot);
                 // The comparison is against the starting bench id at the same index, so icons
                 // swapped during the session are restored on reset.
                 if (is_first || (item.GetUserCardId() != this.mDefaultBenchUserCardId[index]))
                 {
                     item.Init(data.userCardId, data.modelId, data.teamId, data.positionType, data.rarity, data.cardType, data.name, data.staminaNow, data.staminaMax, data.idx, data.isHelper, this, GameMatch.myTeam.uniformIconPath);
-                    UserCardStatusModel.Param param2 = GameMatch.myTeam.userCardStatuses[data.userCardId];
-                    item.AddIconNameDisp("Lv." + Mathf.Clamp(param2.Level, 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("総:" + Mathf.Clamp(param2.GetTotalPower(), 0, 0x270f).ToString());
-                    List<int> list6 = param2.GetParameterList();
-                    item.AddIconNameDisp("OFS:" + Mathf.Clamp(list6[0], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("DFS:" + Mathf.Clamp(list6[1], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("TEC:" + Mathf.Clamp(list6[2], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("SPD:" + Mathf.Clamp(list6[3], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("POW:" + Mathf.Clamp(list6[4], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("STM:" + Mathf.Clamp(list6[5], 0, 0x3e7).ToString());
+                    UserCardStatusModel.Param param = GameMatch.myTeam.userCardStatuses[data.userCardId];
+                    item.AddIconNameDisp("Lv." + Mathf.Clamp(param.Level, 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("総:" + Mathf.Clamp(param.GetTotalPower(), 0, 0x270f).ToString());
+                    List<int> parameterList = param.GetParameterList();
+                    item.AddIconNameDisp("OFS:" + Mathf.Clamp(parameterList[0], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("DFS:" + Mathf.Clamp(parameterList[1], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("TEC:" + Mathf.Clamp(parameterList[2], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("SPD:" + Mathf.Clamp(parameterList[3], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("POW:" + Mathf.Clamp(parameterList[4], 0, 0x3e7).ToString());
+                    item.AddIconNameDisp("STM:" + Mathf.Clamp(parameterList[5], 0, 0x3e7).ToString());
                     item.SetStrongPoint(GameMatch.myTeam.userCardStatuses[data.userCardId].GoodArea);
                     if (this.mIsPositionChange)
                     {
@@ -1135,8 +1135,8 @@ namespace Soccer.UI.Dialog
                     }
                 }
                 item.SetAllOperation();
-                transform3.anchoredPosition = cBenchPosition[index];
-                transform3.localScale = VECTOR3_ONE;
+                benchTrans.anchoredPosition = cBenchPosition[index];
+                benchTrans.localScale = VECTOR3_ONE;
                 item.gameObject.SetActive(true);
                 index++;
             }
@@ -1145,19 +1145,19 @@ namespace Soccer.UI.Dialog
             this.mCornerKickId = Singleton<GameManagerScript>.I.mtcT0CfgCkKickPlNo;
             if (this.mCornerKickId >= 0)
             {
-                PlayerChangeData data2 = source[this.mCornerKickId];
-                this.mCornerKickIcon.Init(data2.userCardId, data2.modelId, data2.teamId, data2.positionType, data2.rarity, data2.cardType, data2.name, data2.staminaNow, data2.staminaMax, data2.idx, data2.isHelper, this, GameMatch.myTeam.uniformIconPath);
-                UserCardStatusModel.Param param3 = GameMatch.myTeam.userCardStatuses[data2.userCardId];
-                this.mCornerKickIcon.AddIconNameDisp("Lv." + Mathf.Clamp(param3.Level, 0, 0x3e7).ToString());
-                this.mCornerKickIcon.AddIconNameDisp("総:" + Mathf.Clamp(param3.GetTotalPower(), 0, 0x270f).ToString());
-                List<int> list7 = param3.GetParameterList();
-                this.mCornerKickIcon.AddIconNameDisp("OFS:" + Mathf.Clamp(list7[0], 0, 0x3e7).ToString());
-                this.mCornerKickIcon.AddIconNameDisp("DFS:" + Mathf.Clamp(list7[1], 0, 0x3e7).ToString());
-                this.mCornerKickIcon.AddIconNameDisp("TEC:" + Mathf.Clamp(list7[2], 0, 0x3e7).ToString());
-                this.mCornerKickIcon.AddIconNameDisp("SPD:" + Mathf.Clamp(list7[3], 0, 0x3e7).ToString());
-                this.mCornerKickIcon.AddIconNameDisp("POW:" + Mathf.Clamp(list7[4], 0, 0x3e7).ToString());
-                this.mCornerKickIcon.AddIconNameDisp("STM:" + Mathf.Clamp(list7[5], 0, 0x3e7).ToString());
-                if (data2.idx < 0)
+                PlayerChangeData cornerKicker = source[this.mCornerKickId];
+                this.mCornerKickIcon.Init(cornerKicker.userCardId, cornerKicker.modelId, cornerKicker.teamId, cornerKicker.positionType, cornerKicker.rarity, cornerKicker.cardType, cornerKicker.name, cornerKicker.staminaNow, cornerKicker.staminaMax, cornerKicker.idx, cornerKicker.isHelper, this, GameMatch.myTeam.uniformIconPath);
+                UserCardStatusModel.Param param = GameMatch.myTeam.userCardStatuses[cornerKicker.userCardId];
+                this.mCornerKickIcon.AddIconNameDisp("Lv." + Mathf.Clamp(param.Level, 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("総:" + Mathf.Clamp(param.GetTotalPower(), 0, 0x270f).ToString());
+                List<int> parameterList = param.GetParameterList();
+                this.mCornerKickIcon.AddIconNameDisp("OFS:" + Mathf.Clamp(parameterList[0], 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("DFS:" + Mathf.Clamp(parameterList[1], 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("TEC:" + Mathf.Clamp(parameterList[2], 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("SPD:" + Mathf.Clamp(parameterList[3], 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("POW:" + Mathf.Clamp(parameterList[4], 0, 0x3e7).ToString());
+                this.mCornerKickIcon.AddIconNameDisp("STM:" + Mathf.Clamp(parameterList[5], 0, 0x3e7).ToString());
+                if (cornerKicker.idx < 0)
                 {
                     this.mCornerKickIcon.gameObject.SetActive(false);
                 }
@@ -1169,19 +1169,19 @@ namespace Soccer.UI.Dialog
             this.mFreeKickId = Singleton<GameManagerScript>.I.mtcT0CfgFkKickPlNo;
             if (this.mFreeKickId >= 0)
             {
-                PlayerChangeData data3 = source[this.mFreeKickId];
-                this.mFreeKickIcon.Init(data3.userCardId, data3.modelId, data3.teamId, data3.positionType, data3.rarity, data3.cardType, data3.name, data3.staminaNow, data3.staminaMax, data3.idx, data3.isHelper, this, GameMatch.myTeam.uniformIconPath);
-                UserCardStatusModel.Param param4 = GameMatch.myTeam.userCardStatuses[data3.userCardId];
-                this.mFreeKickIcon.AddIconNameDisp("Lv." + Mathf.Clamp(param4.Level, 0, 0x3e7).ToString());
-                this.mFreeKickIcon.AddIconNameDisp("総:" + Mathf.Clamp(param4.GetTotalPower(), 0, 0x270f).ToString());
-                List<int> list8 = param4.GetParameterList();
-                this.mFreeKickIcon.AddIconNameDisp("OFS:" + Mathf.Clamp(list8[0], 0, 0x3e7).ToString());
-                this.mFreeKickIcon.AddIconNameDisp("DFS:" + Mathf.Clamp(list8[1], 0, 0x3e7).ToString());
-                this.mFreeKickIcon.AddIconNameDisp("TEC:" + Mathf.Clamp(list8[2], 0, 0x3e7).ToString());
-                this.mFreeKickIcon.AddIconNameDisp("SPD:" + Mathf.Clamp(list8[3], 0, 0x3e7).ToString());
-                this.mFreeKickIcon.AddIconNameDisp("POW:" + Mathf.Clamp(list8[4], 0, 0x3e7).ToString());
-                this.mFreeKickIcon.AddIconNameDisp("STM:" + Mathf.Clamp(list8[5], 0, 0x3e7).ToString());
-                if (data3.idx < 0)
+                PlayerChangeData freeKicker = source[this.mFreeKickId];
+                this.mFreeKickIcon.Init(freeKicker.userCardId, freeKicker.modelId, freeKicker.teamId, freeKicker.positionType, freeKicker.rarity, freeKicker.cardType, freeKicker.name, freeKicker.staminaNow, freeKicker.staminaMax, freeKicker.idx, freeKicker.isHelper, this, GameMatch.myTeam.uniformIconPath);
+                UserCardStatusModel.Param param = GameMatch.myTeam.userCardStatuses[freeKicker.userCardId];
+                this.mFreeKickIcon.AddIconNameDisp("Lv." + Mathf.Clamp(param.Level, 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("総:" + Mathf.Clamp(param.GetTotalPower(), 0, 0x270f).ToString());
+                List<int> parameterList = param.GetParameterList();
+                this.mFreeKickIcon.AddIconNameDisp("OFS:" + Mathf.Clamp(parameterList[0], 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("DFS:" + Mathf.Clamp(parameterList[1], 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("TEC:" + Mathf.Clamp(parameterList[2], 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("SPD:" + Mathf.Clamp(parameterList[3], 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("POW:" + Mathf.Clamp(parameterList[4], 0, 0x3e7).ToString());
+                this.mFreeKickIcon.AddIconNameDisp("STM:" + Mathf.Clamp(parameterList[5], 0, 0x3e7).ToString());
+                if (freeKicker.idx < 0)
                 {
                     this.mFreeKickIcon.gameObject.SetActive(false);
                 }
@@ -1193,19 +1193,19 @@ namespace Soccer.UI.Dialog
             this.mPenaltyKickId = Singleton<GameManagerScript>.I.mtcT0CfgPkKickPlNo;
             if (this.mPenaltyKickId >= 0)
             {
-                PlayerChangeData data4 = source[this.mPenaltyKickId];
-                this.mPenaltyKickIcon.Init(data4.userCardId, data4.modelId, data4.teamId, data4.positionType, data4.rarity, data4.cardType, data4.name, data4.staminaNow, data4.staminaMax, data4.idx, data4.isHelper, this, GameMatch.myTeam.uniformIconPath);
-                UserCardStatusModel.Param param5 = GameMatch.myTeam.userCardStatuses[data4.userCardId];
-                this.mPenaltyKickIcon.AddIconNameDisp("Lv." + Mathf.Clamp(param5.Level, 0, 0x3e7).ToString());
-                this.mPenaltyKickIcon.AddIconNameDisp("総:" + Mathf.Clamp(param5.GetTotalPower(), 0, 0x270f).ToString());
-                List<int> list9 = param5.GetParameterList();
-                this.mPenaltyKickIcon.AddIconNameDisp("OFS:" + Mathf.Clamp(list9[0], 0, 0x3e7).ToString());
-                this.mPenaltyKickIcon.AddIconNameDisp("DFS:" + Mathf.Clamp(list9[1], 0, 0x3e7).ToString());
-                this.mPenaltyKickIcon.AddIconNameDisp("TEC:" + Mathf.Clamp(list9[2], 0, 0x3e7).ToString());
-                this.mPenaltyKickIcon.AddIconNameDisp("SPD:" + Mathf.Clamp(list9[3], 0, 0x3e7).ToString());
-                this.mPenaltyKickIcon.AddIconNameDisp("POW:" + Mathf.Clamp(list9[4], 0, 0x3e7).ToString());
-                this.mPenaltyKickIcon.AddIconNameDisp("STM:" + Mathf.Clamp(list9[5], 0, 0x3e7).ToString());
-                if (data4.idx < 0)
+                PlayerChangeData penaltyKicker = source[this.mPenaltyKickId];
+                this.mPenaltyKickIcon.Init(penaltyKicker.userCardId, penaltyKicker.modelId, penaltyKicker.teamId, penaltyKicker.positionType, penaltyKicker.rarity, penaltyKicker.cardType, penaltyKicker.name, penaltyKicker.staminaNow, penaltyKicker.staminaMax, penaltyKicker.idx, penaltyKicker.isHelper, this, GameMatch.myTeam.uniformIconPath);
+                UserCardStatusModel.Param param = GameMatch.myTeam.userCardStatuses[penaltyKicker.userCardId];
+                this.mPenaltyKickIcon.AddIconNameDisp("Lv." + Mathf.Clamp(param.Level, 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("総:" + Mathf.Clamp(param.GetTotalPower(), 0, 0x270f).ToString());
+                List<int> parameterList = param.GetParameterList();
+                this.mPenaltyKickIcon.AddIconNameDisp("OFS:" + Mathf.Clamp(parameterList[0], 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("DFS:" + Mathf.Clamp(parameterList[1], 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("TEC:" + Mathf.Clamp(parameterList[2], 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("SPD:" + Mathf.Clamp(parameterList[3], 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("POW:" + Mathf.Clamp(parameterList[4], 0, 0x3e7).ToString());
+                this.mPenaltyKickIcon.AddIconNameDisp("STM:" + Mathf.Clamp(parameterList[5], 0, 0x3e7).ToString());
+                if (penaltyKicker.idx < 0)
                 {
                     this.mPenaltyKickIcon.gameObject.SetActive(false);
                 }
@@ -1221,7 +1221,7 @@ namespace Soccer.UI.Dialog
             List<PlayerChangeData> list = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
                 return !x.isBench;
             });
-            List<PlayerChangeData> list2 = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
+            List<PlayerChangeData> benchList = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
                 bool isBench = true;
                 return x.isBench == isBench;
             });
@@ -1233,11 +1233,11 @@ namespace Soccer.UI.Dialog
             this.mDefaultPosition = new List<Vector2>(11);
             this.mDefaultFieldUserCardId = new List<long>(11);
             this.mDefaultBenchUserCardId = new List<long>(5);
-            List<Vector2> list3 = Singleton<FormManager>.I.GetFormFromChangedDeckData(0);
+            List<Vector2> formPositions = Singleton<FormManager>.I.GetFormFromChangedDeckData(0);
             int index = 0;
             // One more entry than the formation has, because slot 0 is the fixed top position.
             // mDefaultPosition is what Update compares against to detect moves.
-            int count = list3.Count + 1;
+            int count = formPositions.Count + 1;
             while (index < count)
             {
                 Vector2 item = new Vector2();
@@ -1248,8 +1248,8 @@ namespace Soccer.UI.Dialog
                 }
                 else
                 {
-                    item.x = list3[index - 1].x + 0.5f;
-                    item.y = list3[index - 1].y + 0.5f;
+                    item.x = formPositions[index - 1].x + 0.5f;
+                    item.y = formPositions[index - 1].y + 0.5f;
                 }
                 item.x = (item.x * this.mFieldWidth) - (this.mFieldWidth / 2f);
                 item.y = ((item.y * this.mFieldHeight) * -1f) + (this.mFieldHeight / 2f);
@@ -1274,28 +1274,28 @@ namespace Soccer.UI.Dialog
                 this.mFieldPlayerListTrans.Add(transform);
                 index++;
             }
-            int num4 = list2.Count;
+            int benchCount = benchList.Count;
             if (!helper)
             {
-                num4--;
+                benchCount--;
             }
             index = 0;
-            while (index < num4)
+            while (index < benchCount)
             {
-                PlayerChangeData item = list2[index];
+                PlayerChangeData item = benchList[index];
                 GameObject gameObject = UnityEngine.Object.Instantiate(this.mIconPrefab);
                 gameObject.name = "Bench";
                 UI_PlayerChangeInGameIcon component = gameObject.GetComponent<UI_PlayerChangeInGameIcon>();
-                RectTransform transform2 = gameObject.GetComponent<RectTransform>();
-                transform2.SetParent(this.mIconRoot);
+                RectTransform benchTrans = gameObject.GetComponent<RectTransform>();
+                benchTrans.SetParent(this.mIconRoot);
                 this.mDefaultBenchUserCardId.Add(item.userCardId);
                 component.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
                 component.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
-                transform2.anchoredPosition = cBenchPosition[index];
-                transform2.localScale = VECTOR3_ONE;
+                benchTrans.anchoredPosition = cBenchPosition[index];
+                benchTrans.localScale = VECTOR3_ONE;
                 component.gameObject.SetActive(true);
                 this.mBenchPlayerListIcon.Add(component);
-                this.mBenchPlayerListTrans.Add(transform2);
+                this.mBenchPlayerListTrans.Add(benchTrans);
                 // This only sets the mask state here. InitPlayerIconInfo sets it to true on the
                 // first init in position-change mode.
                 if (this.mIsPositionChange)
@@ -1371,7 +1371,7 @@ namespace Soccer.UI.Dialog
             UI_ConfirmDialog dialog = Singleton<Soccer.Common.UIManager>.I.CreateDialog<UI_ConfirmDialog>(ResourceInfo.UI.Common.CreateConfirmDialog(), true);
             dialog.SetCallback(delegate {
                 dialog.Close();
-                ChangePlayerResult obj2 = new ChangePlayerResult {
+                ChangePlayerResult result = new ChangePlayerResult {
                     changedList = new List<ChangePlayerResult.ChangePlayer>()
                 };
                 // Bench icons are first reordered among themselves, then any bench icon whose
@@ -1383,20 +1383,20 @@ namespace Soccer.UI.Dialog
                     int count = this.mBenchPlayerListIcon.Count;
                     while (index < count)
                     {
-                        int num3 = 0;
-                        int num4 = this.mBenchPlayerListIcon.Count;
-                        while (num3 < num4)
+                        int j = 0;
+                        int otherCount = this.mBenchPlayerListIcon.Count;
+                        while (j < otherCount)
                         {
-                            if (index != num3)
+                            if (index != j)
                             {
-                                if (this.mBenchPlayerListIcon[num3].GetIndex() == this.mBenchPlayerListIcon[index].GetBenchIndex())
+                                if (this.mBenchPlayerListIcon[j].GetIndex() == this.mBenchPlayerListIcon[index].GetBenchIndex())
                                 {
-                                    this.mBenchPlayerListIcon[index].Swap(this.mBenchPlayerListIcon[num3]);
+                                    this.mBenchPlayerListIcon[index].Swap(this.mBenchPlayerListIcon[j]);
                                 }
-                                num3++;
+                                j++;
                                 continue;
                             }
-                            num3++;
+                            j++;
                         }
                         index++;
                     }
@@ -1406,57 +1406,57 @@ namespace Soccer.UI.Dialog
                     {
                         if (this.mBenchPlayerListIcon[index].GetIndex() < 12)
                         {
-                            obj2.changedList.Add(new ChangePlayerResult.ChangePlayer { fieldIdx = this.mBenchPlayerListIcon[index].GetIndex(), benchIdx = this.mBenchPlayerListIcon[index].GetBenchIndex() });
+                            result.changedList.Add(new ChangePlayerResult.ChangePlayer { fieldIdx = this.mBenchPlayerListIcon[index].GetIndex(), benchIdx = this.mBenchPlayerListIcon[index].GetBenchIndex() });
                         }
-                        int num5 = 0;
-                        int num6 = this.mFieldPlayerListIcon.Count;
-                        while (num5 < num6)
+                        int j = 0;
+                        int fieldCount = this.mFieldPlayerListIcon.Count;
+                        while (j < fieldCount)
                         {
-                            if (this.mBenchPlayerListIcon[index].GetBenchIndex() == this.mFieldPlayerListIcon[num5].GetIndex())
+                            if (this.mBenchPlayerListIcon[index].GetBenchIndex() == this.mFieldPlayerListIcon[j].GetIndex())
                             {
-                                this.mFieldPlayerListIcon[num5].Swap(this.mBenchPlayerListIcon[index]);
+                                this.mFieldPlayerListIcon[j].Swap(this.mBenchPlayerListIcon[index]);
                                 break;
                             }
-                            num5++;
+                            j++;
                         }
                         index++;
                     }
                 }
                 if (this.mIsMove)
                 {
-                    int num7 = 0;
-                    int num8 = this.mFieldPlayerListIcon.Count;
-                    while (num7 < num8)
+                    int i = 0;
+                    int fieldCount = this.mFieldPlayerListIcon.Count;
+                    while (i < fieldCount)
                     {
-                        int num9 = 0;
-                        int num10 = this.mFieldPlayerListIcon.Count;
-                        while (num9 < num10)
+                        int j = 0;
+                        int otherCount = this.mFieldPlayerListIcon.Count;
+                        while (j < otherCount)
                         {
-                            if (num7 != num9)
+                            if (i != j)
                             {
-                                if (this.mFieldPlayerListIcon[num9].GetIndex() == this.mFieldPlayerListIcon[num7].GetBenchIndex())
+                                if (this.mFieldPlayerListIcon[j].GetIndex() == this.mFieldPlayerListIcon[i].GetBenchIndex())
                                 {
-                                    this.mFieldPlayerListIcon[num7].Swap(this.mFieldPlayerListIcon[num9]);
-                                    Vector2 vector = this.mFieldPosition[num9];
-                                    this.mFieldPosition[num9] = this.mFieldPosition[num7];
-                                    this.mFieldPosition[num7] = vector;
+                                    this.mFieldPlayerListIcon[i].Swap(this.mFieldPlayerListIcon[j]);
+                                    Vector2 tempPos = this.mFieldPosition[j];
+                                    this.mFieldPosition[j] = this.mFieldPosition[i];
+                                    this.mFieldPosition[i] = tempPos;
                                 }
-                                num9++;
+                                j++;
                                 continue;
                             }
-                            num9++;
+                            j++;
                         }
-                        num7++;
+                        i++;
                     }
-                    int num11 = 0;
+                    int index = 0;
                     int count = this.mFieldPosition.Count;
-                    while (num11 < count)
+                    while (index < count)
                     {
                         // Positions are stored back as fractions of the field size before being
                         // written to the form. x is multiplied by 2, so x runs from -1 to 1 while
                         // y runs from -0.5 to 0.5.
-                        this.mFieldPosition[num11] = new Vector2((2f * this.mFieldPosition[num11].x) / this.mFieldWidth, this.mFieldPosition[num11].y / this.mFieldHeight);
-                        num11++;
+                        this.mFieldPosition[index] = new Vector2((2f * this.mFieldPosition[index].x) / this.mFieldWidth, this.mFieldPosition[index].y / this.mFieldHeight);
+                        index++;
                     }
                     Singleton<FormManager>.I.SetFormByChangedDeckData(0, this.mFieldPosition);
                     Singleton<PlayerManagerScript>.I.GoodAreaCorrectionReset(0, -1);
@@ -1472,7 +1472,7 @@ namespace Soccer.UI.Dialog
                 }
                 else
                 {
-                    Soccer.Common.Util.Action.CallOnce<ChangePlayerResult>(ref this.onSubmit, obj2);
+                    Soccer.Common.Util.Action.CallOnce<ChangePlayerResult>(ref this.onSubmit, result);
                 }
             }, delegate {
                 dialog.Close();
@@ -1566,8 +1566,8 @@ namespace Soccer.UI.Dialog
                 this.mActSkillOriginalPos.Add(this.mActSkillOffsets[index].anchoredPosition);
                 // A Vector3 is converted to Vector2 here and z is dropped. The 60-unit shift makes
                 // room for the taller, scrolling skill list.
-                Vector2 vector = new Vector3(this.mActSkillOffsets[index].anchoredPosition.x, this.mActSkillOffsets[index].anchoredPosition.y - 60f, 0f);
-                this.mActSkillOffsetPos.Add(vector);
+                Vector2 offsetPos = new Vector3(this.mActSkillOffsets[index].anchoredPosition.x, this.mActSkillOffsets[index].anchoredPosition.y - 60f, 0f);
+                this.mActSkillOffsetPos.Add(offsetPos);
                 index++;
             }
             if (!string.IsNullOrEmpty(param.SpecialName))
@@ -1624,28 +1624,28 @@ namespace Soccer.UI.Dialog
             {
                 item.Add(param.ActionSkillId5);
             }
-            List<int> list2 = new List<int>(5);
+            List<int> levels = new List<int>(5);
             // The level list is filled under the same conditions as the id list, so item[i] and
-            // list2[i] stay aligned.
+            // levels[i] stay aligned.
             if (param.ActionSkillId != 0)
             {
-                list2.Add(param.ActionSkillLv);
+                levels.Add(param.ActionSkillLv);
             }
             if (param.ActionSkillId2 != 0)
             {
-                list2.Add(param.ActionSkillLv2);
+                levels.Add(param.ActionSkillLv2);
             }
             if (param.ActionSkillId3 != 0)
             {
-                list2.Add(param.ActionSkillLv3);
+                levels.Add(param.ActionSkillLv3);
             }
             if (param.ActionSkillId4 != 0)
             {
-                list2.Add(param.ActionSkillLv4);
+                levels.Add(param.ActionSkillLv4);
             }
             if (param.ActionSkillId5 != 0)
             {
-                list2.Add(param.ActionSkillLv5);
+                levels.Add(param.ActionSkillLv5);
             }
             RectTransform component = this.mActSkillScroll.gameObject.GetComponent<RectTransform>();
             // Children are destroyed from the end so the child indices stay valid while looping.
@@ -1669,7 +1669,7 @@ namespace Soccer.UI.Dialog
                         child.transform.FindChild("ActSkillName").GetComponent<Text>().text = GameMatch.actionSkills[item[index]].Name;
                         // Stored levels are zero-based. For example, a stored 0 is displayed as
                         // "Lv.1".
-                        child.transform.FindChild("ActSkillLv").GetComponent<Text>().text = "Lv." + (list2[index] + 1).ToString();
+                        child.transform.FindChild("ActSkillLv").GetComponent<Text>().text = "Lv." + (levels[index] + 1).ToString();
                         child.transform.FindChild("ActSkillDesc").GetComponent<Text>().text = GameMatch.actionSkills[item[index]].Description;
                         child.GetComponentInChildren<UI_StrongPointController>().SetStrongPointBit(GameMatch.actionSkills[item[index]].PlayerGridArea);
                         child.GetComponent<RectTransform>().SetParent(this.mActSkillRootRT);
@@ -1698,7 +1698,7 @@ namespace Soccer.UI.Dialog
                 this.mTextSkill_ActSkillTitle.text = GameMatch.actionSkills[item[0]].Name;
                 this.mTextSkill_ActSkillDesc.text = GameMatch.actionSkills[item[0]].Description;
                 this.mStatSkillArea.SetStrongPointBit(GameMatch.actionSkills[item[0]].PlayerGridArea);
-                this.mTextSkill_ActSkillLevel.text = "Lv." + (list2[0] + 1).ToString();
+                this.mTextSkill_ActSkillLevel.text = "Lv." + (levels[0] + 1).ToString();
                 this.mActSkillScroll.enabled = false;
                 component.sizeDelta = new Vector2(component.sizeDelta.x, 160f);
                 index = 0;
@@ -1727,23 +1727,23 @@ namespace Soccer.UI.Dialog
                 }
                 this.mActSkillOffsetHeight = 0f;
             }
-            int num5 = 0;
-            bool flag = false;
+            int lastAbilitySlot = 0;
+            bool hasAbility = false;
             index = 0;
             count = this.mTextSkill_AbilityTitles.Count;
             while (index < count)
             {
-                int num6 = param.GetPasiveSkillId(index + 1);
-                if ((num6 > 0) && this.GameMatch.passiveSkills.ContainsKey(num6))
+                int passiveSkillId = param.GetPasiveSkillId(index + 1);
+                if ((passiveSkillId > 0) && this.GameMatch.passiveSkills.ContainsKey(passiveSkillId))
                 {
                     this.mTextSkill_AbilityBG[index].SetActive(true);
                     this.mTextSkill_AbilityStar[index].SetActive(true);
-                    this.mTextSkill_AbilityTitles[index].text = this.GameMatch.passiveSkills[num6].Name;
-                    // num5 records the last slot index that holds an ability, and the background
+                    this.mTextSkill_AbilityTitles[index].text = this.GameMatch.passiveSkills[passiveSkillId].Name;
+                    // lastAbilitySlot records the last slot index that holds an ability, and the background
                     // height depends on it. Slots 0–1 give 486, 2–3 give 528, and 4 or more give
                     // 570, each plus the skill offset.
-                    num5 = index;
-                    flag = true;
+                    lastAbilitySlot = index;
+                    hasAbility = true;
                 }
                 else
                 {
@@ -1753,7 +1753,7 @@ namespace Soccer.UI.Dialog
                 }
                 index++;
             }
-            if (flag)
+            if (hasAbility)
             {
                 this.mAbilityNoneText.text = string.Empty;
             }
@@ -1762,12 +1762,12 @@ namespace Soccer.UI.Dialog
                 this.mAbilityNoneText.text = "無し";
                 this.mAbilityInputDesc.text = string.Empty;
             }
-            if (num5 < 2)
+            if (lastAbilitySlot < 2)
             {
                 this.mStatusBG.sizeDelta = new Vector2(this.mStatusBG.sizeDelta.x, 486f + this.mActSkillOffsetHeight);
                 this.mAbilityBG.sizeDelta = new Vector2(this.mAbilityBG.sizeDelta.x, 91f);
             }
-            else if (num5 < 4)
+            else if (lastAbilitySlot < 4)
             {
                 this.mStatusBG.sizeDelta = new Vector2(this.mStatusBG.sizeDelta.x, 528f + this.mActSkillOffsetHeight);
                 this.mAbilityBG.sizeDelta = new Vector2(this.mAbilityBG.sizeDelta.x, 133f);
