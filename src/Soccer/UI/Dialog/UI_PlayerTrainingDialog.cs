@@ -21,9 +21,9 @@ namespace Soccer.UI.Dialog
 
 		private int haveDiamond { get; set; }
 
-		public void UpdateDiamond(int num)
+		public void UpdateDiamond(int diamond)
 		{
-			this.haveDiamond = num;
+			this.haveDiamond = diamond;
 			if (null != this.mDiamondNum)
 			{
 				// The display is capped at 999,999 and floored at 0. For example, 1234567 shows as
@@ -34,9 +34,9 @@ namespace Soccer.UI.Dialog
 
 		private int haveSpirits { get; set; }
 
-		public void UpdateSpirits(int num)
+		public void UpdateSpirits(int spirits)
 		{
-			this.haveSpirits = num;
+			this.haveSpirits = spirits;
 			if (null != this.mSpiritsNum)
 			{
 				// The display is capped at 99,999,999 and floored at 0.
@@ -106,13 +106,13 @@ namespace Soccer.UI.Dialog
 			}
 			if (EffectUIManager.IsValid())
 			{
-				List<EffectUIManager.EffectUIDataFromAssetBundle> list2 = new List<EffectUIManager.EffectUIDataFromAssetBundle>();
-				list2.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.SbLevelF, 1, 0, 1));
-				list2.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.SbLevelB, 1, 0, 1));
-				list2.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.SbSkill, 1, 0, 1));
-				list2.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.GenkaiF, 1, 0, 1));
-				list2.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.SkillRelease, 1, 0, 1));
-				EffectUIManager.I.AddAssetBundlesLoadCollectAppend(list2);
+				List<EffectUIManager.EffectUIDataFromAssetBundle> effectList = new List<EffectUIManager.EffectUIDataFromAssetBundle>();
+				effectList.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.SbLevelF, 1, 0, 1));
+				effectList.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.SbLevelB, 1, 0, 1));
+				effectList.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.SbSkill, 1, 0, 1));
+				effectList.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.GenkaiF, 1, 0, 1));
+				effectList.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.SkillRelease, 1, 0, 1));
+				EffectUIManager.I.AddAssetBundlesLoadCollectAppend(effectList);
 			}
 		}
 
@@ -208,15 +208,15 @@ namespace Soccer.UI.Dialog
 			// model_Image's texture must be a RenderTexture, or this cast throws.
 			this.mDispChr.M_Camera.targetTexture = (RenderTexture)this.model_Image.texture;
 			this.mLoadChr.GetComponent<RegistLoadChr>().SetInfo(0, detailData.person);
-			GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.m_levelup_effect_prefab);
+			GameObject effect = UnityEngine.Object.Instantiate<GameObject>(this.m_levelup_effect_prefab);
 			// The effect goes on layer 11 so it is drawn by the model camera.
-			TransformTool.SetLayerNo(gameObject2.transform, 11);
+			TransformTool.SetLayerNo(effect.transform, 11);
 			if (null != this.mDispChr)
 			{
-				gameObject2.transform.SetParent(this.mDispChr.gameObject.transform);
+				effect.transform.SetParent(this.mDispChr.gameObject.transform);
 			}
-			gameObject2.transform.localPosition = Vector3.zero;
-			this.m_effect = gameObject2;
+			effect.transform.localPosition = Vector3.zero;
+			this.m_effect = effect;
 			// The effect starts hidden. ShowParamUpEffect turns it on.
 			this.m_effect.SetActive(false);
 		}
@@ -224,13 +224,13 @@ namespace Soccer.UI.Dialog
 		private void SetUpParameterChart()
 		{
 			PlayerDetailData detailData = this.playerTrainingData.detailData;
-			int num = 0;
-			int num2 = 6;
-			while (0 < num2)
+			int paramIdx = 0;
+			int restCount = 6;
+			while (0 < restCount)
 			{
-				this.UpdateStatusView(num, detailData.player_base_param_list[num], 0);
-				num++;
-				num2--;
+				this.UpdateStatusView(paramIdx, detailData.player_base_param_list[paramIdx], 0);
+				paramIdx++;
+				restCount--;
 			}
 			// The max chart uses the same (n + 1) / 20 scale as m_ParamChart, so the two overlay.
 			// For example, 9 cost entries give 0.5.
@@ -246,8 +246,8 @@ namespace Soccer.UI.Dialog
 		private void UpdateLimitOverButtonStar()
 		{
 			int i = 0;
-			int num = this.mButtonLimitOverIconList.Length;
-			while (i < num)
+			int count = this.mButtonLimitOverIconList.Length;
+			while (i < count)
 			{
 				// Star i is lit when i is below limitBreakCount. For example, a count of 2 lights
 				// the first two stars.
@@ -262,8 +262,8 @@ namespace Soccer.UI.Dialog
 			// are cost entries.
 			this.mEquipBreakBtn.SetActive(0 < this.playerTrainingData.equipBreakCostList.Count);
 			int i = 0;
-			int num = this.mButtonEquipBreakIconList.Length;
-			while (i < num)
+			int count = this.mButtonEquipBreakIconList.Length;
+			while (i < count)
 			{
 				if (i < this.playerTrainingData.equipBreakCostList.Count)
 				{
@@ -313,31 +313,31 @@ namespace Soccer.UI.Dialog
 			// arguments are not used; the chart shows training counts.
 			if (idx < 6)
 			{
-				int num = 1;
+				int skillUpCount = 1;
 				switch (idx)
 				{
 				case 0:
-					num = this.playerTrainingData.skillUpCountOffense;
+					skillUpCount = this.playerTrainingData.skillUpCountOffense;
 					break;
 				case 1:
-					num = this.playerTrainingData.skillUpCountDefense;
+					skillUpCount = this.playerTrainingData.skillUpCountDefense;
 					break;
 				case 2:
-					num = this.playerTrainingData.skillUpCountTechnique;
+					skillUpCount = this.playerTrainingData.skillUpCountTechnique;
 					break;
 				case 3:
-					num = this.playerTrainingData.skillUpCountSpeed;
+					skillUpCount = this.playerTrainingData.skillUpCountSpeed;
 					break;
 				case 4:
-					num = this.playerTrainingData.skillUpCountPower;
+					skillUpCount = this.playerTrainingData.skillUpCountPower;
 					break;
 				case 5:
-					num = this.playerTrainingData.skillUpCountStamina;
+					skillUpCount = this.playerTrainingData.skillUpCountStamina;
 					break;
 				}
 				// Each axis is scaled out of 20 steps. For example, a count of 4 gives (4 + 1) /
 				// 20 = 0.25, and a count of 19 fills the axis at 1.0.
-				float num2 = (num + 1f) / 20f;
+				float num2 = (skillUpCount + 1f) / 20f;
 				this.m_ParamChart.valueList[idx] = num2;
 				this.m_ParamChart.Refresh();
 			}
@@ -532,16 +532,16 @@ namespace Soccer.UI.Dialog
 						this.paramManager.Init(detailData.player_base_param_list, this.playerTrainingData.skillUpCountActionSkill);
 						// A return of 0 or more is taken as the slot of a newly got passive skill.
 						// Negative means none.
-						int num = this.UpdatePassiveSkillView(null, true);
+						int gotSkillSlot = this.UpdatePassiveSkillView(null, true);
 						// The celebration plays only if the returned count equals the level that
 						// was requested. A result that fell short shows no effect.
 						if (toLevel == this.playerTrainingData.skillUpCountOffense)
 						{
 							// Priority order: a newly unlocked passive skill wins over reaching
 							// the last training step, which wins over a plain level-up.
-							if (0 <= num)
+							if (0 <= gotSkillSlot)
 							{
-								base.StartCoroutine(this.ShowSkillGetEffect(num));
+								base.StartCoroutine(this.ShowSkillGetEffect(gotSkillSlot));
 							}
 							else if (this.playerTrainingData.skillUpCountOffense == this.playerTrainingData.offenseTrainingCostList.Count)
 							{
@@ -589,12 +589,12 @@ namespace Soccer.UI.Dialog
 						PlayerDetailData detailData = this.playerTrainingData.detailData;
 						this.UpdateStatusView(idx, detailData.player_base_param_list[idx], 0);
 						this.paramManager.Init(detailData.player_base_param_list, this.playerTrainingData.skillUpCountActionSkill);
-						int num = this.UpdatePassiveSkillView(null, true);
+						int gotSkillSlot = this.UpdatePassiveSkillView(null, true);
 						if (toLevel == this.playerTrainingData.skillUpCountDefense)
 						{
-							if (0 <= num)
+							if (0 <= gotSkillSlot)
 							{
-								base.StartCoroutine(this.ShowSkillGetEffect(num));
+								base.StartCoroutine(this.ShowSkillGetEffect(gotSkillSlot));
 							}
 							else if (this.playerTrainingData.skillUpCountDefense == this.playerTrainingData.defenseTrainingCostList.Count)
 							{
@@ -642,12 +642,12 @@ namespace Soccer.UI.Dialog
 						PlayerDetailData detailData = this.playerTrainingData.detailData;
 						this.UpdateStatusView(idx, detailData.player_base_param_list[idx], 0);
 						this.paramManager.Init(detailData.player_base_param_list, this.playerTrainingData.skillUpCountActionSkill);
-						int num = this.UpdatePassiveSkillView(null, true);
+						int gotSkillSlot = this.UpdatePassiveSkillView(null, true);
 						if (toLevel == this.playerTrainingData.skillUpCountTechnique)
 						{
-							if (0 <= num)
+							if (0 <= gotSkillSlot)
 							{
-								base.StartCoroutine(this.ShowSkillGetEffect(num));
+								base.StartCoroutine(this.ShowSkillGetEffect(gotSkillSlot));
 							}
 							else if (this.playerTrainingData.skillUpCountTechnique == this.playerTrainingData.techniqueTrainingCostList.Count)
 							{
@@ -695,12 +695,12 @@ namespace Soccer.UI.Dialog
 						PlayerDetailData detailData = this.playerTrainingData.detailData;
 						this.UpdateStatusView(idx, detailData.player_base_param_list[idx], 0);
 						this.paramManager.Init(detailData.player_base_param_list, this.playerTrainingData.skillUpCountActionSkill);
-						int num = this.UpdatePassiveSkillView(null, true);
+						int gotSkillSlot = this.UpdatePassiveSkillView(null, true);
 						if (toLevel == this.playerTrainingData.skillUpCountPower)
 						{
-							if (0 <= num)
+							if (0 <= gotSkillSlot)
 							{
-								base.StartCoroutine(this.ShowSkillGetEffect(num));
+								base.StartCoroutine(this.ShowSkillGetEffect(gotSkillSlot));
 							}
 							else if (this.playerTrainingData.skillUpCountPower == this.playerTrainingData.powerTrainingCostList.Count)
 							{
@@ -748,12 +748,12 @@ namespace Soccer.UI.Dialog
 						PlayerDetailData detailData = this.playerTrainingData.detailData;
 						this.UpdateStatusView(idx, detailData.player_base_param_list[idx], 0);
 						this.paramManager.Init(detailData.player_base_param_list, this.playerTrainingData.skillUpCountActionSkill);
-						int num = this.UpdatePassiveSkillView(null, true);
+						int gotSkillSlot = this.UpdatePassiveSkillView(null, true);
 						if (toLevel == this.playerTrainingData.skillUpCountSpeed)
 						{
-							if (0 <= num)
+							if (0 <= gotSkillSlot)
 							{
-								base.StartCoroutine(this.ShowSkillGetEffect(num));
+								base.StartCoroutine(this.ShowSkillGetEffect(gotSkillSlot));
 							}
 							else if (this.playerTrainingData.skillUpCountSpeed == this.playerTrainingData.speedTrainingCostList.Count)
 							{
@@ -801,12 +801,12 @@ namespace Soccer.UI.Dialog
 						PlayerDetailData detailData = this.playerTrainingData.detailData;
 						this.UpdateStatusView(idx, detailData.player_base_param_list[idx], 0);
 						this.paramManager.Init(detailData.player_base_param_list, this.playerTrainingData.skillUpCountActionSkill);
-						int num = this.UpdatePassiveSkillView(null, true);
+						int gotSkillSlot = this.UpdatePassiveSkillView(null, true);
 						if (toLevel == this.playerTrainingData.skillUpCountStamina)
 						{
-							if (0 <= num)
+							if (0 <= gotSkillSlot)
 							{
-								base.StartCoroutine(this.ShowSkillGetEffect(num));
+								base.StartCoroutine(this.ShowSkillGetEffect(gotSkillSlot));
 							}
 							else if (this.playerTrainingData.skillUpCountStamina == this.playerTrainingData.staminaTrainingCostList.Count)
 							{
@@ -832,33 +832,33 @@ namespace Soccer.UI.Dialog
 		private int GetMaxParameter(int idx, PlayerTrainingData ptd)
 		{
 			PlayerDetailData detailData = ptd.detailData;
-			int num = detailData.player_base_param_list[idx];
-			int num2;
+			int maxValue = detailData.player_base_param_list[idx];
+			int skillUpCount;
 			List<PlayerTrainingData.TrainingCost> list;
 			switch ((PlayerDetailData.PARAM_IDX)idx)
 			{
 			case PlayerDetailData.PARAM_IDX.OFFENSE:
-				num2 = ptd.skillUpCountOffense;
+				skillUpCount = ptd.skillUpCountOffense;
 				list = ptd.offenseTrainingCostList;
 				break;
 			case PlayerDetailData.PARAM_IDX.DEFENSE:
-				num2 = ptd.skillUpCountDefense;
+				skillUpCount = ptd.skillUpCountDefense;
 				list = ptd.defenseTrainingCostList;
 				break;
 			case PlayerDetailData.PARAM_IDX.TECHNIQUE:
-				num2 = ptd.skillUpCountTechnique;
+				skillUpCount = ptd.skillUpCountTechnique;
 				list = ptd.techniqueTrainingCostList;
 				break;
 			case PlayerDetailData.PARAM_IDX.SPEED:
-				num2 = ptd.skillUpCountSpeed;
+				skillUpCount = ptd.skillUpCountSpeed;
 				list = ptd.speedTrainingCostList;
 				break;
 			case PlayerDetailData.PARAM_IDX.POWER:
-				num2 = ptd.skillUpCountPower;
+				skillUpCount = ptd.skillUpCountPower;
 				list = ptd.powerTrainingCostList;
 				break;
 			case PlayerDetailData.PARAM_IDX.STAMINA:
-				num2 = ptd.skillUpCountStamina;
+				skillUpCount = ptd.skillUpCountStamina;
 				list = ptd.staminaTrainingCostList;
 				break;
 			default:
@@ -867,11 +867,11 @@ namespace Soccer.UI.Dialog
 			// Adds every increase not yet trained, from the current count onward. For example,
 			// base 50, count 2, increases [5, 5, 6, 6] gives 50 + 6 + 6 = 62. Any index outside
 			// the six stats returns 0.
-			for (int i = num2; i < list.Count; i++)
+			for (int i = skillUpCount; i < list.Count; i++)
 			{
-				num += list[i].increaseValue;
+				maxValue += list[i].increaseValue;
 			}
-			return num;
+			return maxValue;
 		}
 
 		private void ShowParamUpEffect()
