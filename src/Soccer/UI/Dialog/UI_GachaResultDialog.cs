@@ -157,9 +157,9 @@ namespace Soccer.UI.Dialog
             }
             mMultiGachaResultNodeList[mMultiGachaResultNodeList.Length - 1 ] = bottomElement;
 
-            foreach( var obj in mMultiGachaResultNodeList )
+            foreach( var node in mMultiGachaResultNodeList )
             {
-                obj.onClickCallBack = OnClickPlayerIconCallBack;
+                node.onClickCallBack = OnClickPlayerIconCallBack;
             }
 
             mMulti6GachaResultNodeList = mResultMainList[(int)RESULT_MAIN.MULTI6].GetComponentsInChildren<UI_GachaResultNode>();
@@ -174,9 +174,9 @@ namespace Soccer.UI.Dialog
             }
             mMulti6GachaResultNodeList[mMulti6GachaResultNodeList.Length - 1] = bottomElement;
 
-            foreach( var obj in mMulti6GachaResultNodeList )
+            foreach( var node in mMulti6GachaResultNodeList )
             {
-                obj.onClickCallBack = OnClickPlayerIconCallBack;
+                node.onClickCallBack = OnClickPlayerIconCallBack;
             }
 
             mReplaySingle = contents.FindChild("ReplaySingle").gameObject;
@@ -577,7 +577,7 @@ namespace Soccer.UI.Dialog
                 GameObject.Destroy( gameObject );
         }
         //スタートアニメーション
-        IEnumerator PlayMultiResultShow( int num )
+        IEnumerator PlayMultiResultShow( int cardCount )
         {
             float time = 0.1f;
 
@@ -585,9 +585,9 @@ namespace Soccer.UI.Dialog
 
             // Each card starts its reveal a tenth of its own animation length after the previous
             // one, giving a staggered cascade.
-            if (num == 6)
+            if (cardCount == 6)
             {
-                for (int i = 0; i < num; ++i)
+                for (int i = 0; i < cardCount; ++i)
                 {
                     var duration = mMulti6GachaResultNodeList[i].PlayShowAnimation();
 
@@ -598,9 +598,9 @@ namespace Soccer.UI.Dialog
             {
                 // An odd count starts at the first slot; an even count skips it, matching the
                 // index rotation in Awake.
-                int offset = (num % 2 == 0) ? 1 : 0;
+                int offset = (cardCount % 2 == 0) ? 1 : 0;
                 //奇数は一番端からだから
-                for (int i = offset; i < num + offset; ++i)
+                for (int i = offset; i < cardCount + offset; ++i)
                 {
                     var duration = mMultiGachaResultNodeList[i].PlayShowAnimation();
 
@@ -618,12 +618,12 @@ namespace Soccer.UI.Dialog
         {
             EffectUIManager.I.RequestShow( type , x , y );
         }
-        public void SetEffectUI( Camera cam , EffectUIManager.EffectType type , GameObject obj , UnityEngine.Vector2 offset )
+        public void SetEffectUI( Camera cam , EffectUIManager.EffectType type , GameObject target , UnityEngine.Vector2 offset )
         {
             // Viewport coordinates are shifted so the screen centre is 0, then scaled into effect
             // space; x is widened by the camera aspect. A node at viewport (0.75, 0.5) with aspect
             // 0.5 gives x = 0.25*17.3*0.5*2 = 4.325 before the offset.
-            UnityEngine.Vector2 p = (UnityEngine.Vector2)cam.WorldToViewportPoint( obj.transform.position ) - UnityEngine.Vector2.one / 2;
+            UnityEngine.Vector2 p = (UnityEngine.Vector2)cam.WorldToViewportPoint( target.transform.position ) - UnityEngine.Vector2.one / 2;
             float x = p.x * 17.3f * cam.aspect * 2 + offset.x;
             float y = p.y  * 17.3f * 2 + offset.y;
             

@@ -343,9 +343,9 @@ namespace Soccer.UI.Dialog
 			}
 			if (Singleton<EffectUIManager>.IsValid())
 			{
-				List<EffectUIManager.EffectUIDataFromAssetBundle> list2 = new List<EffectUIManager.EffectUIDataFromAssetBundle>();
-				list2.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.LeagueGetF, 1, 0, 1));
-				Singleton<EffectUIManager>.I.AddAssetBundlesLoadCollectAppend(list2);
+				List<EffectUIManager.EffectUIDataFromAssetBundle> effectList = new List<EffectUIManager.EffectUIDataFromAssetBundle>();
+				effectList.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.LeagueGetF, 1, 0, 1));
+				Singleton<EffectUIManager>.I.AddAssetBundlesLoadCollectAppend(effectList);
 			}
 		}
 
@@ -476,14 +476,14 @@ namespace Soccer.UI.Dialog
 			}
 			Canvas component = base.gameObject.GetComponent<Canvas>();
 			string message = "<chr_anm0>リーグ\u0008<br>頑張ってね！<m_anm0><stop>";
-			// array holds the window types and array2 the texts. They are paired by index below,
-			// so both must always have the same length.
-			int[] array = new int[]
+			// windowTypes and messages are paired by index below, so both must always have the
+			// same length.
+			int[] windowTypes = new int[]
 			{
 				1,
 				0
 			};
-			string[] array2 = new string[]
+			string[] messages = new string[]
 			{
 				"<chr_anm1>応援してるよー！<m_anm0><stop>",
 				"<chr_anm6>全力で挑んでね！<m_anm0><stop>"
@@ -496,22 +496,22 @@ namespace Soccer.UI.Dialog
 			if (balloonList != null)
 			{
 				int count = balloonList.Count;
-				array2 = new string[count];
-				array = new int[count];
+				messages = new string[count];
+				windowTypes = new int[count];
 				for (int i = 0; i < count; i++)
 				{
-					array[i] = balloonList[i].WindowType;
-					array2[i] = balloonList[i].Message + "<stop>";
+					windowTypes[i] = balloonList[i].WindowType;
+					messages[i] = balloonList[i].Message + "<stop>";
 				}
 			}
 			UI_MsgRTDialog.MessageClass firstMessage = new UI_MsgRTDialog.MessageClass(0, message);
-			UI_MsgRTDialog.MessageClass[] array3 = new UI_MsgRTDialog.MessageClass[array2.Length];
-			for (int j = 0; j < array2.Length; j++)
+			UI_MsgRTDialog.MessageClass[] messageList = new UI_MsgRTDialog.MessageClass[messages.Length];
+			for (int j = 0; j < messages.Length; j++)
 			{
-				array3[j] = new UI_MsgRTDialog.MessageClass(array[j], array2[j]);
+				messageList[j] = new UI_MsgRTDialog.MessageClass(windowTypes[j], messages[j]);
 			}
 			// The player model is drawn with this dialog canvas's world camera.
-			this.m_MsgRTDialog = UI_MsgRTDialog.CreateInstancePlayer(firstMessage, array3, 1, person, component.worldCamera, 9, delegate
+			this.m_MsgRTDialog = UI_MsgRTDialog.CreateInstancePlayer(firstMessage, messageList, 1, person, component.worldCamera, 9, delegate
 			{
 			});
 		}
@@ -622,9 +622,9 @@ namespace Soccer.UI.Dialog
 		/// <summary>
 		/// Buttons are routed by GameObject name; names not listed here do nothing.
 		/// </summary>
-		public void OnClickButton(GameObject obj)
+		public void OnClickButton(GameObject button)
 		{
-			string name = obj.name;
+			string name = button.name;
 			switch (name)
 			{
 			case "Btn_Play":

@@ -221,11 +221,11 @@ namespace Soccer.UI.Dialog
 		{
 			// Icon size converted into rate units, so this compares stored playerData positions
 			// rather than screen pixels. Example: a 400-wide field gives 40/400 = 0.1 of width.
-			float num = this.ICON_SIZE / this.fieldRect.width;
-			float num2 = this.ICON_SIZE / this.fieldRect.height;
+			float rateWidth = this.ICON_SIZE / this.fieldRect.width;
+			float rateHeight = this.ICON_SIZE / this.fieldRect.height;
 			Vector2 position = this.playerData.position;
-			Vector2 position2 = other.playerData.position;
-			return position.x + num > position2.x && position.x < position2.x + num && position.y < position2.y + num2 && position.y + num2 > position2.y;
+			Vector2 otherPosition = other.playerData.position;
+			return position.x + rateWidth > otherPosition.x && position.x < otherPosition.x + rateWidth && position.y < otherPosition.y + rateHeight && position.y + rateHeight > otherPosition.y;
 		}
 		public void SetPrePositionRate()
 		{
@@ -251,15 +251,15 @@ namespace Soccer.UI.Dialog
 					// The goalkeeper rate is always stored as (0.5, 1), wherever the icon is
 					// drawn; within 0.1 of that spot it snaps to the goal, drawn 0.06 of the field
 					// height further down.
-					Vector2 vector = new Vector2(0.5f, 1f);
-					if ((vector - position_rate).magnitude < 0.1f)
+					Vector2 goalRate = new Vector2(0.5f, 1f);
+					if ((goalRate - position_rate).magnitude < 0.1f)
 					{
-						this.mTransform.anchoredPosition = new Vector2(vector.x * this.fieldRect.width, (vector.y + 0.06f) * -this.fieldRect.height);
-						this.playerData.position = vector;
+						this.mTransform.anchoredPosition = new Vector2(goalRate.x * this.fieldRect.width, (goalRate.y + 0.06f) * -this.fieldRect.height);
+						this.playerData.position = goalRate;
 						return;
 					}
 					this.mTransform.anchoredPosition = new Vector2(position_rate.x * this.fieldRect.width, position_rate.y * -this.fieldRect.height);
-					this.playerData.position = vector;
+					this.playerData.position = goalRate;
 					return;
 				}
 				else
@@ -291,16 +291,16 @@ namespace Soccer.UI.Dialog
 		/// </summary>
 		public void SetGKPosition()
 		{
-			Vector2 vector = new Vector2(0.5f, 1f);
-			if ((this.playerData.position - vector).magnitude > 0.1f)
+			Vector2 goalRate = new Vector2(0.5f, 1f);
+			if ((this.playerData.position - goalRate).magnitude > 0.1f)
 			{
-				this.mTransform.DOAnchorPos(new Vector2(vector.x * this.fieldRect.width, (vector.y + 0.06f) * -this.fieldRect.height), 0.5f, false);
+				this.mTransform.DOAnchorPos(new Vector2(goalRate.x * this.fieldRect.width, (goalRate.y + 0.06f) * -this.fieldRect.height), 0.5f, false);
 			}
 			else
 			{
-				this.mTransform.anchoredPosition = new Vector2(vector.x * this.fieldRect.width, (vector.y + 0.06f) * -this.fieldRect.height);
+				this.mTransform.anchoredPosition = new Vector2(goalRate.x * this.fieldRect.width, (goalRate.y + 0.06f) * -this.fieldRect.height);
 			}
-			this.playerData.position = vector;
+			this.playerData.position = goalRate;
 		}
 		public void SetLevel(int level)
 		{
@@ -352,8 +352,8 @@ namespace Soccer.UI.Dialog
 				component.gameObject.SetActive(true);
 				return;
 			}
-			Image component2 = base.transform.FindChild("IcnHelper").GetComponent<Image>();
-			component2.gameObject.SetActive(false);
+			Image helperIcon = base.transform.FindChild("IcnHelper").GetComponent<Image>();
+			helperIcon.gameObject.SetActive(false);
 		}
 		public void SetCaptain()
 		{
@@ -386,15 +386,15 @@ namespace Soccer.UI.Dialog
 			{
 				if (this.isGoalKeeper)
 				{
-					Vector2 vector = new Vector2(0.5f, 1f);
-					if ((vector - position_rate).magnitude < 0.1f)
+					Vector2 goalRate = new Vector2(0.5f, 1f);
+					if ((goalRate - position_rate).magnitude < 0.1f)
 					{
-						this.mTransform.anchoredPosition = new Vector2(vector.x * this.fieldRect.width, (vector.y + 0.06f) * -this.fieldRect.height);
-						this.playerData.position = vector;
+						this.mTransform.anchoredPosition = new Vector2(goalRate.x * this.fieldRect.width, (goalRate.y + 0.06f) * -this.fieldRect.height);
+						this.playerData.position = goalRate;
 						return;
 					}
 					this.mTransform.anchoredPosition = new Vector2(position_rate.x * this.fieldRect.width, position_rate.y * -this.fieldRect.height);
-					this.playerData.position = vector;
+					this.playerData.position = goalRate;
 					return;
 				}
 				else
@@ -591,18 +591,18 @@ namespace Soccer.UI.Dialog
 				this.dropPosition = this.prePosition;
 				return;
 			}
-			float num = this.mTransform.anchoredPosition.x;
-			float num2 = -this.mTransform.anchoredPosition.y;
-			float num3 = num / this.fieldRect.width;
-			float num4 = num2 / this.fieldRect.height;
-			if (num3 < 0f || num3 > 1f || num4 < 0f || num4 > 1f)
+			float posX = this.mTransform.anchoredPosition.x;
+			float posY = -this.mTransform.anchoredPosition.y;
+			float rateX = posX / this.fieldRect.width;
+			float rateY = posY / this.fieldRect.height;
+			if (rateX < 0f || rateX > 1f || rateY < 0f || rateY > 1f)
 			{
-				num3 = Mathf.Clamp(num3, 0f, 1f);
-				num4 = Mathf.Clamp(num4, 0f, 1f);
-				this.SetPosition(new Vector2(num3, num4));
+				rateX = Mathf.Clamp(rateX, 0f, 1f);
+				rateY = Mathf.Clamp(rateY, 0f, 1f);
+				this.SetPosition(new Vector2(rateX, rateY));
 				return;
 			}
-			this.SetPosition(new Vector2(num3, num4));
+			this.SetPosition(new Vector2(rateX, rateY));
 		}
 		public void OnEndDrag(PointerEventData eventData)
 		{

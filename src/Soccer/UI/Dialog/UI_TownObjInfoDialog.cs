@@ -724,12 +724,12 @@ namespace Soccer.UI.Dialog
         /// Formats a percent stat as old → new when they differ. Example: 5 and 8 give "+5%→+8%"
         /// with the 8 coloured; equal values give just "+5%".
         /// </summary>
-        public static string MakeStepUpParam(float param1, float param2)
+        public static string MakeStepUpParam(float before, float after)
         {
-            string r = (param1 > 0 ? "+" : string.Empty) + param1 + "%";
-            if (param1 != param2)
+            string r = (before > 0 ? "+" : string.Empty) + before + "%";
+            if (before != after)
             {
-                r = r + "→" + string.Format("<color=" + PARAMETER_UP_COLOR_STR + ">+{0}%</color>", param2);
+                r = r + "→" + string.Format("<color=" + PARAMETER_UP_COLOR_STR + ">+{0}%</color>", after);
             }
             return r;
         }
@@ -973,7 +973,7 @@ namespace Soccer.UI.Dialog
         /// <summary>
         /// Refreshes the held-amount number only; does nothing without a dialog.
         /// </summary>
-        public static void UpdateCostCurrent(UI_TownDialog townDialog, int num)
+        public static void UpdateCostCurrent(UI_TownDialog townDialog, int amount)
         {
             if (townDialog == null )
             {
@@ -984,7 +984,7 @@ namespace Soccer.UI.Dialog
             UI_SpriteNum spriteNum;
             spriteNum = carrentGo.GetComponent<UI_SpriteNum>();
             spriteNum = carrentGo.GetComponent<UI_SpriteNum>();
-            spriteNum.Value = num;
+            spriteNum.Value = amount;
         }
 
         private static void UpdateUIProfit( UI_TownDialog townDialog, UserTownBuildingModel.Param userTownBuildParam, TownBuildingLevelModel.Param townBuildLevelParam )
@@ -1025,11 +1025,11 @@ namespace Soccer.UI.Dialog
             Close();
         }
 
-        public void OnClickButton(UnityEngine.Object obj)
+        public void OnClickButton(UnityEngine.Object button)
         {
             string titleStr = string.Empty;
 
-            switch (obj.name)
+            switch (button.name)
             {
                 case "Btn_Store":
                     // 収納を確認

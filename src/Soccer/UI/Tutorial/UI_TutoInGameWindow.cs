@@ -374,12 +374,12 @@ namespace Soccer.UI.Tutorial
 			I.mNowId = 0;
 			I.cont.mIsEnable = true;
 
-			SetEndMessageCallback((num) =>
+			SetEndMessageCallback((messageId) =>
 			{
 				GameManagerScript.I.SetTutoPause(true);
 			});
 
-			SetEndWindowCallback((num) =>
+			SetEndWindowCallback((startId) =>
 			{
 				I.cont.mIsEnable = false;
 				Common.Util.Action.Call(end_callback);
@@ -402,12 +402,12 @@ namespace Soccer.UI.Tutorial
 			I.mNowId = 3;
 			I.cont.mIsEnable = true;
 
-			SetEndMessageCallback((num) =>
+			SetEndMessageCallback((messageId) =>
 			{
 				GameManagerScript.I.SetTutoPause(true);
 			});
 
-			SetEndWindowCallback((num) =>
+			SetEndWindowCallback((startId) =>
 			{
 				I.cont.mIsEnable = false;
 				Common.Util.Action.Call(end_callback);
@@ -429,12 +429,12 @@ namespace Soccer.UI.Tutorial
 			I.mStartId = 8;
 			I.mNowId = 8;
 
-			SetEndMessageCallback((num) =>
+			SetEndMessageCallback((messageId) =>
 			{
 				GameManagerScript.I.SetTutoPause(true);
 			});
 
-			SetEndWindowCallback((num) =>
+			SetEndWindowCallback((startId) =>
 			{
 				I.cont.mIsEnable = false;
 				Common.Util.Action.Call(end_callback);
@@ -607,11 +607,11 @@ namespace Soccer.UI.Tutorial
 			I.mNowId = 5;
 			I.cont.mIsEnable = true;
 
-			SetEndMessageCallback((num) =>
+			SetEndMessageCallback((messageId) =>
 			{
 			});
 
-			SetEndWindowCallback((num) =>
+			SetEndWindowCallback((startId) =>
 			{
 				I.cont.mIsEnable = false;
 
@@ -986,7 +986,7 @@ namespace Soccer.UI.Tutorial
 		}
 
 		//static経由だとOnceデリゲート、selfからだとfuncのコール
-		private void CallEndMessageStatic(int num)
+		private void CallEndMessageStatic(int messageId)
 		{
 			Common.Util.Action.CallOnce(ref mEndMessageCallbackStatic);
 		}

@@ -50,7 +50,7 @@ namespace Soccer.UI.Tutorial
 			olmdialog.mBg.SetActive(true);
 
 			var asset_bundle_name = AssetBundleManager.Tutorial.FirstNavi.FirstNaviName(name);
-			AssetBundleManager.I.LoadAsset(asset_bundle_name, Path.GetFileName(asset_bundle_name), (UnityEngine.Object obj) =>
+			AssetBundleManager.I.LoadAsset(asset_bundle_name, Path.GetFileName(asset_bundle_name), (UnityEngine.Object asset) =>
 				{
 				 	// The dialog may be closed before the bundle finishes loading; Unity's
 				 	// overloaded null check catches a destroyed object.
@@ -59,7 +59,7 @@ namespace Soccer.UI.Tutorial
 						return;
 					}
 
-					TutorialSO so = obj as TutorialSO;
+					TutorialSO so = asset as TutorialSO;
 					olmdialog.SetData(TutorialMessage.CopyListFromPortable(so.messageList), so.fadeColor, callback);
 					olmdialog.mNaviCharType = so.naviChrId;
 					olmdialog.mNaviShowType = so.naviChrAnimId;
@@ -92,12 +92,12 @@ namespace Soccer.UI.Tutorial
 			olmdialog.mBg.SetActive(true);
 
 			var asset_bundle_name = AssetBundleManager.Tutorial.FirstNavi.FirstNaviName(name);
-			AssetBundleManager.I.LoadAsset(asset_bundle_name, Path.GetFileName(asset_bundle_name), (UnityEngine.Object obj) =>
+			AssetBundleManager.I.LoadAsset(asset_bundle_name, Path.GetFileName(asset_bundle_name), (UnityEngine.Object asset) =>
 				{
 					// Unlike the other loader, this callback does not check for a destroyed dialog
 					// or a null asset, and it does not call Open; callers poll IsLoadTutorial and
 					// then open it themselves.
-					TutorialSO so = obj as TutorialSO;
+					TutorialSO so = asset as TutorialSO;
 					olmdialog.SetData(TutorialMessage.CopyListFromPortable(so.messageList), so.fadeColor, callback);
 					olmdialog.mNaviCharType = so.naviChrId;
 					olmdialog.mNaviShowType = so.naviChrAnimId;
@@ -328,9 +328,9 @@ namespace Soccer.UI.Tutorial
 			render.gameObject.SetActive(false);
 			
 			var asset_bundle_name = AssetBundleManager.Tutorial.Tuto.CheckReporter();
-			AssetBundleManager.I.LoadAsset(asset_bundle_name, Path.GetFileName(asset_bundle_name), (UnityEngine.Object obj) =>
+			AssetBundleManager.I.LoadAsset(asset_bundle_name, Path.GetFileName(asset_bundle_name), (UnityEngine.Object asset) =>
 				{
-					TutorialSO so = obj as TutorialSO;
+					TutorialSO so = asset as TutorialSO;
 					if(so == null)
 					{
 						return;
@@ -405,7 +405,7 @@ namespace Soccer.UI.Tutorial
 				break;
 			}
 			var asset_bundle_name = chrResourcePath;
-			AssetBundleManager.I.LoadAsset(asset_bundle_name, Path.GetFileName(asset_bundle_name), (UnityEngine.Object obj) =>
+			AssetBundleManager.I.LoadAsset(asset_bundle_name, Path.GetFileName(asset_bundle_name), (UnityEngine.Object asset) =>
 				{
 					// The root may be destroyed while loading; both checks cover Unity's
 					// destroyed-object null as well as a real null.
@@ -413,7 +413,7 @@ namespace Soccer.UI.Tutorial
 					{
 						return;
 					}
-					if(!obj || obj == null)
+					if(!asset || asset == null)
 					{
 						return;
 					}
@@ -421,7 +421,7 @@ namespace Soccer.UI.Tutorial
 					{
 						return;
 					}
-					GameObject navi_obj = UnityEngine.Object.Instantiate(obj) as GameObject;
+					GameObject navi_obj = UnityEngine.Object.Instantiate(asset) as GameObject;
 					if(navi_obj == null)
 					{
 						return;
