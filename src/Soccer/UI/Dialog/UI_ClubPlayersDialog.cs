@@ -425,7 +425,7 @@ namespace Soccer.UI.Dialog
 			var	card_path = AssetBundleManager.PlayerSprite.Card(mPlayersList[mShowPlayerIdx].playerList[0].cardId);
 			// Card is hidden until its sprite arrives, so a previous club's card never shows with
 			// new player data.
-			Singleton<AssetBundleManager>.I.LoadAsset(card_path, Path.GetFileName(card_path), (obj) =>
+			Singleton<AssetBundleManager>.I.LoadAsset(card_path, Path.GetFileName(card_path), (asset) =>
 			{
 				// if deleted, no op.
 				if (this == null || this.gameObject == null)
@@ -445,13 +445,13 @@ namespace Soccer.UI.Dialog
 					return;
 				}
 				mCardObjs[0].sprite = null;
-				mCardObjs[0].sprite = obj.CreateSpriteFromTexture2d();
+				mCardObjs[0].sprite = asset.CreateSpriteFromTexture2d();
 				mCardObjs[0].enabled = true;
 			}, "prefab");
 
 			mCardObjs[1].enabled = false;
 			card_path = AssetBundleManager.PlayerSprite.Card(mPlayersList[mShowPlayerIdx].playerList[1].cardId);
-			Singleton<AssetBundleManager>.I.LoadAsset(card_path, Path.GetFileName(card_path), (obj) =>
+			Singleton<AssetBundleManager>.I.LoadAsset(card_path, Path.GetFileName(card_path), (asset) =>
 			{
 				// if deleted, no op.
 				if (this == null || this.gameObject == null)
@@ -471,14 +471,14 @@ namespace Soccer.UI.Dialog
 					return;
 				}
 				mCardObjs[1].sprite = null;
-				mCardObjs[1].sprite = obj.CreateSpriteFromTexture2d();
+				mCardObjs[1].sprite = asset.CreateSpriteFromTexture2d();
 				mCardObjs[1].enabled = true;
 
 			}, "prefab");
 
 			mCardObjs[2].enabled = false;
 			card_path = AssetBundleManager.PlayerSprite.Card(mPlayersList[mShowPlayerIdx].playerList[2].cardId);
-			Singleton<AssetBundleManager>.I.LoadAsset(card_path, Path.GetFileName(card_path), (obj) =>
+			Singleton<AssetBundleManager>.I.LoadAsset(card_path, Path.GetFileName(card_path), (asset) =>
 			{
 				// if deleted, no op.
 				if (this == null || this.gameObject == null)
@@ -498,7 +498,7 @@ namespace Soccer.UI.Dialog
 					return;
 				}
 				mCardObjs[2].sprite = null;
-				mCardObjs[2].sprite = obj.CreateSpriteFromTexture2d();
+				mCardObjs[2].sprite = asset.CreateSpriteFromTexture2d();
 				mCardObjs[2].enabled = true;
 
 			}, "prefab");
@@ -512,7 +512,7 @@ namespace Soccer.UI.Dialog
 
 			// クラブエンブレムロード.
 			var emblem_path = AssetBundleManager.TeamIcon.TeamEmblemPath(mPlayersList[mShowPlayerIdx].clubId);
-			Singleton<AssetBundleManager>.I.LoadAsset(emblem_path, Path.GetFileName(emblem_path), (obj) =>
+			Singleton<AssetBundleManager>.I.LoadAsset(emblem_path, Path.GetFileName(emblem_path), (asset) =>
 				{
 					// if deleted, no op.
 					if (this == null || this.gameObject == null)
@@ -535,7 +535,7 @@ namespace Soccer.UI.Dialog
 					mPlayersClubIcons[0].sprite = null;
 					mPlayersClubIcons[1].sprite = null;
 					mPlayersClubIcons[2].sprite = null;
-					mPlayersClubIcons[0].sprite = obj.CreateSpriteFromTexture2d();
+					mPlayersClubIcons[0].sprite = asset.CreateSpriteFromTexture2d();
 					// The three icons share one sprite created from the single emblem load.
 					mPlayersClubIcons[1].sprite = mPlayersClubIcons[0].sprite;
 					mPlayersClubIcons[2].sprite = mPlayersClubIcons[0].sprite;

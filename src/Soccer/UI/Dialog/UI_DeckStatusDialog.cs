@@ -303,9 +303,9 @@ namespace Soccer.UI.Dialog {
         }
 
         public override void Open() {
-            var obj = base.gameObject.AddComponent< UI_DeckDisplayTransfer >();
-            obj.SetupDeckStatusDialog(mSceneTreePath,this);
-            mDispTransfer = obj;
+            var transfer = base.gameObject.AddComponent< UI_DeckDisplayTransfer >();
+            transfer.SetupDeckStatusDialog(mSceneTreePath,this);
+            mDispTransfer = transfer;
         }
 
         public virtual void CheckChangeMembersModeOpen() {
@@ -1146,9 +1146,9 @@ namespace Soccer.UI.Dialog {
                         var btn = list[ i ];
                         btn.interactable = false;
                     }
-                    var list2 = gobj.GetComponentsInChildren< MaskableGraphic >( true );
-                    for( int i = 0; i < list2.Length; i++ ) {
-                        var txt = list2[ i ];
+                    var graphics = gobj.GetComponentsInChildren< MaskableGraphic >( true );
+                    for( int i = 0; i < graphics.Length; i++ ) {
+                        var txt = graphics[ i ];
                         txt.color = Color.gray;
                     }
                 }
@@ -1336,9 +1336,9 @@ namespace Soccer.UI.Dialog {
                             var btn = list[ i ];
                             btn.interactable = true;
                         }
-                        var list2 = gobj.GetComponentsInChildren< MaskableGraphic >( true );
-                        for( int i = 0; i < list2.Length; i++ ) {
-                            var txt = list2[ i ];
+                        var graphics = gobj.GetComponentsInChildren< MaskableGraphic >( true );
+                        for( int i = 0; i < graphics.Length; i++ ) {
+                            var txt = graphics[ i ];
                             txt.color = Color.white;
                         }
                     }

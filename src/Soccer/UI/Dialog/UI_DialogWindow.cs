@@ -48,28 +48,28 @@ namespace Soccer.UI.Dialog
 		{
 			if (this.Window != null)
 			{
-				Transform transform = this.Window.transform.FindChild("CloseButton");
-				if (transform != null)
+				Transform closeButton = this.Window.transform.FindChild("CloseButton");
+				if (closeButton != null)
 				{
-					transform.gameObject.SetActive((option & UI_DialogWindow.DialogOption.CloseButton) != UI_DialogWindow.DialogOption.None);
+					closeButton.gameObject.SetActive((option & UI_DialogWindow.DialogOption.CloseButton) != UI_DialogWindow.DialogOption.None);
 				}
-				Transform transform2 = this.Window.transform.FindChild("Caption");
-				if (transform2 != null)
+				Transform caption = this.Window.transform.FindChild("Caption");
+				if (caption != null)
 				{
-					transform2.gameObject.SetActive((option & UI_DialogWindow.DialogOption.Caption) != UI_DialogWindow.DialogOption.None);
+					caption.gameObject.SetActive((option & UI_DialogWindow.DialogOption.Caption) != UI_DialogWindow.DialogOption.None);
 					if (!string.IsNullOrEmpty(captionText))
 					{
-						Transform transform3 = this.Window.transform.FindChild("Caption/Text");
-						if (transform3 != null)
+						Transform captionTextTrans = this.Window.transform.FindChild("Caption/Text");
+						if (captionTextTrans != null)
 						{
-							transform3.GetComponent<Text>().text = captionText;
+							captionTextTrans.GetComponent<Text>().text = captionText;
 						}
 					}
 				}
-				Transform transform4 = this.Window.transform.FindChild("BackButton");
-				if (transform4 != null)
+				Transform backButton = this.Window.transform.FindChild("BackButton");
+				if (backButton != null)
 				{
-					transform4.gameObject.SetActive((option & UI_DialogWindow.DialogOption.BackButton) != UI_DialogWindow.DialogOption.None);
+					backButton.gameObject.SetActive((option & UI_DialogWindow.DialogOption.BackButton) != UI_DialogWindow.DialogOption.None);
 				}
 			}
 			this.SetScaleDOTween(this.openTweenList, null);

@@ -675,13 +675,13 @@ public class UI_PlayerBondDialog : UI_DialogAbstract
 					var	skillName = string.Empty;
 					if( data.action_skill_names != null && data.action_skill_names.Count > 0 )
 					{
-						for( int num = 0, max2 = data.action_skill_names.Count; num < max2; num++ )
+						for( int nameIdx = 0, nameCount = data.action_skill_names.Count; nameIdx < nameCount; nameIdx++ )
 						{
-							if( num != 0 )
+							if( nameIdx != 0 )
 							{
 								skillName += "\n\n";
 							}
-							skillName += data.action_skill_names[num];
+							skillName += data.action_skill_names[nameIdx];
 						}
 					}
 					else
@@ -1137,7 +1137,7 @@ SetActionSkill( mActionSkillMaster, mCardMaster, mMasterActionSkillIndex );
 			var path = Common.AssetBundleManager.PlayerSprite.CardSmall( card_id );
 			this.mMasterCardImage.enabled = false;
 
-			Singleton<Common.AssetBundleManager>.I.LoadAsset( path, Path.GetFileName( path ), ( UnityEngine.Object obj ) =>
+			Singleton<Common.AssetBundleManager>.I.LoadAsset( path, Path.GetFileName( path ), ( UnityEngine.Object asset ) =>
 			{
 				// Unity's == on a destroyed object gives true against null, so a load that
 				// finishes after the dialog closes is ignored.
@@ -1147,7 +1147,7 @@ SetActionSkill( mActionSkillMaster, mCardMaster, mMasterActionSkillIndex );
 					// so the newer card is not overwritten.
 					if( mSetCardId == card_id )
 					{
-						var spriteCreate = obj.CreateSpriteFromTexture2d();
+						var spriteCreate = asset.CreateSpriteFromTexture2d();
 						this.mMasterCardImage.sprite = spriteCreate;
 						this.mMasterCardImage.enabled = true;
 

@@ -48,17 +48,17 @@ namespace Soccer.UI.Dialog
 			{
 				// When the prefab has no small card, one is built from resources. It copies the
 				// layout of the PlateIcon/Card placeholder, which is then hidden.
-				GameObject gameObject = Resources.Load(ResourceInfo.UI.Card.CreateSmallCard().path) as GameObject;
-				RectTransform component = base.transform.FindChild("PlateIcon/Card").GetComponent<RectTransform>();
-				GameObject gameObject2 = this.InstantiateChild(gameObject, component.parent.gameObject);
-				RectTransform component2 = gameObject2.GetComponent<RectTransform>();
-				component2.sizeDelta = component.sizeDelta;
-				component2.anchorMax = component.anchorMax;
-				component2.anchorMin = component.anchorMin;
-				component2.pivot = component.pivot;
-				component2.anchoredPosition = component.anchoredPosition;
-				this.mSmallCardCtrl = component2.GetComponent<UI_PlayerSmallCardController>();
-				component.gameObject.SetActive(false);
+				GameObject smallCardPrefab = Resources.Load(ResourceInfo.UI.Card.CreateSmallCard().path) as GameObject;
+				RectTransform placeholderRect = base.transform.FindChild("PlateIcon/Card").GetComponent<RectTransform>();
+				GameObject smallCard = this.InstantiateChild(smallCardPrefab, placeholderRect.parent.gameObject);
+				RectTransform smallCardRect = smallCard.GetComponent<RectTransform>();
+				smallCardRect.sizeDelta = placeholderRect.sizeDelta;
+				smallCardRect.anchorMax = placeholderRect.anchorMax;
+				smallCardRect.anchorMin = placeholderRect.anchorMin;
+				smallCardRect.pivot = placeholderRect.pivot;
+				smallCardRect.anchoredPosition = placeholderRect.anchoredPosition;
+				this.mSmallCardCtrl = smallCardRect.GetComponent<UI_PlayerSmallCardController>();
+				placeholderRect.gameObject.SetActive(false);
 				this.mSmallCardCtrl.ShowCardOnly();
 			}
 			else

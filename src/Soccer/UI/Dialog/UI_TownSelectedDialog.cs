@@ -72,8 +72,8 @@ namespace Soccer.UI.Dialog
 			}
 
 			/* レベルの表示 */
-			Text text2 = TransformExtender.GetTargetTransformEq(transform, "TxtLevel", false, false).GetComponent<Text>();
-			text2.text = "Lv " + mTargetTownObj.UserTownBuilding.Level + buildMessage;
+			Text levelText = TransformExtender.GetTargetTransformEq(transform, "TxtLevel", false, false).GetComponent<Text>();
+			levelText.text = "Lv " + mTargetTownObj.UserTownBuilding.Level + buildMessage;
 
 
 			// Categories 1 to 3 behave the same; category 4 also hides level-up and shows "-"
@@ -91,7 +91,7 @@ namespace Soccer.UI.Dialog
 						BtnMove.SetActive(false);
 				}
 				/* 説明文章のレベルのみ変更する */
-				text2.text = "Lv " + mTargetTownObj.UserTownBuilding.Level + buildMessage;
+				levelText.text = "Lv " + mTargetTownObj.UserTownBuilding.Level + buildMessage;
 				break;
 			// スタジアム
 			case 2:
@@ -104,7 +104,7 @@ namespace Soccer.UI.Dialog
 						BtnMove.SetActive(false);
 				}
 				/* 説明文章のレベルのみ変更する */
-				text2.text = "Lv " + mTargetTownObj.UserTownBuilding.Level + buildMessage;
+				levelText.text = "Lv " + mTargetTownObj.UserTownBuilding.Level + buildMessage;
 				break;
 			// 練習場
 			case 3:
@@ -117,7 +117,7 @@ namespace Soccer.UI.Dialog
 						BtnMove.SetActive(false);
 				}
 				/* 説明文章のレベルのみ変更する */
-				text2.text = "Lv " + mTargetTownObj.UserTownBuilding.Level + buildMessage;
+				levelText.text = "Lv " + mTargetTownObj.UserTownBuilding.Level + buildMessage;
 				break;
 			// 装飾
 			case 4:
@@ -132,7 +132,7 @@ namespace Soccer.UI.Dialog
 					BtnLvUp.SetActive(false);
 				}
 				/* "建物を選択時の右側"のレベル表示を文字の"-"に変更する */
-				text2.text = "-";
+				levelText.text = "-";
 				break;
 			}
 
@@ -144,10 +144,10 @@ namespace Soccer.UI.Dialog
 		/// Button names must match the scene object names exactly; an unknown name only plays the
 		/// tap sound.
 		/// </summary>
-		public void OnClickButton(UnityEngine.Object obj) {
+		public void OnClickButton(UnityEngine.Object button) {
 			Singleton<SoundUtil>.I.CallSysSE_Tap();
 
-			switch (obj.name) {
+			switch (button.name) {
 			// 移動
 			case "Btn_Move":
 				mTargetTownObj.SetMoveStart(false);
