@@ -84,22 +84,22 @@ namespace Soccer.UI.Dialog
             // プレハブを生成
             for (int i = 0; i < mParam.Count; i++) {
                 var param = mParam[i];
-                GameObject obj;
+                GameObject node;
 
                 // Even indices use the even prefab, so rows alternate starting with index 0; for
                 // example, three params give even, odd, even.
                 if(i%2 == 0){
-                    obj = Instantiate(nodePreafabEven);
+                    node = Instantiate(nodePreafabEven);
                 }else{
-                    obj = Instantiate(nodePreafabOdd);                    
+                    node = Instantiate(nodePreafabOdd);                    
                 }
                 // プレハブを生成
-                obj.SetActive(true);
-                nodeParent.SetChild(obj);
+                node.SetActive(true);
+                nodeParent.SetChild(node);
                 // The scale is reset after parenting, so each row shows at full size whatever
                 // scale the parent has.
-                obj.transform.localScale = Vector3.one; 
-                obj.GetComponent<UI_Result_TechnicNode>().SetData(param.Item,param.Number,"× {0}");
+                node.transform.localScale = Vector3.one; 
+                node.GetComponent<UI_Result_TechnicNode>().SetData(param.Item,param.Number,"× {0}");
             }
         }
     }

@@ -48,17 +48,17 @@ namespace Soccer.UI.Dialog
 
 		public void OnCloseButton()
 		{
-			bool flag = false;
+			bool isChanged = false;
 			AjaxUserController.SettingData settingData = new AjaxUserController.SettingData();
 			// Config 0.735 becomes 73. The server is contacted only if this differs from the
 			// stored zoom.
-			int num = (int)(Singleton<DataManager>.I.Config.CameraDitance * 100f);
-			if (this.UserSetting.CameraZoom != num)
+			int cameraZoom = (int)(Singleton<DataManager>.I.Config.CameraDitance * 100f);
+			if (this.UserSetting.CameraZoom != cameraZoom)
 			{
-				settingData.cameraZoom = new int?(num);
-				flag = true;
+				settingData.cameraZoom = new int?(cameraZoom);
+				isChanged = true;
 			}
-			if (flag)
+			if (isChanged)
 			{
 				AjaxUserController.UpdateSetting.Action(settingData, delegate(AjaxUserController.UpdateSetting.Model.Param resultModel)
 				{

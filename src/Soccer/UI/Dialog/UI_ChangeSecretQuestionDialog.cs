@@ -38,14 +38,14 @@ namespace Soccer.UI.Dialog
 		{
 			List<Dropdown.OptionData> list = new List<Dropdown.OptionData>();
 			this.m_DropDown_SecretPair = new Dictionary<int, int>();
-			int num = 0;
+			int optionIdx = 0;
 			// Dropdown index n maps to the n-th key in SecretQuestionArray's enumeration order.
 			// The options list and the map have to be built in the same pass to stay in line.
-			foreach (int num2 in UserModel.SecretQuestionArray.Keys)
+			foreach (int questionId in UserModel.SecretQuestionArray.Keys)
 			{
-				this.m_DropDown_SecretPair.Add(num, num2);
-				list.Add(new Dropdown.OptionData(DictionaryExtensions.GetValueOrNull<int, string>(UserModel.SecretQuestionArray, num2)));
-				num++;
+				this.m_DropDown_SecretPair.Add(optionIdx, questionId);
+				list.Add(new Dropdown.OptionData(DictionaryExtensions.GetValueOrNull<int, string>(UserModel.SecretQuestionArray, questionId)));
+				optionIdx++;
 			}
 			this.m_QuestionDropdown.options = list;
 		}

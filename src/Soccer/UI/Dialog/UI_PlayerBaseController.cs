@@ -80,7 +80,7 @@ namespace Soccer.UI.Dialog
             if (position_type == 4) 
             {
                 path = AssetBundleManager.PlayerSprite.BodyGk (user_team_id, rarity, cardType, uniformPath);
-                AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (UnityEngine.Object obj) => {
+                AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (UnityEngine.Object asset) => {
                     // Loads finish asynchronously and may arrive after the card is destroyed.
                     // Unity's overloaded == makes a destroyed component compare equal to null, so
                     // this check drops the result.
@@ -89,7 +89,7 @@ namespace Soccer.UI.Dialog
                         return;
                     }
 
-                    mBodySprite = ImageExtensions.CreateSpriteFromTexture2d(obj);
+                    mBodySprite = ImageExtensions.CreateSpriteFromTexture2d(asset);
                     // Body and face load separately and can finish in either order. Whichever
                     // callback finishes second shows both images, so they always appear together.
                     if(mFaceSprite != null)
@@ -106,13 +106,13 @@ namespace Soccer.UI.Dialog
             else 
             {
                 path = AssetBundleManager.PlayerSprite.BodyPl (user_team_id, rarity, cardType, uniformPath);
-                AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (UnityEngine.Object obj) => {
+                AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (UnityEngine.Object asset) => {
                     if (this == null || this.gameObject == null || requestId != mIconRequestId)
                     {
                         return;
                     }
 
-                    mBodySprite = ImageExtensions.CreateSpriteFromTexture2d(obj);
+                    mBodySprite = ImageExtensions.CreateSpriteFromTexture2d(asset);
                     if(mFaceSprite != null)
                     {
                         mPlayerFaceImage.sprite = mFaceSprite;
@@ -125,13 +125,13 @@ namespace Soccer.UI.Dialog
             }
 
 			path = AssetBundleManager.PlayerSprite.Face(model_id);
-			AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (UnityEngine.Object obj) => {
+			AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (UnityEngine.Object asset) => {
 				if (this == null || this.gameObject == null || requestId != mIconRequestId)
 				{
 					return;
 				}
 
-				mFaceSprite = ImageExtensions.CreateSpriteFromTexture2d(obj);
+				mFaceSprite = ImageExtensions.CreateSpriteFromTexture2d(asset);
                 if(mBodySprite != null)
                 {
                     mPlayerFaceImage.sprite = mFaceSprite;

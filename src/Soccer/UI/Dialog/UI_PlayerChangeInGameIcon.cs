@@ -147,12 +147,12 @@ namespace Soccer.UI.Dialog
 			// kit.
 			if(position_type == 4) {
 				assetUrl = Soccer.Common.AssetBundleManager.PlayerSprite.BodyGk(team_id, rarity, cardType, uniformPath);
-				Singleton<Soccer.Common.AssetBundleManager>.I.LoadAsset(assetUrl, Path.GetFileName(assetUrl), (obj) =>
+				Singleton<Soccer.Common.AssetBundleManager>.I.LoadAsset(assetUrl, Path.GetFileName(assetUrl), (asset) =>
 				{
 					// The load completes asynchronously, so the icon may already be destroyed;
 					// Unity's overloaded == reports destroyed objects as null.
 					if (this == null || gameObject == null) return;
-					mBodySprite = obj.CreateSpriteFromTexture2d();
+					mBodySprite = asset.CreateSpriteFromTexture2d();
 					// Whichever load finishes second shows both images, so the order in which the
 					// loads complete does not matter.
 					if (mFaceSprite != null)
@@ -165,10 +165,10 @@ namespace Soccer.UI.Dialog
 				}, "prefab");
 			} else {
 				assetUrl = Soccer.Common.AssetBundleManager.PlayerSprite.BodyPl(team_id, rarity, cardType, uniformPath);
-				Singleton<Soccer.Common.AssetBundleManager>.I.LoadAsset(assetUrl, Path.GetFileName(assetUrl), (obj) =>
+				Singleton<Soccer.Common.AssetBundleManager>.I.LoadAsset(assetUrl, Path.GetFileName(assetUrl), (asset) =>
 				{
 					if (this == null || gameObject == null) return;
-					mBodySprite = obj.CreateSpriteFromTexture2d();
+					mBodySprite = asset.CreateSpriteFromTexture2d();
 					if (mFaceSprite != null)
 					{
 						mPlayerFaceImage.sprite = mFaceSprite;
@@ -180,10 +180,10 @@ namespace Soccer.UI.Dialog
 			}
 			
 			assetUrl = Soccer.Common.AssetBundleManager.PlayerSprite.Face(model_id);
-			Singleton<Soccer.Common.AssetBundleManager>.I.LoadAsset(assetUrl, Path.GetFileName(assetUrl), (obj) =>
+			Singleton<Soccer.Common.AssetBundleManager>.I.LoadAsset(assetUrl, Path.GetFileName(assetUrl), (asset) =>
 			{
 				if (this == null || gameObject == null) return;
-				mFaceSprite = obj.CreateSpriteFromTexture2d();
+				mFaceSprite = asset.CreateSpriteFromTexture2d();
 				if (mBodySprite != null)
 				{
 					mPlayerFaceImage.sprite = mFaceSprite;

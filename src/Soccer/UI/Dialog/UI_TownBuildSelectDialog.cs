@@ -514,9 +514,9 @@ namespace Soccer.UI.Dialog
         /// <summary>
         /// OnClicButton
         /// </summary>
-        public void OnClickButton(UnityEngine.Object obj)
+        public void OnClickButton(UnityEngine.Object button)
         {
-            switch (obj.name)
+            switch (button.name)
             {
                 case "ButtonFilter":
                     UI_TownVisibleSettingDialog.Create(this);
@@ -549,10 +549,10 @@ namespace Soccer.UI.Dialog
         /// <summary>
         /// UULabel Delegate
         /// </summary>
-        public void OnClickListItem(UnityEngine.Object obj)
+        public void OnClickListItem(UnityEngine.Object button)
         {
             mBuildTarget = null;
-            switch (obj.name)
+            switch (button.name)
             {
                 case "Btn_BI_Build_n0":
 

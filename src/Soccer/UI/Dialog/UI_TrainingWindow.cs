@@ -110,9 +110,9 @@ namespace Soccer.UI.Dialog
 		public Action<bool, int, int, Dictionary<int, string>> onChangeGauge;
 		public GameObject buttonCancel;
 
-		void UpdateSpirits(int num)
+		void UpdateSpirits(int spirits)
 		{
-			mHaveSpirits = num;
+			mHaveSpirits = spirits;
 			if (mHaveSpiritsNum != null)
 			{
 				// Uses the total cost from the last summation, so this must run after
@@ -442,7 +442,7 @@ namespace Soccer.UI.Dialog
 			}
 			int from = mTrainedLevel + mTrainingLevel;
 			var is_up = idx > from;
-			var num = Mathf.Abs(from - idx);
+			var steps = Mathf.Abs(from - idx);
 
 			// The sound is played once here for an upward move, so the per-step sound in
 			// OnButtonChangeGauge is muted while stepping.
@@ -453,8 +453,8 @@ namespace Soccer.UI.Dialog
 			// Every step but the last only moves the level; the last step does the single recount
 			// and redraw, so the totals reflect the final range. Levels clamped on the way still
 			// count as steps.
-			for(var i = 0; i < num; ++i){
-				if(i < (num -1)){
+			for(var i = 0; i < steps; ++i){
+				if(i < (steps -1)){
 					OnButtonChangeGauge(is_up, true);
 				}else{
 					OnButtonChangeGauge(is_up, false);
