@@ -106,14 +106,14 @@ namespace Soccer.UI
             }
 
             //------------------------------------------------------------
-            public void OnClickButton(UnityEngine.Object obj)
+            public void OnClickButton(UnityEngine.Object button)
             {
 
-                switch (obj.name)
+                switch (button.name)
                 {
                     case "Btn_Close":					Close();   				break;
                     case "OkButton":
-                        WaitAndActiveButton(obj as GameObject);
+                        WaitAndActiveButton(button as GameObject);
                         // If construction ended while the dialog was open, report that instead of
                         // charging.
                         if (mTargetTownObj.IsConstructEnd())

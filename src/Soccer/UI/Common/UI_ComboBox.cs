@@ -93,12 +93,12 @@ namespace Soccer.UI.Common
                 // end of the frame.
                 for (var i = 0; i < this.m_NodeItems.Count; i++)
                 {
-                    var obj = this.m_NodeItems[i].ObjNode;
+                    var node = this.m_NodeItems[i].ObjNode;
 
-                    if (obj != null)
+                    if (node != null)
                     {
-                        obj.GetComponent<Button>().onClick.RemoveAllListeners();
-                        Destroy(obj);
+                        node.GetComponent<Button>().onClick.RemoveAllListeners();
+                        Destroy(node);
                     }
                     else
                         continue;

@@ -119,7 +119,7 @@ namespace Soccer.UI.Dialog
 		/// </summary>
 		public float PlayInEffect()
 		{
-			float num = 0.5f;
+			float scale_in_duration = 0.5f;
 			float white_out_duration = 0.5f;
 			float white_fade_out = 0.2f;
 			Vector3 endValue = new Vector3(1.15f, 1.15f, 1f);
@@ -128,7 +128,7 @@ namespace Soccer.UI.Dialog
 			Reset();
 			base.gameObject.SetActive(true);
 			mItemIconTransform.gameObject.SetActive(value: true);
-			mItemIconTransform.DOScale(endValue, num).OnComplete(delegate
+			mItemIconTransform.DOScale(endValue, scale_in_duration).OnComplete(delegate
 			{
 				// Item type 5 gets effect Gac2B, all others Gac2F.
 				if (mPrize.itemType == 5)
@@ -158,7 +158,7 @@ namespace Soccer.UI.Dialog
 					});
 				});
 			});
-			return num + white_out_duration + white_fade_out;
+			return scale_in_duration + white_out_duration + white_fade_out;
 		}
 
 		public void Hide()

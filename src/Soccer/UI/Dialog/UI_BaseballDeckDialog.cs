@@ -230,19 +230,19 @@ namespace Soccer.UI.Dialog
             personIds.Clear();
             userCardIds.Clear();
             // Submit is allowed only when every training slot holds a card id above zero.
-            bool flag = true;
+            bool allSelected = true;
             for (int i = 0; i < m_TrainingPlayers.Length; i++)
             {
                 personIds.Add(m_TrainingPlayers[i].PersonId);
                 userCardIds.Add(m_TrainingPlayers[i].UserCardId);
                 if (m_TrainingPlayers[i].UserCardId <= 0)
-                    flag = false;
+                    allSelected = false;
             }
             for (int i = 0; i < m_DeckPlayers.Length; i++)
             {
                 m_DeckPlayers[i].CheckSelected(personIds, userCardIds);
             }
-            m_SubmitBtn.interactable = flag;
+            m_SubmitBtn.interactable = allSelected;
         }
 
         public void OpenMap()

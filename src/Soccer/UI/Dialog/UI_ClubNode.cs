@@ -39,23 +39,23 @@ namespace Soccer.UI.Dialog
             mMainImage.enabled = false;
             mDescriptionImage.enabled = false;
             var path = AssetBundleManager.TeamIcon.TeamNewGamePath(club_id,false);
-            Singleton<AssetBundleManager>.I.LoadAsset( path , Path.GetFileName( path ) , obj => {
+            Singleton<AssetBundleManager>.I.LoadAsset( path , Path.GetFileName( path ) , asset => {
                 // Loads finish later; this skips destroyed nodes and nodes reused for another club
                 // since the request.
                 if( this == null ){ return; }
                 if (mClubId == club_id)
                 {
-                    mMainImage.sprite = ImageExtensions.CreateSpriteFromTexture2d(obj);
+                    mMainImage.sprite = ImageExtensions.CreateSpriteFromTexture2d(asset);
                     mMainImage.enabled = true;
                 }
             }, "prefab");
             path = AssetBundleManager.TeamIcon.TeamNewGamePath(club_id, true);
-            Singleton<AssetBundleManager>.I.LoadAsset(path, Path.GetFileName(path), obj =>
+            Singleton<AssetBundleManager>.I.LoadAsset(path, Path.GetFileName(path), asset =>
             {
                 if (this == null) { return; }
                 if (mClubId == club_id)
                 {
-                    mDescriptionImage.sprite = ImageExtensions.CreateSpriteFromTexture2d(obj);
+                    mDescriptionImage.sprite = ImageExtensions.CreateSpriteFromTexture2d(asset);
                     mDescriptionImage.enabled = true;
                 }
             }, "prefab");

@@ -312,7 +312,7 @@ namespace Soccer.UI.Dialog
             Singleton<AssetBundleManager>.I.LoadAsset(
                 path,
                 System.IO.Path.GetFileName(path),
-                (obj) =>
+                (asset) =>
             {
                 // The load completes asynchronously; a destroyed dialog compares equal to null
                 // here and the result is dropped.
@@ -321,7 +321,7 @@ namespace Soccer.UI.Dialog
                     return;
                 }
                 mPlayersSprite.enabled = true;
-                mPlayersSprite.sprite = obj.CreateSpriteFromTexture2d();
+                mPlayersSprite.sprite = asset.CreateSpriteFromTexture2d();
             },
                 "prefab");
 
@@ -333,7 +333,7 @@ namespace Soccer.UI.Dialog
             Singleton<AssetBundleManager>.I.LoadAsset(
                 path,
                 System.IO.Path.GetFileName(path),
-                (obj) =>
+                (asset) =>
             {
                 if (this == null || gameObject == null)
                 {
@@ -371,7 +371,7 @@ namespace Soccer.UI.Dialog
                 mPlayersClubIcons[0].sprite = null;
                 mPlayersClubIcons[1].sprite = null;
                 mPlayersClubIcons[2].sprite = null;
-                mPlayersClubIcons[0].sprite = obj.CreateSpriteFromTexture2d();
+                mPlayersClubIcons[0].sprite = asset.CreateSpriteFromTexture2d();
                 // All three slots share one sprite object created from the loaded texture.
                 mPlayersClubIcons[1].sprite = mPlayersClubIcons[0].sprite;
                 mPlayersClubIcons[2].sprite = mPlayersClubIcons[0].sprite;

@@ -312,7 +312,7 @@ namespace Soccer.UI.Dialog
 
             string path = Common.AssetBundleManager.TeamIcon.TeamSelectPlayerPath(mPlayersList[mShowPlayerIdx].clubId);
             mPlayersSprite.enabled = false;
-            Singleton<Common.AssetBundleManager>.I.LoadAsset(path, System.IO.Path.GetFileName(path), (UnityEngine.Object obj) =>
+            Singleton<Common.AssetBundleManager>.I.LoadAsset(path, System.IO.Path.GetFileName(path), (UnityEngine.Object asset) =>
             {
                 // Unity's overloaded == makes a destroyed dialog compare equal to null, so late
                 // loads after Close are ignored.
@@ -326,7 +326,7 @@ namespace Soccer.UI.Dialog
                 }
 
             	mPlayersSprite.enabled = true;
-                mPlayersSprite.sprite = obj.CreateSpriteFromTexture2d();
+                mPlayersSprite.sprite = asset.CreateSpriteFromTexture2d();
             	}, "prefab");
 
             mPlayersClubIcons[0].enabled = false;
@@ -334,7 +334,7 @@ namespace Soccer.UI.Dialog
             mPlayersClubIcons[2].enabled = false;
 
             path = Common.AssetBundleManager.TeamIcon.TeamEmblemPath(mPlayersList[mShowPlayerIdx].clubId);
-            Singleton<Common.AssetBundleManager>.I.LoadAsset(path, System.IO.Path.GetFileName(path), (UnityEngine.Object obj) =>
+            Singleton<Common.AssetBundleManager>.I.LoadAsset(path, System.IO.Path.GetFileName(path), (UnityEngine.Object asset) =>
             {
                 if (this == null || gameObject == null)
                 {
@@ -362,7 +362,7 @@ namespace Soccer.UI.Dialog
                 mPlayersClubIcons[2].sprite = null;
 
                 // エンブレム
-                mPlayersClubIcons[0].sprite = obj.CreateSpriteFromTexture2d();
+                mPlayersClubIcons[0].sprite = asset.CreateSpriteFromTexture2d();
                 // All three players share the club's emblem, so one sprite serves all three icons.
                 mPlayersClubIcons[1].sprite = mPlayersClubIcons[0].sprite;
                 mPlayersClubIcons[2].sprite = mPlayersClubIcons[0].sprite;

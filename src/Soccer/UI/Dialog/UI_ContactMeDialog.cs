@@ -72,12 +72,12 @@ namespace Soccer.UI.Dialog
 			List<Dropdown.OptionData> list = new List<Dropdown.OptionData>();
 			m_DropDown_SecretPair = new Dictionary<int, int>();
 			var dict = UserModel.SecretQuestionArray;
-			int num = 0;
+			int optionIdx = 0;
 			foreach (KeyValuePair<int,string> item in dict)
 			{
-				m_DropDown_SecretPair.Add(num, item.Key);
+				m_DropDown_SecretPair.Add(optionIdx, item.Key);
 				list.Add(new Dropdown.OptionData(item.Value));
-				num++;
+				optionIdx++;
 			}
 			mQuestionDropDown.options = list;
 			list = new List<Dropdown.OptionData>();

@@ -104,11 +104,11 @@ namespace Soccer.UI.Dialog
 		/// <summary>
 		/// Sets the dialog data.
 		/// </summary>
-		public void SetDialogData(int num, int money, int crystal_id, int crystal_price,
+		public void SetDialogData(int have_num, int money, int crystal_id, int crystal_price,
 		string crystal_name, string crystal_description)
 		{
 			// 所持数
-			mNum = num;
+			mNum = have_num;
 			// 単価
 			mPrice = crystal_price;
 			

@@ -141,8 +141,8 @@ namespace Soccer.UI.Dialog
 				this.Show(text, closeCallback, null);
 				return;
 			}
-			string text2 = TextManager.I.Translate(Lang.COMMON_ERROR_MESSAGE_FORMAT, new object[]{error.GetErrorMessage(), (int)error.Code});
-			this.Show(text2, closeCallback, null);
+			string message = TextManager.I.Translate(Lang.COMMON_ERROR_MESSAGE_FORMAT, new object[]{error.GetErrorMessage(), (int)error.Code});
+			this.Show(message, closeCallback, null);
 		}
 
 		/// <summary>
@@ -172,8 +172,8 @@ namespace Soccer.UI.Dialog
 				this.ShowYesNo(text, yesCallback, noCallback);
 				return;
 			}
-			string text2 = TextManager.I.Translate(Lang.COMMON_ERROR_MESSAGE_FORMAT_WITH_RETRY, new object[]{error.GetErrorMessage(), (int)error.Code});
-			this.ShowYesNo(text2, yesCallback, noCallback);
+			string message = TextManager.I.Translate(Lang.COMMON_ERROR_MESSAGE_FORMAT_WITH_RETRY, new object[]{error.GetErrorMessage(), (int)error.Code});
+			this.ShowYesNo(message, yesCallback, noCallback);
 		}
 
 		public void ShowYesNo(Soccer.Network.Error networkError, Action yesCallback, Action noCallback = null)

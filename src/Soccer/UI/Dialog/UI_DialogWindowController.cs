@@ -25,10 +25,10 @@ namespace Soccer.UI.Dialog
 		}
 		private void Start()
 		{
-			RectTransform component = this.dialogWindowInstance.Window.GetComponent<RectTransform>();
-			RectTransform component2 = base.GetComponent<RectTransform>();
-			component.sizeDelta = this.Size;
-			this.dialogWindowInstance.GetComponent<RectTransform>().sizeDelta = component2.sizeDelta;
+			RectTransform windowRect = this.dialogWindowInstance.Window.GetComponent<RectTransform>();
+			RectTransform selfRect = base.GetComponent<RectTransform>();
+			windowRect.sizeDelta = this.Size;
+			this.dialogWindowInstance.GetComponent<RectTransform>().sizeDelta = selfRect.sizeDelta;
 			this.Contents.transform.SetParent(this.dialogWindowInstance.Window.transform, false);
 			this.m_CG.alpha = 1f;
 			UI_DialogWindow.DialogOption dialogOption = UI_DialogWindow.DialogOption.None;

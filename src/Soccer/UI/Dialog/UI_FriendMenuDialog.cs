@@ -210,8 +210,8 @@ namespace Soccer.UI.Dialog
         {
             // UpdateFriend refreshes the counts when the battle list closes; the second callback
             // only updates the badge.
-            UI_FriendBattleListDialog.CreateDialog(UpdateFriend, num=> { 
-                m_FriendBadge.OnChangeNumber(num); }
+            UI_FriendBattleListDialog.CreateDialog(UpdateFriend, badgeCount=> { 
+                m_FriendBadge.OnChangeNumber(badgeCount); }
             );
         }
 

@@ -152,11 +152,11 @@ namespace Soccer.UI.Dialog
             {
                 dialog.Close();
             };
-            dialog.onSubmit = (int num, Action onSuccess) =>
+            dialog.onSubmit = (int sellNum, Action onSuccess) =>
             {
                 // Handlers capture the item data at click time, so the id sent is the one selected
                 // even if the lists are rebuilt in the meantime.
-                mCallBackSendSellCrystal(mItemData.id, num, result =>
+                mCallBackSendSellCrystal(mItemData.id, sellNum, result =>
                 {
 
                     // After the server sells, the item list is read again from the cache so the
@@ -275,7 +275,7 @@ namespace Soccer.UI.Dialog
                 dialog.Close();
             };
 
-            dialog.onSubmit = (int num, Action onSuccess) =>
+            dialog.onSubmit = (int itemId, Action onSuccess) =>
             {
                 // アイテム使用処理
                 mCallBackUseConsumeItem(target.id, result =>

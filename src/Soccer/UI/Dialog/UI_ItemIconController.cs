@@ -12,9 +12,9 @@ public class UI_ListNodeController : MonoBehaviour {
 	/// so that only the created copies show.
 	/// </summary>
 	public GameObject Create() {
-		GameObject obj = this.InstantiateChild(prefab, gameObject.transform.parent.gameObject);
+		GameObject node = this.InstantiateChild(prefab, gameObject.transform.parent.gameObject);
 		gameObject.SetActive(false);
-		return obj;
+		return node;
 	}
 }
 

@@ -254,9 +254,9 @@ namespace Soccer.UI.Dialog
             }
         }
 
-        public void OnClickButton(GameObject obj)
+        public void OnClickButton(GameObject button)
         {
-            switch(obj.name)
+            switch(button.name)
             {
                 case "Btn_Back":
                     StartCoroutine(PlayCloseEffect());

@@ -652,11 +652,11 @@ namespace Soccer.UI.Dialog
 		}
 		#region ボタンイベント
 
-		public void OnClickButton(GameObject obj)
+		public void OnClickButton(GameObject button)
 		{
 			// Dispatch is by GameObject name, so renaming a button in the scene silently drops its
 			// action.
-			switch (obj.name)
+			switch (button.name)
 			{
 			case "Btn_Play":
 				{

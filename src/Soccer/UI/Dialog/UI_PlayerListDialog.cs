@@ -500,7 +500,7 @@ namespace Soccer.UI.Dialog
                 // The slot index i only moves forward once a slot has been filled or hidden.
                 // data_idx walks the whole list, and entries before the current page are skipped
                 // with continue. For page index 1, slots 0 to 19 take data entries 20 to 39.
-                for (int i = 0, num = mPlayerListDataList.Count; i < PLAYER_LIST_SHOW_NUM_MAX; data_idx++)
+                for (int i = 0, dataCount = mPlayerListDataList.Count; i < PLAYER_LIST_SHOW_NUM_MAX; data_idx++)
                 {
                     // Skipping here leaves i unchanged, so skipped entries use up no icon slot.
                     if (data_idx < mCurrentPage * PLAYER_LIST_SHOW_NUM_MAX)
@@ -509,7 +509,7 @@ namespace Soccer.UI.Dialog
                         continue;
                     }
 
-                    if (data_idx < num)
+                    if (data_idx < dataCount)
                     {
                         // アイコン生成
                         mPlayerListIconList[i].gameObject.SetActive(true);

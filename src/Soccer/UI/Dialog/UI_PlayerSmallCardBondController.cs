@@ -37,11 +37,11 @@ namespace Soccer.UI.Dialog
 				string		path = AssetBundleManager.PlayerSprite.CardSmall(card_id);
 				mCardImage.enabled = false;	// スプライトを変えたときエフェクトが変になるため
 
-				AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (obj)=>{
+				AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (asset)=>{
 					// this != null uses Unity's destroyed-object check, so a callback that arrives
 					// after the object is destroyed does nothing.
 					if(this != null && mSetCardId == card_id) {
-						Sprite setsprite = obj.CreateSpriteFromTexture2d();
+						Sprite setsprite = asset.CreateSpriteFromTexture2d();
 						mCardImage.sprite = setsprite;
 						mCardImage.enabled = true;
 					
@@ -94,9 +94,9 @@ namespace Soccer.UI.Dialog
                 mBondCardImage.enabled = false;
 
 
-                AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (obj) => {
+                AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (asset) => {
 					if(this != null && mSetBondCardId == card_id) {
-						Sprite setspric = obj.CreateSpriteFromTexture2d();
+						Sprite setspric = asset.CreateSpriteFromTexture2d();
 						mBondCardImage.sprite = setspric;
 						mBondCardImage.enabled = true;
 					

@@ -30,12 +30,12 @@ namespace Soccer.UI.Dialog
                 // The image stays hidden while loading, so the previous player's portrait never
                 // shows under the new data.
                 mCardImage.enabled = false;
-                AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (obj) =>
+                AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (asset) =>
                 {
                     // 非同期の終わるタイミングで死んでいる可能性がある
                     if (this != null && mSetCardId == card_id)
                     {
-                        var spritetex = obj.CreateSpriteFromTexture2d();
+                        var spritetex = asset.CreateSpriteFromTexture2d();
                         this.mCardImage.sprite = spritetex;
                         mCardImage.enabled = true;
                         ResourceManager.I.StoreCardSprite(mSetCardId, spritetex, false);

@@ -122,9 +122,9 @@ namespace Soccer.UI.Dialog
 			if(mDialog != null)
 			{
 				var path = AssetBundleManager.Tutorial.Tuto.CheckReporter();
-				Singleton<AssetBundleManager>.I.LoadAsset(path, Path.GetFileName(path),(obj)=>
+				Singleton<AssetBundleManager>.I.LoadAsset(path, Path.GetFileName(path),(asset)=>
 				{
-					TutorialSO data = (TutorialSO)obj;
+					TutorialSO data = (TutorialSO)asset;
 					if(data == null)
 						return;
 					//遷移途中で破棄した場合処理しない
@@ -342,7 +342,7 @@ namespace Soccer.UI.Dialog
 			// dropped instead of showing the wrong card.
 			var calledPlayerIdx = mSelectPlayerIdx;
 			string path = AssetBundleManager.PlayerSprite.Card(mPlayersList[mSelectPlayerIdx].Id); 
-			Singleton<AssetBundleManager>.I.LoadAsset(path,Path.GetFileName(path),(obj)=>
+			Singleton<AssetBundleManager>.I.LoadAsset(path,Path.GetFileName(path),(asset)=>
 			{
 				// The dialog may be destroyed before the load completes.
 				if (this == null)
@@ -355,7 +355,7 @@ namespace Soccer.UI.Dialog
 					return;
 				}
 				
-				mCardObj.GetComponent<Image>().sprite = obj.CreateSpriteFromTexture2d();
+				mCardObj.GetComponent<Image>().sprite = asset.CreateSpriteFromTexture2d();
 				mCardObj.SetActive(true);
 			});
 			

@@ -161,8 +161,8 @@ namespace Soccer.UI.Dialog {
                             images[i].enabled = true;
                             images[i].color = Color;
 
-                            var num = val % 10;
-                            images[i].sprite = SourceImages[num];
+                            var digit = val % 10;
+                            images[i].sprite = SourceImages[digit];
 
                             val /= 10;
                         }
@@ -213,8 +213,8 @@ namespace Soccer.UI.Dialog {
                         else
                         {
 
-                            var num = val % 10;
-                            images[i].sprite = SourceImages[num];
+                            var digit = val % 10;
+                            images[i].sprite = SourceImages[digit];
 
                             val /= 10;
                         }

@@ -66,11 +66,11 @@ namespace Soccer.UI.Dialog
 		}
 
         //--------------------------------------------------------------------
-        public void OnClickButton(Object obj)
+        public void OnClickButton(Object button)
         {
             string msg = string.Empty;
 
-            switch (obj.name)
+            switch (button.name)
             {
                 case "Btn_Close":        OnBackButton(); break;
                 case "Btn_Add":

@@ -51,11 +51,11 @@ namespace Soccer.UI.Dialog
             gameObject.transform.GetTargetTransformEq("InfoArea").GetComponentInChildren<Text>().text = "" + mTownScr.mTownHome.Name;
         }
 
-        public void OnClickButton(Object obj)
+        public void OnClickButton(Object button)
         {
             // Buttons are told apart by their GameObject name, so renaming a button in the prefab
             // silently sends it to the default case.
-            switch (obj.name)
+            switch (button.name)
             {
             case "BtnFw":
                 SoundUtil.I.CallSysSE_Tap();

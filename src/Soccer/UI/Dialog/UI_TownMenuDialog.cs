@@ -327,9 +327,9 @@ namespace Soccer.UI.Dialog
 			mTownScr.IsUpdateTownMissionBadge = true;
 		}
 		
-		public void OnClickButton (UnityEngine.Object obj)
+		public void OnClickButton (UnityEngine.Object button)
 		{
-			switch (obj.name) {
+			switch (button.name) {
 			case "Btn_Build":
 				Singleton<SoundUtil>.I.CallSysSE_Tap();
 				//建設
@@ -340,7 +340,7 @@ namespace Soccer.UI.Dialog
 				break;
 			case "Btn_Mission":
 				Singleton<SoundUtil>.I.CallSysSE_Tap();
-				Button btn = ((GameObject)obj).GetComponent <Button> ();
+				Button btn = ((GameObject)button).GetComponent <Button> ();
 				btn.interactable = true;
 				
 				//クエスト

@@ -107,13 +107,13 @@ namespace Soccer.UI.Dialog
 			}
 		}
 		
-		public void OnClickButton (UnityEngine.Object obj)
+		public void OnClickButton (UnityEngine.Object button)
 		{
 			bool isYes = false;
 			
 			// The dialog closes first. The follow-up then opens the next screen, which for most
 			// types is the town menu or the building dialogs.
-			switch (obj.name) {
+			switch (button.name) {
 			case "Btn_No":
 				isYes = false;
 				Close ();

@@ -196,14 +196,14 @@ namespace Soccer.UI.Dialog
         /// ボタンを押しました
         /// </summary>
         /// <param name="obj"></param>
-		public void OnClickButton(UnityEngine.Object obj)
+		public void OnClickButton(UnityEngine.Object button)
 		{
-			if (obj == null)
+			if (button == null)
 			{
 				return;
 			}
 
-			switch (obj.name)
+			switch (button.name)
 			{
                 case "Btn_Ng":
                     //マイタウンに戻ります

@@ -51,10 +51,10 @@ namespace Soccer.UI.Dialog
 			}
 		}
 
-		public void OnClickButton(UnityEngine.Object obj)
+		public void OnClickButton(UnityEngine.Object button)
 		{
 			int idx = 0;
-			switch(obj.name)
+			switch(button.name)
 			{
 			case "Btn_BuildTownObj":
 				idx = (int)VISIBLE_SETTINGS.TOWN;

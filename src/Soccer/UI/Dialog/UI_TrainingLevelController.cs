@@ -39,10 +39,10 @@ namespace Soccer.UI.Dialog{
 
 			mGaugeList.Clear();
 			for(int i =0; i < max_gauge;i++){
-				GameObject obj = MonoBehaviourExtensions.InstantiateChild(this, mGaugePrefab[paramId], this.gameObject);
-                obj.SetActive(true);
-				obj.name = string.Format("Gauge_{0}",i);
-				mGaugeList.Add(obj.GetComponent<UI_TrainingGuage>());
+				GameObject gauge = MonoBehaviourExtensions.InstantiateChild(this, mGaugePrefab[paramId], this.gameObject);
+                gauge.SetActive(true);
+				gauge.name = string.Format("Gauge_{0}",i);
+				mGaugeList.Add(gauge.GetComponent<UI_TrainingGuage>());
 				mGaugeList[i].Init(i, i< current_training_level, skill_open_level_list[i]);
 				mGaugeList[i].onTouch = onGaugeTouch;
 			}

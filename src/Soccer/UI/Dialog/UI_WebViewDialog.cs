@@ -152,8 +152,8 @@ namespace Soccer.UI.Dialog
 			{
 				return;
 			}
-			var obj = new GameObject("WebViewObject");
-			this.webViewObject = obj.AddComponent<WebViewObject>();
+			var webViewGo = new GameObject("WebViewObject");
+			this.webViewObject = webViewGo.AddComponent<WebViewObject>();
 			this.webViewObject.transform.SetParent (this.transform);
 			this.webViewObject.Init((msg) =>
 				{

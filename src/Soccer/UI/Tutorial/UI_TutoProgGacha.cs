@@ -91,9 +91,9 @@ namespace Soccer.UI.Tutorial
 			mIsFadeInEnd = false;
 			mIsLoadingEnd = false;
 
-			AssetBundleManager.I.LoadAsset(AssetBundleManager.Tutorial.Tuto.TutoProgGacha(), Path.GetFileName(AssetBundleManager.Tutorial.Tuto.TutoProgGacha()), (UnityEngine.Object obj) =>
+			AssetBundleManager.I.LoadAsset(AssetBundleManager.Tutorial.Tuto.TutoProgGacha(), Path.GetFileName(AssetBundleManager.Tutorial.Tuto.TutoProgGacha()), (UnityEngine.Object asset) =>
 			{
-				mSO = (TutorialSO)obj;
+				mSO = (TutorialSO)asset;
 
 				UI_TutorialOverlapDescription.ReplaceNewline(mSO);
 

@@ -107,9 +107,9 @@ namespace Soccer.UI.Tutorial
 				str = AssetBundleManager.Tutorial.Tuto.TutoProgQuest();
 			}
 
-			AssetBundleManager.I.LoadAsset(str, Path.GetFileName(str), (UnityEngine.Object obj) =>
+			AssetBundleManager.I.LoadAsset(str, Path.GetFileName(str), (UnityEngine.Object asset) =>
 			{
-				mSO = (TutorialSO)obj;
+				mSO = (TutorialSO)asset;
 
 				UI_TutorialOverlapDescription.ReplaceNewline(mSO);
 

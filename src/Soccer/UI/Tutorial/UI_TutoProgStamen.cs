@@ -142,11 +142,11 @@ namespace Soccer.UI.Tutorial
 
             this.mIsSetFingerStartPos = false;
 
-            Singleton<AssetBundleManager>.I.LoadAsset(AssetBundleManager.Tutorial.Tuto.TutoProgStamen(), Path.GetFileName(AssetBundleManager.Tutorial.Tuto.TutoProgStamen()), (obj) =>
+            Singleton<AssetBundleManager>.I.LoadAsset(AssetBundleManager.Tutorial.Tuto.TutoProgStamen(), Path.GetFileName(AssetBundleManager.Tutorial.Tuto.TutoProgStamen()), (asset) =>
             {
                 // The asset loads asynchronously. Until this callback runs, mMessage is unset and
                 // the state stays BEFOREINIT.
-                mSO = (TutorialSO)obj;
+                mSO = (TutorialSO)asset;
 
                 UI_TutorialOverlapDescription.ReplaceNewline(mSO);
 

@@ -46,9 +46,9 @@ namespace Soccer.UI.Tutorial
 		{
 			// Only one guide model may exist by this name, so a leftover one from an earlier
 			// tutorial screen is destroyed before a new one is built.
-			GameObject obj = GameObject.Find( "Tutorial_BaseNaviModel" );
-			if ( obj != null ) {
-				GameObject.Destroy( obj );
+			GameObject naviModel = GameObject.Find( "Tutorial_BaseNaviModel" );
+			if ( naviModel != null ) {
+				GameObject.Destroy( naviModel );
 			}
 
 			// The model is built only once per open; Close clears the field so the next Open
