@@ -40,12 +40,12 @@ namespace Soccer.UI.Dialog
 		{
 			base.Awake();
 			this.mAreaDataList = new List<QuestAreaNodeData>();
-			Transform transform = base.transform.FindChild("Contents");
-			this.mTextAreaName = transform.FindChild("AreaNamePlate/TextAreaName").GetComponent<Text>();
-			this.mAreaClubImage = transform.FindChild("AreaClubIcon").GetComponent<Image>();
-			this.mAreaMapImage = transform.FindChild("AreaNamePlate/MapImg").GetComponent<Image>();
-			this.mButtonChangeYear = transform.FindChild("ButtonChangeYear").gameObject;
-			this.mButtonEventQuest = transform.FindChild("ButtonEventQuest").gameObject;
+			Transform contents = base.transform.FindChild("Contents");
+			this.mTextAreaName = contents.FindChild("AreaNamePlate/TextAreaName").GetComponent<Text>();
+			this.mAreaClubImage = contents.FindChild("AreaClubIcon").GetComponent<Image>();
+			this.mAreaMapImage = contents.FindChild("AreaNamePlate/MapImg").GetComponent<Image>();
+			this.mButtonChangeYear = contents.FindChild("ButtonChangeYear").gameObject;
+			this.mButtonEventQuest = contents.FindChild("ButtonEventQuest").gameObject;
 		}
 		private void OnDestroy()
 		{
@@ -54,20 +54,20 @@ namespace Soccer.UI.Dialog
 		public override void Open()
 		{
 			float duration = 1f;
-			Transform transform = base.transform.FindChild("Contents");
-			RectTransform rectTransform = this.mTextAreaName.transform.parent.GetComponent<RectTransform>();
+			Transform contents = base.transform.FindChild("Contents");
+			RectTransform panelRect = this.mTextAreaName.transform.parent.GetComponent<RectTransform>();
 			// From() plays each tween from two screen widths to the left back to the current
 			// layout position, so the panels slide in.
-			rectTransform.DOAnchorPos(new Vector2((float)(-(float)Screen.width * 2), rectTransform.anchoredPosition.y), duration, false).From<Tweener>();
-			rectTransform = this.mAreaClubImage.GetComponent<RectTransform>();
-			rectTransform.DOAnchorPos(new Vector2((float)(-(float)Screen.width * 2), rectTransform.anchoredPosition.y), duration, false).From<Tweener>();
-			rectTransform = transform.FindChild("UI_ButtonChangeDifficult").GetComponent<RectTransform>();
-			rectTransform.DOAnchorPos(new Vector2((float)(-(float)Screen.width * 2), rectTransform.anchoredPosition.y), duration, false).From<Tweener>();
+			panelRect.DOAnchorPos(new Vector2((float)(-(float)Screen.width * 2), panelRect.anchoredPosition.y), duration, false).From<Tweener>();
+			panelRect = this.mAreaClubImage.GetComponent<RectTransform>();
+			panelRect.DOAnchorPos(new Vector2((float)(-(float)Screen.width * 2), panelRect.anchoredPosition.y), duration, false).From<Tweener>();
+			panelRect = contents.FindChild("UI_ButtonChangeDifficult").GetComponent<RectTransform>();
+			panelRect.DOAnchorPos(new Vector2((float)(-(float)Screen.width * 2), panelRect.anchoredPosition.y), duration, false).From<Tweener>();
 			// The difficulty button gets its tween but is then hidden, so it stays out of view.
-			rectTransform.gameObject.SetActive(false);
-			rectTransform = transform.FindChild("UI_EventBanner").GetComponent<RectTransform>();
+			panelRect.gameObject.SetActive(false);
+			panelRect = contents.FindChild("UI_EventBanner").GetComponent<RectTransform>();
 			// The event banner slides in from the right instead of the left.
-			rectTransform.DOAnchorPos(new Vector2((float)Screen.width * 2, rectTransform.anchoredPosition.y), duration, false).From<Tweener>();
+			panelRect.DOAnchorPos(new Vector2((float)Screen.width * 2, panelRect.anchoredPosition.y), duration, false).From<Tweener>();
 			if (Singleton<DataManager>.I.SceneData.SelectQuestNewEventCount > 0)
 			{
 				this.mEventNew.SetActive(true);

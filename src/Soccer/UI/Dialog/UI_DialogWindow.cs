@@ -113,12 +113,12 @@ namespace Soccer.UI.Dialog
 		private void SetScaleDOTween(List<UI_DialogWindow.DialogTween> targetTweenList, TweenCallback complete = null)
 		{
 			Sequence sequence = DOTween.Sequence();
-			Transform transform = base.transform.FindChild("Window");
+			Transform window = base.transform.FindChild("Window");
 			int i = targetTweenList.Count - 1;
 			for (int j = 0; j <= i; j++)
 			{
 				UI_DialogWindow.DialogTween dialogTween = targetTweenList[j];
-				sequence.Append(transform.DOScale(dialogTween.finalScale, dialogTween.tweenTime).SetEase(dialogTween.easeTypeDOTween));
+				sequence.Append(window.DOScale(dialogTween.finalScale, dialogTween.tweenTime).SetEase(dialogTween.easeTypeDOTween));
 			}
 			sequence.AppendCallback(complete);
 		}

@@ -18,10 +18,10 @@ namespace Soccer.UI.Dialog
 		private CanvasGroup m_CG;
 		private void Awake()
 		{
-			GameObject gameObject = this.InstantiateChild(this.DialogWindowPrefab.gameObject, base.gameObject);
+			GameObject windowObj = this.InstantiateChild(this.DialogWindowPrefab.gameObject, base.gameObject);
 			this.m_CG = this.Contents.AddComponent<CanvasGroup>();
 			this.m_CG.alpha = 0f;
-			this.dialogWindowInstance = gameObject.GetComponent<UI_DialogWindow>();
+			this.dialogWindowInstance = windowObj.GetComponent<UI_DialogWindow>();
 		}
 		private void Start()
 		{

@@ -39,8 +39,8 @@ namespace Soccer.UI.Dialog
 		{
 			base.Awake();
 			this.mPlayerCanvasGroupList = new List<CanvasGroup>();
-			Transform transform = base.transform.FindChild("Contents");
-			this.mVSFormationView = transform.FindChild("VSFormationView").gameObject;
+			Transform contents = base.transform.FindChild("Contents");
+			this.mVSFormationView = contents.FindChild("VSFormationView").gameObject;
 			Transform viewTransform = this.mVSFormationView.transform;
 			this.mFormationRoot = viewTransform.FindChild("EnemyDeck/Formation").gameObject;
 			this.mBenchRoot = viewTransform.FindChild("PlateBench").gameObject;

@@ -1265,13 +1265,13 @@ namespace Soccer.UI.Dialog
                 GameObject child = UnityEngine.Object.Instantiate(this.mIconPrefab);
                 child.name = "Field";
                 UI_PlayerChangeInGameIcon component = child.GetComponent<UI_PlayerChangeInGameIcon>();
-                RectTransform transform = child.GetComponent<RectTransform>();
+                RectTransform fieldTrans = child.GetComponent<RectTransform>();
                 this.mDefaultFieldUserCardId.Add(item.userCardId);
                 component.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
                 component.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
-                transform.SetParent(this.mIconRoot);
+                fieldTrans.SetParent(this.mIconRoot);
                 this.mFieldPlayerListIcon.Add(component);
-                this.mFieldPlayerListTrans.Add(transform);
+                this.mFieldPlayerListTrans.Add(fieldTrans);
                 index++;
             }
             int benchCount = benchList.Count;
@@ -1283,10 +1283,10 @@ namespace Soccer.UI.Dialog
             while (index < benchCount)
             {
                 PlayerChangeData item = benchList[index];
-                GameObject gameObject = UnityEngine.Object.Instantiate(this.mIconPrefab);
-                gameObject.name = "Bench";
-                UI_PlayerChangeInGameIcon component = gameObject.GetComponent<UI_PlayerChangeInGameIcon>();
-                RectTransform benchTrans = gameObject.GetComponent<RectTransform>();
+                GameObject child = UnityEngine.Object.Instantiate(this.mIconPrefab);
+                child.name = "Bench";
+                UI_PlayerChangeInGameIcon component = child.GetComponent<UI_PlayerChangeInGameIcon>();
+                RectTransform benchTrans = child.GetComponent<RectTransform>();
                 benchTrans.SetParent(this.mIconRoot);
                 this.mDefaultBenchUserCardId.Add(item.userCardId);
                 component.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);

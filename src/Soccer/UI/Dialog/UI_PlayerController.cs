@@ -304,52 +304,52 @@ namespace Soccer.UI.Dialog
 		}
 		public void SetLevel(int level)
 		{
-			GameObject gameObject = base.transform.FindChild("Level").gameObject;
-			if (null != gameObject)
+			GameObject levelObj = base.transform.FindChild("Level").gameObject;
+			if (null != levelObj)
 			{
-				Text component = gameObject.GetComponent<Text>();
-				if (null != component)
+				Text levelText = levelObj.GetComponent<Text>();
+				if (null != levelText)
 				{
-					gameObject.SetActive(true);
-					component.text = string.Format("Lv:{0}", level);
+					levelObj.SetActive(true);
+					levelText.text = string.Format("Lv:{0}", level);
 				}
 				else
 				{
-					gameObject.SetActive(false);
+					levelObj.SetActive(false);
 				}
 			}
 			else
 			{
-				gameObject.SetActive(false);
+				levelObj.SetActive(false);
 			}
 		}
 		public void SetLimitBreak(int limitBreakCount)
 		{
-			GameObject gameObject = base.transform.FindChild("LimitBreak").gameObject;
-			if (null != gameObject)
+			GameObject limitBreakObj = base.transform.FindChild("LimitBreak").gameObject;
+			if (null != limitBreakObj)
 			{
-				RarityStar component = gameObject.GetComponent<RarityStar>();
-				if (null != component)
+				RarityStar stars = limitBreakObj.GetComponent<RarityStar>();
+				if (null != stars)
 				{
-					component.SetRarityObj(limitBreakCount);
-					gameObject.SetActive(true);
+					stars.SetRarityObj(limitBreakCount);
+					limitBreakObj.SetActive(true);
 				}
 				else
 				{
-					gameObject.SetActive(false);
+					limitBreakObj.SetActive(false);
 				}
 			}
 			else
 			{
-				gameObject.SetActive(false);
+				limitBreakObj.SetActive(false);
 			}
 		}
 		public void CheckHelper()
 		{
 			if (this.isHelper)
 			{
-				Image component = base.transform.FindChild("IcnHelper").GetComponent<Image>();
-				component.gameObject.SetActive(true);
+				Image icon = base.transform.FindChild("IcnHelper").GetComponent<Image>();
+				icon.gameObject.SetActive(true);
 				return;
 			}
 			Image helperIcon = base.transform.FindChild("IcnHelper").GetComponent<Image>();
@@ -357,23 +357,23 @@ namespace Soccer.UI.Dialog
 		}
 		public void SetCaptain()
 		{
-			Image component = base.transform.FindChild("IcnCaptain").GetComponent<Image>();
-			component.gameObject.SetActive(true);
+			Image icon = base.transform.FindChild("IcnCaptain").GetComponent<Image>();
+			icon.gameObject.SetActive(true);
 		}
 		public void DisableCaptain()
 		{
-			Image component = base.transform.FindChild("IcnCaptain").GetComponent<Image>();
-			component.gameObject.SetActive(false);
+			Image icon = base.transform.FindChild("IcnCaptain").GetComponent<Image>();
+			icon.gameObject.SetActive(false);
 		}
 		public void SetAwaken()
 		{
-			Image component = base.transform.FindChild("IcnAwaken").GetComponent<Image>();
-			component.gameObject.SetActive(true);
+			Image icon = base.transform.FindChild("IcnAwaken").GetComponent<Image>();
+			icon.gameObject.SetActive(true);
 		}
 		public void DisableAwaken()
 		{
-			Image component = base.transform.FindChild("IcnAwaken").GetComponent<Image>();
-			component.gameObject.SetActive(false);
+			Image icon = base.transform.FindChild("IcnAwaken").GetComponent<Image>();
+			icon.gameObject.SetActive(false);
 		}
 		public void SetPosition(Vector2 position_rate)
 		{
@@ -795,18 +795,18 @@ namespace Soccer.UI.Dialog
 		}
 		private void SetNameText(string text)
 		{
-			GameObject gameObject = base.transform.FindChild("PlayerIconName").gameObject;
-			if (null == gameObject)
+			GameObject nameObj = base.transform.FindChild("PlayerIconName").gameObject;
+			if (null == nameObj)
 			{
 				return;
 			}
-			Text component = gameObject.GetComponent<Text>();
-			if (null == component)
+			Text nameText = nameObj.GetComponent<Text>();
+			if (null == nameText)
 			{
 				return;
 			}
-			component.text = text;
-			gameObject.SetActive(true);
+			nameText.text = text;
+			nameObj.SetActive(true);
 		}
 		public void IconOff()
 		{

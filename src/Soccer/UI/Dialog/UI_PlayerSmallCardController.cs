@@ -401,11 +401,11 @@ namespace Soccer.UI.Dialog
         }
         public void OffSkillName()
         {
-            RectTransform transform = mInDeckObjBg.gameObject.GetComponent<RectTransform>();
+            RectTransform bgRect = mInDeckObjBg.gameObject.GetComponent<RectTransform>();
             // This insets the background 52 units from the top and bottom, the layout it has while
             // not showing a skill name.
-            transform.offsetMax = new Vector2(0f, 0f - 52f);
-            transform.offsetMin = new Vector2(0f, 52f);
+            bgRect.offsetMax = new Vector2(0f, 0f - 52f);
+            bgRect.offsetMin = new Vector2(0f, 52f);
 
 			mInDeckObj.SetActive(false);
 

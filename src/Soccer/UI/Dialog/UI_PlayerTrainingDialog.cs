@@ -192,19 +192,19 @@ namespace Soccer.UI.Dialog
 			this.mLoadChr = new GameObject("CharacterLoader");
 			RegistLoadChr registLoadChr = this.mLoadChr.AddComponent<RegistLoadChr>();
 			registLoadChr.SetSingleModelSystem();
-			GameObject gameObject = new GameObject("CharacterDisp");
-			gameObject.transform.SetParent(this.mLoadChr.transform);
+			GameObject dispChrObj = new GameObject("CharacterDisp");
+			dispChrObj.transform.SetParent(this.mLoadChr.transform);
 			// The model is placed far above the scene so only its own camera sees it.
-			gameObject.transform.position = new Vector3(0f, 200f, 0f);
-			this.mDispChr = gameObject.AddComponent<RegistDispChr>();
+			dispChrObj.transform.position = new Vector3(0f, 200f, 0f);
+			this.mDispChr = dispChrObj.AddComponent<RegistDispChr>();
 			this.mLoadChr.GetComponent<RegistLoadChr>().AddDispChr(this.mDispChr);
 			this.model_Image.enabled = true;
 			// The camera's current texture is released before it is pointed at model_Image's
 			// texture.
 			this.mDispChr.M_Camera.targetTexture.Release();
 			this.mDispChr.M_Camera.fieldOfView = 29.6f;
-			Transform transform = this.mDispChr.M_Camera.gameObject.transform;
-			transform.localPosition = new Vector3(0f, 0.9f, -5.5f);
+			Transform cameraTrans = this.mDispChr.M_Camera.gameObject.transform;
+			cameraTrans.localPosition = new Vector3(0f, 0.9f, -5.5f);
 			// model_Image's texture must be a RenderTexture, or this cast throws.
 			this.mDispChr.M_Camera.targetTexture = (RenderTexture)this.model_Image.texture;
 			this.mLoadChr.GetComponent<RegistLoadChr>().SetInfo(0, detailData.person);

@@ -360,9 +360,9 @@ namespace Soccer.UI.Dialog
 			// must hold at least 11 entries.
 			for( int i = 0 ; i < 11 ; i++ )
 			{
-				var	obj	= this.InstantiateChild( go , parent ) ;
-				obj.name = PLAYER_ICON_NAME ;
-				var	iconPlayer = obj.AddComponent<UI_PlayerController>() ;
+				var	iconObj	= this.InstantiateChild( go , parent ) ;
+				iconObj.name = PLAYER_ICON_NAME ;
+				var	iconPlayer = iconObj.AddComponent<UI_PlayerController>() ;
 				iconPlayer.fieldRect = field ;
 				iconPlayer.posgridCtrl = pol ;			// 関数取得用GameObject 取得
 				iconPlayer.isDraggable	= true ;
@@ -375,9 +375,9 @@ namespace Soccer.UI.Dialog
 
 			for( int i = 0 ; i < 4 ; i++ )
 			{
-				var	obj	= this.InstantiateChild( go , parent ) ;
-				obj.name = BENCH_PLAYER_ICON_NAME ;
-				var	iconPlayer = obj.AddComponent<UI_PlayerController>() ;
+				var	iconObj	= this.InstantiateChild( go , parent ) ;
+				iconObj.name = BENCH_PLAYER_ICON_NAME ;
+				var	iconPlayer = iconObj.AddComponent<UI_PlayerController>() ;
 				iconPlayer.fieldRect = field ;
 				iconPlayer.outFieldRect = outfield ;
 				iconPlayer.SetOffset() ;
@@ -392,9 +392,9 @@ namespace Soccer.UI.Dialog
 
 			for( int i = 0 ; i < 4 ; i++ )
 			{
-				var	obj	= this.InstantiateChild( go , parent ) ;
-				obj.name = SET_PLAYER_ICON_NAME ;
-				var	iconPlayer = obj.AddComponent<UI_PlayerController>() ;
+				var	iconObj	= this.InstantiateChild( go , parent ) ;
+				iconObj.name = SET_PLAYER_ICON_NAME ;
+				var	iconPlayer = iconObj.AddComponent<UI_PlayerController>() ;
 				iconPlayer.fieldRect = field ;
 				iconPlayer.outFieldRect = outfield ;
 				iconPlayer.SetOffset() ;
@@ -418,15 +418,15 @@ namespace Soccer.UI.Dialog
 			for (int i = 0; i < mCMChangeMembers[currentChangeIdx].Count; i++)
 			{
 				// orgParentオブジェクト作成
-				GameObject obj = new GameObject();
-				obj.transform.SetParent(Content.transform);
-				RectTransform rect = obj.AddComponent<RectTransform>();
+				GameObject trayParent = new GameObject();
+				trayParent.transform.SetParent(Content.transform);
+				RectTransform rect = trayParent.AddComponent<RectTransform>();
 				rect.localScale = Vector3.one;
 				// Each icon sits inside its own parent object so the drag code can send an icon
 				// back to a fixed slot.
 				rect.anchoredPosition = new Vector2(50f, height - (icon_vertical_space * (i + 1)));
 
-				var child = this.InstantiateChild(go, obj);
+				var child = this.InstantiateChild(go, trayParent);
 				child.name = SET_PLAYER_ICON_NAME;
 				var icon = child.AddComponent<UI_PlayerController>();
 				mCMChangeMembers[currentChangeIdx][i].isTray = true;
@@ -477,15 +477,15 @@ namespace Soccer.UI.Dialog
 			for (int i = 0; i < mCMChangeMembers[currentChangeIdx].Count; i++)
 			{
 				// orgParentオブジェクト作成
-				GameObject obj = new GameObject();
-				obj.name = "TrayParent_" + i;
-				obj.transform.SetParent(parent.transform);
-				obj.transform.localPosition = Vector3.zero;
-				RectTransform rect = obj.AddComponent<RectTransform>();
+				GameObject trayParent = new GameObject();
+				trayParent.name = "TrayParent_" + i;
+				trayParent.transform.SetParent(parent.transform);
+				trayParent.transform.localPosition = Vector3.zero;
+				RectTransform rect = trayParent.AddComponent<RectTransform>();
 				rect.localScale = Vector3.one;
 				rect.anchoredPosition = new Vector2(50f, height - (icon_vertical_space * (i + 1)));
 
-				var child = this.InstantiateChild( go, obj);
+				var child = this.InstantiateChild( go, trayParent);
 				child.name = SET_PLAYER_ICON_NAME + i;
 				var icon = child.AddComponent<UI_PlayerController>();
 				mCMChangeMembers[currentChangeIdx][i].isTray = true;
@@ -514,9 +514,9 @@ namespace Soccer.UI.Dialog
 					if (mCMIconTray[i].playerData.userCardId == mCMIconTray[j].playerData.userCardId)
 					{
 						//カードは不可視で被りを後方に
-						GameObject obj = mCMIconTray[i].gameObject;
-						obj.SetActive(false);
-						obj.transform.parent.transform.SetAsLastSibling();
+						GameObject duplicateObj = mCMIconTray[i].gameObject;
+						duplicateObj.SetActive(false);
+						duplicateObj.transform.parent.transform.SetAsLastSibling();
 						mCMIconTray.RemoveAt(i);
 						// Repositions every child of the content, hidden ones included, so the
 						// hidden duplicate still takes the last row.
