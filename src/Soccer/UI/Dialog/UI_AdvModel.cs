@@ -907,8 +907,7 @@ namespace Soccer.UI.Dialog
 		{
 			// For example, team 7, manager 2 and cloth 1 give
 			// ".../advmodelchr_manager_002_01_007".
-			string assetBundlePath = string.Format("UI/Dialog/Adv/ChrModel/advmodelchr_manager_{0}_{1}_{2}",managerNo.ToString("d3"),clothNo.ToString("d2"),teamNo.ToString("d3"));
-			return assetBundlePath;
+			return string.Format("UI/Dialog/Adv/ChrModel/advmodelchr_manager_{0}_{1}_{2}",managerNo.ToString("d3"),clothNo.ToString("d2"),teamNo.ToString("d3"));
 		}
 
 		public static void ResetAssetBundleChrShader(GameObject go)

@@ -184,8 +184,7 @@ namespace Soccer.UI.Dialog
 			this.m_ButtonMatch.interactable = true;
 			this.m_LeagueBoost.SetBoostBtn(false, 0, 0);
 			this.m_LeagueBoostCardsButton.SetActive(false);
-			bool flag = param.leagueNpcs != null && param.leagueNpcs.Count > 0;
-			if (flag)
+			if (param.leagueNpcs != null && param.leagueNpcs.Count > 0)
 			{
 				this.m_BonusMatch.enabled = true;
 			}

@@ -1024,8 +1024,7 @@ namespace Soccer.UI.Dialog
                 return !x.isBench;
             });
             List<PlayerChangeData> benchList = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
-                bool isBench = true;
-                return x.isBench == isBench;
+                return x.isBench;
             });
             // Formation slot data comes from index 0 of the changed-deck form. A field player's
             // idx value is offset by 2 into that list.
@@ -1222,8 +1221,7 @@ namespace Soccer.UI.Dialog
                 return !x.isBench;
             });
             List<PlayerChangeData> benchList = this.mPlayerList.FindAll(delegate (PlayerChangeData x) {
-                bool isBench = true;
-                return x.isBench == isBench;
+                return x.isBench;
             });
             this.mFieldPlayerListIcon = new List<UI_PlayerChangeInGameIcon>(11);
             this.mFieldPlayerListTrans = new List<RectTransform>(11);

@@ -190,8 +190,7 @@ namespace Soccer.UI.Dialog
 			this.rarity.SetRarity(detailData.rarity);
 			this.model_Image.enabled = true;
 			this.mLoadChr = new GameObject("CharacterLoader");
-			RegistLoadChr registLoadChr = this.mLoadChr.AddComponent<RegistLoadChr>();
-			registLoadChr.SetSingleModelSystem();
+			this.mLoadChr.AddComponent<RegistLoadChr>().SetSingleModelSystem();
 			GameObject dispChrObj = new GameObject("CharacterDisp");
 			dispChrObj.transform.SetParent(this.mLoadChr.transform);
 			// The model is placed far above the scene so only its own camera sees it.
@@ -203,8 +202,7 @@ namespace Soccer.UI.Dialog
 			// texture.
 			this.mDispChr.M_Camera.targetTexture.Release();
 			this.mDispChr.M_Camera.fieldOfView = 29.6f;
-			Transform cameraTrans = this.mDispChr.M_Camera.gameObject.transform;
-			cameraTrans.localPosition = new Vector3(0f, 0.9f, -5.5f);
+			this.mDispChr.M_Camera.gameObject.transform.localPosition = new Vector3(0f, 0.9f, -5.5f);
 			// model_Image's texture must be a RenderTexture, or this cast throws.
 			this.mDispChr.M_Camera.targetTexture = (RenderTexture)this.model_Image.texture;
 			this.mLoadChr.GetComponent<RegistLoadChr>().SetInfo(0, detailData.person);
@@ -337,8 +335,7 @@ namespace Soccer.UI.Dialog
 				}
 				// Each axis is scaled out of 20 steps. For example, a count of 4 gives (4 + 1) /
 				// 20 = 0.25, and a count of 19 fills the axis at 1.0.
-				float num2 = (skillUpCount + 1f) / 20f;
-				this.m_ParamChart.valueList[idx] = num2;
+				this.m_ParamChart.valueList[idx] = (skillUpCount + 1f) / 20f;
 				this.m_ParamChart.Refresh();
 			}
 		}

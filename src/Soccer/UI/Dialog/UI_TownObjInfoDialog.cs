@@ -61,8 +61,7 @@ namespace Soccer.UI.Dialog
             mTargetTownObj = targetTownObj;
             mMode = mode;
 
-            UserModel.Param user0 = ModelCacheAbstrcat<UserModelCache, UserModel.Param>.I.GetFromLocal();
-            mTownScr.UpdateUser(user0);
+            mTownScr.UpdateUser(ModelCacheAbstrcat<UserModelCache, UserModel.Param>.I.GetFromLocal());
 
             // The buttons are looked up and hidden only after the user-item cache answers, because
             // the material list built below reads the owned item counts pushed into mTownScr here.
