@@ -152,12 +152,12 @@ namespace Soccer.UI
 											mTargetTownObj.ShowBuyDiaDialog(model.ext.Gold, needCrystal, () =>
 											{
 												// ゴールド更新
-												ModelCacheAbstrcat<UserModelCache, UserModel.Param>.I.Get(model2 =>
+												ModelCacheAbstrcat<UserModelCache, UserModel.Param>.I.Get(updatedUser =>
 												{
 													// This refresh formats the held amount without the
 													// 0..999999 clamp used in Awake.
 													mDiaNumPossesion.text = Singleton<TextManager>.I.Translate(
-													Lang.COMMON_POSSESSION_FORMAT, model2.ext.Gold);
+													Lang.COMMON_POSSESSION_FORMAT, updatedUser.ext.Gold);
                                                 }, false);
 
                                             });

@@ -181,21 +181,21 @@ namespace Soccer.UI.Dialog
             List<int> listEffect = SearchEffectTag(scenarioDataAll);
             if (0 < listEffect.Count)
             {
-                List<BundleInfoModel.Param> infoList2 = new List<BundleInfoModel.Param>(10);
+                List<BundleInfoModel.Param> effectInfoList = new List<BundleInfoModel.Param>(10);
 
                 for (int i = 0, loop = listEffect.Count; i < loop; ++i)
                 {
                     info = Singleton<AssetBundleManager>.I.GetBundleInfo(AssetBundleManager.ADV.BgEffect(listEffect[i]));
                     if (info != null)
                     {
-                        infoList2.Add(info);
+                        effectInfoList.Add(info);
                     }
                 }
 
-                if (0 < infoList2.Count)
+                if (0 < effectInfoList.Count)
                 {
                     Singleton<AssetBundleManager>.I
-                    .LoadCollectAppend(infoList2, (ptrs) =>
+                    .LoadCollectAppend(effectInfoList, (ptrs) =>
                     {
                         if (this == null)
                         {
