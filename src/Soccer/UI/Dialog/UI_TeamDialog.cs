@@ -358,7 +358,7 @@ namespace Soccer.UI.Dialog
 
 			// Eleven pitch icons take slots 0–10 of the current deck, so that deck's player list
 			// must hold at least 11 entries.
-			for( int i = 0 ; i < 11 ; i++ )
+			for( int i = 0 ; i < MAIN_MEMBER_NUM_MAX ; i++ )
 			{
 				var	iconObj	= this.InstantiateChild( go , parent ) ;
 				iconObj.name = PLAYER_ICON_NAME ;
@@ -373,7 +373,7 @@ namespace Soccer.UI.Dialog
 				mCMIconField.Add( iconPlayer ) ;
 			}
 
-			for( int i = 0 ; i < 4 ; i++ )
+			for( int i = 0 ; i < FRIEND_PLAYER_IDX - BENCH_PLAYER_IDX_BASE ; i++ )
 			{
 				var	iconObj	= this.InstantiateChild( go , parent ) ;
 				iconObj.name = BENCH_PLAYER_ICON_NAME ;
@@ -383,14 +383,14 @@ namespace Soccer.UI.Dialog
 				iconPlayer.SetOffset() ;
 				// Bench icons take indices 11–14 and start as empty placeholders with userCardId
 				// -2; SetDeckData fills them afterwards.
-				iconPlayer.InitData( 11 + i, mUserTeamId, new DeckPlayerData() { isBench = true, userCardId = -2 } );
+				iconPlayer.InitData( BENCH_PLAYER_IDX_BASE + i, mUserTeamId, new DeckPlayerData() { isBench = true, userCardId = -2 } );
 				iconPlayer.posgridCtrl	= pol ;			// 関数取得用GameObject 取得
 				iconPlayer.SetCallBack(CallParameterChangeMCs);
 				iconPlayer.isDraggable	= true ;
 				mCMIconBench.Add( iconPlayer ) ;
 			}
 
-			for( int i = 0 ; i < 4 ; i++ )
+			for( int i = 0 ; i < SET_PLAYER_NUM_MAX ; i++ )
 			{
 				var	iconObj	= this.InstantiateChild( go , parent ) ;
 				iconObj.name = SET_PLAYER_ICON_NAME ;
