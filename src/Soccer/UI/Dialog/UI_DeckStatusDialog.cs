@@ -2431,7 +2431,7 @@ namespace Soccer.UI.Dialog {
                 if( excepcheck ) {
                     continue;
                 }
-                if( playerListDataList[ i ].positionType == 4 ) {
+                if( playerListDataList[ i ].positionType == (int)PersonPosition.GK ) {
                     hsave = true;
                     break;
                 }

@@ -77,7 +77,7 @@ namespace Soccer.UI.Dialog
 
             string path;
             // Position type 4 gets the goalkeeper body; every other value gets the outfield body.
-            if (position_type == 4) 
+            if (position_type == (int)PersonPosition.GK) 
             {
                 path = AssetBundleManager.PlayerSprite.BodyGk (user_team_id, rarity, cardType, uniformPath);
                 AssetBundleManager.I.LoadAsset(path, Path.GetFileName(path), (UnityEngine.Object asset) => {

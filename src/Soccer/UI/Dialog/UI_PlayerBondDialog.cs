@@ -1222,7 +1222,7 @@ SetActionSkill( mActionSkillMaster, mCardMaster, mMasterActionSkillIndex );
 		for( int j = 0, max2 = lstCard.Count; j < max2; j++ )
 		{
 			// 子がFWカード以外でGKスキル保有
-			if( master.positionType != 4 && lstCard[j] != null &&
+			if( master.positionType != (int)PersonPosition.GK && lstCard[j] != null &&
 				lstCard[j].PositionSetting == 5 )
 			{
 				Singleton<Common.UIManager>.I.UIDialog.Show( Singleton<Common.TextManager>.I.Translate( Common.Lang.STAMEN_EQUIP_GKSKILLIGNORE ) );

@@ -274,7 +274,7 @@ namespace Soccer.UI.Dialog
                 this.mReceiveIcon = null;
                 this.ClearNearIconCheck(null);
             }
-            else if (this.mIsPickedField && (this.mPickedIcon.GetPositionType() != 4))
+            else if (this.mIsPickedField && (this.mPickedIcon.GetPositionType() != (int)PersonPosition.GK))
             {
                 RectTransform dropTrans = this.mFieldPlayerListTrans[this.mPickedIconIndex];
                 Vector2 dropPos = new Vector2(dropTrans.anchoredPosition.x, dropTrans.anchoredPosition.y);
@@ -532,7 +532,7 @@ namespace Soccer.UI.Dialog
                 // Position type 4 can only swap with type 4, and any other type only with a non-4.
                 // Icons with a negative index are skipped.
                 if ((trans != pickedTrans)
-                    && !(((fieldIcon.GetPositionType() == 4) && (positionType != 4)) || ((fieldIcon.GetPositionType() != 4) && (positionType == 4)))
+                    && !(((fieldIcon.GetPositionType() == (int)PersonPosition.GK) && (positionType != (int)PersonPosition.GK)) || ((fieldIcon.GetPositionType() != (int)PersonPosition.GK) && (positionType == (int)PersonPosition.GK)))
                     && (fieldIcon.GetIndex() >= 0))
                 {
                     distance = (trans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
@@ -551,7 +551,7 @@ namespace Soccer.UI.Dialog
             {
                 UI_PlayerChangeInGameIcon benchIcon = this.mBenchPlayerListIcon[i];
                 if (benchIcon.IsEnabled()
-                    && !(((benchIcon.GetPositionType() == 4) && (positionType != 4)) || ((benchIcon.GetPositionType() != 4) && (positionType == 4)))
+                    && !(((benchIcon.GetPositionType() == (int)PersonPosition.GK) && (positionType != (int)PersonPosition.GK)) || ((benchIcon.GetPositionType() != (int)PersonPosition.GK) && (positionType == (int)PersonPosition.GK)))
                     && (benchIcon.GetIndex() >= 0))
                 {
                     trans = this.mBenchPlayerListTrans[i];
@@ -621,7 +621,7 @@ namespace Soccer.UI.Dialog
             {
                 trans = this.mFieldPlayerListTrans[i];
                 UI_PlayerChangeInGameIcon fieldIcon = this.mFieldPlayerListIcon[i];
-                if (!(((fieldIcon.GetPositionType() == 4) && (positionType != 4)) || ((fieldIcon.GetPositionType() != 4) && (positionType == 4))))
+                if (!(((fieldIcon.GetPositionType() == (int)PersonPosition.GK) && (positionType != (int)PersonPosition.GK)) || ((fieldIcon.GetPositionType() != (int)PersonPosition.GK) && (positionType == (int)PersonPosition.GK))))
                 {
                     distance = (trans.anchoredPosition - pickedTrans.anchoredPosition).magnitude;
                     if (distance < minDistance)

@@ -145,7 +145,7 @@ namespace Soccer.UI.Dialog
 			var assetUrl = "";
 			// Position type 4 loads the goalkeeper kit, and every other value loads the outfield
 			// kit.
-			if(position_type == 4) {
+			if(position_type == (int)PersonPosition.GK) {
 				assetUrl = Soccer.Common.AssetBundleManager.PlayerSprite.BodyGk(team_id, rarity, cardType, uniformPath);
 				Singleton<Soccer.Common.AssetBundleManager>.I.LoadAsset(assetUrl, Path.GetFileName(assetUrl), (asset) =>
 				{

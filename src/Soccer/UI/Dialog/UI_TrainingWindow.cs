@@ -255,21 +255,21 @@ namespace Soccer.UI.Dialog
 			switch (trainParameter) {
 			case 0:
 				// Position type 4 picks the goalkeeper wording for the first three stats.
-				if( m_ui_ptdialog.playerTrainingData.detailData.positionType == 4 ){
+				if( m_ui_ptdialog.playerTrainingData.detailData.positionType == (int)PersonPosition.GK ){
 					m_AlertText.text = TITLE_INITIAL_OFFENCE_GK;
 				}else{
 					m_AlertText.text = TITLE_INITIAL_OFFENCE;
 				}
 				break;
 			case 1:
-				if( m_ui_ptdialog.playerTrainingData.detailData.positionType == 4 ){
+				if( m_ui_ptdialog.playerTrainingData.detailData.positionType == (int)PersonPosition.GK ){
 					m_AlertText.text = TITLE_INITIAL_DEFENCE_GK;
 				}else{
 					m_AlertText.text = TITLE_INITIAL_DEFENCE;
 				}
 				break;
 			case 2:
-				if( m_ui_ptdialog.playerTrainingData.detailData.positionType == 4 ){
+				if( m_ui_ptdialog.playerTrainingData.detailData.positionType == (int)PersonPosition.GK ){
 					m_AlertText.text = TITLE_INITIAL_TECHNIQUE_GK;
 				}else{
 					m_AlertText.text = TITLE_INITIAL_TECHNIQUE;

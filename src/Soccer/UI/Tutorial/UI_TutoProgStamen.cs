@@ -568,7 +568,7 @@ namespace Soccer.UI.Tutorial
                 // mChangeIcon is never set, and the arrow and finger calls below use it.
                 foreach (var icon in icons)
                 {
-                    if (icon.playerData.positionType != 4 &&
+                    if (icon.playerData.positionType != (int)PersonPosition.GK &&
                         !icon.playerData.isBench && icon.setPositionType == UI_PlayerController.SETPOSITION_TYPE.NONE &&
                         isComp)
                     {
