@@ -1033,31 +1033,31 @@ namespace Soccer.UI.Dialog
             int count = source.Count;
             while (index < count)
             {
-                UI_PlayerChangeInGameIcon item = this.mFieldPlayerListIcon[index];
+                UI_PlayerChangeInGameIcon icon = this.mFieldPlayerListIcon[index];
                 RectTransform fieldTrans = this.mFieldPlayerListTrans[index];
                 // On reset, only icons whose card id no longer matches the source list are
                 // rebuilt. All positions, however, are restored.
-                if (is_first || (item.GetUserCardId() != source[index].userCardId))
+                if (is_first || (icon.GetUserCardId() != source[index].userCardId))
                 {
-                    item.Init(source[index].userCardId, source[index].modelId, source[index].teamId, source[index].positionType, source[index].rarity, source[index].cardType, source[index].name, source[index].staminaNow, source[index].staminaMax, source[index].idx, source[index].isHelper, this, GameMatch.myTeam.uniformIconPath);
+                    icon.Init(source[index].userCardId, source[index].modelId, source[index].teamId, source[index].positionType, source[index].rarity, source[index].cardType, source[index].name, source[index].staminaNow, source[index].staminaMax, source[index].idx, source[index].isHelper, this, GameMatch.myTeam.uniformIconPath);
                     UserCardStatusModel.Param param = GameMatch.myTeam.userCardStatuses[source[index].userCardId];
                     // Values are clamped to fit the icon label: 999 for stats and level, 9999 for
                     // the total.
-                    item.AddIconNameDisp("Lv." + Mathf.Clamp(param.Level, 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("総:" + Mathf.Clamp(param.GetTotalPower(), 0, 0x270f).ToString());
+                    icon.AddIconNameDisp("Lv." + Mathf.Clamp(param.Level, 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("総:" + Mathf.Clamp(param.GetTotalPower(), 0, 0x270f).ToString());
                     List<int> parameterList = param.GetParameterList();
-                    item.AddIconNameDisp("OFS:" + Mathf.Clamp(parameterList[0], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("DFS:" + Mathf.Clamp(parameterList[1], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("TEC:" + Mathf.Clamp(parameterList[2], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("SPD:" + Mathf.Clamp(parameterList[3], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("POW:" + Mathf.Clamp(parameterList[4], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("STM:" + Mathf.Clamp(parameterList[5], 0, 0x3e7).ToString());
-                    item.SetStrongPoint(GameMatch.myTeam.userCardStatuses[source[index].userCardId].GoodArea);
-                    item.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
-                    item.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
+                    icon.AddIconNameDisp("OFS:" + Mathf.Clamp(parameterList[0], 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("DFS:" + Mathf.Clamp(parameterList[1], 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("TEC:" + Mathf.Clamp(parameterList[2], 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("SPD:" + Mathf.Clamp(parameterList[3], 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("POW:" + Mathf.Clamp(parameterList[4], 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("STM:" + Mathf.Clamp(parameterList[5], 0, 0x3e7).ToString());
+                    icon.SetStrongPoint(GameMatch.myTeam.userCardStatuses[source[index].userCardId].GoodArea);
+                    icon.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
+                    icon.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
                     fieldTrans.SetParent(this.mIconRoot);
                 }
-                item.SetAllOperation();
+                icon.SetAllOperation();
                 Vector2 position = new Vector2();
                 // Field index 0 gets a fixed spot just beyond the top edge (y 1.06) instead of a
                 // formation slot.
@@ -1090,11 +1090,11 @@ namespace Soccer.UI.Dialog
                 // A field player with idx -1 has no slot and is hidden.
                 if (source[index].idx != -1)
                 {
-                    item.gameObject.SetActive(true);
+                    icon.gameObject.SetActive(true);
                 }
                 else
                 {
-                    item.gameObject.SetActive(false);
+                    icon.gameObject.SetActive(false);
                 }
                 index++;
             }
@@ -1109,34 +1109,34 @@ namespace Soccer.UI.Dialog
             while (index < benchCount)
             {
                 PlayerChangeData data = benchList[index];
-                UI_PlayerChangeInGameIcon item = this.mBenchPlayerListIcon[index];
+                UI_PlayerChangeInGameIcon icon = this.mBenchPlayerListIcon[index];
                 RectTransform benchTrans = this.mBenchPlayerListTrans[index];
                 benchTrans.SetParent(this.mIconRoot);
                 // The comparison is against the starting bench id at the same index, so icons
                 // swapped during the session are restored on reset.
-                if (is_first || (item.GetUserCardId() != this.mDefaultBenchUserCardId[index]))
+                if (is_first || (icon.GetUserCardId() != this.mDefaultBenchUserCardId[index]))
                 {
-                    item.Init(data.userCardId, data.modelId, data.teamId, data.positionType, data.rarity, data.cardType, data.name, data.staminaNow, data.staminaMax, data.idx, data.isHelper, this, GameMatch.myTeam.uniformIconPath);
+                    icon.Init(data.userCardId, data.modelId, data.teamId, data.positionType, data.rarity, data.cardType, data.name, data.staminaNow, data.staminaMax, data.idx, data.isHelper, this, GameMatch.myTeam.uniformIconPath);
                     UserCardStatusModel.Param param = GameMatch.myTeam.userCardStatuses[data.userCardId];
-                    item.AddIconNameDisp("Lv." + Mathf.Clamp(param.Level, 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("総:" + Mathf.Clamp(param.GetTotalPower(), 0, 0x270f).ToString());
+                    icon.AddIconNameDisp("Lv." + Mathf.Clamp(param.Level, 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("総:" + Mathf.Clamp(param.GetTotalPower(), 0, 0x270f).ToString());
                     List<int> parameterList = param.GetParameterList();
-                    item.AddIconNameDisp("OFS:" + Mathf.Clamp(parameterList[0], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("DFS:" + Mathf.Clamp(parameterList[1], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("TEC:" + Mathf.Clamp(parameterList[2], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("SPD:" + Mathf.Clamp(parameterList[3], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("POW:" + Mathf.Clamp(parameterList[4], 0, 0x3e7).ToString());
-                    item.AddIconNameDisp("STM:" + Mathf.Clamp(parameterList[5], 0, 0x3e7).ToString());
-                    item.SetStrongPoint(GameMatch.myTeam.userCardStatuses[data.userCardId].GoodArea);
+                    icon.AddIconNameDisp("OFS:" + Mathf.Clamp(parameterList[0], 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("DFS:" + Mathf.Clamp(parameterList[1], 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("TEC:" + Mathf.Clamp(parameterList[2], 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("SPD:" + Mathf.Clamp(parameterList[3], 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("POW:" + Mathf.Clamp(parameterList[4], 0, 0x3e7).ToString());
+                    icon.AddIconNameDisp("STM:" + Mathf.Clamp(parameterList[5], 0, 0x3e7).ToString());
+                    icon.SetStrongPoint(GameMatch.myTeam.userCardStatuses[data.userCardId].GoodArea);
                     if (this.mIsPositionChange)
                     {
-                        item.SetDisableMask(true);
+                        icon.SetDisableMask(true);
                     }
                 }
-                item.SetAllOperation();
+                icon.SetAllOperation();
                 benchTrans.anchoredPosition = cBenchPosition[index];
                 benchTrans.localScale = VECTOR3_ONE;
-                item.gameObject.SetActive(true);
+                icon.gameObject.SetActive(true);
                 index++;
             }
             // The taker ids index the field list read from the game manager. A negative id hides
@@ -1238,21 +1238,21 @@ namespace Soccer.UI.Dialog
             int count = formPositions.Count + 1;
             while (index < count)
             {
-                Vector2 item = new Vector2();
+                Vector2 position = new Vector2();
                 if (index == 0)
                 {
-                    item.x = 0.5f;
-                    item.y = 1.06f;
+                    position.x = 0.5f;
+                    position.y = 1.06f;
                 }
                 else
                 {
-                    item.x = formPositions[index - 1].x + 0.5f;
-                    item.y = formPositions[index - 1].y + 0.5f;
+                    position.x = formPositions[index - 1].x + 0.5f;
+                    position.y = formPositions[index - 1].y + 0.5f;
                 }
-                item.x = (item.x * this.mFieldWidth) - (this.mFieldWidth / 2f);
-                item.y = ((item.y * this.mFieldHeight) * -1f) + (this.mFieldHeight / 2f);
-                this.mFieldPosition.Add(item);
-                this.mDefaultPosition.Add(item);
+                position.x = (position.x * this.mFieldWidth) - (this.mFieldWidth / 2f);
+                position.y = ((position.y * this.mFieldHeight) * -1f) + (this.mFieldHeight / 2f);
+                this.mFieldPosition.Add(position);
+                this.mDefaultPosition.Add(position);
                 index++;
             }
             index = 0;
@@ -1601,29 +1601,29 @@ namespace Soccer.UI.Dialog
             }
             // The total is clamped to 99999 here, wider than the 9999 used on the icons.
             this.mStatParamTotal.text = Mathf.Clamp(param.GetTotalPower(), 0, 0x1869f).ToString();
-            List<int> item = new List<int>(5);
+            List<int> skillIds = new List<int>(5);
             if (param.ActionSkillId != 0)
             {
-                item.Add(param.ActionSkillId);
+                skillIds.Add(param.ActionSkillId);
             }
             if (param.ActionSkillId2 != 0)
             {
-                item.Add(param.ActionSkillId2);
+                skillIds.Add(param.ActionSkillId2);
             }
             if (param.ActionSkillId3 != 0)
             {
-                item.Add(param.ActionSkillId3);
+                skillIds.Add(param.ActionSkillId3);
             }
             if (param.ActionSkillId4 != 0)
             {
-                item.Add(param.ActionSkillId4);
+                skillIds.Add(param.ActionSkillId4);
             }
             if (param.ActionSkillId5 != 0)
             {
-                item.Add(param.ActionSkillId5);
+                skillIds.Add(param.ActionSkillId5);
             }
             List<int> levels = new List<int>(5);
-            // The level list is filled under the same conditions as the id list, so item[i] and
+            // The level list is filled under the same conditions as the id list, so skillIds[i] and
             // levels[i] stay aligned.
             if (param.ActionSkillId != 0)
             {
@@ -1653,23 +1653,23 @@ namespace Soccer.UI.Dialog
             }
             // Two or more action skills use the scroll list with height 216. A single skill or
             // none uses the fixed block with height 160.
-            if (item.Count > 1)
+            if (skillIds.Count > 1)
             {
                 GameObject child;
                 this.mActSkillPrefab.SetActive(true);
                 index = 0;
-                count = item.Count;
+                count = skillIds.Count;
                 while (index < count)
                 {
-                    if (item[index] != 0)
+                    if (skillIds[index] != 0)
                     {
                         child = UnityEngine.Object.Instantiate(this.mActSkillPrefab);
-                        child.transform.FindChild("ActSkillName").GetComponent<Text>().text = GameMatch.actionSkills[item[index]].Name;
+                        child.transform.FindChild("ActSkillName").GetComponent<Text>().text = GameMatch.actionSkills[skillIds[index]].Name;
                         // Stored levels are zero-based. For example, a stored 0 is displayed as
                         // "Lv.1".
                         child.transform.FindChild("ActSkillLv").GetComponent<Text>().text = "Lv." + (levels[index] + 1).ToString();
-                        child.transform.FindChild("ActSkillDesc").GetComponent<Text>().text = GameMatch.actionSkills[item[index]].Description;
-                        child.GetComponentInChildren<UI_StrongPointController>().SetStrongPointBit(GameMatch.actionSkills[item[index]].PlayerGridArea);
+                        child.transform.FindChild("ActSkillDesc").GetComponent<Text>().text = GameMatch.actionSkills[skillIds[index]].Description;
+                        child.GetComponentInChildren<UI_StrongPointController>().SetStrongPointBit(GameMatch.actionSkills[skillIds[index]].PlayerGridArea);
                         child.GetComponent<RectTransform>().SetParent(this.mActSkillRootRT);
                         child.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
                         this.mActSkillScroll.enabled = true;
@@ -1690,12 +1690,12 @@ namespace Soccer.UI.Dialog
                 }
                 this.mActSkillOffsetHeight = 60f;
             }
-            else if (item.Count == 1)
+            else if (skillIds.Count == 1)
             {
                 this.mActSkillPrefab.SetActive(true);
-                this.mTextSkill_ActSkillTitle.text = GameMatch.actionSkills[item[0]].Name;
-                this.mTextSkill_ActSkillDesc.text = GameMatch.actionSkills[item[0]].Description;
-                this.mStatSkillArea.SetStrongPointBit(GameMatch.actionSkills[item[0]].PlayerGridArea);
+                this.mTextSkill_ActSkillTitle.text = GameMatch.actionSkills[skillIds[0]].Name;
+                this.mTextSkill_ActSkillDesc.text = GameMatch.actionSkills[skillIds[0]].Description;
+                this.mStatSkillArea.SetStrongPointBit(GameMatch.actionSkills[skillIds[0]].PlayerGridArea);
                 this.mTextSkill_ActSkillLevel.text = "Lv." + (levels[0] + 1).ToString();
                 this.mActSkillScroll.enabled = false;
                 component.sizeDelta = new Vector2(component.sizeDelta.x, 160f);
