@@ -146,7 +146,7 @@ namespace Soccer.UI.Dialog
 
 		public void InitNotEntry(Soccer.Common.AjaxLeagueController.Top.Model.Param param)
 		{
-			Canvas component = base.GetComponent<Canvas>();
+			Canvas canvas = base.GetComponent<Canvas>();
 			this.mCanvas.enabled = false;
 			this.m_InputMask.SetActive(true);
 			this.m_LeagueBoostCardsButton.SetActive(false);
@@ -473,7 +473,7 @@ namespace Soccer.UI.Dialog
 			{
 				return;
 			}
-			Canvas component = base.gameObject.GetComponent<Canvas>();
+			Canvas canvas = base.gameObject.GetComponent<Canvas>();
 			string message = "<chr_anm0>リーグ\u0008<br>頑張ってね！<m_anm0><stop>";
 			// windowTypes and messages are paired by index below, so both must always have the
 			// same length.
@@ -510,7 +510,7 @@ namespace Soccer.UI.Dialog
 				messageList[j] = new UI_MsgRTDialog.MessageClass(windowTypes[j], messages[j]);
 			}
 			// The player model is drawn with this dialog canvas's world camera.
-			this.m_MsgRTDialog = UI_MsgRTDialog.CreateInstancePlayer(firstMessage, messageList, 1, person, component.worldCamera, 9, delegate
+			this.m_MsgRTDialog = UI_MsgRTDialog.CreateInstancePlayer(firstMessage, messageList, 1, person, canvas.worldCamera, 9, delegate
 			{
 			});
 		}

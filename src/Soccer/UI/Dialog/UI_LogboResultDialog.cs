@@ -68,8 +68,8 @@ namespace Soccer.UI.Dialog
 			AjaxQuestController.Area.Model.Param param = logboScr.GetLoginBonusData();
 			this.SetItemIcon((UserPresentModel.PresentType)param.loginBonusDailyParam.Type, 1);
 			this.SetText(param.loginBonusDailyMessage);
-			LogboWeeks componentInChildren = base.gameObject.GetComponentInChildren<LogboWeeks>();
-			componentInChildren.Init(logboScr);
+			LogboWeeks weeks = base.gameObject.GetComponentInChildren<LogboWeeks>();
+			weeks.Init(logboScr);
 			// The icon starts at zero scale so ShowIconCR can pop it in after a 0.6 s delay.
 			this.itemIconCtrl.transform.localScale = new Vector3(0f, 0f, 0f);
 			base.StartCoroutine(this.ShowIconCR());

@@ -1262,13 +1262,13 @@ namespace Soccer.UI.Dialog
                 PlayerChangeData item = list[index];
                 GameObject child = UnityEngine.Object.Instantiate(this.mIconPrefab);
                 child.name = "Field";
-                UI_PlayerChangeInGameIcon component = child.GetComponent<UI_PlayerChangeInGameIcon>();
+                UI_PlayerChangeInGameIcon icon = child.GetComponent<UI_PlayerChangeInGameIcon>();
                 RectTransform fieldTrans = child.GetComponent<RectTransform>();
                 this.mDefaultFieldUserCardId.Add(item.userCardId);
-                component.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
-                component.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
+                icon.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
+                icon.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
                 fieldTrans.SetParent(this.mIconRoot);
-                this.mFieldPlayerListIcon.Add(component);
+                this.mFieldPlayerListIcon.Add(icon);
                 this.mFieldPlayerListTrans.Add(fieldTrans);
                 index++;
             }
@@ -1283,22 +1283,22 @@ namespace Soccer.UI.Dialog
                 PlayerChangeData item = benchList[index];
                 GameObject child = UnityEngine.Object.Instantiate(this.mIconPrefab);
                 child.name = "Bench";
-                UI_PlayerChangeInGameIcon component = child.GetComponent<UI_PlayerChangeInGameIcon>();
+                UI_PlayerChangeInGameIcon icon = child.GetComponent<UI_PlayerChangeInGameIcon>();
                 RectTransform benchTrans = child.GetComponent<RectTransform>();
                 benchTrans.SetParent(this.mIconRoot);
                 this.mDefaultBenchUserCardId.Add(item.userCardId);
-                component.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
-                component.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
+                icon.onClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.ChangeIconText);
+                icon.onLongClickCallBack = new Action<UI_PlayerChangeInGameIcon>(this.SetStatusInfo);
                 benchTrans.anchoredPosition = cBenchPosition[index];
                 benchTrans.localScale = VECTOR3_ONE;
-                component.gameObject.SetActive(true);
-                this.mBenchPlayerListIcon.Add(component);
+                icon.gameObject.SetActive(true);
+                this.mBenchPlayerListIcon.Add(icon);
                 this.mBenchPlayerListTrans.Add(benchTrans);
                 // This only sets the mask state here. InitPlayerIconInfo sets it to true on the
                 // first init in position-change mode.
                 if (this.mIsPositionChange)
                 {
-                    component.SetDisableMask(false);
+                    icon.SetDisableMask(false);
                 }
                 index++;
             }
@@ -1645,7 +1645,7 @@ namespace Soccer.UI.Dialog
             {
                 levels.Add(param.ActionSkillLv5);
             }
-            RectTransform component = this.mActSkillScroll.gameObject.GetComponent<RectTransform>();
+            RectTransform scrollTrans = this.mActSkillScroll.gameObject.GetComponent<RectTransform>();
             // Children are destroyed from the end so the child indices stay valid while looping.
             for (int i = this.mActSkillRootRT.childCount - 1; i >= 0; i--)
             {
@@ -1680,7 +1680,7 @@ namespace Soccer.UI.Dialog
                 // The prefab is used as a template while active and hidden again once the copies
                 // are made.
                 this.mActSkillPrefab.SetActive(false);
-                component.sizeDelta = new Vector2(component.sizeDelta.x, 216f);
+                scrollTrans.sizeDelta = new Vector2(scrollTrans.sizeDelta.x, 216f);
                 index = 0;
                 count = this.mActSkillOffsets.Count;
                 while (index < count)
@@ -1698,7 +1698,7 @@ namespace Soccer.UI.Dialog
                 this.mStatSkillArea.SetStrongPointBit(GameMatch.actionSkills[skillIds[0]].PlayerGridArea);
                 this.mTextSkill_ActSkillLevel.text = "Lv." + (levels[0] + 1).ToString();
                 this.mActSkillScroll.enabled = false;
-                component.sizeDelta = new Vector2(component.sizeDelta.x, 160f);
+                scrollTrans.sizeDelta = new Vector2(scrollTrans.sizeDelta.x, 160f);
                 index = 0;
                 count = this.mActSkillOffsets.Count;
                 while (index < count)
@@ -1715,7 +1715,7 @@ namespace Soccer.UI.Dialog
                 this.mTextSkill_ActSkillDesc.text = string.Empty;
                 this.mTextSkill_ActSkillLevel.text = string.Empty;
                 this.mStatSkillArea.SetStrongPointBit(0);
-                component.sizeDelta = new Vector2(component.sizeDelta.x, 160f);
+                scrollTrans.sizeDelta = new Vector2(scrollTrans.sizeDelta.x, 160f);
                 index = 0;
                 count = this.mActSkillOffsets.Count;
                 while (index < count)

@@ -133,8 +133,8 @@ namespace Soccer.UI.Dialog
 				}
 				if (null != this.mLoadChr)
 				{
-					RegistLoadChr component = this.mLoadChr.GetComponent<RegistLoadChr>();
-					if (null != component)
+					RegistLoadChr registLoadChr = this.mLoadChr.GetComponent<RegistLoadChr>();
+					if (null != registLoadChr)
 					{
 						if (null != this.mDispChr)
 						{
@@ -146,7 +146,7 @@ namespace Soccer.UI.Dialog
 								mCamera.targetTexture = null;
 							}
 						}
-						component.Close();
+						registLoadChr.Close();
 					}
 				}
 				if (null != this.m_effect)

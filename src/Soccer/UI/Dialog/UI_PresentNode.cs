@@ -43,8 +43,8 @@ namespace Soccer.UI.Dialog
 			// An item icon controller is added at runtime, so the prefab must not already have one
 			// on PlateIcon/Icon.
 			this.mIconCtrl = base.transform.FindChild("PlateIcon/Icon").gameObject.AddComponent<UI_ItemIconController>();
-			UI_PlayerSmallCardController componentInChildren = base.transform.FindChild("PlateIcon").GetComponentInChildren<UI_PlayerSmallCardController>();
-			if (null == componentInChildren)
+			UI_PlayerSmallCardController smallCardCtrl = base.transform.FindChild("PlateIcon").GetComponentInChildren<UI_PlayerSmallCardController>();
+			if (null == smallCardCtrl)
 			{
 				// When the prefab has no small card, one is built from resources. It copies the
 				// layout of the PlateIcon/Card placeholder, which is then hidden.
@@ -63,7 +63,7 @@ namespace Soccer.UI.Dialog
 			}
 			else
 			{
-				this.mSmallCardCtrl = componentInChildren;
+				this.mSmallCardCtrl = smallCardCtrl;
 			}
 		}
 
