@@ -171,8 +171,8 @@ namespace Soccer.UI.Dialog
 			CreateRotateCamera();
 			// Saved for AutoScroll, which only scrolls when there are more than five goals.
 			scoreCount = scores.Count;
-			int st0          = Singleton<GameManagerScript>.I.MtcRound0HalfSec;
-			int st1          = Singleton<GameManagerScript>.I.MtcRound1HalfSec;
+			int round0HalfSec          = Singleton<GameManagerScript>.I.MtcRound0HalfSec;
+			int round1HalfSec          = Singleton<GameManagerScript>.I.MtcRound1HalfSec;
 			int round0AddSec = Singleton<GameManagerScript>.I.MtcRound0AddiSec;
 			int round1AddSec = Singleton<GameManagerScript>.I.MtcRound1AddiSec;
 			int round0Add    = Singleton<GameManagerScript>.I.GameMatchModel.match.AdditionalMinuteFirst;
@@ -183,11 +183,11 @@ namespace Soccer.UI.Dialog
 				var node = this.InstantiateChild(m_ScorePrefab, m_ScoreParent).GetComponent<UI_StatsScoreNode>();
 				if (scores[i].isFirstHalf)
 				{
-					node.SetData(st0, round0AddSec, fullTimeMin, round0Add, scores[i]);
+					node.SetData(round0HalfSec, round0AddSec, fullTimeMin, round0Add, scores[i]);
 				}
 				else
 				{
-					node.SetData(st1, round1AddSec, fullTimeMin, round1Add, scores[i]);
+					node.SetData(round1HalfSec, round1AddSec, fullTimeMin, round1Add, scores[i]);
 				}
 			}
 			

@@ -599,37 +599,37 @@ namespace Soccer.UI.Dialog
 
 
 			Canvas canvas = gameObject.GetComponent<Canvas> ();
-			string mm = "<chr_anm0>リーグ\b<br>頑張ってね！<m_anm0><stop>";
-			// win and mm2 are parallel: entry i pairs a window type with a message, so both must
-			// have the same length. The defaults give two messages with window types 1 and 0.
-			int[] win = new int[] { 1, 0 };
-			string[] mm2 = new string[] { "<chr_anm1>応援してるよー！<m_anm0><stop>", "<chr_anm6>全力で挑んでね！<m_anm0><stop>" };
+			string message = "<chr_anm0>リーグ\b<br>頑張ってね！<m_anm0><stop>";
+			// windowTypes and messages are parallel: entry i pairs a window type with a message, so
+			// both must have the same length. The defaults give two messages with window types 1 and 0.
+			int[] windowTypes = new int[] { 1, 0 };
+			string[] messages = new string[] { "<chr_anm1>応援してるよー！<m_anm0><stop>", "<chr_anm6>全力で挑んでね！<m_anm0><stop>" };
 			if (balloon != null) {
 				// Every message gets a trailing stop tag, whether it comes from the server or from
 				// the defaults.
-				mm = balloon.Message + "<stop>";
+				message = balloon.Message + "<stop>";
 
 			}
 			// An empty list gives zero event messages; null keeps the two defaults.
 			if (balloonList != null) {
-				int _Count = balloonList.Count;
-				mm2 = new string[_Count];
-				win = new int[_Count];
-				for (int i = 0; i < _Count; i++) {
-					win [i] = balloonList [i].WindowType;
-					mm2 [i] = balloonList [i].Message + "<stop>";
+				int count = balloonList.Count;
+				messages = new string[count];
+				windowTypes = new int[count];
+				for (int i = 0; i < count; i++) {
+					windowTypes [i] = balloonList [i].WindowType;
+					messages [i] = balloonList [i].Message + "<stop>";
 				}
 			}
 
-			UI_MsgRTDialog.MessageClass firstMss = new UI_MsgRTDialog.MessageClass(0, mm);
-			UI_MsgRTDialog.MessageClass[] eventMsss = new UI_MsgRTDialog.MessageClass[mm2.Length];
-			for(int i=0; i<mm2.Length; i++)
+			UI_MsgRTDialog.MessageClass firstMessage = new UI_MsgRTDialog.MessageClass(0, message);
+			UI_MsgRTDialog.MessageClass[] messageList = new UI_MsgRTDialog.MessageClass[messages.Length];
+			for(int i=0; i<messages.Length; i++)
 			{
-				eventMsss[i] = new UI_MsgRTDialog.MessageClass(win[i], mm2[i]);
+				messageList[i] = new UI_MsgRTDialog.MessageClass(windowTypes[i], messages[i]);
 			}
 			// The balloon dialog is a separate object held here, so OnEnable, OnDisable and
 			// OnDestroy mirror this dialog's state onto it.
-			m_MsgRTDialog = UI_MsgRTDialog.CreateInstancePlayer(firstMss, eventMsss,
+			m_MsgRTDialog = UI_MsgRTDialog.CreateInstancePlayer(firstMessage, messageList,
 				1, person, canvas.worldCamera, UI_MsgRTDialog.SortingLayer.UI, () =>
 				{
 				});
