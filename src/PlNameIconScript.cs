@@ -485,8 +485,7 @@ public class PlNameIconScript : MonoBehaviour
 
 	private float IconZoomRate(float maxSize, float minSize, float zoomRate)
 	{
-		float resRate = (maxSize - minSize) * zoomRate + minSize;
-		return resRate;
+		return (maxSize - minSize) * zoomRate + minSize;
 	}
 
 	private void InitPassive()
@@ -752,31 +751,31 @@ public class PlNameIconScript : MonoBehaviour
 	/// </summary>
 	private void CheckSklIcon()
 	{
-		bool flag = false;
+		bool showIcon = false;
 		bool rslt;
 
 		if (IsHasBall == true)
 		{
-			flag = true;
+			showIcon = true;
 			if (PlayerScr.PlIsShootArea() == false)
 			{
-				flag = false;
+				showIcon = false;
 			}
 			if (PlayerScr.IsPenaltyKick() == true)
 			{
-				flag = false;
+				showIcon = false;
 			}
 			if (PlayerScr.IsCornerKick() == true)
 			{
-				flag = false;
+				showIcon = false;
 			}
 			if (PlayerScr.isShootMark == false)
 			{
-				flag = false;
+				showIcon = false;
 			}
 		}
 
-		if (flag == true)
+		if (showIcon == true)
 		{
 			SkillImg.sprite = SkillMarkSpr[(int)ACTSKILL_MARK.EMPTY_MARK];
 		}
@@ -792,14 +791,14 @@ public class PlNameIconScript : MonoBehaviour
 				{
 				case (int)ACTSKILL_MARK.EMPTY_MARK:
 				default:
-					flag = true;
+					showIcon = true;
 					SkillImg.sprite = SkillMarkSpr[icType];
 					break;
 
 				case (int)ACTSKILL_MARK.SHOOT:
 					if (IsHasBall == false)
 					{
-						flag = true;
+						showIcon = true;
 						SkillImg.sprite = SkillMarkSpr[icType];
 					}
 					break;
@@ -814,7 +813,7 @@ public class PlNameIconScript : MonoBehaviour
 						}
 						if (rslt == true || GameMgrScr.IsTutorial())
 						{
-							flag = true;
+							showIcon = true;
 							SkillImg.sprite = SkillMarkSpr[icType];
 						}
 					}
@@ -823,7 +822,7 @@ public class PlNameIconScript : MonoBehaviour
 				case (int)ACTSKILL_MARK.SELECT_2:
 					if (PlayerScr.IsControlPlayer() == true && IsHasBall == false)
 					{
-						flag = true;
+						showIcon = true;
 						SkillImg.sprite = SkillMarkSpr[icType];
 					}
 
@@ -832,7 +831,7 @@ public class PlNameIconScript : MonoBehaviour
 			}
 		}
 
-		if (flag == true)
+		if (showIcon == true)
 		{
 			OnSklIcon();
 			UpdateSklIcon();
@@ -1060,8 +1059,7 @@ public class PlNameIconScript : MonoBehaviour
 				}
 			}
 
-			bool flag = (MissTimer > 0f) ? true : false;
-			MissKickGo.SetActive(flag);
+			MissKickGo.SetActive((MissTimer > 0f) ? true : false);
 
 			if (AlphaLv != AlphaLvOld)
 			{

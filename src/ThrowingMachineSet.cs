@@ -268,15 +268,13 @@ public class ThrowingMachineSet : MonoBehaviour
 
 	int GetThrowingMachine(int dir_idx)
 	{
-		ThrowingMachine[] array = mMachines[dir_idx];
-		int idx = Random.Range(0, array.Length);
-		return idx;
+		ThrowingMachine[] machines = mMachines[dir_idx];
+		return Random.Range(0, machines.Length);
 	}
 
 	int GetThrowPoint(int dir_idx, int machine_idx)
 	{
 		int length = mThrowPoints[dir_idx][machine_idx].Length;
-		int idx = Random.Range(0, length);
-		return idx;
+		return Random.Range(0, length);
 	}
 }

@@ -52,9 +52,9 @@ namespace Soccer
                     // are shown.
                     UserModel.Param player = ModelCacheAbstrcat<UserModelCache, UserModel.Param>.I.GetFromLocal();
                     mTownScr.UpdateUser(player);
-                    ModelCacheAbstrcat<UserItemModelCache, AjaxItemController.Get.Model.Param>.I.Get(res2 =>
+                    ModelCacheAbstrcat<UserItemModelCache, AjaxItemController.Get.Model.Param>.I.Get(itemModel =>
                     {
-                        mTownScr.UpdateUserItem(res2.userItems);
+                        mTownScr.UpdateUserItem(itemModel.userItems);
                         // 新しく建築
                         if (buildTarget.keepUserBuildingId == -1)
                         {
@@ -98,14 +98,14 @@ namespace Soccer
                 }
                 
                 //-------------------------------------------------------------
-                public void OnClickButton(UnityEngine.Object obj)
+                public void OnClickButton(UnityEngine.Object button)
                 {
                     if (interractable)
                     {
                         interractable = false;
                         string msg = string.Empty;
 
-                        switch (obj.name)
+                        switch (button.name)
                         {
                             case "Btn_Build"://決定
                                 // Checks use the user model and item list fetched at the moment of

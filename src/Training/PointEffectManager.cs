@@ -131,9 +131,9 @@ namespace Training
 			/// </summary>
 			public bool IsBonusType()
 			{
-				int flag = pointType & (1 << (int)PointType.Bonus);
+				int bonusBit = pointType & (1 << (int)PointType.Bonus);
 
-				return (flag > 0) ? true : false;
+				return (bonusBit > 0) ? true : false;
 			}
 
 			/// <summary>
@@ -141,9 +141,9 @@ namespace Training
 			/// </summary>
 			public bool IsComboType()
 			{
-				int flag = pointType & (1 << (int)PointType.Combo);
+				int comboBit = pointType & (1 << (int)PointType.Combo);
 
-				return (flag > 0) ? true : false;
+				return (comboBit > 0) ? true : false;
 			}
 		}
 
@@ -262,8 +262,7 @@ namespace Training
 			{
 				// A combo cheers only when mul is a multiple of mMulSeCount. With a count of 5,
 				// multipliers 5, 10 and 15 cheer. The guard above prevents a modulo by zero.
-				int num = data.mul % mMulSeCount;
-				if ( num == 0 )
+				if ( data.mul % mMulSeCount == 0 )
 				{
 					PlayShoutCombo();
 				}
@@ -313,9 +312,7 @@ namespace Training
 			};
 
 			// A coin flip chooses between a voice cheer and a stock sound effect.
-			bool	mIsVoice = (UnityEngine.Random.Range( 0,2) == 0) ? true : false;
-
-			if ( mIsVoice )
+			if ( UnityEngine.Random.Range( 0,2) == 0 )
 			{
 				// 歓声
 				int	id = UnityEngine.Random.Range(0,shutSeVoice.Length);

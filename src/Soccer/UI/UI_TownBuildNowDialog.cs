@@ -106,14 +106,14 @@ namespace Soccer.UI
             }
 
             //------------------------------------------------------------
-            public void OnClickButton(UnityEngine.Object obj)
+            public void OnClickButton(UnityEngine.Object button)
             {
 
-                switch (obj.name)
+                switch (button.name)
                 {
                     case "Btn_Close":					Close();   				break;
                     case "OkButton":
-                        WaitAndActiveButton(obj as GameObject);
+                        WaitAndActiveButton(button as GameObject);
                         // If construction ended while the dialog was open, report that instead of
                         // charging.
                         if (mTargetTownObj.IsConstructEnd())
@@ -152,12 +152,12 @@ namespace Soccer.UI
 											mTargetTownObj.ShowBuyDiaDialog(model.ext.Gold, needCrystal, () =>
 											{
 												// ゴールド更新
-												ModelCacheAbstrcat<UserModelCache, UserModel.Param>.I.Get(model2 =>
+												ModelCacheAbstrcat<UserModelCache, UserModel.Param>.I.Get(updatedUser =>
 												{
 													// This refresh formats the held amount without the
 													// 0..999999 clamp used in Awake.
 													mDiaNumPossesion.text = Singleton<TextManager>.I.Translate(
-													Lang.COMMON_POSSESSION_FORMAT, model2.ext.Gold);
+													Lang.COMMON_POSSESSION_FORMAT, updatedUser.ext.Gold);
                                                 }, false);
 
                                             });

@@ -136,8 +136,8 @@ namespace Soccer.UIScene
 				Singleton<AssetBundleManager>.I.LoadAsset(
                     AssetBundleManager.Tutorial.Tuto.ClubChange2016(),
                     Path.GetFileName(AssetBundleManager.Tutorial.Tuto.ClubChange2016()),
-					delegate(UnityEngine.Object obj) {
-						m_TutoAllRes = (TutorialSO)obj;
+					delegate(UnityEngine.Object asset) {
+						m_TutoAllRes = (TutorialSO)asset;
 
 						//ダイアログを出す
 						mGreetingDialog = Singleton<UIManager>.I.CreateDialog<UI_ClubChange2016GreetingDialog>(ResourceInfo.UI.RegistrationDialog.CreateClubChange2016GreetingDialog(), true);
@@ -250,7 +250,7 @@ namespace Soccer.UIScene
 		}
 		List<ClubData> createClubDataList(int teamType)
 		{
-			List<ClubData> list = new List<ClubData>();
+			List<ClubData> clubs = new List<ClubData>();
 			var teamModelParams = masterModels.teams;
 
 			var filteredTeamParams = teamModelParams.FindAll(m => m.Type == teamType);
@@ -271,7 +271,7 @@ namespace Soccer.UIScene
                     playerListData.Add(CreatePlayerListData(teamDefaultDeckParams.PickupCardId3));
                 }
 
-				list.Add(new ClubData() {
+				clubs.Add(new ClubData() {
 					clubId = team.Id,
 					clubName = team.Name,
 					homeId = homeParam.Id,
@@ -281,7 +281,7 @@ namespace Soccer.UIScene
 					description = teamDefaultDeckParams.Description
 				});
 			}
-			return list;
+			return clubs;
 		}
 		/// <summary>
 		/// Covers types 1 to 3. Teams without a default deck still appear, with a null playerList
@@ -289,7 +289,7 @@ namespace Soccer.UIScene
 		/// </summary>
 		List<ClubData> createClubDataListAll()
 		{
-			List<ClubData> list = new List<ClubData>();
+			List<ClubData> clubs = new List<ClubData>();
 			var teamModelParams = masterModels.teams;
 
 			var filteredTeamParams = teamModelParams.FindAll(m => m.Type == 1 || m.Type == 2 || m.Type == 3);
@@ -311,7 +311,7 @@ namespace Soccer.UIScene
 	                    playerListData.Add(CreatePlayerListData(teamDefaultDeckParams.PickupCardId3));
 	                }
 
-					list.Add(new ClubData() {
+					clubs.Add(new ClubData() {
 						clubId = team.Id,
 						clubName = team.Name,
 						homeId = homeParam.Id,
@@ -323,7 +323,7 @@ namespace Soccer.UIScene
 				}
 				else
 				{
-					list.Add(new ClubData() {
+					clubs.Add(new ClubData() {
 						clubId = team.Id,
 						clubName = team.Name,
 						homeId = homeParam.Id,
@@ -334,7 +334,7 @@ namespace Soccer.UIScene
 					});
 				}
 			}
-			return list;
+			return clubs;
 		}
 
 		PlayerListData CreatePlayerListData(int cardId)
@@ -460,14 +460,14 @@ namespace Soccer.UIScene
 					mIsShowClubPlayersNavi = true;
 
 					//モーダル表示
-					UI_TutorialOverlapDescription huen = SetMessageBackable( 3, 5 );
-					huen.Open();
+					UI_TutorialOverlapDescription dialog = SetMessageBackable( 3, 5 );
+					dialog.Open();
 				}
 			};
 			mClubPlayersCC2016Dialog.Open();
 
 		}
-		void CreateClubDetailDialog(Dictionary<int, PersonCustomModel.Param> p, List<CardModel.Param> c)
+		void CreateClubDetailDialog(Dictionary<int, PersonCustomModel.Param> persons, List<CardModel.Param> cards)
 		{
 			mRegistrationHeader.SetLabel(Singleton<TextManager>.I.Translate(Lang.REGIST_TITLELABEL_REGISTCLUB));
 			mRegistrationHeader.SetShow(true);
@@ -490,7 +490,7 @@ namespace Soccer.UIScene
 			}
 
 			mClubDetailCC2016Dialog = Singleton<UIManager>.I.CreateDialog<UI_ClubDetailCC2016Dialog>(ResourceInfo.UI.RegistrationDialog.CreateClubDetailCC2016Dialog(), true);
-			mClubDetailCC2016Dialog.Init(mSelectedClubData, clubName, homeId, mSelectedPlayersClubName, mHomeDatas, mSelectedPlayersId, p, c, this.masterModels);
+			mClubDetailCC2016Dialog.Init(mSelectedClubData, clubName, homeId, mSelectedPlayersClubName, mHomeDatas, mSelectedPlayersId, persons, cards, this.masterModels);
 			// Back from the details always returns to the keep-or-change question, not to the
 			// player-group step.
 			mClubDetailCC2016Dialog.onBack = () => {

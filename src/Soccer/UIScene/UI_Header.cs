@@ -80,8 +80,7 @@ namespace Soccer.UIScene
             mItemEffect = this.transform.FindChild("Header/UI_ItemEffect").GetComponent<UI_ItemBanner>();
 
             // The canvas is switched to camera render mode only when this object carries a Canvas.
-            Canvas c = GetComponent<Canvas>();
-            if (c != null)
+            if (GetComponent<Canvas>() != null)
             {
                 UI_CameraManager.I.ChangeRenderModeCamera(GetComponent<Canvas>(), false);
             }
@@ -279,9 +278,9 @@ namespace Soccer.UIScene
                         }, isForce: true);
         }
 
-        private void OnSubmitItemBuyConsumeItem(int itemId, int num, Action<AjaxItemController.BuyConsumeItem.Model.Param> callback)
+        private void OnSubmitItemBuyConsumeItem(int itemId, int count, Action<AjaxItemController.BuyConsumeItem.Model.Param> callback)
         {
-           AjaxItemController.BuyConsumeItem.Action(itemId, num, result => {
+           AjaxItemController.BuyConsumeItem.Action(itemId, count, result => {
                 callback(result);
             });
         }
@@ -313,8 +312,7 @@ namespace Soccer.UIScene
         {
             UserModelCache.I.Get(model =>
             {
-                var consumes = model.consume;
-                this.SetItemEffects(consumes);
+                this.SetItemEffects(model.consume);
             }, true);
         }
 
@@ -389,9 +387,9 @@ namespace Soccer.UIScene
             this.ChangeMailBadgeNum(user.ext.DirectionMessageNum);
         }
 
-        private void OnSubmitItemSellCrystal(int id,int num, Action<AjaxItemController.SellCrystal.Model.Param> callback)
+        private void OnSubmitItemSellCrystal(int id,int count, Action<AjaxItemController.SellCrystal.Model.Param> callback)
         {
-            AjaxItemController.SellCrystal.Action(id, num, result => {
+            AjaxItemController.SellCrystal.Action(id, count, result => {
                 callback(result);
             });
         }

@@ -142,11 +142,11 @@ namespace Soccer.UI.Tutorial
 
             this.mIsSetFingerStartPos = false;
 
-            Singleton<AssetBundleManager>.I.LoadAsset(AssetBundleManager.Tutorial.Tuto.TutoProgStamen(), Path.GetFileName(AssetBundleManager.Tutorial.Tuto.TutoProgStamen()), (obj) =>
+            Singleton<AssetBundleManager>.I.LoadAsset(AssetBundleManager.Tutorial.Tuto.TutoProgStamen(), Path.GetFileName(AssetBundleManager.Tutorial.Tuto.TutoProgStamen()), (asset) =>
             {
                 // The asset loads asynchronously. Until this callback runs, mMessage is unset and
                 // the state stays BEFOREINIT.
-                mSO = (TutorialSO)obj;
+                mSO = (TutorialSO)asset;
 
                 UI_TutorialOverlapDescription.ReplaceNewline(mSO);
 
@@ -568,7 +568,7 @@ namespace Soccer.UI.Tutorial
                 // mChangeIcon is never set, and the arrow and finger calls below use it.
                 foreach (var icon in icons)
                 {
-                    if (icon.playerData.positionType != 4 &&
+                    if (icon.playerData.positionType != (int)PersonPosition.GK &&
                         !icon.playerData.isBench && icon.setPositionType == UI_PlayerController.SETPOSITION_TYPE.NONE &&
                         isComp)
                     {
