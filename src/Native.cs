@@ -1,4 +1,4 @@
-// The game's bridge to the phone (iOS/Android plug-in), written for this platform: nothing reaches a phone or an outside service (see README).
+// Stand-in for the game's bridge to the phone (iOS/Android plug-in): on this platform nothing reaches a phone or an outside service (see README).
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The game's network bridge to the phone (cookies, device id, Google Play services), written for this platform: no phone or Google service is reached (see README).
+// Stand-in for the game's network bridge to the phone (cookies, device id, Google Play services): written for this platform, no phone or Google service is reached (see README).
 using System;
 using System.Collections.Generic;
 using UnityEngine;

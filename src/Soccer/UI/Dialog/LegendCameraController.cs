@@ -8,7 +8,7 @@ namespace Soccer.UI.Dialog
 	/// レジェンドカード表示用カメラ. Create makes its own orthographic camera drawn over the UI at the
 	/// given depth, with one legend card at a UI position (pixels) and scale; more cards can be added,
 	/// and the whole view can be tweened. Destroying its gameObject removes the view. The card state
-	/// and animation name of Create are for the card's effect animation; Create does not use them.
+	/// and animation name of Create are for the card's effect animation, whose art is not here.
 	/// </summary>
 	public class LegendCameraController : MonoBehaviour
 	{

@@ -37,7 +37,7 @@ namespace Soccer.UI.Dialog
 		}
 
 		/// <summary>
-		/// The players' data (persons, cards, master) is for the club's 3D line-up; this method does not use it.
+		/// The players' data (persons, cards, master) is for the club's 3D line-up, whose art is not here.
 		/// </summary>
 		protected void Init(ClubData club, string clubName, int homeId, string playersClubName, List<HomeData> homes, int playersId,
 			Dictionary<int, PersonCustomModel.Param> persons, List<CardModel.Param> cards,
