@@ -120,11 +120,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			if (endtime >= 0) {
 				MtcPhase_FoulDispCardMsg();
 				// An end time of 10 or more means the camera ran its full length, so the message
-				// stays up for MTC_START_MUI_DISP_TIME; a shorter end time skips the wait phase
+				// stays up for 1.5 seconds; a shorter end time skips the wait phase
 				// and fades straight out.
 				if  (endtime >= 10.0f) {
 					MtcPhase2++;
-					MtcPhTimer2 = MTC_START_MUI_DISP_TIME;
+					MtcPhTimer2 = 1.5f;
 				}
 				else {
 					// This jumps over phase 4 because the fade-out is already started here.
@@ -140,7 +140,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		case 4:
 			MtcPhTimer2 -= Time.deltaTime;
 			endtime = MtcCamDemoEndCheck();
-			// The timer runs down from MTC_START_MUI_DISP_TIME, so the demo ends when the camera
+			// The timer runs down from 1.5 seconds, so the demo ends when the camera
 			// reports an end or that time has passed, whichever comes first.
 			if (endtime > 0 || MtcPhTimer2 < 0) {
 				MtcPhase2++;
@@ -255,7 +255,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		// this run continue, and setting it elsewhere stops each run after its next wait.
 		Singleton<GameUIScript>.I.FoulTechIconMinusEventCoroutineStopFlag = false;
 		MtcSetDispTechIcon(true, 1);
-		yield return new WaitForSeconds(MTC_START_MUI_DISP_TIME);
+		yield return new WaitForSeconds(1.5f);
 		if (Singleton<GameUIScript>.I.FoulTechIconMinusEventCoroutineStopFlag)	yield break;
 		MtcSetDispTechIcon(false);
 	}
@@ -273,7 +273,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		MtcSetDispTechIcon(true, 2);
 
 		AddEventTechPts(0, plpts, 1, plIndexNo);
-		yield return new WaitForSeconds(MTC_START_MUI_DISP_TIME);
+		yield return new WaitForSeconds(1.5f);
 		if (Singleton<GameUIScript>.I.FoulTechIconMinusEventCoroutineStopFlag)	yield break;
 		
 		MtcSetDispTechIcon(false);

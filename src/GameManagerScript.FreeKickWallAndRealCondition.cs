@@ -703,7 +703,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                         switch (rndVal)
                         {
                             case 0:
-                                tmpPos.x += MTC_START_KICKOFF_MUI_DISP_TIME;
+                                tmpPos.x += 1.4f;
                                 break;
                             case 1:
                                 tmpPos.x += 0.7f;
@@ -715,7 +715,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                                 tmpPos.x -= 0.7f;
                                 break;
                             case 4:
-                                tmpPos.x -= MTC_START_KICKOFF_MUI_DISP_TIME;
+                                tmpPos.x -= 1.4f;
                                 break;
                         }
                         this.GmPlayerGos[teamNo, i].transform.position = tmpPos;
@@ -770,7 +770,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                         switch (rndVal)
                         {
                             case 0:
-                                tmpPos.x += MTC_START_KICKOFF_MUI_DISP_TIME;
+                                tmpPos.x += 1.4f;
                                 break;
                             case 1:
                                 tmpPos.x += 0.7f;
@@ -782,7 +782,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                                 tmpPos.x -= 0.7f;
                                 break;
                             case 4:
-                                tmpPos.x -= MTC_START_KICKOFF_MUI_DISP_TIME;
+                                tmpPos.x -= 1.4f;
                                 break;
                         }
                         this.GmPlayerGos[teamNo, judgeNo].transform.position = tmpPos;
@@ -1092,8 +1092,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             //前半
             //---------------
             case 0: //　試合経過前半１
-                // For halves shorter than MTC_CPU_CHG_WAIT, the mid-half line is skipped.
-                if (this.MtcCfgHalfMin < MTC_CPU_CHG_WAIT)
+                // For halves shorter than 30 minutes, the mid-half line is skipped.
+                if (this.MtcCfgHalfMin < 30.0f)
                 {
                     //ゲーム時間が短いとき
                     this.MtcRC_TimePhase++;
@@ -1137,7 +1137,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             //後半
             //---------------
             case 10: //　試合後半２
-                if (this.MtcCfgHalfMin < MTC_CPU_CHG_WAIT)
+                if (this.MtcCfgHalfMin < 30.0f)
                 {
                     //ゲーム時間が短いとき
                     this.MtcRC_TimePhase++;

@@ -394,9 +394,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 				break;
 
 			case 3:		// ゴール演出終了 か 手動スキップ
-				// -1 is passed for team 0 goals; other goals pass the CPU stamina ratio, which
-				// also reaches the points log display.
-				float cpuChgStaminaRio = (MtcGoalTeamNo == 0) ? -1f : MTC_CPU_CHG_STMN;
+				// -1 is passed for team 0 goals; other goals pass 0.3, the fade-out time used when
+				// a touch skips the demo.
+				float cpuChgStaminaRio = (MtcGoalTeamNo == 0) ? -1f : 0.3f;
 				// A negative result means the camera demo is still running. Any value of zero or
 				// more is the fade-out time used in phase 4.
 				MtcTmpFOutTime = MtcCamDemoEndCheck(cpuChgStaminaRio);
@@ -548,7 +548,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 	{
 		var uiIGRT = GameUIParent.GetComponentInChildren<UI_InGameResultTechs>();
 		if(uiIGRT != null){
-			uiIGRT.ShowResult("累計ポイント", MtcTechGoalLog, MtcTechPoint, -1f, true, true, MTC_CPU_CHG_STMN);
+			uiIGRT.ShowResult("累計ポイント", MtcTechGoalLog, MtcTechPoint, -1f, true, true, 0.3f);
 		}
 	}
 

@@ -315,7 +315,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                     }
                     else
                     {
-                        Time.timeScale = MTC_START_KICKOFF_MUI_DISP_TIME;
+                        Time.timeScale = 1.4f;
                     }
                 }
                 else
@@ -469,7 +469,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     public void PuniFlickSensi(float sensi)
     {
         float a = 3.6f * (1 - sensi);
-        a += MTC_RESULT_SHOW_TIMING;
+        a += 3.2f;
         PuniconScr.SetFlkTh(a);
     }
     protected override void OnDestroy()

@@ -266,16 +266,13 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 					if (MtcStatsOffeRate[0] >= 0.45f && !(is_got_tech_offrate)) {
 						if (AddEventTechPts( 0, PLPTS.PTS_OFF_RATE45 ) != 0) is_got_tech_offrate = true;
 					}
-					// This threshold and the 0.30 one use named constants, not literals. The bands
-					// stay in descending order only if MTC_FOUL_MODELUI_TIME0 lies between 0.35
-					// and 0.45, and MTC_CPU_CHG_STMN lies between 0.25 and 0.35.
-					if (MtcStatsOffeRate[0] >= MTC_FOUL_MODELUI_TIME0 && !(is_got_tech_offrate)) {
+					if (MtcStatsOffeRate[0] >= 0.4f && !(is_got_tech_offrate)) {
 						if (AddEventTechPts( 0, PLPTS.PTS_OFF_RATE40 ) != 0) is_got_tech_offrate = true;
 					}
 					if (MtcStatsOffeRate[0] >= 0.35f && !(is_got_tech_offrate)) {
 						if (AddEventTechPts( 0, PLPTS.PTS_OFF_RATE35 ) != 0) is_got_tech_offrate = true;
 					}
-					if (MtcStatsOffeRate[0] >= MTC_CPU_CHG_STMN && !(is_got_tech_offrate)) {
+					if (MtcStatsOffeRate[0] >= 0.3f && !(is_got_tech_offrate)) {
 						if (AddEventTechPts( 0, PLPTS.PTS_OFF_RATE30 ) != 0) is_got_tech_offrate = true;
 					}
 					if (MtcStatsOffeRate[0] >= 0.25f && !(is_got_tech_offrate)) {

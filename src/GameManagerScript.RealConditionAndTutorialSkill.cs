@@ -292,12 +292,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
     public void SetRealCondition_OwnGoal()
     {
         // The roll is drawn from 0 to 0.9, not 0 to 1, so the last branch only gets the part of
-        // that range above 0.6. The first branch's share depends on MTC_CPU_CHG_STMN, which is
-        // also used as a delay and a fade time elsewhere in this file.
+        // that range above 0.6.
         float rnd = UnityEngine.Random.Range(0.0f, 0.9f);
-        // The order of the checks matters. If MTC_CPU_CHG_STMN is 0.6 or more, the 0.6 branch
-        // below can never be reached.
-        if (rnd < MTC_CPU_CHG_STMN)
+        if (rnd < 0.3f)
         {
             RealCondition_Set(1, 0.0f, "GOAL0013", 0, 0);
         }
@@ -320,9 +317,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         if (MtcInPlayFlag == false) return;
 
         float rnd = UnityEngine.Random.Range(0.0f, 1.0f);
-        // The chance of this line is the value of MTC_GOAL_DEMO_WAIT read as a probability in 0 to
-        // 1. Changing that constant also changes this rate.
-        if (rnd < MTC_GOAL_DEMO_WAIT)
+        if (rnd < 0.75f)
         {
             RealCondition_Set(0, 0.0f, "DRIBBLE0001", 0, 0);
         }
@@ -396,7 +391,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         if (MtcInPlayFlag == false) return;
 
         float rnd = UnityEngine.Random.Range(0.0f, 1.0f);
-        if (rnd < MTC_GOAL_DEMO_WAIT)
+        if (rnd < 0.75f)
         {
             RealCondition_Set(0, 0.0f, "PASS0011", 0, 0);
         }
@@ -407,7 +402,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         if (MtcInPlayFlag == false) return;
 
         float rnd = UnityEngine.Random.Range(0.0f, 1.0f);
-        if (rnd < MTC_GOAL_DEMO_WAIT)
+        if (rnd < 0.75f)
         {
             RealCondition_Set(0, 0.0f, "PASS0015", 0, 0);
         }
@@ -429,8 +424,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         if (MtcInPlayFlag == false) return;
         int plId = plScr.Param.cardId;
 
-        // MTC_CPU_CHG_STMN is used here as the queue delay in seconds.
-        RealCondition_Set(1, MTC_CPU_CHG_STMN, "PASS0008", plId, 0);
+        // 0.3 is the queue delay in seconds.
+        RealCondition_Set(1, 0.3f, "PASS0008", plId, 0);
     }
     public void SetRealCondition_SklCtPass(PlayerScript plScr)
     {
@@ -453,7 +448,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
         if (plScr.GetPlayerTm() == 0)
         {
             float rnd = UnityEngine.Random.Range(0.0f, 1.0f);
-            if (rnd < MTC_CPU_CHG_STMN)
+            if (rnd < 0.3f)
             {
                 RealCondition_Set(1, 0.15f, "PASS0023", 0, 0);
             }
@@ -669,7 +664,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                     // SUCCESS appears 0.5 s after the trigger and shooting unlocks 0.5 s after
                     // that.
                     TutoTimer2 = 1.0f;
-                    TutoSetDelaySd(FADE_TIME, "se_adc_206");              // 選手チップ表示音
+                    TutoSetDelaySd(0.2f, "se_adc_206");              // 選手チップ表示音
                 }
                 else
                 {
@@ -730,7 +725,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                         TutoKickInfoId = kickInfoId;
                         TutoPhase2++;
                         TutoShoot_Timer = 0.0f;
-                        TutoSetDelaySd(FADE_TIME, "se_adc_209");       // カットイン型AD音
+                        TutoSetDelaySd(0.2f, "se_adc_209");       // カットイン型AD音
                     }
                 }
                 break;
@@ -792,8 +787,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 if (TutoDlgCbFlag == true)
                 {
                     TutoPhase2++;
-                    // MTC_CPU_CHG_STMN is passed here as the fade timing values.
-                    FadeStepSet(1.0f, MTC_CPU_CHG_STMN, MTC_CPU_CHG_STMN, Color.black);
+                    FadeStepSet(1.0f, 0.3f, 0.3f, Color.black);
                     UI_TutoInGameWindow.ForceClose();
                 }
                 break;

@@ -26,8 +26,8 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 		/* ボールキーププレイヤー情報の初期化 */
 		PlMgrScr.SetBallKeepPlayerInit(StartBallTeam, MtcKickerPlNo);
 		/* キックオフ、テロップ用のディスプレイ、Ｘ軸側（袖）に飛び出させる */
-		float XDistEx = MTC_START_KICKOFF_MUI_DISP_TIME;		/* テロップ用のディスプレイをらめている見えない壁(右手)の飛び出し幅 */
-		float XRDistEx = MTC_START_KICKOFF_MUI_DISP_TIME;		/* テロップ用のディスプレイをらめている見えない壁(左手)の飛び出し幅 */
+		float XDistEx = 1.4f;		/* テロップ用のディスプレイをらめている見えない壁(右手)の飛び出し幅 */
+		float XRDistEx = 1.4f;		/* テロップ用のディスプレイをらめている見えない壁(左手)の飛び出し幅 */
 
 		/* 全員ループ -> ５ｍ以内の場合は強制移動 */
 		for(int Team = 0; Team < GAME_TEAM_NUM; Team++)
@@ -102,12 +102,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 						if(ChangePos.x > 0.0f)
 						{	/* テロップ用のディスプレイが左手に飛び出す幅を加算して、飛び出し幅加算 */
 							ChangePos.x += XDistEx;
-							XDistEx += MTC_START_KICKOFF_MUI_DISP_TIME;
+							XDistEx += 1.4f;
 						}
 						else
 						{
 							ChangePos.x -= XRDistEx;
-							XRDistEx += MTC_START_KICKOFF_MUI_DISP_TIME;
+							XRDistEx += 1.4f;
 						}
 					}
 
@@ -741,15 +741,15 @@ if(wkDist  < 0.5f) {
 					if(GmPlayerGos[Team, PlayerNo] != null && GmPlayerScrs[Team, PlayerNo] != null) {
 						if(StartBallTeam == Team && MtcKickerPlNo == PlayerNo) continue;
 						// Players flagged wallPosition are left where they are. Everyone else
-						// inside the square of half-size MTC_START_MUI_DISP_TIME around the kicker
+						// inside the square of half-size 1.5 around the kicker
 						// is shifted 5 units towards the pitch centre in X.
 						if(!GmPlayerScrs[Team, PlayerNo].wallPosition)
 						{
 							Vector3 PlayerPos = GmPlayerGos[Team, PlayerNo].transform.position;		/* フリーキックキッカー以外の位置	*/
-							float targetZ = kickerPos.z + MTC_START_MUI_DISP_TIME;
-							float targetZ2 = kickerPos.z - MTC_START_MUI_DISP_TIME;							/* テロップで邪魔くさい本に当たっているので  */
-							float targetX = kickerPos.x + MTC_START_MUI_DISP_TIME;
-							float targetX2 = kickerPos.x - MTC_START_MUI_DISP_TIME;							/* テロップで邪魔くさい本に当たっているので  */
+							float targetZ = kickerPos.z + 1.5f;
+							float targetZ2 = kickerPos.z - 1.5f;							/* テロップで邪魔くさい本に当たっているので  */
+							float targetX = kickerPos.x + 1.5f;
+							float targetX2 = kickerPos.x - 1.5f;							/* テロップで邪魔くさい本に当たっているので  */
 							// The bounds are strict, so a player exactly on the edge of the square
 							// is not moved.
 							if( targetZ > PlayerPos.z && targetZ2 < PlayerPos.z && targetX > PlayerPos.x && targetX2 < PlayerPos.x) 
@@ -792,10 +792,10 @@ if(wkDist  < 0.5f) {
 					{
 						Vector3 PlayerPos = GmPlayerGos[Team, PlayerNo].transform.position;		/* フリーキックキッカー以外の位置	*/
 						Vector3 plHipPos = GmPlayerGos[Team, PlayerNo].transform.FindChild("root").transform.FindChild("hip").position;		/* フリーキックキッカー以外の位置	*/
-						float targetZ = kickerPos.z + MTC_START_MUI_DISP_TIME;
-						float targetZ2 = kickerPos.z - MTC_START_MUI_DISP_TIME;							/* テロップで邪魔くさい本に当たっているので  */
-						float targetX = kickerPos.x + MTC_START_MUI_DISP_TIME;
-						float targetX2 = kickerPos.x - MTC_START_MUI_DISP_TIME;							/* テロップで邪魔くさい本に当たっているので  */
+						float targetZ = kickerPos.z + 1.5f;
+						float targetZ2 = kickerPos.z - 1.5f;							/* テロップで邪魔くさい本に当たっているので  */
+						float targetX = kickerPos.x + 1.5f;
+						float targetX2 = kickerPos.x - 1.5f;							/* テロップで邪魔くさい本に当たっているので  */
 						if( targetZ > plHipPos.z && targetZ2 < plHipPos.z && targetX > plHipPos.x && targetX2 < plHipPos.x) 
 						{
 							// The push direction comes from which side of the kicker's root the
@@ -818,12 +818,12 @@ if(wkDist  < 0.5f) {
 	/* プレイヤー配置 線外チェック	*/
 	public Vector3 GetPitchOverPosAdjust(Vector3 pos)
 	{
-		// Each bound is moved MTC_START_MUI_DISP_TIME inside the half-width or half-height.
-		// Example: a half-width of 34 with a margin of 2 keeps X within -32 to 32.
-		float pitchWidthHalfLeft  = -Singleton<FieldScript>.I.ptcWIDTH_H + MTC_START_MUI_DISP_TIME;
-		float pitchWidthHalf = Singleton<FieldScript>.I.ptcWIDTH_H - MTC_START_MUI_DISP_TIME;
-		float pitchHeightHalf = Singleton<FieldScript>.I.ptcHEIGHT_H - MTC_START_MUI_DISP_TIME;
-		float pitchHeightLeftHalf = -Singleton<FieldScript>.I.ptcHEIGHT_H + MTC_START_MUI_DISP_TIME;
+		// Each bound is moved 1.5 inside the half-width or half-height.
+		// Example: a half-width of 34 with the margin of 1.5 keeps X within -32.5 to 32.5.
+		float pitchWidthHalfLeft  = -Singleton<FieldScript>.I.ptcWIDTH_H + 1.5f;
+		float pitchWidthHalf = Singleton<FieldScript>.I.ptcWIDTH_H - 1.5f;
+		float pitchHeightHalf = Singleton<FieldScript>.I.ptcHEIGHT_H - 1.5f;
+		float pitchHeightLeftHalf = -Singleton<FieldScript>.I.ptcHEIGHT_H + 1.5f;
 
 		/* プレイヤーがピッチより外にいないかチェック */
 		float PosDist = 0.0f;
@@ -961,13 +961,13 @@ if(wkDist  < 0.5f) {
 
 			PlayerScript changeScr = GmPlayerScrs[startBallTeam, plNo];					/* チーム */
 			// When actionSkillPKCheck2 passes, the kicker stands back an extra
-			// MTC_START_MUI_DISP_TIME plus 3 instead of 2.5, on the side facing the kicking team's
+			// 1.5 plus 3 instead of 2.5, on the side facing the kicking team's
 			// own goal.
 			if(changeScr.actionSkillPKCheck2(startBallTeam, plNo ,StartBallPos)) {
 				if(StartBallTeam == 0) {
-					PlayerPos = new Vector3(StartBallPos.x-0.6f, 0, StartBallPos.z - MTC_START_MUI_DISP_TIME - 3.0f);
+					PlayerPos = new Vector3(StartBallPos.x-0.6f, 0, StartBallPos.z - 1.5f - 3.0f);
 				} else {
-					PlayerPos = new Vector3(StartBallPos.x+0.6f, 0, StartBallPos.z + MTC_START_MUI_DISP_TIME + 3.0f);
+					PlayerPos = new Vector3(StartBallPos.x+0.6f, 0, StartBallPos.z + 1.5f + 3.0f);
 				}
 			}
 			GmPlayerGos[StartBallTeam, plNo].transform.position = PlayerPos;

@@ -555,7 +555,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 					// one it returns through case 4 to the fade-in wait.
 					if(MtcSetPlayReq){	// リプレイがある場合は処理を分ける（画面遷移がリプレイに飛ぶ為）
 						this.MtcPhase1++;
-						FadeStepSet(1.0f, MTC_CPU_CHG_STMN, 0.5f, Color.black);
+						FadeStepSet(1.0f, 0.3f, 0.5f, Color.black);
 					}
 					else{	// リプレイがない場合
 						this.MtcPhase1 = 4;
@@ -805,7 +805,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 							if(this.MtcMsgDialog != null){
 								this.MtcMsgDialog.SetMessageSkip();
 							}
-							FadeStepSet(1.0f, MTC_CPU_CHG_STMN, 0.5f, Color.black);
+							FadeStepSet(1.0f, 0.3f, 0.5f, Color.black);
 						}
 						break;
 
