@@ -314,7 +314,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
 					for (int plInTmNo = 0; plInTmNo < GAME_MASCOT_NUM; ++plInTmNo)
 					{
-						playerGo = ChrModelManager.I.GetModel(2, GAME_TEAM_PLAYER_NUM + plInTmNo, false, true);
+						playerGo = ChrModelManager.I.GetModel(2, 11 + plInTmNo, false, true);
 						if (playerGo == null)
 						{
 							continue;

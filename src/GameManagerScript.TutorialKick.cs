@@ -57,10 +57,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			UI_TutoInGameWindow.AppearDesc();
 			UI_TutoInGameWindow.SetSkipAction( ()=>{
 				UI_TutoInGameWindow.HideFlickCursor();
-				// The skip handler jumps straight to the step that waits for the callback flag and
-				// then fades out; GAME_TEAM_PLAYER_NUM is used as that step number, so it must
-				// keep matching the fade-out case below.
-				TutoPhase2 = GAME_TEAM_PLAYER_NUM;	// フェーズを移行し
+				// The skip handler jumps straight to step 11, which waits for the callback flag and
+				// then fades out, so the number must keep matching the fade-out case below.
+				TutoPhase2 = 11;	// フェーズを移行し
 				// Setting the flag here makes the fade-out step proceed on the next frame without
 				// waiting for a real message-end callback.
 				TutoDlgCbFlag = true;				// 疑似的にコールバック発生状態に見せかける
@@ -109,7 +108,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 					// キックしていたら、次の動作へ
 					++TutoPhase3;
 
-					TutoSetDelaySd( FADE_TIME, "se_adc_207" );
+					TutoSetDelaySd( 0.2f, "se_adc_207" );
 				}
 				break;
 			  case 2:
@@ -165,7 +164,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 					// キックしていたら、次の動作へ
 					++TutoPhase3;
 
-					TutoSetDelaySd( FADE_TIME, "se_adc_207" );
+					TutoSetDelaySd( 0.2f, "se_adc_207" );
 				}
 				break;
 			  case 2:
@@ -271,7 +270,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 				++TutoPhase2;
 
 				// フェードアウト
-				FadeStepSet(1f, MTC_CPU_CHG_STMN, MTC_CPU_CHG_STMN, Color.black);
+				FadeStepSet(1f, 0.3f, 0.3f, Color.black);
 
 				UI_TutoInGameWindow.ForceClose();
 				UI_TutoInGameWindow.HideDesc();
@@ -414,11 +413,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 					// SE
 					if( cBkInfo.tapFlag ){
 						// タップキック（強）
-						TutoSetDelaySd( FADE_TIME, "se_adc_016" );
+						TutoSetDelaySd( 0.2f, "se_adc_016" );
 					}
 					else{
 						// 通常キック（弱）
-						TutoSetDelaySd( FADE_TIME, "se_adc_207" );
+						TutoSetDelaySd( 0.2f, "se_adc_207" );
 					}
 
 					// メッセージ
@@ -489,11 +488,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 					// SE
 					if( cBkInfo.tapFlag ){
 						// タップキック（強）
-						TutoSetDelaySd( FADE_TIME, "se_adc_016" );
+						TutoSetDelaySd( 0.2f, "se_adc_016" );
 					}
 					else{
 						// 通常キック（弱）
-						TutoSetDelaySd( FADE_TIME, "se_adc_207" );
+						TutoSetDelaySd( 0.2f, "se_adc_207" );
 					}
 
 					// メッセージ
@@ -610,7 +609,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 				++TutoPhase2;
 
 				// フェードアウト
-				FadeStepSet(1f, MTC_CPU_CHG_STMN, MTC_CPU_CHG_STMN, Color.black);
+				FadeStepSet(1f, 0.3f, 0.3f, Color.black);
 
 				UI_TutoInGameWindow.ForceClose();
 			}
@@ -972,7 +971,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 				++TutoPhase2;
 
 				// フェードアウト
-				FadeStepSet(1f, MTC_CPU_CHG_STMN, MTC_CPU_CHG_STMN, Color.black);
+				FadeStepSet(1f, 0.3f, 0.3f, Color.black);
 
 				UI_TutoInGameWindow.ForceClose();
 			}

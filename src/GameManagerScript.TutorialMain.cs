@@ -790,7 +790,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
                             GmMascotTopGo = Singleton<ChrModelManager>.I.GetMascotGo();
                             for(int i = 0; i < GAME_MASCOT_NUM; i++) {
-                                GameObject mstObj = Singleton<ChrModelManager>.I.GetModel(2, GAME_TEAM_PLAYER_NUM + i, true, true);
+                                GameObject mstObj = Singleton<ChrModelManager>.I.GetModel(2, 11 + i, true, true);
                                 if(mstObj == null) continue;
                                 GmMascotGos[i] = mstObj;
                                 GmMascotScrs[i] = mstObj.AddComponent<NPCScript>();
