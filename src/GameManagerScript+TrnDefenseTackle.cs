@@ -128,7 +128,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                     {
                         // Once at the spot the defender faces backward and gets its own ball (one
                         // per defender index) re-attached at its feet.
-                        pl.DirRotByNmlVec(Vector3.back, MTC_FOUL_MODELUI_TIME0);
+                        pl.DirRotByNmlVec(Vector3.back, 0.4f);
 
                         var ball = gameMgr.GameTrnGetBall(i);
                         ball.gameObject.SetActive(true);

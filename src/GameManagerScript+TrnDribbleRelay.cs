@@ -153,10 +153,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             base.GameInit();
 
             comboUI.ShowDummy(false);
-            // Counter keys 10, GAME_TEAM_PLAYER_NUM and 12 are the same keys used when a red orb,
+            // Counter keys 10, 11 and 12 are the same keys used when a red orb,
             // a blue orb or a drink is picked up.
             comboUI.AddValueRes(10, "UI/Training/icon_redmarker", "<size=18>×</size>{0}", 0); //赤玉
-            comboUI.AddValueRes(GAME_TEAM_PLAYER_NUM, "UI/Training/icon_bluemarker", "<size=18>×</size>{0}", 0); //青玉
+            comboUI.AddValueRes(11, "UI/Training/icon_bluemarker", "<size=18>×</size>{0}", 0); //青玉
             comboUI.AddValueRes(12, "UI/Training/icon_drink", "<size=18>×</size>{0}", 0);
 
             //背景
@@ -446,7 +446,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 //ポイント
                 CalcTechnicalPointOrbItem();
                 mOrbNum++;
-                comboUI.GetValue(GAME_TEAM_PLAYER_NUM).AddValue(1);
+                comboUI.GetValue(11).AddValue(1);
                 gameMgr.trainingUI.SetOrbNum(mOrbNum, true);
                 ReceiveEffectStart();
             }

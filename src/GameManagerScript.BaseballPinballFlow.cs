@@ -260,7 +260,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 
         private readonly float TapEnableTime = 1f;
 
-        private readonly float RunEndTime = GameManagerScript.MTC_START_MUI_DISP_TIME;
+        private readonly float RunEndTime = 1.5f;
 
         private readonly float MOVE_SPEED_RUN = 2.5f;
 
@@ -594,7 +594,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             yield return null;
             Vector3 startPos = new Vector3(0f, 110f, -28f);
             Vector3 endPos = POS_CAM_BATTER;
-            Vector3 startRot = new Vector3(GameManagerScript.MTC_GAME_SEC_RATE, 0f, 0f);
+            Vector3 startRot = new Vector3(45.0f, 0f, 0f);
             Vector3 endRot = new Vector3(15f, 0f, 0f);
             float time = 3f;
             float timer = 0f;
@@ -633,11 +633,11 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 }
                 yield return null;
             }
-            // A tap-skip waits MTC_CPU_CHG_STMN before the play-ball telop; a full sweep waits 0.8
+            // A tap-skip waits 0.3 seconds before the play-ball telop; a full sweep waits 0.8
             // seconds.
             if (tapSkip)
             {
-                yield return new WaitForSeconds(GameManagerScript.MTC_CPU_CHG_STMN);
+                yield return new WaitForSeconds(0.3f);
             }
             else
             {
@@ -802,9 +802,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             CalcTechPointBaseball(mResultBaseball, mControlPlayer);
             PlayJudgeSound();
             SetPhase1((int)IN_GAME_PHASE.WAIT, 0);
-            // A home run waits MTC_CPU_CHG_STMN before running and sets mHrModelUIPlaying while
+            // A home run waits 0.3 seconds before running and sets mHrModelUIPlaying while
             // its telop shows, so UpdateHomeInModel does not show the score telop on top of it.
-            // Other hits wait MTC_START_MUI_DISP_TIME. An out goes straight to the next batter
+            // Other hits wait 1.5 seconds. An out goes straight to the next batter
             // after its telop.
             if (IsHR(mResultBaseball.resultBatter))
             {
@@ -817,7 +817,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 PlayWaitTime(delegate()
                 {
                     SetPhase1((int)IN_GAME_PHASE.RUNNING, 0);
-                }, GameManagerScript.MTC_CPU_CHG_STMN);
+                }, 0.3f);
             }
             else if (mGoalScore > 0)
             {
@@ -825,7 +825,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 PlayWaitTime(delegate()
                 {
                     SetPhase1((int)IN_GAME_PHASE.RUNNING, 0);
-                }, GameManagerScript.MTC_START_MUI_DISP_TIME);
+                }, 1.5f);
             }
             else
             {

@@ -26,10 +26,9 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
             comboUI.ShowDummy(false);
             //コンボUIにリストを入れとく
             comboUI.AddValueRes(10, "UI/Training/icon_redmarker" ,"<size=18>×</size>{0}",0);
-            // GAME_TEAM_PLAYER_NUM is only used as the key for the blue marker entry.
-            // GamePlayDribble looks entries up by the same keys (10, 12 and this one), so the keys
+            // GamePlayDribble looks entries up by the same keys (10, 11 and 12), so the keys
             // here must stay in step with those lookups.
-            comboUI.AddValueRes(GAME_TEAM_PLAYER_NUM, "UI/Training/icon_bluemarker", "<size=18>×</size>{0}",0);
+            comboUI.AddValueRes(11, "UI/Training/icon_bluemarker", "<size=18>×</size>{0}",0);
             comboUI.AddValueRes(12, "UI/Training/icon_drink","<size=18>×</size>{0}",0);
 
             // タスク情報
@@ -297,7 +296,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
                 CalcTechnicalPointOrbItem();
                 mOrbNum++;
 
-                comboUI.GetValue(GAME_TEAM_PLAYER_NUM).AddValue(1);
+                comboUI.GetValue(11).AddValue(1);
                 gameMgr.trainingUI.SetOrbNum(mOrbNum, true);
                 ReceiveEffectStart();
             }
@@ -841,7 +840,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
             comboUI.ShowDummy(false);
             //コンボUIにリストを入れとく
             comboUI.AddValueRes(10, "UI/Training/icon_redmarker", "<size=18>×</size>{0}" ,0);
-            comboUI.AddValueRes(GAME_TEAM_PLAYER_NUM, "UI/Training/icon_bluemarker","<size=18>×</size>{0}",0);
+            comboUI.AddValueRes(11, "UI/Training/icon_bluemarker","<size=18>×</size>{0}",0);
             comboUI.AddValueRes(12, "UI/Training/icon_drink", "<size=18>×</size>{0}", 0);
 
             // タスク情報

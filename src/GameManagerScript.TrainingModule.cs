@@ -84,9 +84,9 @@ public partial class GameManagerScript
             model.name = "GalleryPlayer" + index;
 
             gameMgr.GameObjSetSceneClild(model);
-            // The model is first put at x = MTC_CPU_CHG_WAIT; GalleryScript.Init then receives the
+            // The model is first put at x = 30; GalleryScript.Init then receives the
             // real start and move positions.
-            model.transform.position = new Vector3(MTC_CPU_CHG_WAIT, 0, 0);
+            model.transform.position = new Vector3(30.0f, 0, 0);
 
             gameMgr.CreateShadow(model);
 

@@ -405,17 +405,17 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 				break;
 			// ミス
 			case ModelUIManager.ModelType.Miss:
-				val = MTC_START_MUI_DISP_TIME;
+				val = 1.5f;
 				break;
 			// 2人抜き以上
 			case ModelUIManager.ModelType.Nuki2:
 			case ModelUIManager.ModelType.Nuki3:
 			case ModelUIManager.ModelType.Nuki4:
-				val = MTC_START_MUI_DISP_TIME;
+				val = 1.5f;
 				break;
 			// セーブ成功
 			case ModelUIManager.ModelType.Success:
-				val = MTC_START_MUI_DISP_TIME;
+				val = 1.5f;
 				break;
 			// のこり何秒
 			case ModelUIManager.ModelType.Nokori0s:
@@ -433,15 +433,15 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 				break;
 			// のこり30秒
 			case ModelUIManager.ModelType.Nokori30s:
-				val = MTC_START_MUI_DISP_TIME;
+				val = 1.5f;
 				break;
 			// もう一回チャレンジしよう
 			case ModelUIManager.ModelType.TryAgain:
-				val = MTC_START_KICKOFF_MUI_DISP_TIME;
+				val = 1.4f;
 				break;
 			// 次はチャレンジしよう
 			case ModelUIManager.ModelType.NextChallenge:
-				val = MTC_START_MUI_DISP_TIME;
+				val = 1.5f;
 				break;
 			// N点獲得
 			case ModelUIManager.ModelType.ScoreGet1:
@@ -449,7 +449,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			case ModelUIManager.ModelType.ScoreGet3:
 			case ModelUIManager.ModelType.ScoreGet4:
 			case ModelUIManager.ModelType.ScoreGet5:
-				val = MTC_START_MUI_DISP_TIME;
+				val = 1.5f;
 				break;
 			case ModelUIManager.ModelType.KickOff:
 				val = MTC_START_KICKOFF_MUI_DISP_TIME;
@@ -459,7 +459,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 				break;
 			// ランクアップ
 			case ModelUIManager.ModelType.RankUp:
-				val = MTC_START_MUI_DISP_TIME;
+				val = 1.5f;
 				break;
 			// GOLミニ
 			case ModelUIManager.ModelType.GoalMini:
@@ -496,12 +496,12 @@ public partial class GameManagerScript : Singleton<GameManagerScript> {
 			case ModelUIManager.ModelType.Baseball_Out1:
 			case ModelUIManager.ModelType.Baseball_Out2:
 			case ModelUIManager.ModelType.Baseball_Out3:
-				val = MTC_START_MUI_DISP_TIME;
+				val = 1.5f;
 				break;
 
 			// 野球終了
 			case ModelUIManager.ModelType.Baseball_Gameset:
-				val = MTC_START_MUI_DISP_TIME;
+				val = 1.5f;
 				break;
 
 			// 野球得点

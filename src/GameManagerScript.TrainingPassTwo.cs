@@ -137,7 +137,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             }
             else
             {
-                pl.DirRotByTargetPos(gameMgr.BallGo.transform.position, MTC_FOUL_MODELUI_TIME0);
+                pl.DirRotByTargetPos(gameMgr.BallGo.transform.position, 0.4f);
 
                 retVal = true;
             }
@@ -934,7 +934,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 }
                 else
                 {
-                    pl.DirRotByTargetPos(gameMgr.BallGo.transform.position, MTC_FOUL_MODELUI_TIME0);
+                    pl.DirRotByTargetPos(gameMgr.BallGo.transform.position, 0.4f);
                 }
 
                 pl.SetTrnBasePosSet(initPosition[playerIndex]);

@@ -252,7 +252,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
             // Places the training anchor for the opening shot. SetCameraLerpNone then snaps the
             // camera there instead of blending from where it was.
             mTrainingPos.position = new Vector3(0f, 110f, -28f);
-            mTrainingPos.rotation = Quaternion.Euler(MTC_GAME_SEC_RATE, 0f, 0f);
+            mTrainingPos.rotation = Quaternion.Euler(45.0f, 0f, 0f);
 
             gameMgr.CameraScr.SetCameraLerpNone();
         }
