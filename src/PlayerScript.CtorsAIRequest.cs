@@ -96,15 +96,14 @@ public partial class PlayerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Static tuning values. Some reuse other constants, such as RUN_INT_OFF_SPD, GK_JUMP_LINE_Y
-    /// and DF_LINE_RANGE, so changing those constants also changes these timings and ranges.
+    /// Static tuning values.
     /// </summary>
     static PlayerScript()
     {
         VECTOR3_ZERO = Vector3.zero;
 
         // Gkガード一定ライン専用移動量
-        GKGUARD_JUMP_DIST_X_LOW = GK_JUMP_LINE_Y;
+        GKGUARD_JUMP_DIST_X_LOW = 1.5f;
         GKGUARD_JUMP_DIST_X_HIGH = 7.0f;
         GKGUARD_JUMP_DIST_Z = 14.0f;
         GKGUARD_JUMP_DIST_Y = 2.0f;
@@ -128,29 +127,29 @@ public partial class PlayerScript : MonoBehaviour
         ROB_SLDDIV_TIME = 0.08f;
         // The front, side and back rate tables each have four entries and line up index for index
         // with the matching foul point tables below.
-        frontRateTbl = new float[] { RUN_POW_MIN, 0.04f, 0.96f, 0.98f };
-        lrRateTbl = new float[] { RUN_POW_MIN, 0.04f, 0.96f, 0.98f };
-        backRateTbl = new float[] { RUN_POW_MIN, 0.04f, 0.96f, 0.98f };
+        frontRateTbl = new float[] { 0.02f, 0.04f, 0.96f, 0.98f };
+        lrRateTbl = new float[] { 0.02f, 0.04f, 0.96f, 0.98f };
+        backRateTbl = new float[] { 0.02f, 0.04f, 0.96f, 0.98f };
         frontFoulPointTbl = new int[] { 8, 1, 0, 0 };
         lrFoulPointTbl = new int[] { 9, 2, 2, 1 };
         backFoulPointTbl = new int[] { 10, 3, 3, 2 };
         BASE_LERP = 0.25f;
-        PASSCUT_SPEED = DF_LINE_RANGE;
+        PASSCUT_SPEED = 20f;
         PASSCUT_SPEED_D = 0.85f;
         CURSOR_NO_CHECK_TIME = 2.0f;
         KICK_CANCEL_TIMER = 0.06f;
-        ROB_CANCEL_TIME = RUN_INT_OFF_SPD;
+        ROB_CANCEL_TIME = 0.1f;
         ROB_OFFSET1 = 5.5f;
         ROB_OFFSET2 = 5.0f;
         ROB_OFFSET3 = 4.5f;
         ROB_OFFSET4 = 4.0f;
         ROB_OFFSET5 = 4.0f;
         ROB_OFFSET6 = 4.0f;
-        TACKLE_TIME = RUN_INT_OFF_SPD;
+        TACKLE_TIME = 0.1f;
         TACKLE_WAIT_TIME = 0.5f;
-        TACKLE_SPEED = DF_LINE_RANGE;
+        TACKLE_SPEED = 20f;
         TACKLE_SPEED_D = 0.85f;
-        TACKLE_RANGE = GK_JUMP_LINE_Y;
+        TACKLE_RANGE = 1.5f;
         SLIDING_MIN_DIST = 0.25f;
         SLIDING_MAX_DIST = 9.0f;
         SLIDING_MIN_ANG = 89.0f;
@@ -165,10 +164,10 @@ public partial class PlayerScript : MonoBehaviour
         PL_BODY_COLL_CENTER = new Vector3(0f, 0.94f, 0f);
         PL_BODY_COLL_SIZE = new Vector3(0.7f, 1.8972f, 0.7f);
 
-        RANDOM_TIME0 = ACTION_SKILL_AI_TIME;
+        RANDOM_TIME0 = 0.8f;
         RANDOM_TIME1 = 1.0f;
         RANDOM_TIME2 = 1.2f;
-        RANDOM_TIME3 = GK_JUMP_LINE_Y;
+        RANDOM_TIME3 = 1.5f;
         RANDOM_TIME4 = 1.7f;
         RANDAM_RATE0 = 5.0f;
         // The RANDAM_RATE values are cumulative thresholds on a 0 to 100 scale: 5, 20, 98, 99. A
@@ -192,7 +191,7 @@ public partial class PlayerScript : MonoBehaviour
         RANDOM_TIME21 = 0.45f;
         RANDOM_TIME22 = 0.55f;
         RANDOM_TIME23 = 0.7f;
-        RANDOM_TIME24 = ACTION_SKILL_AI_TIME;
+        RANDOM_TIME24 = 0.8f;
         RANDAM_RATE20 = 5.0f;
         RANDAM_RATE21 = 15.0f + RANDAM_RATE20;
         RANDAM_RATE22 = 78.0f + RANDAM_RATE21;
@@ -209,7 +208,7 @@ public partial class PlayerScript : MonoBehaviour
         RANDAM_RATE33 = 1.0f + RANDAM_RATE32;
 
         RANDOM_TIME40 = 0.0f;
-        RANDOM_TIME41 = RUN_INT_OFF_SPD;
+        RANDOM_TIME41 = 0.1f;
         RANDOM_TIME42 = 0.2f;
         RANDOM_TIME43 = 0.3f;
         RANDOM_TIME44 = 0.4f;
@@ -219,7 +218,7 @@ public partial class PlayerScript : MonoBehaviour
         RANDAM_RATE43 = 1.0f + RANDAM_RATE42;
 
         RANDOM_TIME50 = 0.0f;
-        RANDOM_TIME51 = RUN_INT_OFF_SPD;
+        RANDOM_TIME51 = 0.1f;
         RANDOM_TIME52 = 0.2f;
         RANDOM_TIME53 = 0.3f;
         RANDOM_TIME54 = 0.4f;
@@ -231,7 +230,7 @@ public partial class PlayerScript : MonoBehaviour
         RANDAM_RATE53 = 1.0f + RANDAM_RATE52;
 
         RANDOM_TIME60 = 0.0f;
-        RANDOM_TIME61 = RUN_INT_OFF_SPD;
+        RANDOM_TIME61 = 0.1f;
         RANDOM_TIME62 = 0.2f;
         RANDOM_TIME63 = 0.3f;
         RANDOM_TIME64 = 0.4f;
@@ -242,7 +241,7 @@ public partial class PlayerScript : MonoBehaviour
         RANDAM_RATE63 = 1.0f + RANDAM_RATE62;
 
         RANDOM_PTIME0 = 0.0f;
-        RANDOM_PTIME1 = RUN_INT_OFF_SPD;
+        RANDOM_PTIME1 = 0.1f;
         RANDOM_PTIME2 = 0.3f;
         RANDOM_PTIME3 = 0.5f;
         RANDOM_PTIME4 = 0.7f;
@@ -263,7 +262,7 @@ public partial class PlayerScript : MonoBehaviour
         RANDAM_PRATE13 = 1.0f + RANDAM_PRATE12;
 
         RANDOM_PTIME20 = 0.0f;
-        RANDOM_PTIME21 = RUN_INT_OFF_SPD;
+        RANDOM_PTIME21 = 0.1f;
         RANDOM_PTIME22 = 0.3f;
         RANDOM_PTIME23 = 0.4f;
         RANDOM_PTIME24 = 0.6f;
@@ -273,7 +272,7 @@ public partial class PlayerScript : MonoBehaviour
         RANDAM_PRATE23 = 1.0f + RANDAM_PRATE22;
 
         RANDOM_PTIME30 = 0.0f;
-        RANDOM_PTIME31 = RUN_INT_OFF_SPD;
+        RANDOM_PTIME31 = 0.1f;
         RANDOM_PTIME32 = 0.2f;
         RANDOM_PTIME33 = 0.3f;
         RANDOM_PTIME34 = 0.5f;
@@ -283,7 +282,7 @@ public partial class PlayerScript : MonoBehaviour
         RANDAM_PRATE33 = 1.0f + RANDAM_PRATE32;
 
         RANDOM_PTIME40 = 0.0f;
-        RANDOM_PTIME41 = RUN_INT_OFF_SPD;
+        RANDOM_PTIME41 = 0.1f;
         RANDOM_PTIME42 = 0.2f;
         RANDOM_PTIME43 = 0.3f;
         RANDOM_PTIME44 = 0.4f;
@@ -293,7 +292,7 @@ public partial class PlayerScript : MonoBehaviour
         RANDAM_PRATE43 = 1.0f + RANDAM_PRATE42;
 
         RANDOM_PTIME50 = 0.0f;
-        RANDOM_PTIME51 = RUN_INT_OFF_SPD;
+        RANDOM_PTIME51 = 0.1f;
         RANDOM_PTIME52 = 0.2f;
         RANDOM_PTIME53 = 0.3f;
         RANDOM_PTIME54 = 0.4f;
@@ -303,7 +302,7 @@ public partial class PlayerScript : MonoBehaviour
         RANDAM_PRATE53 = 1.0f + RANDAM_PRATE52;
 
         RANDOM_PTIME60 = 0.0f;
-        RANDOM_PTIME61 = RUN_INT_OFF_SPD;
+        RANDOM_PTIME61 = 0.1f;
         RANDOM_PTIME62 = 0.2f;
         RANDOM_PTIME63 = 0.3f;
         RANDOM_PTIME64 = 0.4f;
@@ -883,7 +882,7 @@ public partial class PlayerScript : MonoBehaviour
 
                 dif = Mathf.DeltaAngle(targetScr.plChrDirAngYD, dif);
 
-                if (dif > GKJUMP_GRAVITY && dif < 60)
+                if (dif > -60f && dif < 60)
                 {
                     if (ad > ToOPlDistXZ[TargetTm, i])
                     {
