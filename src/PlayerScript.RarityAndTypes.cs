@@ -356,16 +356,13 @@ public partial class PlayerScript : MonoBehaviour
 			}
 			break;
 		case 4:
-			// The constant is compared as a probability here, so its value must stay in the 0 to 1
-			// range for this rarity to behave as a chance.
-			if(rnd < ACTION_SKILL_AI_TIME/*160626_0*/)
+			if(rnd < 0.8f/*160626_0*/)
 			{
 				resV = true;
 			}
 			break;
 		case 5:
-			// The same applies here: this constant is read as a probability, not as a speed.
-			if(rnd < RUN_INT_OFF_SPD_A/*160128*/)
+			if(rnd < 0.9f/*160128*/)
 			{
 				resV = true;
 			}
@@ -440,8 +437,8 @@ public partial class PlayerScript : MonoBehaviour
 		switch(Param.rarity)
 		{
 		case 1:
-			// This is the same constant that rarity 4 uses as its action chance in plRarityRate.
-			if(rnd < ACTION_SKILL_AI_TIME/*160626_0*/)
+			// This is the same 0.8 chance that rarity 4 has in plRarityRate.
+			if(rnd < 0.8f/*160626_0*/)
 			{
 				resV = true;
 			}
