@@ -965,12 +965,12 @@ public partial class PlayerScript : MonoBehaviour
 							zz = 4-zz;
 						}
 						
-						// Example: xx=3 gives x=5. For team 0 with zz=2, z is DF_LINE_RANGE minus
+						// Example: xx=3 gives x=5. For team 0 with zz=2, z is 20 minus
 						// 20.
 						trgPos.x=(xx-2)*5.0f;
 						if(PlayerTm==0)
 						{
-							trgPos.z=DF_LINE_RANGE - (zz*10.0f);
+							trgPos.z=20f - (zz*10.0f);
 						}
 						else
 						{
@@ -1611,7 +1611,7 @@ public partial class PlayerScript : MonoBehaviour
 				
 			case 0:
 				// ドーンと10mから20mターゲット.
-				trgX=(PlayerTm==0)?UnityEngine.Random.Range(10.0f,DF_LINE_RANGE):UnityEngine.Random.Range(-20.0f,-10.0f);
+				trgX=(PlayerTm==0)?UnityEngine.Random.Range(10.0f,20f):UnityEngine.Random.Range(-20.0f,-10.0f);
 				
 				// 前半分か後ろ半分.
 				trgZ=(PlayerTm==0)?5.0f:-5.0f;
@@ -1632,7 +1632,7 @@ public partial class PlayerScript : MonoBehaviour
 				break;
 				
 			case 4:
-				trgX=(PlayerTm==0)?UnityEngine.Random.Range(-20.0f,-10.0f):UnityEngine.Random.Range(10.0f,DF_LINE_RANGE);
+				trgX=(PlayerTm==0)?UnityEngine.Random.Range(-20.0f,-10.0f):UnityEngine.Random.Range(10.0f,20f);
 				
 				// 前半分か後ろ半分.
 				trgZ=(PlayerTm==0)?5.0f:-5.0f;

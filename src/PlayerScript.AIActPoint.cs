@@ -26,9 +26,9 @@ public partial class PlayerScript : MonoBehaviour {
 				ptTarget.z = enpos.z;
 				return ptTarget;
 			} else if( supervisionScr.supervisionOrder[PlayerTm] == supervisionScript.ORDER_TYPE.FORMATION_WIDE ) {
-				// The base x is scaled by GK_JUMP_LINE_Y and then clamped to the half pitch width,
+				// The base x is scaled by 1.5 and then clamped to the half pitch width,
 				// so the player never leaves the touchlines.
-				float wlmt = ptTarget.x * GK_JUMP_LINE_Y;
+				float wlmt = ptTarget.x * 1.5f;
 				if ( wlmt < -FieldScr.ptcWIDTH_H ) wlmt = -FieldScr.ptcWIDTH_H;
 				if ( wlmt > FieldScr.ptcWIDTH_H ) wlmt = FieldScr.ptcWIDTH_H;
 				ptTarget.x = wlmt;
@@ -352,7 +352,7 @@ public partial class PlayerScript : MonoBehaviour {
 					}
 					break;
 				case 3:
-					if( ( Random.Range( 0.0f, 1.0f ) < RUN_INT_OFF_SPD ) && ( ! plOffsideCheck() ) ) {
+					if( ( Random.Range( 0.0f, 1.0f ) < 0.1f ) && ( ! plOffsideCheck() ) ) {
 						actPts.pts_timeWait += 10.0f;
 					} else {
 						actPts.pts_keepForm++;
@@ -456,7 +456,7 @@ public partial class PlayerScript : MonoBehaviour {
 				}
 				break;
 			case 3:
-				if( Random.Range( 0.0f, 1.0f ) < RUN_INT_OFF_SPD ) {
+				if( Random.Range( 0.0f, 1.0f ) < 0.1f ) {
 					actPts.pts_timeWait += 10.0f;
 				}
 				break;
@@ -798,7 +798,7 @@ public partial class PlayerScript : MonoBehaviour {
 			actPts.pts_gkGuard++;
 			
 			if( gkNoReactionTimer > 0.0f ) {
-				actPts.pts_gkGuard += DF_LINE_RANGE;
+				actPts.pts_gkGuard += 20f;
 			}
 			
 			if( gkPenaltyAreaCheck( bls.GetTracePos() ) ) {
@@ -966,9 +966,9 @@ public partial class PlayerScript : MonoBehaviour {
 
 		Vector3 tpos = bls.GetTracePos();
 		tpos.y = 0.0f;
-		// The jump is vetoed whenever the traced ball is closer than ACTION_SKILL_AI_TIME on the
+		// The jump is vetoed whenever the traced ball is closer than 0.8 on the
 		// ground plane.
-		if( ( tpos - _transform.position ).magnitude < ACTION_SKILL_AI_TIME ) {
+		if( ( tpos - _transform.position ).magnitude < 0.8f ) {
 			actPts.pts_gkJump = 0.0f;
 		}
 		

@@ -287,13 +287,13 @@ public partial class PlayerScript : MonoBehaviour
                     if(is_replay == false && is_tutorial == false)
                     {
                         // Default trigger distance is 2.5; keepers of rarity 4 or higher with a
-                        // rarity behaviour number use TAP_LIM_DST instead.
+                        // rarity behaviour number use 2.1 instead.
                         float GK_JUMP_DCHECK = 2.5f;
                         if (Param.rarity >= 4)
                         {
                             if (Param.rarityBehaviorNo != 0)
                             {
-                                GK_JUMP_DCHECK = TAP_LIM_DST;
+                                GK_JUMP_DCHECK = 2.1f;
                             }
                         }
 
@@ -455,7 +455,7 @@ public partial class PlayerScript : MonoBehaviour
 				// index wins. Distances of 0 or less are skipped.
 				for (int i = 1; i < (int)FIXED_VAL.PLAYER_NUM; i++)
 				{
-					if (toOPlDistXZ[TargetTm, i] < RUM_TOP_TIME)
+					if (toOPlDistXZ[TargetTm, i] < 1.3f)
 					{
 						if (toOPlDistXZ[TargetTm, i] > 0f)
 						{
@@ -537,10 +537,10 @@ public partial class PlayerScript : MonoBehaviour
                         Vector3 posNew = Vector3.zero;
                         // Sets the catch point 5 back along the ball's path from the trace point,
                         // then shifts it in z for the team: -1.5 for team 0, or
-                        // GK_JUMP_LINE_Y for team 1.
+                        // 1.5 for team 1.
                         posNew.x = Mathf.Sin(kakudo * Mathf.Deg2Rad) * 5.0f + vec.x;
                         posNew.z = Mathf.Cos(kakudo * Mathf.Deg2Rad) * 5.0f + vec.z;
-                        posNew.z += (PlayerTm == 0 ? -1.5f : GK_JUMP_LINE_Y);
+                        posNew.z += (PlayerTm == 0 ? -1.5f : 1.5f);
                         float mg = (posNew - this._transform.position).magnitude;
                         if (mg > 0.6f)
                         {
@@ -1225,7 +1225,7 @@ public partial class PlayerScript : MonoBehaviour
 		}
 		else
 		{
-            targetPos = new Vector3(0f, 0f, VOLLEY_CK_ANGLE);
+            targetPos = new Vector3(0f, 0f, 43f);
 			if (kakudo >= 80f && kakudo <= 120f)
 			{
                 targetPos = new Vector3(6.5f + 0.0f, 0f, 46f);
@@ -1276,7 +1276,7 @@ public partial class PlayerScript : MonoBehaviour
 			return false;
 		}
 
-		if (plDist < ACTION_SKILL_AI_TIME || this.mIsBallHitCollTrig)
+		if (plDist < 0.8f || this.mIsBallHitCollTrig)
 		{
 			return false;
 		}

@@ -399,7 +399,7 @@ public partial class PlayerScript : MonoBehaviour {
                     case 3: rate = 0.4f; break;
                     case 4: rate = 0.7f; break;
                     case 5: rate = 0.85f; break;
-                    case 6: rate = RUN_INT_OFF_SPD_A; break;
+                    case 6: rate = 0.9f; break;
                     case 7: rate = 0.92f; break; // リナ
                     }
 
@@ -415,7 +415,7 @@ public partial class PlayerScript : MonoBehaviour {
                         case 3: shootRate = 0.3f; break;
                         case 4: shootRate = 0.7f; break;
                         case 5: shootRate = 0.85f; break; // マーシー
-                        case 6: shootRate = RUN_INT_OFF_SPD_A; break; // ガレッティ
+                        case 6: shootRate = 0.9f; break; // ガレッティ
                         }
                         // The shot target is aimed at the goal line of the side team 0 attacks,
                         // mirrored for team 1.
