@@ -759,7 +759,7 @@ public partial class PlayerScript : MonoBehaviour
 				Param.tacklePower = 0.535f;
 				Param.tackleFreezeTime = 0.093f;
 				Param.passCutPower = 0.07f;
-				Param.passCutRange = ACTION_LV4;
+				Param.passCutRange = 1.05f;
 				Param.gkColliderSize = 1.07f;
 				Param.gkCatchRange = 0.656f;
 				Param.gkCatchPower = 0.07f;
@@ -841,7 +841,7 @@ public partial class PlayerScript : MonoBehaviour
 				Param.shootPower = 1.125f;
 				Param.shootRange = 23.75f;
 				Param.shootBlur = 0.75f;
-				Param.shootVolleyBlur = RUN_INT_OFF_SPD_A;
+				Param.shootVolleyBlur = 0.9f;
 				Param.shootAbility = 0.25f;
 				Param.shootHeadPower = 1.125f;
 				Param.shootHeadBlur = 1.125f;
@@ -859,7 +859,7 @@ public partial class PlayerScript : MonoBehaviour
 				Param.passCutPower = 0.25f;
 				Param.passCutRange = 3.75f;
 				Param.gkColliderSize = 1.25f;
-				Param.gkCatchRange = ACTION_SKILL_AI_TIME;
+				Param.gkCatchRange = 0.8f;
 				Param.gkCatchPower = 0.25f;
 				Param.gkPoorCourse = 0f;
 				Param.gkHighPower = 0.25f;
@@ -867,7 +867,7 @@ public partial class PlayerScript : MonoBehaviour
 				Param.passPower = 1f;
 				Param.passBlurRange = 0.75f;
 				Param.passBlur = 0.75f;
-				Param.passVolleyBlur = RUN_INT_OFF_SPD_A;
+				Param.passVolleyBlur = 0.9f;
 				Param.passHeadBlur = 1.125f;
 				Param.ballKeepPower = 0.625f;
 				Param.ballTrapFailRate = 0.09f;
@@ -889,7 +889,7 @@ public partial class PlayerScript : MonoBehaviour
 				Param.rarity = 4;
 				Param.shootPower = 1.175f;
 				Param.shootRange = 25.65f;
-				Param.shootBlur = PASS_RUN_TIME;
+				Param.shootBlur = 0.65f;
 				Param.shootVolleyBlur = 0.78f;
 				Param.shootAbility = 0.35f;
 				Param.shootHeadPower = 1.175f;
@@ -914,8 +914,8 @@ public partial class PlayerScript : MonoBehaviour
 				Param.gkHighPower = 0.35f;
 				Param.gkHighResponse = 0.675f;
 				Param.passPower = 1f;
-				Param.passBlurRange = PASS_RUN_TIME;
-				Param.passBlur = PASS_RUN_TIME;
+				Param.passBlurRange = 0.65f;
+				Param.passBlur = 0.65f;
 				Param.passVolleyBlur = 0.78f;
 				Param.passHeadBlur = 0.975f;
 				Param.ballKeepPower = 0.675f;
@@ -942,7 +942,7 @@ public partial class PlayerScript : MonoBehaviour
 				Param.shootVolleyBlur = 0.72f;
 				Param.shootAbility = 0.40f;
 				Param.shootHeadPower = 1.20f;
-				Param.shootHeadBlur = RUN_INT_OFF_SPD_A;
+				Param.shootHeadBlur = 0.9f;
 				Param.dribbleMaxSpeed = 6.09f;
 				Param.gkResponseMaxSpeed = 1.20f;
 				Param.gkResponse = 0.18f;
@@ -966,7 +966,7 @@ public partial class PlayerScript : MonoBehaviour
 				Param.passBlurRange = 0.60f;
 				Param.passBlur = 0.60f;
 				Param.passVolleyBlur = 0.72f;
-				Param.passHeadBlur = RUN_INT_OFF_SPD_A;
+				Param.passHeadBlur = 0.9f;
 				Param.ballKeepPower = 0.70f;
 				Param.ballTrapFailRate = 0.072f;
 				Param.ballTrapResponse = 0f;
@@ -976,7 +976,7 @@ public partial class PlayerScript : MonoBehaviour
 				Param.speedRunResponse = 0.06f;
 				Param.speedBallChaseRate = 1.04f;
 				Param.powerChargePower = 0.70f;
-				Param.powerDogFightPower = RUN_INT_OFF_SPD_A;
+				Param.powerDogFightPower = 0.9f;
 				Param.powerThrowIn = 1.20f;
 				Param.gkPowerThrow = 1.20f;
 				Param.staminaMax = 6000f;
@@ -1005,7 +1005,7 @@ public partial class PlayerScript : MonoBehaviour
 				Param.tackleFreezeTime = 0.05f;
 				Param.passCutPower = 0.5f;
 				Param.passCutRange = 7.50f;
-				Param.gkColliderSize = GK_JUMP_LINE_Y;
+				Param.gkColliderSize = 1.5f;
 				Param.gkCatchRange = 1f;
 				Param.gkCatchPower = 0.50f;
 				Param.gkPoorCourse = 0f;
@@ -1023,9 +1023,9 @@ public partial class PlayerScript : MonoBehaviour
 				Param.penaltyKickAbility = 0.50f;
 				Param.speedMax = 6.575f;
 				Param.speedRunResponse = 0.05f;
-				Param.speedBallChaseRate = ACTION_LV4;
+				Param.speedBallChaseRate = 1.05f;
 				Param.powerChargePower = 0.75f;
-				Param.powerDogFightPower = ACTION_LV4;
+				Param.powerDogFightPower = 1.05f;
 				Param.powerThrowIn = 1.25f;
 				Param.gkPowerThrow = 1.25f;
 				Param.staminaMax = 6500f;
@@ -1038,8 +1038,8 @@ public partial class PlayerScript : MonoBehaviour
 		// The catch box is the presets' bodyRange wide, or the stored card's value when star is 0,
 		// so the size must be built after the star switch; built earlier it would keep a stale
 		// width.
-		SubBallHit0Size = new Vector3( Param.bodyRange, 1.8972f, ACTION_SKILL_AI_TIME );
-		PlBGetDmgSize = new Vector3( Param.bodyRange, 1.8972f, ACTION_SKILL_AI_TIME );
+		SubBallHit0Size = new Vector3( Param.bodyRange, 1.8972f, 0.8f );
+		PlBGetDmgSize = new Vector3( Param.bodyRange, 1.8972f, 0.8f );
 		// The attack start position is parked far off the pitch so that no attack-range check can
 		// hit before a real attack writes it.
 		PlBGetAtckStartPos = new Vector3( 1000f, 1000f, 1000f );

@@ -80,8 +80,8 @@ public partial class PlayerScript : MonoBehaviour
         //差分が時間以上であればOk
         float deltaTime = playerMoveTime - ballFlyTime;
         // The player must need more than 1.2 s beyond the ball's flight time, but less than
-        // GK_JUMP_LINE_Y, for a cross to be worth handling here.
-        if(deltaTime > 1.2f && deltaTime < GK_JUMP_LINE_Y)
+        // 1.5 s, for a cross to be worth handling here.
+        if(deltaTime > 1.2f && deltaTime < 1.5f)
         {
             ret = true;
         }
@@ -1257,7 +1257,7 @@ public partial class PlayerScript : MonoBehaviour
     {
         // Starting the herald resets the interval timer. Turning it off sets the timer to -1 so
         // the stamina gate applies straight away.
-        actionInvocationTimer[id] = PASSIVE_INTERVAL1;
+        actionInvocationTimer[id] = 3.5f;
         afEnable = true;
     }
 

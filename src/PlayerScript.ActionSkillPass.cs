@@ -1254,11 +1254,11 @@ public partial class PlayerScript : MonoBehaviour
 		}
 		switch (Param.actionSkill)
 		{
-		// All three multipliers rise together, from 1.04 up to 1.2 with the id.
+		// All three multipliers rise together, from 1.02 up to 1.2 with the id.
 		case 79:
-			actionDEFDogFightPower = ACTION_LV2;
-			actionDEFSpeedMax = ACTION_LV2;
-			actionDEFChargePower = ACTION_LV2;
+			actionDEFDogFightPower = 1.02f;
+			actionDEFSpeedMax = 1.02f;
+			actionDEFChargePower = 1.02f;
 			break;
 		case 80:
 			actionDEFDogFightPower = 1.04f;

@@ -576,7 +576,7 @@ public partial class PlayerScript : MonoBehaviour {
 			break;
 		case 105:		// スローイング☆ライン
 			result = true;
-			actionSkillGKRobRate = ACTION_SKILL_AI_TIME;
+			actionSkillGKRobRate = 0.8f;
 			break;
 		case 106:		// ロケットジャンプ
 			result = true;
@@ -1157,10 +1157,10 @@ public partial class PlayerScript : MonoBehaviour {
 				addYRot = -23.0f;
 				break;
 			case 2:
-				addYRot = REACTION_DIST4;
+				addYRot = 23f;
 				break;
 			default:
-				addYRot = REACTION_DIST4;
+				addYRot = 23f;
 				break;
 			}
 			dirXZNml = (Quaternion.Euler(0, addYRot, 0)* dirXZNml).normalized;

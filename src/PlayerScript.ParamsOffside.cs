@@ -672,7 +672,7 @@ public partial class PlayerScript : MonoBehaviour
 	public void SetPkPsvSkl()
 	{
 		PlPkPsvSklOn = true;
-		PlPkPsvSklTimer = ACTION_SKILL_AI_TIME;
+		PlPkPsvSklTimer = 0.8f;
 		SetPassiveParamBufData(PlPkPsvSklIndex, 0);
 	}
 

@@ -629,10 +629,10 @@ public partial class PlayerScript : MonoBehaviour
 					// ターゲット確定
 					Vector3 aimPos = new Vector3( vPosB.x, vPosB.y, vPosB.z );
 					{	// ボールの少し先の座標をAimに設定する
-						// Moves the aim by ACTION_SKILL_AI_TIME units along the line from the
+						// Moves the aim by 0.8 units along the line from the
 						// trace position to the ball's current position.
 						Vector3 dir = (scrB._transform.position - aimPos).normalized;
-						aimPos = aimPos + dir * ACTION_SKILL_AI_TIME;
+						aimPos = aimPos + dir * 0.8f;
 					}
 
 					Vector3 dirNml = aimPos - _transform.position;
@@ -666,7 +666,7 @@ public partial class PlayerScript : MonoBehaviour
 		case 4: 
 			{
 				// 狩られたら終了に変更 
-				dogFightPowerUpRate = GK_JUMP_LINE_Y;
+				dogFightPowerUpRate = 1.5f;
 				dogFightPowerUpTimer = 3.0f;
 
 				var param = GameMgrScr.ActionSkills.GetValueOrNull( invocationActionSkillId );
@@ -777,7 +777,7 @@ public partial class PlayerScript : MonoBehaviour
 					Vector3 aimPos = new Vector3( vPosB.x, vPosB.y, vPosB.z );
 					{	// ボールの少し先の座標をAimに設定する
 						Vector3 dir = (scrB._transform.position - aimPos).normalized;
-						aimPos = aimPos + dir * ACTION_SKILL_AI_TIME;
+						aimPos = aimPos + dir * 0.8f;
 					}
 
 					Vector3 dirNml = aimPos - _transform.position;
@@ -809,7 +809,7 @@ public partial class PlayerScript : MonoBehaviour
 		case 4: 
 			{
 				// 狩られたら終了に変更 
-				dogFightPowerUpRate = GK_JUMP_LINE_Y;
+				dogFightPowerUpRate = 1.5f;
 				dogFightPowerUpTimer = 3.0f;
 
 				var param = GameMgrScr.ActionSkills.GetValueOrNull( invocationActionSkillId );
@@ -911,7 +911,7 @@ public partial class PlayerScript : MonoBehaviour
 					Vector3 aimPos = new Vector3( vPosB.x, vPosB.y, vPosB.z );
 					{	// ボールの少し先の座標をAimに設定する
 						Vector3 dir = (scrB._transform.position - aimPos).normalized;
-						aimPos = aimPos + dir * ACTION_SKILL_AI_TIME;
+						aimPos = aimPos + dir * 0.8f;
 					}
 
 					Vector3 dirNml = aimPos - _transform.position;

@@ -897,8 +897,7 @@ public partial class PlayerScript : MonoBehaviour {
                         if (    !IsBallKeep()
                             ||    passiveTimer[i] < 0.0f
                         ) {
-                            // The raise here is the constant RUN_POW_MIN rather than a literal.
-                            PlMgrScr.teamStaminaSubRate[PlayerTm] += RUN_POW_MIN;
+                            PlMgrScr.teamStaminaSubRate[PlayerTm] += 0.02f;
                             passiveStatus[i] = PASSIVE_STATUS.INTERVAL;
                             passiveIntervalTimeSet(i);
                         }

@@ -295,10 +295,10 @@ public partial class PlayerScript : MonoBehaviour
 					if( !PlEnemyFlag )
 					{
 						target = _transform.position;
-						// Targets differ by team: team 0 aims at DF_LINE_RANGE on z, and the other
+						// Targets differ by team: team 0 aims at 20 on z, and the other
 						// team at -20.
-						target.x = target.x < 0f ? DF_LINE_RANGE : -20f;
-						target.z = PlayerTm == 0 ? DF_LINE_RANGE : -20f;
+						target.x = target.x < 0f ? 20f : -20f;
+						target.z = PlayerTm == 0 ? 20f : -20f;
 						myPos = _transform.position;
 						dir = target - myPos;
 						dir.Normalize();
@@ -405,7 +405,7 @@ public partial class PlayerScript : MonoBehaviour
 				// stack if they fire again and are never restored here.
 				case 165:	PlMgrScr.teamStaminaSubRate[ PlayerTm ] -= 0.05f;			break;
 				case 166:	PlMgrScr.teamStaminaSubRate[ PlayerTm ] -= 0.03f;			break;
-				case 167:	PlMgrScr.teamStaminaSubRate[ PlayerTm ] -= RUN_POW_MIN;		break;
+				case 167:	PlMgrScr.teamStaminaSubRate[ PlayerTm ] -= 0.02f;		break;
 				case 168:	PlMgrScr.teamStaminaSubRate[ PlayerTm ] -= 0.01f;			break;
 
 				case 173: case 174: case 175: case 176:
@@ -415,7 +415,7 @@ public partial class PlayerScript : MonoBehaviour
 						myPos = _transform.position;
 						dir = new Vector3( -myPos.x,
 										   -myPos.y,
-										   ( PlayerTm == 0 ? DF_LINE_RANGE : -20f ) - myPos.z );
+										   ( PlayerTm == 0 ? 20f : -20f ) - myPos.z );
 						dir.Normalize();
 						PassivePassKickON( dir, 1 );
 						AICommanderEnd();

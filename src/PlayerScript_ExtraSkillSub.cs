@@ -650,10 +650,10 @@ public partial class PlayerScript : MonoBehaviour
 
 
                     // The target is moved from the traced landing point toward the ball's current
-                    // position by ACTION_SKILL_AI_TIME, so the player meets the ball slightly
+                    // position by 0.8, so the player meets the ball slightly
                     // earlier on its path.
                     Vector3 pPlBcNml = (pBalScr._transform.position - pBalNextPos).normalized;
-                    pBalNextPos += pPlBcNml*ACTION_SKILL_AI_TIME;       // 少し通常より先読みしておく
+                    pBalNextPos += pPlBcNml*0.8f;       // 少し通常より先読みしておく
 
                     Vector3 pMoveVec = (pBalNextPos - this._transform.position);
                     // The distance is measured before moving, so the 0.7 arrival check uses this
@@ -1028,8 +1028,8 @@ public partial class PlayerScript : MonoBehaviour
 
                 Vector3 pPlBcNml = (pBalScr._transform.position - pBalNextPos).normalized;
                 // The target is shifted from the landing point toward the ball's current position
-                // by ACTION_SKILL_AI_TIME.
-                pBalNextPos += pPlBcNml*ACTION_SKILL_AI_TIME;       // 少し通常より先読みしておく
+                // by 0.8.
+                pBalNextPos += pPlBcNml*0.8f;       // 少し通常より先読みしておく
 
                 Vector3 pMoveVec = (pBalNextPos - this._transform.position);
                 float pMoveLeng = pMoveVec.magnitude;
@@ -1320,9 +1320,9 @@ public partial class PlayerScript : MonoBehaviour
                 }
                 else {
                     // Normal path: chase the landing point, shifted toward the ball by
-                    // ACTION_SKILL_AI_TIME.
+                    // 0.8.
                     Vector3 pPlBcNml = (pBalScr._transform.position - pBalNextPos).normalized;
-                    pBalNextPos += pPlBcNml * ACTION_SKILL_AI_TIME;       // 少し通常より先読みしておく
+                    pBalNextPos += pPlBcNml * 0.8f;       // 少し通常より先読みしておく
 
                     // 通常Phase
                     Vector3 pMoveVec = (pBalNextPos - this._transform.position);

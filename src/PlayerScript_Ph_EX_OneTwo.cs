@@ -174,10 +174,10 @@ public partial class PlayerScript : MonoBehaviour {
 	void Ph0_ExtraSkill_Sub_KakeagaruShoot () {
 
 		float judgeWait = 3f;
-		// The chase is judged by GK_JUMP_LINE_Y, but the volley fires only inside 3 units. Either
+		// The chase is judged by a distance of 1.5, but the volley fires only inside 3 units. Either
 		// way the phase advances once inside judgeDist, so a ball out of shooting range ends the
 		// skill without a shot.
-		float judgeDist = GK_JUMP_LINE_Y;
+		float judgeDist = 1.5f;
 		float shootDist = 3f;
 
 		switch (mPhase1) {
