@@ -173,7 +173,7 @@ public partial class PlayerScript : MonoBehaviour {
 						float spdy = 0f;
 						float spd = PlMgrScr.GetRunSpdCurve().Evaluate(1f);
 						//シュート用にドリブル速度を計算する
-						spdy = spd * GetMaxDribbleSpeed() * GK_JUMP_LINE_Y;
+						spdy = spd * GetMaxDribbleSpeed() * 1.5f;
 						spdy *= PlMgrScr.GetRunTimeCurve().Evaluate(1f);
 						spdy *= timeManager.DeltaTime3D;
 						//移動
@@ -352,9 +352,8 @@ public partial class PlayerScript : MonoBehaviour {
 						// one chance and the state never returns to 6.
 						mPhase1 = 5;
 						float exRand = UnityEngine.Random.Range(0f,1f);
-						// ACTION_SKILL_AI_TIME is used here as a probability threshold against a
-						// 0–1 roll.
-						if(exRand < ACTION_SKILL_AI_TIME ){
+						// 0.8 is a probability threshold against a 0–1 roll.
+						if(exRand < 0.8f ){
 							if(ShootVolleyON(dir,CPFlag) == true){
 								//アクションキャンセル解除
 								actionSkillNoCheckTimeDict[ invocationActionSkillId ] = feintActSkillNoCheckTime;
@@ -530,7 +529,7 @@ public partial class PlayerScript : MonoBehaviour {
 		size.z = FEINT_COLL_SCALE_Z;	
 		mBodyColl.size = size;
 		// The enlarged box is lowered to centre y -2; feintColReset restores the stored size but
-		// uses RUN_INT_OFF_SPD_A as its centre height.
+		// uses 0.9 as its centre height.
 		mBodyColl.center = new Vector3(0f,-2f,0f);
 	}
 
@@ -539,7 +538,7 @@ public partial class PlayerScript : MonoBehaviour {
 		// Clearing the timer here stops any later feintAttackSet call from applying damage.
 		feintDamageTimer = 0f;
 		mBodyColl.size = mBodyCollSize;
-		mBodyColl.center = new Vector3(0f,RUN_INT_OFF_SPD_A,0f);
+		mBodyColl.center = new Vector3(0f,0.9f,0f);
 	}
 
 	//左右
@@ -720,12 +719,12 @@ public partial class PlayerScript : MonoBehaviour {
 					SetVec = new Vector3(-6.5f,0f,-46f);
 				}
 			}else{
-				SetVec = new Vector3(0f,0f,VOLLEY_CK_ANGLE);
+				SetVec = new Vector3(0f,0f,43f);
 				if(vec0Rad >= 140f && vec0Rad <= 170f) {
-					SetVec = new Vector3(2.25f,0f,VOLLEY_CK_ANGLE);
+					SetVec = new Vector3(2.25f,0f,43f);
 				}
 				if(vec0Rad >= 190f && vec0Rad <= 220f) {
-					SetVec = new Vector3(-2.25f,0f,VOLLEY_CK_ANGLE);
+					SetVec = new Vector3(-2.25f,0f,43f);
 				}
 				if(vec0Rad >= 80f && vec0Rad <= 120f) {
 					SetVec = new Vector3(6.5f,0f,46f);
@@ -782,12 +781,12 @@ public partial class PlayerScript : MonoBehaviour {
 				SetVec = new Vector3(-6.5f * SetPosRate,0f,-46f);	
 			}
 		}else{
-			SetVec = new Vector3(0f * SetPosRate,0f,VOLLEY_CK_ANGLE);
+			SetVec = new Vector3(0f * SetPosRate,0f,43f);
 			if(vec0Rad >= 140f && vec0Rad <= 170f) {
-				SetVec = new Vector3(2.25f * SetPosRate,0f,VOLLEY_CK_ANGLE);	
+				SetVec = new Vector3(2.25f * SetPosRate,0f,43f);	
 			}
 			if(vec0Rad >= 190f && vec0Rad <= 220f) {
-				SetVec = new Vector3(-2.25f * SetPosRate,0f,VOLLEY_CK_ANGLE);		
+				SetVec = new Vector3(-2.25f * SetPosRate,0f,43f);		
 			}
 			if(vec0Rad >= 80f && vec0Rad <= 120f) {
 				SetVec = new Vector3(6.5f * SetPosRate,0f,46f);	

@@ -453,7 +453,7 @@ public partial class PlayerScript : MonoBehaviour
                                 }
                                 else
                                 {
-                                    SetAnimNo(ChrAnimNo.GkEjectLAir, GK_JUMP_LINE_Y);
+                                    SetAnimNo(ChrAnimNo.GkEjectLAir, 1.5f);
                                 }
                             }
                             break;
@@ -482,7 +482,7 @@ public partial class PlayerScript : MonoBehaviour
                                 }
                                 else
                                 {
-                                    SetAnimNo(ChrAnimNo.GkEjectRAir, GK_JUMP_LINE_Y);
+                                    SetAnimNo(ChrAnimNo.GkEjectRAir, 1.5f);
                                 }
                             }
                             break;
@@ -882,7 +882,7 @@ public partial class PlayerScript : MonoBehaviour
                         ball._transform.position,
                         1.0f);
 
-                    // This value is overwritten a few lines later by RUN_INT_OFF_SPD, so the
+                    // This value is overwritten a few lines later by 0.1, so the
                     // gkResponse set here is not the delay that is used.
                     mTimer2 = Param.gkResponse;
                     ++mPhase2;
@@ -909,13 +909,13 @@ public partial class PlayerScript : MonoBehaviour
                     // run only if mPhase1 is set back to 0 elsewhere.
                     ++mPhase1;
                     mPhase2 = 0;
-                    mTimer2 = RUN_INT_OFF_SPD;
+                    mTimer2 = 0.1f;
 
 
 
                     // Sets the grab chance that GKJumpOutFall compares with a random roll. A save
                     // resets it to 0.
-                    actionSkillGKRobRate = ACTION_SKILL_AI_TIME;
+                    actionSkillGKRobRate = 0.8f;
 
                     break;
                 }
@@ -1003,7 +1003,7 @@ public partial class PlayerScript : MonoBehaviour
 
         }
 
-        // The tackle is judged once, after the RUN_INT_OFF_SPD delay. mPhase2 becomes 1 only when
+        // The tackle is judged once, after the 0.1 s delay. mPhase2 becomes 1 only when
         // the ball is within 2 units. Further away, the check repeats every frame.
         mTimer2 -= TimeManager.I.DeltaTime3D;
         if (mTimer2 < 0)
@@ -1069,9 +1069,9 @@ public partial class PlayerScript : MonoBehaviour
                         GKHandBall = false;
                         actionSkillGKRobRate = 0;
 
-                        // A saved ball is kicked loose at a random yaw between GKJUMP_GRAVITY and
+                        // A saved ball is kicked loose at a random yaw between -60 and
                         // 60 degrees from the keeper's facing.
-                        var dir = Quaternion.Euler(0, UnityEngine.Random.Range(GKJUMP_GRAVITY, 60), 0) * PlChrDirXZNml;
+                        var dir = Quaternion.Euler(0, UnityEngine.Random.Range(-60f, 60), 0) * PlChrDirXZNml;
 
                         this.KickLooseBallGk(dir);
                     }
@@ -1342,7 +1342,7 @@ public partial class PlayerScript : MonoBehaviour
 
     /// <summary>
     /// A positive reactionTime freezes the opposing keeper without a miss step. -1 freezes him for
-    /// PASSIVE_INTERVAL1 and wrong-foots him. Any other value does nothing.
+    /// 3.5 s and wrong-foots him. Any other value does nothing.
     /// </summary>
     private void emGkNoReactionSet(float reactionTime, Vector3 dirXZNml, bool isXYTap)
     {
@@ -1352,7 +1352,7 @@ public partial class PlayerScript : MonoBehaviour
         }
         else if (reactionTime == -1f)
         {
-            emGkNoReactionTimeSet(PASSIVE_INTERVAL1);
+            emGkNoReactionTimeSet(3.5f);
             emGkMissDirSet(dirXZNml, isXYTap);
         }
     }
@@ -1446,7 +1446,7 @@ public partial class PlayerScript : MonoBehaviour
         {
             case 0:
                 ++mPhase1;
-                mTimer1 = RUN_INT_OFF_SPD * 0.5f;
+                mTimer1 = 0.1f * 0.5f;
                 break;
             case 1:
                 mTimer1 -= TimeManager.I.DeltaTime3D;
@@ -1532,7 +1532,7 @@ public partial class PlayerScript : MonoBehaviour
         {
             case 0:
                 ++mPhase1;
-                mTimer1 = RUN_INT_OFF_SPD;
+                mTimer1 = 0.1f;
                 DirRotByTargetPos(
                     ball._transform.position,
                     BASE_LERP);
@@ -1541,7 +1541,7 @@ public partial class PlayerScript : MonoBehaviour
             case 1:
                 {
                     mTimer1 -= TimeManager.I.DeltaTime3D;
-                    // The angry animation starts after a RUN_INT_OFF_SPD delay. The keeper keeps
+                    // The angry animation starts after a 0.1 s delay. The keeper keeps
                     // turning toward the ball meanwhile. mPhase1 is advanced when the animation
                     // starts.
                     if (mTimer1 < 0)

@@ -119,7 +119,7 @@ public partial class PlayerScript : MonoBehaviour
 					}
 					mVec2 = _transform.rotation * jumpVec;
 					parablicRate1 = _transform.rotation * jumpVec;
-					SetAnimNo (target_num, GK_JUMP_LINE_Y);
+					SetAnimNo (target_num, 1.5f);
 					break;
 				}
 				}
@@ -357,7 +357,7 @@ public partial class PlayerScript : MonoBehaviour
 				if (GKJumpKind == 0) {
 					SetAnimNo (ChrAnimNo.GkJumpLAir, 1f);
 				} else {
-					SetAnimNo (ChrAnimNo.GkEjectLAir, GK_JUMP_LINE_Y);
+					SetAnimNo (ChrAnimNo.GkEjectLAir, 1.5f);
 				}
 				break;
 			}
@@ -380,7 +380,7 @@ public partial class PlayerScript : MonoBehaviour
 				if (GKJumpKind == 0) {
 					SetAnimNo (ChrAnimNo.GkJumpRAir, 1f);
 				} else {
-					SetAnimNo (ChrAnimNo.GkEjectRAir, GK_JUMP_LINE_Y);
+					SetAnimNo (ChrAnimNo.GkEjectRAir, 1.5f);
 				}
 				break;
 			}
@@ -543,7 +543,7 @@ public partial class PlayerScript : MonoBehaviour
 		Vector3 position = _transform.position;
 		// The ball is placed ahead of the keeper and 2 above him before the kick. This makes the
 		// punch leave from the fist rather than from the ball's previous position.
-		position.z += ((PlayerTm == 0) ? GK_JUMP_LINE_Y : -1.5f);
+		position.z += ((PlayerTm == 0) ? 1.5f : -1.5f);
 		position.y += 2f;
 		plBallScr.SetNoFitBallPos(position);
 		plBallScr._transform.position = position;
@@ -557,7 +557,7 @@ public partial class PlayerScript : MonoBehaviour
 		float x = (PlayerTm == 0) ? 1f : -1f;
 		Vector3 serchDir = new Vector3(0f, 0f, x).normalized;
 		Vector3 position = _transform.position;
-		position.z += ((PlayerTm == 0) ? GK_JUMP_LINE_Y : -1.5f);
+		position.z += ((PlayerTm == 0) ? 1.5f : -1.5f);
 		position.y += 2f;
 		plBallScr.SetNoFitBallPos(position);
 		plBallScr._transform.position = position;
