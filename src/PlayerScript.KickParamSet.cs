@@ -494,7 +494,7 @@ public partial class PlayerScript : MonoBehaviour
                             KickParamSt.passRcId = PASS_RC_ID.URA;
                         }
                         // 前パス
-                        else if (frt > PASS_RUN_TIME)
+                        else if (frt > 0.65f)
                         {
                             if ((KickParamSt.atrbGrounder == false) && (dst > 13.0f))
                             {// 一定距離離れていてロングボール

@@ -748,9 +748,8 @@ public partial class PlayerScript : MonoBehaviour
                 {
                     rand = UnityEngine.Random.Range(0f, 1f);
                     // This splits a second roll. Below 0.6 gives SORIKAERI. From 0.6 up to
-                    // RUN_INT_OFF_SPD_A gives YOROMEKI. At or above it gives BUTTOBI. If the
-                    // constant is 0.6 or less, YOROMEKI cannot occur.
-                    if (rand < PlayerScript.RUN_INT_OFF_SPD_A)
+                    // 0.9 gives YOROMEKI. At or above it gives BUTTOBI.
+                    if (rand < 0.9f)
                     {
                         if (rand < 0.6f)
                         {
@@ -808,7 +807,7 @@ public partial class PlayerScript : MonoBehaviour
                 // randomised.
                 if (GameMgrScr.GetGameKind() == GameManagerScript.GAME_KIND.GAME_TRN_04)
                 {
-                    this.TklNoCkTimer = PlayerScript.RUN_INT_OFF_SPD;
+                    this.TklNoCkTimer = 0.1f;
                 }
                 else
                 {
@@ -886,7 +885,7 @@ public partial class PlayerScript : MonoBehaviour
                         {
                             if (GameMgrScr.GetGameKind() == GameManagerScript.GAME_KIND.GAME_TRN_04)
                             {
-                                this.TklNoCkTimer = PlayerScript.RUN_INT_OFF_SPD;
+                                this.TklNoCkTimer = 0.1f;
                             }
                             else
                             {

@@ -843,7 +843,7 @@ public partial class PlayerScript : MonoBehaviour
 					{
 						continue;
 					}
-					if ( this.ToOPlDistXZ[this.TargetTm, i] < GK_JUMP_LINE_Y ){
+					if ( this.ToOPlDistXZ[this.TargetTm, i] < 1.5f ){
 						isVs = true;
 					}
 				}
@@ -867,7 +867,7 @@ public partial class PlayerScript : MonoBehaviour
 						continue;
 					}
 					float len = (plScr._transform.position - pos).magnitude;
-					if ( len < GK_JUMP_LINE_Y ){
+					if ( len < 1.5f ){
 						isVs = true;
 					}
 				}

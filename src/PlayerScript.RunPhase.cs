@@ -60,7 +60,7 @@ public partial class PlayerScript : MonoBehaviour
 			else
 			{
 				this.mPhase1 = 3;
-				this.mTimer1 = UnityEngine.Random.Range(PlayerScript.RUN_INT_OFF_SPD, 1f);
+				this.mTimer1 = UnityEngine.Random.Range(0.1f, 1f);
 			}
 			break;
 		case 3:
@@ -86,7 +86,7 @@ public partial class PlayerScript : MonoBehaviour
 			else
 			{
 				this.mPhase1 = 1;
-				this.mTimer1 = UnityEngine.Random.Range(PlayerScript.RUN_INT_OFF_SPD, PlayerScript.GK_JUMP_LINE_Y);
+				this.mTimer1 = UnityEngine.Random.Range(0.1f, 1.5f);
 			}
 			break;
 		}
@@ -417,7 +417,7 @@ public partial class PlayerScript : MonoBehaviour
 			float nearDist = this.mostNearDist;
 			int nearPlNo = this.mostNearPlNo;
 			int nearTmNo = this.mostNearTmNo;
-			if (nearPlNo != -1 && nearDist < PlayerScript.RUM_TOP_TIME)
+			if (nearPlNo != -1 && nearDist < 1.3f)
 			{
 				if (nearTmNo == this.PlayerTm)
 				{
@@ -440,11 +440,9 @@ public partial class PlayerScript : MonoBehaviour
 					if (this.powerChargeParamCheck(playerScr) < 0f)
 					{
 						float rand = UnityEngine.Random.Range(0f, 1f);
-						// The damage is chosen by one random draw. Below RUN_INT_OFF_SPD_A and
-						// under 0.6 gives SORIKAERI, below RUN_INT_OFF_SPD_A otherwise gives
-						// YOROMEKI, and anything else gives BUTTOBI. The split depends on that
-						// constant lying above 0.6.
-						if (rand < PlayerScript.RUN_INT_OFF_SPD_A)
+						// The damage is chosen by one random draw. Under 0.6 gives SORIKAERI,
+						// below 0.9 otherwise gives YOROMEKI, and anything else gives BUTTOBI.
+						if (rand < 0.9f)
 						{
 							if (rand < 0.6f)
 							{
@@ -722,7 +720,7 @@ public partial class PlayerScript : MonoBehaviour
 			else
 			{
 				this.mPhase1++;
-				this.mTimer1 = UnityEngine.Random.Range(0f, PlayerScript.RUN_INT_OFF_SPD);
+				this.mTimer1 = UnityEngine.Random.Range(0f, 0.1f);
 				if (this.wallTimeZero)
 				{
 					this.mTimer1 = 0f;
@@ -792,7 +790,7 @@ public partial class PlayerScript : MonoBehaviour
 			else
 			{
 				this.RunTime = 1f;
-				this.runUpRate = PlayerScript.GK_JUMP_LINE_Y;
+				this.runUpRate = 1.5f;
 				this.runUpTimer = 1f;
 				this.MvRun_MvPos(this.PlChrDirXZNml, 1f, true);
 			}
@@ -960,7 +958,7 @@ public partial class PlayerScript : MonoBehaviour
 				}
 				else
 				{
-					runPow = PlayerScript.ACTION_SKILL_AI_TIME;
+					runPow = 0.8f;
 				}
 			}
 			this.MoveRun(runDir, runPow, PlayerScript.MVRUN_ATYPE.NORMAL, PlayerScript.MVRUN_DTYPE.NORMAL);
@@ -1046,7 +1044,7 @@ public partial class PlayerScript : MonoBehaviour
 			// positive z. The timer is then parked at -1 so the event fires only once.
 			if (this.PlRCDrbTimer >= 0f)
 			{
-				if (runPow >= PlayerScript.ACTION_SKILL_AI_TIME && runDir.z > 0f)
+				if (runPow >= 0.8f && runDir.z > 0f)
 				{
 					this.PlRCDrbTimer += Time.deltaTime;
 					if (this.PlRCDrbTimer >= 1f)

@@ -130,7 +130,7 @@ public partial class PlayerScript : MonoBehaviour
 			centerDirXZNml = Vector3.back;
 		}
 		
-		Vector3 setDirXZNml = LimDirXzNml(centerDirXZNml, GKJUMP_GRAVITY, 60.0f, dirXZNml);
+		Vector3 setDirXZNml = LimDirXzNml(centerDirXZNml, -60f, 60.0f, dirXZNml);
 		
 		return setDirXZNml;
 	}
@@ -261,7 +261,7 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		bool okFlag = false;
 		
-        okFlag = LimDirXzNmlCheck(GameMgrScr.mtcPkFkDirXZNml, GKJUMP_GRAVITY, 60.0f, dirXZNml);
+        okFlag = LimDirXzNmlCheck(GameMgrScr.mtcPkFkDirXZNml, -60f, 60.0f, dirXZNml);
 		
 		return okFlag;
 	}

@@ -538,7 +538,7 @@ public partial class PlayerScript : MonoBehaviour
                         this.mPhase1++;
                         // The value set here is counted down with DeltaTime3D in phase 3 and acts
                         // as that phase's time limit.
-                        this.mTimer1 = SLD_BALL_CATCH_DST;
+                        this.mTimer1 = 2.7f;
                         this.GameMgrScr.ActSklActOFF(this.PlayerTm);
                         IsActSklDemoOn = false;
                     }
@@ -554,7 +554,7 @@ public partial class PlayerScript : MonoBehaviour
                 {
                     mTimer1 -= Singleton<TimeManager>.I.DeltaTime3D;
                     BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
-                    float trapDist = RUM_TOP_TIME;
+                    float trapDist = 1.3f;
                     // Adding the ball's movement per frame to the reach keeps a fast ball from
                     // passing the player between two frames without being trapped.
                     if (this.ToIBallDistXZ < trapDist + plBallScr.moveXZFrmSpeed)
@@ -651,8 +651,8 @@ public partial class PlayerScript : MonoBehaviour
                     {
                         PlSetPhase(PlMovePhase.PLM_WAIT, 0, 0);
                         // After a successful trap, the run-up is set to 1.6 times for
-                        // ACTION_SKILL_AI_TIME.
-                        runUpTimer = ACTION_SKILL_AI_TIME;
+                        // 0.8 s.
+                        runUpTimer = 0.8f;
                         runUpRate = 1.6f;
                         actionEffectOFF();
                     }

@@ -78,7 +78,7 @@ public partial class PlayerScript : MonoBehaviour {
 				}
 				if (mTimer1 < 0f) {
 					mPhase1 ++;
-					mTimer1 = SLD_BALL_CATCH_DST;
+					mTimer1 = 2.7f;
 
 					GameMgrScr.ActSklActOFF (PlayerTm);
 
@@ -86,7 +86,7 @@ public partial class PlayerScript : MonoBehaviour {
 
 					bs = PlMgrScr.GetPlBallScr ();
 					// The ball is rescaled as the cut-in closes and the chase begins.
-					bs.ScaleBallSize (RUN_INT_OFF_SPD, false);
+					bs.ScaleBallSize (0.1f, false);
 				}
 			}
 			break;
@@ -513,14 +513,14 @@ public partial class PlayerScript : MonoBehaviour {
 				}
 				if (mTimer1 < 0f) {
 					mPhase1 ++;
-					mTimer1 = SLD_BALL_CATCH_DST;
+					mTimer1 = 2.7f;
 
 					GameMgrScr.ActSklActOFF (PlayerTm);
 
 					IsActSklDemoOn = false;
 
 					bs = PlMgrScr.GetPlBallScr ();
-					bs.ScaleBallSize (RUN_INT_OFF_SPD, false);
+					bs.ScaleBallSize (0.1f, false);
 				}
 			}
 			break;
@@ -906,14 +906,14 @@ public partial class PlayerScript : MonoBehaviour {
 				}
 				if (mTimer1 < 0f) {
 					mPhase1 ++;
-					mTimer1 = SLD_BALL_CATCH_DST;
+					mTimer1 = 2.7f;
 
 					GameMgrScr.ActSklActOFF (PlayerTm);
 
 					IsActSklDemoOn = false;
 
 					bs = PlMgrScr.GetPlBallScr ();
-					bs.ScaleBallSize (RUN_INT_OFF_SPD, false);
+					bs.ScaleBallSize (0.1f, false);
 				}
 			}
 			break;

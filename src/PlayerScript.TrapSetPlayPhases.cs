@@ -80,10 +80,10 @@ public partial class PlayerScript : MonoBehaviour {
                                             // Any other rarity keeps 0 and gets no reduction.
                                             switch (Param.rarity) {
                                                 case 1:
-                                                    edgeTrapFailOffset = RUN_INT_OFF_SPD;
+                                                    edgeTrapFailOffset = 0.1f;
                                                     break;
                                                 case 2:
-                                                    edgeTrapFailOffset = RUN_INT_OFF_SPD;
+                                                    edgeTrapFailOffset = 0.1f;
                                                     break;
                                                 case 3:
                                                     edgeTrapFailOffset = 0.08f;
@@ -547,9 +547,9 @@ public partial class PlayerScript : MonoBehaviour {
                 mTimer2 = 0.0f;
                 SetAnimNo(ChrAnimNo.PlTrapInsideL, 1.0f);
                 PlMgrScr.SetPlEffect_KickMiss(PlayerTm, PlayerNo);
-                // GKJUMP_GRAVITY is -60 here, so the loose ball goes out at a random angle from
-                // -60 to +60 degrees around the player's facing.
-                Vector3 ShootVec = Quaternion.Euler(0, UnityEngine.Random.Range(GKJUMP_GRAVITY, 60f), 0) * PlChrDirXZNml;
+                // The loose ball goes out at a random angle from -60 to +60 degrees around the
+                // player's facing.
+                Vector3 ShootVec = Quaternion.Euler(0, UnityEngine.Random.Range(-60f, 60f), 0) * PlChrDirXZNml;
                 KickLooseBall(ShootVec);
                 break;
             case 1:
@@ -833,7 +833,7 @@ public partial class PlayerScript : MonoBehaviour {
                 infiniteComboFlag = true;
                 // チームの場所による相手ゴール方向を設定
                 if (_transform.position.x < 0f) {
-                    bkAngleD = PlayerTm == 0 ? (DF_LINE_RANGE) : 160f;
+                    bkAngleD = PlayerTm == 0 ? (20f) : 160f;
                 } else {
                     bkAngleD = PlayerTm == 0 ? 340f : 200f;
                 }
@@ -871,7 +871,7 @@ public partial class PlayerScript : MonoBehaviour {
                     // A teammate scores 10 when more than 6 and less than 20 units away. Each
                     // opponent within 3 units of that teammate takes away 1 point.
                     if ((ToOPlDistXZ[PlayerTm, plno] > 6f) // 近すぎる味方は対象外
-                        && (ToOPlDistXZ[PlayerTm, plno] < DF_LINE_RANGE) // 一定距離以内
+                        && (ToOPlDistXZ[PlayerTm, plno] < 20f) // 一定距離以内
                         ) {
                         // 気になる味方を発見
                         check_flag[plno] = true;

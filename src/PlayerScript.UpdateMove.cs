@@ -613,7 +613,7 @@ public partial class PlayerScript : MonoBehaviour
             BallScript plBallScr = this.PlMgrScr.GetPlBallScr();
             float y = plBallScr.transform.position.y;
             // A ball resting on the player between heights 2.0 and 2.38 for over 0.13 s is moved
-            // to GK_JUMP_LINE_Y, so it cannot stay perched there. Any other contact resets the
+            // to height 1.5, so it cannot stay perched there. Any other contact resets the
             // stay timer.
             if ((double) y > 2.0 && (double) y < 2.3799999f)
             {
@@ -621,7 +621,7 @@ public partial class PlayerScript : MonoBehaviour
                 if (this.BallCollStayTimer > 0.12999999523162842)
                 {
                     Vector3 position = plBallScr.transform.position;
-                    position.y = GK_JUMP_LINE_Y;
+                    position.y = 1.5f;
                     plBallScr.transform.position = position;
                 }
             }
