@@ -18,8 +18,7 @@ using Soccer.UI.Tutorial;
 public partial class Gacha : MonoBehaviour
 {
     /// <summary>
-    /// Upper bound on pickup cards shown at once and on draw slots: an 11-card draw fills every
-    /// ball position and effect pool.
+    /// Upper bound on pickup cards shown at once.
     /// </summary>
     private const int MAX_PICKUP_CARD = 11;
     /// <summary>

@@ -48,7 +48,7 @@ public partial class Gacha : MonoBehaviour
     /// cards use clips 5 and 7. Row 0 is all zeros, so a single draw uses clip 0.
     /// </summary>
     private readonly int[][] GACHA_BALL_ANIM = new int[][] {
-        new int[MAX_PICKUP_CARD],
+        new int[11],
         new int[] { 5, 7, 0, 0, 0, 0, 0, 0, 0, 0, 0 },
         new int[] { 5, 6, 7, 0, 0, 0, 0, 0, 0, 0, 0 },
         new int[] { 0, 3, 6, 9, 0, 0, 0, 0, 0, 0, 0 },
@@ -61,7 +61,7 @@ public partial class Gacha : MonoBehaviour
         new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 },
     };
     private readonly int[][] GACHA2_BALL_ANIM = new int[][] {
-        new int[MAX_PICKUP_CARD],
+        new int[11],
         new int[] { 5, 7, 0, 0, 0, 0, 0, 0, 0, 0, 0 },
         new int[] { 5, 6, 7, 0, 0, 0, 0, 0, 0, 0, 0 },
         new int[] { 0, 3, 6, 9, 0, 0, 0, 0, 0, 0, 0 },
@@ -467,16 +467,16 @@ public partial class Gacha : MonoBehaviour
             // the list holds two entries while the draw has one card.
             var posGo = ballPosGo.transform.GetTargetTransformEq(string.Format("pos_{0:00}", 5)).gameObject;
             listChrRoots.Add(posGo.transform.position);
-            // On a legend single draw, animNo MAX_PICKUP_CARD selects the dedicated single clip,
+            // On a legend single draw, animNo 11 selects the dedicated single clip,
             // since GetBallAnimation indexes the legend array directly for one card.
-            var anim = MakeGachaAnim(posGo, (mIsLegendGacha) ? MAX_PICKUP_CARD : 0, mGachaResultCards[0].Rarity, true);
+            var anim = MakeGachaAnim(posGo, (mIsLegendGacha) ? 11 : 0, mGachaResultCards[0].Rarity, true);
             listAnims.Add(anim);
             listChrRoots.Add(posGo.transform.position);
             listOwners.Add(posGo);
         }
         else
         {
-            if (mGachaResultCards.Count == MAX_PICKUP_CARD)
+            if (mGachaResultCards.Count == 11)
             {
                 for (int i = 0, iMax = mGachaResultCards.Count; i < iMax; ++i)
                 {
@@ -490,7 +490,7 @@ public partial class Gacha : MonoBehaviour
             else
             {
                 // 途中でpos_xxがの無い場合は中心座標からのoffsetで位置を補正する
-                float offsetX = 1.2f * (MAX_PICKUP_CARD - (float)mGachaResultCards.Count);
+                float offsetX = 1.2f * (11 - (float)mGachaResultCards.Count);
                 for (int i = 0, iMax = mGachaResultCards.Count; i < iMax; ++i)
                 {
                     var posGo = ballPosGo.transform.GetTargetTransformEq( string.Format("pos_{0:00}", i)).gameObject;
@@ -1617,10 +1617,10 @@ public partial class Gacha : MonoBehaviour
         if ( 1 == cardNum ) {
             return 0.0f;
         }
-        if ( MAX_PICKUP_CARD == cardNum ) {
+        if ( 11 == cardNum ) {
             return 75.0f - 15.0f * index;
         }
-        return 75.0f - (15.0f * index) - (7.5f * (MAX_PICKUP_CARD - (float)cardNum));
+        return 75.0f - (15.0f * index) - (7.5f * (11 - (float)cardNum));
     }
 
     private void SetSceneCamera(int no, bool isLegend, bool single = true)
@@ -2240,7 +2240,7 @@ public partial class Gacha : MonoBehaviour
         {
             var posGo = ballPosGo.transform.GetTargetTransformEq( string.Format("pos_{0:00}", 5)).gameObject;
             listChrRoots.Add(posGo.transform.position);
-            var anim = MakeGachaAnim(posGo, (mIsLegendGacha) ? MAX_PICKUP_CARD : 0, mGachaResultCards[0].Rarity, true);
+            var anim = MakeGachaAnim(posGo, (mIsLegendGacha) ? 11 : 0, mGachaResultCards[0].Rarity, true);
             listAnims.Add(anim);
             listChrRoots.Add(posGo.transform.position);
             listOwners.Add(posGo);
@@ -2255,7 +2255,7 @@ public partial class Gacha : MonoBehaviour
             {
                 var posGo = ballPosGo.transform.GetTargetTransformEq( string.Format("pos_{0:00}", i)).gameObject;
 
-                float offsetX = 7.5f * ( MAX_PICKUP_CARD - mGachaResultCards.Count );
+                float offsetX = 7.5f * ( 11 - mGachaResultCards.Count );
                 Vector3 p = posGo.transform.position;
                 // Each locator is rotated about the orbit centre at z=-26 by 7.5 degrees per
                 // missing card, matching GetLegendCameraRotation.

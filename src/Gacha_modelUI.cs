@@ -54,9 +54,9 @@ public partial class Gacha : MonoBehaviour
             list.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.Rare5b, 2));
             list.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.Rare5f, 0));
 
-            // 有料11連ガチャに対応する為、ロード数をMAX_PICKUP_CARD個にする
-            list.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.Gac1F, 0, 0, MAX_PICKUP_CARD));
-            list.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.Gac1B, 2, 1, MAX_PICKUP_CARD));
+            // 有料11連ガチャに対応する為、ロード数を11個にする
+            list.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.Gac1F, 0, 0, 11));
+            list.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.Gac1B, 2, 1, 11));
             list.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.Gac2F, 0, 0, 1));
             list.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.Gac2B, 2, 1, 1));
             list.Add(new EffectUIManager.EffectUIDataFromAssetBundle(EffectUIManager.EffectType.Gac3B, 2, 1, 1));
