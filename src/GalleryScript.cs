@@ -119,7 +119,7 @@ public class GalleryScript : MonoBehaviour {
 		float rotY = this.transform.rotation.eulerAngles.y;
 		// Turns clockwise unless the current yaw is above the target by less than 180 degrees,
 		// which picks the shorter way round.
-		if(rotY > targetRotY && rotY - targetRotY < RotationSpeed)
+		if(rotY > targetRotY && rotY - targetRotY < 180.0f)
 		{
 			vec = -1.0f;
 		}
