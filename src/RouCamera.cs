@@ -226,8 +226,7 @@ public class RouCamera : CameraBase {
                 var pos = new Vector3(0, 2.0f, -4.0f);
                 this.transform.position = pos;
 
-                // QUAKE_FRIC (0.7) is used here as the height of the look point.
-                mLookAtTar = new Vector3(0, QUAKE_FRIC, 0);
+                mLookAtTar = new Vector3(0, 0.7f, 0);
 
                 mLookAtNow = mLookAtTar;
                 mCamDelta = 0;

@@ -817,9 +817,7 @@ public class RouDisc : MonoBehaviour
             //コライダ―取
             var aCol = aRouTran.gameObject.AddComponent<BoxCollider>();
             aCol.center = new Vector3(0.0f, 0.0f, 0.0f);
-            // The pin's X and Z size reuse SHOW_ITEM_DELAY's value of 0.05, so changing the delay
-            // also changes the pin size.
-            aCol.size = new Vector3(SHOW_ITEM_DELAY, 0.5f, SHOW_ITEM_DELAY);
+            aCol.size = new Vector3(0.05f, 0.5f, 0.05f);
             aCol.isTrigger = true;
             aCol.transform.position = aRouTran.transform.position;
         }
