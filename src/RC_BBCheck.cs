@@ -142,8 +142,7 @@ public class RC_BBCheck : RC_Check
         mHeadRotY = 135f;
         mStep = 0;
         if (mBgLargeId < 0) {
-            // Both indices wrap within 0..BG_LARGE_MAX-1; the small index uses the same upper
-            // limit.
+            // The index wraps within 0..BG_LARGE_MAX-1.
             mBgLargeId = BG_LARGE_MAX - 1;
         } else if (BG_LARGE_MAX <= mBgLargeId) {
             mBgLargeId = 0;
@@ -155,8 +154,8 @@ public class RC_BBCheck : RC_Check
     private void CheckBgSmallIndex()
     {
         if (mBgSmallId < 0) {
-            mBgSmallId = BG_LARGE_MAX - 1;
-        } else if (BG_LARGE_MAX <= mBgSmallId) {
+            mBgSmallId = 30000 - 1;
+        } else if (30000 <= mBgSmallId) {
             mBgSmallId = 0;
         }
         ChangeText("TextNo2", string.Empty + mBgSmallId, false);

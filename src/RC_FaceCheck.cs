@@ -334,7 +334,7 @@ public class RC_FaceCheck : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Team number stays in 1..10000, sharing the face limit.
+	/// Team number stays in 1..10000.
 	/// </summary>
 	private void CheckTeamIndex()
 	{
@@ -342,9 +342,9 @@ public class RC_FaceCheck : MonoBehaviour
 		{
 			mTarTeamNo = 1;
 		}
-		else if (MAX_FACE_INDEX < mTarTeamNo)
+		else if (10000 < mTarTeamNo)
 		{
-			mTarTeamNo = MAX_FACE_INDEX;
+			mTarTeamNo = 10000;
 		}
 		ChangeText("text_team_no", string.Empty + mTarTeamNo);
 	}

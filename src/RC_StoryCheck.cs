@@ -91,7 +91,7 @@ public class RC_StoryCheck : RC_Check
         {
             mBgNo = 999;
         }
-        else if (MAX_TEAM <= mBgNo)
+        else if (1000 <= mBgNo)
         {
             mBgNo = 1;
         }
