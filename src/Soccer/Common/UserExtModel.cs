@@ -3,9 +3,6 @@ namespace Soccer.Common {
   /// Account extras and settings; Param maps short server keys to readable properties.
   /// </summary>
   public class UserExtModel : BaseModel {
-    /// <summary>
-    /// Also used as the scale for camera zoom in CameraZoomRate.
-    /// </summary>
     public const int MAX_VOLUME_VALUE         = 100;
 
     /// <summary>
@@ -68,9 +65,9 @@ namespace Soccer.Common {
       public int isNotificationEvent { get { return ne; } }
       public int isNotificationBuild { get { return nb; } }
       /// <summary>
-      /// Zoom scaled against MAX_VOLUME_VALUE, 100, by BaseParam.CalcRate.
+      /// Zoom scaled against 100 by BaseParam.CalcRate.
       /// </summary>
-      public float CameraZoomRate { get { return BaseParam.CalcRate(cz, MAX_VOLUME_VALUE); } }
+      public float CameraZoomRate { get { return BaseParam.CalcRate(cz, 100); } }
       public bool CameraShake { get { return cs; } }
       public int FlickSense { get { return fs; } }
       public int PresentNum{ get { return pn; } }
