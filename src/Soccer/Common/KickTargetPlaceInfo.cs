@@ -69,7 +69,7 @@ namespace Soccer.Common
 	{
 		public KickTargetPanels.ScoreType[] lowScore        = new KickTargetPanels.ScoreType[PANEL_STEP_NUM];
 		public KickTargetPanels.ScoreType[] highScore       = new KickTargetPanels.ScoreType[PANEL_STEP_NUM];
-		public Vector3[]                    playerWaitingPositions = new Vector3[PANEL_STEP_NUM];
+		public Vector3[]                    playerWaitingPositions = new Vector3[3];
 
 		public int   startBalls;
 		public float ballParameter;

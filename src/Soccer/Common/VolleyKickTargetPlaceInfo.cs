@@ -74,9 +74,8 @@ namespace Soccer.Common
 			for(int i = 0; i < machinePlaceInfo.Length; i++)
 			{
 				machinePlaceInfo[i] = new MachinePlaceInfo();
-				// The parameter count per machine uses PANEL_STEP_NUM, not
-				// MachinePlaceInfo.PARAM_NUM; both are 3.
-				machinePlaceInfo[i].machineParam = new MachineParam[PANEL_STEP_NUM];
+				// 3 parameter sets per machine.
+				machinePlaceInfo[i].machineParam = new MachineParam[3];
 
 				// 位置・向き
 				machinePlaceInfo[i].pos = new Vector3(float.Parse(value[cnt++], CultureInfo.InvariantCulture), 0, float.Parse(value[cnt++], CultureInfo.InvariantCulture));
