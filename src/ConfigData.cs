@@ -40,7 +40,7 @@ public class ConfigData
 	// カメラの距離（0～1）
 	public float CameraDitance
 	{
-		get { return PlayerPrefs.GetFloat("Config.CameraDitance", UserExtModel.DEFAULT_CAMERA_ZOOM / (float)100); }
+		get { return PlayerPrefs.GetFloat("Config.CameraDitance", UserExtModel.DEFAULT_CAMERA_ZOOM / 100f); }
 		set { PlayerPrefs.SetFloat("Config.CameraDitance", value); }
 	}
 	// フリック感度（0～1）

@@ -7,10 +7,10 @@ public class NewKickTargetPanels : KickTargetPanels
 {
 	private PanelType mPanelType = PanelType.Num2;
 
-	public override void SetPanels(PanelType panelType, int num, int[] points)
+	public override void SetPanels(PanelType panelType, int count, int[] points)
 	{
 		mPanelType = panelType;
-		base.SetPanels(panelType, num, points);
+		base.SetPanels(panelType, count, points);
 	}
 
 	/// <summary>前回の Clear から num 枚すべてに当てたか</summary>

@@ -28,7 +28,7 @@ public partial class PlayerScript : MonoBehaviour
         actSkill168ToDirXZNml = Vector3.zero;
         ActionSkillInvocationCheckedList = new int[5];
         grid = new int[5, 5];
-        AIPassTargets = new AIPassTargetClass[11];
+        AIPassTargets = new AIPassTargetClass[PlayerManagerScript.TEAM_PLAYER_NUM];
         AIPassKick = new AIPassKickInfo();
         mBaseBallKickS = KICKID.K_SHOOT_GRN;
         mBaseBallKickL = KICKID.K_SHOOT_FLY;
