@@ -396,10 +396,10 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
 			case 3:		// ゴール演出終了 か 手動スキップ
 				// -1 is passed for team 0 goals; other goals pass 0.3, the fade-out time used when
 				// a touch skips the demo.
-				float cpuChgStaminaRio = (MtcGoalTeamNo == 0) ? -1f : 0.3f;
+				float tchFadeOutTime = (MtcGoalTeamNo == 0) ? -1f : 0.3f;
 				// A negative result means the camera demo is still running. Any value of zero or
 				// more is the fade-out time used in phase 4.
-				MtcTmpFOutTime = MtcCamDemoEndCheck(cpuChgStaminaRio);
+				MtcTmpFOutTime = MtcCamDemoEndCheck(tchFadeOutTime);
 
 				// 終了するまで押し止めておく
 				if(MtcTmpFOutTime >= 0f && IsGamePause() == false)
