@@ -1,3 +1,6 @@
+using UnityEngine;
+using UnityEngine.Events;
+
 namespace Soccer.UI.Dialog
 {
 	/// <summary>
@@ -8,6 +11,7 @@ namespace Soccer.UI.Dialog
 	{
 		/// <summary>
 		/// アイコンの選択を告知
+		/// Implementers receive the icon that was picked as the only argument.
 		/// </summary>
 		void PickIcon( UI_PlayerChangeInGameIcon icon );
 
