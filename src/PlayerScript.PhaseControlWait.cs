@@ -588,8 +588,8 @@ public partial class PlayerScript : MonoBehaviour
 		float maxX = runOkRange.xMax;
 		float minZ = runOkRange.yMin;		//	yMinがz
 		float maxZ = runOkRange.yMax;
-		// (min - max) is negative, so each bound moves inward by half the range width. Example:
-		// xMin -10, xMax 10 gives a clamp from 0 to 0.
+		// (min - max) is minus the range width, so both bounds move down by half of it: the Rect's
+		// position is read as the centre. Example: xMin -10, xMax 10 gives a clamp from -20 to 0.
 		float outMinX = (minX - maxX) * 0.5f + minX;
 		float outMaxX = (minX - maxX) * 0.5f + maxX;
 		float outMinZ = (minZ - maxZ) * 0.5f + minZ;
