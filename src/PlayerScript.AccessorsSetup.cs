@@ -472,7 +472,7 @@ public partial class PlayerScript : MonoBehaviour
 
 	public bool ballRobCancelTime
 	{
-		get{ return ballRobCancelTime; }
+		get{ return ballRobCancelTimer > 0.0f; }
 	}
 
 	/// プレイヤー位置（XZ平面）の取得
