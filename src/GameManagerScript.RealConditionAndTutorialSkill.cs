@@ -519,7 +519,7 @@ public partial class GameManagerScript : Singleton<GameManagerScript>
                 }
                 else
                 {
-                    RealCondition_Set(1, 0.15f, "DEFENSE0008", 0, 0);
+                    RealCondition_Set(1, 0.15f, "DEFENSE0013", 0, 0);
                 }
             }
         }

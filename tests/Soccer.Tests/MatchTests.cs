@@ -202,6 +202,34 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void KeepersSaveOfAShotIsCalledForTheKeepersTeam()
+		{
+			GameObject root = new GameObject("GameMain");
+			PlayerManagerScript plMgr = root.AddComponent<PlayerManagerScript>();
+			plMgr.enabled = false;
+			GameManagerScript gameMgr = root.AddComponent<GameManagerScript>();
+			TestSupport.SetField(gameMgr, "PlMgrScr", plMgr);
+			TestSupport.SetField(gameMgr, "MtcInPlayFlag", true);
+			// a plain shot, no skill, no set play, on target
+			BallKickInfoData shot = plMgr.GetBallKickInfo();
+			shot.actSklNo = -1;
+			shot.atrbShoot = true;
+			shot.isShStsActive = true;
+
+			string[] lines = new string[2];
+			for (int tm = 0; tm < 2; tm++)
+			{
+				PlayerScript keeper = new GameObject("Keeper" + tm).AddComponent<PlayerScript>();
+				TestSupport.SetField(keeper, "PlayerTm", tm);
+				shot.teamNo = 1 - tm;
+				gameMgr.SetRealCondition_Keeper(keeper, true);
+				lines[tm] = (string)Get(gameMgr, "MtcRC_DelayCode");
+			}
+			Assert.Equal("DEFENSE0008", lines[0]);
+			Assert.Equal("DEFENSE0013", lines[1]);
+		}
+
+		[Fact]
 		public void BaseballPointDialogPopsIn()
 		{
 			// The baseball game's point dialog as its prefab holds it: the window, the two row prefabs, the list.
