@@ -48,9 +48,9 @@ public class NetHitObjScript : MonoBehaviour {
 		var ball		= Singleton<GameManagerScript>.I.GetBallScr();
 		var posball		= ball.transform.position;
 		var ballpos		= ball.transform.position;
-		// The collider is enabled before the range checks. Update sets it again in the same frame,
-		// depending on the result.
-		SphColl.enabled		= true;
+		// The collider is switched off before the range checks. Update switches it on in the same
+		// frame when the result is true.
+		SphColl.enabled		= false;
 		// ボールのｚ座標をプラスにする
 		var absz	= Mathf.Abs( posball.z );
 		// 起動範囲０判定

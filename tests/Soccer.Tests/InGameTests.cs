@@ -298,6 +298,33 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void GoalNetSphereIsOnOnlyWhileTheBallIsAtTheGoalMouth()
+		{
+			GameObject root = new GameObject("GameMain");
+			root.AddComponent<FieldScript>();
+			GameManagerScript gameMgr = root.AddComponent<GameManagerScript>();
+			BallScript ball = CreateBall(new Vector3(0f, 0.2f, 0f));
+			SetField(gameMgr, typeof(GameManagerScript), "BallScr", ball);
+			GameObject goalGo = new GameObject("Goal0");
+			goalGo.transform.position = new Vector3(0f, 0f, -FieldScript.PTC_HEIGHT_H);
+			GameObject netGo = new GameObject("NetHitObj");
+			SphereCollider sphere = netGo.AddComponent<SphereCollider>();
+			NetHitObjScript net = netGo.AddComponent<NetHitObjScript>();
+			net.GoalScrs = new[] { GoalScript.AddScript(goalGo) };
+
+			EngineLoop.Frame();	// in play on the centre spot
+			Assert.False(sphere.enabled);
+
+			ball.SetNoFitBallPos(new Vector3(1f, 0.5f, -FieldScript.PTC_HEIGHT_H + 0.5f));	// in front of the goal line
+			EngineLoop.Frame();
+			Assert.True(sphere.enabled);
+
+			ball.SetNoFitBallPos(new Vector3(10f, 0.5f, -FieldScript.PTC_HEIGHT_H + 0.5f));	// wide of the post
+			EngineLoop.Frame();
+			Assert.False(sphere.enabled);
+		}
+
+		[Fact]
 		public void DribbleCourseCountsConesItemsAndCheckpoints()
 		{
 			// Cones (cb), a drink (re), a blue orb (ob), a line checkpoint (l) and one area (p); table coordinates
