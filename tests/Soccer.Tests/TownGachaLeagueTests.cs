@@ -253,6 +253,38 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void MatchStatsShowASecondHalfAddedTimeGoalInTheSecondHalfsAddedMinutes()
+		{
+			// the match: 2 added minutes in the first half, 6 in the second, played as 60 s after the half's 100 s
+			GameManagerScript game = new GameObject("GameMain").AddComponent<GameManagerScript>();
+			game.enabled = false;
+			game.MtcRound1HalfSec = 100;
+			game.MtcRound1AddiSec = 60;
+			SetField(game, "_gameMatchModel", new GameMatchModel.Param { match = new GameMatchInfoModel.Param { Minute = 45, AdditionalMinuteFirst = 2, AdditionalMinuteSecond = 6 } });
+			GameObject go = new GameObject("GameStats");
+			var dialog = go.AddComponent<Soccer.UI.Dialog.UI_GameStatsDialog>();
+			GameObject row = Child(go, "Score");
+			var node = row.AddComponent<UI_StatsScoreNode>();
+			foreach (string name in new[] { "m_OwnPlayer", "m_EnemyPlayer", "m_Time" })
+			{
+				SetField(node, name, Child(row, name).AddComponent<UnityEngine.UI.Text>());
+			}
+			GameObject scores = Child(go, "Scores");
+			SetField(dialog, "m_ScorePrefab", row);
+			SetField(dialog, "m_ScoreParent", scores);
+			SetField(dialog, "m_StatsPrefab", Child(go, "Stats"));
+			SetField(dialog, "m_StatsParent", Child(go, "StatsList"));
+			SetField(dialog, "m_ContinueBtn", Child(go, "Continue"));
+
+			// a goal half-way through the second half's added time
+			dialog.SetData(1, "Own", 2, "Enemy", new List<Soccer.UI.Dialog.UI_GameStatsDialog.ScoreData> { new Soccer.UI.Dialog.UI_GameStatsDialog.ScoreData(false, true, 130, true, "Striker") },
+				new List<Soccer.UI.Dialog.UI_GameStatsDialog.StatsData>(), 0);
+
+			var shown = scores.transform.GetChild(0).GetComponent<UI_StatsScoreNode>();
+			Assert.Equal("後半 45分+3分", ((UnityEngine.UI.Text)Field(shown, "m_Time").GetValue(shown)).text);
+		}
+
+		[Fact]
 		public void RouletteStopsOnTheServersSlotAndKeepsTheTicketsLeft()
 		{
 			UI_Roulette scene = new GameObject("UI_Roulette").AddComponent<UI_Roulette>();

@@ -176,7 +176,7 @@ namespace Soccer.UI.Dialog
 			int round0AddSec = Singleton<GameManagerScript>.I.MtcRound0AddiSec;
 			int round1AddSec = Singleton<GameManagerScript>.I.MtcRound1AddiSec;
 			int round0Add    = Singleton<GameManagerScript>.I.GameMatchModel.match.AdditionalMinuteFirst;
-			int round1Add    = Singleton<GameManagerScript>.I.GameMatchModel.match.AdditionalMinuteFirst;
+			int round1Add    = Singleton<GameManagerScript>.I.GameMatchModel.match.AdditionalMinuteSecond;
 			int fullTimeMin  = Singleton<GameManagerScript>.I.GameMatchModel.match.Minute;
 			for (int i = 0; i < scores.Count; i++)
 			{
