@@ -130,6 +130,46 @@ namespace Soccer.Tests
 			Assert.True(DataManager.I.SceneData.QuestTopWorldMap);
 		}
 
+		[Fact]
+		public void Tutorial_OpeningRegistersTheTypedName_AndGoesOnToTheNextStep()
+		{
+			Singleton<DataManager>.I.Account.UserHash = Cipher.DEFAULT_NETWORKHASH;
+			UserModelCache.I.Set(new UserModel.Param { tutorial = new UserTutorialModel.Param { btn = 1 } });
+			// the registration dialog's prefab (its name field takes 8 characters), asleep under an inactive holder
+			GameObject holder = new GameObject("Assets");
+			holder.SetActive(false);
+			GameObject prefab = Obj(holder, "UI_RegisterDialogInTutorial");
+			UI_RegisterDialog template = prefab.AddComponent<UI_RegisterDialog>();
+			InputField field = Add<InputField>(prefab, "InputField");
+			field.characterLimit = 8;
+			TestSupport.SetField(template, "mInputField", field);
+			TestSupport.SetField(template, "mCheckBox", Add<Toggle>(prefab, "CheckBox"));
+			TestSupport.SetField(template, "mBoxBackgroundRT", Add<RectTransform>(prefab, "Box"));
+			TestSupport.SetField(template, "mBoxBackgroundImg", Add<Image>(prefab, "Box"));
+			TestSupport.SetField(template, "mInputBackgroundImg", Add<Image>(prefab, "InputBg"));
+			string path = ResourceInfo.UI.Dialog.CreateRegisterDialogInTutorial().path;
+			Resources.Assets[path] = prefab;
+			try
+			{
+				new GameObject("UI_OpeningInTutorial").AddComponent<UI_OpeningInTutorial>().Open(ok => { });
+				var dialog = (UI_RegisterDialog)UIManager.I.GetCurrentDialog();
+
+				// the user types a name, ticks the terms and presses OK
+				dialog.OnEndInput("Hiro");
+				dialog.OnChangeToggle(true);
+				dialog.OnButtonOK();
+				RunUntil(() => TutorialProgress.GetProgress() == 2);
+
+				// the name is saved and the tutorial moves on a step
+				Assert.Equal("Hiro", s_Server.Forms["user/updateUserName"]["inputText"]);
+				Assert.Equal(2, TutorialProgress.GetProgress());
+			}
+			finally
+			{
+				Resources.Assets.Remove(path);
+			}
+		}
+
 		static ScenarioDataModelAbstract.Param Line(string name, string message)
 		{
 			return new ScenarioDataModelAbstract.Param

@@ -36,6 +36,7 @@ namespace Soccer.UIScene
 
 
 			};
+			dialog.Open();
 			// Fades in straight away, without waiting for the dialog.
 			UIManager.I.UIFade.In();
 		}
