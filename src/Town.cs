@@ -3420,7 +3420,7 @@ public class Town : MonoBehaviour
                         {
                             // Finish失敗時に戻るのは、不自然なので
                             // ローカル処理は、そのままにしておく
-
+                            mCoinReqStep = 0;
                         },
                         null
                         );

@@ -184,6 +184,43 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void TownCoinPickupAfterARefusedBatchIsStillSent()
+		{
+			Town town = CreateTown();
+			// each frame runs only the coin batching (the town's own Update needs its art, not here)
+			town.enabled = false;
+			// the town is up and open to touch
+			town.Set3dNoTouch(false, 0f, true);
+			town.mListUserBuildParam = new List<UserTownBuildingModel.Param>();
+			var pickups = (List<long>)Field(town, "mCoinReqUids").GetValue(town);
+			MethodInfo coinReqCheck = typeof(Town).GetMethod("CoinReqCheck", BindingFlags.Instance | BindingFlags.NonPublic);
+			// once the boot's start data is in, the server refuses each batch (a custom error)
+			RunUntil(() => DataManager.I.IsExistsStartData);
+			s_Server.OverrideJson = json =>
+			{
+				JsonObject root = JsonNode.Parse(json).AsObject();
+				root["error"]["code"] = 5;
+				return root.ToJsonString();
+			};
+
+			foreach (long building in new long[] { 1, 2 })
+			{
+				s_Server.Forms.TryRemove("town/bulkMoney", out _);
+				// a coin picked up from the building
+				pickups.Add(building);
+				SetField(town, "mCoinReqSendTimer", 0.01f);
+				RunUntil(() =>
+				{
+					coinReqCheck.Invoke(town, null);
+					return UIManager.I.UIDialog.gameObject.activeSelf;
+				});
+				Assert.Contains(building.ToString(), s_Server.Forms["town/bulkMoney"]["coinReqSendUids"]);
+				// the user closes the error message
+				UIManager.I.UIDialog.OnCloseButton();
+			}
+		}
+
+		[Fact]
 		public void GachaShowsTheRequestedCabinetAndDropsTheEmptyOnes()
 		{
 			GameObject main = Prefab("GachaMain_prefab");
