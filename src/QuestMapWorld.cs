@@ -417,7 +417,9 @@ public class QuestMapWorld : MonoBehaviour
 			CreatePlayer(mQuestWorldNodes[mNodeIndex], person, ballModel);
 			Soccer.Common.Util.Action.Call<int, bool>(this.onPreSelectStage, teamId, false);
 			// Input is enabled only once both the opening camera animation and the model UI have
-			// finished, whichever comes last; each callback checks both flags.
+			// finished, whichever comes last; each callback checks both flags. With no areas there
+			// is no camera animation, so only the model UI is waited for; during the tutorial quest
+			// the tutorial enables input itself.
 			bool isInitCameraAnim = false;
 			bool isShowModelUI = false;
 								
@@ -449,6 +451,7 @@ public class QuestMapWorld : MonoBehaviour
 					StartCoroutine(WaitForCloudAlpha(a));
 				}
 			}else{
+				isInitCameraAnim = true;
 				foreach (var a in mCloudObj.GetComponentsInChildren<Renderer>())
 				{
 					a.enabled = true;
