@@ -184,6 +184,43 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void TownCoinPickupAfterARefusedBatchIsStillSent()
+		{
+			Town town = CreateTown();
+			// each frame runs only the coin batching (the town's own Update needs its art, not here)
+			town.enabled = false;
+			// the town is up and open to touch
+			town.Set3dNoTouch(false, 0f, true);
+			town.mListUserBuildParam = new List<UserTownBuildingModel.Param>();
+			var pickups = (List<long>)Field(town, "mCoinReqUids").GetValue(town);
+			MethodInfo coinReqCheck = typeof(Town).GetMethod("CoinReqCheck", BindingFlags.Instance | BindingFlags.NonPublic);
+			// once the boot's start data is in, the server refuses each batch (a custom error)
+			RunUntil(() => DataManager.I.IsExistsStartData);
+			s_Server.OverrideJson = json =>
+			{
+				JsonObject root = JsonNode.Parse(json).AsObject();
+				root["error"]["code"] = 5;
+				return root.ToJsonString();
+			};
+
+			foreach (long building in new long[] { 1, 2 })
+			{
+				s_Server.Forms.TryRemove("town/bulkMoney", out _);
+				// a coin picked up from the building
+				pickups.Add(building);
+				SetField(town, "mCoinReqSendTimer", 0.01f);
+				RunUntil(() =>
+				{
+					coinReqCheck.Invoke(town, null);
+					return UIManager.I.UIDialog.gameObject.activeSelf;
+				});
+				Assert.Contains(building.ToString(), s_Server.Forms["town/bulkMoney"]["coinReqSendUids"]);
+				// the user closes the error message
+				UIManager.I.UIDialog.OnCloseButton();
+			}
+		}
+
+		[Fact]
 		public void GachaShowsTheRequestedCabinetAndDropsTheEmptyOnes()
 		{
 			GameObject main = Prefab("GachaMain_prefab");
@@ -250,6 +287,38 @@ namespace Soccer.Tests
 			info.SetData(null, () => { }, true);
 
 			Assert.Equal("開催しておりません", title.text);
+		}
+
+		[Fact]
+		public void MatchStatsShowASecondHalfAddedTimeGoalInTheSecondHalfsAddedMinutes()
+		{
+			// the match: 2 added minutes in the first half, 6 in the second, played as 60 s after the half's 100 s
+			GameManagerScript game = new GameObject("GameMain").AddComponent<GameManagerScript>();
+			game.enabled = false;
+			game.MtcRound1HalfSec = 100;
+			game.MtcRound1AddiSec = 60;
+			SetField(game, "_gameMatchModel", new GameMatchModel.Param { match = new GameMatchInfoModel.Param { Minute = 45, AdditionalMinuteFirst = 2, AdditionalMinuteSecond = 6 } });
+			GameObject go = new GameObject("GameStats");
+			var dialog = go.AddComponent<Soccer.UI.Dialog.UI_GameStatsDialog>();
+			GameObject row = Child(go, "Score");
+			var node = row.AddComponent<UI_StatsScoreNode>();
+			foreach (string name in new[] { "m_OwnPlayer", "m_EnemyPlayer", "m_Time" })
+			{
+				SetField(node, name, Child(row, name).AddComponent<UnityEngine.UI.Text>());
+			}
+			GameObject scores = Child(go, "Scores");
+			SetField(dialog, "m_ScorePrefab", row);
+			SetField(dialog, "m_ScoreParent", scores);
+			SetField(dialog, "m_StatsPrefab", Child(go, "Stats"));
+			SetField(dialog, "m_StatsParent", Child(go, "StatsList"));
+			SetField(dialog, "m_ContinueBtn", Child(go, "Continue"));
+
+			// a goal half-way through the second half's added time
+			dialog.SetData(1, "Own", 2, "Enemy", new List<Soccer.UI.Dialog.UI_GameStatsDialog.ScoreData> { new Soccer.UI.Dialog.UI_GameStatsDialog.ScoreData(false, true, 130, true, "Striker") },
+				new List<Soccer.UI.Dialog.UI_GameStatsDialog.StatsData>(), 0);
+
+			var shown = scores.transform.GetChild(0).GetComponent<UI_StatsScoreNode>();
+			Assert.Equal("後半 45分+3分", ((UnityEngine.UI.Text)Field(shown, "m_Time").GetValue(shown)).text);
 		}
 
 		[Fact]
