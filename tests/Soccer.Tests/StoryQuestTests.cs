@@ -537,6 +537,40 @@ namespace Soccer.Tests
 		}
 
 		[Fact]
+		public void QuestResult_RetryOfAPassTouchTrainingGoesToThePassSceneThatRunsIt()
+		{
+			// the result dialog of a training played with chosen cards and no deck
+			GameObject go = new GameObject("QuestResult");
+			go.SetActive(false);
+			foreach (string path in new[] { "PlateArea/TextAreaName", "PlateArea/TextQuestName" })
+			{
+				Add<Text>(go, "Contents/" + path);
+			}
+			foreach (string path in new[] { "BelowButtons/OKButton", "BelowButtons/RetryButton", "RewardList", "TechnicalWindow/Window", "PlateSupervisiorScroll", "PlateSupervisiorScalable", "PlateTownReleaseScroll", "PlateTownReleaseScalable" })
+			{
+				Obj(go, "Contents/" + path);
+			}
+			UI_QuestNewResultDialog dialog = go.AddComponent<UI_QuestNewResultDialog>();
+			go.SetActive(true);
+			TestSupport.SetField(dialog, "mQuestResultData", new QuestResultData());
+			DataManager.I.SceneData.BattleTrainingSelectPlayerIdList = new long[] { 1L };
+			DataManager.I.SceneData.SelectedDeck = null;
+			// the retried stage is a pass touch training (type 20), which the pass scene's pattern C runs
+			s_Server.OverrideJson = json =>
+			{
+				JsonNode reply = JsonNode.Parse(json);
+				reply["result"]["message"] = "";
+				reply["result"]["training"]["questTrainingSet"]["tt"] = 20;
+				return reply.ToJsonString();
+			};
+
+			dialog.OnClickRetry();
+			RunUntil(() => Scenes.NextScene != SceneManager.Scene.None);
+
+			Assert.Equal(SceneManager.Scene.InGameTrnPassC, Scenes.NextScene);
+		}
+
+		[Fact]
 		public void LoginBonus_MarksTodayOnTheWeek_ThenShowsEachMessageAndFinishesOnce()
 		{
 			AjaxQuestController.Area.Model.Param data = UI_Logbo.CreateTestLoginBonusData();

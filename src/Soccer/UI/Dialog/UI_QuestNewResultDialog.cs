@@ -660,7 +660,7 @@ public class UI_QuestNewResultDialog : Soccer.UI.Dialog.UI_DialogAbstract
 				break;
 			
 			case 20:
-				SceneManager.I.ChangeScene(SceneManager.Scene.InGameTrnSetPlayC);
+				SceneManager.I.ChangeScene(SceneManager.Scene.InGameTrnPassC);
 				break;
 			
 			case 21:
